@@ -1,0 +1,133 @@
+/*
+ * Value type for one key share entry, written as a two-byte group code, a two-byte length and the
+ * exchange bytes. A default instance has _entrySet false, and Serialize refuses it through
+ * PreconditionFailed. Only the constructor sets the flag, and DeserializeAndAdvance builds through
+ * that constructor, so parsed entries are always set.
+ */
+using System;
+
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+{
+	internal struct KeyShareServerHelloExtensionEntry : IEquatable<KeyShareServerHelloExtensionEntry>
+	{
+		#region Constants
+
+		/// <summary>
+		/// Bounds on the exchange value length, checked only by DeserializeAndAdvance. A received
+		/// length of zero is rejected.
+		/// </summary>
+		public const int MinSize = 1;
+		public const int MaxSize = ushort.MaxValue;
+
+		#endregion Constants
+
+		private KeyExchangeGroup _keyExchange;
+		private TwoWayPath<byte> _exchangeValue;
+		private bool _entrySet;
+
+		#region Constructors
+
+		public KeyShareServerHelloExtensionEntry(KeyExchangeGroup group, TwoWayPath<byte> keyExchange)
+			: this()
+		{
+			// A null buffer throws ArgumentNullException. An empty but non-null buffer is accepted
+			// here.
+			if (keyExchange.IsNull)
+			{
+				throw new ArgumentNullException(nameof(keyExchange));
+			}
+
+			_keyExchange = group;
+			_exchangeValue = keyExchange;
+
+			_entrySet = true;
+		}
+
+		#endregion Constructors
+
+		#region Properties
+
+		public KeyExchangeGroup KeyExchange => _keyExchange;
+
+		public TwoWayPath<byte> ExchangeValue => _exchangeValue;
+
+		public bool IsSet => _entrySet;
+
+		#endregion Properties
+
+		public ushort GetSerializedLength()
+		{
+			// Two bytes for the group, two for the length, then the value, so a 32-byte value
+			// gives 36. The ushort cast wraps if UsedCount exceeds 65531.
+			return (ushort)(2 + 2 + ExchangeValue.UsedCount);
+		}
+
+		public void Serialize(BigEndianDataWriter stream)
+		{
+			if (stream == null)
+			{
+				throw new ArgumentNullException(nameof(stream));
+			}
+			if (!_entrySet)
+			{
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<KeyShareServerHelloExtensionEntry>();
+			}
+
+			stream.Write((ushort)_keyExchange);
+			stream.Write((ushort)ExchangeValue.UsedCount);
+			buffercopy.ByteCopy(stream, ExchangeValue);
+		}
+
+		public static KeyShareServerHelloExtensionEntry DeserializeAndAdvance(BigEndianDataReader bigEndianReader)
+		{
+			if (bigEndianReader == null)
+			{
+				throw new ArgumentNullException(nameof(bigEndianReader));
+			}
+			// The group code is cast without checking that it is a defined KeyExchangeGroup, so
+			// unknown codes pass through.
+			KeyExchangeGroup keyExchange = (KeyExchangeGroup)bigEndianReader.ReadUInt16();
+			ushort keyLength = bigEndianReader.ReadUInt16();
+			if (keyLength < MinSize || keyLength > MaxSize)
+			{
+				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+			}
+			TwoWayPath<byte> publicKey = bigEndianReader.ReadBytes(keyLength);
+			return new KeyShareServerHelloExtensionEntry(keyExchange, publicKey);
+		}
+
+		#region Equality members
+
+		public bool Equals(KeyShareServerHelloExtensionEntry other)
+		{
+			// Equality includes the set flag, so a default entry never equals a constructed one.
+			if (_entrySet != other._entrySet || _keyExchange != other._keyExchange)
+			{
+				return false;
+			}
+			return ExchangeValue.Equals(other.ExchangeValue);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is KeyShareServerHelloExtensionEntry && Equals((KeyShareServerHelloExtensionEntry)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			unchecked
+			{
+				int hashCode = _entrySet.GetHashCode();
+				hashCode = (hashCode * 397) ^ (ushort)_keyExchange;
+				hashCode = (hashCode * 397) ^ ExchangeValue.GetHashCode();
+				return hashCode;
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,235 @@
+/*
+ * Value type for the offered pre-shared keys: a list of identities followed by a list of binders,
+ * each list prefixed with a two-byte byte length. The constructor requires both lists to be
+ * non-empty, every element set, and equal counts; only then is _entrySet true, and the
+ * serialization members refuse a default instance through EnsureSet. Deserialize reads and
+ * range-checks the two lengths, parses each list with the element deserializers, and builds the
+ * result through the same constructor, so parsed data meets the same rules.
+ */
+using System;
+
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+{
+	internal struct OfferedPsks : IEquatable<OfferedPsks>
+	{
+		#region Constants
+
+		/// <summary>
+		/// The identity minimum of 7 is one identity with a one-byte value: 2 length bytes + 1 + 4
+		/// age bytes. The binder minimum of 33 is one binder of PskBinderEntry.MinLength 32 plus
+		/// its length byte.
+		/// </summary>
+		public const int MinIdentitiesLength = 7;
+		public const int MaxIdentitiesLength = 65535;
+		public const int MinBindersLength = 33;
+		public const int MaxBindersLength = 65535;
+		public const string LengthMismatchMessage = "Identities and binders should have same length.";
+
+		#endregion Constants
+
+		private OneOrMany<PskIdentity> _identities;
+		private OneOrMany<PskBinderEntry> _binders;
+		private bool _entrySet;
+
+		#region Constructors
+
+		public OfferedPsks(OneOrMany<PskIdentity> identities, OneOrMany<PskBinderEntry> binders)
+		{
+			// Because && binds tighter than ||, this reads: empty, or a single unset identity, or
+			// several identities with any unset. The binder check below follows the same pattern.
+			if (identities.IsEmpty || (identities.IsSingle && !identities.SingleValue.IsSet || identities.IsMultiple && !AllIdentitiesSet(identities)))
+			{
+				throw new ArgumentException(nameof(identities));
+			}
+			if (binders.IsEmpty || (binders.IsSingle && !binders.SingleValue.IsSet || binders.IsMultiple && !AllBindersSet(binders)))
+			{
+				throw new ArgumentException(nameof(binders));
+			}
+			// Counts must match one to one. For example, 2 identities with 1 binder throws with
+			// LengthMismatchMessage.
+			if (identities.Count != binders.Count)
+			{
+				throw new ArgumentException(LengthMismatchMessage);
+			}
+			_identities = identities;
+			_binders = binders;
+			_entrySet = true;
+		}
+
+		#endregion Constructors
+
+		private static bool AllIdentitiesSet(OneOrMany<PskIdentity> identities)
+		{
+			foreach (PskIdentity identity in identities)
+			{
+				if (!identity.IsSet)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static bool AllBindersSet(OneOrMany<PskBinderEntry> binders)
+		{
+			foreach (PskBinderEntry binder in binders)
+			{
+				if (!binder.IsSet)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		#region Properties
+
+		public OneOrMany<PskIdentity> Identities => _identities;
+
+		public OneOrMany<PskBinderEntry> Binders => _binders;
+
+		public bool IsSet => _entrySet;
+
+		#endregion Properties
+
+		#region Equality members
+
+		public bool Equals(OfferedPsks other)
+		{
+			return Identities.Equals(other.Identities) && Binders.Equals(other.Binders);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is OfferedPsks && Equals((OfferedPsks)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return Identities.GetHashCode() * 397 ^ Binders.GetHashCode();
+		}
+
+		#endregion
+
+		public int GetSerializedLength()
+		{
+			EnsureSet();
+			// Example: one identity with a 10-byte value (16 bytes) and one 32-byte binder (33
+			// bytes) give 2 + 16 + 2 + 33 = 53.
+			return 2 + GetIdentitiesLength() + 2 + GetBindersLength();
+		}
+
+		public void Serialize(BigEndianDataWriter stream)
+		{
+			if (stream == null)
+			{
+				throw new ArgumentNullException(nameof(stream));
+			}
+			EnsureSet();
+			SerializeIdentities(stream);
+			// The binder list's byte length precedes the binders, mirroring the layout
+			// SerializeIdentities writes for identities.
+			stream.Write(GetBindersLength());
+			if (_binders.IsSingle)
+			{
+				_binders.SingleValue.Serialize(stream);
+				return;
+			}
+			foreach (PskBinderEntry binder in Binders)
+			{
+				binder.Serialize(stream);
+			}
+		}
+
+		public static OfferedPsks Deserialize(BigEndianDataReader bigEndianDataReader)
+		{
+			if (bigEndianDataReader == null)
+			{
+				throw new ArgumentNullException(nameof(bigEndianDataReader));
+			}
+			ushort identitiesLength = bigEndianDataReader.ReadUInt16();
+			if (identitiesLength < MinIdentitiesLength || identitiesLength > MaxIdentitiesLength)
+			{
+				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+			}
+			// ReadList consumes identitiesLength bytes of PskIdentity entries. Each identity's
+			// constructor rejects an empty value.
+			TwoWayPath<PskIdentity> identities = SerializationHelper.ReadList(bigEndianDataReader, PskIdentity.Deserializer, identitiesLength);
+			ushort bindersLength = bigEndianDataReader.ReadUInt16();
+			if (bindersLength < MinBindersLength || bindersLength > MaxBindersLength)
+			{
+				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+			}
+			TwoWayPath<PskBinderEntry> binders = SerializationHelper.ReadList(bigEndianDataReader, PskBinderEntry.Deserializer, bindersLength);
+			// The explicit conversions turn the parsed lists into OneOrMany values. The
+			// constructor then enforces non-empty lists, set elements and equal counts, throwing
+			// ArgumentException rather than ProtocolException.
+			return new OfferedPsks((OneOrMany<PskIdentity>)identities, (OneOrMany<PskBinderEntry>)binders);
+		}
+
+		/// <summary>
+		/// Gives the binder list size plus its two length bytes, as used by
+		/// PreSharedKeyExtension.GetBindersLength.
+		/// </summary>
+		public int GetBindersSerializedLength()
+		{
+			return 2 + GetBindersLength();
+		}
+
+		private void SerializeIdentities(BigEndianDataWriter stream)
+		{
+			stream.Write(GetIdentitiesLength());
+			if (_identities.IsSingle)
+			{
+				_identities.SingleValue.Serialize(stream);
+				return;
+			}
+			foreach (PskIdentity identity in _identities.MultipleValues)
+			{
+				identity.Serialize(stream);
+			}
+		}
+
+		private void EnsureSet()
+		{
+			if (!IsSet)
+			{
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<OfferedPsks>();
+			}
+		}
+
+		private ushort GetBindersLength()
+		{
+			if (_binders.IsSingle)
+			{
+				return (ushort)_binders.SingleValue.GetSerializedLength();
+			}
+			int length = 0;
+			foreach (PskBinderEntry binder in _binders.MultipleValues)
+			{
+				length += binder.GetSerializedLength();
+			}
+			// The int sum is cast to ushort and wraps above 65535. GetIdentitiesLength below does
+			// the same.
+			return (ushort)length;
+		}
+
+		private ushort GetIdentitiesLength()
+		{
+			if (_identities.IsSingle)
+			{
+				return (ushort)_identities.SingleValue.GetSerializedLength();
+			}
+			int length = 0;
+			foreach (PskIdentity identity in _identities.MultipleValues)
+			{
+				length += identity.GetSerializedLength();
+			}
+			return (ushort)length;
+		}
+	}
+}

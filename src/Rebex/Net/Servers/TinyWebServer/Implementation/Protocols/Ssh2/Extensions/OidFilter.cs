@@ -1,0 +1,73 @@
+/*
+ * Value type pairing a certificate extension OID with its values, both as raw bytes, used as the
+ * element type of OidFiltersExtension.Filters. The constructor rejects null buffers and sets
+ * _entrySet, so a default instance reports IsSet false. Equality and hashing use only the two byte
+ * buffers.
+ */
+using System;
+
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+{
+	internal struct OidFilter : IEquatable<OidFilter>
+	{
+		private bool _entrySet;
+		private TwoWayPath<byte> _certificateExtensionOid;
+		private TwoWayPath<byte> _certificateExtensionValues;
+
+		#region Constructors
+
+		public OidFilter(TwoWayPath<byte> certificateExtensionOid, TwoWayPath<byte> certificateExtensionValues)
+			: this()
+		{
+			// The null test uses TwoWayPath's == operator against a value converted from a null
+			// byte array.
+			if (certificateExtensionOid == (TwoWayPath<byte>)(byte[])null)
+			{
+				throw new ArgumentNullException(nameof(certificateExtensionOid));
+			}
+			if (certificateExtensionValues == (TwoWayPath<byte>)(byte[])null)
+			{
+				throw new ArgumentNullException(nameof(certificateExtensionValues));
+			}
+			_certificateExtensionOid = certificateExtensionOid;
+			_certificateExtensionValues = certificateExtensionValues;
+			_entrySet = true;
+		}
+
+		#endregion Constructors
+
+		#region Properties
+
+		public bool IsSet => _entrySet;
+
+		public TwoWayPath<byte> CertificateExtensionOid => _certificateExtensionOid;
+
+		public TwoWayPath<byte> CertificateExtensionValues => _certificateExtensionValues;
+
+		#endregion Properties
+
+		#region Equality members
+
+		public bool Equals(OidFilter other)
+		{
+			// Equality ignores _entrySet and compares only the OID and values buffers.
+			return CertificateExtensionOid.Equals(other.CertificateExtensionOid) && CertificateExtensionValues.Equals(other.CertificateExtensionValues);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is OidFilter && Equals((OidFilter)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return CertificateExtensionOid.GetHashCode() * 397 ^ CertificateExtensionValues.GetHashCode();
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,112 @@
+/*
+ * Value type for one binder: a one-byte length followed by 32 to 255 bytes. The constructor
+ * enforces that range and sets _entrySet. Deserialize reads the length byte and builds through the
+ * constructor, and the serialization members refuse a default instance via EnsureSet.
+ */
+using System;
+
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+{
+	internal struct PskBinderEntry : IEquatable<PskBinderEntry>
+	{
+		#region Constants
+
+		public const int MaxLength = 255;
+		public const int MinLength = 32;
+
+		#endregion Constants
+
+		private bool _entrySet;
+		private TwoWayPath<byte> _value;
+
+		#region Constructors
+
+		public PskBinderEntry(TwoWayPath<byte> value)
+			: this()
+		{
+			// The upper limit keeps the length within the one-byte prefix. A value outside the
+			// range read from the wire, such as 31 bytes, throws ArgumentException here, not
+			// ProtocolException.
+			if (value.IsNull || value.UsedCount < MinLength || value.UsedCount > MaxLength)
+			{
+				throw new ArgumentException(nameof(value));
+			}
+			_value = value;
+			_entrySet = true;
+		}
+
+		#endregion Constructors
+
+		#region Properties
+
+		public TwoWayPath<byte> Value => _value;
+
+		public bool IsSet => _entrySet;
+
+		#endregion Properties
+
+		#region Equality members
+
+		public bool Equals(PskBinderEntry other)
+		{
+			return Value.Equals(other.Value);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is PskBinderEntry && Equals((PskBinderEntry)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return Value.GetHashCode();
+		}
+
+		#endregion
+
+		public int GetSerializedLength()
+		{
+			EnsureSet();
+			// One length byte plus the value, so a 32-byte binder gives 33.
+			return 1 + Value.UsedCount;
+		}
+
+		public void Serialize(BigEndianDataWriter packetStream)
+		{
+			if (packetStream == null)
+			{
+				throw new ArgumentNullException(nameof(packetStream));
+			}
+			EnsureSet();
+			packetStream.Write((byte)_value.UsedCount);
+			buffercopy.ByteCopy(packetStream, _value);
+		}
+
+		public static PskBinderEntry Deserialize(BigEndianDataReader bigEndianDataReader)
+		{
+			if (bigEndianDataReader == null)
+			{
+				throw new ArgumentNullException(nameof(bigEndianDataReader));
+			}
+			byte length = bigEndianDataReader.ReadByte();
+			return new PskBinderEntry(bigEndianDataReader.ReadBytes(length));
+		}
+
+		private void EnsureSet()
+		{
+			if (!IsSet)
+			{
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<PskBinderEntry>();
+			}
+		}
+
+		/// <summary>
+		/// Passed to SerializationHelper.ReadList by OfferedPsks.Deserialize.
+		/// </summary>
+		public static Func<BigEndianDataReader, PskBinderEntry> Deserializer = Deserialize;
+	}
+}

@@ -1,0 +1,119 @@
+/*
+ * Value type for one pre-shared key identity: a two-byte length, 1 to 65535 identity bytes, and a
+ * four-byte unsigned ticket age. The constructor enforces the length range, so Deserialize, which
+ * reads the parts in that order and builds through the constructor, throws ArgumentException for
+ * an empty identity. The serialization members call EnsureSet to refuse a default instance.
+ */
+using System;
+
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+{
+	internal struct PskIdentity : IEquatable<PskIdentity>
+	{
+		#region Constants
+
+		public const int MaxLength = 65535;
+		public const int MinLength = 1;
+
+		#endregion Constants
+
+		private bool _entrySet;
+		private TwoWayPath<byte> _identity;
+		private uint _obfuscatedTicketAge;
+
+		#region Constructors
+
+		public PskIdentity(TwoWayPath<byte> identity, uint obfuscatedTicketAge)
+			: this()
+		{
+			// The upper bound matches the two-byte length prefix, so any accepted value is written
+			// with an exact length.
+			if (identity.IsNull || identity.UsedCount > MaxLength || identity.UsedCount < MinLength)
+			{
+				throw new ArgumentException(nameof(identity));
+			}
+			_identity = identity;
+			_obfuscatedTicketAge = obfuscatedTicketAge;
+			_entrySet = true;
+		}
+
+		#endregion Constructors
+
+		#region Properties
+
+		public bool IsSet => _entrySet;
+
+		public TwoWayPath<byte> Identity => _identity;
+
+		public uint ObfuscatedTicketAge => _obfuscatedTicketAge;
+
+		#endregion Properties
+
+		#region Equality members
+
+		public bool Equals(PskIdentity other)
+		{
+			return Identity.Equals(other.Identity) && ObfuscatedTicketAge == other.ObfuscatedTicketAge;
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is PskIdentity && Equals((PskIdentity)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			// The uint is cast to int for the XOR. In the default unchecked context, large values
+			// wrap to negative rather than throw.
+			return Identity.GetHashCode() * 397 ^ (int)ObfuscatedTicketAge;
+		}
+
+		#endregion
+
+		public int GetSerializedLength()
+		{
+			EnsureSet();
+			// Example: a 10-byte identity gives 2 + 10 + 4 = 16 bytes.
+			return 2 + _identity.UsedCount + 4;
+		}
+
+		public static PskIdentity Deserialize(BigEndianDataReader bigEndianDataReader)
+		{
+			if (bigEndianDataReader == null)
+			{
+				throw new ArgumentNullException(nameof(bigEndianDataReader));
+			}
+			ushort identityLength = bigEndianDataReader.ReadUInt16();
+			TwoWayPath<byte> identity = bigEndianDataReader.ReadBytes(identityLength);
+			uint obfuscatedTicketAge = bigEndianDataReader.ReadUInt32();
+			return new PskIdentity(identity, obfuscatedTicketAge);
+		}
+
+		public void Serialize(BigEndianDataWriter stream)
+		{
+			if (stream == null)
+			{
+				throw new ArgumentNullException(nameof(stream));
+			}
+			EnsureSet();
+			stream.Write((ushort)_identity.UsedCount);
+			buffercopy.ByteCopy(stream, _identity);
+			// Written as four bytes after the identity, matching the ReadUInt32 in Deserialize.
+			stream.Write(_obfuscatedTicketAge);
+		}
+
+		private void EnsureSet()
+		{
+			if (!IsSet)
+			{
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<PskIdentity>();
+			}
+		}
+
+		public static Func<BigEndianDataReader, PskIdentity> Deserializer = Deserialize;
+	}
+}

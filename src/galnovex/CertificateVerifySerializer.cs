@@ -1,0 +1,13 @@
+namespace galnovex
+{
+	internal class CertificateVerifySerializer : mhjfo<wckqj>
+	{
+		protected override void mufvw(ddacc writer, wckqj message)
+		{
+			// Writes the mirror image of CertificateVerifyDeserializer.
+			writer.qisrb((ushort)message.mmflm);
+			writer.qisrb((ushort)message.xsxtp.qbpqu);
+			nabgr.zdcua(writer, message.xsxtp);
+		}
+	}
+}

@@ -1,0 +1,89 @@
+/*
+ * Holds a fixed-capacity ring of bytes that one caller can fill with Write while another drains it
+ * with Read. Both calls run under the same private lock. The ring's state is the index of the
+ * oldest byte and the number of bytes stored. Writes fail outright when they do not fit, while
+ * reads return whatever is available, up to the requested length.
+ */
+using System;
+
+namespace galnovex {
+    internal class CircularBuffer
+    {
+        private readonly byte[]
+        buffer;
+        private int
+        start;
+        private int
+        count;
+
+        public int Capacity { get { return buffer.Length; }}
+
+        public int FreeSpace { get { return buffer.Length - count; }}
+
+        public int Count { get { return count; }}
+        private readonly object
+syncRoot=new object();
+        public CircularBuffer(int capacity) {
+            buffer = new byte[capacity];
+        }
+
+        public void Write(byte[] data, int offset, int length) {
+            lock (syncRoot) {
+                if (length > FreeSpace)
+                    throw new InvalidOperationException ("Not enough space in the buffer.");
+
+                // The first free slot follows the last stored byte, wrapping past the end: with
+                // capacity 8, start 6 and count 1, the write begins at index 7.
+                int
+                index = (start + count) % buffer.Length;
+
+                count += length;
+
+                int
+                spaceAtTheBufferEnd = buffer.Length - index;
+
+                if (length <= spaceAtTheBufferEnd) {
+                    Array.Copy (data, offset, buffer, index, length);
+                    return;
+                }
+
+                // Wrapped write: with capacity 8, index 6 and length 4, two bytes go to slots 6-7
+                // and the other two to slots 0-1.
+                Array.Copy (data, offset, buffer, index, spaceAtTheBufferEnd);
+                Array.Copy (data, offset + spaceAtTheBufferEnd, buffer, 0, length - spaceAtTheBufferEnd);
+            }
+        }
+
+        public int Read(byte[] data, int offset, int length) {
+            int amount;
+
+            lock (syncRoot) {
+                // Asking for more than is stored is not an error; the call just returns fewer
+                // bytes, and 0 when the buffer is empty.
+                length = Math.Min (length, count);
+
+                if (length == 0)
+                    return 0;
+
+                int
+                toCopy = buffer.Length - start;
+
+                if (length <= toCopy) {
+                    Array.Copy (buffer, start, data, offset, length);
+                    start = (start + length) % buffer.Length;
+                } else {
+                    Array.Copy (buffer, start, data, offset, toCopy);
+                    // Wrapped read: with capacity 8, start 6 and 4 stored bytes, slots 6-7 are
+                    // copied first, then 2 bytes from slot 0, and start becomes 2.
+                    start = length - toCopy;
+                    Array.Copy (buffer, 0, data, offset + toCopy, start);
+                }
+
+                count -= length;
+                amount = length;
+            }
+
+            return amount;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace galnovex
+{
+	internal class EndOfEarlyDataDeserializer : pqxus<doegy>
+	{
+		public EndOfEarlyDataDeserializer(pidtv parent, mdwyw helper)
+			: base(parent, helper)
+		{
+		}
+
+		/// <summary>
+		/// The message has no body, so nothing is read.
+		/// </summary>
+		protected override doegy mupqu(teddo reader, dqgwr context)
+		{
+			return new doegy(context);
+		}
+	}
+}

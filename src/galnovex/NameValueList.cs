@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace galnovex
+{
+	/// <summary>
+	/// Name value collection.
+	/// </summary>
+	internal class NameValueList : List<KeyValuePair<string, string>>
+	{
+	}
+}

@@ -1,0 +1,276 @@
+/*
+ * A value type that holds nothing, exactly one item, or an array of items, and lets callers
+ * enumerate, index and compare them the same way in every case. The non-generic OneItemOrArray
+ * supplies factory methods. Implicit conversions from an item, an array or a twqcv<T0> view build
+ * values, and the explicit ones read the stored fields back. The kind field decides which of items
+ * and oneItem is meaningful, and Count, the indexer, Equals and the nested Enumerator all branch
+ * on it.
+ */
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using Rebex;
+using bqkmp.pegem;
+using galnovex.pnyjs;
+using galnovex.oabgg;
+using jehrb.bvvhs;
+using quvdb.qwiwq;
+using jehrb.jsxii;
+using galnovex.dqdwy;
+
+namespace galnovex
+{
+    internal struct OneItemOrArray
+    {
+        public static OneItemOrArray<T> FromItem<T>(T item)
+        {
+            return new OneItemOrArray<T>(item);
+        }
+
+        public static OneItemOrArray<T> FromArray<T>(T[] items)
+        {
+            return new OneItemOrArray<T>(items);
+        }
+
+        /// <summary>
+        /// Returns the default struct, so no item or array is stored and kind keeps its default
+        /// value.
+        /// </summary>
+        public static OneItemOrArray<T> Empty<T>()
+        {
+            return default(OneItemOrArray<T>);
+        }
+    }
+
+    internal struct OneItemOrArray<T0> : System.IEquatable<OneItemOrArray<T0>>, System.Collections.Generic.IEnumerable<T0>, System.Collections.IEnumerable
+    {
+        [twiit]
+        private T0[] items;
+        [twiit]
+        private T0 oneItem;
+        [twiit]
+        private uwjvh kind;
+
+        public OneItemOrArray(T0 item)
+        {
+            // Clearing the whole struct first gives every field a value before the constructor
+            // returns, as a struct constructor must, and leaves the unused field at its default.
+            this = default(OneItemOrArray<T0>);
+            oneItem = item;
+            kind = uwjvh.nbqol;
+        }
+
+        public OneItemOrArray(T0[] items)
+        {
+            this = default(OneItemOrArray<T0>);
+            this.items = items;
+            kind = uwjvh.wpinq;
+        }
+
+        public bool IsOneItem
+        {
+            get { return kind == uwjvh.nbqol; }
+        }
+
+        public bool IsArray
+        {
+            get { return kind == uwjvh.wpinq; }
+        }
+
+        public bool IsEmpty
+        {
+            // A zero-length array counts as empty too, so FromArray(new int[0]) is empty even
+            // though IsArray is true.
+            get { return kind == uwjvh.sqoru || Count == 0; }
+        }
+
+        public T0 OneItem
+        {
+            get { return oneItem; }
+        }
+
+        public T0[] Items
+        {
+            get { return items; }
+        }
+
+        public int Count
+        {
+            get
+            {
+                switch (kind)
+                {
+                    case uwjvh.sqoru:
+                        return 0;
+                    case uwjvh.nbqol:
+                        return 1;
+                    case uwjvh.wpinq:
+                        return items.Length;
+                    default:
+                        // Reached only if kind holds a value other than the three handled here.
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+        }
+
+        public twqcv<T0> ItemsView
+        {
+            get { return new twqcv<T0>(Items); }
+        }
+
+        public T0 this[int index]
+        {
+            get
+            {
+                // Empty is checked first, so any index on an empty value throws. For an array, an
+                // out-of-range index throws from the array access itself. For example,
+                // FromItem("a")[0] is "a" and FromItem("a")[1] throws.
+                if (IsEmpty)
+                {
+                    throw new System.IndexOutOfRangeException("index");
+                }
+                if (IsOneItem)
+                {
+                    if (index != 0)
+                    {
+                        throw new System.IndexOutOfRangeException("index");
+                    }
+                    return oneItem;
+                }
+                return items[index];
+            }
+        }
+
+        public static implicit operator OneItemOrArray<T0>(T0 oneItem) => new OneItemOrArray<T0>(oneItem);
+
+        public static implicit operator OneItemOrArray<T0>(T0[] items)
+        {
+            // A null array becomes the empty value rather than an array kind, so this conversion
+            // never yields a value whose Count would read the Length of a null array.
+            if (items == null)
+            {
+                return OneItemOrArray.Empty<T0>();
+            }
+            return new OneItemOrArray<T0>(items);
+        }
+
+        public static implicit operator OneItemOrArray<T0>(twqcv<T0> itemsView) => new OneItemOrArray<T0>(itemsView.ladlc());
+
+        /// <summary>
+        /// Reads the stored field without checking kind. Converting an array value therefore gives
+        /// default(T0), and the array conversion below gives null for a one-item value.
+        /// </summary>
+        public static explicit operator T0(OneItemOrArray<T0> oneItemOrArray) => oneItemOrArray.OneItem;
+
+        public static explicit operator T0[](OneItemOrArray<T0> oneItemOrArray) => oneItemOrArray.Items;
+
+        public static explicit operator twqcv<T0>(OneItemOrArray<T0> oneItemOrArray) => (twqcv<T0>)oneItemOrArray.Items;
+
+        public bool Equals(OneItemOrArray<T0> other)
+        {
+            // Any two empty values are equal whatever their kind, so Empty and a zero-length array
+            // compare equal. Otherwise arrays are compared by reference, not by content, along
+            // with the single item and the kind.
+            if (IsEmpty && other.IsEmpty)
+            {
+                return true;
+            }
+            return System.Object.Equals(items, other.items) && System.Collections.Generic.EqualityComparer<T0>.Default.Equals(oneItem, other.oneItem) && kind == other.kind;
+        }
+
+        /// <summary>
+        /// Returning the struct enumerator lets foreach over this type avoid boxing; the interface
+        /// versions below box it.
+        /// </summary>
+        public OneItemOrArray<T0>.Enumerator GetEnumerator() => new OneItemOrArray<T0>.Enumerator(this);
+
+        System.Collections.Generic.IEnumerator<T0> System.Collections.Generic.IEnumerable<T0>.GetEnumerator() => GetEnumerator();
+
+        public override bool Equals(object obj)
+        {
+            if (obj == null)
+            {
+                return false;
+            }
+            return obj is OneItemOrArray<T0> && Equals((OneItemOrArray<T0>)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            // Empty values hash to 0, matching Equals, which treats all empty values as equal.
+            if (IsEmpty)
+            {
+                return 0;
+            }
+            return ((items != null ? items.GetHashCode() : 0) * 397 ^ System.Collections.Generic.EqualityComparer<T0>.Default.GetHashCode(oneItem)) * 397 ^ (byte)kind;
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public struct Enumerator : System.Collections.Generic.IEnumerator<T0>, System.IDisposable, System.Collections.IEnumerator
+        {
+            [twiit]
+            private OneItemOrArray<T0> source;
+            [twiit]
+            private twqcv<T0>.czoeb arrayEnumerator;
+            [twiit]
+            private bool finished;
+
+            public Enumerator(OneItemOrArray<T0> source)
+            {
+                this.source = source;
+                // Only an array value needs an inner enumerator, taken from the ItemsView wrapper.
+                // finished starts true for an empty value, so MoveNext returns false at once.
+                arrayEnumerator = source.IsArray ? source.ItemsView.innkr() : default(twqcv<T0>.czoeb);
+                finished = source.IsEmpty;
+            }
+
+            public void Dispose()
+            {
+                arrayEnumerator.Dispose();
+            }
+
+            public bool MoveNext()
+            {
+                if (finished)
+                {
+                    return false;
+                }
+                // A single item is reported once: the first call returns true and marks the
+                // enumeration finished.
+                if (source.IsOneItem)
+                {
+                    finished = true;
+                    return true;
+                }
+                bool moved = arrayEnumerator.MoveNext();
+                finished = !moved;
+                return moved;
+            }
+
+            public void Reset()
+            {
+                // Reset is not supported, so a new Enumerator must be created to enumerate again.
+                throw new System.InvalidOperationException();
+            }
+
+            public T0 Current
+            {
+                get
+                {
+                    if (source.IsEmpty)
+                    {
+                        throw new System.InvalidOperationException();
+                    }
+                    if (!source.IsOneItem)
+                    {
+                        return arrayEnumerator.Current;
+                    }
+                    return source.OneItem;
+                }
+            }
+
+            object System.Collections.IEnumerator.Current => Current;
+        }
+    }
+}

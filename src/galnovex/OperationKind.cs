@@ -1,0 +1,30 @@
+namespace galnovex
+{
+    /// <summary>
+    /// Twenty operation kinds, numbered from zero in declaration order; inserting or reordering
+    /// members shifts every later value.
+    /// </summary>
+    enum OperationKind
+    {
+        Kind0,
+        Kind1,
+        Kind2,
+        Kind3,
+        Kind4,
+        Kind5,
+        Kind6,
+        Kind7,
+        Kind8,
+        Kind9,
+        Kind10,
+        Kind11,
+        Kind12,
+        Kind13,
+        Kind14,
+        Kind15,
+        Kind16,
+        Kind17,
+        Kind18,
+        Kind19,
+    }
+}

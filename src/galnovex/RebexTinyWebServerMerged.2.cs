@@ -1,0 +1,1404 @@
+namespace galnovex
+{
+    /// <summary>
+    /// The two writes share a level and two strings. pmgzg additionally takes a byte array with two
+    /// ints, apparently an offset and a count into it.
+    /// </summary>
+    interface lmfev
+    {
+        Rebex.LogLevel Level {get;}
+
+        void okazy(Rebex.LogLevel p0, string p1, string p2);
+
+        void pmgzg(Rebex.LogLevel p0, string p1, string p2, byte[] p3, int p4, int p5);
+    }
+
+    interface locra : qjoce, System.IDisposable
+    {
+        int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
+
+        void mcufy(bnmqy p0);
+    }
+
+    /// <summary>
+    /// Offers both a synchronous and a task-returning way to pass in a T0. It also offers a
+    /// cancellable way to take one out, and vuznh returns an array.
+    /// </summary>
+    interface lohad<T0> : System.IDisposable
+    {
+        void edzbt(T0 p0);
+
+        System.Threading.Tasks.Task bdaqe(T0 p0);
+
+        System.Threading.Tasks.Task<T0> kqphz(System.Threading.CancellationToken p0);
+
+        T0[] vuznh();
+    }
+
+    /// <summary>
+    /// There is no zero member, so default(lpkhk) is 0, which matches none of the names.
+    /// </summary>
+    enum lpkhk : int
+    {
+        kpfjj = 1,
+        dqzqj = 2,
+        epgfo = 3,
+    }
+
+    /// <summary>
+    /// The value is a cast from a plain integer. It is a const, so it is copied into every use site
+    /// at compile time.
+    /// </summary>
+    static class lzubb
+    {
+        public const Rebex.Security.Cryptography.SymmetricKeyAlgorithmId ejbyq = ((Rebex.Security.Cryptography.SymmetricKeyAlgorithmId)7);
+    }
+
+    /// <summary>
+    /// Several members share a value, such as bdftl, zulhy and msjkz at 30, and gtjos, jdznj, nxntx
+    /// and zikjx at 60. These are aliases of one value. A switch cannot have case labels for two
+    /// aliases, and ToString or Enum.GetName may return any of the aliased names. The underlying
+    /// type is byte, so new values must stay within 0 to 255.
+    /// </summary>
+    enum mcsuk : byte
+    {
+        dsvdf = 1,
+        vfypc = 2,
+        quagi = 3,
+        heymb = 4,
+        nnsvx = 5,
+        infge = 6,
+        nukif = 7,
+        zbpfp = 20,
+        svdhl = 21,
+        /// <summary>
+        /// Equal to zulhy and msjkz. Comparisons cannot tell these three apart.
+        /// </summary>
+        bdftl = 30,
+        vgaea = 31,
+        zulhy = 30,
+        nrcau = 31,
+        ddoub = 32,
+        ytbzi = 33,
+        evwhu = 34,
+        msjkz = 30,
+        pkupu = 31,
+        hahrk = 50,
+        qejqz = 51,
+        vtztd = 52,
+        cxpbn = 53,
+        gtjos = 60,
+        /// <summary>
+        /// jdznj, nxntx and zikjx hold the same value as gtjos. rzljx and vcseg are both 61.
+        /// </summary>
+        jdznj = 60,
+        nxntx = 60,
+        rzljx = 61,
+        zikjx = 60,
+        vcseg = 61,
+        hnouj = 63,
+        xoddm = 64,
+        kxpyu = 65,
+        xswsn = 66,
+        kluvy = 80,
+        mlpjh = 81,
+        ynpdg = 82,
+        tpivb = 90,
+        ithhy = 91,
+        sdfbq = 92,
+        beyrx = 93,
+        pakrz = 94,
+        tvtoi = 95,
+        ufklg = 96,
+        lmmug = 97,
+        ejunu = 98,
+        mxwfa = 99,
+        vkevf = 100,
+    }
+
+    /// <summary>
+    /// hetgj (0) is the default. The other values are sparse, so a byte cast into this type may not
+    /// match any name.
+    /// </summary>
+    enum mdqmh : byte
+    {
+        hetgj = 0,
+        rcarf = 10,
+        xvbjm = 20,
+        vrsrf = 21,
+        uzwao = 22,
+        vbplu = 30,
+        wjczb = 40,
+        jocgl = 41,
+        wzdxw = 42,
+        yyoyd = 43,
+        erdmu = 44,
+        owjtq = 45,
+        hvmfd = 46,
+        jaeaq = 47,
+        lrcrj = 48,
+        vpomi = 49,
+        gcsto = 50,
+        pslap = 51,
+        mumbh = 60,
+        zsqqm = 70,
+        bqezn = 71,
+        uempx = 80,
+        oomcj = 90,
+        cyyoc = 100,
+    }
+
+    interface mdwyw : System.IDisposable
+    {
+        void erwrq(teddo p0);
+
+        teddo skiba(twqcv<byte> p0);
+    }
+
+    interface mfdjm
+    {
+        byte[] nwung();
+
+        void lfrzt(System.IO.Stream p0);
+
+        byte ahyjd(long p0);
+
+        long ijpuw {get;}
+    }
+
+    /// <summary>
+    /// The members are grouped in pairs by argument: success with no value, success with a T0, a
+    /// set of exceptions, and a single exception. Each pair has a bool-returning form and a void
+    /// form, all targeting the given TaskCompletionSource.
+    /// </summary>
+    interface mhcoz<T0>
+    {
+        bool mvfvx(System.Threading.Tasks.TaskCompletionSource<T0> p0);
+
+        void bbnsw(System.Threading.Tasks.TaskCompletionSource<T0> p0);
+
+        bool danpv(T0 p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+
+        void qibcn(T0 p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+
+        bool evjsh(System.Collections.Generic.IEnumerable<System.Exception> p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+
+        bool kcvpc(System.Exception p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+
+        void mudow(System.Collections.Generic.IEnumerable<System.Exception> p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+
+        void nejfy(System.Exception p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
+    }
+
+    /// <summary>
+    /// Members are not declared in value order. bkhch (-1) and trcrc (0) are followed by 9 to 15
+    /// and then 1 to 8. Together they cover -1 through 15 with no gaps. Code relying on declaration
+    /// order, such as Enum.GetValues, sees values sorted as unsigned integers, so bkhch comes last.
+    /// </summary>
+    enum msxzs : int
+    {
+        bkhch = -1,
+        trcrc = 0,
+        linda = 9,
+        gkrgc = 10,
+        bfjnu = 11,
+        hduny = 12,
+        lxeuw = 13,
+        eaqaj = 14,
+        bjjid = 15,
+        gbvug = 1,
+        fovdc = 2,
+        zsbcw = 3,
+        lwxsd = 4,
+        tvzjs = 5,
+        dziag = 6,
+        panfz = 7,
+        ozaaj = 8,
+    }
+
+    enum mvaww : int
+    {
+        nfaqw = 0,
+        rqqst = 1,
+        ngaii = 2,
+        zgpoe = 3,
+    }
+
+    enum mvlkq : byte
+    {
+        fpfyi = 0,
+        advvd = 1,
+    }
+
+    /// <summary>
+    /// hbdci is -1. default(mwxye) is 0, which is not a named member.
+    /// </summary>
+    enum mwxye : int
+    {
+        hbdci = -1,
+        pnqjf = 1,
+        tihes = 2,
+    }
+
+    enum nalwt : byte
+    {
+        jpcsq = 0,
+        qdyhb = 1,
+        mhgbe = 2,
+    }
+
+    interface ncszt : hqhmq, System.IDisposable
+    {
+        twqcv<Rebex.Security.Certificates.DistinguishedName> lxhvh(cqquw p0);
+    }
+
+    /// <summary>
+    /// 3 and 5 are skipped. A cast integer in those gaps is not a defined member.
+    /// </summary>
+    enum ndtpd : int
+    {
+        qsoop = 0,
+        cvfny = 1,
+        chwzv = 2,
+        qhmwb = 4,
+        dzrib = 6,
+        prslu = 7,
+    }
+
+    struct ngrfj
+    {
+        public string ehwgm;
+        public byte[] isgja;
+        public byte[] dgcsc;
+        public byte[] poqie;
+    }
+
+    interface nlhgh
+    {
+        bool ckdsg(zfcqq p0, zfcqq p1, zutnx p2);
+
+        bool legny(jsmof p0, jsmof p1, zutnx p2);
+
+        bool xlpug(jsmof p0, jsmof p1, ekxze p2);
+    }
+
+    /// <summary>
+    /// This combines plain socket calls with TLS state such as the session, cipher, certificate
+    /// chains and parameters on one object, so callers can use it wherever they would use a socket.
+    /// </summary>
+    interface nrtyp : ouswc, System.IDisposable, kxhcr
+    {
+        System.Net.Sockets.Socket cmyaw {get;}
+
+        int Timeout {get; set;}
+
+        int uaifb {get; set;}
+
+        int amceg {get; set;}
+
+        System.Net.EndPoint RemoteEndPoint {get;}
+
+        System.Net.EndPoint LocalEndPoint {get;}
+
+        Rebex.Net.SocketInformation Information {get;}
+
+        bool Connected {get;}
+
+        int Available {get;}
+
+        string uxswn {get;}
+
+        Rebex.Net.TlsSession jedyb {get;}
+
+        Rebex.Net.TlsCipher dtujg {get;}
+
+        byte[] xzoxv();
+
+        string pqdov {get;}
+
+        enxxq<Rebex.Net.TlsVersion> eixil();
+
+        Rebex.Security.Certificates.CertificateChain rkphk {get;}
+
+        Rebex.Security.Certificates.CertificateChain fcczv {get;}
+
+        bool wprks {get;}
+
+        Rebex.Net.TlsConnectionEnd mlypv {get;}
+
+        Rebex.Net.TlsCompressionMethod tnobs {get;}
+
+        Rebex.Net.TlsParameters ogazm {get; set;}
+
+        Rebex.ILogWriter uzabu {get; set;}
+
+        Rebex.Net.SocketState GetConnectionState();
+
+        bool Poll(int microSeconds, Rebex.Net.SocketSelectMode mode);
+
+        int lnwxk(byte[] p0);
+
+        int vvlqh(byte[] p0, System.Net.Sockets.SocketFlags p1);
+
+        int ydnaf(byte[] p0, int p1, System.Net.Sockets.SocketFlags p2);
+
+        int Send(byte[] buffer, int offset, int size);
+
+        int mmclh(System.ArraySegment<byte> p0);
+
+        int gobql(byte[] p0);
+
+        int zkeva(byte[] p0, System.Net.Sockets.SocketFlags p1);
+
+        int nqkjn(byte[] p0, int p1, System.Net.Sockets.SocketFlags p2);
+
+        int Receive(byte[] buffer, int offset, int size);
+
+        int epgok(System.ArraySegment<byte> p0);
+
+        void bhxnr();
+
+        void xqyxi();
+
+        void fszuu();
+
+        void Connect(System.Net.EndPoint remoteEP);
+
+        void Connect(string serverName, int serverPort);
+
+        System.IAsyncResult BeginConnect(System.Net.EndPoint remoteEP, System.AsyncCallback callback, object state);
+
+        System.IAsyncResult BeginConnect(string serverName, int serverPort, System.AsyncCallback callback, object state);
+
+        void EndConnect(System.IAsyncResult asyncResult);
+
+        int Send(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags);
+
+        System.IAsyncResult BeginSend(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags, System.AsyncCallback callback, object state);
+
+        int EndSend(System.IAsyncResult asyncResult);
+
+        int Receive(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags);
+
+        System.IAsyncResult BeginReceive(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags, System.AsyncCallback callback, object state);
+
+        int EndReceive(System.IAsyncResult asyncResult);
+
+        System.IAsyncResult bzgpb(System.AsyncCallback p0, object p1);
+
+        void lpbsk(System.IAsyncResult p0);
+
+        void Shutdown(System.Net.Sockets.SocketShutdown how);
+
+        void Close();
+
+        string ajmwa {get; set;}
+    }
+
+    interface ntscc : wrzyh, System.IDisposable
+    {
+        dcyge joxur(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
+
+        dcyge xgvaj(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
+
+        yguvg zafjy(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
+
+        yguvg fvneb(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
+    }
+
+    /// <summary>
+    /// The values are not contiguous: 3 to 10 and 17 to 19 are unnamed. A cast from an untrusted
+    /// byte can produce an undefined member, which Enum.IsDefined would reject.
+    /// </summary>
+    enum nuqfi : byte
+    {
+        hunrz = 0,
+        cydwq = 1,
+        wifmm = 2,
+        mhtia = 11,
+        zkqlr = 12,
+        rpcaw = 13,
+        lilxh = 14,
+        kainb = 15,
+        grnxj = 16,
+        qwejh = 20,
+    }
+
+    /// <summary>
+    /// These are compile-time constants and are inlined into callers. Changing them needs all
+    /// dependent code rebuilt.
+    /// </summary>
+    static class nvizv
+    {
+        internal const int ylgmo = 15;
+        internal const int ldyhu = 16;
+    }
+
+    interface nvtqt : kxhcr
+    {
+        dxkoj gwtdu(kgcaa p0, int p1, lmfev p2, wjzls p3);
+    }
+
+    interface nyrvn : zalon
+    {
+        wtyes dojpt();
+    }
+
+    enum ofsrs : int
+    {
+        tvlby = 0,
+        prfpy = 1,
+        jcemq = 2,
+        pozxa = 3,
+    }
+
+    interface oinur : kxhcr, System.IDisposable
+    {
+        System.Threading.Tasks.Task gzghf {get;}
+
+        System.Threading.Tasks.Task<zfcqq> tgnbj();
+
+        System.Threading.Tasks.Task<enxxq<Rebex.Net.TlsVersion>> qkcio(efvwe p0);
+
+        System.Threading.Tasks.Task fqwiz(enxxq<fvbxk> p0, evwxl p1);
+
+        System.Threading.Tasks.Task dgctw();
+    }
+
+    enum oirzl : int
+    {
+        elpjz = 23,
+        riwuj = 24,
+        hbinz = 25,
+        ewnwq = 26,
+        oglcn = 27,
+        ccwtr = 28,
+        mocll = 29,
+    }
+
+    enum ojiww : int
+    {
+        ifyfd = 0,
+        amydp = 1,
+        grqjq = 2,
+    }
+
+    interface okbzb : hlafn, System.IDisposable
+    {
+        void oqtno(byte[] p0, int p1, int p2);
+    }
+
+    interface oqpby : System.IDisposable
+    {
+        int xqbca(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
+    }
+
+    enum oumhv : int
+    {
+        rzqts = 0,
+        ryhbn = 1,
+        bgznu = 2,
+    }
+
+    interface ouswc
+    {
+        Rebex.Security.Authentication.ChannelBinding cvptj(seoot p0);
+
+        bool crhvw(seoot p0);
+
+        Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
+
+        bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
+    }
+
+    /// <summary>
+    /// dtrwl (0) is the default for an unset value. The other members are non-zero and not declared
+    /// in value order.
+    /// </summary>
+    enum owfjk : ushort
+    {
+        dtrwl = 0,
+        ouplb = 1025,
+        jafmj = 1281,
+        jrogc = 1537,
+        icwqg = 1027,
+        tdzke = 1283,
+        nbmxr = 1539,
+        qhqyw = 2055,
+        vqejs = 2056,
+        qddti = 513,
+        qhxnc = 515,
+        clqpj = 514,
+    }
+
+    enum owgqv : int
+    {
+        lqipp = 0,
+        gsdiw = 1,
+    }
+
+    interface owhmv
+    {
+        void mukxj(impwc p0, bool p1, int p2);
+
+        owhmv tbfyx(impwc p0, bool p1, int p2);
+
+        void izzcn(byte[] p0, int p1, int p2);
+
+        void bcyuv();
+
+        void bbgut(gqxtn p0);
+    }
+
+    enum oyvlf : int
+    {
+        lvazs = 1,
+        zumrc = 2,
+        sijzp = 3,
+        rwxks = 4,
+        pwkiu = 5,
+        auayq = 6,
+        nmfvo = 7,
+        kvuvq = 8,
+        chtcb = 9,
+        aifbz = 10,
+        oqwyo = 11,
+        lhyst = 12,
+        lxzyw = 13,
+        zgqxy = 14,
+        jjchs = 15,
+        fkgyn = 16,
+        fburq = 17,
+        pvwuk = 18,
+        lnkel = 19,
+        tayro = 20,
+        oochw = 21,
+        gxshi = 22,
+        xmacl = 23,
+        rhmou = 24,
+        pihec = 25,
+        aotho = 26,
+        tuomz = 27,
+    }
+
+    interface pdxpu
+    {
+        sippy faxgz();
+
+        sippy kstdc(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
+
+        sippy iycja(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
+    }
+
+    /// <summary>
+    /// The bool result and the session id let a handler decide per error. The log is supplied so
+    /// the handler can write to it.
+    /// </summary>
+    delegate bool pkwqw(lmfev log, int sessionObjectId, System.Exception error);
+
+    interface pmtqv : cdokd, System.IDisposable
+    {
+        zqoqt bjlps(onnoh p0, vnjnr p1);
+
+        zqoqt trsdo(onnoh p0, vnjnr p1, hxnvj p2);
+
+        rhmoy<zqoqt> cxzhv(twqcv<byte> p0);
+
+        rhmoy<zqoqt> hoyuk(twqcv<byte> p0);
+    }
+
+    enum pnuog : int
+    {
+        gomka = 0,
+        dshof = 1,
+        vxkew = 2,
+    }
+
+    interface prtjh : System.IDisposable
+    {
+        adims hypej {get;}
+
+        Rebex.Security.Cryptography.HashingAlgorithmId iqnru {get;}
+
+        koluc crgkf {get;}
+
+        void lhzkw(twqcv<byte> p0);
+
+        adims yptmb {get;}
+
+        prtjh ihxor();
+    }
+
+    /// <summary>
+    /// Every field sits at offset 0, so all three hold the same array reference seen with a
+    /// different element type. The runtime does not rescale Length for the view, so it always
+    /// reports the count of the array as it was created. For example, a 16-element byte array read
+    /// through lhnmb still reports Length 16, not 2. Indexing must be bounded by that reinterpreted
+    /// size.
+    /// </summary>
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit)]
+    struct pznsp
+    {
+        [System.Runtime.InteropServices.FieldOffset(0)]
+        public byte[] ajoac;
+
+        [System.Runtime.InteropServices.FieldOffset(0)]
+        public ulong[] lhnmb;
+
+        [System.Runtime.InteropServices.FieldOffset(0)]
+        public uint[] jhknl;
+    }
+
+    interface qdlez : System.IDisposable
+    {
+        void ksgck(Rebex.Net.SshAuthenticationAgentType p0, int p1);
+
+        void gtbei();
+
+        int ydeim(twqcv<byte> p0);
+
+        int auypb(twqcv<byte> p0);
+    }
+
+    interface qfapi : wrzyh, System.IDisposable
+    {
+        tdwls yomsw(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
+
+        tdwls txxfm(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
+
+        qphye psoaf(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
+
+        qphye catmu(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
+    }
+
+    interface qhwtt
+    {
+        bool boqqh(beyft p0);
+
+        byte[] ldzlz(byte[] p0, beyft p1);
+
+        bool vxril(byte[] p0, byte[] p1, beyft p2);
+    }
+
+    interface qinkx : kgcaa, aqdlw, pksan, System.IDisposable, kxhcr, dycni, ydjqt
+    {
+        System.Threading.Tasks.Task xgjov(fvbxk p0);
+
+        System.Threading.Tasks.Task zsybx(xtaeb p0);
+
+        System.Threading.Tasks.Task teefs(uctsf p0);
+
+        System.Threading.Tasks.Task<int> uclmn(ckebz p0, rhmoy<vnjnr> p1, rhmoy<vnjnr> p2);
+
+        System.Threading.Tasks.Task<int> jlniv(ckebz p0, rhmoy<vnjnr> p1, rhmoy<vnjnr> p2, bool p3);
+
+        System.Threading.Tasks.Task<evwxl> gztlf();
+
+        System.Threading.Tasks.Task jhjfy(rhmoy<vnjnr> p0);
+    }
+
+    interface qjoce : System.IDisposable
+    {
+        hfpud anjrl {get;}
+
+        ddacc azznp();
+
+        twqcv<byte> lyzqb {get;}
+
+        twqcv<byte> guimo {get;}
+    }
+
+    enum qltvh : int
+    {
+        drrtx = 0,
+        kuaom = 1,
+        heitg = 2,
+        eaokf = 3,
+    }
+
+    /// <summary>
+    /// Receives the remote endpoint and a cancellation token. Implementations are expected to
+    /// honour the token.
+    /// </summary>
+    delegate ltpww quagu(System.Net.EndPoint remoteEndPoint, System.Threading.CancellationToken ct);
+
+    interface qukkg
+    {
+        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo szmed(byte[] p0);
+
+        byte[] wcuao(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
+    }
+
+    delegate T1 rbuys<T0, T1>(T0 ta1);
+
+    interface rcpya : zpfbe, System.Collections.Generic.IEnumerable<zpfbe>, System.Collections.IEnumerable
+    {
+        zpfbe kwcti {get;}
+
+        zpfbe mdqlc();
+
+        atftq mjudh();
+
+        atftq isoha();
+    }
+
+    delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
+
+    interface rhcdq
+    {
+        bool pnaqo {get;}
+
+        void wuipt(Rebex.Net.SslCertificateValidationEventArgs p0);
+
+        Rebex.Net.SslSettings drgsf {get;}
+    }
+
+    delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
+
+    /// <summary>
+    /// 1 is unnamed, so casting 1 gives a value that matches no member.
+    /// </summary>
+    enum rqdac : int
+    {
+        tcwly = 0,
+        jozeb = 2,
+        hwdgb = 3,
+    }
+
+    enum rsbdu : byte
+    {
+        xfvhj = 1,
+        jzpdc = 2,
+        teefo = 3,
+    }
+
+    enum rumdf : int
+    {
+        bgbij = 1,
+        szcgm = 2,
+    }
+
+    interface rvwbu : bnmqy
+    {
+        ulong htovh();
+    }
+
+    interface rxrwc : System.IDisposable
+    {
+        ymzwh gtbpd(xlwwu p0);
+
+        bool jylxk(xlwwu p0, twqcv<byte> p1);
+    }
+
+    enum scpah : int
+    {
+        sekip = 0,
+        jyrzc = 1,
+        rqppc = 2,
+    }
+
+    interface sfjee
+    {
+        System.Security.Cryptography.CspParameters sptol();
+
+        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo bogqm();
+
+        Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo keyow(bool p0);
+    }
+
+    interface shwau
+    {
+        void heofh(byte[] p0, Rebex.Net.TlsSession p1);
+
+        Rebex.Net.TlsSession crrgf(byte[] p0);
+    }
+
+    interface sippy
+    {
+        string gjjkq {get;}
+
+        Rebex.Security.Cryptography.AsymmetricKeyAlgorithmId rttby {get;}
+
+        int KeySize {get;}
+    }
+
+    enum sirqw : int
+    {
+        rdutm = 0,
+        tsifx = 1,
+        qvxby = 2,
+        bzuox = 3,
+        iixjl = 4,
+        dwjbu = 5,
+    }
+
+    interface sjnkk : System.IDisposable
+    {
+        cgpyr ntcga(xlwwu p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
+
+        bool ypcwn(xlwwu p0);
+    }
+
+    /// <summary>
+    /// This is a minimal stream surface for timeout, receive, send and close. The Receive and Send
+    /// counts use the usual offset and count convention.
+    /// </summary>
+    interface smfqn
+    {
+        int Timeout {get; set;}
+
+        bool xlxfq(int p0);
+
+        int Receive(byte[] buffer, int offset, int count);
+
+        int Send(byte[] buffer, int offset, int count);
+
+        void Close();
+    }
+
+    /// <summary>
+    /// jmokt is 1 + 2 + 4 + 32 + 512 + 1024 = 1575, the union of every other flag. Adding a flag
+    /// here leaves jmokt unchanged unless it is updated too.
+    /// </summary>
+    [System.Flags]
+    enum squvx : int
+    {
+        dsljj = 1,
+        sgxxx = 2,
+        sfzcj = 4,
+        lzvzm = 32,
+        exlyv = 512,
+        boibh = 1024,
+        /// <summary>
+        /// Equals dsljj | sgxxx | sfzcj | lzvzm | exlyv | boibh.
+        /// </summary>
+        jmokt = 1575,
+    }
+
+    /// <summary>
+    /// hqgyn is 3, the same as tqgar | tfmag. HasFlag(hqgyn) is true only when both bits are set.
+    /// </summary>
+    [System.Flags]
+    enum srema : int
+    {
+        tqgar = 1,
+        tfmag = 2,
+        hqgyn = 3,
+    }
+
+    enum srmfy : int
+    {
+        vgupt = 0,
+        yhkpy = 1,
+        twsnj = 2,
+        drwpk = 3,
+    }
+
+    enum svpnj : int
+    {
+        ljfry = 0,
+        ujkzl = 1,
+        npzym = 2,
+    }
+
+    interface tdwls : vyven, qjoce, System.IDisposable
+    {
+        void zgore(ssftc p0);
+    }
+
+    interface teddo : System.IDisposable
+    {
+        int eyniv {get;}
+
+        int aqqzp {get; set;}
+
+        void mbtyp(int p0);
+
+        byte pdokr();
+
+        void rpxrz(byte[] p0, int p1, int p2);
+
+        byte[] lwyaf(int p0);
+
+        twqcv<byte> ftmwo(int p0);
+
+        byte[] floef();
+
+        bool avpgq();
+
+        long kcrfb();
+
+        ulong nbqnb();
+
+        int kraab();
+
+        uint upnce();
+
+        short ntxgb();
+
+        ushort iefhy();
+
+        byte[] kwvsu();
+
+        string lhekn();
+
+        string mgylp();
+
+        string[] fjsnf();
+
+        byte[] kipwq();
+
+        string puwej();
+
+        twqcv<byte> wncdr();
+
+        twqcv<byte> svdjs();
+
+        twqcv<byte> ftcwd(twqcv<byte> p0);
+    }
+
+    interface tfblb : vefmy
+    {
+        ulong jwxfp();
+    }
+
+    interface tiyya
+    {
+        buvtq<TMessage> wvjhw<TMessage>(twqcv<byte> p0) where TMessage : ekxze;
+
+        buvtq<ekxze> dymcc(twqcv<byte> p0);
+
+        buvtq<ekxze> wsfmk(twqcv<byte> p0, dqgwr p1);
+
+        buvtq<ekxze> rvpqy(teddo p0, dqgwr p1);
+
+        buvtq<TMessage> qwchi<TMessage>(teddo p0, dqgwr p1) where TMessage : ekxze;
+
+        buvtq<ekxze> qpejf(twqcv<byte> p0);
+
+        buvtq<ekxze> uqhfg(teddo p0);
+
+        ekxze cmuwc(teddo p0, dqgwr p1);
+    }
+
+    interface tjbis : System.IDisposable
+    {
+        twqcv<byte> aurlj(int p0);
+
+        uint ontuz();
+
+        uint vqfba(uint p0);
+    }
+
+    interface tkgch : System.IDisposable
+    {
+        int isfjj(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
+    }
+
+    interface tkzyw
+    {
+        System.Threading.Tasks.Task<int> duapl();
+
+        string necah {get;}
+    }
+
+    /// <summary>
+    /// 2 is unnamed, and there is no zero member. default(txmso) is therefore not a defined value.
+    /// </summary>
+    enum txmso : byte
+    {
+        jgltc = 1,
+        humdb = 3,
+        rwoar = 4,
+    }
+
+    interface txvot
+    {
+        TInterface dnlqx<TInterface>() where TInterface : class;
+    }
+
+    enum tzcbz : int
+    {
+        pxxaw = 0,
+        tqdrk = 1,
+        aewbc = 2,
+        fjkiv = 3,
+    }
+
+    interface ubncv<T0>
+    {
+        void gfybm(System.Action<System.ArraySegment<T0>> p0);
+    }
+
+    interface uctsf : yuvyt
+    {
+        vmwjr upbyz {get;}
+
+        fifjs<int> wcojk {get;}
+
+        System.Threading.Tasks.Task drhnz();
+
+        void cmrqj();
+
+        evwxl spwqo();
+    }
+
+    interface ueaut : System.IDisposable
+    {
+        vnjnr qpxdm(ectur p0, dxlvx p1, prtjh p2, pdexh p3 = null);
+
+        vnjnr cnlku(vnjnr p0, prtjh p1);
+
+        vnjnr tvigl(vnjnr p0, prtjh p1);
+
+        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+
+        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+
+        vnjnr ihqxq(vnjnr p0, vnjnr p1);
+
+        vnjnr jyqge(vnjnr p0);
+
+        vnjnr uumhb(vnjnr p0);
+
+        vnjnr jfcnk(vnjnr p0);
+
+        vnjnr uahro(vnjnr p0);
+
+        vnjnr jtzyk(vnjnr p0);
+    }
+
+    interface uidmf
+    {
+        Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
+
+        hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
+    }
+
+    /// <summary>
+    /// Each member is a single bit. Bits 32768 and 16777216 have no name, so a value containing
+    /// them prints as a number from ToString.
+    /// </summary>
+    [System.Flags]
+    enum ukjvy : int
+    {
+        qvaxi = 1,
+        bhazx = 2,
+        wwosj = 4,
+        zenni = 8,
+        zbiqc = 16,
+        sxajr = 32,
+        fvxvd = 64,
+        sefya = 128,
+        rgqhe = 256,
+        dqcpe = 512,
+        scgfn = 1024,
+        wjeuo = 2048,
+        baqta = 4096,
+        vdpab = 8192,
+        emyou = 16384,
+        jiiid = 65536,
+        xcubc = 131072,
+        qgyjd = 262144,
+        zrpgg = 524288,
+        qluos = 1048576,
+        hfaod = 2097152,
+        lzxql = 4194304,
+        erzwl = 8388608,
+        ukzsh = 33554432,
+        qaqvq = 67108864,
+    }
+
+    /// <summary>
+    /// uihca is 0, so HasFlag(uihca) is always true. sudjs (3) and dswro (5) each include cexvg's
+    /// bit 1. A test for sudjs or dswro therefore also matches cexvg, and the order of such tests
+    /// decides the result.
+    /// </summary>
+    [System.Flags]
+    enum uldfi : int
+    {
+        uihca = 0,
+        cexvg = 1,
+        sudjs = 3,
+        dswro = 5,
+    }
+
+    enum uwjvh : byte
+    {
+        sqoru = 0,
+        nbqol = 1,
+        wpinq = 2,
+    }
+
+    /// <summary>
+    /// Declaration order differs from value order: gemfx (65281) is listed before smaller values,
+    /// and knlaq (0) comes last. The int type allows values above the byte and ushort ranges used
+    /// by other enums here.
+    /// </summary>
+    enum uxwrl : int
+    {
+        yexdl = 10,
+        exjvg = 11,
+        uijal = 13,
+        gemfx = 65281,
+        gqxrh = 16,
+        uxpmc = 23,
+        knlaq = 0,
+    }
+
+    /// <summary>
+    /// The underlying type is byte, so pbydx at 255 is the largest value this enum can hold.
+    /// </summary>
+    enum vcoxh : byte
+    {
+        qjbnv = 0,
+        fhfif = 1,
+        jotxl = 2,
+        pbydx = 255,
+    }
+
+    interface vefmy
+    {
+        ulong tanjb {get;}
+    }
+
+    enum vhuny : byte
+    {
+        shnkp = 0,
+        antuk = 1,
+        omtov = 2,
+    }
+
+    enum vmwjr : int
+    {
+        grdvq = 0,
+        dlbpg = 1,
+        ixvrb = 2,
+    }
+
+    /// <summary>
+    /// These four integer constants and the message sit together for shared use by the cipher code.
+    /// hmiad is the text used when authentication fails.
+    /// </summary>
+    static class vriuf
+    {
+        public const int zrudt = 8;
+        public const int woehr = 16;
+        public const int uypqx = 12;
+        public const int hxawx = 16;
+        /// <summary>
+        /// Any code that matches on this exact text depends on the wording staying the same.
+        /// </summary>
+        public const string hmiad = "Authentication tag check failed.";
+    }
+
+    interface vtijz : System.IDisposable
+    {
+        System.Collections.Generic.IEnumerable<qiird> zuafg {get;}
+
+        rhmoy<qiird> dtdvq {get;}
+
+        int guakl {get;}
+
+        rhmoy<qiird> lhdue(gnrok p0);
+
+        int dlpze();
+
+        bool abebo(gnrok p0);
+
+        void ncjhb(qiird p0);
+
+        void xrdsx();
+    }
+
+    interface vwlhi
+    {
+        Rebex.Security.Cryptography.KeyMaterialDeriver yvzxq(byte[] p0);
+    }
+
+    interface vyven : qjoce, System.IDisposable
+    {
+        void zkcco(vefmy p0);
+
+        int drcpo(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
+    }
+
+    enum vzfol : int
+    {
+        ghxot = 0,
+        ymvqp = 1,
+        zdfrt = 2,
+    }
+
+    interface vznxw : System.IDisposable
+    {
+        prtjh obmgb(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        prtjh skmjx(Rebex.Security.Cryptography.HashingAlgorithmId p0);
+
+        bool yunge(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        Rebex.Security.Cryptography.HashingAlgorithm xoeij(Rebex.Security.Cryptography.HashingAlgorithmId p0);
+
+        Rebex.Security.Cryptography.HashingAlgorithmId ffgxl(Rebex.Net.Tls13.StandardCipherSuite p0);
+    }
+
+    interface wgskc
+    {
+        System.Collections.Generic.IEnumerable<zpfbe> fsqhs(System.Collections.Generic.IEnumerable<yocrm> p0);
+
+        System.Collections.Generic.IEnumerable<TNode> sznji<TNode>(System.Collections.Generic.IEnumerable<yocrm> p0) where TNode : class, zpfbe;
+
+        zpfbe mlpfn(yocrm p0);
+
+        TNode xwxay<TNode>(yocrm p0) where TNode : class, zpfbe;
+
+        bool nigyr(yocrm p0);
+
+        bool aacna(zpfbe p0);
+
+        kaidl akgoi();
+    }
+
+    /// <summary>
+    /// tfphy (0) is what default(wiwjy) yields, so an unset field reads as tfphy rather than as one
+    /// of the non-zero members.
+    /// </summary>
+    enum wiwjy : ushort
+    {
+        tfphy = 0,
+        xapra = 769,
+        aigko = 770,
+        sdien = 771,
+        vdfqy = 772,
+    }
+
+    interface wrzyh : System.IDisposable
+    {
+        etggo odpph(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        bool psced(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        jamgf vumkc(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        jwnpb vfkpa(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        hfpud wreiy(Rebex.Net.Tls13.StandardCipherSuite p0);
+
+        twqcv<Rebex.Net.Tls13.StandardCipherSuite> cexyy();
+    }
+
+    enum xfrvx : int
+    {
+        vnwop = 0,
+        rfcyw = 1,
+        rqokm = 2,
+    }
+
+    /// <summary>
+    /// hzfwk (0) is the default for an unset value.
+    /// </summary>
+    enum xgmua : int
+    {
+        hzfwk = 0,
+        jmzct = 1162040064,
+        opgbu = 1162038016,
+        coibh = 1162036304,
+        vijco = 1162036310,
+        walfv = 1162038096,
+        vozop = 1162038102,
+        oromj = 1162036224,
+        vxbfz = 4539211,
+    }
+
+    /// <summary>
+    /// The type is ushort, so values are limited to 0 to 65535. vvevs (0) is what default(xlwwu)
+    /// yields.
+    /// </summary>
+    enum xlwwu : ushort
+    {
+        vvevs = 0,
+        fchgn = 23,
+        tgfvz = 24,
+        agjza = 25,
+        vdmqx = 29,
+        tcfpg = 30,
+        ymbmw = 256,
+        qqnbk = 257,
+        mlnny = 258,
+        kjtfi = 259,
+        tpqjx = 260,
+    }
+
+    interface xtaeb : yuvyt
+    {
+        hriac mewcf {get;}
+
+        int fbpoy {get;}
+    }
+
+    enum xtmad : byte
+    {
+        atsss = 0,
+        gqufv = 1,
+    }
+
+    enum xunbn : int
+    {
+        zpmim = 1,
+        crxwj = 2,
+    }
+
+    interface xvyte
+    {
+        bool qwkih();
+
+        Rebex.Net.ISocket Socket {get;}
+    }
+
+    enum xzdhc : int
+    {
+        flhef = 0,
+        omefq = 1,
+        jevba = 2,
+    }
+
+    interface ydjqt : dycni, pksan, System.IDisposable, kxhcr
+    {
+        System.Threading.Tasks.Task<int> zncnx(ynpzj p0);
+
+        System.Threading.Tasks.Task<int> ytnth(ynpzj p0, System.TimeSpan p1);
+    }
+
+    enum ynpzj : int
+    {
+        iqfyd = 0,
+        ravzq = 1,
+        rnyvu = 2,
+    }
+
+    interface yoynh
+    {
+        gnpgt stqcv {get;}
+    }
+
+    interface yrpfy
+    {
+        byte[] tnufu(byte[] p0, Rebex.Security.Cryptography.HashingAlgorithmId p1);
+
+        bool kshfr(byte[] p0, Rebex.Security.Cryptography.HashingAlgorithmId p1, byte[] p2);
+    }
+
+    interface ysoxl
+    {
+        T gmtki<T>(object p0, string p1);
+
+        void eclkc<T>(object p0, string p1, T p2);
+    }
+
+    enum yuvbo : int
+    {
+        ydang = 0,
+        ctfvw = 1,
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * SshKeyPair holds the two serialized key blobs that each serializer's liwzf method returns.
+ */
+using Rebex.Security.Cryptography.Pkcs;
+using Rebex.Security.Cryptography.X509Certificates;
+
+namespace galnovex
+{
+	struct SshKeyPair
+	{
+		public byte[] Public;
+		public byte[] Private;
+
+		public SshKeyPair(byte[] @public, byte[] @private)
+		{
+			Public = @public;
+			Private = @private;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+namespace galnovex
+{
+    /// <summary>
+    /// Pairs the rebuilt greeting with the tickets whose early secrets produced its binders.
+    /// </summary>
+    class Tls13ProcessPskResult
+    {
+        public Tls13ProcessPskResult(jklav newClientHelloMessage, ajaat<sivge> ticketsWithEarlySecrets)
+        {
+            if (newClientHelloMessage == null) throw new System.ArgumentNullException("newClientHelloMessage");
+            // An empty ticket list is rejected the same way as a null greeting, so a result always
+            // carries both.
+            if (ticketsWithEarlySecrets.uowbn) throw new System.ArgumentNullException("ticketsWithEarlySecrets");
+            NewClientHelloMessage = newClientHelloMessage;
+            this.ticketsWithEarlySecrets = ticketsWithEarlySecrets;
+        }
+
+        public jklav NewClientHelloMessage
+        {
+            get { return newClientHelloMessage; }
+            private set { newClientHelloMessage = value; }
+        }
+        public ajaat<sivge> TicketsWithEarlySecrets
+        {
+            get { return ticketsWithEarlySecrets; }
+        }
+
+        /// <summary>
+        /// The tickets field carries this attribute; the greeting field does not.
+        /// </summary>
+        [twiit]
+        private ajaat<sivge> ticketsWithEarlySecrets;
+        private jklav newClientHelloMessage = null;
+    }
+}

@@ -1,0 +1,36 @@
+using System.Threading.Tasks;
+
+namespace galnovex
+{
+    /// <summary>
+    /// A stateless provider that always reports zero bytes. A single shared instance serves as the
+    /// fallback everywhere.
+    /// </summary>
+    internal class ZeroDataAvailableProvider : IAvailableDataProvider
+    {
+        private const string debugName = "ZeroDataAvailableProvider";
+
+        public static ZeroDataAvailableProvider Instance
+        {
+            get { return instance; }
+        }
+
+        public Task<int> GetAvailable()
+        {
+            // Returns a shared, already-completed task rather than allocating a new one on each
+            // call.
+            return TaskExObjHelper.ZeroTask;
+        }
+
+        public string DebugString
+        {
+            get { return debugName; }
+        }
+
+        public ZeroDataAvailableProvider()
+        {
+        }
+
+        private static readonly ZeroDataAvailableProvider instance = new ZeroDataAvailableProvider();
+    }
+}

@@ -1,0 +1,12 @@
+namespace galnovex
+{
+	/// <summary>
+	/// Three states, values 0 to 2.
+	/// </summary>
+	internal enum cvpsn
+	{
+		oslqk,
+		cpcnq,
+		zadse
+	}
+}

@@ -1,0 +1,10 @@
+namespace galnovex
+{
+	/// <summary>
+	/// Exposes one flag.
+	/// </summary>
+	internal interface gmjbv
+	{
+		bool whtpr { get; }
+	}
+}

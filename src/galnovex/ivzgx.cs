@@ -1,0 +1,633 @@
+namespace galnovex
+{
+	using System;
+	using System.Text;
+	using Rebex.Security.Cryptography;
+
+	/// <summary>
+	/// Wraps an HKDF label as its raw text plus its ASCII bytes. Only the string constructor sets
+	/// IsValid, so a default instance is invalid and converting it to bytes fails the assertion.
+	/// </summary>
+	internal struct HkdfLabel : IEquatable<HkdfLabel>
+	{
+		[twiit]
+		private static Func<string, twqcv<byte>> labelEncoder;
+
+		[twiit]
+		private string rawLabel;
+
+		[twiit]
+		private twqcv<byte> encodedValue;
+
+		[twiit]
+		private bool isValid;
+
+		static HkdfLabel()
+		{
+			labelEncoder = EncodeLabel;
+			// The encoder is passed through mmmph.nmxfl once at type load and the result is what
+			// every constructor call uses.
+			labelEncoder = mmmph.nmxfl<twqcv<byte>, string>(labelEncoder);
+		}
+
+		public HkdfLabel(string rawLabel)
+		{
+			// Clears all fields first, so a struct constructor can assign them in any order.
+			this = default(HkdfLabel);
+			if (rawLabel == null)
+			{
+				throw new ArgumentNullException("rawLabel");
+			}
+			this.rawLabel = rawLabel;
+			// The encoding is done once here and not on each read of Value.
+			encodedValue = labelEncoder(rawLabel);
+			isValid = true;
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public twqcv<byte> Value
+		{
+			get
+			{
+				return encodedValue;
+			}
+		}
+
+		public string RawLabel
+		{
+			get
+			{
+				// A default instance has a null label, so this stays printable and keeps Equals
+				// from throwing.
+				return rawLabel ?? "<Null>";
+			}
+		}
+
+		public static implicit operator twqcv<byte>(HkdfLabel label)
+		{
+			label.AssertIsValid();
+			return label.Value;
+		}
+
+		public bool Equals(HkdfLabel other)
+		{
+			// Equality compares the raw text while GetHashCode hashes the encoded bytes. Because
+			// the encoding is ASCII, labels differing only in non-ASCII characters compare unequal
+			// but can share a hash.
+			return RawLabel.Equals(other.RawLabel);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is HkdfLabel && Equals((HkdfLabel)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return Value.GetHashCode();
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				mvphh.xvcdw<HkdfLabel>();
+			}
+		}
+
+		/// <summary>
+		/// Encoding.ASCII replaces characters above 127 with '?', so non-ASCII labels lose
+		/// information.
+		/// </summary>
+		private static twqcv<byte> EncodeLabel(string label)
+		{
+			return (twqcv<byte>)Encoding.ASCII.GetBytes(label);
+		}
+
+		public override string ToString()
+		{
+			return vsbil.necsc("IsValid: {0}, RawLabel: {1}, Value: {2}", IsValid, RawLabel, Value);
+		}
+	}
+
+	/// <summary>
+	/// A handshake hash tagged with its algorithm. The constructor requires the digest length to
+	/// match the algorithm's size, so a SHA-256 transcript must be exactly 32 bytes.
+	/// </summary>
+	internal struct TranscriptHash : IEquatable<TranscriptHash>
+	{
+		[twiit]
+		private twqcv<byte> messagesHash;
+
+		[twiit]
+		private HashingAlgorithmId hashAlgorithm;
+
+		[twiit]
+		private bool isValid;
+
+		public TranscriptHash(twqcv<byte> messagesHash, HashingAlgorithmId hashAlgorithm)
+		{
+			this = default(TranscriptHash);
+			// Rejects digests of the wrong length up front, before the value can reach key
+			// derivation.
+			if (messagesHash.qbpqu != (int)hzbcf.ifgmo(hashAlgorithm))
+			{
+				throw new ArgumentException("hash");
+			}
+			this.messagesHash = messagesHash;
+			this.hashAlgorithm = hashAlgorithm;
+			isValid = true;
+		}
+
+		public twqcv<byte> MessagesHash
+		{
+			get
+			{
+				return messagesHash;
+			}
+		}
+
+		public int Length
+		{
+			get
+			{
+				return MessagesHash.qbpqu;
+			}
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public HashingAlgorithmId HashAlgorithm
+		{
+			get
+			{
+				return hashAlgorithm;
+			}
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				// The failure is reported against pekls, the type this value converts to, not
+				// against TranscriptHash.
+				mvphh.xvcdw<pekls>();
+			}
+		}
+
+		public bool Equals(TranscriptHash other)
+		{
+			// Only the bytes are compared. Two hashes of equal length under different algorithms
+			// with identical bytes compare equal.
+			return MessagesHash.Equals(other.MessagesHash);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is TranscriptHash && Equals((TranscriptHash)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return MessagesHash.GetHashCode();
+		}
+
+		public static implicit operator twqcv<byte>(TranscriptHash messagesHash)
+		{
+			messagesHash.AssertIsValid();
+			return messagesHash.MessagesHash;
+		}
+
+		public static implicit operator pekls(TranscriptHash messagesHash)
+		{
+			messagesHash.AssertIsValid();
+			return new pekls(messagesHash.MessagesHash);
+		}
+	}
+
+	/// <summary>
+	/// The starting secret of the key schedule, fixed to the hash size. The constructor throws if
+	/// the secret length differs from hashSizeInBytes.
+	/// </summary>
+	internal struct PreBaseSecret : IEquatable<PreBaseSecret>
+	{
+		[twiit]
+		private TlsSecret secret;
+
+		[twiit]
+		private koluc hashSize;
+
+		[twiit]
+		private bool isValid;
+
+		public PreBaseSecret(TlsSecret preSecret, koluc hashSizeInBytes)
+		{
+			// Both arguments are checked before the length comparison, so an invalid TlsSecret
+			// fails with its own assertion and not the length error.
+			preSecret.AssertIsValid();
+			hashSizeInBytes.tqnkc();
+			secret = preSecret;
+			hashSize = hashSizeInBytes;
+			if (preSecret.Secret.qbpqu != (int)hashSizeInBytes)
+			{
+				throw new ArgumentException("secret");
+			}
+			isValid = true;
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				mvphh.xvcdw<PreBaseSecret>();
+			}
+		}
+
+		public twqcv<byte> Secret
+		{
+			get
+			{
+				return secret.Secret;
+			}
+		}
+
+		public koluc HashSizeInBytes
+		{
+			get
+			{
+				return hashSize;
+			}
+		}
+
+		public bool Equals(PreBaseSecret other)
+		{
+			return secret.Equals(other.secret) && hashSize.Equals(other.hashSize);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is PreBaseSecret && Equals((PreBaseSecret)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			// Multiplying by 397 before the XOR keeps the secret and the size from cancelling out
+			// in the combined hash.
+			return secret.GetHashCode() * 397 ^ hashSize.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return vsbil.qxubk("PreBaseSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
+		}
+
+		public static implicit operator TlsSecret(PreBaseSecret preBaseSecret)
+		{
+			preBaseSecret.AssertIsValid();
+			return preBaseSecret.secret;
+		}
+
+		public static implicit operator twqcv<byte>(PreBaseSecret preBaseSecret)
+		{
+			preBaseSecret.AssertIsValid();
+			return preBaseSecret.Secret;
+		}
+
+		/// <summary>
+		/// Builds the secret from hzbcf.ttkjq at the algorithm's own size, so the length check in
+		/// the constructor holds for that algorithm.
+		/// </summary>
+		public static PreBaseSecret FromHashAlgorithm(HashingAlgorithmId hashAlgorithm)
+		{
+			return new PreBaseSecret(new TlsSecret(hzbcf.ttkjq(hashAlgorithm)), hzbcf.ifgmo(hashAlgorithm));
+		}
+	}
+
+	/// <summary>
+	/// A resumption secret bound to a hash size, with the same length rule and validity flag as
+	/// PreBaseSecret.
+	/// </summary>
+	internal struct ResumptionSecret : IEquatable<ResumptionSecret>
+	{
+		[twiit]
+		private TlsSecret secret;
+
+		[twiit]
+		private koluc hashSize;
+
+		[twiit]
+		private bool isValid;
+
+		public ResumptionSecret(TlsSecret resumptionSecret, koluc hashSizeInBytes)
+		{
+			resumptionSecret.AssertIsValid();
+			hashSizeInBytes.tqnkc();
+			secret = resumptionSecret;
+			hashSize = hashSizeInBytes;
+			if (resumptionSecret.Secret.qbpqu != (int)hashSizeInBytes)
+			{
+				throw new ArgumentException("secret");
+			}
+			isValid = true;
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				mvphh.xvcdw<ResumptionSecret>();
+			}
+		}
+
+		public twqcv<byte> Secret
+		{
+			get
+			{
+				return secret.Secret;
+			}
+		}
+
+		public koluc HashSizeInBytes
+		{
+			get
+			{
+				return hashSize;
+			}
+		}
+
+		public bool Equals(ResumptionSecret other)
+		{
+			return secret.Equals(other.secret) && hashSize.Equals(other.hashSize);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is ResumptionSecret && Equals((ResumptionSecret)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return secret.GetHashCode() * 397 ^ hashSize.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return vsbil.qxubk("ResumptionSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
+		}
+
+		public static implicit operator TlsSecret(ResumptionSecret resumptionSecret)
+		{
+			resumptionSecret.AssertIsValid();
+			return resumptionSecret.secret;
+		}
+
+		public static implicit operator twqcv<byte>(ResumptionSecret resumptionSecret)
+		{
+			resumptionSecret.AssertIsValid();
+			return resumptionSecret.Secret;
+		}
+	}
+
+	/// <summary>
+	/// Base wrapper for raw key material. The constructor rejects a collection flagged uvgli, and a
+	/// default instance stays invalid.
+	/// </summary>
+	internal struct TlsSecret : IEquatable<TlsSecret>
+	{
+		[twiit]
+		private twqcv<byte> secretValue;
+
+		[twiit]
+		private bool isValid;
+
+		public TlsSecret(twqcv<byte> secret)
+		{
+			this = default(TlsSecret);
+			if (secret.uvgli)
+			{
+				throw new ArgumentNullException("secret");
+			}
+			secretValue = secret;
+			isValid = true;
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public twqcv<byte> Secret
+		{
+			get
+			{
+				return secretValue;
+			}
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				mvphh.xvcdw<TlsSecret>();
+			}
+		}
+
+		public bool Equals(TlsSecret other)
+		{
+			return Secret.Equals(other.Secret);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is TlsSecret && Equals((TlsSecret)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return Secret.GetHashCode();
+		}
+
+		public static implicit operator twqcv<byte>(TlsSecret secret)
+		{
+			secret.AssertIsValid();
+			return secret.Secret;
+		}
+
+		/// <summary>
+		/// Lets a secret be passed where the PRK type epfek is expected, with the validity
+		/// assertion applied first.
+		/// </summary>
+		public static implicit operator epfek(TlsSecret secret)
+		{
+			secret.AssertIsValid();
+			return new epfek(secret.Secret);
+		}
+
+		/// <summary>
+		/// The reverse conversions go through the constructor, so empty key material throws here.
+		/// </summary>
+		public static implicit operator TlsSecret(epfek pseudoRandomKey)
+		{
+			return new TlsSecret(pseudoRandomKey.rkfyo);
+		}
+
+		public static implicit operator TlsSecret(entfv outputKeyingMaterial)
+		{
+			return new TlsSecret(outputKeyingMaterial.hknxu);
+		}
+
+		public override string ToString()
+		{
+			return vsbil.yaxws("Value: {0}", secretValue);
+		}
+	}
+
+	/// <summary>
+	/// A server traffic secret whose length must equal hashSizeInBytes, checked the same way as the
+	/// other secret wrappers.
+	/// </summary>
+	internal struct ServerSecret : IEquatable<ServerSecret>
+	{
+		[twiit]
+		private TlsSecret secret;
+
+		[twiit]
+		private koluc hashSize;
+
+		[twiit]
+		private bool isValid;
+
+		public ServerSecret(TlsSecret serverSecret, koluc hashSizeInBytes)
+		{
+			serverSecret.AssertIsValid();
+			hashSizeInBytes.tqnkc();
+			secret = serverSecret;
+			hashSize = hashSizeInBytes;
+			if (serverSecret.Secret.qbpqu != (int)hashSizeInBytes)
+			{
+				throw new ArgumentException("secret");
+			}
+			isValid = true;
+		}
+
+		public bool IsValid
+		{
+			get
+			{
+				return isValid;
+			}
+		}
+
+		public void AssertIsValid()
+		{
+			if (!IsValid)
+			{
+				mvphh.xvcdw<ServerSecret>();
+			}
+		}
+
+		public twqcv<byte> Secret
+		{
+			get
+			{
+				return secret.Secret;
+			}
+		}
+
+		public koluc HashSizeInBytes
+		{
+			get
+			{
+				return hashSize;
+			}
+		}
+
+		public bool Equals(ServerSecret other)
+		{
+			return secret.Equals(other.secret) && hashSize.Equals(other.hashSize);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			return obj is ServerSecret && Equals((ServerSecret)obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return secret.GetHashCode() * 397 ^ hashSize.GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return vsbil.qxubk("ServerSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
+		}
+
+		public static implicit operator TlsSecret(ServerSecret serverSecret)
+		{
+			serverSecret.AssertIsValid();
+			return serverSecret.secret;
+		}
+
+		public static implicit operator twqcv<byte>(ServerSecret serverSecret)
+		{
+			serverSecret.AssertIsValid();
+			return serverSecret.Secret;
+		}
+	}
+}

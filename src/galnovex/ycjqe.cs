@@ -1,0 +1,38 @@
+namespace galnovex
+{
+	/// <summary>
+	/// An internal signal with no wire body; uhhwf being true keeps it out of ithdf.
+	/// </summary>
+	internal class ycjqe : ekxze
+	{
+		public override bool uhhwf
+		{
+			get
+			{
+				this.oioqv();
+				return true;
+			}
+		}
+
+		public override string pjhaq()
+		{
+			this.oioqv();
+			return "ClientDisconnected";
+		}
+
+		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		{
+			return visitor.ndxuz(this);
+		}
+
+		protected override int adymo()
+		{
+			return 0;
+		}
+
+		protected override zutnx ceppq()
+		{
+			return zutnx.qolic;
+		}
+	}
+}

@@ -1,0 +1,79 @@
+namespace galnovex
+{
+    /// <summary> Represents the syntetic EntryNewState message. </summary>
+    internal class yclbn :
+        ekxze
+    {
+		/// <summary>
+		/// The state the machine left, or no value for the shared instance.
+		/// </summary>
+		private rhmoy<lygyn> fromStateOrig;
+
+        private const string Name = "EntryNewStatePseudoMessage";
+
+		/// <summary>
+		/// Shared instance with no source state; disposing it affects every user.
+		/// </summary>
+		private static readonly yclbn instance = new yclbn();
+
+        // CONSTRUCTORS ///////////////////////////////
+
+        /// <summary> Constructor. </summary>
+        public yclbn(rhmoy<lygyn> fromStateOrig)
+        {
+			zfykg/*FromStateOrig*/ = fromStateOrig;
+		}
+
+        /// <summary> Constructor. </summary>
+        private yclbn()
+            : this(rhmoy<lygyn>.tlfzp)
+		{}
+
+		// PROPERTIES /////////////////////////////////
+
+		/// <summary> Gets the value of FromStateOrig. </summary>
+		public rhmoy<lygyn> zfykg/*FromStateOrig*/
+		{
+			get { return fromStateOrig; }
+			private set { fromStateOrig = value; }
+		}
+
+        /// <summary> Returns true. </summary>
+        public override bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return true; } }
+
+        // METHODS ////////////////////////////////////
+
+		/// <summary> Gets the shared instance. </summary>
+		public static yclbn gfxmt/*Instance*/ { get { return instance; } }
+
+
+
+        /// <summary>
+        /// Pseudo-step with no wire form; content length is zero.
+        /// </summary>
+        public override string pjhaq/*GetName*/()
+        {
+			oioqv();
+			return Name;
+		}
+
+        // INTERNAL METHODS ///////////////////////////
+
+        protected override int adymo/*GetContentLength*/()
+        {
+            return 0;
+        }
+
+        protected override zutnx ceppq/*GetMessageType*/()
+        {
+			return zutnx.cjkom/*PseudoMessage*/;
+		}
+
+        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        {
+            // Lets the state machine run its entry actions after a change of state.
+            return connectionState.dpuoq/*HandleEntryNewStatePseudoMessage*/(this);
+        }
+
+    }
+}

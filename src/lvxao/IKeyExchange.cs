@@ -1,0 +1,8 @@
+using System;
+
+namespace lvxao {
+	internal interface IKeyExchange : wrzfp, IKeyAgreementPublicKey, IDisposable
+	{
+		void Complete(zltja context);
+	}
+}

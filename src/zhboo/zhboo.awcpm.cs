@@ -1,0 +1,9 @@
+namespace zhboo
+{
+    internal enum EarlyDataState
+    {
+        None = 0,
+        Offered = 1,
+        Accepted = 2
+    }
+}

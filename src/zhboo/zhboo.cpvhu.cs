@@ -1,0 +1,7 @@
+namespace zhboo
+{
+    internal interface IAsyncDisposableSocket
+    {
+        System.Threading.Tasks.Task DisposeAsync();
+    }
+}

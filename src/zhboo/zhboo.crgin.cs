@@ -1,0 +1,7 @@
+namespace zhboo
+{
+    internal interface IResettableKeyDeriver : IKeyDeriver
+    {
+        bool CanReset { get; }
+    }
+}

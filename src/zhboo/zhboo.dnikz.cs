@@ -1,0 +1,7 @@
+namespace zhboo
+{
+    internal interface IDataHandlerRegistration<T>
+    {
+        void SetHandler(System.Action<System.ArraySegment<T>> handler);
+    }
+}

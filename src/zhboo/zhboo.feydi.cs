@@ -1,0 +1,9 @@
+namespace zhboo
+{
+    internal interface IAsymmetricKeyInfo
+    {
+        string AlgorithmName { get; }
+        Rebex.Security.Cryptography.AsymmetricKeyAlgorithmId Algorithm { get; }
+        int KeySize { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace zhboo
+{
+    internal interface IMasterSecretDeriver
+    {
+        Rebex.Security.Cryptography.KeyMaterialDeriver CreateDeriver(byte[] secret);
+    }
+}

@@ -1,0 +1,9 @@
+namespace zhboo
+{
+    internal enum ClientHelloState
+    {
+        None = 0,
+        Received = 1,
+        Processed = 2
+    }
+}

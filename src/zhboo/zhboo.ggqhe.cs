@@ -1,0 +1,11 @@
+namespace zhboo
+{
+    internal interface IConnectionAcceptor
+    {
+        // Methods
+        bool TryAccept();
+
+        // Properties
+        Rebex.Net.ISocket Socket { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace zhboo
+{
+    internal enum DhState
+    {
+        Initial = 0,
+        Sent = 1,
+        Received = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace zhboo
+{
+    internal interface IAsyncHandler
+    {
+        System.Threading.Tasks.Task HandleAsync(ucmwe context);
+    }
+}
