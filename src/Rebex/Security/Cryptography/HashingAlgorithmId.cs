@@ -6,7 +6,7 @@ namespace Rebex.Security.Cryptography
 	public enum HashingAlgorithmId
 	{
 		/// <summary>MD5.</summary>
-		MD5 = 1,
+		MD5 = 65543,
 
 		/// <summary>SHA-1.</summary>
 		SHA1 = 2,
