@@ -8,6 +8,8 @@
  * RSAParameters, and values the input lacks, such as DSA J and the RSA CRT exponents, are computed
  * with BigInteger.
  */
+using Rebex.Internal;
+
 namespace Asn1Internal {
     /// <summary>
     /// Holds a digest value together with the identifier of the algorithm that produced it, as a
