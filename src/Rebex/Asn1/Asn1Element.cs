@@ -1,0 +1,41 @@
+using Rebex.Internal;
+
+namespace Rebex.Asn1
+{
+	/// <summary>
+	/// The tag of an ASN.1 element as the collection layer passes it around. It converts freely to
+	/// and from <see cref="Asn1Tag"/>, which holds the tag values.
+	/// </summary>
+	internal struct Asn1Element
+	{
+		private readonly Asn1Tag tag;
+
+		public Asn1Element(Asn1Tag tag)
+		{
+			this.tag = tag;
+		}
+
+		/// <summary>
+		/// Gets the tag.
+		/// </summary>
+		public Asn1Tag Tag
+		{
+			get { return this.tag; }
+		}
+
+		public static implicit operator Asn1Element(Asn1Tag tag)
+		{
+			return new Asn1Element(tag);
+		}
+
+		public static implicit operator Asn1Tag(Asn1Element element)
+		{
+			return element.tag;
+		}
+
+		public override string ToString()
+		{
+			return this.tag.ToString();
+		}
+	}
+}
