@@ -94,41 +94,7 @@ namespace Asn1Internal
 		/// </summary>
 		private byte[] GetIdentifier()
 		{
-			int first;
-			switch (this.tag)
-			{
-				case Asn1Tag.Application:
-					first = 0x40;
-					break;
-				case Asn1Tag.ContextSpecific:
-					first = 0x80;
-					break;
-				case Asn1Tag.Private:
-					first = 0xC0;
-					break;
-				default:
-					first = 0;
-					break;
-			}
-
-			if (this.constructed)
-				first |= 0x20;
-
-			int number = this.tagNumber;
-			if (number < 0x1F)
-				return new byte[] { (byte)(first | number) };
-
-			List<byte> octets = new List<byte>();
-			octets.Add((byte)(number & 0x7F));
-			number >>= 7;
-			while (number != 0)
-			{
-				octets.Add((byte)(0x80 | (number & 0x7F)));
-				number >>= 7;
-			}
-			octets.Add((byte)(first | 0x1F));
-			octets.Reverse();
-			return octets.ToArray();
+			return Asn1Writer.GetIdentifier(this.tag, this.constructed, this.tagNumber);
 		}
 	}
 }

@@ -93,6 +93,55 @@ namespace Asn1Internal
 			this.output.Write(buffer, offset, count);
 		}
 
+		/// <summary>
+		/// Builds identifier octets. The tag gives the class (Application, ContextSpecific or
+		/// Private, or a universal tag), and the number is the tag number within that class. Tag
+		/// numbers of 31 and more take the long form of base-128 digits.
+		/// </summary>
+		public static byte[] GetIdentifier(Asn1Tag tag, bool constructed, int number)
+		{
+			if (number < 0)
+				throw new ArgumentOutOfRangeException("number");
+
+			int first;
+			switch (tag)
+			{
+				case Asn1Tag.Application:
+					first = 0x40;
+					break;
+				case Asn1Tag.ContextSpecific:
+					first = 0x80;
+					break;
+				case Asn1Tag.Private:
+					first = 0xC0;
+					break;
+				default:
+					if ((int)tag < 0)
+						throw new ArgumentException("No ASN.1 tag class: " + tag + ".", "tag");
+					first = 0;
+					break;
+			}
+
+			if (constructed)
+				first |= 0x20;
+
+			if (number < 0x1F)
+				return new byte[] { (byte)(first | number) };
+
+			int count = 1;
+			while ((number >> (7 * count)) != 0)
+				count++;
+
+			byte[] result = new byte[count + 1];
+			result[0] = (byte)(first | 0x1F);
+			for (int i = 0; i < count; i++)
+			{
+				int digit = (number >> (7 * (count - 1 - i))) & 0x7F;
+				result[i + 1] = (byte)(i < count - 1 ? digit | 0x80 : digit);
+			}
+			return result;
+		}
+
 		private static int GetUniversalIdentifier(Asn1Tag tag, bool constructed)
 		{
 			int number = (int)tag;
