@@ -11,8 +11,6 @@ using Rebex.Security.Cryptography.Internal;
 
 namespace Rebex.Security.Cryptography
 {
-	using Asn1 = Rebex.Security.Cryptography.Internal.Asn1;
-
 	/// <summary>
 	/// Represents an object identifier.
 	/// </summary>

@@ -3,11 +3,11 @@ using System;
 namespace Rebex.Security.Cryptography.Internal
 {
 	/// <summary>
-	/// Writes an <see cref="Asn1"/> element in DER: tag, definite length, content.
+	/// Writes an <see cref="Rebex.Security.Cryptography.Asn1"/> element in DER: tag, definite length, content.
 	/// </summary>
 	internal static class Asn1Formatter
 	{
-		public static byte[] Format(Asn1 element)
+		public static byte[] Format(Rebex.Security.Cryptography.Asn1 element)
 		{
 			if (element == null)
 				throw new ArgumentNullException("element");

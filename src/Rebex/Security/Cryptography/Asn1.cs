@@ -1,8 +1,9 @@
 using System;
 using System.Numerics;
 using System.Text;
+using Rebex.Security.Cryptography.Internal;
 
-namespace Rebex.Security.Cryptography.Internal
+namespace Rebex.Security.Cryptography
 {
 	/// <summary>
 	/// One ASN.1 element: a universal tag with its content octets. Holds the DER coding of
