@@ -9,8 +9,11 @@ namespace galnovex
 		Private = -4,
 		Application = -3,
 		ContextSpecific = -2,
+		BitString = 3,
 		Null = 5,
+		Enumerated = 10,
 		Sequence = 16,
+		UtcTime = 23,
 		GeneralizedTime = 24,
 	}
 }

@@ -68,6 +68,22 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Writes bytes that already hold complete encoded elements.
+		/// </summary>
+		internal void WriteRaw(byte[] encoded)
+		{
+			this.writer.WriteRaw(encoded, 0, encoded.Length);
+		}
+
+		/// <summary>
+		/// Writes a primitive element with a universal tag.
+		/// </summary>
+		internal void WritePrimitive(Asn1NestingMode tag, byte[] content)
+		{
+			this.writer.WritePrimitive((Rebex.Internal.Asn1Tag)(int)tag, content, 0, content.Length);
+		}
+
+		/// <summary>
 		/// Writes an element with the given identifier octets and the encodings of the given
 		/// objects as its contents.
 		/// </summary>
