@@ -20,6 +20,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Gets the writer that receives the encoding.
+		/// </summary>
+		internal Asn1Writer Writer
+		{
+			get { return this.writer; }
+		}
+
+		/// <summary>
 		/// Returns the DER encoding of an object.
 		/// </summary>
 		public static byte[] EncodeExternal(IAsn1 value)

@@ -1,3 +1,5 @@
+using Rebex.Asn1;
+
 namespace galnovex
 {
 	/// <summary>
@@ -9,17 +11,41 @@ namespace galnovex
 	/// a constructed element (or OnDecoded with the contents of a primitive one), then ComposeOut.
 	/// The tag number given to ResolveObject is the element's position for universal tags and
 	/// 0x10000 plus the tag number for context-specific ones.
+	/// A collection derived from Rebex.Security.Cryptography.CryptographicCollection implements
+	/// only ResolveObject; its other members fall back to the collection's own
+	/// <see cref="Asn1CryptoMethods"/> implementation.
 	/// </remarks>
 	internal interface IAsn1
 	{
-		void Accept(Asn1NestingMode mode, bool isProtected, int tagNumber);
+		void Accept(Asn1NestingMode mode, bool isProtected, int tagNumber)
+		{
+			AsCollection(this).ConsumeChildElement(mode, isProtected, tagNumber);
+		}
 
 		IAsn1 ResolveObject(Asn1NestingMode mode, bool isProtected, int tagNumber);
 
-		void OnDecoded(byte[] data, int index, int length);
+		void OnDecoded(byte[] data, int index, int length)
+		{
+			AsCollection(this).ConsumeChildContent(data, index, length);
+		}
 
-		void ComposeOut();
+		void ComposeOut()
+		{
+			AsCollection(this).SavedChildrenParsed();
+		}
 
-		void Explode(Asn1Tamer target);
+		void Explode(Asn1Tamer target)
+		{
+			AsCollection(this).DerWrite(new DerWriter(target.Writer));
+		}
+
+		private static Asn1CryptoMethods AsCollection(IAsn1 value)
+		{
+			Asn1CryptoMethods methods = value as Asn1CryptoMethods;
+			if (methods == null)
+				throw new System.NotSupportedException("The type " + value.GetType().Name + " does not implement IAsn1 fully.");
+
+			return methods;
+		}
 	}
 }

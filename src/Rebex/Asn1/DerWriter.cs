@@ -22,8 +22,8 @@ namespace Rebex.Asn1
 
 		/// <summary>
 		/// Writes a constructed element with the given universal tag whose contents are the
-		/// encodings of the items in list order. Each item is an <see cref="Asn1CryptoMethods"/>
-		/// or an <see cref="IAsn1Object"/>; null items are left out.
+		/// encodings of the items in list order. Each item is an <see cref="Asn1CryptoMethods"/>,
+		/// a galnovex.IAsn1 or an <see cref="IAsn1Object"/>; null items are left out.
 		/// </summary>
 		public void WriteRawChildren(Asn1Element tag, IList items)
 		{
@@ -41,6 +41,13 @@ namespace Rebex.Asn1
 				if (methods != null)
 				{
 					methods.DerWrite(innerDer);
+					continue;
+				}
+
+				galnovex.IAsn1 item1 = item as galnovex.IAsn1;
+				if (item1 != null)
+				{
+					item1.Explode(new galnovex.Asn1Tamer(inner));
 					continue;
 				}
 
