@@ -34,13 +34,15 @@ namespace Asn1Internal
 				this.tagNumber = index & 0xFFFF;
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			this.tag = tag;
 			this.constructed = constructed;
 			if ((int)tag >= 0)
 				this.tagNumber = (int)tag;
-			this.content = new byte[constructed || length < 0 ? 0 : length];
+			else if (index >= Asn1Decoder.ContextSpecificIndex)
+				this.tagNumber = index & 0xFFFF;
+			this.content = new byte[0];
 			this.contentLength = 0;
 			this.children.Clear();
 			this.finished = false;

@@ -91,7 +91,7 @@ namespace Asn1Internal
 			int index;
 			int contentLength;
 			ReadHeader(data, ref pos, end, out tag, out constructed, out index, out contentLength);
-			pos = DecodeContent(target, data, pos, end, tag, constructed, contentLength, 0);
+			pos = DecodeContent(target, data, pos, end, tag, constructed, index >= ContextSpecificIndex ? index : 0, contentLength, 0);
 			if (pos != end)
 				throw new CryptographicException("Unexpected data after the ASN.1 element.");
 		}
@@ -177,14 +177,16 @@ namespace Asn1Internal
 
 		/// <summary>
 		/// Feeds the contents of one element, whose header has been read, to its receiver and
-		/// returns the position after the element.
+		/// returns the position after the element. The index is the one the parent's GetChild
+		/// got; for the outermost element it is 0, or the class offset plus the tag number for a
+		/// tagged element.
 		/// </summary>
-		private static int DecodeContent(IAsn1Object target, byte[] data, int pos, int end, Asn1Tag tag, bool constructed, int length, int depth)
+		private static int DecodeContent(IAsn1Object target, byte[] data, int pos, int end, Asn1Tag tag, bool constructed, int index, int length, int depth)
 		{
 			if (depth > MaxDepth)
 				throw new CryptographicException("ASN.1 data is nested too deeply.");
 
-			target.Initialize(tag, constructed, length);
+			target.Initialize(tag, constructed, index);
 
 			if (!constructed)
 			{
@@ -217,10 +219,10 @@ namespace Asn1Internal
 					int childLength;
 					ReadHeader(data, ref pos, limit, out childTag, out childConstructed, out childIndex, out childLength);
 
-					int index = childIndex >= ContextSpecificIndex ? childIndex : position;
-					IAsn1Object child = target.GetChild(childTag, childConstructed, index);
+					int index2 = childIndex >= ContextSpecificIndex ? childIndex : position;
+					IAsn1Object child = target.GetChild(childTag, childConstructed, index2);
 					if (child != null)
-						pos = DecodeContent(child, data, pos, limit, childTag, childConstructed, childLength, depth + 1);
+						pos = DecodeContent(child, data, pos, limit, childTag, childConstructed, index2, childLength, depth + 1);
 					else
 						pos = Skip(data, pos, limit, childLength);
 

@@ -142,10 +142,10 @@ namespace Asn1Internal
 			return result;
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			Asn1Decoder.CheckTag(Asn1Tag.Integer, tag, constructed);
-			this.value = new byte[length < 0 ? 0 : length];
+			this.value = new byte[0];
 			this.length = 0;
 		}
 

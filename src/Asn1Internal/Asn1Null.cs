@@ -22,7 +22,7 @@ namespace Asn1Internal
 			return Asn1Writer.Encode(this);
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			Asn1Decoder.CheckTag(Asn1Tag.Null, tag, constructed);
 			this.length = 0;

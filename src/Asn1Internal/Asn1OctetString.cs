@@ -51,12 +51,12 @@ namespace Asn1Internal
 			}
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			if (this.depth == 0)
 			{
 				Asn1Decoder.CheckTag(Asn1Tag.OctetString, tag, constructed);
-				this.value = new byte[length < 0 ? 0 : length];
+				this.value = new byte[0];
 				this.length = 0;
 			}
 			else if (tag != Asn1Tag.OctetString)

@@ -11,11 +11,13 @@ namespace Asn1Internal
 	/// a constructed element (or AppendData with the contents of a primitive one), then Finish.
 	/// The index given to GetChild is the element's position for universal tags; for a
 	/// context-specific tag it is 0x10000 plus the tag number, for an application tag 0x20000 plus
-	/// the number and for a private tag 0x30000 plus the number.
+	/// the number and for a private tag 0x30000 plus the number. Initialize gets the same index
+	/// as the GetChild call that returned the object; the outermost element gets 0, or the class
+	/// offset plus the tag number when it is tagged.
 	/// </remarks>
 	internal interface IAsn1Object
 	{
-		void Initialize(Asn1Tag tag, bool constructed, int length);
+		void Initialize(Asn1Tag tag, bool constructed, int index);
 
 		IAsn1Object GetChild(Asn1Tag tag, bool constructed, int index);
 

@@ -16,9 +16,9 @@ namespace galnovex
 			this.target = target;
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
-			this.target.Accept((Asn1NestingMode)(int)tag, constructed, length);
+			this.target.Accept((Asn1NestingMode)(int)tag, constructed, index);
 		}
 
 		IAsn1Object IAsn1Object.GetChild(Asn1Tag tag, bool constructed, int index)

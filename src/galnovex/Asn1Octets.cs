@@ -21,7 +21,7 @@ namespace galnovex
 			if (isProtected)
 				throw new CryptographicException("Constructed BIT STRING is not supported.");
 
-			this.content = new byte[tagNumber < 0 ? 0 : tagNumber];
+			this.content = new byte[0];
 			this.length = 0;
 		}
 

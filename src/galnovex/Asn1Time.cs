@@ -54,7 +54,7 @@ namespace galnovex
 
 			this.mode = mode;
 			this.hasValue = false;
-			this.content = new byte[tagNumber < 0 ? 0 : tagNumber];
+			this.content = new byte[0];
 			this.length = 0;
 		}
 

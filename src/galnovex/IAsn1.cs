@@ -10,7 +10,7 @@ namespace galnovex
 	/// Decoding calls Accept with the element's tag, then ResolveObject for each nested element of
 	/// a constructed element (or OnDecoded with the contents of a primitive one), then ComposeOut.
 	/// The tag number given to ResolveObject is the element's position for universal tags and
-	/// 0x10000 plus the tag number for context-specific ones.
+	/// 0x10000 plus the tag number for context-specific ones; Accept gets the same number.
 	/// A collection derived from Rebex.Security.Cryptography.CryptographicCollection implements
 	/// only ResolveObject; its other members fall back to the collection's own
 	/// <see cref="Asn1CryptoMethods"/> implementation.

@@ -7,8 +7,8 @@ namespace Rebex.Asn1
 	/// Decoding calls ConsumeChildElement with the element's tag and form, then ParseChildElement
 	/// for each nested element of a constructed element (or ConsumeChildContent with the contents
 	/// of a primitive one), then SavedChildrenParsed. The third argument follows
-	/// Asn1Internal.IAsn1Object: the length of the element, and for nested elements their position
-	/// or, for a tagged element, 0x10000 plus the context-specific tag number.
+	/// Asn1Internal.IAsn1Object: the element's position in its parent or, for a tagged element,
+	/// 0x10000 plus the context-specific tag number.
 	/// </remarks>
 	internal interface Asn1CryptoMethods
 	{

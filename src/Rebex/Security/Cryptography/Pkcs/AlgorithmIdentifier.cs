@@ -49,7 +49,7 @@ namespace Rebex.Security.Cryptography.Pkcs
 			get { return this.oid; }
 		}
 
-		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int length)
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			Asn1Decoder.CheckTag(Asn1Tag.Sequence, tag, constructed);
 			this.oid = null;
