@@ -142,6 +142,31 @@ namespace Asn1Internal
 			return result;
 		}
 
+		/// <summary>
+		/// Returns a copy of a complete element encoding whose identifier octets are replaced by
+		/// those of the given tag class and number, keeping the constructed bit. This is how an
+		/// implicitly tagged element is written.
+		/// </summary>
+		public static byte[] ReplaceTag(byte[] encoded, Asn1Tag tagClass, int number)
+		{
+			if (encoded == null || encoded.Length < 2)
+				throw new ArgumentException("No complete ASN.1 element.", "encoded");
+
+			int identifierLength = 1;
+			if ((encoded[0] & 0x1F) == 0x1F)
+			{
+				while (identifierLength < encoded.Length && (encoded[identifierLength] & 0x80) != 0)
+					identifierLength++;
+				identifierLength++;
+			}
+
+			byte[] identifier = GetIdentifier(tagClass, (encoded[0] & 0x20) != 0, number);
+			byte[] result = new byte[identifier.Length + encoded.Length - identifierLength];
+			Buffer.BlockCopy(identifier, 0, result, 0, identifier.Length);
+			Buffer.BlockCopy(encoded, identifierLength, result, identifier.Length, encoded.Length - identifierLength);
+			return result;
+		}
+
 		private static int GetUniversalIdentifier(Asn1Tag tag, bool constructed)
 		{
 			int number = (int)tag;

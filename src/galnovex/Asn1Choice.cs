@@ -75,19 +75,7 @@ namespace galnovex
 		/// </summary>
 		public void Explode(Asn1Tamer target)
 		{
-			byte[] encoded = Asn1Tamer.EncodeExternal(this.value);
-			int identifierLength = 1;
-			if ((encoded[0] & 0x1F) == 0x1F)
-			{
-				while ((encoded[identifierLength] & 0x80) != 0)
-					identifierLength++;
-				identifierLength++;
-			}
-
-			byte[] identifier = Asn1Writer.GetIdentifier(Asn1Tag.ContextSpecific, (encoded[0] & 0x20) != 0, this.tag);
-			byte[] result = new byte[identifier.Length + encoded.Length - identifierLength];
-			Buffer.BlockCopy(identifier, 0, result, 0, identifier.Length);
-			Buffer.BlockCopy(encoded, identifierLength, result, identifier.Length, encoded.Length - identifierLength);
+			byte[] result = Asn1Writer.ReplaceTag(Asn1Tamer.EncodeExternal(this.value), Asn1Tag.ContextSpecific, this.tag);
 			target.WriteRaw(result);
 		}
 	}

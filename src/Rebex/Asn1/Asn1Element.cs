@@ -4,8 +4,9 @@ namespace Rebex.Asn1
 {
 	/// <summary>
 	/// The tag of an ASN.1 element as the collection layer passes it around. It converts freely to
-	/// and from <see cref="Asn1Tag"/>, which holds the tag values, and from the
-	/// galnovex.Asn1NestingMode tags of IAsn1 objects.
+	/// and from <see cref="Asn1Tag"/>, which holds the tag values, and from the tags of the other
+	/// ASN.1 object kinds (galnovex.Asn1NestingMode and
+	/// Rebex.Security.Cryptography.Internal.Asn1Tag), which share those values.
 	/// </summary>
 	internal struct Asn1Element
 	{
@@ -32,6 +33,11 @@ namespace Rebex.Asn1
 		public static implicit operator Asn1Element(galnovex.Asn1NestingMode mode)
 		{
 			return new Asn1Element((Asn1Tag)(int)mode);
+		}
+
+		public static implicit operator Asn1Element(Rebex.Security.Cryptography.Internal.Asn1Tag tag)
+		{
+			return new Asn1Element((Asn1Tag)(int)tag);
 		}
 
 		public static implicit operator Asn1Tag(Asn1Element element)

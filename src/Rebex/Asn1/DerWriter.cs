@@ -23,7 +23,8 @@ namespace Rebex.Asn1
 		/// <summary>
 		/// Writes a constructed element with the given universal tag whose contents are the
 		/// encodings of the items in list order. Each item is an <see cref="Asn1CryptoMethods"/>,
-		/// a galnovex.IAsn1 or an <see cref="IAsn1Object"/>; null items are left out.
+		/// a galnovex.IAsn1, an ICryptoCollectionItem or an <see cref="IAsn1Object"/>; null items
+		/// are left out.
 		/// </summary>
 		public void WriteRawChildren(Asn1Element tag, IList items)
 		{
@@ -48,6 +49,13 @@ namespace Rebex.Asn1
 				if (item1 != null)
 				{
 					item1.Explode(new galnovex.Asn1Tamer(inner));
+					continue;
+				}
+
+				Rebex.Security.Cryptography.Internal.ICryptoCollectionItem item2 = item as Rebex.Security.Cryptography.Internal.ICryptoCollectionItem;
+				if (item2 != null)
+				{
+					item2.Encode(new Rebex.Security.Cryptography.Internal.Asn1Writer(inner));
 					continue;
 				}
 
