@@ -7,9 +7,10 @@ namespace Rebex.Security.Cryptography.Pkcs
 {
 	/// <summary>
 	/// Identifies an algorithm by its object identifier together with optional encoded ASN.1
-	/// parameters, as a SEQUENCE of the OID and the parameters.
+	/// parameters, as a SEQUENCE of the OID and the parameters. It decodes and encodes the same
+	/// way for each kind of ASN.1 object it serves as.
 	/// </summary>
-	public class AlgorithmIdentifier : IAsn1Object
+	public class AlgorithmIdentifier : IAsn1Object, galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem
 	{
 		private ObjectIdentifier oid;
 
@@ -116,6 +117,122 @@ namespace Rebex.Security.Cryptography.Pkcs
 				content.WriteRaw(this.parameters, 0, this.parameters.Length);
 
 			writer.WriteElement(new byte[] { 0x30 }, content.ToArray());
+		}
+
+		void galnovex.IAsn1.Accept(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+		{
+			((IAsn1Object)this).Initialize((Asn1Tag)(int)mode, isProtected, tagNumber);
+		}
+
+		galnovex.IAsn1 galnovex.IAsn1.ResolveObject(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+		{
+			IAsn1Object child = ((IAsn1Object)this).GetChild((Asn1Tag)(int)mode, isProtected, tagNumber);
+			return child == null ? null : new AnyChild(child);
+		}
+
+		void galnovex.IAsn1.OnDecoded(byte[] data, int index, int length)
+		{
+		}
+
+		void galnovex.IAsn1.ComposeOut()
+		{
+			((IAsn1Object)this).Finish();
+		}
+
+		void galnovex.IAsn1.Explode(galnovex.Asn1Tamer target)
+		{
+			((IAsn1Object)this).Encode(target.Writer);
+		}
+
+		void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.InitializeDecoding(Rebex.Security.Cryptography.Internal.Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
+		{
+			((IAsn1Object)this).Initialize((Asn1Tag)(int)expectedTag, isCriticalTag, tagValue);
+		}
+
+		Rebex.Security.Cryptography.Internal.ICryptoCollectionItem Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.CreateDecodingItem(Rebex.Security.Cryptography.Internal.Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
+		{
+			IAsn1Object child = ((IAsn1Object)this).GetChild((Asn1Tag)(int)expectedTag, isCriticalTag, tagValue);
+			return child == null ? null : new AnyChild(child);
+		}
+
+		void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.DecodeContent(byte[] buffer, int offset, int length)
+		{
+		}
+
+		void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.EndDecoding()
+		{
+			((IAsn1Object)this).Finish();
+		}
+
+		void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.Encode(Rebex.Security.Cryptography.Internal.Asn1Writer writer)
+		{
+			((IAsn1Object)this).Encode(writer.Output);
+		}
+
+		/// <summary>
+		/// Passes a nested element (the OID, the parameters or anything inside them) on to the
+		/// object that keeps it, for the other kinds of ASN.1 object.
+		/// </summary>
+		private sealed class AnyChild : galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem
+		{
+			private readonly IAsn1Object element;
+
+			public AnyChild(IAsn1Object element)
+			{
+				this.element = element;
+			}
+
+			void galnovex.IAsn1.Accept(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+			{
+				this.element.Initialize((Asn1Tag)(int)mode, isProtected, tagNumber);
+			}
+
+			galnovex.IAsn1 galnovex.IAsn1.ResolveObject(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+			{
+				IAsn1Object child = this.element.GetChild((Asn1Tag)(int)mode, isProtected, tagNumber);
+				return child == null ? null : new AnyChild(child);
+			}
+
+			void galnovex.IAsn1.OnDecoded(byte[] data, int index, int length)
+			{
+				this.element.AppendData(data, index, length);
+			}
+
+			void galnovex.IAsn1.ComposeOut()
+			{
+				this.element.Finish();
+			}
+
+			void galnovex.IAsn1.Explode(galnovex.Asn1Tamer target)
+			{
+				this.element.Encode(target.Writer);
+			}
+
+			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.InitializeDecoding(Rebex.Security.Cryptography.Internal.Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
+			{
+				this.element.Initialize((Asn1Tag)(int)expectedTag, isCriticalTag, tagValue);
+			}
+
+			Rebex.Security.Cryptography.Internal.ICryptoCollectionItem Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.CreateDecodingItem(Rebex.Security.Cryptography.Internal.Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
+			{
+				IAsn1Object child = this.element.GetChild((Asn1Tag)(int)expectedTag, isCriticalTag, tagValue);
+				return child == null ? null : new AnyChild(child);
+			}
+
+			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.DecodeContent(byte[] buffer, int offset, int length)
+			{
+				this.element.AppendData(buffer, offset, length);
+			}
+
+			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.EndDecoding()
+			{
+				this.element.Finish();
+			}
+
+			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.Encode(Rebex.Security.Cryptography.Internal.Asn1Writer writer)
+			{
+				this.element.Encode(writer.Output);
+			}
 		}
 	}
 }
