@@ -8,8 +8,7 @@ namespace galnovex
 	internal class Asn1Enumerated : IAsn1
 	{
 		private int? value;
-		private byte[] content;
-		private int length;
+		private System.IO.MemoryStream content;
 
 		public Asn1Enumerated()
 		{
@@ -32,8 +31,7 @@ namespace galnovex
 		{
 			Asn1Decoder.Accept(Asn1NestingMode.Enumerated, mode, isProtected);
 			this.value = null;
-			this.content = new byte[0];
-			this.length = 0;
+			this.content = new System.IO.MemoryStream();
 		}
 
 		IAsn1 IAsn1.ResolveObject(Asn1NestingMode mode, bool isProtected, int tagNumber)
@@ -43,11 +41,7 @@ namespace galnovex
 
 		void IAsn1.OnDecoded(byte[] data, int index, int length)
 		{
-			if (this.length + length > this.content.Length)
-				System.Array.Resize(ref this.content, this.length + length);
-
-			System.Buffer.BlockCopy(data, index, this.content, this.length, length);
-			this.length += length;
+			this.content.Write(data, index, length);
 		}
 
 		/// <summary>
@@ -55,12 +49,13 @@ namespace galnovex
 		/// </summary>
 		void IAsn1.ComposeOut()
 		{
-			if (this.length == 0 || this.length > 4)
+			byte[] data = this.content.ToArray();
+			if (data.Length == 0 || data.Length > 4)
 				throw new CryptographicException("Invalid ASN.1 ENUMERATED value.");
 
-			int result = (this.content[0] & 0x80) != 0 ? -1 : 0;
-			for (int i = 0; i < this.length; i++)
-				result = (result << 8) | this.content[i];
+			int result = (data[0] & 0x80) != 0 ? -1 : 0;
+			for (int i = 0; i < data.Length; i++)
+				result = (result << 8) | data[i];
 			this.value = result;
 		}
 

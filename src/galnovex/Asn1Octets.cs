@@ -8,8 +8,7 @@ namespace galnovex
 	/// </summary>
 	internal class Asn1Octets : IAsn1
 	{
-		private byte[] content;
-		private int length;
+		private System.IO.MemoryStream content;
 
 		public Asn1Octets()
 		{
@@ -21,8 +20,7 @@ namespace galnovex
 			if (isProtected)
 				throw new CryptographicException("Constructed BIT STRING is not supported.");
 
-			this.content = new byte[0];
-			this.length = 0;
+			this.content = new System.IO.MemoryStream();
 		}
 
 		IAsn1 IAsn1.ResolveObject(Asn1NestingMode mode, bool isProtected, int tagNumber)
@@ -32,16 +30,13 @@ namespace galnovex
 
 		void IAsn1.OnDecoded(byte[] data, int index, int length)
 		{
-			if (this.length + length > this.content.Length)
-				System.Array.Resize(ref this.content, this.length + length);
-
-			System.Buffer.BlockCopy(data, index, this.content, this.length, length);
-			this.length += length;
+			this.content.Write(data, index, length);
 		}
 
 		void IAsn1.ComposeOut()
 		{
-			if (this.length == 0 || this.content[0] > 7 || (this.length == 1 && this.content[0] != 0))
+			byte[] data = this.content.ToArray();
+			if (data.Length == 0 || data[0] > 7 || (data.Length == 1 && data[0] != 0))
 				throw new CryptographicException("Invalid ASN.1 BIT STRING.");
 		}
 
@@ -50,8 +45,7 @@ namespace galnovex
 			if (this.content == null)
 				throw new CryptographicException("The BIT STRING has no value.");
 
-			byte[] data = new byte[this.length];
-			System.Buffer.BlockCopy(this.content, 0, data, 0, this.length);
+			byte[] data = this.content.ToArray();
 			target.WritePrimitive(Asn1NestingMode.BitString, data);
 		}
 	}

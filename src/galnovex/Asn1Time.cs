@@ -13,8 +13,7 @@ namespace galnovex
 		private DateTime value;
 		private Asn1NestingMode mode;
 		private bool hasValue;
-		private byte[] content;
-		private int length;
+		private System.IO.MemoryStream content;
 
 		public Asn1Time()
 		{
@@ -54,8 +53,7 @@ namespace galnovex
 
 			this.mode = mode;
 			this.hasValue = false;
-			this.content = new byte[0];
-			this.length = 0;
+			this.content = new System.IO.MemoryStream();
 		}
 
 		IAsn1 IAsn1.ResolveObject(Asn1NestingMode mode, bool isProtected, int tagNumber)
@@ -65,16 +63,12 @@ namespace galnovex
 
 		void IAsn1.OnDecoded(byte[] data, int index, int length)
 		{
-			if (this.length + length > this.content.Length)
-				Array.Resize(ref this.content, this.length + length);
-
-			Buffer.BlockCopy(data, index, this.content, this.length, length);
-			this.length += length;
+			this.content.Write(data, index, length);
 		}
 
 		void IAsn1.ComposeOut()
 		{
-			string text = Encoding.ASCII.GetString(this.content, 0, this.length);
+			string text = Encoding.ASCII.GetString(this.content.ToArray());
 			this.value = Parse(text, this.mode == Asn1NestingMode.UtcTime);
 			this.hasValue = true;
 		}

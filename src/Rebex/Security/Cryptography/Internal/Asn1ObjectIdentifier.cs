@@ -9,8 +9,7 @@ namespace Rebex.Security.Cryptography.Internal
 	internal class Asn1ObjectIdentifier : ICryptoCollectionItem
 	{
 		private ObjectIdentifier oid;
-		private byte[] content;
-		private int length;
+		private System.IO.MemoryStream content;
 
 		public Asn1ObjectIdentifier()
 		{
@@ -36,8 +35,7 @@ namespace Rebex.Security.Cryptography.Internal
 		{
 			Asn1Helper.CheckExpectedTag(Asn1Tag.ObjectIdentifier, expectedTag, isCriticalTag);
 			this.oid = null;
-			this.content = new byte[0];
-			this.length = 0;
+			this.content = new System.IO.MemoryStream();
 		}
 
 		ICryptoCollectionItem ICryptoCollectionItem.CreateDecodingItem(Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
@@ -47,11 +45,7 @@ namespace Rebex.Security.Cryptography.Internal
 
 		void ICryptoCollectionItem.DecodeContent(byte[] buffer, int offset, int length)
 		{
-			if (this.length + length > this.content.Length)
-				Array.Resize(ref this.content, this.length + length);
-
-			Buffer.BlockCopy(buffer, offset, this.content, this.length, length);
-			this.length += length;
+			this.content.Write(buffer, offset, length);
 		}
 
 		/// <summary>
@@ -59,8 +53,9 @@ namespace Rebex.Security.Cryptography.Internal
 		/// </summary>
 		void ICryptoCollectionItem.EndDecoding()
 		{
+			byte[] data = this.content.ToArray();
 			global::Asn1Internal.Asn1Writer element = new global::Asn1Internal.Asn1Writer();
-			element.WritePrimitive(Rebex.Internal.Asn1Tag.ObjectIdentifier, this.content, 0, this.length);
+			element.WritePrimitive(Rebex.Internal.Asn1Tag.ObjectIdentifier, data, 0, data.Length);
 			try
 			{
 				this.oid = ObjectIdentifier.Parse(element.ToArray());

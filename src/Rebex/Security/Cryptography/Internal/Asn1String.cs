@@ -12,8 +12,7 @@ namespace Rebex.Security.Cryptography.Internal
 		private Asn1Tag tag;
 		private Encoding encoding;
 		private string text;
-		private byte[] content;
-		private int length;
+		private System.IO.MemoryStream content;
 
 		public Asn1String()
 		{
@@ -54,8 +53,7 @@ namespace Rebex.Security.Cryptography.Internal
 			this.tag = expectedTag;
 			this.encoding = GetEncoding(expectedTag);
 			this.text = null;
-			this.content = new byte[0];
-			this.length = 0;
+			this.content = new System.IO.MemoryStream();
 		}
 
 		ICryptoCollectionItem ICryptoCollectionItem.CreateDecodingItem(Asn1Tag expectedTag, bool isCriticalTag, int tagValue)
@@ -65,18 +63,14 @@ namespace Rebex.Security.Cryptography.Internal
 
 		void ICryptoCollectionItem.DecodeContent(byte[] buffer, int offset, int length)
 		{
-			if (this.length + length > this.content.Length)
-				Array.Resize(ref this.content, this.length + length);
-
-			Buffer.BlockCopy(buffer, offset, this.content, this.length, length);
-			this.length += length;
+			this.content.Write(buffer, offset, length);
 		}
 
 		void ICryptoCollectionItem.EndDecoding()
 		{
 			try
 			{
-				this.text = this.encoding.GetString(this.content, 0, this.length);
+				this.text = this.encoding.GetString(this.content.ToArray());
 			}
 			catch (DecoderFallbackException ex)
 			{
