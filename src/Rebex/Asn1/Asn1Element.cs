@@ -40,6 +40,22 @@ namespace Rebex.Asn1
 			return new Asn1Element((Asn1Tag)(int)tag);
 		}
 
+		/// <summary>
+		/// A SEQUENCE OF collection is written as a universal SEQUENCE; the context-tagged forms
+		/// keep the context class.
+		/// </summary>
+		public static implicit operator Asn1Element(Rebex.Security.Internal.Asn1Flags flags)
+		{
+			switch (flags)
+			{
+				case Rebex.Security.Internal.Asn1Flags.ExplicitSequenceOf:
+				case Rebex.Security.Internal.Asn1Flags.ImplicitSequenceOf:
+					return new Asn1Element(Asn1Tag.ContextSpecific);
+				default:
+					return new Asn1Element(Asn1Tag.Sequence);
+			}
+		}
+
 		public static implicit operator Asn1Tag(Asn1Element element)
 		{
 			return element.tag;

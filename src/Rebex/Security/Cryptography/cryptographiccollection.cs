@@ -32,6 +32,7 @@ namespace Rebex.Security.Cryptography
 		}
 
 		internal IList<T> InternalItems => list;
+		internal IList<T> InnerList => list;
 		/// <summary>
 		/// One-way switch, since no member clears the flag again.
 		/// </summary>
