@@ -1,11 +1,13 @@
 namespace galnovex
 {
 	/// <summary>
-	/// Kind of an OCSP certificate status, valued by its CHOICE tag (RFC 6960, 4.2.1).
+	/// Alternatives of the OCSP CertStatus CHOICE (RFC 6960, section 4.2.1); each value is the
+	/// context tag number of its alternative.
 	/// </summary>
 	internal enum CertStatusType
 	{
-		/// <summary>revoked [1].</summary>
+		Good = 0,
 		Revoked = 1,
+		Unknown = 2,
 	}
 }
