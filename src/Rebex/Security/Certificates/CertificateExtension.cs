@@ -10,7 +10,7 @@ namespace Rebex.Security.Certificates
 	/// <summary>
 	/// Represents a certificate extension (RFC 5280): an OID, a critical flag and the encoded value.
 	/// </summary>
-	public class CertificateExtension : Asn1ElementBuilder, IAsn1Object
+	public class CertificateExtension : Asn1ElementBuilder, IAsn1Object, galnovex.IAsn1
 	{
 		private const int OidTag = 6;
 		private const int BooleanTag = 1;
@@ -136,6 +136,72 @@ namespace Rebex.Security.Certificates
 			byte[] valueContent = Value ?? new byte[0];
 			inner.WritePrimitive(Asn1Tag.OctetString, valueContent, 0, valueContent.Length);
 			writer.WriteElement(new byte[] { 0x30 }, inner.ToArray());
+		}
+
+		void galnovex.IAsn1.Accept(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+		{
+			galnovex.Asn1Decoder.Accept(galnovex.Asn1NestingMode.Sequence, mode, isProtected);
+			oid = critical = value = current = null;
+		}
+
+		/// <summary>
+		/// Picks the field by the child's universal tag, as AddNewElement does, and lets the
+		/// child write its content into it.
+		/// </summary>
+		galnovex.IAsn1 galnovex.IAsn1.ResolveObject(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+		{
+			if (((Asn1ElementBuilder)this).AddNewElement(default(Asn1Flags), isProtected, (int)mode) == null)
+				return null;
+
+			return new FieldContent(current);
+		}
+
+		void galnovex.IAsn1.OnDecoded(byte[] data, int index, int length)
+		{
+		}
+
+		void galnovex.IAsn1.ComposeOut()
+		{
+			if (oid == null)
+				throw new System.Security.Cryptography.CryptographicException("Extension OID not found.");
+			if (value == null)
+				throw new System.Security.Cryptography.CryptographicException("Extension value not found.");
+		}
+
+		void galnovex.IAsn1.Explode(galnovex.Asn1Tamer target)
+		{
+			((IAsn1Object)this).Encode(target.Writer);
+		}
+
+		/// <summary>
+		/// Collects the content of one primitive field of an extension.
+		/// </summary>
+		private sealed class FieldContent : galnovex.IAsn1
+		{
+			private readonly MemoryStream target;
+
+			public FieldContent(MemoryStream target)
+			{
+				this.target = target;
+			}
+
+			void galnovex.IAsn1.Accept(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+			{
+			}
+
+			galnovex.IAsn1 galnovex.IAsn1.ResolveObject(galnovex.Asn1NestingMode mode, bool isProtected, int tagNumber)
+			{
+				return null;
+			}
+
+			void galnovex.IAsn1.OnDecoded(byte[] data, int index, int length)
+			{
+				target.Write(data, index, length);
+			}
+
+			void galnovex.IAsn1.ComposeOut()
+			{
+			}
 		}
 
 		private static MemoryStream ContentOf(byte[] der)
