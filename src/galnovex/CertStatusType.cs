@@ -1,13 +1,11 @@
 namespace galnovex
 {
 	/// <summary>
-	/// Alternatives of the OCSP CertStatus CHOICE (RFC 6960, section 4.2.1); each value is the
-	/// context tag number of its alternative.
+	/// Kind of an OCSP certificate status, valued by its CHOICE tag (RFC 6960, 4.2.1).
 	/// </summary>
 	internal enum CertStatusType
 	{
-		Good = 0,
+		/// <summary>revoked [1].</summary>
 		Revoked = 1,
-		Unknown = 2,
 	}
 }
