@@ -120,6 +120,15 @@ namespace Rebex.Security.Cryptography.Pkcs
 		}
 
 		/// <summary>
+		/// Gets the asymmetric algorithm the key is meant for, or null when only the algorithm
+		/// identifier tells.
+		/// </summary>
+		internal AsymmetricKeyAlgorithmId? AlgorithmId
+		{
+			get { return this.algorithmId; }
+		}
+
+		/// <summary>
 		/// Reads an SSH-style block: a 32-bit big-endian length followed by that many bytes.
 		/// </summary>
 		public static byte[] ReadBlock(BinaryReader reader)
