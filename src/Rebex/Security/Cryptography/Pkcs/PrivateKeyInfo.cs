@@ -129,6 +129,40 @@ namespace Rebex.Security.Cryptography.Pkcs
 		}
 
 		/// <summary>
+		/// Gets the SSH name of the key type, such as ssh-rsa or ecdsa-sha2-nistp256.
+		/// </summary>
+		internal string tklfi
+		{
+			get
+			{
+				CheckLoaded();
+				switch (this.algorithm.Oid.Value)
+				{
+					case PublicKeyInfo.RsaOid:
+						return SshAlgorithmNames.SshRsa;
+					case PublicKeyInfo.DsaOid:
+						return SshAlgorithmNames.SshDss;
+					case Ed25519Oid:
+						return SshAlgorithmNames.SshEd25519;
+					case EcOid:
+						byte[] curve = PublicKeyInfo.GetAlgorithmParameters(this.algorithm);
+						switch (curve == null ? null : ObjectIdentifier.Parse(curve).Value)
+						{
+							case "1.2.840.10045.3.1.7":
+								return SshAlgorithmNames.EcdsaSha2Nistp256;
+							case "1.3.132.0.34":
+								return SshAlgorithmNames.EcdsaSha2Nistp384;
+							case "1.3.132.0.35":
+								return SshAlgorithmNames.EcdsaSha2Nistp521;
+						}
+						throw new CryptographicException("Unsupported elliptic curve.");
+					default:
+						throw new CryptographicException("Unsupported key algorithm.");
+				}
+			}
+		}
+
+		/// <summary>
 		/// Reads an SSH-style block: a 32-bit big-endian length followed by that many bytes.
 		/// </summary>
 		public static byte[] ReadBlock(BinaryReader reader)
