@@ -350,6 +350,28 @@ namespace Rebex.Security.Cryptography.Pkcs
 		}
 
 		/// <summary>
+		/// Writes the key to a stream in the given format. The raw PKCS#8 format is not encrypted,
+		/// so it takes no password.
+		/// </summary>
+		public void Save(Stream output, string password, PrivateKeyFormat format)
+		{
+			if (output == null)
+				throw new ArgumentNullException("output");
+
+			switch (format)
+			{
+				case PrivateKeyFormat.RawPkcs8:
+					if (password != null)
+						throw new ArgumentException("The raw PKCS#8 format cannot be protected by a password.", "password");
+					byte[] data = Encode();
+					output.Write(data, 0, data.Length);
+					break;
+				default:
+					throw new ArgumentOutOfRangeException("format");
+			}
+		}
+
+		/// <summary>
 		/// Returns the DER encoding of the unencrypted PKCS#8 PrivateKeyInfo.
 		/// </summary>
 		internal byte[] Encode()
