@@ -1,4 +1,4 @@
-namespace Rebex.Net.Tls13
+namespace Rebex.Net
 {
 	/// <summary>
 	/// Pre-shared key exchange mode, valued by its wire code (RFC 8446, 4.2.9).
