@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Rebex;
 using Rebex.Net;
 using Rebex.Net.Tls13;
+using TlsVersion = Rebex.Net.TlsVersion;
 
 namespace galnovex
 {

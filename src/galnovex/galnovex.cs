@@ -18,6 +18,8 @@ using Rebex;
 using Rebex.Net;
 using Rebex.Net.Tls13;
 using Rebex.Security.Certificates;
+using AlertProtocol = Rebex.Net.Tls13.AlertProtocol;
+using TlsVersion = Rebex.Net.TlsVersion;
 namespace galnovex
 {
 	/// <summary>
