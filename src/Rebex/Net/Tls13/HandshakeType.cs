@@ -12,6 +12,9 @@ namespace Rebex.Net.Tls13
 		/// <summary>ServerHello.</summary>
 		server_hello = 2,
 
+		/// <summary>Same value as <see cref="server_hello"/>.</summary>
+		ServerHello = server_hello,
+
 		/// <summary>NewSessionTicket.</summary>
 		new_session_ticket = 4,
 
@@ -59,6 +62,9 @@ namespace Rebex.Net.Tls13
 
 		/// <summary>Internal: reserved.</summary>
 		PseudoReserved5 = 247,
+
+		/// <summary>Internal: the server starts its flight.</summary>
+		ServerStart = 248,
 
 		/// <summary>Synthetic message_hash that replaces ClientHello1 in the transcript after a HelloRetryRequest.</summary>
 		message_hash = 254,
