@@ -1,4 +1,4 @@
-namespace Rebex.Net.Tls13
+namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
 {
 	/// <summary>
 	/// Pre-shared key exchange mode, valued by its wire code (RFC 8446, 4.2.9).
@@ -6,9 +6,9 @@ namespace Rebex.Net.Tls13
 	public enum PskKeyExchangeMode : byte
 	{
 		/// <summary>PSK-only key establishment.</summary>
-		psk_ke = 0,
+		PskKe = 0,
 
 		/// <summary>PSK with (EC)DHE key establishment.</summary>
-		psk_dhe_ke = 1,
+		PskDheKe = 1,
 	}
 }
