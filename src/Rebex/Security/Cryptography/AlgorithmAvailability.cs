@@ -1,7 +1,6 @@
 namespace Rebex.Security.Cryptography
 {
 	/// <summary>
-<<<<<<< HEAD
 	/// Tells where an algorithm is available.
 	/// </summary>
 	public enum AlgorithmAvailability
@@ -13,16 +12,6 @@ namespace Rebex.Security.Cryptography
 		Available = 1,
 
 		/// <summary>The algorithm is available only where the platform provides it.</summary>
-=======
-	/// Whether an algorithm is available on this platform.
-	/// </summary>
-	public enum AlgorithmAvailability
-	{
-		/// <summary>Available everywhere.</summary>
-		Available = 1,
-
-		/// <summary>Available only where the operating system provides it.</summary>
->>>>>>> helpers-enums
 		PlatformDependent = 2,
 	}
 }
