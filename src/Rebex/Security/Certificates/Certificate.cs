@@ -1,0 +1,636 @@
+using System;
+using System.Collections.Generic;
+using System.Formats.Asn1;
+using System.IO;
+using System.Numerics;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using Asn1Internal;
+using Rebex.Security.Cryptography;
+using Rebex.Security.Cryptography.Pkcs;
+using Rebex.Security.Internal;
+using Asn1Tag = Rebex.Internal.Asn1Tag;
+
+namespace Rebex.Security.Certificates
+{
+	/// <summary>
+	/// Represents an X.509 certificate: its DER encoding, the fields of its TBSCertificate and an
+	/// optional associated private key.
+	/// </summary>
+	/// <remarks>
+	/// A certificate made by the parameterless constructor is filled through its
+	/// <see cref="Asn1ElementBuilder"/> implementation while <see cref="BerDecoder"/> decodes a
+	/// collection; it receives the elements inside the outer Certificate SEQUENCE and re-encodes
+	/// them when the certificate is first read.
+	/// </remarks>
+	public class Certificate : Asn1ElementBuilder, IAsn1Object
+	{
+		private const string CommonNameOid = "2.5.4.3";
+		private const string SubjectAltNameOid = "2.5.29.17";
+
+		private const string EcPublicKeyOid = "1.2.840.10045.2.1";
+		private const string Ed25519Oid = "1.3.101.112";
+
+		/// <summary>
+		/// The elements received through the builder, until the certificate is first read.
+		/// </summary>
+		private List<Element> pending;
+
+		private byte[] rawData;
+
+		private byte[] tbsData;
+		private byte[] serialNumber;
+		private byte[] issuer;
+		private byte[] subject;
+		private DateTime notBefore;
+		private DateTime notAfter;
+		private byte[] publicKeyInfo;
+		private string publicKeyAlgorithmOid;
+		private byte[] publicKey;
+		private byte[] extensions;
+		private byte[] signatureAlgorithm;
+		private byte[] signature;
+
+		private AsymmetricKeyAlgorithm privateKey;
+
+		/// <summary>
+		/// Initializes an empty certificate that is filled while decoding.
+		/// </summary>
+		internal Certificate()
+		{
+			this.pending = new List<Element>();
+		}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="Certificate"/> class from its DER encoding.
+		/// </summary>
+		/// <param name="data">DER-encoded X.509 certificate.</param>
+		public Certificate(byte[] data)
+		{
+			if (data == null)
+				throw new ArgumentNullException("data");
+
+			Load((byte[])data.Clone());
+		}
+
+		/// <summary>
+		/// Loads a certificate and its private key from a PFX (PKCS #12) file.
+		/// </summary>
+		/// <param name="path">Path of the PFX file.</param>
+		/// <param name="password">Password of the file.</param>
+		/// <returns>The certificate that has a private key in the file, or the first one when none has a key.</returns>
+		public static Certificate LoadPfx(string path, string password)
+		{
+			if (path == null)
+				throw new ArgumentNullException("path");
+
+			using (X509Certificate2 system = X509CertificateLoader.LoadPkcs12FromFile(path, password, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.EphemeralKeySet))
+			{
+				Certificate certificate = new Certificate(system.RawData);
+				if (system.HasPrivateKey)
+					certificate.Associate(ExportPrivateKey(system));
+				return certificate;
+			}
+		}
+
+		/// <summary>
+		/// Exports the private key of a system certificate as PKCS #8 into the project's own key
+		/// classes.
+		/// </summary>
+		private static PrivateKeyInfo ExportPrivateKey(X509Certificate2 system)
+		{
+			AsymmetricAlgorithm key = (AsymmetricAlgorithm)system.GetRSAPrivateKey()
+				?? (AsymmetricAlgorithm)system.GetECDsaPrivateKey()
+				?? (AsymmetricAlgorithm)system.GetDSAPrivateKey()
+				?? (AsymmetricAlgorithm)system.GetECDiffieHellmanPrivateKey();
+			if (key == null)
+				throw new CryptographicException("Unsupported private key algorithm.");
+
+			using (key)
+			{
+				PrivateKeyInfo info = new PrivateKeyInfo();
+				info.oysgv(key.ExportPkcs8PrivateKey(), null);
+				return info;
+			}
+		}
+
+		/// <summary>
+		/// Associates a private key with the certificate.
+		/// </summary>
+		/// <param name="privateKey">The private key that matches the certificate's public key.</param>
+		internal void Associate(PrivateKeyInfo privateKey)
+		{
+			if (privateKey == null)
+				throw new ArgumentNullException("privateKey");
+
+			AsymmetricKeyAlgorithm key = new AsymmetricKeyAlgorithm();
+			key.ImportKey(privateKey);
+			if (this.privateKey != null)
+				this.privateKey.Dispose();
+			this.privateKey = key;
+		}
+
+		/// <summary>
+		/// Gets the key algorithm of the certificate's public key.
+		/// </summary>
+		public KeyAlgorithm KeyAlgorithm
+		{
+			get
+			{
+				EnsureLoaded();
+				switch (this.publicKeyAlgorithmOid)
+				{
+					case PublicKeyInfo.RsaOid:
+						return KeyAlgorithm.RSA;
+					case PublicKeyInfo.DsaOid:
+						return KeyAlgorithm.DSA;
+					case EcPublicKeyOid:
+						return KeyAlgorithm.ECDsa;
+					case Ed25519Oid:
+						return KeyAlgorithm.ED25519;
+					default:
+						return KeyAlgorithm.Unsupported;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the date from which the certificate is valid.
+		/// </summary>
+		public DateTime EffectiveDate
+		{
+			get
+			{
+				EnsureLoaded();
+				return this.notBefore;
+			}
+		}
+
+		/// <summary>
+		/// Gets the date after which the certificate is no longer valid.
+		/// </summary>
+		public DateTime ExpirationDate
+		{
+			get
+			{
+				EnsureLoaded();
+				return this.notAfter;
+			}
+		}
+
+		/// <summary>
+		/// Gets the SHA-1 hash of the certificate's encoding as upper-case hexadecimal digits.
+		/// </summary>
+		public string Thumbprint
+		{
+			get
+			{
+				EnsureLoaded();
+				return Convert.ToHexString(SHA1.HashData(this.rawData));
+			}
+		}
+
+		/// <summary>
+		/// Gets the certificate's extensions; empty when it has none.
+		/// </summary>
+		public CertificateExtensionCollection Extensions
+		{
+			get
+			{
+				EnsureLoaded();
+				if (this.extensions == null)
+					return new CertificateExtensionCollection();
+				return new CertificateExtensionCollection(this.extensions);
+			}
+		}
+
+		/// <summary>
+		/// Returns the DER encoding of the certificate.
+		/// </summary>
+		/// <returns>A copy of the encoded certificate.</returns>
+		public byte[] GetRawCertData()
+		{
+			EnsureLoaded();
+			return (byte[])this.rawData.Clone();
+		}
+
+		/// <summary>
+		/// Returns the subject's distinguished name.
+		/// </summary>
+		public DistinguishedName GetSubject()
+		{
+			EnsureLoaded();
+			return new DistinguishedName(this.subject);
+		}
+
+		/// <summary>
+		/// Returns the issuer's distinguished name.
+		/// </summary>
+		public DistinguishedName GetIssuer()
+		{
+			EnsureLoaded();
+			return new DistinguishedName(this.issuer);
+		}
+
+		/// <summary>
+		/// Returns the subject's distinguished name as text.
+		/// </summary>
+		public string GetSubjectName()
+		{
+			return GetSubject().ToString();
+		}
+
+		/// <summary>
+		/// Returns the serial number as the big-endian bytes of its INTEGER encoding.
+		/// </summary>
+		public byte[] GetSerialNumber()
+		{
+			EnsureLoaded();
+			return (byte[])this.serialNumber.Clone();
+		}
+
+		/// <summary>
+		/// Returns the certificate's public key: the contents of the subjectPublicKey BIT STRING.
+		/// </summary>
+		public byte[] GetPublicKey()
+		{
+			EnsureLoaded();
+			return (byte[])this.publicKey.Clone();
+		}
+
+		/// <summary>
+		/// Returns the most specific common name (CN) of the subject, or null when it has none.
+		/// </summary>
+		public string GetCommonName()
+		{
+			EnsureLoaded();
+			List<string> names = ReadCommonNames(this.subject);
+			return names.Count == 0 ? null : names[names.Count - 1];
+		}
+
+		/// <summary>
+		/// Returns the DNS names of the subject alternative name extension followed by all common
+		/// names of the subject.
+		/// </summary>
+		public string[] GetCommonNames()
+		{
+			EnsureLoaded();
+			List<string> result = new List<string>();
+			CertificateExtension altName = this.extensions == null ? null : Extensions[SubjectAltNameOid];
+			if (altName != null)
+				result.AddRange(ReadDnsNames(altName.Value));
+			result.AddRange(ReadCommonNames(this.subject));
+			return result.ToArray();
+		}
+
+		/// <summary>
+		/// Returns whether a private key is associated with the certificate.
+		/// </summary>
+		public bool HasPrivateKey()
+		{
+			return this.privateKey != null && !this.privateKey.PublicOnly;
+		}
+
+		/// <summary>
+		/// Signs a message with the associated private key.
+		/// </summary>
+		/// <param name="message">The message to sign.</param>
+		/// <param name="parameters">Signature parameters.</param>
+		/// <returns>The signature.</returns>
+		public byte[] SignMessage(byte[] message, SignatureParameters parameters)
+		{
+			if (!HasPrivateKey())
+				throw new CryptographicException("The certificate has no associated private key.");
+
+			return this.privateKey.SignMessage(message, parameters);
+		}
+
+		/// <summary>
+		/// Verifies the signature of a message with the certificate's public key.
+		/// </summary>
+		/// <param name="message">The signed message.</param>
+		/// <param name="signature">The signature.</param>
+		/// <param name="parameters">Signature parameters.</param>
+		/// <returns>True when the signature is valid.</returns>
+		public bool VerifyMessage(byte[] message, byte[] signature, SignatureParameters parameters)
+		{
+			EnsureLoaded();
+			PublicKeyInfo info = new PublicKeyInfo();
+			Asn1Decoder.Decode(info, this.publicKeyInfo);
+			using (AsymmetricKeyAlgorithm key = new AsymmetricKeyAlgorithm())
+			{
+				key.ImportKey(info);
+				return key.VerifyMessage(message, signature, parameters);
+			}
+		}
+
+		/// <inheritdoc />
+		Asn1ElementBuilder Asn1ElementBuilder.AddNewElement(Asn1Flags flags, bool constructed, int tag)
+		{
+			if (this.pending == null)
+				throw new InvalidOperationException("The certificate is already decoded.");
+
+			Element element = new Element(tag, constructed);
+			this.pending.Add(element);
+			return element;
+		}
+
+		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
+		{
+		}
+
+		IAsn1Object IAsn1Object.GetChild(Asn1Tag tag, bool constructed, int index)
+		{
+			return null;
+		}
+
+		void IAsn1Object.AppendData(byte[] buffer, int offset, int count)
+		{
+			// The outer Certificate SEQUENCE is constructed, so it has no content octets of its own.
+			throw new CryptographicException("Invalid certificate.");
+		}
+
+		void IAsn1Object.Finish()
+		{
+		}
+
+		/// <summary>
+		/// Writes the certificate's encoding as it is.
+		/// </summary>
+		void IAsn1Object.Encode(Asn1Writer writer)
+		{
+			EnsureLoaded();
+			writer.WriteRaw(this.rawData, 0, this.rawData.Length);
+		}
+
+		/// <summary>
+		/// Re-encodes the elements received through the builder into the certificate's encoding
+		/// and decodes its fields.
+		/// </summary>
+		private void EnsureLoaded()
+		{
+			if (this.rawData != null)
+				return;
+			if (this.pending == null)
+				throw new CryptographicException("Invalid certificate.");
+
+			MemoryStream content = new MemoryStream();
+			foreach (Element element in this.pending)
+				element.WriteTo(content);
+
+			Asn1Writer writer = new Asn1Writer();
+			writer.WriteElement(new byte[] { 0x30 }, content.ToArray());
+			Load(writer.ToArray());
+			this.pending = null;
+		}
+
+		/// <summary>
+		/// Decodes the certificate and the fields of its TBSCertificate (RFC 5280, section 4.1).
+		/// </summary>
+		private void Load(byte[] data)
+		{
+			try
+			{
+				AsnReader reader = new AsnReader(data, AsnEncodingRules.BER);
+				AsnReader certificate = reader.ReadSequence();
+				reader.ThrowIfNotEmpty();
+
+				this.tbsData = certificate.ReadEncodedValue().ToArray();
+				this.signatureAlgorithm = certificate.ReadEncodedValue().ToArray();
+				this.signature = certificate.ReadBitString(out _);
+				certificate.ThrowIfNotEmpty();
+
+				AsnReader tbs = new AsnReader(this.tbsData, AsnEncodingRules.BER).ReadSequence();
+				System.Formats.Asn1.Asn1Tag versionTag = new System.Formats.Asn1.Asn1Tag(TagClass.ContextSpecific, 0, true);
+				if (tbs.HasData && tbs.PeekTag().HasSameClassAndValue(versionTag))
+				{
+					AsnReader version = tbs.ReadSequence(versionTag);
+					version.ReadInteger();
+					version.ThrowIfNotEmpty();
+				}
+
+				this.serialNumber = tbs.ReadIntegerBytes().ToArray();
+				tbs.ReadEncodedValue();
+				this.issuer = tbs.ReadEncodedValue().ToArray();
+
+				AsnReader validity = tbs.ReadSequence();
+				this.notBefore = ReadTime(validity);
+				this.notAfter = ReadTime(validity);
+				validity.ThrowIfNotEmpty();
+
+				this.subject = tbs.ReadEncodedValue().ToArray();
+
+				this.publicKeyInfo = tbs.ReadEncodedValue().ToArray();
+				AsnReader keyInfo = new AsnReader(this.publicKeyInfo, AsnEncodingRules.BER).ReadSequence();
+				AsnReader keyAlgorithm = keyInfo.ReadSequence();
+				this.publicKeyAlgorithmOid = keyAlgorithm.ReadObjectIdentifier();
+				this.publicKey = keyInfo.ReadBitString(out _);
+				keyInfo.ThrowIfNotEmpty();
+
+				// The unique identifiers [1] and [2] are skipped; the extensions are in [3].
+				System.Formats.Asn1.Asn1Tag extensionsTag = new System.Formats.Asn1.Asn1Tag(TagClass.ContextSpecific, 3, true);
+				this.extensions = null;
+				while (tbs.HasData)
+				{
+					System.Formats.Asn1.Asn1Tag tag = tbs.PeekTag();
+					if (tag.HasSameClassAndValue(extensionsTag))
+					{
+						AsnReader wrapper = tbs.ReadSequence(extensionsTag);
+						this.extensions = wrapper.ReadEncodedValue().ToArray();
+						wrapper.ThrowIfNotEmpty();
+					}
+					else if (tag.TagClass == TagClass.ContextSpecific && (tag.TagValue == 1 || tag.TagValue == 2))
+					{
+						tbs.ReadEncodedValue();
+					}
+					else
+					{
+						throw new CryptographicException("Unexpected field in certificate.");
+					}
+				}
+			}
+			catch (AsnContentException ex)
+			{
+				throw new CryptographicException("Invalid certificate.", ex);
+			}
+
+			this.rawData = data;
+		}
+
+		/// <summary>
+		/// Reads a Time: UTCTime or GeneralizedTime, returned as UTC.
+		/// </summary>
+		private static DateTime ReadTime(AsnReader reader)
+		{
+			if (reader.PeekTag().HasSameClassAndValue(new System.Formats.Asn1.Asn1Tag(UniversalTagNumber.GeneralizedTime)))
+				return reader.ReadGeneralizedTime().UtcDateTime;
+
+			// RFC 5280 reads two-digit years 50..99 as 19xx and 00..49 as 20xx.
+			return reader.ReadUtcTime(2049).UtcDateTime;
+		}
+
+		/// <summary>
+		/// Returns the string values of the common name attributes of a name, in encoding order.
+		/// </summary>
+		private static List<string> ReadCommonNames(byte[] name)
+		{
+			List<string> result = new List<string>();
+			try
+			{
+				AsnReader sequence = new AsnReader(name, AsnEncodingRules.BER).ReadSequence();
+				while (sequence.HasData)
+				{
+					AsnReader set = sequence.ReadSetOf(skipSortOrderValidation: true);
+					while (set.HasData)
+					{
+						AsnReader pair = set.ReadSequence();
+						string oid = pair.ReadObjectIdentifier();
+						System.Formats.Asn1.Asn1Tag tag = pair.PeekTag();
+						if (oid != CommonNameOid || tag.TagClass != TagClass.Universal || tag.IsConstructed)
+						{
+							pair.ReadEncodedValue();
+							continue;
+						}
+
+						switch ((UniversalTagNumber)tag.TagValue)
+						{
+							case UniversalTagNumber.UTF8String:
+							case UniversalTagNumber.PrintableString:
+							case UniversalTagNumber.IA5String:
+							case UniversalTagNumber.BMPString:
+							case UniversalTagNumber.T61String:
+								result.Add(pair.ReadCharacterString((UniversalTagNumber)tag.TagValue));
+								break;
+							case UniversalTagNumber.UniversalString:
+								byte[] bytes = pair.ReadOctetString(new System.Formats.Asn1.Asn1Tag(UniversalTagNumber.UniversalString));
+								result.Add(new UTF32Encoding(true, false, true).GetString(bytes));
+								break;
+							default:
+								pair.ReadEncodedValue();
+								break;
+						}
+					}
+				}
+			}
+			catch (AsnContentException ex)
+			{
+				throw new CryptographicException("Invalid distinguished name.", ex);
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Returns the dNSName entries ([2] IA5String) of a GeneralNames value.
+		/// </summary>
+		private static List<string> ReadDnsNames(byte[] generalNames)
+		{
+			List<string> result = new List<string>();
+			System.Formats.Asn1.Asn1Tag dnsNameTag = new System.Formats.Asn1.Asn1Tag(TagClass.ContextSpecific, 2);
+			try
+			{
+				AsnReader sequence = new AsnReader(generalNames, AsnEncodingRules.BER).ReadSequence();
+				while (sequence.HasData)
+				{
+					if (sequence.PeekTag().HasSameClassAndValue(dnsNameTag) && !sequence.PeekTag().IsConstructed)
+						result.Add(sequence.ReadCharacterString(UniversalTagNumber.IA5String, dnsNameTag));
+					else
+						sequence.ReadEncodedValue();
+				}
+			}
+			catch (AsnContentException ex)
+			{
+				throw new CryptographicException("Invalid subject alternative name.", ex);
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// One element received through the builder: its tag, and either its content octets or its
+		/// child elements.
+		/// </summary>
+		private sealed class Element : Asn1ElementBuilder, IAsn1Object
+		{
+			private readonly int number;
+			private readonly bool constructed;
+			private readonly List<Element> children = new List<Element>();
+			private readonly MemoryStream content = new MemoryStream();
+
+			/// <summary>
+			/// The number is the universal tag number, or the class offset of
+			/// <see cref="Asn1Decoder"/> plus the tag number for other classes.
+			/// </summary>
+			public Element(int number, bool constructed)
+			{
+				this.number = number;
+				this.constructed = constructed;
+			}
+
+			Asn1ElementBuilder Asn1ElementBuilder.AddNewElement(Asn1Flags flags, bool constructed, int tag)
+			{
+				Element child = new Element(tag, constructed);
+				this.children.Add(child);
+				return child;
+			}
+
+			void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
+			{
+			}
+
+			IAsn1Object IAsn1Object.GetChild(Asn1Tag tag, bool constructed, int index)
+			{
+				return null;
+			}
+
+			void IAsn1Object.AppendData(byte[] buffer, int offset, int count)
+			{
+				this.content.Write(buffer, offset, count);
+			}
+
+			void IAsn1Object.Finish()
+			{
+			}
+
+			void IAsn1Object.Encode(Asn1Writer writer)
+			{
+				byte[] identifier;
+				if (this.number >= Asn1Decoder.PrivateIndex)
+					identifier = Asn1Writer.GetIdentifier(Asn1Tag.Private, this.constructed, this.number - Asn1Decoder.PrivateIndex);
+				else if (this.number >= Asn1Decoder.ApplicationIndex)
+					identifier = Asn1Writer.GetIdentifier(Asn1Tag.Application, this.constructed, this.number - Asn1Decoder.ApplicationIndex);
+				else if (this.number >= Asn1Decoder.ContextSpecificIndex)
+					identifier = Asn1Writer.GetIdentifier(Asn1Tag.ContextSpecific, this.constructed, this.number - Asn1Decoder.ContextSpecificIndex);
+				else
+					identifier = Asn1Writer.GetIdentifier((Asn1Tag)this.number, this.constructed, this.number);
+
+				byte[] data;
+				if (this.constructed)
+				{
+					MemoryStream inner = new MemoryStream();
+					foreach (Element child in this.children)
+						child.WriteTo(inner);
+					data = inner.ToArray();
+				}
+				else
+				{
+					data = this.content.ToArray();
+				}
+
+				writer.WriteElement(identifier, data);
+			}
+
+			/// <summary>
+			/// Appends the element's DER encoding to the stream.
+			/// </summary>
+			public void WriteTo(Stream output)
+			{
+				Asn1Writer writer = new Asn1Writer();
+				((IAsn1Object)this).Encode(writer);
+				byte[] encoded = writer.ToArray();
+				output.Write(encoded, 0, encoded.Length);
+			}
+		}
+	}
+}
