@@ -31,6 +31,7 @@ namespace Rebex.Security.Certificates
 
 		private const string EcPublicKeyOid = "1.2.840.10045.2.1";
 		private const string Ed25519Oid = "1.3.101.112";
+		private const string X25519Oid = "1.3.101.110";
 
 		/// <summary>
 		/// The elements received through the builder, until the certificate is first read.
@@ -47,6 +48,7 @@ namespace Rebex.Security.Certificates
 		private DateTime notAfter;
 		private byte[] publicKeyInfo;
 		private string publicKeyAlgorithmOid;
+		private string curveOid;
 		private byte[] publicKey;
 		private byte[] extensions;
 		private byte[] signatureAlgorithm;
@@ -260,6 +262,16 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Returns the OID of the curve of an elliptic curve public key (the named curve of an EC
+		/// key, or the algorithm OID of an Ed25519 or X25519 key), or null for other keys.
+		/// </summary>
+		internal string GetCurveOid()
+		{
+			EnsureLoaded();
+			return this.curveOid;
+		}
+
+		/// <summary>
 		/// Returns the most specific common name (CN) of the subject, or null when it has none.
 		/// </summary>
 		public string GetCommonName()
@@ -425,6 +437,18 @@ namespace Rebex.Security.Certificates
 				AsnReader keyInfo = new AsnReader(this.publicKeyInfo, AsnEncodingRules.BER).ReadSequence();
 				AsnReader keyAlgorithm = keyInfo.ReadSequence();
 				this.publicKeyAlgorithmOid = keyAlgorithm.ReadObjectIdentifier();
+				this.curveOid = null;
+				if (this.publicKeyAlgorithmOid == EcPublicKeyOid)
+				{
+					// Only a named curve is recognized; explicit curve parameters leave no OID.
+					if (keyAlgorithm.HasData && keyAlgorithm.PeekTag().HasSameClassAndValue(System.Formats.Asn1.Asn1Tag.ObjectIdentifier))
+						this.curveOid = keyAlgorithm.ReadObjectIdentifier();
+				}
+				else if (this.publicKeyAlgorithmOid == Ed25519Oid || this.publicKeyAlgorithmOid == X25519Oid)
+				{
+					// These algorithm identifiers name the curve themselves.
+					this.curveOid = this.publicKeyAlgorithmOid;
+				}
 				this.publicKey = keyInfo.ReadBitString(out _);
 				keyInfo.ThrowIfNotEmpty();
 
