@@ -95,6 +95,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// The viewed region as an array segment over the underlying array.
+		/// </summary>
+		public System.ArraySegment<T> xkhth
+		{
+			get { return array == null ? default(System.ArraySegment<T>) : new System.ArraySegment<T>(array, offset, count); }
+		}
+
+		/// <summary>
 		/// Offset of the first viewed item in the underlying array.
 		/// </summary>
 		public int yuhze
