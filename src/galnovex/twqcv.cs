@@ -29,6 +29,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Views the items of the array from offset to its end.
+		/// </summary>
+		public twqcv(T[] array, int offset)
+			: this(array, offset, array == null ? 0 : array.Length - offset)
+		{
+		}
+
+		/// <summary>
 		/// Views count items of the array starting at offset.
 		/// </summary>
 		public twqcv(T[] array, int offset, int count)
