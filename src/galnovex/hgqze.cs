@@ -1,23 +1,24 @@
 namespace galnovex
 {
 	/// <summary>
-	/// A buffer taken from an <see cref="fplsy{T0}"/> allocator: a view of it and the array itself.
+	/// A buffer handed out by an fplsy allocator: the array (fzicz) together with a twqcv view
+	/// of the part of it that was asked for.
 	/// </summary>
-	internal struct hgqze<T>
+	internal readonly struct hgqze<T0>
 	{
-		private readonly twqcv<T> view;
-		private readonly T[] array;
+		private readonly twqcv<T0> view;
+		private readonly T0[] array;
 
-		public hgqze(twqcv<T> view, T[] array)
+		public hgqze(twqcv<T0> view, T0[] array)
 		{
 			this.view = view;
 			this.array = array;
 		}
 
 		/// <summary>
-		/// Gets the array, which goes back to the allocator.
+		/// The allocated array, to be given back to its allocator.
 		/// </summary>
-		public T[] fzicz
+		public T0[] fzicz
 		{
 			get { return array; }
 		}
