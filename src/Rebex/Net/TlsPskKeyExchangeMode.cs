@@ -1,3 +1,4 @@
+using galnovex;
 using Rebex.Internal;
 using System;
 
@@ -21,9 +22,9 @@ namespace Rebex.Net
         /// Takes the already resolved wire value. The public constructor resolves it from the name,
         /// so an unrecognised name surfaces here as an ArgumentException.
         /// </summary>
-        internal TlsPskKeyExchangeMode(string name, Void<PskKeyExchangeMode> mode)
+        internal TlsPskKeyExchangeMode(string name, rhmoy<PskKeyExchangeMode> mode)
         {
-            if (mode.HasError)
+            if (mode.jjcvu)
             {
                 throw new ArgumentException("name");
             }
@@ -31,7 +32,7 @@ namespace Rebex.Net
             // Name is kept exactly as passed. Comparison ignores case, so "PSK_KE" and "psk_ke"
             // are equal instances.
             Name = name;
-            EncodedValue = mode.GetValue();
+            EncodedValue = mode.ybkkv();
         }
 
         /// <summary>
@@ -120,7 +121,7 @@ namespace Rebex.Net
         /// The built-in modes wrap their wire value directly and skip the name lookup. The name
         /// given here is what Equals and GetHashCode then use.
         /// </summary>
-        private static readonly TlsPskKeyExchangeMode s_psk_ke = new TlsPskKeyExchangeMode("psk_ke", new Void<PskKeyExchangeMode>(PskKeyExchangeMode.psk_ke));
-        private static readonly TlsPskKeyExchangeMode s_psk_dhe_ke = new TlsPskKeyExchangeMode("psk_dhe_ke", new Void<PskKeyExchangeMode>(PskKeyExchangeMode.psk_dhe_ke));
+        private static readonly TlsPskKeyExchangeMode s_psk_ke = new TlsPskKeyExchangeMode("psk_ke", new rhmoy<PskKeyExchangeMode>(PskKeyExchangeMode.psk_ke));
+        private static readonly TlsPskKeyExchangeMode s_psk_dhe_ke = new TlsPskKeyExchangeMode("psk_dhe_ke", new rhmoy<PskKeyExchangeMode>(PskKeyExchangeMode.psk_dhe_ke));
     }
 }

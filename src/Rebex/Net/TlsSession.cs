@@ -1,3 +1,4 @@
+using galnovex;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,7 +45,7 @@ namespace Rebex.Net
         private readonly bool _extendedMasterSecret;
         private bool _resumed;
         [Mutable]
-        private Void<TlsPskSessionTicket> _pskSessionTicket;
+        private rhmoy<TlsPskSessionTicket> _pskSessionTicket;
 
         internal string Id
         {
@@ -231,14 +232,14 @@ namespace Rebex.Net
             return _extendedMasterSecret;
         }
 
-        internal Void<TlsPskSessionTicket> GetPskSessionTicket()
+        internal rhmoy<TlsPskSessionTicket> GetPskSessionTicket()
         {
             return _pskSessionTicket;
         }
 
         internal bool HasPskSessionTicket
         {
-            get { return GetPskSessionTicket().HasValue; }
+            get { return GetPskSessionTicket().hwmbj; }
         }
 
         /// <summary>
@@ -268,7 +269,7 @@ namespace Rebex.Net
             _localCertificates = localCertificates;
             _peerCertificates = peerCertificates;
             _extendedMasterSecret = extendedMasterSecret;
-            _pskSessionTicket = Void<TlsPskSessionTicket>.Empty;
+            _pskSessionTicket = rhmoy<TlsPskSessionTicket>.tlfzp;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using galnovex;
 using Rebex.Internal;
 using Rebex.Security.Cryptography;
 using System;
@@ -24,9 +25,9 @@ namespace Rebex.Net
         /// Throws only when neither version yields an encoding. A scheme may exist in one version
         /// only, for example dsa_sha1 in TLS 1.2 or the rsa_pss schemes in TLS 1.3.
         /// </summary>
-        internal TlsSignatureScheme(string name, Void<TlsSignatureScheme12> encodedValue12, Void<TlsSignatureScheme13> encodedValue13)
+        internal TlsSignatureScheme(string name, rhmoy<TlsSignatureScheme12> encodedValue12, rhmoy<TlsSignatureScheme13> encodedValue13)
         {
-            if (encodedValue12.HasError && encodedValue13.HasError)
+            if (encodedValue12.jjcvu && encodedValue13.jjcvu)
             {
                 throw new ArgumentException("name");
             }
@@ -60,9 +61,9 @@ namespace Rebex.Net
         /// </summary>
         internal bool IsAvailableInTLS12WithRsa { get; private set; }
 
-        internal Void<TlsSignatureScheme12> EncodedValue12 { get; private set; }
+        internal rhmoy<TlsSignatureScheme12> EncodedValue12 { get; private set; }
 
-        internal Void<TlsSignatureScheme13> EncodedValue13 { get; private set; }
+        internal rhmoy<TlsSignatureScheme13> EncodedValue13 { get; private set; }
 
         /// <summary>
         /// Gets the RSA PKCS #1 v1.5 with SHA-256.
@@ -252,10 +253,10 @@ namespace Rebex.Net
 
         private bool GetAvailabilityInTLS12WithRsa()
         {
-            if (EncodedValue12.HasValue)
+            if (EncodedValue12.hwmbj)
             {
                 // Masks off the low byte. For example, 0x0201 gives true and 0x0403 gives false.
-                return ((ushort)EncodedValue12.GetValue() & 0xFF00) == 0x0200;
+                return ((ushort)EncodedValue12.ybkkv() & 0xFF00) == 0x0200;
             }
             return false;
         }
@@ -266,9 +267,9 @@ namespace Rebex.Net
         /// </summary>
         private bool GetAvailabilityInTLS12()
         {
-            Void<TlsSignatureScheme12> encodedValue12 = EncodedValue12;
+            rhmoy<TlsSignatureScheme12> encodedValue12 = EncodedValue12;
             // A scheme with no TLS 1.2 code never enters the switch.
-            if (encodedValue12.HasError)
+            if (encodedValue12.jjcvu)
             {
                 return false;
             }
@@ -278,7 +279,7 @@ namespace Rebex.Net
             bool isSha384Supported = HashingAlgorithm.IsSupported(HashingAlgorithmId.SHA384);
             bool isSha512Supported = HashingAlgorithm.IsSupported(HashingAlgorithmId.SHA512);
 
-            switch (encodedValue12.GetValue())
+            switch (encodedValue12.ybkkv())
             {
                 case TlsSignatureScheme12.Rsa_pkcs1_sha256:
                     return isSha256Supported;
@@ -312,12 +313,12 @@ namespace Rebex.Net
         /// </summary>
         private bool GetAvailabilityInTLS13()
         {
-            if (EncodedValue13.HasError)
+            if (EncodedValue13.jjcvu)
             {
                 return false;
             }
 
-            switch (EncodedValue13.GetValue())
+            switch (EncodedValue13.ybkkv())
             {
                 case TlsSignatureScheme13.rsa_pkcs1_sha256:
                 case TlsSignatureScheme13.rsa_pkcs1_sha384:
@@ -396,23 +397,23 @@ namespace Rebex.Net
         private static readonly TlsSignatureScheme s_ecdsa_secp521r1_sha512 =
             new TlsSignatureScheme("ecdsa_secp521r1_sha512", TlsSignatureScheme12.Ecdsa_secp521r1_sha512, TlsSignatureScheme13.ecdsa_secp521r1_sha512);
         private static readonly TlsSignatureScheme s_rsa_pss_rsae_sha256 =
-            new TlsSignatureScheme("rsa_pss_rsae_sha256", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_rsae_sha256);
+            new TlsSignatureScheme("rsa_pss_rsae_sha256", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_rsae_sha256);
         private static readonly TlsSignatureScheme s_rsa_pss_rsae_sha384 =
-            new TlsSignatureScheme("rsa_pss_rsae_sha384", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_rsae_sha384);
+            new TlsSignatureScheme("rsa_pss_rsae_sha384", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_rsae_sha384);
         private static readonly TlsSignatureScheme s_rsa_pss_rsae_sha512 =
-            new TlsSignatureScheme("rsa_pss_rsae_sha512", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_rsae_sha512);
+            new TlsSignatureScheme("rsa_pss_rsae_sha512", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_rsae_sha512);
         private static readonly TlsSignatureScheme s_rsa_pss_pss_sha256 =
-            new TlsSignatureScheme("rsa_pss_pss_sha256", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_pss_sha256);
+            new TlsSignatureScheme("rsa_pss_pss_sha256", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_pss_sha256);
         private static readonly TlsSignatureScheme s_rsa_pss_pss_sha384 =
-            new TlsSignatureScheme("rsa_pss_pss_sha384", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_pss_sha384);
+            new TlsSignatureScheme("rsa_pss_pss_sha384", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_pss_sha384);
         private static readonly TlsSignatureScheme s_rsa_pss_pss_sha512 =
-            new TlsSignatureScheme("rsa_pss_pss_sha512", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.rsa_pss_pss_sha512);
+            new TlsSignatureScheme("rsa_pss_pss_sha512", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.rsa_pss_pss_sha512);
         private static readonly TlsSignatureScheme s_rsa_pkcs1_sha1 =
             new TlsSignatureScheme("rsa_pkcs1_sha1", TlsSignatureScheme12.Rsa_pkcs1_sha1, TlsSignatureScheme13.rsa_pkcs1_sha1);
         private static readonly TlsSignatureScheme s_ed25519 =
             new TlsSignatureScheme("ed25519", TlsSignatureScheme12.Ed25519, TlsSignatureScheme13.ed25519);
         private static readonly TlsSignatureScheme s_ed448 =
-            new TlsSignatureScheme("ed448", Void<TlsSignatureScheme12>.Empty, TlsSignatureScheme13.ed448);
+            new TlsSignatureScheme("ed448", rhmoy<TlsSignatureScheme12>.tlfzp, TlsSignatureScheme13.ed448);
         private static readonly TlsSignatureScheme s_ecdsa_sha1 =
             new TlsSignatureScheme("ecdsa_sha1", TlsSignatureScheme12.Ecdsa_sha1, TlsSignatureScheme13.ecdsa_sha1);
         /// <summary>
@@ -420,6 +421,6 @@ namespace Rebex.Net
         /// exists, and IsAvailableInTLS13 stays false.
         /// </summary>
         private static readonly TlsSignatureScheme s_dsa_sha1 =
-            new TlsSignatureScheme("dsa_sha1", TlsSignatureScheme12.Dsa_sha1, Void<TlsSignatureScheme13>.Empty);
+            new TlsSignatureScheme("dsa_sha1", TlsSignatureScheme12.Dsa_sha1, rhmoy<TlsSignatureScheme13>.tlfzp);
     }
 }

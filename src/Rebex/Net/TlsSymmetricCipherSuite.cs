@@ -70,7 +70,7 @@ namespace Rebex.Net
         /// Maps the name to the known TLS 1.3 suite. Any other name returns None rather than
         /// throwing, so custom suite names remain constructible.
         /// </summary>
-        internal Option<Tls13.StandardCipherSuite> GetStandardCipherSuite()
+        internal rhmoy<Tls13.StandardCipherSuite> GetStandardCipherSuite()
         {
             switch (this.Name)
             {
@@ -81,7 +81,7 @@ namespace Rebex.Net
                 case ChaCha20Poly1305Sha256Name:
                     return Tls13.StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256;
                 default:
-                    return Option<Tls13.StandardCipherSuite>.None;
+                    return rhmoy<Tls13.StandardCipherSuite>.tlfzp;
             }
         }
 
