@@ -97,6 +97,14 @@ namespace Rebex.Security.Cryptography
 		}
 
 		/// <summary>
+		/// Tells whether plain hashes of the given algorithm can be computed here.
+		/// </summary>
+		internal static bool IsSupported(HashingAlgorithmId algorithm)
+		{
+			return GetName(algorithm) != default(HashAlgorithmName);
+		}
+
+		/// <summary>
 		/// Returns the hash size in bytes, or null for an unsupported algorithm.
 		/// </summary>
 		internal static int? eenrp(HashingAlgorithmId algorithm)
