@@ -97,6 +97,19 @@ namespace Rebex.Security.Cryptography
 		}
 
 		/// <summary>
+		/// Computes the plain hash of <paramref name="count"/> bytes of the buffer at <paramref name="offset"/>.
+		/// </summary>
+		public static byte[] ComputeHash(HashingAlgorithmId algorithm, byte[] buffer, int offset, int count)
+		{
+			using (HashingAlgorithm hashing = new HashingAlgorithm(algorithm))
+			using (IHashTransform transform = hashing.CreateTransform())
+			{
+				transform.Process(buffer, offset, count);
+				return transform.GetHash();
+			}
+		}
+
+		/// <summary>
 		/// Returns the hash size in bytes, or null for an unsupported algorithm.
 		/// </summary>
 		internal static int? eenrp(HashingAlgorithmId algorithm)

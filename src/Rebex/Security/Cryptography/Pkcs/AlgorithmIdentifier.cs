@@ -50,6 +50,18 @@ namespace Rebex.Security.Cryptography.Pkcs
 			get { return this.oid; }
 		}
 
+		/// <summary>
+		/// Creates an identifier whose parameters are the encoded <paramref name="parameterOid"/>
+		/// (a named curve, for example). When it equals <paramref name="oid"/>, the OID already
+		/// names the whole algorithm and the parameters are left absent.
+		/// </summary>
+		internal static AlgorithmIdentifier nhcjz(ObjectIdentifier oid, ObjectIdentifier parameterOid)
+		{
+			if (parameterOid == null || parameterOid.Value == oid.Value)
+				return new AlgorithmIdentifier(oid, null);
+			return new AlgorithmIdentifier(oid, parameterOid.ToArray());
+		}
+
 		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			Asn1Decoder.CheckTag(Asn1Tag.Sequence, tag, constructed);
