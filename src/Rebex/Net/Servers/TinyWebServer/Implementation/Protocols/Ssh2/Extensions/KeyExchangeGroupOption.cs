@@ -9,10 +9,10 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 {
 	internal struct KeyExchangeGroupOption : IEquatable<KeyExchangeGroupOption>
 	{
-		public KeyExchangeGroup Group;
+		public NamedGroup Group;
 		public bool IsEnabled;
 
-		public KeyExchangeGroupOption(KeyExchangeGroup group, bool isEnabled)
+		public KeyExchangeGroupOption(NamedGroup group, bool isEnabled)
 		{
 			Group = group;
 			IsEnabled = isEnabled;
@@ -22,7 +22,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public bool Equals(KeyExchangeGroupOption other)
 		{
-			return EqualityComparer<KeyExchangeGroup>.Default.Equals(Group, other.Group) && IsEnabled == other.IsEnabled;
+			return EqualityComparer<NamedGroup>.Default.Equals(Group, other.Group) && IsEnabled == other.IsEnabled;
 		}
 
 		public override bool Equals(object obj)

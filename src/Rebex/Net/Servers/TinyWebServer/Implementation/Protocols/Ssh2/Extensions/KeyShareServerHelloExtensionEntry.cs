@@ -21,13 +21,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constants
 
-		private KeyExchangeGroup _keyExchange;
+		private NamedGroup _keyExchange;
 		private TwoWayPath<byte> _exchangeValue;
 		private bool _entrySet;
 
 		#region Constructors
 
-		public KeyShareServerHelloExtensionEntry(KeyExchangeGroup group, TwoWayPath<byte> keyExchange)
+		public KeyShareServerHelloExtensionEntry(NamedGroup group, TwoWayPath<byte> keyExchange)
 			: this()
 		{
 			// A null buffer throws ArgumentNullException. An empty but non-null buffer is accepted
@@ -47,7 +47,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public KeyExchangeGroup KeyExchange => _keyExchange;
+		public NamedGroup KeyExchange => _keyExchange;
 
 		public TwoWayPath<byte> ExchangeValue => _exchangeValue;
 
@@ -84,9 +84,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				throw new ArgumentNullException(nameof(bigEndianReader));
 			}
-			// The group code is cast without checking that it is a defined KeyExchangeGroup, so
+			// The group code is cast without checking that it is a defined NamedGroup, so
 			// unknown codes pass through.
-			KeyExchangeGroup keyExchange = (KeyExchangeGroup)bigEndianReader.ReadUInt16();
+			NamedGroup keyExchange = (NamedGroup)bigEndianReader.ReadUInt16();
 			ushort keyLength = bigEndianReader.ReadUInt16();
 			if (keyLength < MinSize || keyLength > MaxSize)
 			{

@@ -13,7 +13,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public SelectedGroupExtension(KeyExchangeGroup selectedGroup, ExtensionDirection extensionDirection)
+		public SelectedGroupExtension(NamedGroup selectedGroup, ExtensionDirection extensionDirection)
 				: base(ExtensionType.KeyShare, extensionDirection)
 		{
 			Requires.Defined(selectedGroup);
@@ -31,7 +31,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public KeyExchangeGroup SelectedGroup { get; private set; }
+		public NamedGroup SelectedGroup { get; private set; }
 
 		#endregion Properties
 
@@ -47,7 +47,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				}
 				// The cast does not check that the code is defined, unlike the constructor's
 				// Requires.Defined.
-				SelectedGroup = (KeyExchangeGroup)reader.ReadUInt16();
+				SelectedGroup = (NamedGroup)reader.ReadUInt16();
 
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{

@@ -18,7 +18,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public SupportedGroupsExtension(TwoWayPath<KeyExchangeGroup> list, ExtensionDirection extensionDirection)
+		public SupportedGroupsExtension(TwoWayPath<NamedGroup> list, ExtensionDirection extensionDirection)
 				: base(ExtensionType.SupportedGroups, extensionDirection)
 		{
 			if (list.IsNull)
@@ -38,7 +38,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public TwoWayPath<KeyExchangeGroup> SupportedGroups { get; private set; }
+		public TwoWayPath<NamedGroup> SupportedGroups { get; private set; }
 
 		#endregion Properties
 
@@ -60,7 +60,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				int count = listLength / 2;
 				// Codes are cast without checking that they are defined, so unknown groups are
 				// kept in the list.
-				SupportedGroups = (TwoWayPath<KeyExchangeGroup>)SerializationHelper.ReadItems(reader, GroupReader, count);
+				SupportedGroups = (TwoWayPath<NamedGroup>)SerializationHelper.ReadItems(reader, GroupReader, count);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
@@ -68,9 +68,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 		}
 
-		private static KeyExchangeGroup ReadGroup(BigEndianDataReader reader)
+		private static NamedGroup ReadGroup(BigEndianDataReader reader)
 		{
-			return (KeyExchangeGroup)reader.ReadUInt16();
+			return (NamedGroup)reader.ReadUInt16();
 		}
 
 		private static bool IsOdd(ushort value)
@@ -118,7 +118,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			writer.Write((ushort)_listLength);
 			// Groups are written in collection order, two bytes each, matching the list length
 			// just written.
-			foreach (KeyExchangeGroup group in SupportedGroups)
+			foreach (NamedGroup group in SupportedGroups)
 			{
 				writer.Write((ushort)group);
 			}
@@ -128,6 +128,6 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		/// A static field, so ReadItems is handed one delegate instance instead of a fresh
 		/// conversion of ReadGroup on each parse.
 		/// </summary>
-		private static readonly Func<BigEndianDataReader, KeyExchangeGroup> GroupReader = ReadGroup;
+		private static readonly Func<BigEndianDataReader, NamedGroup> GroupReader = ReadGroup;
 	}
 }
