@@ -208,6 +208,23 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Returns the key identifier of the subject key identifier extension, or null when the
+		/// certificate has no such extension.
+		/// </summary>
+		public byte[] GetSubjectKeyIdentifier()
+		{
+			CertificateExtension extension = this.Extensions["2.5.29.14"];
+			if (extension == null || extension.Value == null)
+				return null;
+
+			// The extension value is the DER encoding of SubjectKeyIdentifier ::= OCTET STRING.
+			AsnReader reader = new AsnReader(extension.Value, AsnEncodingRules.BER);
+			byte[] keyIdentifier = reader.ReadOctetString();
+			reader.ThrowIfNotEmpty();
+			return keyIdentifier;
+		}
+
+		/// <summary>
 		/// Returns the DER encoding of the certificate.
 		/// </summary>
 		/// <returns>A copy of the encoded certificate.</returns>

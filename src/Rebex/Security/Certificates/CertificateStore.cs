@@ -109,7 +109,7 @@ namespace Rebex.Security.Certificates
 
 					foreach (Certificate certificate in GetCertificates())
 					{
-						byte[] own = GetSubjectKeyIdentifier(certificate);
+						byte[] own = certificate.GetSubjectKeyIdentifier();
 						if (own != null && SameBytes(own, keyId))
 							found.Add(certificate);
 					}
@@ -145,15 +145,6 @@ namespace Rebex.Security.Certificates
 			foreach (X509Certificate2 certificate in this.systemStore.Certificates)
 				list.Add(new Certificate(certificate.RawData));
 			return list;
-		}
-
-		private static byte[] GetSubjectKeyIdentifier(Certificate certificate)
-		{
-			using (X509Certificate2 x509 = X509CertificateLoader.LoadCertificate(certificate.GetRawCertData()))
-			{
-				X509SubjectKeyIdentifierExtension extension = x509.Extensions["2.5.29.14"] as X509SubjectKeyIdentifierExtension;
-				return extension == null ? null : extension.SubjectKeyIdentifierBytes.ToArray();
-			}
 		}
 
 		private static byte[] TrimSerial(byte[] serial)
