@@ -354,6 +354,88 @@ namespace Rebex.Security.Certificates
 			}
 		}
 
+		/// <summary>
+		/// Returns whether this certificate's signature verifies with the public key of the given
+		/// issuer certificate. Signature algorithms that are not supported give false.
+		/// </summary>
+		/// <param name="issuer">The supposed issuer (the certificate itself for a self-signed one).</param>
+		internal bool zfpnz(Certificate issuer)
+		{
+			if (issuer == null)
+				throw new ArgumentNullException("issuer");
+
+			EnsureLoaded();
+			issuer.EnsureLoaded();
+
+			AsnReader algorithm = new AsnReader(this.signatureAlgorithm, AsnEncodingRules.BER).ReadSequence();
+			string oid = algorithm.ReadObjectIdentifier();
+			PublicKey key = PublicKey.CreateFromSubjectPublicKeyInfo(issuer.publicKeyInfo, out _);
+
+			try
+			{
+				switch (oid)
+				{
+					case "1.2.840.113549.1.1.5": return VerifyRsa(key, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
+					case "1.2.840.113549.1.1.11": return VerifyRsa(key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+					case "1.2.840.113549.1.1.12": return VerifyRsa(key, HashAlgorithmName.SHA384, RSASignaturePadding.Pkcs1);
+					case "1.2.840.113549.1.1.13": return VerifyRsa(key, HashAlgorithmName.SHA512, RSASignaturePadding.Pkcs1);
+					case "1.2.840.113549.1.1.10": return VerifyRsa(key, GetPssHash(algorithm), RSASignaturePadding.Pss);
+					case "1.2.840.10045.4.1": return VerifyEcdsa(key, HashAlgorithmName.SHA1);
+					case "1.2.840.10045.4.3.2": return VerifyEcdsa(key, HashAlgorithmName.SHA256);
+					case "1.2.840.10045.4.3.3": return VerifyEcdsa(key, HashAlgorithmName.SHA384);
+					case "1.2.840.10045.4.3.4": return VerifyEcdsa(key, HashAlgorithmName.SHA512);
+					case "1.2.840.10040.4.3": return VerifyDsa(key, HashAlgorithmName.SHA1);
+					case "2.16.840.1.101.3.4.3.2": return VerifyDsa(key, HashAlgorithmName.SHA256);
+					default: return false;
+				}
+			}
+			catch (CryptographicException)
+			{
+				// A key of the wrong type or a malformed signature does not verify.
+				return false;
+			}
+		}
+
+		private bool VerifyRsa(PublicKey key, HashAlgorithmName hash, RSASignaturePadding padding)
+		{
+			using (RSA rsa = key.GetRSAPublicKey())
+				return rsa != null && rsa.VerifyData(this.tbsData, this.signature, hash, padding);
+		}
+
+		private bool VerifyEcdsa(PublicKey key, HashAlgorithmName hash)
+		{
+			using (ECDsa ecdsa = key.GetECDsaPublicKey())
+				return ecdsa != null && ecdsa.VerifyData(this.tbsData, this.signature, hash, DSASignatureFormat.Rfc3279DerSequence);
+		}
+
+		private bool VerifyDsa(PublicKey key, HashAlgorithmName hash)
+		{
+			using (DSA dsa = key.GetDSAPublicKey())
+				return dsa != null && dsa.VerifyData(this.tbsData, this.signature, hash, DSASignatureFormat.Rfc3279DerSequence);
+		}
+
+		private static HashAlgorithmName GetPssHash(AsnReader algorithm)
+		{
+			// RSASSA-PSS-params: hashAlgorithm [0] is optional and defaults to SHA-1 (RFC 4055).
+			if (!algorithm.HasData)
+				return HashAlgorithmName.SHA1;
+
+			AsnReader parameters = algorithm.ReadSequence();
+			System.Formats.Asn1.Asn1Tag hashTag = new System.Formats.Asn1.Asn1Tag(TagClass.ContextSpecific, 0, true);
+			if (!parameters.HasData || !parameters.PeekTag().HasSameClassAndValue(hashTag))
+				return HashAlgorithmName.SHA1;
+
+			string hashOid = parameters.ReadSequence(hashTag).ReadSequence().ReadObjectIdentifier();
+			switch (hashOid)
+			{
+				case "1.3.14.3.2.26": return HashAlgorithmName.SHA1;
+				case "2.16.840.1.101.3.4.2.1": return HashAlgorithmName.SHA256;
+				case "2.16.840.1.101.3.4.2.2": return HashAlgorithmName.SHA384;
+				case "2.16.840.1.101.3.4.2.3": return HashAlgorithmName.SHA512;
+				default: throw new CryptographicException("Unsupported PSS hash algorithm.");
+			}
+		}
+
 		/// <inheritdoc />
 		Asn1ElementBuilder Asn1ElementBuilder.AddNewElement(Asn1Flags flags, bool constructed, int tag)
 		{
