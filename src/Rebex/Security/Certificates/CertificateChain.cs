@@ -58,6 +58,88 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Gets the root certificate: the last certificate of the chain when it is self-signed
+		/// (its subject is its issuer and its signature verifies with its own key), otherwise null.
+		/// </summary>
+		public Certificate RootCertificate
+		{
+			get
+			{
+				if (this.certificates.Count == 0)
+					return null;
+
+				Certificate last = this.certificates[this.certificates.Count - 1];
+				return IsSelfSigned(last) ? last : null;
+			}
+		}
+
+		/// <summary>
+		/// Returns the engine whose system stores are searched for issuers by default.
+		/// </summary>
+		internal static CertificateChainEngine GetDefaultEngine()
+		{
+			return CertificateChainEngine.LocalMachine;
+		}
+
+		/// <summary>
+		/// Builds the chain of a certificate: each next certificate is one whose subject is the
+		/// previous certificate's issuer and whose key verifies its signature, taken first from
+		/// the given store and then from the engine's system stores. Building stops at a
+		/// self-signed certificate or when no issuer is found.
+		/// </summary>
+		/// <param name="certificate">The leaf certificate.</param>
+		/// <param name="store">Extra certificates to build from; may be null.</param>
+		/// <param name="engine">Engine whose system stores supply issuers; may be null.</param>
+		internal static CertificateChain BuildFrom(Certificate certificate, CertificateStore store, CertificateChainEngine engine)
+		{
+			if (certificate == null)
+				throw new ArgumentNullException("certificate");
+
+			List<Certificate> candidates = new List<Certificate>();
+			if (store != null)
+				candidates.AddRange(store.GetCertificates());
+			if (engine != null)
+				candidates.AddRange(engine.GetIssuerCandidates());
+
+			CertificateChain chain = new CertificateChain(certificate);
+			Certificate current = certificate;
+			while (!IsSelfSigned(current))
+			{
+				Certificate issuer = null;
+				foreach (Certificate candidate in candidates)
+				{
+					if (candidate.GetSubject().Equals(current.GetIssuer()) && !chain.Contains(candidate) && current.zfpnz(candidate))
+					{
+						issuer = candidate;
+						break;
+					}
+				}
+
+				if (issuer == null)
+					break;
+
+				chain.Add(issuer);
+				current = issuer;
+			}
+			return chain;
+		}
+
+		private bool Contains(Certificate certificate)
+		{
+			foreach (Certificate item in this.certificates)
+			{
+				if (item.GetRawCertData().AsSpan().SequenceEqual(certificate.GetRawCertData()))
+					return true;
+			}
+			return false;
+		}
+
+		private static bool IsSelfSigned(Certificate certificate)
+		{
+			return certificate.GetSubject().Equals(certificate.GetIssuer()) && certificate.zfpnz(certificate);
+		}
+
+		/// <summary>
 		/// Appends a certificate at the end of the chain, as the issuer of the last certificate.
 		/// </summary>
 		/// <param name="certificate">Certificate to append.</param>

@@ -133,7 +133,10 @@ namespace Rebex.Security.Certificates
 			}
 		}
 
-		private IEnumerable<Certificate> GetCertificates()
+		/// <summary>
+		/// Returns the certificates of the store.
+		/// </summary>
+		internal IEnumerable<Certificate> GetCertificates()
 		{
 			if (this.certificates != null)
 				return this.certificates;
