@@ -3,46 +3,39 @@
  * enumerate, index and compare them the same way in every case. The non-generic OneItemOrArray
  * supplies factory methods. Implicit conversions from an item, an array or a twqcv<T0> view build
  * values, and the explicit ones read the stored fields back. The kind field decides which of items
- * and oneItem is meaningful, and Count, the indexer, Equals and the nested Enumerator all branch
+ * and oneItem is meaningful, and Count, the indexer, Equals and the nested pqdbx all branch
  * on it.
  */
 using System;
 using System.Collections.Generic;
 using System.Collections;
 using Rebex;
-using bqkmp.pegem;
-using galnovex.pnyjs;
-using galnovex.oabgg;
-using jehrb.bvvhs;
-using quvdb.qwiwq;
-using jehrb.jsxii;
-using galnovex.dqdwy;
 
 namespace galnovex
 {
     internal struct OneItemOrArray
     {
-        public static OneItemOrArray<T> FromItem<T>(T item)
+        public static ajaat<T> FromItem<T>(T item)
         {
-            return new OneItemOrArray<T>(item);
+            return new ajaat<T>(item);
         }
 
-        public static OneItemOrArray<T> FromArray<T>(T[] items)
+        public static ajaat<T> FromArray<T>(T[] items)
         {
-            return new OneItemOrArray<T>(items);
+            return new ajaat<T>(items);
         }
 
         /// <summary>
         /// Returns the default struct, so no item or array is stored and kind keeps its default
         /// value.
         /// </summary>
-        public static OneItemOrArray<T> Empty<T>()
+        public static ajaat<T> Empty<T>()
         {
-            return default(OneItemOrArray<T>);
+            return default(ajaat<T>);
         }
     }
 
-    internal struct OneItemOrArray<T0> : System.IEquatable<OneItemOrArray<T0>>, System.Collections.Generic.IEnumerable<T0>, System.Collections.IEnumerable
+    internal struct ajaat<T0> : System.IEquatable<ajaat<T0>>, System.Collections.Generic.IEnumerable<T0>, System.Collections.IEnumerable
     {
         [twiit]
         private T0[] items;
@@ -51,23 +44,23 @@ namespace galnovex
         [twiit]
         private uwjvh kind;
 
-        public OneItemOrArray(T0 item)
+        public ajaat(T0 item)
         {
             // Clearing the whole struct first gives every field a value before the constructor
             // returns, as a struct constructor must, and leaves the unused field at its default.
-            this = default(OneItemOrArray<T0>);
+            this = default(ajaat<T0>);
             oneItem = item;
             kind = uwjvh.nbqol;
         }
 
-        public OneItemOrArray(T0[] items)
+        public ajaat(T0[] items)
         {
-            this = default(OneItemOrArray<T0>);
+            this = default(ajaat<T0>);
             this.items = items;
             kind = uwjvh.wpinq;
         }
 
-        public bool IsOneItem
+        public bool nlrkw
         {
             get { return kind == uwjvh.nbqol; }
         }
@@ -84,12 +77,12 @@ namespace galnovex
             get { return kind == uwjvh.sqoru || Count == 0; }
         }
 
-        public T0 OneItem
+        public T0 mqczr
         {
             get { return oneItem; }
         }
 
-        public T0[] Items
+        public T0[] zhcra
         {
             get { return items; }
         }
@@ -115,7 +108,7 @@ namespace galnovex
 
         public twqcv<T0> ItemsView
         {
-            get { return new twqcv<T0>(Items); }
+            get { return new twqcv<T0>(zhcra); }
         }
 
         public T0 this[int index]
@@ -129,7 +122,7 @@ namespace galnovex
                 {
                     throw new System.IndexOutOfRangeException("index");
                 }
-                if (IsOneItem)
+                if (nlrkw)
                 {
                     if (index != 0)
                     {
@@ -141,9 +134,9 @@ namespace galnovex
             }
         }
 
-        public static implicit operator OneItemOrArray<T0>(T0 oneItem) => new OneItemOrArray<T0>(oneItem);
+        public static implicit operator ajaat<T0>(T0 oneItem) => new ajaat<T0>(oneItem);
 
-        public static implicit operator OneItemOrArray<T0>(T0[] items)
+        public static implicit operator ajaat<T0>(T0[] items)
         {
             // A null array becomes the empty value rather than an array kind, so this conversion
             // never yields a value whose Count would read the Length of a null array.
@@ -151,22 +144,22 @@ namespace galnovex
             {
                 return OneItemOrArray.Empty<T0>();
             }
-            return new OneItemOrArray<T0>(items);
+            return new ajaat<T0>(items);
         }
 
-        public static implicit operator OneItemOrArray<T0>(twqcv<T0> itemsView) => new OneItemOrArray<T0>(itemsView.ladlc());
+        public static implicit operator ajaat<T0>(twqcv<T0> itemsView) => new ajaat<T0>(itemsView.ladlc());
 
         /// <summary>
         /// Reads the stored field without checking kind. Converting an array value therefore gives
         /// default(T0), and the array conversion below gives null for a one-item value.
         /// </summary>
-        public static explicit operator T0(OneItemOrArray<T0> oneItemOrArray) => oneItemOrArray.OneItem;
+        public static explicit operator T0(ajaat<T0> oneItemOrArray) => oneItemOrArray.mqczr;
 
-        public static explicit operator T0[](OneItemOrArray<T0> oneItemOrArray) => oneItemOrArray.Items;
+        public static explicit operator T0[](ajaat<T0> oneItemOrArray) => oneItemOrArray.zhcra;
 
-        public static explicit operator twqcv<T0>(OneItemOrArray<T0> oneItemOrArray) => (twqcv<T0>)oneItemOrArray.Items;
+        public static explicit operator twqcv<T0>(ajaat<T0> oneItemOrArray) => (twqcv<T0>)oneItemOrArray.zhcra;
 
-        public bool Equals(OneItemOrArray<T0> other)
+        public bool Equals(ajaat<T0> other)
         {
             // Any two empty values are equal whatever their kind, so Empty and a zero-length array
             // compare equal. Otherwise arrays are compared by reference, not by content, along
@@ -182,9 +175,9 @@ namespace galnovex
         /// Returning the struct enumerator lets foreach over this type avoid boxing; the interface
         /// versions below box it.
         /// </summary>
-        public OneItemOrArray<T0>.Enumerator GetEnumerator() => new OneItemOrArray<T0>.Enumerator(this);
+        public ajaat<T0>.pqdbx bdawn() => new ajaat<T0>.pqdbx(this);
 
-        System.Collections.Generic.IEnumerator<T0> System.Collections.Generic.IEnumerable<T0>.GetEnumerator() => GetEnumerator();
+        System.Collections.Generic.IEnumerator<T0> System.Collections.Generic.IEnumerable<T0>.GetEnumerator() => bdawn();
 
         public override bool Equals(object obj)
         {
@@ -192,7 +185,7 @@ namespace galnovex
             {
                 return false;
             }
-            return obj is OneItemOrArray<T0> && Equals((OneItemOrArray<T0>)obj);
+            return obj is ajaat<T0> && Equals((ajaat<T0>)obj);
         }
 
         public override int GetHashCode()
@@ -205,18 +198,18 @@ namespace galnovex
             return ((items != null ? items.GetHashCode() : 0) * 397 ^ System.Collections.Generic.EqualityComparer<T0>.Default.GetHashCode(oneItem)) * 397 ^ (byte)kind;
         }
 
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => bdawn();
 
-        public struct Enumerator : System.Collections.Generic.IEnumerator<T0>, System.IDisposable, System.Collections.IEnumerator
+        public struct pqdbx : System.Collections.Generic.IEnumerator<T0>, System.IDisposable, System.Collections.IEnumerator
         {
             [twiit]
-            private OneItemOrArray<T0> source;
+            private ajaat<T0> source;
             [twiit]
             private twqcv<T0>.czoeb arrayEnumerator;
             [twiit]
             private bool finished;
 
-            public Enumerator(OneItemOrArray<T0> source)
+            public pqdbx(ajaat<T0> source)
             {
                 this.source = source;
                 // Only an array value needs an inner enumerator, taken from the ItemsView wrapper.
@@ -238,7 +231,7 @@ namespace galnovex
                 }
                 // A single item is reported once: the first call returns true and marks the
                 // enumeration finished.
-                if (source.IsOneItem)
+                if (source.nlrkw)
                 {
                     finished = true;
                     return true;
@@ -250,7 +243,7 @@ namespace galnovex
 
             public void Reset()
             {
-                // Reset is not supported, so a new Enumerator must be created to enumerate again.
+                // Reset is not supported, so a new pqdbx must be created to enumerate again.
                 throw new System.InvalidOperationException();
             }
 
@@ -262,11 +255,11 @@ namespace galnovex
                     {
                         throw new System.InvalidOperationException();
                     }
-                    if (!source.IsOneItem)
+                    if (!source.nlrkw)
                     {
                         return arrayEnumerator.Current;
                     }
-                    return source.OneItem;
+                    return source.mqczr;
                 }
             }
 

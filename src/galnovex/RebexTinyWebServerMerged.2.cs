@@ -1123,13 +1123,6 @@ namespace galnovex
         dswro = 5,
     }
 
-    enum uwjvh : byte
-    {
-        sqoru = 0,
-        nbqol = 1,
-        wpinq = 2,
-    }
-
     /// <summary>
     /// Declaration order differs from value order: gemfx (65281) is listed before smaller values,
     /// and knlaq (0) comes last. The int type allows values above the byte and ushort ranges used
