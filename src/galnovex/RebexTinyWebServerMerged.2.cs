@@ -116,38 +116,6 @@ namespace galnovex
         vkevf = 100,
     }
 
-    /// <summary>
-    /// hetgj (0) is the default. The other values are sparse, so a byte cast into this type may not
-    /// match any name.
-    /// </summary>
-    enum mdqmh : byte
-    {
-        hetgj = 0,
-        rcarf = 10,
-        xvbjm = 20,
-        vrsrf = 21,
-        uzwao = 22,
-        vbplu = 30,
-        wjczb = 40,
-        jocgl = 41,
-        wzdxw = 42,
-        yyoyd = 43,
-        erdmu = 44,
-        owjtq = 45,
-        hvmfd = 46,
-        jaeaq = 47,
-        lrcrj = 48,
-        vpomi = 49,
-        gcsto = 50,
-        pslap = 51,
-        mumbh = 60,
-        zsqqm = 70,
-        bqezn = 71,
-        uempx = 80,
-        oomcj = 90,
-        cyyoc = 100,
-    }
-
     interface mdwyw : System.IDisposable
     {
         void erwrq(teddo p0);
@@ -222,12 +190,6 @@ namespace galnovex
         rqqst = 1,
         ngaii = 2,
         zgpoe = 3,
-    }
-
-    enum mvlkq : byte
-    {
-        fpfyi = 0,
-        advvd = 1,
     }
 
     /// <summary>
@@ -465,17 +427,6 @@ namespace galnovex
         System.Threading.Tasks.Task dgctw();
     }
 
-    enum oirzl : int
-    {
-        elpjz = 23,
-        riwuj = 24,
-        hbinz = 25,
-        ewnwq = 26,
-        oglcn = 27,
-        ccwtr = 28,
-        mocll = 29,
-    }
-
     enum ojiww : int
     {
         ifyfd = 0,
@@ -509,26 +460,6 @@ namespace galnovex
         Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
 
         bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-    }
-
-    /// <summary>
-    /// dtrwl (0) is the default for an unset value. The other members are non-zero and not declared
-    /// in value order.
-    /// </summary>
-    enum owfjk : ushort
-    {
-        dtrwl = 0,
-        ouplb = 1025,
-        jafmj = 1281,
-        jrogc = 1537,
-        icwqg = 1027,
-        tdzke = 1283,
-        nbmxr = 1539,
-        qhqyw = 2055,
-        vqejs = 2056,
-        qddti = 513,
-        qhxnc = 515,
-        clqpj = 514,
     }
 
     enum owgqv : int
@@ -1302,25 +1233,6 @@ namespace galnovex
         vozop = 1162038102,
         oromj = 1162036224,
         vxbfz = 4539211,
-    }
-
-    /// <summary>
-    /// The type is ushort, so values are limited to 0 to 65535. vvevs (0) is what default(xlwwu)
-    /// yields.
-    /// </summary>
-    enum xlwwu : ushort
-    {
-        vvevs = 0,
-        fchgn = 23,
-        tgfvz = 24,
-        agjza = 25,
-        vdmqx = 29,
-        tcfpg = 30,
-        ymbmw = 256,
-        qqnbk = 257,
-        mlnny = 258,
-        kjtfi = 259,
-        tpqjx = 260,
     }
 
     interface xtaeb : yuvyt
