@@ -9,13 +9,13 @@ namespace galnovex
 	/// <summary>
 	/// Interceptor which raises ClientHelloReceived event from TlsServerSocket.
 	/// </summary>
-	internal class ClientHelloReceivedInterceptor : fzgyy
+	internal class nchbm : fzgyy
 	{
 		private readonly Rebex.Net.TlsServerSocket socket;
 		private readonly gwutq callback;
 		private readonly fzgyy previous;
 
-		public ClientHelloReceivedInterceptor(Rebex.Net.TlsServerSocket socket, gwutq callback, fzgyy previous)
+		public nchbm(Rebex.Net.TlsServerSocket socket, gwutq callback, fzgyy previous)
 		{
 			if (socket == null)
 				throw new System.ArgumentNullException("socket");
