@@ -19,7 +19,7 @@ namespace galnovex
         {
             // Returns a shared, already-completed task rather than allocating a new one on each
             // call.
-            return TaskExObjHelper.ZeroTask;
+            return TaskHelper.ZeroResult;
         }
 
         public string DebugString

@@ -1,0 +1,20 @@
+using System.Threading.Tasks;
+
+namespace galnovex
+{
+	/// <summary>
+	/// Tells how many bytes can be read now without waiting.
+	/// </summary>
+	internal interface IAvailableDataProvider
+	{
+		/// <summary>
+		/// Completes with the number of bytes available at once.
+		/// </summary>
+		Task<int> GetAvailable();
+
+		/// <summary>
+		/// Text naming the provider in diagnostics.
+		/// </summary>
+		string DebugString { get; }
+	}
+}
