@@ -1305,7 +1305,7 @@ namespace galnovex
 				writer.wnsjb(alert, buffer);
 				// The close notification record is built once, when the type is first used, and
 				// shared by all channels.
-				return new ckebz(buffer.yaxan(), idujr.nqlwy, alert);
+				return new ckebz(buffer.yaxan(), idujr.raham, alert);
 			}
 			finally
 			{
