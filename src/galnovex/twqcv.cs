@@ -92,6 +92,14 @@ namespace galnovex
 				}
 				return array[offset + index];
 			}
+			set
+			{
+				if ((uint)index >= (uint)count)
+				{
+					throw new System.ArgumentOutOfRangeException("index");
+				}
+				array[offset + index] = value;
+			}
 		}
 
 		/// <summary>

@@ -1,0 +1,29 @@
+using System;
+
+namespace galnovex
+{
+	/// <summary>
+	/// Argument checks shared by the library.
+	/// </summary>
+	internal static class xevry
+	{
+		/// <summary>
+		/// Checks that the array is not null and that offset and count lie within it.
+		/// </summary>
+		public static void qeesn(byte[] array, string arrayName, int offset, string offsetName, int count, string countName)
+		{
+			if (array == null)
+			{
+				throw new ArgumentNullException(arrayName);
+			}
+			if (offset < 0 || offset > array.Length)
+			{
+				throw new ArgumentOutOfRangeException(offsetName);
+			}
+			if (count < 0 || count > array.Length - offset)
+			{
+				throw new ArgumentOutOfRangeException(countName);
+			}
+		}
+	}
+}
