@@ -113,6 +113,24 @@ namespace Rebex.Security.Cryptography
 			}
 		}
 
+		/// <summary>
+		/// Creates a block-by-block hash algorithm of the given kind. Legacy algorithms are
+		/// supported either way; the flag is accepted for callers that ask for them explicitly.
+		/// </summary>
+		/// <exception cref="CryptographicException">The algorithm is not supported.</exception>
+		internal static HashAlgorithm Create(HashingAlgorithmId algorithm, bool allowLegacy)
+		{
+			switch (algorithm)
+			{
+				case HashingAlgorithmId.MD5: return MD5.Create();
+				case HashingAlgorithmId.SHA1: return SHA1.Create();
+				case HashingAlgorithmId.SHA256: return SHA256.Create();
+				case HashingAlgorithmId.SHA384: return SHA384.Create();
+				case HashingAlgorithmId.SHA512: return SHA512.Create();
+				default: throw new CryptographicException(string.Format("Hashing algorithm '{0}' is not supported.", algorithm));
+			}
+		}
+
 		private static HashAlgorithmName GetName(HashingAlgorithmId algorithm)
 		{
 			switch (algorithm)
