@@ -70,7 +70,7 @@ namespace galnovex
             get { return kind == uwjvh.wpinq; }
         }
 
-        public bool IsEmpty
+        public bool uowbn
         {
             // A zero-length array counts as empty too, so FromArray(new int[0]) is empty even
             // though IsArray is true.
@@ -118,7 +118,7 @@ namespace galnovex
                 // Empty is checked first, so any index on an empty value throws. For an array, an
                 // out-of-range index throws from the array access itself. For example,
                 // FromItem("a")[0] is "a" and FromItem("a")[1] throws.
-                if (IsEmpty)
+                if (uowbn)
                 {
                     throw new System.IndexOutOfRangeException("index");
                 }
@@ -164,7 +164,7 @@ namespace galnovex
             // Any two empty values are equal whatever their kind, so Empty and a zero-length array
             // compare equal. Otherwise arrays are compared by reference, not by content, along
             // with the single item and the kind.
-            if (IsEmpty && other.IsEmpty)
+            if (uowbn && other.uowbn)
             {
                 return true;
             }
@@ -191,7 +191,7 @@ namespace galnovex
         public override int GetHashCode()
         {
             // Empty values hash to 0, matching Equals, which treats all empty values as equal.
-            if (IsEmpty)
+            if (uowbn)
             {
                 return 0;
             }
@@ -215,7 +215,7 @@ namespace galnovex
                 // Only an array value needs an inner enumerator, taken from the ItemsView wrapper.
                 // finished starts true for an empty value, so MoveNext returns false at once.
                 arrayEnumerator = source.IsArray ? source.ItemsView.innkr() : default(twqcv<T0>.czoeb);
-                finished = source.IsEmpty;
+                finished = source.uowbn;
             }
 
             public void Dispose()
@@ -251,7 +251,7 @@ namespace galnovex
             {
                 get
                 {
-                    if (source.IsEmpty)
+                    if (source.uowbn)
                     {
                         throw new System.InvalidOperationException();
                     }
