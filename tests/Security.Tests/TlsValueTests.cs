@@ -1,0 +1,73 @@
+using System;
+using System.Reflection;
+using TickClock = Rebex.Internal.TickClock;
+using Rebex.Net;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class TlsValueTests
+	{
+		[Fact]
+		public void SignatureSchemesAreParsedByNameAndUnknownNamesRefused()
+		{
+			Assert.Equal(TlsSignatureScheme.Rsa_pss_rsae_sha256, new TlsSignatureScheme("rsa_pss_rsae_sha256"));
+			Assert.True(TlsSignatureScheme.Ecdsa_secp256r1_sha256.IsAvailableInTLS13);
+			Assert.False(TlsSignatureScheme.Rsa_pss_rsae_sha256.IsAvailableInTLS12);
+			Assert.False(TlsSignatureScheme.Dsa_sha1.IsAvailableInTLS13);
+			Assert.Throws<ArgumentException>(() => new TlsSignatureScheme("rsa_md2"));
+		}
+
+		[Fact]
+		public void PskModesCompareWithoutCaseAndUnknownModesAreRefused()
+		{
+			Assert.Equal(TlsPskKeyExchangeMode.Psk_ke, new TlsPskKeyExchangeMode("PSK_KE"));
+			Assert.NotEqual(TlsPskKeyExchangeMode.Psk_ke, TlsPskKeyExchangeMode.Psk_dhe_ke);
+			Assert.Throws<ArgumentException>(() => new TlsPskKeyExchangeMode("psk_none"));
+		}
+
+		[Fact]
+		public void SymmetricSuitesMapToTheStandardSuiteWhateverTheCase()
+		{
+			TlsSymmetricCipherSuite suite = new TlsSymmetricCipherSuite("tls_aes_128_gcm_sha256");
+			Assert.Equal(TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256, suite);
+			Assert.Equal(Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256, suite.GetStandardCipherSuite().ybkkv());
+			Assert.False(new TlsSymmetricCipherSuite("TLS_CUSTOM").GetStandardCipherSuite().hwmbj);
+			Assert.Throws<ArgumentNullException>(() => new TlsSymmetricCipherSuite(null));
+			Assert.Throws<ArgumentException>(() => new TlsSymmetricCipherSuite(""));
+		}
+
+		[Fact]
+		public void SessionCacheKeepsOneRealSessionPerKeyAndSkipsPlaceholders()
+		{
+			byte[] id = Guid.NewGuid().ToByteArray();
+			string key = TlsSession.GetKeyFromSessionId(id);
+			TlsSession.AddTlsSession(key, null);
+			Assert.Null(TlsSession.LookupTlsSession(key));
+
+			TlsSession session = new TlsSession(id, new byte[48], null, null, false);
+			TlsSession.AddTlsSession(key, session);
+			Assert.Same(session, TlsSession.LookupTlsSession(key));
+			Assert.Throws<ArgumentException>(() => TlsSession.AddTlsSession(key, new TlsSession(id, new byte[48], null, null, false)));
+		}
+
+		[Fact]
+		public void NewSessionsExpireAfterFiveMinutesAndReusedOnesAfterThirtyIdleMinutes()
+		{
+			MethodInfo isExpired = typeof(TlsSession).GetMethod("IsExpired", BindingFlags.Instance | BindingFlags.NonPublic);
+			const long Minute = 60 * 1000;
+
+			TlsSession fresh = new TlsSession(new byte[] { 1 }, new byte[48], null, null, false);
+			long start = TickClock.Now;
+			Assert.False((bool)isExpired.Invoke(fresh, new object[] { start + 4 * Minute }));
+			Assert.True((bool)isExpired.Invoke(fresh, new object[] { start + 6 * Minute }));
+
+			TlsSession reused = new TlsSession(new byte[] { 2 }, new byte[48], null, null, false);
+			reused.SetNewSessionUsage();
+			long used = TickClock.Now;
+			Assert.False((bool)isExpired.Invoke(reused, new object[] { used + 29 * Minute }));
+			Assert.True((bool)isExpired.Invoke(reused, new object[] { used + 31 * Minute }));
+			Assert.True((bool)isExpired.Invoke(reused, new object[] { start + 25 * 60 * Minute }));
+		}
+	}
+}
