@@ -1,5 +1,5 @@
 /*
- * Models a type with exactly one value: every Unit equals every other Unit and compares equal to
+ * Models a type with exactly one value: every njvcl equals every other njvcl and compares equal to
  * it, so all equality and ordering answers are fixed constants.
  */
 using System;
@@ -8,33 +8,35 @@ using System.Diagnostics;
 namespace galnovex
 {
     /// <summary>
-	///  The Unit structure represents a type with exactly one value.
+	///  The njvcl structure (unit) represents a type with exactly one value.
 	/// </summary>
     [DebuggerStepThrough]
-	struct Unit : IEquatable<Unit>, IComparable<Unit>
+	struct njvcl : IEquatable<njvcl>, IComparable<njvcl>
     {
-		public static readonly Unit Default = new Unit();
+		public static readonly njvcl Default = new njvcl();
+
+		public static readonly njvcl hxcng = Default;
 
 		const string Text = "Unit";
 
         public override int GetHashCode()
         {
-            // A constant hash is consistent with Equals returning true for every Unit.
+            // A constant hash is consistent with Equals returning true for every njvcl.
             return 0;
         }
 
         public override bool Equals(object obj)
         {
-            // Only a boxed Unit matches, so null or any other type gives false.
-            return obj is Unit;
+            // Only a boxed njvcl matches, so null or any other type gives false.
+            return obj is njvcl;
         }
 
-        public bool Equals(Unit other)
+        public bool Equals(njvcl other)
         {
             return true;
         }
 
-        public int CompareTo(Unit other)
+        public int CompareTo(njvcl other)
         {
             return 0;
         }
@@ -44,12 +46,12 @@ namespace galnovex
             return Text;
         }
 
-        public static bool operator ==(Unit lhs, Unit rhs)
+        public static bool operator ==(njvcl lhs, njvcl rhs)
         {
             return true;
         }
 
-        public static bool operator !=(Unit lhs, Unit rhs)
+        public static bool operator !=(njvcl lhs, njvcl rhs)
         {
             return false;
         }
@@ -58,22 +60,22 @@ namespace galnovex
         /// Because all values are equal, the strict operators always return false and the inclusive
         /// ones always return true.
         /// </summary>
-        public static bool operator >(Unit lhs, Unit rhs)
+        public static bool operator >(njvcl lhs, njvcl rhs)
         {
             return false;
         }
 
-        public static bool operator >=(Unit lhs, Unit rhs)
+        public static bool operator >=(njvcl lhs, njvcl rhs)
         {
             return true;
         }
 
-        public static bool operator <(Unit lhs, Unit rhs)
+        public static bool operator <(njvcl lhs, njvcl rhs)
         {
             return false;
         }
 
-        public static bool operator <=(Unit lhs, Unit rhs)
+        public static bool operator <=(njvcl lhs, njvcl rhs)
         {
             return true;
         }
