@@ -97,6 +97,27 @@ namespace Rebex.Security.Cryptography
 		}
 
 		/// <summary>
+		/// Computes the plain hash of <paramref name="count"/> bytes of the buffer at <paramref name="offset"/>.
+		/// </summary>
+		public static byte[] ComputeHash(HashingAlgorithmId algorithm, byte[] buffer, int offset, int count)
+		{
+			using (HashingAlgorithm hashing = new HashingAlgorithm(algorithm))
+			using (IHashTransform transform = hashing.CreateTransform())
+			{
+				transform.Process(buffer, offset, count);
+				return transform.GetHash();
+			}
+		}
+
+		/// <summary>
+		/// Tells whether plain hashes of the given algorithm can be computed here.
+		/// </summary>
+		internal static bool IsSupported(HashingAlgorithmId algorithm)
+		{
+			return GetName(algorithm) != default(HashAlgorithmName);
+		}
+
+		/// <summary>
 		/// Returns the hash size in bytes, or null for an unsupported algorithm.
 		/// </summary>
 		internal static int? eenrp(HashingAlgorithmId algorithm)
@@ -110,6 +131,24 @@ namespace Rebex.Security.Cryptography
 				case HashingAlgorithmId.SHA384: return 48;
 				case HashingAlgorithmId.SHA512: return 64;
 				default: return null;
+			}
+		}
+
+		/// <summary>
+		/// Creates a block-by-block hash algorithm of the given kind. Legacy algorithms are
+		/// supported either way; the flag is accepted for callers that ask for them explicitly.
+		/// </summary>
+		/// <exception cref="CryptographicException">The algorithm is not supported.</exception>
+		internal static HashAlgorithm Create(HashingAlgorithmId algorithm, bool allowLegacy)
+		{
+			switch (algorithm)
+			{
+				case HashingAlgorithmId.MD5: return MD5.Create();
+				case HashingAlgorithmId.SHA1: return SHA1.Create();
+				case HashingAlgorithmId.SHA256: return SHA256.Create();
+				case HashingAlgorithmId.SHA384: return SHA384.Create();
+				case HashingAlgorithmId.SHA512: return SHA512.Create();
+				default: throw new CryptographicException(string.Format("Hashing algorithm '{0}' is not supported.", algorithm));
 			}
 		}
 
