@@ -468,19 +468,6 @@ namespace galnovex
         gsdiw = 1,
     }
 
-    interface owhmv
-    {
-        void mukxj(impwc p0, bool p1, int p2);
-
-        owhmv tbfyx(impwc p0, bool p1, int p2);
-
-        void izzcn(byte[] p0, int p1, int p2);
-
-        void bcyuv();
-
-        void bbgut(gqxtn p0);
-    }
-
     enum oyvlf : int
     {
         lvazs = 1,
