@@ -165,6 +165,16 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Writes an element that is already encoded (tag, length and contents) as it is.
+		/// </summary>
+		public void WriteEncoded(byte[] encoded)
+		{
+			if (encoded == null)
+				throw new ArgumentNullException("encoded");
+			current.Write(encoded, 0, encoded.Length);
+		}
+
+		/// <summary>
 		/// Writes a primitive element of the given universal type with the given contents.
 		/// </summary>
 		public void twlgp(impwc type, byte[] contents)
