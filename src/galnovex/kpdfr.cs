@@ -230,7 +230,7 @@ namespace galnovex
 					if (position >= end)
 						throw new CryptographicException("Unexpected end of ASN.1 data.");
 					int b = data[position++];
-					if (number > 0xFFF)
+					if (number > 0xFF)
 						throw new CryptographicException("ASN.1 tag number is too large.");
 					number = (number << 7) | (b & 0x7F);
 					if ((b & 0x80) == 0)
