@@ -737,13 +737,6 @@ namespace galnovex
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo keyow(bool p0);
     }
 
-    interface shwau
-    {
-        void heofh(byte[] p0, Rebex.Net.TlsSession p1);
-
-        Rebex.Net.TlsSession crrgf(byte[] p0);
-    }
-
     interface sippy
     {
         string gjjkq {get;}
