@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+
+namespace Rebex.Net
+{
+	/// <summary>
+	/// Raised when a TLS connection cannot be set up or fails; an alert-carrying failure records the alert
+	/// code as the protocol code and reports a protocol error.
+	/// </summary>
+	internal class TlsException : NetworkSessionException
+	{
+		/// <summary>
+		/// Creates an exception with a message only.
+		/// </summary>
+		public TlsException(string message) : base(message)
+		{
+		}
+
+		/// <summary>
+		/// Creates an exception that carries an alert of the given level and description.
+		/// </summary>
+		internal TlsException(galnovex.fsdzm level, galnovex.mdqmh alert, string message, Exception innerException) : base(message, innerException)
+		{
+			this.Status = NetworkSessionExceptionStatus.ProtocolError;
+			this.ProtocolCode = ((int)alert).ToString(CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Creates an exception with the given status.
+		/// </summary>
+		internal TlsException(string message, NetworkSessionExceptionStatus status, Exception innerException) : base(message, innerException)
+		{
+			this.Status = status;
+		}
+	}
+}
