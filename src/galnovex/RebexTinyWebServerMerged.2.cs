@@ -512,14 +512,6 @@ namespace galnovex
         tuomz = 27,
     }
 
-    interface pdxpu
-    {
-        sippy faxgz();
-
-        sippy kstdc(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
-
-        sippy iycja(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
-    }
 
     /// <summary>
     /// The bool result and the session id let a handler decide per error. The log is supplied so
@@ -728,14 +720,6 @@ namespace galnovex
         rqppc = 2,
     }
 
-    interface sfjee
-    {
-        System.Security.Cryptography.CspParameters sptol();
-
-        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo bogqm();
-
-        Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo keyow(bool p0);
-    }
 
     interface shwau
     {
@@ -744,14 +728,6 @@ namespace galnovex
         Rebex.Net.TlsSession crrgf(byte[] p0);
     }
 
-    interface sippy
-    {
-        string gjjkq {get;}
-
-        Rebex.Security.Cryptography.AsymmetricKeyAlgorithmId rttby {get;}
-
-        int KeySize {get;}
-    }
 
     enum sirqw : int
     {
@@ -1287,12 +1263,6 @@ namespace galnovex
         gnpgt stqcv {get;}
     }
 
-    interface yrpfy
-    {
-        byte[] tnufu(byte[] p0, Rebex.Security.Cryptography.HashingAlgorithmId p1);
-
-        bool kshfr(byte[] p0, Rebex.Security.Cryptography.HashingAlgorithmId p1, byte[] p2);
-    }
 
     interface ysoxl
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 using galnovex;
-using hsshb;
 using System.Linq;
 
 namespace galnovex {

@@ -127,6 +127,15 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// True when the view lies in one array (yqnzg from yuhze on); false for a default view,
+		/// which has no array.
+		/// </summary>
+		public bool aiiww
+		{
+			get { return array != null; }
+		}
+
+		/// <summary>
 		/// True when the view has no items.
 		/// </summary>
 		public bool uvgli

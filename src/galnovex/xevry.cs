@@ -25,5 +25,13 @@ namespace galnovex
 				throw new ArgumentOutOfRangeException(countName);
 			}
 		}
+
+		/// <summary>
+		/// Checks that the array is not null and that offset and count lie within it.
+		/// </summary>
+		public static void ltuiw(byte[] array, int offset, int count)
+		{
+			qeesn(array, "array", offset, "offset", count, "count");
+		}
 	}
 }
