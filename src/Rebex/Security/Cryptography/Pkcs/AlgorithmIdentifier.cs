@@ -62,6 +62,43 @@ namespace Rebex.Security.Cryptography.Pkcs
 			return new AlgorithmIdentifier(oid, parameterOid.ToArray());
 		}
 
+		/// <summary>
+		/// Returns the hash algorithm of this signature algorithm (RSA PKCS#1 v1.5, DSA, ECDSA or
+		/// Ed25519, which hashes with SHA-512). For another algorithm it throws when
+		/// <paramref name="throwOnUnknown"/> is true and returns 0 otherwise.
+		/// </summary>
+		internal HashingAlgorithmId idgim(bool throwOnUnknown)
+		{
+			switch (this.oid == null ? null : this.oid.Value)
+			{
+				case "1.2.840.113549.1.1.4":
+					return HashingAlgorithmId.MD5;
+				case "1.2.840.113549.1.1.5":
+				case "1.2.840.10040.4.3":
+				case "1.2.840.10045.4.1":
+					return HashingAlgorithmId.SHA1;
+				case "1.2.840.113549.1.1.14":
+				case "2.16.840.1.101.3.4.3.1":
+				case "1.2.840.10045.4.3.1":
+					return HashingAlgorithmId.SHA224;
+				case "1.2.840.113549.1.1.11":
+				case "2.16.840.1.101.3.4.3.2":
+				case "1.2.840.10045.4.3.2":
+					return HashingAlgorithmId.SHA256;
+				case "1.2.840.113549.1.1.12":
+				case "1.2.840.10045.4.3.3":
+					return HashingAlgorithmId.SHA384;
+				case "1.2.840.113549.1.1.13":
+				case "1.2.840.10045.4.3.4":
+				case "1.3.101.112":
+					return HashingAlgorithmId.SHA512;
+				default:
+					if (throwOnUnknown)
+						throw new CryptographicException("Unsupported signature algorithm.");
+					return 0;
+			}
+		}
+
 		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
 		{
 			Asn1Decoder.CheckTag(Asn1Tag.Sequence, tag, constructed);
