@@ -8,10 +8,10 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 	/// </summary>
 	internal class BigEndianDataReader : IDisposable
 	{
-		private TwoWayPath<byte> _data;
+		private galnovex.twqcv<byte> _data;
 		private int _position;
 
-		internal void Reset(TwoWayPath<byte> data)
+		internal void Reset(galnovex.twqcv<byte> data)
 		{
 			_data = data;
 			_position = 0;
@@ -20,7 +20,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		/// <summary>
 		/// Bytes left unread.
 		/// </summary>
-		public int Remaining => _data.UsedCount - _position;
+		public int Remaining => _data.Count - _position;
 
 		private int Take(int count)
 		{
@@ -28,37 +28,37 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				throw new ProtocolException("Unexpected end of data.");
 			}
-			int index = _data.Offset + _position;
+			int index = _data.yuhze + _position;
 			_position += count;
 			return index;
 		}
 
 		public byte ReadByte()
 		{
-			return _data.Array[Take(1)];
+			return _data.yqnzg[Take(1)];
 		}
 
 		public ushort ReadUInt16()
 		{
 			int i = Take(2);
-			byte[] a = _data.Array;
+			byte[] a = _data.yqnzg;
 			return (ushort)(a[i] << 8 | a[i + 1]);
 		}
 
 		public uint ReadUInt32()
 		{
 			int i = Take(4);
-			byte[] a = _data.Array;
+			byte[] a = _data.yqnzg;
 			return (uint)a[i] << 24 | (uint)a[i + 1] << 16 | (uint)a[i + 2] << 8 | a[i + 3];
 		}
 
 		/// <summary>
 		/// Returns a view of the next count bytes of the underlying array, without copying.
 		/// </summary>
-		public TwoWayPath<byte> ReadBytes(int count)
+		public galnovex.twqcv<byte> ReadBytes(int count)
 		{
 			int i = Take(count);
-			return new TwoWayPath<byte>(_data.Array, i, count);
+			return new galnovex.twqcv<byte>(_data.yqnzg, i, count);
 		}
 
 		public void Skip(int count)
@@ -68,7 +68,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public void Dispose()
 		{
-			_data = default(TwoWayPath<byte>);
+			_data = default(galnovex.twqcv<byte>);
 			_position = 0;
 			BufferPool.BigEndianDataReader.Return(this);
 		}

@@ -18,7 +18,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			/// <summary>
 			/// Rents a reader positioned at the start of the given data.
 			/// </summary>
-			public static Extensions.BigEndianDataReader ReadFrom(TwoWayPath<byte> data)
+			public static Extensions.BigEndianDataReader ReadFrom(galnovex.twqcv<byte> data)
 			{
 				Extensions.BigEndianDataReader reader;
 				if (!_readers.TryTake(out reader))

@@ -27,7 +27,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			ServerShare = serverShare;
 		}
 
-		public KeyShareClientHelloExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public KeyShareClientHelloExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.KeyShare, data, extensionDirection)
 		{
 			DeserializeData();

@@ -22,17 +22,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		#endregion Constants
 
 		private NamedGroup _keyExchange;
-		private TwoWayPath<byte> _exchangeValue;
+		private galnovex.twqcv<byte> _exchangeValue;
 		private bool _entrySet;
 
 		#region Constructors
 
-		public KeyShareServerHelloExtensionEntry(NamedGroup group, TwoWayPath<byte> keyExchange)
+		public KeyShareServerHelloExtensionEntry(NamedGroup group, galnovex.twqcv<byte> keyExchange)
 			: this()
 		{
 			// A null buffer throws ArgumentNullException. An empty but non-null buffer is accepted
 			// here.
-			if (keyExchange.IsNull)
+			if (!keyExchange.aiiww)
 			{
 				throw new ArgumentNullException(nameof(keyExchange));
 			}
@@ -49,7 +49,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public NamedGroup KeyExchange => _keyExchange;
 
-		public TwoWayPath<byte> ExchangeValue => _exchangeValue;
+		public galnovex.twqcv<byte> ExchangeValue => _exchangeValue;
 
 		public bool IsSet => _entrySet;
 
@@ -59,7 +59,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			// Two bytes for the group, two for the length, then the value, so a 32-byte value
 			// gives 36. The ushort cast wraps if UsedCount exceeds 65531.
-			return (ushort)(2 + 2 + ExchangeValue.UsedCount);
+			return (ushort)(2 + 2 + ExchangeValue.Count);
 		}
 
 		public void Serialize(BigEndianDataWriter stream)
@@ -74,7 +74,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 
 			stream.Write((ushort)_keyExchange);
-			stream.Write((ushort)ExchangeValue.UsedCount);
+			stream.Write((ushort)ExchangeValue.Count);
 			buffercopy.ByteCopy(stream, ExchangeValue);
 		}
 
@@ -92,7 +92,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 			}
-			TwoWayPath<byte> publicKey = bigEndianReader.ReadBytes(keyLength);
+			galnovex.twqcv<byte> publicKey = bigEndianReader.ReadBytes(keyLength);
 			return new KeyShareServerHelloExtensionEntry(keyExchange, publicKey);
 		}
 

@@ -27,21 +27,21 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constants
 
-		private OneOrMany<PskIdentity> _identities;
-		private OneOrMany<PskBinderEntry> _binders;
+		private galnovex.ajaat<PskIdentity> _identities;
+		private galnovex.ajaat<PskBinderEntry> _binders;
 		private bool _entrySet;
 
 		#region Constructors
 
-		public OfferedPsks(OneOrMany<PskIdentity> identities, OneOrMany<PskBinderEntry> binders)
+		public OfferedPsks(galnovex.ajaat<PskIdentity> identities, galnovex.ajaat<PskBinderEntry> binders)
 		{
 			// Because && binds tighter than ||, this reads: empty, or a single unset identity, or
 			// several identities with any unset. The binder check below follows the same pattern.
-			if (identities.IsEmpty || (identities.IsSingle && !identities.SingleValue.IsSet || identities.IsMultiple && !AllIdentitiesSet(identities)))
+			if (identities.uowbn || (identities.nlrkw && !identities.mqczr.IsSet || identities.IsArray && !AllIdentitiesSet(identities)))
 			{
 				throw new ArgumentException(nameof(identities));
 			}
-			if (binders.IsEmpty || (binders.IsSingle && !binders.SingleValue.IsSet || binders.IsMultiple && !AllBindersSet(binders)))
+			if (binders.uowbn || (binders.nlrkw && !binders.mqczr.IsSet || binders.IsArray && !AllBindersSet(binders)))
 			{
 				throw new ArgumentException(nameof(binders));
 			}
@@ -58,7 +58,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constructors
 
-		private static bool AllIdentitiesSet(OneOrMany<PskIdentity> identities)
+		private static bool AllIdentitiesSet(galnovex.ajaat<PskIdentity> identities)
 		{
 			foreach (PskIdentity identity in identities)
 			{
@@ -70,7 +70,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			return true;
 		}
 
-		private static bool AllBindersSet(OneOrMany<PskBinderEntry> binders)
+		private static bool AllBindersSet(galnovex.ajaat<PskBinderEntry> binders)
 		{
 			foreach (PskBinderEntry binder in binders)
 			{
@@ -84,9 +84,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public OneOrMany<PskIdentity> Identities => _identities;
+		public galnovex.ajaat<PskIdentity> Identities => _identities;
 
-		public OneOrMany<PskBinderEntry> Binders => _binders;
+		public galnovex.ajaat<PskBinderEntry> Binders => _binders;
 
 		public bool IsSet => _entrySet;
 
@@ -134,9 +134,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			// The binder list's byte length precedes the binders, mirroring the layout
 			// SerializeIdentities writes for identities.
 			stream.Write(GetBindersLength());
-			if (_binders.IsSingle)
+			if (_binders.nlrkw)
 			{
-				_binders.SingleValue.Serialize(stream);
+				_binders.mqczr.Serialize(stream);
 				return;
 			}
 			foreach (PskBinderEntry binder in Binders)
@@ -158,17 +158,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 			// ReadList consumes identitiesLength bytes of PskIdentity entries. Each identity's
 			// constructor rejects an empty value.
-			TwoWayPath<PskIdentity> identities = SerializationHelper.ReadList(bigEndianDataReader, PskIdentity.Deserializer, identitiesLength);
+			galnovex.twqcv<PskIdentity> identities = SerializationHelper.ReadList(bigEndianDataReader, PskIdentity.Deserializer, identitiesLength);
 			ushort bindersLength = bigEndianDataReader.ReadUInt16();
 			if (bindersLength < MinBindersLength || bindersLength > MaxBindersLength)
 			{
 				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 			}
-			TwoWayPath<PskBinderEntry> binders = SerializationHelper.ReadList(bigEndianDataReader, PskBinderEntry.Deserializer, bindersLength);
+			galnovex.twqcv<PskBinderEntry> binders = SerializationHelper.ReadList(bigEndianDataReader, PskBinderEntry.Deserializer, bindersLength);
 			// The explicit conversions turn the parsed lists into OneOrMany values. The
 			// constructor then enforces non-empty lists, set elements and equal counts, throwing
 			// ArgumentException rather than ProtocolException.
-			return new OfferedPsks((OneOrMany<PskIdentity>)identities, (OneOrMany<PskBinderEntry>)binders);
+			return new OfferedPsks((galnovex.ajaat<PskIdentity>)identities, (galnovex.ajaat<PskBinderEntry>)binders);
 		}
 
 		/// <summary>
@@ -183,12 +183,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		private void SerializeIdentities(BigEndianDataWriter stream)
 		{
 			stream.Write(GetIdentitiesLength());
-			if (_identities.IsSingle)
+			if (_identities.nlrkw)
 			{
-				_identities.SingleValue.Serialize(stream);
+				_identities.mqczr.Serialize(stream);
 				return;
 			}
-			foreach (PskIdentity identity in _identities.MultipleValues)
+			foreach (PskIdentity identity in _identities.zhcra)
 			{
 				identity.Serialize(stream);
 			}
@@ -204,12 +204,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		private ushort GetBindersLength()
 		{
-			if (_binders.IsSingle)
+			if (_binders.nlrkw)
 			{
-				return (ushort)_binders.SingleValue.GetSerializedLength();
+				return (ushort)_binders.mqczr.GetSerializedLength();
 			}
 			int length = 0;
-			foreach (PskBinderEntry binder in _binders.MultipleValues)
+			foreach (PskBinderEntry binder in _binders.zhcra)
 			{
 				length += binder.GetSerializedLength();
 			}
@@ -220,12 +220,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		private ushort GetIdentitiesLength()
 		{
-			if (_identities.IsSingle)
+			if (_identities.nlrkw)
 			{
-				return (ushort)_identities.SingleValue.GetSerializedLength();
+				return (ushort)_identities.mqczr.GetSerializedLength();
 			}
 			int length = 0;
-			foreach (PskIdentity identity in _identities.MultipleValues)
+			foreach (PskIdentity identity in _identities.zhcra)
 			{
 				length += identity.GetSerializedLength();
 			}

@@ -11,21 +11,21 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 	internal struct OidFilter : IEquatable<OidFilter>
 	{
 		private bool _entrySet;
-		private TwoWayPath<byte> _certificateExtensionOid;
-		private TwoWayPath<byte> _certificateExtensionValues;
+		private galnovex.twqcv<byte> _certificateExtensionOid;
+		private galnovex.twqcv<byte> _certificateExtensionValues;
 
 		#region Constructors
 
-		public OidFilter(TwoWayPath<byte> certificateExtensionOid, TwoWayPath<byte> certificateExtensionValues)
+		public OidFilter(galnovex.twqcv<byte> certificateExtensionOid, galnovex.twqcv<byte> certificateExtensionValues)
 			: this()
 		{
 			// The null test uses TwoWayPath's == operator against a value converted from a null
 			// byte array.
-			if (certificateExtensionOid == (TwoWayPath<byte>)(byte[])null)
+			if (certificateExtensionOid == (galnovex.twqcv<byte>)(byte[])null)
 			{
 				throw new ArgumentNullException(nameof(certificateExtensionOid));
 			}
-			if (certificateExtensionValues == (TwoWayPath<byte>)(byte[])null)
+			if (certificateExtensionValues == (galnovex.twqcv<byte>)(byte[])null)
 			{
 				throw new ArgumentNullException(nameof(certificateExtensionValues));
 			}
@@ -40,9 +40,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public bool IsSet => _entrySet;
 
-		public TwoWayPath<byte> CertificateExtensionOid => _certificateExtensionOid;
+		public galnovex.twqcv<byte> CertificateExtensionOid => _certificateExtensionOid;
 
-		public TwoWayPath<byte> CertificateExtensionValues => _certificateExtensionValues;
+		public galnovex.twqcv<byte> CertificateExtensionValues => _certificateExtensionValues;
 
 		#endregion Properties
 

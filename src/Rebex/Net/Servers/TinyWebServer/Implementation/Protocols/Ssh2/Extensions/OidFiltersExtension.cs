@@ -8,18 +8,18 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 {
 	internal partial class OidFiltersExtension : Ssh2Extension, IEquatable<OidFiltersExtension>
 	{
-		public OidFiltersExtension(TwoWayPath<OidFilter> filters, ExtensionDirection extensionDirection)
+		public OidFiltersExtension(galnovex.twqcv<OidFilter> filters, ExtensionDirection extensionDirection)
 				: base(ExtensionType.OidFilters, extensionDirection)
 		{
 			// Only a null collection is rejected; an empty one is accepted.
-			if (filters.IsNull)
+			if (!filters.aiiww)
 			{
 				throw new ArgumentNullException(nameof(filters));
 			}
 			Filters = filters;
 		}
 
-		public TwoWayPath<OidFilter> Filters { get; }
+		public galnovex.twqcv<OidFilter> Filters { get; }
 
 		#region Equality members
 

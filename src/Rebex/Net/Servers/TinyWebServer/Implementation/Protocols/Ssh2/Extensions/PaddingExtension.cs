@@ -20,7 +20,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			_paddingLength = paddingLength;
 		}
 
-		public PaddingExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public PaddingExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.Padding, data, extensionDirection)
 		{
 			DeserializeData();
@@ -138,7 +138,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 			// The view is limited to DataLength bytes from offset 0, so only that many bytes are
 			// cleared and written, whatever the rented array's size.
-			TwoWayPath<byte> padding = TwoWayPath.Create<byte>(SharedArrayPool<byte>.Instance.Rent(DataLength), 0, DataLength);
+			galnovex.twqcv<byte> padding = new galnovex.twqcv<byte>(SharedArrayPool<byte>.Instance.Rent(DataLength), 0, DataLength);
 			try
 			{
 				// A pooled array can still hold earlier contents, so it is zeroed before being
@@ -148,9 +148,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 			finally
 			{
-				if (!padding.IsNull)
+				if (padding.aiiww)
 				{
-					SharedArrayPool<byte>.Instance.Return(padding.Array, false);
+					SharedArrayPool<byte>.Instance.Return(padding.yqnzg, false);
 				}
 			}
 		}

@@ -22,7 +22,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 		}
 
-		public PostHandshakeAuthExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public PostHandshakeAuthExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.PostHandshakeAuth, data, extensionDirection)
 		{
 			DeserializeData();

@@ -56,7 +56,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			_hasOfferedPsks = false;
 		}
 
-		public PreSharedKeyExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public PreSharedKeyExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.PreSharedKey, data, extensionDirection)
 		{
 			DeserializeData();

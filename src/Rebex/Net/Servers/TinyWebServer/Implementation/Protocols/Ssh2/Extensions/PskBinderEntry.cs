@@ -17,17 +17,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		#endregion Constants
 
 		private bool _entrySet;
-		private TwoWayPath<byte> _value;
+		private galnovex.twqcv<byte> _value;
 
 		#region Constructors
 
-		public PskBinderEntry(TwoWayPath<byte> value)
+		public PskBinderEntry(galnovex.twqcv<byte> value)
 			: this()
 		{
 			// The upper limit keeps the length within the one-byte prefix. A value outside the
 			// range read from the wire, such as 31 bytes, throws ArgumentException here, not
 			// ProtocolException.
-			if (value.IsNull || value.UsedCount < MinLength || value.UsedCount > MaxLength)
+			if (!value.aiiww || value.Count < MinLength || value.Count > MaxLength)
 			{
 				throw new ArgumentException(nameof(value));
 			}
@@ -39,7 +39,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public TwoWayPath<byte> Value => _value;
+		public galnovex.twqcv<byte> Value => _value;
 
 		public bool IsSet => _entrySet;
 
@@ -72,7 +72,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			EnsureSet();
 			// One length byte plus the value, so a 32-byte binder gives 33.
-			return 1 + Value.UsedCount;
+			return 1 + Value.Count;
 		}
 
 		public void Serialize(BigEndianDataWriter packetStream)
@@ -82,7 +82,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				throw new ArgumentNullException(nameof(packetStream));
 			}
 			EnsureSet();
-			packetStream.Write((byte)_value.UsedCount);
+			packetStream.Write((byte)_value.Count);
 			buffercopy.ByteCopy(packetStream, _value);
 		}
 

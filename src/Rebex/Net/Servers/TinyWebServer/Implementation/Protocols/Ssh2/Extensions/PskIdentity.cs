@@ -18,17 +18,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		#endregion Constants
 
 		private bool _entrySet;
-		private TwoWayPath<byte> _identity;
+		private galnovex.twqcv<byte> _identity;
 		private uint _obfuscatedTicketAge;
 
 		#region Constructors
 
-		public PskIdentity(TwoWayPath<byte> identity, uint obfuscatedTicketAge)
+		public PskIdentity(galnovex.twqcv<byte> identity, uint obfuscatedTicketAge)
 			: this()
 		{
 			// The upper bound matches the two-byte length prefix, so any accepted value is written
 			// with an exact length.
-			if (identity.IsNull || identity.UsedCount > MaxLength || identity.UsedCount < MinLength)
+			if (!identity.aiiww || identity.Count > MaxLength || identity.Count < MinLength)
 			{
 				throw new ArgumentException(nameof(identity));
 			}
@@ -43,7 +43,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public bool IsSet => _entrySet;
 
-		public TwoWayPath<byte> Identity => _identity;
+		public galnovex.twqcv<byte> Identity => _identity;
 
 		public uint ObfuscatedTicketAge => _obfuscatedTicketAge;
 
@@ -78,7 +78,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			EnsureSet();
 			// Example: a 10-byte identity gives 2 + 10 + 4 = 16 bytes.
-			return 2 + _identity.UsedCount + 4;
+			return 2 + _identity.Count + 4;
 		}
 
 		public static PskIdentity Deserialize(BigEndianDataReader bigEndianDataReader)
@@ -88,7 +88,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				throw new ArgumentNullException(nameof(bigEndianDataReader));
 			}
 			ushort identityLength = bigEndianDataReader.ReadUInt16();
-			TwoWayPath<byte> identity = bigEndianDataReader.ReadBytes(identityLength);
+			galnovex.twqcv<byte> identity = bigEndianDataReader.ReadBytes(identityLength);
 			uint obfuscatedTicketAge = bigEndianDataReader.ReadUInt32();
 			return new PskIdentity(identity, obfuscatedTicketAge);
 		}
@@ -100,7 +100,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				throw new ArgumentNullException(nameof(stream));
 			}
 			EnsureSet();
-			stream.Write((ushort)_identity.UsedCount);
+			stream.Write((ushort)_identity.Count);
 			buffercopy.ByteCopy(stream, _identity);
 			// Written as four bytes after the identity, matching the ReadUInt32 in Deserialize.
 			stream.Write(_obfuscatedTicketAge);

@@ -15,19 +15,19 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public PskKeyExchangeModesExtension(OneOrMany<PskKeyExchangeMode> keModes, ExtensionDirection extensionDirection)
+		public PskKeyExchangeModesExtension(galnovex.ajaat<PskKeyExchangeMode> keModes, ExtensionDirection extensionDirection)
 				: base(ExtensionType.PskKeyExchangeModes, extensionDirection)
 		{
 			// An empty collection is rejected. One or more modes are accepted, including
 			// duplicates.
-			if (keModes.IsEmpty)
+			if (keModes.uowbn)
 			{
 				throw new ArgumentException(nameof(keModes));
 			}
 			Modes = keModes;
 		}
 
-		public PskKeyExchangeModesExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public PskKeyExchangeModesExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.PskKeyExchangeModes, data, extensionDirection)
 		{
 			DeserializeData();
@@ -37,7 +37,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public OneOrMany<PskKeyExchangeMode> Modes { get; private set; }
+		public galnovex.ajaat<PskKeyExchangeMode> Modes { get; private set; }
 
 		#endregion Properties
 
@@ -55,11 +55,11 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			// A single mode is compared directly. Otherwise the collection is scanned until the
 			// first match, and false means no element matched.
-			if (Modes.IsSingle)
+			if (Modes.nlrkw)
 			{
-				return Modes.SingleValue == mode;
+				return Modes.mqczr == mode;
 			}
-			foreach (PskKeyExchangeMode item in Modes.MultipleValues)
+			foreach (PskKeyExchangeMode item in Modes.zhcra)
 			{
 				if (item == mode)
 				{
@@ -83,8 +83,8 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				// A count of 1 builds the single form from one read. Any other count goes through
 				// ReadItems with the ModeReader delegate.
 				Modes = count == 1
-					? (OneOrMany<PskKeyExchangeMode>)ReadMode(reader)
-					: (OneOrMany<PskKeyExchangeMode>)SerializationHelper.ReadItems(reader, ModeReader, count);
+					? (galnovex.ajaat<PskKeyExchangeMode>)ReadMode(reader)
+					: (galnovex.ajaat<PskKeyExchangeMode>)SerializationHelper.ReadItems(reader, ModeReader, count);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");

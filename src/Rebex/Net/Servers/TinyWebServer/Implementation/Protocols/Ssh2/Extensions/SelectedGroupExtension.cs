@@ -21,7 +21,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			SelectedGroup = selectedGroup;
 		}
 
-		public SelectedGroupExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public SelectedGroupExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.KeyShare, data, extensionDirection)
 		{
 			DeserializeData();

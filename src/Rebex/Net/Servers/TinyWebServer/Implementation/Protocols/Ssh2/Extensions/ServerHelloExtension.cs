@@ -19,13 +19,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public ServerHelloExtension(OneOrMany<KeyShareServerHelloExtensionEntry> publicKeys, ExtensionDirection extensionDirection)
+		public ServerHelloExtension(galnovex.ajaat<KeyShareServerHelloExtensionEntry> publicKeys, ExtensionDirection extensionDirection)
 			: base(ExtensionType.KeyShare, extensionDirection)
 		{
 			KeyShareEntries = publicKeys;
 		}
 
-		public ServerHelloExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public ServerHelloExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 			: base(ExtensionType.KeyShare, data, extensionDirection)
 		{
 			DeserializeData();
@@ -35,7 +35,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public OneOrMany<KeyShareServerHelloExtensionEntry> KeyShareEntries { get; private set; }
+		public galnovex.ajaat<KeyShareServerHelloExtensionEntry> KeyShareEntries { get; private set; }
 
 		#endregion
 
@@ -52,7 +52,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 				}
-				KeyShareEntries = (OneOrMany<KeyShareServerHelloExtensionEntry>)DeserializeKeyShareEntries(reader);
+				KeyShareEntries = (galnovex.ajaat<KeyShareServerHelloExtensionEntry>)DeserializeKeyShareEntries(reader);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
@@ -111,14 +111,14 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 		}
 
-		private static TwoWayPath<KeyShareServerHelloExtensionEntry> DeserializeKeyShareEntries(BigEndianDataReader reader)
+		private static galnovex.twqcv<KeyShareServerHelloExtensionEntry> DeserializeKeyShareEntries(BigEndianDataReader reader)
 		{
 			ushort byteLength = reader.ReadUInt16();
 			// A zero list length yields an empty collection rather than an error, so an extension
 			// with no entries still parses.
 			if (byteLength == 0)
 			{
-				return TwoWayPath<KeyShareServerHelloExtensionEntry>.Empty;
+				return galnovex.twqcv<KeyShareServerHelloExtensionEntry>.nmkwy;
 			}
 			// ReadList consumes byteLength bytes of entries through DeserializeAndAdvance, and
 			// each entry checks its own length.

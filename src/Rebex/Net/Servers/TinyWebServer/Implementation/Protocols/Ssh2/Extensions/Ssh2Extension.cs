@@ -17,7 +17,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		/// <summary>
 		/// Received data: two-byte length, then the extension data. Null for a built extension.
 		/// </summary>
-		protected readonly TwoWayPath<byte> _rawData;
+		protected readonly galnovex.twqcv<byte> _rawData;
 
 		protected Ssh2Extension(ExtensionType type, ExtensionDirection direction)
 			: this(type, direction, 0)
@@ -31,9 +31,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			_fixedDataLength = dataLength;
 		}
 
-		protected Ssh2Extension(ExtensionType type, TwoWayPath<byte> data, ExtensionDirection direction)
+		protected Ssh2Extension(ExtensionType type, galnovex.twqcv<byte> data, ExtensionDirection direction)
 		{
-			if (data.IsNull)
+			if (!data.aiiww)
 			{
 				throw new ArgumentNullException(nameof(data));
 			}

@@ -18,17 +18,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public SupportedGroupsExtension(TwoWayPath<NamedGroup> list, ExtensionDirection extensionDirection)
+		public SupportedGroupsExtension(galnovex.twqcv<NamedGroup> list, ExtensionDirection extensionDirection)
 				: base(ExtensionType.SupportedGroups, extensionDirection)
 		{
-			if (list.IsNull)
+			if (!list.aiiww)
 			{
 				throw new ArgumentNullException(nameof(list));
 			}
 			SupportedGroups = list;
 		}
 
-		public SupportedGroupsExtension(TwoWayPath<byte> data, ExtensionDirection extensionDirection)
+		public SupportedGroupsExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
 				: base(ExtensionType.SupportedGroups, data, extensionDirection)
 		{
 			DeserializeData();
@@ -38,7 +38,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public TwoWayPath<NamedGroup> SupportedGroups { get; private set; }
+		public galnovex.twqcv<NamedGroup> SupportedGroups { get; private set; }
 
 		#endregion Properties
 
@@ -60,7 +60,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				int count = listLength / 2;
 				// Codes are cast without checking that they are defined, so unknown groups are
 				// kept in the list.
-				SupportedGroups = (TwoWayPath<NamedGroup>)SerializationHelper.ReadItems(reader, GroupReader, count);
+				SupportedGroups = (galnovex.twqcv<NamedGroup>)SerializationHelper.ReadItems(reader, GroupReader, count);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
@@ -107,7 +107,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			// The cast applies to UsedCount before the multiply, so the product is an int.
 			// Example: 4 groups give a list length of 8 and a data length of 10. A list length
 			// above 65533 wraps in the ushort cast.
-			_listLength = (ushort)SupportedGroups.UsedCount * 2;
+			_listLength = (ushort)SupportedGroups.Count * 2;
 			_dataLength = (ushort)(_listLength + 2);
 			return _dataLength;
 		}
