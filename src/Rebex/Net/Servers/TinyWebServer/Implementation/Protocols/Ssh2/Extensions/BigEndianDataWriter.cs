@@ -19,6 +19,24 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			_stream = stream;
 		}
 
+		/// <summary>
+		/// The stream written to.
+		/// </summary>
+		internal Stream BaseStream => _stream;
+
+		public void Write(byte value)
+		{
+			_stream.WriteByte(value);
+		}
+
+		public void Write(uint value)
+		{
+			_stream.WriteByte((byte)(value >> 24));
+			_stream.WriteByte((byte)(value >> 16));
+			_stream.WriteByte((byte)(value >> 8));
+			_stream.WriteByte((byte)value);
+		}
+
 		public void Write(ushort value)
 		{
 			_stream.WriteByte((byte)(value >> 8));

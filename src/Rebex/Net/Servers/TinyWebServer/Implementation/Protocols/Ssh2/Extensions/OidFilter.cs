@@ -19,13 +19,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		public OidFilter(galnovex.twqcv<byte> certificateExtensionOid, galnovex.twqcv<byte> certificateExtensionValues)
 			: this()
 		{
-			// The null test uses TwoWayPath's == operator against a value converted from a null
-			// byte array.
-			if (certificateExtensionOid == (galnovex.twqcv<byte>)(byte[])null)
+			// A view with no array counts as null.
+			if (!certificateExtensionOid.aiiww)
 			{
 				throw new ArgumentNullException(nameof(certificateExtensionOid));
 			}
-			if (certificateExtensionValues == (galnovex.twqcv<byte>)(byte[])null)
+			if (!certificateExtensionValues.aiiww)
 			{
 				throw new ArgumentNullException(nameof(certificateExtensionValues));
 			}

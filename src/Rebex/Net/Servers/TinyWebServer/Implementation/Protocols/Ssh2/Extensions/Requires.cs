@@ -17,5 +17,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				throw new ArgumentOutOfRangeException(nameof(value), value, "Undefined enum value.");
 			}
 		}
+	
+		/// <summary>
+		/// True when the value is a named member of its enum.
+		/// </summary>
+		public static bool IsDefined<T>(T value) where T : struct, Enum
+		{
+			return Enum.IsDefined(typeof(T), value);
+		}
 	}
 }
