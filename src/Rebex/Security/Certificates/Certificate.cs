@@ -386,6 +386,7 @@ namespace Rebex.Security.Certificates
 					case "1.2.840.10045.4.3.4": return VerifyEcdsa(key, HashAlgorithmName.SHA512);
 					case "1.2.840.10040.4.3": return VerifyDsa(key, HashAlgorithmName.SHA1);
 					case "2.16.840.1.101.3.4.3.2": return VerifyDsa(key, HashAlgorithmName.SHA256);
+					case Ed25519Oid: return issuer.VerifyMessage(this.tbsData, this.signature, new SignatureParameters { HashAlgorithm = HashingAlgorithmId.SHA512 });
 					default: return false;
 				}
 			}
