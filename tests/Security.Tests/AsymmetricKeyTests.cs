@@ -45,6 +45,23 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void Ed25519KeySignsAsRfc8032Test1()
+		{
+			byte[] pkcs8 = System.Convert.FromHexString("302e020100300506032b657004220420" + "9d61b19deffd5a60ba844af492ec2cc44449c5697b326919703bac031cae7f60");
+			byte[] expected = System.Convert.FromHexString("e5564300c360ac729086e2cc806e828a84877f1eb8e5d974d873e065224901555fb8821590a33bacc61e39701cf9b46bd25bf5f0595bbe24655141438e7a100b");
+			var parameters = new SignatureParameters { HashAlgorithm = HashingAlgorithmId.SHA512 };
+
+			using (AsymmetricKeyAlgorithm key = Load(pkcs8))
+			{
+				byte[] signature = key.SignMessage(new byte[0], parameters);
+				Assert.Equal(expected, signature);
+				Assert.True(key.VerifyMessage(new byte[0], signature, parameters));
+				signature[10] ^= 1;
+				Assert.False(key.VerifyMessage(new byte[0], signature, parameters));
+			}
+		}
+
+		[Fact]
 		public void PublicKeyVerifiesButCannotSign()
 		{
 			using (ECDsa dotnet = ECDsa.Create(ECCurve.NamedCurves.nistP384))
