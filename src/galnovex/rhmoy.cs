@@ -79,7 +79,7 @@ namespace galnovex
 		/// <summary>
 		/// Returns some(value) when a value is held, otherwise none().
 		/// </summary>
-		public TR mqypa<TR>(Func<T, TR> some, Func<TR> none)
+		public TR mqypa<TR>(rbuys<T, TR> some, Func<TR> none)
 		{
 			if (some == null) throw new ArgumentNullException(nameof(some));
 			if (none == null) throw new ArgumentNullException(nameof(none));
