@@ -10,7 +10,7 @@ namespace galnovex
 	internal sealed class wahgh
 	{
 		private readonly string m_message;
-		private readonly AlertDescription m_description;
+		private readonly rhmoy<ztsuh> m_alert;
 		private readonly rhmoy<Exception> m_exception;
 		private readonly bool m_fatal;
 
@@ -20,9 +20,27 @@ namespace galnovex
 		}
 
 		public wahgh(string message, AlertDescription description, rhmoy<Exception> exception, bool fatal)
+			: this(message, new ztsuh(nalwt.Fatal, description), exception, fatal)
+		{
+		}
+
+		/// <summary>An error that sends the given alert and ends the connection.</summary>
+		public wahgh(ztsuh alert)
+			: this(alert, rhmoy<Exception>.tlfzp, true)
+		{
+		}
+
+		/// <summary>An error with an optional alert to send and an optional exception; the message
+		/// is taken from the exception, else from the alert.</summary>
+		public wahgh(rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool fatal)
+			: this(exception.hwmbj ? exception.ybkkv().Message : alert.mqypa<string>(a => a.dskxd(), () => string.Empty), alert, exception, fatal)
+		{
+		}
+
+		private wahgh(string message, rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool fatal)
 		{
 			m_message = message ?? string.Empty;
-			m_description = description;
+			m_alert = alert;
 			m_exception = exception;
 			m_fatal = fatal;
 		}
@@ -33,10 +51,10 @@ namespace galnovex
 			get { return m_message; }
 		}
 
-		/// <summary>The alert description that reports this error to the peer.</summary>
-		public AlertDescription eoszc
+		/// <summary>The alert that reports this error to the peer, if any.</summary>
+		public rhmoy<ztsuh> eoszc
 		{
-			get { return m_description; }
+			get { return m_alert; }
 		}
 
 		/// <summary>The exception that caused the error, if any.</summary>
@@ -87,6 +105,12 @@ namespace galnovex
 			return Fatal(message, AlertDescription.BadCertificate);
 		}
 
+		/// <summary>A bad_record_mac error: a record failed to decrypt.</summary>
+		public static wahgh zzkwx(Exception exception)
+		{
+			return vkxwy("Record decryption failed.", AlertDescription.BadRecordMac, exception);
+		}
+
 		/// <summary>A record_overflow error.</summary>
 		public static wahgh fxxqn(string message)
 		{
@@ -119,7 +143,7 @@ namespace galnovex
 
 		public override string ToString()
 		{
-			return m_description + ": " + m_message;
+			return m_alert.mqypa<string>(a => a.ejfux + ": " + m_message, () => m_message);
 		}
 	}
 }
