@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 using TickClock = Rebex.Internal.TickClock;
 using Rebex.Net;
 using Xunit;
@@ -68,6 +71,30 @@ namespace Security.Tests
 			Assert.False((bool)isExpired.Invoke(reused, new object[] { used + 29 * Minute }));
 			Assert.True((bool)isExpired.Invoke(reused, new object[] { used + 31 * Minute }));
 			Assert.True((bool)isExpired.Invoke(reused, new object[] { start + 25 * 60 * Minute }));
+		}
+
+		[Fact]
+		public void NamedGroupsAreParsedByNameAndUnknownNamesRefused()
+		{
+			Assert.Equal(TlsNamedGroup.Secp256r1, new TlsNamedGroup("SECP256R1"));
+			Assert.NotEqual(TlsNamedGroup.Secp256r1, new TlsNamedGroup("secp256r1", false));
+			Assert.Throws<ArgumentException>(() => new TlsNamedGroup("secp112r1"));
+		}
+
+		[Fact]
+		public void SupportedGroupsExtensionIsReadBackAsWritten()
+		{
+			NamedGroup[] groups = { NamedGroup.x25519, NamedGroup.secp256r1, NamedGroup.secp384r1 };
+			var stream = new MemoryStream();
+			new SupportedGroupsExtension(groups, ExtensionDirection.ClientHello).Serialize(new BigEndianDataWriter(stream));
+			byte[] wire = stream.ToArray();
+			Assert.Equal(new byte[] { 0x00, 0x0a, 0x00, 0x08, 0x00, 0x06, 0x00, 0x1d, 0x00, 0x17, 0x00, 0x18 }, wire);
+
+			var read = new SupportedGroupsExtension(new galnovex.twqcv<byte>(wire, 2, wire.Length - 2), ExtensionDirection.ClientHello);
+			Assert.Equal(groups, read.SupportedGroups.ToArray());
+
+			byte[] odd = { 0x00, 0x03, 0x00, 0x01, 0x00 };
+			Assert.Throws<ProtocolException>(() => new SupportedGroupsExtension(odd, ExtensionDirection.ClientHello));
 		}
 	}
 }

@@ -81,6 +81,8 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				throw new ArgumentNullException(nameof(writer));
 			}
+			// The subclasses work out their lengths here and write them in SerializeData.
+			GetSerializedLength();
 			writer.Write((ushort)_type);
 			SerializeData(writer);
 		}
