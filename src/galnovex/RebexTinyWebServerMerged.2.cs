@@ -184,13 +184,6 @@ namespace galnovex
         ozaaj = 8,
     }
 
-    enum mvaww : int
-    {
-        nfaqw = 0,
-        rqqst = 1,
-        ngaii = 2,
-        zgpoe = 3,
-    }
 
     /// <summary>
     /// hbdci is -1. default(mwxye) is 0, which is not a named member.
@@ -1140,18 +1133,6 @@ namespace galnovex
         kaidl akgoi();
     }
 
-    /// <summary>
-    /// tfphy (0) is what default(wiwjy) yields, so an unset field reads as tfphy rather than as one
-    /// of the non-zero members.
-    /// </summary>
-    enum wiwjy : ushort
-    {
-        tfphy = 0,
-        xapra = 769,
-        aigko = 770,
-        sdien = 771,
-        vdfqy = 772,
-    }
 
     interface wrzyh : System.IDisposable
     {

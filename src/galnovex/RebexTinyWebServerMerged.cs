@@ -4,115 +4,6 @@ namespace galnovex {
 	using System.Runtime.CompilerServices;
 	#pragma warning restore 1591
 
-	internal class DeserializeRecordResult {
-
-	  private rhmoy<tmiuf> header;
-	  private int missingByteCount;
-	  private System.Nullable<bool> usedBackingArray;
-	  private bool isKnownFragmentedHandshakeRecord;
-	  private mvaww type;
-	  private twqcv<byte> recordBytes;
-	  private idujr contentType;
-	  private twqcv<byte> content;
-	  private twqcv<byte> remaining;
-
-	  private static DeserializeRecordResult empty;
-	  static DeserializeRecordResult() {
-	    Empty = new DeserializeRecordResult(mvaww.zgpoe, twqcv<byte>.nmkwy,
-	      twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, (idujr)(byte)0x17, default(System.Nullable<bool>), rhmoy<tmiuf>.tlfzp, 0);
-	  }
-	  public DeserializeRecordResult(mvaww type, twqcv<byte> recordBytes, twqcv<byte> content,
-	    twqcv<byte> remaining, idujr contentType, System.Nullable<bool> usedBackingArray,
-	    rhmoy<tmiuf> header, int missingByteCount = 0) {
-	    // A default type value is refused, so every result carries an explicit kind.
-	    if (type == default(mvaww))
-	      throw new System.ArgumentNullException("type");
-	    Type = type;
-	    RecordBytes = recordBytes;
-	    Content = content;
-	    Remaining = remaining;
-	    ContentType = contentType;
-	    UsedBackingArray = usedBackingArray;
-	    MissingByteCount = missingByteCount;
-	    Header = header;
-	  }
-
-	  public rhmoy<tmiuf> Header {
-	    get {return header;}
-	    private set {header = value;}
-	  }
-
-	  public int MissingByteCount {
-	    get {return missingByteCount;}
-	    private set {missingByteCount = value;}
-	  }
-
-	  public System.Nullable<bool> UsedBackingArray {
-	    get {return usedBackingArray;}
-	    private set {usedBackingArray = value;}
-	  }
-
-	  public bool IsKnownFragmentedHandshakeRecord {
-	    get {return isKnownFragmentedHandshakeRecord;}
-	    private set {isKnownFragmentedHandshakeRecord = value;}
-	  }
-
-	  // Type of message
-	  public mvaww Type {
-	    get {return type;}
-	    private set {type = value;}
-	  }
-
-	  public twqcv<byte> RecordBytes {
-	    get {return recordBytes;}
-	    private set {recordBytes = value;}
-	  }
-	  public idujr ContentType {
-	    get {return contentType;}
-	    private set {contentType = value;}
-	  }
-
-	  public twqcv<byte> Content {
-	    get {return content;}
-	    private set {content = value;}
-	  }
-
-	  public twqcv<byte> Remaining {
-	    get {return remaining;}
-	    private set {remaining = value;}
-	  }
-
-
-	  public static DeserializeRecordResult Empty {
-	    get {return empty;}
-	    private set {empty = value;}
-	  }
-
-
-	  public DeserializeRecordResult MarkAsFragmentedHandshake() {
-	    // Only records of content type nqlwy can be flagged as fragmented handshake records. Any
-	    // other type throws.
-	    if (ContentType != idujr.nqlwy)
-	      throw new System.InvalidOperationException();
-	    IsKnownFragmentedHandshakeRecord = true;
-	    return this;
-	  }
-
-	  public override string ToString() {
-	    return vsbil.uowke("DeserializeRecordResult - ContentType: {0}, FragmentStart: {1}, IsKnownFragmentedHandshakeRecord: {2}, Type: {3}",
-	      ContentType, Remaining, IsKnownFragmentedHandshakeRecord, Type);
-	  }
-
-	  public static DeserializeRecordResult FromRemaining(twqcv<byte> remaining) {
-	    return new DeserializeRecordResult(mvaww.zgpoe, twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, remaining ,
-	      (idujr)(byte)0, default(System.Nullable<bool>), rhmoy<tmiuf>.tlfzp, 0);
-	  }
-
-	} // DeserializeRecordResult
-
-
-
-
 	internal class RecordDeserializer : asgdi {
 
 	  public const string CipherTextMaxSizeExceeded = "TLS cipher text max size exceeded. The length MUST NOT exceed 2 ^ 14 + 256 bytes.";
@@ -161,7 +52,7 @@ namespace galnovex {
 
 
 		// Cached delegate
-		private static readonly System.Func<DecryptedRecord, tmiuf, twqcv<byte>, twqcv<byte>, enxxq<DeserializeRecordResult>> resultFactory = CreateResult;
+		private static readonly System.Func<DecryptedRecord, tmiuf, twqcv<byte>, twqcv<byte>, enxxq<nfyxl>> resultFactory = CreateResult;
 
 		/// <summary>
 		/// Creates new instance.
@@ -176,12 +67,12 @@ namespace galnovex {
 
 	  private readonly mdwyw readerPool;
 
-		public enxxq<DeserializeRecordResult> fwymn(twqcv<byte> data, rhmoy<tmiuf> header,
+		public enxxq<nfyxl> fwymn(twqcv<byte> data, rhmoy<tmiuf> header,
 		  rhmoy<yguvg> securityData, rvwbu readRecordCounter) {
 		  try {
 		    // Empty input yields the shared Empty result. Any exception thrown while reading is
 		    // turned into an error result instead of escaping.
-		    return data.uvgli ? DeserializeRecordResult.Empty : DeserializeRecord(data, header, securityData, readRecordCounter);
+		    return data.uvgli ? nfyxl.Empty : DeserializeRecord(data, header, securityData, readRecordCounter);
 		  } catch (System.Exception ex) {
 		    return wahgh.ykhtn(ex);
 		  }
@@ -278,12 +169,12 @@ namespace galnovex {
 		}
 
 		// deserialization part
-		private enxxq<DeserializeRecordResult> DeserializeRecord(twqcv<byte> data, rhmoy<tmiuf> header,
+		private enxxq<nfyxl> DeserializeRecord(twqcv<byte> data, rhmoy<tmiuf> header,
 		  rhmoy<yguvg> securityData, rvwbu readRecordCounter) {
 		  twqcv<byte> record = data;
 		  // Check for TlsPlainText or TlsCiphertext header
 		  if (record.qbpqu < 5) {
-		    return new DeserializeRecordResult(mvaww.ngaii,
+		    return new nfyxl(mvaww.ngaii,
 		      twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, record,
 		      (idujr)(byte)0, default(System.Nullable<bool>),
 		      rhmoy<tmiuf>.tlfzp, 0);
@@ -300,14 +191,14 @@ namespace galnovex {
 		    using (teddo reader = readerPool.skiba(record)) {
 		      contentType = (idujr)(reader.pdokr());
 		      enxxq<njvcl> contentTypeCheck = CheckContentType(contentType);
-		      if (contentTypeCheck.upylm) return (enxxq<DeserializeRecordResult>)contentTypeCheck.spvvk;
+		      if (contentTypeCheck.upylm) return (enxxq<nfyxl>)contentTypeCheck.spvvk;
 
 		      version = (wiwjy)(reader.iefhy());
 		      length = reader.iefhy();
 		    }
 
 		    enxxq<njvcl> lengthCheck = CheckMaxCipherTextLength(length);
-		    if (lengthCheck.upylm) return (enxxq<DeserializeRecordResult>)lengthCheck.spvvk;
+		    if (lengthCheck.upylm) return (enxxq<nfyxl>)lengthCheck.spvvk;
 		    recordHeader = new tmiuf(contentType, version, length);
 	    } else {
 	      recordHeader = header.ybkkv();
@@ -319,7 +210,7 @@ namespace galnovex {
 		  // The record is incomplete. The whole input is returned as Remaining together with the
 		  // shortfall. Example: a header length of 100 and 60 body bytes give MissingByteCount 40.
 		  if (body.qbpqu < recordHeader.uvlat) {
-		    return new DeserializeRecordResult(mvaww.ngaii,
+		    return new nfyxl(mvaww.ngaii,
 		      twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, record, recordHeader.kfjdd,
 		      default(System.Nullable<bool>), recordHeader,
 		      recordHeader.uvlat - body.qbpqu);
@@ -329,7 +220,7 @@ namespace galnovex {
 
       // The order is decrypt, then the plaintext size limit, then the empty-content rules, then
       // building the result. The first failure skips every later step.
-      enxxq<DeserializeRecordResult> result =
+      enxxq<nfyxl> result =
         weexc.oubxh(
           weexc.qnmhg(
             weexc.qnmhg(
@@ -343,23 +234,23 @@ namespace galnovex {
 
       // The read counter advances only for successfully read records that are not jumfq, which
       // keeps it matching the nonce used for the next encrypted record.
-      if (result.htgty && result.oxhih.ContentType != idujr.jumfq)
+      if (result.htgty && result.oxhih.lyxka != idujr.jumfq)
         readRecordCounter.htovh();
 
       // On failure, any bytes that follow this record are attached to the error through fgekb, so
       // the caller can still reach them.
       if (result.upylm && !rest.uvgli)
-        result = (enxxq<DeserializeRecordResult>)result.spvvk.fgekb((object)rest);
+        result = (enxxq<nfyxl>)result.spvvk.fgekb((object)rest);
 
       return result;
 	  }
 
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
-    private static enxxq<DeserializeRecordResult> CreateResult(DecryptedRecord decrypted, tmiuf header,
+    private static enxxq<nfyxl> CreateResult(DecryptedRecord decrypted, tmiuf header,
       twqcv<byte> remaining, twqcv<byte> data) {
         // RecordBytes covers the 5 header bytes plus the decrypted content length, not the length
         // of the ciphertext on the wire.
-        return new DeserializeRecordResult(mvaww.rqqst,
+        return new nfyxl(mvaww.rqqst,
           data.plpfo(0, 5 + decrypted.Content.qbpqu),
           decrypted.Content, remaining,
           decrypted.ContentType, new System.Nullable<bool>(decrypted.UsedBackingArray),
