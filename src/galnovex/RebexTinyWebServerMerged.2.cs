@@ -611,13 +611,6 @@ namespace galnovex
         twqcv<byte> guimo {get;}
     }
 
-    enum qltvh : int
-    {
-        drrtx = 0,
-        kuaom = 1,
-        heitg = 2,
-        eaokf = 3,
-    }
 
     /// <summary>
     /// Receives the remote endpoint and a cancellation token. Implementations are expected to
@@ -681,10 +674,6 @@ namespace galnovex
         szcgm = 2,
     }
 
-    interface rvwbu : bnmqy
-    {
-        ulong htovh();
-    }
 
     interface rxrwc : System.IDisposable
     {
@@ -837,10 +826,6 @@ namespace galnovex
         twqcv<byte> ftcwd(twqcv<byte> p0);
     }
 
-    interface tfblb : vefmy
-    {
-        ulong jwxfp();
-    }
 
     interface tiyya
     {
@@ -1030,10 +1015,6 @@ namespace galnovex
         pbydx = 255,
     }
 
-    interface vefmy
-    {
-        ulong tanjb {get;}
-    }
 
     enum vhuny : byte
     {
