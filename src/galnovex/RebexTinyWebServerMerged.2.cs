@@ -214,19 +214,6 @@ namespace galnovex
         twqcv<Rebex.Security.Certificates.DistinguishedName> lxhvh(cqquw p0);
     }
 
-    /// <summary>
-    /// 3 and 5 are skipped. A cast integer in those gaps is not a defined member.
-    /// </summary>
-    enum ndtpd : int
-    {
-        qsoop = 0,
-        cvfny = 1,
-        chwzv = 2,
-        qhmwb = 4,
-        dzrib = 6,
-        prslu = 7,
-    }
-
     struct ngrfj
     {
         public string ehwgm;

@@ -173,7 +173,7 @@ namespace Rebex.Security.Certificates
 		/// <summary>
 		/// One attribute type and value of an RDN.
 		/// </summary>
-		private sealed class Attribute
+		internal sealed class Attribute
 		{
 			private readonly string oid;
 			private readonly byte[] encodedValue;
@@ -190,7 +190,7 @@ namespace Rebex.Security.Certificates
 				this.value = DecodeString(tag, encodedValue);
 			}
 
-			private static string DecodeString(Asn1Tag tag, byte[] encodedValue)
+			internal static string DecodeString(Asn1Tag tag, byte[] encodedValue)
 			{
 				if (tag.TagClass != TagClass.Universal || tag.IsConstructed)
 					return null;
@@ -300,7 +300,7 @@ namespace Rebex.Security.Certificates
 				return "\"" + s.Replace("\"", "\"\"") + "\"";
 			}
 
-			private static string GetShortName(string oid)
+			internal static string GetShortName(string oid)
 			{
 				switch (oid)
 				{

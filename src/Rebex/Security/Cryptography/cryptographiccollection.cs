@@ -4,7 +4,9 @@
  * virtual Internal method that first rejects null values and then refuses the change once
  * SetReadOnly has been called, while reads skip both checks. The base class also takes part in
  * ASN.1 decoding and DER encoding. Decoded child elements are stored on the element the collection
- * was built from, and writing emits that element with the list's items as its children.
+ * was built from, and writing emits that element with the list's items as its children. As an
+ * owhmv node the collection checks its own element type, leaves child nodes to the derived class
+ * and writes its items as the children of that element.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -31,7 +33,17 @@ namespace Rebex.Security.Cryptography
 			list = (List<T>)InternalList;
 		}
 
+		internal CryptographicCollection(galnovex.impwc type) :
+			base(type, new List<T>())
+		{
+			list = (List<T>)InternalList;
+		}
+
 		internal IList<T> InternalItems => list;
+		/// <summary>
+		/// The item list that owhmv decoding of a derived class fills.
+		/// </summary>
+		internal List<T> somri => list;
 		internal IList<T> InnerList => list;
 		/// <summary>
 		/// One-way switch, since no member clears the flag again.
@@ -135,7 +147,7 @@ namespace Rebex.Security.Cryptography
 	}
 
 	/// <summary>Represents a collection of cryptographic items.</summary>
-	public abstract class CryptographicCollection : Asn1CryptoMethods, IEnumerable, ICollection
+	public abstract class CryptographicCollection : Asn1CryptoMethods, galnovex.owhmv, IEnumerable, ICollection
 	{
 		readonly Asn1Element constructedWith;
 		readonly IList underlyingList;
@@ -144,6 +156,41 @@ namespace Rebex.Security.Cryptography
 		{
 			this.constructedWith = asn1;
 			this.underlyingList = underlyingList;
+		}
+
+		/// <summary>
+		/// The universal type numbers of impwc are the tag values of Asn1Tag.
+		/// </summary>
+		internal CryptographicCollection(galnovex.impwc type, IList underlyingList)
+			: this(new Asn1Element((Rebex.Internal.Asn1Tag)(int)type), underlyingList)
+		{
+		}
+
+		private galnovex.impwc ElementType => (galnovex.impwc)(int)constructedWith.Tag;
+
+		void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int tag)
+		{
+			galnovex.kpdfr.jrjjg(ElementType, type, constructed);
+		}
+
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int tag)
+		{
+			// A derived collection that is decoded as an owhmv node creates its own items.
+			throw new System.NotSupportedException("The collection does not implement an ASN.1 parser.");
+		}
+
+		void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+		{
+		}
+
+		void galnovex.owhmv.bcyuv()
+		{
+		}
+
+		void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+		{
+			// The items are written in list order, or sorted by encoding for a SET OF.
+			writer.nmlrk(ElementType, new ArrayList(underlyingList));
 		}
 
 		void Asn1CryptoMethods.ConsumeChildElement(Asn1Element child, bool explicitInUse, int explicitToken)

@@ -1,52 +1,34 @@
 /*
- * Decodes the parts of a relative distinguished name. RdnNode adds a new AttributeTypeAndValueNode
- * for every child, and each such node pairs an OID with the raw bytes of its value. Those bytes
- * are encoded from a node when built, or filled by decoding.
+ * One attribute type and value of a relative distinguished name: an OID paired with the raw
+ * bytes of its value. Those bytes are encoded from a node when built, or filled by decoding.
  */
 using Rebex.Security.Cryptography;
-using Rebex.Security.Cryptography.Pkcs;
 
 namespace galnovex
 {
-	internal class RdnNode : Rebex.Security.Cryptography.CryptographicCollection<AttributeTypeAndValueNode>, owhmv
-	{
-		internal RdnNode()
-			: base(impwc.dpgtd)
-		{
-		}
-
-		owhmv owhmv.tbfyx(impwc tag, bool constructed, int index)
-		{
-			var item = new AttributeTypeAndValueNode();
-			somri.Add(item);
-
-			return item;
-		}
-	}
-
-	internal class AttributeTypeAndValueNode : owhmv
+	internal class oaxbe : owhmv
 	{
 		private readonly gadot type;
 		private readonly hpylg value;
 
-		public AttributeTypeAndValueNode()
+		public oaxbe()
 		{
 			type = new gadot();
 			value = new hpylg();
 		}
 
-		public AttributeTypeAndValueNode(ObjectIdentifier oid, owhmv node)
+		public oaxbe(ObjectIdentifier oid, owhmv node)
 		{
 			type = new gadot(oid);
 			value = new hpylg(gqxtn.gelyr(node));
 		}
 
-		public ObjectIdentifier Type
+		public ObjectIdentifier rpqcn
 		{
 			get { return type.ufnhq; }
 		}
 
-		public byte[] Value
+		public byte[] pmrxg
 		{
 			get { return value.qkwyu; }
 		}
