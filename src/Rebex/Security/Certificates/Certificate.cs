@@ -28,6 +28,7 @@ namespace Rebex.Security.Certificates
 	{
 		private const string CommonNameOid = "2.5.4.3";
 		private const string SubjectAltNameOid = "2.5.29.17";
+		private const string CrlDistributionPointsOid = "2.5.29.31";
 
 		private const string EcPublicKeyOid = "1.2.840.10045.2.1";
 		private const string Ed25519Oid = "1.3.101.112";
@@ -205,6 +206,21 @@ namespace Rebex.Security.Certificates
 					return new CertificateExtensionCollection();
 				return new CertificateExtensionCollection(this.extensions);
 			}
+		}
+
+		/// <summary>
+		/// Returns the CRL distribution points of the certificate, or null when the certificate has
+		/// no CRL distribution points extension.
+		/// </summary>
+		public CrlDistributionPointCollection GetCrlDistributionPoints()
+		{
+			CertificateExtension extension = this.Extensions[CrlDistributionPointsOid];
+			if (extension == null)
+				return null;
+
+			CrlDistributionPointCollection points = new CrlDistributionPointCollection();
+			galnovex.kpdfr.euagg(points, extension.Value);
+			return points;
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Formats.Asn1;
 
 namespace Rebex.Security.Certificates
 {
@@ -137,6 +138,101 @@ namespace Rebex.Security.Certificates
 		private static bool IsSelfSigned(Certificate certificate)
 		{
 			return certificate.GetSubject().Equals(certificate.GetIssuer()) && certificate.zfpnz(certificate);
+		}
+
+		/// <summary>
+		/// Validates the chain against the roots trusted by the default engine.
+		/// </summary>
+		/// <param name="options">Validation options.</param>
+		/// <returns>The validation result.</returns>
+		public ValidationResult Validate(ValidationOptions options)
+		{
+			return Validate(null, options, GetDefaultEngine());
+		}
+
+		/// <summary>
+		/// Validates the chain: every certificate must be within its validity period, signed by
+		/// the next one (the last one by itself), and every issuer must be a CA whose path length
+		/// allows the certificates below it. The chain must end in a self-signed root in the
+		/// engine's root store, and the leaf must match the server name unless
+		/// ValidationOptions.IgnoreCnNotMatch is given. Revocation is not checked.
+		/// </summary>
+		/// <param name="serverName">Expected server name; null skips the name check.</param>
+		/// <param name="options">Validation options.</param>
+		/// <param name="engine">Engine whose root store decides which roots are trusted; null trusts none.</param>
+		internal ValidationResult Validate(string serverName, ValidationOptions options, CertificateChainEngine engine)
+		{
+			ValidationResult result = new ValidationResult(true, 0, 0);
+			if (this.certificates.Count == 0)
+			{
+				result.gckfm(false, (long)ValidationStatus.IncompleteChain);
+				return result;
+			}
+
+			DateTime now = DateTime.UtcNow;
+			for (int i = 0; i < this.certificates.Count; i++)
+			{
+				Certificate certificate = this.certificates[i];
+				if (now < certificate.EffectiveDate || now > certificate.ExpirationDate)
+					result.gckfm(false, (long)ValidationStatus.TimeNotValid);
+
+				if (i + 1 < this.certificates.Count)
+				{
+					Certificate issuer = this.certificates[i + 1];
+					if (!certificate.GetIssuer().Equals(issuer.GetSubject()) || !certificate.zfpnz(issuer))
+						result.gckfm(false, (long)ValidationStatus.SignatureNotValid);
+				}
+
+				// The leaf needs no CA rights; an issuer at position i has i - 1 intermediate
+				// certificates below it.
+				if (i > 0 && !AllowsIssuing(certificate, i - 1))
+					result.gckfm(false, (long)ValidationStatus.InvalidBasicConstraints);
+			}
+
+			Certificate last = this.certificates[this.certificates.Count - 1];
+			if (!last.GetSubject().Equals(last.GetIssuer()))
+				result.gckfm(false, (long)ValidationStatus.IncompleteChain);
+			else if (!last.zfpnz(last))
+				result.gckfm(false, (long)ValidationStatus.SignatureNotValid);
+			else if (engine == null || !engine.IsTrustedRoot(last))
+				result.gckfm(false, (long)ValidationStatus.RootNotTrusted);
+
+			result.xarag(this.certificates[0], serverName, options);
+			return result;
+		}
+
+		/// <summary>
+		/// Returns whether the certificate's basic constraints extension (RFC 5280, 4.2.1.9) makes
+		/// it a CA whose path length constraint, if any, allows the given number of intermediate
+		/// certificates below it. A certificate without the extension is not a CA.
+		/// </summary>
+		private static bool AllowsIssuing(Certificate certificate, int intermediatesBelow)
+		{
+			CertificateExtension extension = certificate.Extensions["2.5.29.19"];
+			if (extension == null)
+				return false;
+
+			try
+			{
+				AsnReader constraints = new AsnReader(extension.Value, AsnEncodingRules.BER).ReadSequence();
+				bool ca = false;
+				if (constraints.HasData && constraints.PeekTag().HasSameClassAndValue(System.Formats.Asn1.Asn1Tag.Boolean))
+					ca = constraints.ReadBoolean();
+				if (!ca)
+					return false;
+
+				if (constraints.HasData)
+				{
+					int pathLength;
+					if (!constraints.TryReadInt32(out pathLength) || intermediatesBelow > pathLength)
+						return false;
+				}
+				return true;
+			}
+			catch (AsnContentException)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>

@@ -1,7 +1,9 @@
 /*
  * A chain engine names the system store location whose intermediate (CA) and root stores supply
- * issuer certificates when a chain is built. Stores that cannot be opened supply nothing.
+ * issuer certificates when a chain is built, and whose root store says which roots are trusted.
+ * Stores that cannot be opened supply nothing.
  */
+using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -24,6 +26,31 @@ namespace Rebex.Security.Certificates
 		private CertificateChainEngine(StoreLocation location)
 		{
 			this.location = location;
+		}
+
+		/// <summary>
+		/// Returns whether the certificate is in the root store of the engine's location. A store
+		/// that cannot be opened trusts nothing.
+		/// </summary>
+		internal bool IsTrustedRoot(Certificate certificate)
+		{
+			byte[] raw = certificate.GetRawCertData();
+			try
+			{
+				using (X509Store store = new X509Store(StoreName.Root, this.location))
+				{
+					store.Open(OpenFlags.ReadOnly | OpenFlags.OpenExistingOnly);
+					foreach (X509Certificate2 trusted in store.Certificates)
+					{
+						if (trusted.RawData.AsSpan().SequenceEqual(raw))
+							return true;
+					}
+				}
+			}
+			catch (CryptographicException)
+			{
+			}
+			return false;
 		}
 
 		/// <summary>
