@@ -43,7 +43,7 @@ namespace galnovex
 
 		private ajaat<zqoqt> additionalExtensions;
 
-		private ajaat<mvlkq> pskKeyExchangeModes;
+		private ajaat<Rebex.Net.PskKeyExchangeMode> pskKeyExchangeModes;
 
 		[twiit]
 		private twqcv<ushort> cipherSuiteCodes;
@@ -271,7 +271,7 @@ namespace galnovex
 			}
 		}
 
-		public ajaat<mvlkq> PskKeyExchangeModes
+		public ajaat<Rebex.Net.PskKeyExchangeMode> PskKeyExchangeModes
 		{
 			get
 			{
@@ -400,6 +400,6 @@ namespace galnovex
 		}
 
 		[twiit]
-		private static ajaat<mvlkq> DefaultPskKeyExchangeModes = (ajaat<mvlkq>)new mvlkq[] { mvlkq.advvd };
+		private static ajaat<Rebex.Net.PskKeyExchangeMode> DefaultPskKeyExchangeModes = (ajaat<Rebex.Net.PskKeyExchangeMode>)new Rebex.Net.PskKeyExchangeMode[] { Rebex.Net.PskKeyExchangeMode.psk_dhe_ke };
 	}
 }

@@ -1217,13 +1217,6 @@ namespace galnovex
         Rebex.Net.ISocket Socket {get;}
     }
 
-    enum xzdhc : int
-    {
-        flhef = 0,
-        omefq = 1,
-        jevba = 2,
-    }
-
     interface ydjqt : dycni, pksan, System.IDisposable, kxhcr
     {
         System.Threading.Tasks.Task<int> zncnx(ynpzj p0);

@@ -285,7 +285,7 @@ internal static class cwzrh {
 	#endregion
 	public static uphue wjtdd(this bqfoe extension, uphue builder) {
 		builder.jspzq(ryxku.jcvkm(gnrok.besde));
-		builder.dacqb<mvlkq>("ke_modes", extension.ozvso);
+		builder.dacqb<Rebex.Net.PskKeyExchangeMode>("ke_modes", extension.ozvso);
 		return builder.tkinx();
 	}
 	#region comment

@@ -135,7 +135,7 @@ namespace galnovex
 			if (keyShareResult.PresharedKey.hwmbj) {
 				rhmoy<dnzun> keyShare = keyShareResult.KeyShare;
 				// The logged mode depends on whether a key share accompanied the PSK.
-				mvlkq mode = (keyShare.hwmbj ? mvlkq.advvd : mvlkq.fpfyi);
+				Rebex.Net.PskKeyExchangeMode mode = (keyShare.hwmbj ? Rebex.Net.PskKeyExchangeMode.psk_dhe_ke : Rebex.Net.PskKeyExchangeMode.psk_ke);
 				oasry.jvivi(uztiw, Rebex.LogLevel.Info, "TLS", "Trying to resume session using PSK ticket in {0} mode.", ryxku.cjuhd(mode));
 				// The ticket details are built only when verbose logging is enabled.
 				if (oasry.bzpua(uztiw, Rebex.LogLevel.Verbose)) {

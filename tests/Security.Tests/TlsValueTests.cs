@@ -34,8 +34,8 @@ namespace Security.Tests
 		{
 			TlsSymmetricCipherSuite suite = new TlsSymmetricCipherSuite("tls_aes_128_gcm_sha256");
 			Assert.Equal(TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256, suite);
-			Assert.Equal(Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256, suite.GetStandardCipherSuite().ybkkv());
-			Assert.False(new TlsSymmetricCipherSuite("TLS_CUSTOM").GetStandardCipherSuite().hwmbj);
+			Assert.Equal(Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256, suite.esgkf().ybkkv());
+			Assert.False(new TlsSymmetricCipherSuite("TLS_CUSTOM").esgkf().hwmbj);
 			Assert.Throws<ArgumentNullException>(() => new TlsSymmetricCipherSuite(null));
 			Assert.Throws<ArgumentException>(() => new TlsSymmetricCipherSuite(""));
 		}
@@ -44,14 +44,14 @@ namespace Security.Tests
 		public void SessionCacheKeepsOneRealSessionPerKeyAndSkipsPlaceholders()
 		{
 			byte[] id = Guid.NewGuid().ToByteArray();
-			string key = TlsSession.GetKeyFromSessionId(id);
-			TlsSession.AddTlsSession(key, null);
-			Assert.Null(TlsSession.LookupTlsSession(key));
+			string key = TlsSession.gfgmg(id);
+			TlsSession.ntrxb(key, null);
+			Assert.Null(TlsSession.uucvk(key));
 
 			TlsSession session = new TlsSession(id, new byte[48], null, null, false);
-			TlsSession.AddTlsSession(key, session);
-			Assert.Same(session, TlsSession.LookupTlsSession(key));
-			Assert.Throws<ArgumentException>(() => TlsSession.AddTlsSession(key, new TlsSession(id, new byte[48], null, null, false)));
+			TlsSession.ntrxb(key, session);
+			Assert.Same(session, TlsSession.uucvk(key));
+			Assert.Throws<ArgumentException>(() => TlsSession.ntrxb(key, new TlsSession(id, new byte[48], null, null, false)));
 		}
 
 		[Fact]

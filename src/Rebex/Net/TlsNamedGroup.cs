@@ -12,7 +12,7 @@ namespace Rebex.Net
 	{
 		/// <summary>
 		/// These shared instances use the default key-share setting of true and are the ones whose
-		/// availability GetSupportedGroups and EnsureSupportedGroups track.
+		/// availability GetSupportedGroups and bwewo track.
 		/// </summary>
 		private static readonly TlsNamedGroup _secp256r1 = new TlsNamedGroup("secp256r1", NamedGroup.secp256r1);
 		private static readonly TlsNamedGroup _secp384r1 = new TlsNamedGroup("secp384r1", NamedGroup.secp384r1);
@@ -34,7 +34,7 @@ namespace Rebex.Net
 		/// this return true. Each call may trigger the first, cached availability check of these
 		/// groups.
 		/// </summary>
-		internal static bool AnyAvailable()
+		internal static bool koimn()
 		{
 			return _x25519.IsAvailable || _secp256r1.IsAvailable || _secp384r1.IsAvailable || _secp521r1.IsAvailable;
 		}
@@ -161,9 +161,9 @@ namespace Rebex.Net
 		/// Carries only the id and the key-share flag; the name and cached availability are not
 		/// passed on.
 		/// </summary>
-		internal SignedTlsNamedGroup ToSigned()
+		internal galnovex.ejmql ujebj()
 		{
-			return new SignedTlsNamedGroup(Value, GenerateKeyShareInClientHello);
+			return new galnovex.ejmql((galnovex.xlwwu)Value, GenerateKeyShareInClientHello);
 		}
 
 		/// <summary>
@@ -206,7 +206,7 @@ namespace Rebex.Net
 		/// </summary>
 		internal static IEnumerable<TlsNamedGroup> GetSupportedGroups()
 		{
-			EnsureSupportedGroups();
+			bwewo();
 
 			if (_x25519.IsAvailable)
 				yield return _x25519;
@@ -234,7 +234,7 @@ namespace Rebex.Net
 		/// available stays available for the life of the process, while a failed check can later
 		/// succeed.
 		/// </summary>
-		internal static void EnsureSupportedGroups()
+		internal static void bwewo()
 		{
 			if (!_x25519.IsAvailable)
 				_x25519.RefreshStatus();

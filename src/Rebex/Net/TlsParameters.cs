@@ -465,7 +465,7 @@ namespace Rebex.Net
             {
                 throw new ArgumentNullException("pskKeyExchangeModes");
             }
-            galnovex.mvlkq[] array = new galnovex.mvlkq[pskKeyExchangeModes.Length];
+            PskKeyExchangeMode[] array = new PskKeyExchangeMode[pskKeyExchangeModes.Length];
             for (int i = 0; i < pskKeyExchangeModes.Length; i++)
             {
                 TlsPskKeyExchangeMode tlsPskKeyExchangeMode = pskKeyExchangeModes[i];
@@ -473,12 +473,12 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'pskKeyExchangeModes' array contains a null item at index {0}.", i), "pskKeyExchangeModes");
                 }
-                galnovex.mvlkq mvlkq = tlsPskKeyExchangeMode.mzlkz();
-                if (galnovex.eyczm.ruzyn<galnovex.mvlkq>(array, 0, i).tsqwi(mvlkq))
+                PskKeyExchangeMode mode = tlsPskKeyExchangeMode.mzlkz();
+                if (galnovex.eyczm.ruzyn<PskKeyExchangeMode>(array, 0, i).tsqwi(mode))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate PSK key exchange mode '{0}'.", tlsPskKeyExchangeMode), "pskKeyExchangeModes");
                 }
-                array[i] = mvlkq;
+                array[i] = mode;
             }
             this.EnsureWritable();
             this.pskModes = new TlsParameters.lrwgo(array, pskKeyExchangeModes);
@@ -575,13 +575,13 @@ namespace Rebex.Net
         /// When the override flag is set, only the single mode with code 1 is offered and the
         /// configured modes are ignored.
         /// </summary>
-        internal galnovex.ajaat<galnovex.mvlkq> bqtou()
+        internal galnovex.ajaat<PskKeyExchangeMode> bqtou()
         {
             if (!this.xxzbh)
             {
                 return this.pskModes.uxppk;
             }
-            return (galnovex.mvlkq)1;
+            return PskKeyExchangeMode.psk_dhe_ke;
         }
 
         internal TlsParameters.tstzy tsfhg()
@@ -1167,7 +1167,7 @@ namespace Rebex.Net
         }
 
         /// <summary>
-        /// Extended master secret stays on unless DisableExtendedMasterSecret is set and
+        /// Extended master secret is used when DisableExtendedMasterSecret is not set and
         /// AsymmetricKeyAlgorithm.rbppt() holds.
         /// </summary>
         internal bool fkxph()
@@ -1247,9 +1247,9 @@ namespace Rebex.Net
 
         private static void InitDefaultPskModes()
         {
-            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new galnovex.mvlkq[]
+            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new PskKeyExchangeMode[]
             {
-                galnovex.mvlkq.advvd
+                PskKeyExchangeMode.psk_dhe_ke
             }, new TlsPskKeyExchangeMode[]
             {
                 TlsPskKeyExchangeMode.Psk_dhe_ke
@@ -1402,10 +1402,10 @@ namespace Rebex.Net
 
         internal struct lrwgo
         {
-            public galnovex.twqcv<galnovex.mvlkq> uxppk;
+            public galnovex.twqcv<PskKeyExchangeMode> uxppk;
             public galnovex.twqcv<TlsPskKeyExchangeMode> sxtab;
 
-            public lrwgo(galnovex.twqcv<galnovex.mvlkq> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
+            public lrwgo(galnovex.twqcv<PskKeyExchangeMode> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
             {
                 this.uxppk = p0;
                 this.sxtab = p1;

@@ -112,7 +112,7 @@ namespace Rebex.Net
             return String.Format("Name: {0}", Name);
         }
         
-        internal PskKeyExchangeMode GetEncodedValue()
+        internal PskKeyExchangeMode mzlkz()
         {
             return EncodedValue;
         }

@@ -81,7 +81,7 @@ namespace Rebex.Net
         /// existing entry untouched. A real session replaces a placeholder. A second real session
         /// for the same key throws, and sessions built from a PSK ticket are rejected.
         /// </summary>
-        internal static void AddTlsSession(string key, TlsSession session)
+        internal static void ntrxb(string key, TlsSession session)
         {
             lock (LockObject)
             {
@@ -112,7 +112,7 @@ namespace Rebex.Net
         /// afterwards on the returned instance. Placeholders and expired sessions yield null but
         /// stay cached until a sweep. A hit extends the session's life.
         /// </summary>
-        internal static TlsSession LookupTlsSession(string key)
+        internal static TlsSession uucvk(string key)
         {
             TlsSession session;
             lock (LockObject)
@@ -138,7 +138,7 @@ namespace Rebex.Net
         /// Null or empty ids give a null key. Padding is trimmed, for example bytes 01 02 03 04
         /// give "AQIDBA==", which becomes "AQIDBA".
         /// </summary>
-        internal static string GetKeyFromSessionId(byte[] sessionId)
+        internal static string gfgmg(byte[] sessionId)
         {
             if (sessionId == null || sessionId.Length == 0)
                 return null;
@@ -146,7 +146,7 @@ namespace Rebex.Net
             return Convert.ToBase64String(sessionId, 0, sessionId.Length).TrimEnd('=');
         }
 
-        internal static void PeriodicTasks()
+        internal static void zbrtc()
         {
             lock (LockObject)
             {
@@ -252,7 +252,7 @@ namespace Rebex.Net
         }
 
         internal TlsSession(byte[] sessionId, byte[] masterSecret, CertificateChain localCertificates, CertificateChain peerCertificates, bool extendedMasterSecret)
-            : this(GetKeyFromSessionId(sessionId), sessionId, masterSecret, localCertificates, peerCertificates, extendedMasterSecret)
+            : this(gfgmg(sessionId), sessionId, masterSecret, localCertificates, peerCertificates, extendedMasterSecret)
         {
         }
 
@@ -273,7 +273,7 @@ namespace Rebex.Net
         }
 
         /// <summary>
-        /// Ticket-based sessions are keyed by the ticket hash. AddTlsSession refuses them, so they
+        /// Ticket-based sessions are keyed by the ticket hash. ntrxb refuses them, so they
         /// never enter the shared cache.
         /// </summary>
         internal TlsSession(TlsPskSessionTicket pskSessionTicket)

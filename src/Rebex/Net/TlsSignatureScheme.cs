@@ -66,6 +66,22 @@ namespace Rebex.Net
         internal rhmoy<TlsSignatureScheme13> EncodedValue13 { get; private set; }
 
         /// <summary>
+        /// The TLS 1.2 code as the engine's key type; none when the scheme has no TLS 1.2 code.
+        /// </summary>
+        internal rhmoy<owfjk> bcucl
+        {
+            get { return EncodedValue12.hwmbj ? new rhmoy<owfjk>((owfjk)EncodedValue12.ybkkv()) : rhmoy<owfjk>.tlfzp; }
+        }
+
+        /// <summary>
+        /// The TLS 1.3 code as the engine's scheme type; none when the scheme has no TLS 1.3 code.
+        /// </summary>
+        internal rhmoy<jhjqd> jdymg
+        {
+            get { return EncodedValue13.hwmbj ? new rhmoy<jhjqd>((jhjqd)EncodedValue13.ybkkv()) : rhmoy<jhjqd>.tlfzp; }
+        }
+
+        /// <summary>
         /// Gets the RSA PKCS #1 v1.5 with SHA-256.
         /// </summary>
         public static TlsSignatureScheme Rsa_pkcs1_sha256 => s_rsa_pkcs1_sha256;
@@ -117,11 +133,11 @@ namespace Rebex.Net
 
         internal static TlsSignatureScheme Ed448 => s_ed448;
 
-        internal static TlsSignatureScheme Rsa_pss_pss_sha256 => s_rsa_pss_pss_sha256;
+        internal static TlsSignatureScheme eqwth => s_rsa_pss_pss_sha256;
 
-        internal static TlsSignatureScheme Rsa_pss_pss_sha384 => s_rsa_pss_pss_sha384;
+        internal static TlsSignatureScheme yppfo => s_rsa_pss_pss_sha384;
 
-        internal static TlsSignatureScheme Rsa_pss_pss_sha512 => s_rsa_pss_pss_sha512;
+        internal static TlsSignatureScheme krqca => s_rsa_pss_pss_sha512;
 
         /// <summary>
         /// Gets the RSA PKCS #1 v1.5 with SHA-1.
@@ -226,12 +242,12 @@ namespace Rebex.Net
                 yield return Rsa_pss_rsae_sha384;
             if (Rsa_pss_rsae_sha512.IsAvailableInTLS13)
                 yield return Rsa_pss_rsae_sha512;
-            if (Rsa_pss_pss_sha256.IsAvailableInTLS13)
-                yield return Rsa_pss_pss_sha256;
-            if (Rsa_pss_pss_sha384.IsAvailableInTLS13)
-                yield return Rsa_pss_pss_sha384;
-            if (Rsa_pss_pss_sha512.IsAvailableInTLS13)
-                yield return Rsa_pss_pss_sha512;
+            if (eqwth.IsAvailableInTLS13)
+                yield return eqwth;
+            if (yppfo.IsAvailableInTLS13)
+                yield return yppfo;
+            if (krqca.IsAvailableInTLS13)
+                yield return krqca;
             if (Rsa_pkcs1_sha1.IsAvailableInTLS13)
                 yield return Rsa_pkcs1_sha1;
             if (Ed25519.IsAvailableInTLS13)
@@ -359,7 +375,7 @@ namespace Rebex.Net
         /// The static instances compute their flags once, during type initialisation. Call this
         /// after algorithm support changes so the public flags and the ClientHello list reflect it.
         /// </summary>
-        internal static void InitializeSignatureSchemes()
+        internal static void hsqad()
         {
             s_rsa_pkcs1_sha256.RecomputeAvailability();
             s_rsa_pkcs1_sha384.RecomputeAvailability();

@@ -51,7 +51,7 @@ namespace Rebex.Net
                 throw new ArgumentException("String cannot have zero length.", nameof(name));
             }
 
-            // Upper-casing makes GetStandardCipherSuite's switch match the uppercase constants
+            // Upper-casing makes esgkf's switch match the uppercase constants
             // regardless of input case. For example, "tls_aes_128_gcm_sha256" maps to the AES-128
             // suite.
             this.Name = name.ToUpperInvariant();
@@ -70,7 +70,7 @@ namespace Rebex.Net
         /// Maps the name to the known TLS 1.3 suite. Any other name returns None rather than
         /// throwing, so custom suite names remain constructible.
         /// </summary>
-        internal rhmoy<Tls13.StandardCipherSuite> GetStandardCipherSuite()
+        internal rhmoy<Tls13.StandardCipherSuite> esgkf()
         {
             switch (this.Name)
             {

@@ -250,7 +250,7 @@ namespace Rebex.Net.Tls
         }
 
         /// <summary>
-        /// A curve is supported only if GetCurveInfo knows it and its OID is available for the
+        /// A curve is supported only if plelp.lvekb knows it and its OID is available for the
         /// protocol.
         /// </summary>
         public static bool IsCurveSupported(TlsProtocol protocol, NamedCurve curve)
@@ -259,41 +259,7 @@ namespace Rebex.Net.Tls
             string oid;
             string description;
             int size;
-            return GetCurveInfo(curve, out ellipticCurve, out oid, out description, out size) && IsCurveAvailable(protocol, ellipticCurve, oid);
-        }
-
-        /// <summary>
-        /// Availability is taken from the ECDH algorithm for the given OID. Platform-dependent
-        /// curves count as available only on Windows NT. They are always available from version 6.1
-        /// on. On older versions they are available for every protocol except TLS 1.2.
-        /// </summary>
-        public static bool IsCurveAvailable(TlsProtocol protocol, TlsEllipticCurve curve, string oid)
-        {
-            AlgorithmAvailability availability = AsymmetricKeyAlgorithm.GetAvailability(AsymmetricKeyAlgorithmId.ECDH, oid, 0);
-            switch (availability)
-            {
-                case AlgorithmAvailability.Available:
-                    return true;
-                case AlgorithmAvailability.PlatformDependent:
-                    {
-                        if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-                        {
-                            return false;
-                        }
-                        Version version = Environment.OSVersion.Version;
-                        if (version.Major > 6)
-                        {
-                            return true;
-                        }
-                        if (version.Major == 6 && version.Minor >= 1)
-                        {
-                            return true;
-                        }
-                        return protocol != TlsProtocol.TLS12;
-                    }
-                default:
-                    return false;
-            }
+            return galnovex.plelp.lvekb((galnovex.oirzl)curve, out ellipticCurve, out oid, out description, out size) && galnovex.plelp.qqned(protocol, ellipticCurve, oid);
         }
 
         /// <summary>
@@ -318,67 +284,6 @@ namespace Rebex.Net.Tls
                     return NamedCurve.BrainpoolP512R1;
                 default:
                     return default(NamedCurve);
-            }
-        }
-
-        /// <summary>
-        /// Size is the byte length of a field element; P-521 needs 66 bytes because 521 bits round
-        /// up. Unknown curves return false with None, null strings and size 0.
-        /// </summary>
-        public static bool GetCurveInfo(NamedCurve curve, out TlsEllipticCurve ellipticCurve, out string oid, out string description, out int size)
-        {
-            switch (curve)
-            {
-                case NamedCurve.NistP256:
-                    ellipticCurve = TlsEllipticCurve.NistP256;
-                    oid = "1.2.840.10045.3.1.7";
-                    description = "NIST P-256 curve";
-                    size = 32;
-                    return true;
-                case NamedCurve.NistP384:
-                    ellipticCurve = TlsEllipticCurve.NistP384;
-                    oid = "1.3.132.0.34";
-                    size = 48;
-                    description = "NIST P-384 curve";
-                    return true;
-                case NamedCurve.NistP521:
-                    ellipticCurve = TlsEllipticCurve.NistP521;
-                    oid = "1.3.132.0.35";
-                    size = 66;
-                    description = "NIST P-521 curve";
-                    return true;
-                case NamedCurve.BrainpoolP256R1:
-                    ellipticCurve = TlsEllipticCurve.BrainpoolP256R1;
-                    oid = "1.3.36.3.3.2.8.1.1.7";
-                    description = "Brainpool P-256 R1 curve";
-                    size = 32;
-                    return true;
-                case NamedCurve.BrainpoolP384R1:
-                    ellipticCurve = TlsEllipticCurve.BrainpoolP384R1;
-                    oid = "1.3.36.3.3.2.8.1.1.11";
-                    size = 48;
-                    description = "Brainpool P-384 R1 curve";
-                    return true;
-                case NamedCurve.BrainpoolP512R1:
-                    ellipticCurve = TlsEllipticCurve.BrainpoolP512R1;
-                    oid = "1.3.36.3.3.2.8.1.1.13";
-                    size = 64;
-                    description = "Brainpool P-512 R1 curve";
-                    return true;
-                case NamedCurve.X25519:
-                    ellipticCurve = TlsEllipticCurve.Curve25519;
-                    // Not a dotted OID; this name is what IsCurveAvailable passes to the
-                    // availability lookup.
-                    oid = "curve25519";
-                    size = 32;
-                    description = "Curve 25519";
-                    return true;
-                default:
-                    ellipticCurve = TlsEllipticCurve.None;
-                    oid = null;
-                    size = 0;
-                    description = null;
-                    return false;
             }
         }
     }
