@@ -1233,11 +1233,10 @@ namespace Rebex.Net
                         array[num++] = new TlsNamedGroup(TlsNamedGroup.Secp521r1.Name, false);
                     }
                 }
-                // Only the first num slots are filled, so the id list is built from that prefix.
-                // The group array itself still holds null tails, which raviv's IsAvailable filter
-                // would meet.
-                galnovex.ejmql[] array2 = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num).Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
-                raviv = new TlsParameters.raviv(array, array2, true, p1);
+                // Only the first num slots are filled, so both lists are built from that prefix.
+                galnovex.twqcv<TlsNamedGroup> groups = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num);
+                galnovex.ejmql[] array2 = groups.Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
+                raviv = new TlsParameters.raviv(groups, array2, true, p1);
             }
             // Publishes the new default only if the shared value is still p0, so two threads
             // refreshing at once keep one winner; the caller uses its own result either way.
@@ -1331,11 +1330,10 @@ namespace Rebex.Net
             {
                 tstzy2 = tstzy.bdkwi(p0);
             }
-            // The value offered to the shared default here is this.signatureSchemes, which is
-            // still the old list at this point, not tstzy2.
+            // A rebuilt default list is offered back to the shared static, as for named groups.
             if (tstzy2.evipa)
             {
-                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, this.signatureSchemes, tstzy);
+                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, tstzy2, tstzy);
             }
             this.signatureSchemes = tstzy2;
             return tstzy2;
