@@ -465,7 +465,7 @@ namespace Rebex.Net
             {
                 throw new ArgumentNullException("pskKeyExchangeModes");
             }
-            galnovex.mvlkq[] array = new galnovex.mvlkq[pskKeyExchangeModes.Length];
+            PskKeyExchangeMode[] array = new PskKeyExchangeMode[pskKeyExchangeModes.Length];
             for (int i = 0; i < pskKeyExchangeModes.Length; i++)
             {
                 TlsPskKeyExchangeMode tlsPskKeyExchangeMode = pskKeyExchangeModes[i];
@@ -473,12 +473,12 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'pskKeyExchangeModes' array contains a null item at index {0}.", i), "pskKeyExchangeModes");
                 }
-                galnovex.mvlkq mvlkq = tlsPskKeyExchangeMode.mzlkz();
-                if (galnovex.eyczm.ruzyn<galnovex.mvlkq>(array, 0, i).tsqwi(mvlkq))
+                PskKeyExchangeMode mode = tlsPskKeyExchangeMode.mzlkz();
+                if (galnovex.eyczm.ruzyn<PskKeyExchangeMode>(array, 0, i).tsqwi(mode))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate PSK key exchange mode '{0}'.", tlsPskKeyExchangeMode), "pskKeyExchangeModes");
                 }
-                array[i] = mvlkq;
+                array[i] = mode;
             }
             this.EnsureWritable();
             this.pskModes = new TlsParameters.lrwgo(array, pskKeyExchangeModes);
@@ -575,13 +575,13 @@ namespace Rebex.Net
         /// When the override flag is set, only the single mode with code 1 is offered and the
         /// configured modes are ignored.
         /// </summary>
-        internal galnovex.ajaat<galnovex.mvlkq> bqtou()
+        internal galnovex.ajaat<PskKeyExchangeMode> bqtou()
         {
             if (!this.xxzbh)
             {
                 return this.pskModes.uxppk;
             }
-            return (galnovex.mvlkq)1;
+            return PskKeyExchangeMode.psk_dhe_ke;
         }
 
         internal TlsParameters.tstzy tsfhg()
@@ -1167,7 +1167,7 @@ namespace Rebex.Net
         }
 
         /// <summary>
-        /// Extended master secret stays on unless DisableExtendedMasterSecret is set and
+        /// Extended master secret is used when DisableExtendedMasterSecret is not set and
         /// AsymmetricKeyAlgorithm.rbppt() holds.
         /// </summary>
         internal bool fkxph()
@@ -1233,11 +1233,10 @@ namespace Rebex.Net
                         array[num++] = new TlsNamedGroup(TlsNamedGroup.Secp521r1.Name, false);
                     }
                 }
-                // Only the first num slots are filled, so the id list is built from that prefix.
-                // The group array itself still holds null tails, which raviv's IsAvailable filter
-                // would meet.
-                galnovex.ejmql[] array2 = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num).Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
-                raviv = new TlsParameters.raviv(array, array2, true, p1);
+                // Only the first num slots are filled, so both lists are built from that prefix.
+                galnovex.twqcv<TlsNamedGroup> groups = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num);
+                galnovex.ejmql[] array2 = groups.Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
+                raviv = new TlsParameters.raviv(groups, array2, true, p1);
             }
             // Publishes the new default only if the shared value is still p0, so two threads
             // refreshing at once keep one winner; the caller uses its own result either way.
@@ -1247,9 +1246,9 @@ namespace Rebex.Net
 
         private static void InitDefaultPskModes()
         {
-            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new galnovex.mvlkq[]
+            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new PskKeyExchangeMode[]
             {
-                galnovex.mvlkq.advvd
+                PskKeyExchangeMode.psk_dhe_ke
             }, new TlsPskKeyExchangeMode[]
             {
                 TlsPskKeyExchangeMode.Psk_dhe_ke
@@ -1331,11 +1330,10 @@ namespace Rebex.Net
             {
                 tstzy2 = tstzy.bdkwi(p0);
             }
-            // The value offered to the shared default here is this.signatureSchemes, which is
-            // still the old list at this point, not tstzy2.
+            // A rebuilt default list is offered back to the shared static, as for named groups.
             if (tstzy2.evipa)
             {
-                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, this.signatureSchemes, tstzy);
+                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, tstzy2, tstzy);
             }
             this.signatureSchemes = tstzy2;
             return tstzy2;
@@ -1402,10 +1400,10 @@ namespace Rebex.Net
 
         internal struct lrwgo
         {
-            public galnovex.twqcv<galnovex.mvlkq> uxppk;
+            public galnovex.twqcv<PskKeyExchangeMode> uxppk;
             public galnovex.twqcv<TlsPskKeyExchangeMode> sxtab;
 
-            public lrwgo(galnovex.twqcv<galnovex.mvlkq> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
+            public lrwgo(galnovex.twqcv<PskKeyExchangeMode> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
             {
                 this.uxppk = p0;
                 this.sxtab = p1;
