@@ -116,13 +116,6 @@ namespace galnovex
         vkevf = 100,
     }
 
-    interface mdwyw : System.IDisposable
-    {
-        void erwrq(teddo p0);
-
-        teddo skiba(twqcv<byte> p0);
-    }
-
     interface mfdjm
     {
         byte[] nwung();
@@ -791,57 +784,6 @@ namespace galnovex
     interface tdwls : vyven, qjoce, System.IDisposable
     {
         void zgore(ssftc p0);
-    }
-
-    interface teddo : System.IDisposable
-    {
-        int eyniv {get;}
-
-        int aqqzp {get; set;}
-
-        void mbtyp(int p0);
-
-        byte pdokr();
-
-        void rpxrz(byte[] p0, int p1, int p2);
-
-        byte[] lwyaf(int p0);
-
-        twqcv<byte> ftmwo(int p0);
-
-        byte[] floef();
-
-        bool avpgq();
-
-        long kcrfb();
-
-        ulong nbqnb();
-
-        int kraab();
-
-        uint upnce();
-
-        short ntxgb();
-
-        ushort iefhy();
-
-        byte[] kwvsu();
-
-        string lhekn();
-
-        string mgylp();
-
-        string[] fjsnf();
-
-        byte[] kipwq();
-
-        string puwej();
-
-        twqcv<byte> wncdr();
-
-        twqcv<byte> svdjs();
-
-        twqcv<byte> ftcwd(twqcv<byte> p0);
     }
 
     interface tfblb : vefmy

@@ -144,6 +144,33 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// True when the view is made of several parts rather than one array. A twqcv always views
+		/// a single array, so this is false.
+		/// </summary>
+		public bool wptwu
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// The parts of the view, each over one array: the view itself, or none for a view with no
+		/// array.
+		/// </summary>
+		public twqcv<twqcv<T>> elcvz
+		{
+			get { return array == null ? twqcv<twqcv<T>>.nmkwy : new twqcv<twqcv<T>>(new twqcv<T>[] { this }); }
+		}
+
+		/// <summary>
+		/// The viewed items as a view over one array: this view, or the empty view for a view with
+		/// no array.
+		/// </summary>
+		public twqcv<T> cfybq()
+		{
+			return array == null ? nmkwy : this;
+		}
+
+		/// <summary>
 		/// Copies the viewed items into a new array, an empty one for a view with no array.
 		/// </summary>
 		public T[] bavyf()

@@ -5,19 +5,19 @@ namespace galnovex {
 	/// Pool whose create, reset and release steps are supplied as delegates; reset and release may
 	/// be null and are then skipped.
 	/// </summary>
-	internal class DelegateObjectPool<T> : taryn<T> {
+	internal class zbuhz<T> : taryn<T> {
 		private readonly Func<T> create; // can't be null
 		private readonly Action<T> reset;
 		private readonly Action<T> release;
 
-		public DelegateObjectPool(int capacity, Func<T> create) : base(capacity) {
+		public zbuhz(int capacity, Func<T> create) : base(capacity) {
 			if (create == null) {
 				throw new ArgumentNullException("create");
 			}
 			this.create = create;
 		}
 
-		public DelegateObjectPool(int capacity, Func<T> create, Action<T> reset, Action<T> release)
+		public zbuhz(int capacity, Func<T> create, Action<T> reset, Action<T> release)
 			: this(capacity, create) {
 			this.reset = reset;
 			this.release = release;

@@ -3,10 +3,11 @@
  * and writes advance, and a separate data length that writes extend. Write methods reserve room
  * through EnsureFreeSpace, which grows the storage in 4096-byte steps via EnsureCapacity; they
  * then store bytes at position and call UpdateLength. Most read methods check position plus the
- * requested size against the data length and throw BufferException before moving position.
- * Multi-byte integers are big-endian unless the method name ends in Native, and strings use
- * TextEncoding. Blocks, strings and mpints carry a big-endian Int32 length prefix. Because writes
- * and reads share position, written data is read back only after ReadPosition is moved back.
+ * requested size against the data length and throw yybdb before moving position.
+ * Multi-byte integers are big-endian except in the machine-order methods (yuyrn, ireep,
+ * ReadInt32Native), and strings use TextEncoding. Blocks, strings and mpints carry a big-endian
+ * Int32 length prefix. Because writes and reads share position, written data is read back only
+ * after aqqzp is moved back.
  */
 namespace galnovex {
     using ArrayViews = eyczm;
@@ -23,21 +24,21 @@ namespace galnovex {
     /// </summary>
     /// <remarks>
     /// <para>
-    /// Buffers <em>never shrink</em> even when <see cref="DataLength"/> is set to a small value.
+    /// Buffers <em>never shrink</em> even when <see cref="eyniv"/> is set to a small value.
     /// </para>
     /// <para>Buffer is expected to be filled from one side and read from the other side. However, it is perfectly valid to write
-    /// on a random position (using <see cref="ReadPosition"/>) and even overwrite data that are already written. When read pointer
+    /// on a random position (using <see cref="aqqzp"/>) and even overwrite data that are already written. When read pointer
     /// is moved, data before the pointer are considered consumed.
     /// Consumed data are never re-read, data before read pointer are never examined.
     /// However <see cref="RemoveFromStart(int)"/> method can be used to remove first bytes of the buffer.</para>
     /// </remarks>
-    internal class ByteBuffer : teddo, System.IDisposable {
+    internal class ddacc : teddo, System.IDisposable {
         /// <summary>
         /// Maximum volume of data allocated by a single buffer.
         /// </summary>
         public const int MaxDataLength = 1048576;
-        private const string NotContiguousMessage = "Buffer is not available. Source view (ArrayView<byte>) is not contiguous memory. Consider using GetBufferView() method.";
-        private const string NotAtZeroMessage = "Buffer is not available. Source view (ArrayView<byte>) does not start on offset 0. Consider using GetBufferView() method.";
+        private const string NotContiguousMessage = "Buffer is not available. Source view (ArrayView<byte>) is not contiguous memory. Consider using wncdr() method.";
+        private const string NotAtZeroMessage = "Buffer is not available. Source view (ArrayView<byte>) does not start on offset 0. Consider using wncdr() method.";
         /// <summary>
         /// Default encoding used by the buffer.
         /// </summary>
@@ -55,29 +56,29 @@ namespace galnovex {
         /// </summary>
         private int length;
         /// <summary>
-        /// Initializes a new empty instance of the <see cref="ByteBuffer"/> class with the default capacity.
+        /// Initializes a new empty instance of the <see cref="ddacc"/> class with the default capacity.
         /// </summary>
-        public ByteBuffer() : this(ArrayViews.qvniw(new byte[4096])) { this.length = 0; }
+        public ddacc() : this(ArrayViews.qvniw(new byte[4096])) { this.length = 0; }
         /// <summary>
-        /// Initializes a new instance of the <see cref="ByteBuffer"/> class with specified
+        /// Initializes a new instance of the <see cref="ddacc"/> class with specified
         /// array serving as permanent buffer. The buffer is considered as containing the whole array.
         /// </summary>
-        public ByteBuffer(byte[] array) : this(ArrayViews.qvniw(array)) { }
+        public ddacc(byte[] array) : this(ArrayViews.qvniw(array)) { }
         /// <summary>
-        /// Initializes a new instance of the <see cref="ByteBuffer"/> class with specified
+        /// Initializes a new instance of the <see cref="ddacc"/> class with specified
         /// array serving as permanent buffer and data length. The buffer is considered as containing data of specified length.
         /// </summary>
-        public ByteBuffer(byte[] array, int dataLength) : this(ArrayViews.ruzyn(array, 0, dataLength)) { }
+        public ddacc(byte[] array, int dataLength) : this(ArrayViews.ruzyn(array, 0, dataLength)) { }
         /// <summary>
         /// Scratch space for reading multi-byte values.
         /// </summary>
         private readonly byte[] scratch = new byte[8];
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ByteBuffer"/> class with specified
+        /// Initializes a new instance of the <see cref="ddacc"/> class with specified
         /// view serving as permanent buffer. The buffer is considered as containing data of the view's length.
         /// </summary>
-        public ByteBuffer(ByteView source) {
+        public ddacc(ByteView source) {
             // The whole source counts as data. A caller wanting an empty buffer over existing
             // storage must reset the length, as the parameterless constructor does after chaining
             // here.
@@ -104,10 +105,10 @@ namespace galnovex {
         }
 
         /// <summary>
-        /// Gets the entire buffer content, ignoring <see cref="ReadPosition"/>.
+        /// Gets the entire buffer content, ignoring <see cref="aqqzp"/>.
         /// </summary>
-        public byte[] GetContent() {
-            // The copy always covers offsets 0 to DataLength, whatever ReadPosition is, and the
+        public byte[] yaxan() {
+            // The copy always covers offsets 0 to eyniv, whatever aqqzp is, and the
             // new array does not follow later writes to the buffer.
             var buf = new byte[length];
             view.plpfo(0, length).ozscp(buf);
@@ -118,11 +119,11 @@ namespace galnovex {
         /// Removes given number of bytes from the beginning of the buffer.
         /// </summary>
         /// <param name="byteCount">Number of bytes to remove.</param>
-        /// <remarks><para>No matter how much bytes there is left in the buffer, left are always moved and <see cref="DataLength"/> and <see cref="ReadPosition"/>
-        /// are always decreased. Content beyond <see cref="DataLength"/> is uninitialized and applications should not assume it to be zeroed out.</para></remarks>
+        /// <remarks><para>No matter how much bytes there is left in the buffer, left are always moved and <see cref="eyniv"/> and <see cref="aqqzp"/>
+        /// are always decreased. Content beyond <see cref="eyniv"/> is uninitialized and applications should not assume it to be zeroed out.</para></remarks>
         public void RemoveFromStart(int byteCount) {
-            // Example: with DataLength 50, ReadPosition 30 and byteCount 10, the result is
-            // DataLength 40 and ReadPosition 20; with byteCount 40, ReadPosition would go to -10
+            // Example: with eyniv 50, aqqzp 30 and byteCount 10, the result is
+            // eyniv 40 and aqqzp 20; with byteCount 40, aqqzp would go to -10
             // and is clamped to 0.
             var left = length - byteCount;
             view.xbhle(byteCount).ozscp(view);
@@ -146,7 +147,7 @@ namespace galnovex {
         /// New data can be written to the buffer at the end of the buffer (from this position on).
         /// Content beyond this length is uninitialized and applications should not assume it to be zeroed out.
         /// </summary>
-        public int DataLength {
+        public int eyniv {
             get {
                 return length;
             }
@@ -156,21 +157,21 @@ namespace galnovex {
                 // the storage only moves the length mark.
                 if (value > view.qbpqu) EnsureFreeSpace(value - position);
                 length = value;
-                // Shrinking pulls the pointer back with it: ReadPosition 30 with DataLength set to
-                // 20 leaves ReadPosition at 20.
+                // Shrinking pulls the pointer back with it: aqqzp 30 with eyniv set to
+                // 20 leaves aqqzp at 20.
                 if (position > length) position = length;
             }
         }
         /// <summary>
         /// Gets or sets a read pointer in buffer. Data before this pointer are considered to be consumed and can no more be read from the buffer.
         /// </summary>
-        public int ReadPosition {
+        public int aqqzp {
             get {
                 return position;
             }
             set {
-                // Moving the pointer past DataLength extends DataLength to match, e.g. DataLength
-                // 40 with ReadPosition set to 100 gives DataLength 100. The storage is not grown
+                // Moving the pointer past eyniv extends eyniv to match, e.g. eyniv
+                // 40 with aqqzp set to 100 gives eyniv 100. The storage is not grown
                 // here; the next write grows it through EnsureFreeSpace.
                 position = value;
                 if (position > length) length = position;
@@ -197,14 +198,14 @@ namespace galnovex {
         /// </para>
         /// <para>
         /// An exception is thrown if the content cannot be represented by a single array segment. E.g. if the initial segment of the buffer was already read with destructive
-        /// read operation (<see cref="Skip(int)"/>) or if copy-on-write was used.
+        /// read operation (<see cref="mbtyp(int)"/>) or if copy-on-write was used.
         /// </para>
         /// </remarks>
         public byte[] GetBuffer() {
             // The view's yqnzg array is handed out only when aiiww holds and yuhze is 0, so index
             // 0 of the returned array is buffer offset 0 and callers can index it directly.
-            if (!view.aiiww) throw new BufferException(NotContiguousMessage);
-            if (view.yuhze != 0) throw new BufferException(NotAtZeroMessage);
+            if (!view.aiiww) throw new yybdb(NotContiguousMessage);
+            if (view.yuhze != 0) throw new yybdb(NotAtZeroMessage);
             return view.yqnzg;
         }
 
@@ -213,7 +214,7 @@ namespace galnovex {
         /// </summary>
         /// <param name="index">Offset from read pointer, in bytes.</param>
         public byte this[int index] {
-            // Offsets are relative to ReadPosition, so this[0] is the next unread byte; the
+            // Offsets are relative to aqqzp, so this[0] is the next unread byte; the
             // indexer does not move the pointer.
             get { return view[position + index]; }
         }
@@ -223,33 +224,33 @@ namespace galnovex {
         /// Reads (discards) given number of bytes from the buffer.
         /// </summary>
         /// <param name="byteCount">Number of bytes to read (discard).</param>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public void Skip(int byteCount) {
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public void mbtyp(int byteCount) {
             var pos = position + byteCount;
             // On failure position is left unchanged, so the same skip can be retried after more
             // data is written.
-            if (pos > length) throw new BufferException("Not enough data available.");
+            if (pos > length) throw new yybdb("Not enough data available.");
             position = pos;
         }
         /// <summary>
         /// Discards a string prefixed with its length.
         /// </summary>
         public void SkipString() {
-            var count = ReadInt32();
+            var count = kraab();
             // The four prefix bytes are already consumed when a negative length or one over
             // MaxDataLength (1048576) is rejected.
-            if (count < 0 || count > MaxDataLength) throw new BufferException("Invalid length.");
-            Skip(count);
+            if (count < 0 || count > MaxDataLength) throw new yybdb("Invalid length.");
+            mbtyp(count);
         }
 
         /// <summary>
         /// Reads a byte from the buffer.
         /// </summary>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public byte ReadUInt8() {
-            // Uses >= because position equal to DataLength means nothing is left; for example
-            // DataLength 5 and position 5 throws.
-            if (position >= length) throw new BufferException("Not enough data available.");
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public byte pdokr() {
+            // Uses >= because position equal to eyniv means nothing is left; for example
+            // eyniv 5 and position 5 throws.
+            if (position >= length) throw new yybdb("Not enough data available.");
             var result = view[position];
             position++;
             return result;
@@ -261,13 +262,13 @@ namespace galnovex {
         /// <param name="target">Target buffer.</param>
         /// <param name="index">Index in the target buffer where the data are to be placed.</param>
         /// <param name="count">Number of bytes to read.</param>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public void ReadBytes(byte[] target, int index, int count) {
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public void rpxrz(byte[] target, int index, int count) {
             // A zero count returns before any range check, so it succeeds even at the end of the
             // data.
             if (count == 0) return;
             var next = position + count;
-            if (next > length) throw new BufferException("Not enough data available.");
+            if (next > length) throw new yybdb("Not enough data available.");
             // The bytes are copied into the caller's array, so the result stays intact when the
             // buffer's storage is later overwritten or reallocated.
             view.plpfo(position, count).ozscp(ArrayViews.ruzyn(target, index, count));
@@ -278,11 +279,11 @@ namespace galnovex {
         /// Reads an array of bytes from the buffer.
         /// </summary>
         /// <param name="count">Number of bytes to read.</param>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public byte[] ReadBytes(int count) {
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public byte[] lwyaf(int count) {
             // A negative count fails here, in the array allocation, before any data is read.
             var buffer = new byte[count];
-            ReadBytes(buffer, 0, count);
+            rpxrz(buffer, 0, count);
             return buffer;
         }
 
@@ -290,12 +291,12 @@ namespace galnovex {
         /// Returns requested portion of the buffer as <see cref="T:galnovex.twqcv`1"/> and moves the read pointer past it.
         /// </summary>
         /// <param name="count">Number of bytes to read.</param>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public twqcv<byte> ReadView(int count) {
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public twqcv<byte> ftmwo(int count) {
             // A zero count returns the nmkwy view without a range check.
             if (count == 0) return ByteView.nmkwy;
             var next = position + count;
-            if (next > length) throw new BufferException("Not enough data available.");
+            if (next > length) throw new yybdb("Not enough data available.");
 
             var mid = view.plpfo(position, count);
             position = next;
@@ -307,13 +308,13 @@ namespace galnovex {
         /// </summary>
         /// <remarks>
         /// <para>To resend buffer entirely to another stream, application can use:
-        /// <code>stream.Write(buf.Buffer, buf.ReadPosition, buf.Length - buf.ReadPosition);
+        /// <code>stream.Write(buf.Buffer, buf.aqqzp, buf.Length - buf.aqqzp);
         /// </code></para>
         /// </remarks>
-        public byte[] ReadRemaining() {
-            // Takes DataLength minus ReadPosition bytes and leaves ReadPosition at DataLength; an
+        public byte[] floef() {
+            // Takes eyniv minus aqqzp bytes and leaves aqqzp at eyniv; an
             // exhausted buffer yields an empty array.
-            return ReadBytes(length - position);
+            return lwyaf(length - position);
         }
 
         /// <summary>
@@ -321,14 +322,14 @@ namespace galnovex {
         /// </summary>
         /// <param name="count">Number of bytes to compare with zero.</param>
         /// <param name="exception">Exception to throw if some byte is not <c>0</c>.</param>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public void ReadZeros(int count, System.Func<System.Exception> exception) {
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public void eqvnt(int count, System.Func<System.Exception> exception) {
             for (var i = 0; i < count; i++) {
                 // Each byte is consumed as it is checked, so after a nonzero byte the pointer sits
                 // just past it. The exception factory is invoked only then, and a null result
-                // falls back to BufferException. Running out of data first throws from ReadUInt8.
-                if (ReadUInt8() != 0) {
-                    throw exception() ?? new BufferException("Zero data expected.");
+                // falls back to yybdb. Running out of data first throws from pdokr.
+                if (pdokr() != 0) {
+                    throw exception() ?? new yybdb("Zero data expected.");
                 }
             }
         }
@@ -355,17 +356,17 @@ namespace galnovex {
         /// </summary>
         /// <param name="count">Requested free space.</param>
         private void EnsureFreeSpace(int count) {
-            // Free space is measured from position, the write pointer, not from DataLength.
+            // Free space is measured from position, the write pointer, not from eyniv.
             EnsureCapacity(position + count);
         }
 
         // tells length
         /// <summary>
-        /// Increases <see cref="DataLength"/> to <see cref="ReadPosition"/> if the latter is greater.
+        /// Increases <see cref="eyniv"/> to <see cref="aqqzp"/> if the latter is greater.
         /// </summary>
         private void UpdateLength() {
             // Only grows the length, so overwriting bytes inside existing data after moving
-            // ReadPosition back leaves DataLength as it was.
+            // aqqzp back leaves eyniv as it was.
             if (position > length) length = position;
         }
 
@@ -373,9 +374,9 @@ namespace galnovex {
         /// <summary>
         /// Writes a byte to the buffer.
         /// </summary>
-        public void WriteUInt8(byte value) {
-            // Writes land at ReadPosition, not at DataLength. After writing 3 bytes to a fresh
-            // buffer, ReadPosition and DataLength are both 3, and ReadPosition must be set to 0
+        public void knwvg(byte value) {
+            // Writes land at aqqzp, not at eyniv. After writing 3 bytes to a fresh
+            // buffer, aqqzp and eyniv are both 3, and aqqzp must be set to 0
             // before the data can be read back.
             EnsureFreeSpace(1);
             view[position++] = value;
@@ -387,7 +388,7 @@ namespace galnovex {
         /// </summary>
         public void WriteBoolean(bool value) {
             EnsureFreeSpace(1);
-            // ReadBoolean treats any nonzero byte as true, so only 0x00 and 0x01 are produced here
+            // avpgq treats any nonzero byte as true, so only 0x00 and 0x01 are produced here
             // but more values are accepted on read.
             view[position++] = value ? (byte)1 : (byte)0;
             UpdateLength();
@@ -396,7 +397,7 @@ namespace galnovex {
         /// <summary>
         /// Writes two bytes to the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public void WriteUInt16(ushort value) {
+        public void qisrb(ushort value) {
             EnsureFreeSpace(2);
             // Example: 0x1234 is stored as 0x12 then 0x34.
             view[position++] = (byte)(value >> 8);
@@ -407,9 +408,9 @@ namespace galnovex {
         /// <summary>
         /// Writes four bytes (<c>int32</c>/<c>uint32</c>) to the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public void WriteUInt32(uint value) {
+        public void pngmp(uint value) {
             EnsureFreeSpace(4);
-            // Example: 0x11223344 is stored as 11 22 33 44; ReadUInt32 reverses these bytes on
+            // Example: 0x11223344 is stored as 11 22 33 44; upnce reverses these bytes on
             // little-endian hosts to recover the value.
             view[position++] = (byte)(value >> 24);
             view[position++] = (byte)(value >> 16);
@@ -421,9 +422,9 @@ namespace galnovex {
         /// <summary>
         /// Writes four bytes (<c>int32</c>/<c>uint32</c>) to the buffer in the machine byte order.
         /// </summary>
-        public void WriteUInt32Native(uint value) {
+        public void yuyrn(uint value) {
             // On a little-endian host 0x11223344 is stored as 44 33 22 11. On a big-endian host
-            // the machine order already is big-endian, so WriteUInt32 gives the native layout.
+            // the machine order already is big-endian, so pngmp gives the native layout.
             if (BitConverter.IsLittleEndian) {
                 EnsureFreeSpace(4);
                 view[position++] = (byte)(value & 0xff);
@@ -433,7 +434,7 @@ namespace galnovex {
                 UpdateLength();
             }
             else {
-                WriteUInt32(value);
+                pngmp(value);
             }
         }
 
@@ -461,7 +462,7 @@ namespace galnovex {
         /// <param name="source">Source buffer.</param>
         /// <param name="index">Index in the buffer where the source data are located.</param>
         /// <param name="count">Number of bytes to write.</param>
-        public void WriteBytes(byte[] source, int index, int count) {
+        public void zcjxy(byte[] source, int index, int count) {
             xevry.ltuiw(source, index, count);
             // Room is reserved at the write pointer before copying, so the range from position to
             // position + count exists in the storage.
@@ -476,17 +477,17 @@ namespace galnovex {
         /// </summary>
         public void WriteZeroTerminatedString(string value) {
             // The string is encoded with TextEncoding and followed by one zero byte.
-            // ReadZeroTerminatedString stops at the first zero, so text reads back whole only if
+            // lhekn stops at the first zero, so text reads back whole only if
             // its encoded form holds no zero byte.
-            WriteBytes(encoding.GetBytes(value));
-            WriteUInt8(0);
+            cbysd(encoding.GetBytes(value));
+            knwvg(0);
         }
 
         /// <summary>
         /// Writes a given amount of zeros.
         /// </summary>
-        public void WriteZeros(int count) {
-            // A zero or negative count writes nothing, unlike WriteRepeated, which rejects counts
+        public void kwtad(int count) {
+            // A zero or negative count writes nothing, unlike bhjqm, which rejects counts
             // of zero or less.
             EnsureFreeSpace(count);
             for (var i = 0; i < count; i++) view[position++] = 0;
@@ -496,7 +497,7 @@ namespace galnovex {
         /// <summary>
         /// Writes a specified byte multiple times
         /// </summary>
-        public void WriteRepeated(byte value, int byteCount) {
+        public void bhjqm(byte value, int byteCount) {
             // Throws for zero as well as for negative counts, so a caller with a possibly empty
             // run must test the count first.
             if (byteCount <= 0) throw new ArgumentOutOfRangeException(nameof(byteCount));
@@ -509,23 +510,23 @@ namespace galnovex {
         /// <summary>
         /// Writes a signed 16-bit integer to a buffer at the current position.
         /// </summary>
-        public void WriteInt16(short value) {
+        public void xwjnv(short value) {
             // The cast keeps the two's-complement bits, so -2 is written as 0xFF 0xFE.
-            WriteUInt16((ushort)value);
+            qisrb((ushort)value);
         }
         /// <summary>
         /// Writes a signed 32-bit integer to a buffer at the current position.
         /// </summary>
-        public void WriteInt32(int value) {
-            // The cast keeps the bits: -1 is written as FF FF FF FF, and ReadInt32 returns -1
+        public void hgher(int value) {
+            // The cast keeps the bits: -1 is written as FF FF FF FF, and kraab returns -1
             // again.
-            WriteUInt32((uint)value);
+            pngmp((uint)value);
         }
         /// <summary>
         /// Writes a signed 32-bit integer to a buffer at the current position in the machine byte order.
         /// </summary>
-        public void WriteInt32Native(int value) {
-            WriteUInt32Native((uint)value);
+        public void yuyrn(int value) {
+            yuyrn((uint)value);
         }
         /// <summary>
         /// Writes a signed 64-bit integer to a buffer at the current position.
@@ -536,29 +537,29 @@ namespace galnovex {
         /// <summary>
         /// Writes a byte array to the buffer.
         /// </summary>
-        public void WriteBytes(byte[] source) {
-            WriteBytes(source, 0, source.Length);
+        public void cbysd(byte[] source) {
+            zcjxy(source, 0, source.Length);
         }
         /// <summary>
         /// Writes an array to the buffer with <c>int32</c> length prefix.
         /// </summary>
         public void WriteBlock(byte[] source, int index, int count) {
-            // The prefix is the byte count as a big-endian Int32, which ReadBlock reads back. For
+            // The prefix is the byte count as a big-endian Int32, which kwvsu reads back. For
             // example, the two bytes 61 62 become 00 00 00 02 61 62.
-            WriteInt32(count);
-            WriteBytes(source, index, count);
+            hgher(count);
+            zcjxy(source, index, count);
         }
         /// <summary>
         /// Writes an array to the buffer with <c>int32</c> length prefix.
         /// </summary>
-        public void WriteBlock(byte[] source) {
-            WriteInt32(source.Length);
-            WriteBytes(source, 0, source.Length);
+        public void ggrdy(byte[] source) {
+            hgher(source.Length);
+            zcjxy(source, 0, source.Length);
         }
         /// <summary>
         /// Writes a string prefixed with length to the buffer.
         /// </summary>
-        public void WriteString(string value) {
+        public void pxmtn(string value) {
             // The prefix counts encoded bytes, not characters: in UTF-8 the one-character string
             // "é" is written as 00 00 00 02 C3 A9.
             var arr = encoding.GetBytes(value);
@@ -570,17 +571,17 @@ namespace galnovex {
         /// <param name="value">The strings list to write.</param>
         public void WriteStringList(IEnumerable<string> value) {
             // A null list writes only a zero length, the same bytes as an empty string.
-            // ReadStringList returns it as a one-element array holding an empty string.
+            // fjsnf returns it as a one-element array holding an empty string.
             if (value == null) {
-                WriteInt32(0);
+                hgher(0);
             }
             else
-                WriteString(vsbil.bhikm(",", value));
+                pxmtn(vsbil.bhikm(",", value));
         }
         /// <summary>
         /// Writes an SSH <c>mpint</c> to the buffer. The array is interpreted as unsigned value, negative numbers are NOT supported.
         /// </summary>
-        public void WriteMpint(byte[] value) {
+        public void wdwgf(byte[] value) {
             WriteMpint(value, 0, value.Length);
         }
         /// <summary>
@@ -593,13 +594,13 @@ namespace galnovex {
             // A zero byte is prepended when the first remaining byte has its top bit set, so the
             // mpint is not taken as negative: { 80 01 } becomes length 3 followed by 00 80 01.
             if (count == 0 || value[index] >= 128) {
-                WriteInt32(count + 1);
-                WriteUInt8(0);
+                hgher(count + 1);
+                knwvg(0);
             }
             else {
-                WriteInt32(count);
+                hgher(count);
             }
-            WriteBytes(value, index, count);
+            zcjxy(value, index, count);
         }
 
         /// <summary>
@@ -612,15 +613,15 @@ namespace galnovex {
         /// <summary>
         /// Reads a value from the buffer.
         /// </summary>
-        public bool ReadBoolean() {
+        public bool avpgq() {
             // Any nonzero byte reads as true.
-            return ReadUInt8() != 0;
+            return pdokr() != 0;
         }
         /// <summary>
         /// Reads a signed 64-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public Int64 ReadInt64() {
-            ReadBytes(scratch, 0, 8);
+        public Int64 kcrfb() {
+            rpxrz(scratch, 0, 8);
             // The 8 bytes go into the shared scratch array and are reversed in place on
             // little-endian hosts, so BitConverter sees them in machine order; 00 00 00 00 00 00
             // 00 01 yields 1.
@@ -630,16 +631,16 @@ namespace galnovex {
         /// <summary>
         /// Reads an unsigned 64-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public UInt64 ReadUInt64() {
-            ReadBytes(scratch, 0, 8);
+        public UInt64 nbqnb() {
+            rpxrz(scratch, 0, 8);
             if (BitConverter.IsLittleEndian) Array.Reverse(scratch, 0, 8);
             return BitConverter.ToUInt64(scratch, 0);
         }
         /// <summary>
         /// Reads a signed 32-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public int ReadInt32() {
-            ReadBytes(scratch, 0, 4);
+        public int kraab() {
+            rpxrz(scratch, 0, 4);
             // Example: the bytes 00 00 01 02 are reversed to 02 01 00 00 on a little-endian host
             // and give 258.
             if (BitConverter.IsLittleEndian) Array.Reverse(scratch, 0, 4);
@@ -649,7 +650,7 @@ namespace galnovex {
         /// Reads a signed 32-bit integer from the buffer in the machine byte order.
         /// </summary>
         public int ReadInt32Native() {
-            ReadBytes(scratch, 0, 4);
+            rpxrz(scratch, 0, 4);
             // There is no reversal; the bytes are taken in machine order, so 02 01 00 00 gives 258
             // on a little-endian host.
             return BitConverter.ToInt32(scratch, 0);
@@ -657,34 +658,34 @@ namespace galnovex {
         /// <summary>
         /// Reads an unsigned 32-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public UInt32 ReadUInt32() {
-            ReadBytes(scratch, 0, 4);
+        public UInt32 upnce() {
+            rpxrz(scratch, 0, 4);
             // Values above Int32.MaxValue come back intact: FF FF FF FF gives 4294967295 here,
-            // where ReadInt32 gives -1.
+            // where kraab gives -1.
             if (BitConverter.IsLittleEndian) Array.Reverse(scratch, 0, 4);
             return BitConverter.ToUInt32(scratch, 0);
         }
         /// <summary>
         /// Reads an unsigned 32-bit integer from the buffer in the machine byte order.
         /// </summary>
-        public UInt32 ReadUInt32Native() {
-            ReadBytes(scratch, 0, 4);
+        public UInt32 ireep() {
+            rpxrz(scratch, 0, 4);
             return BitConverter.ToUInt32(scratch, 0);
         }
         /// <summary>
         /// Reads a signed 16-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public Int16 ReadInt16() {
-            ReadBytes(scratch, 0, 2);
-            // Example: FF FE gives -2 here and 65534 from ReadUInt16.
+        public Int16 ntxgb() {
+            rpxrz(scratch, 0, 2);
+            // Example: FF FE gives -2 here and 65534 from iefhy.
             if (BitConverter.IsLittleEndian) Array.Reverse(scratch, 0, 2);
             return BitConverter.ToInt16(scratch, 0);
         }
         /// <summary>
         /// Reads an unsigned 16-bit integer from the buffer in Big Endian (most significant byte first).
         /// </summary>
-        public ushort ReadUInt16() {
-            ReadBytes(scratch, 0, 2);
+        public ushort iefhy() {
+            rpxrz(scratch, 0, 2);
             if (BitConverter.IsLittleEndian) Array.Reverse(scratch, 0, 2);
             return BitConverter.ToUInt16(scratch, 0);
         }
@@ -692,21 +693,21 @@ namespace galnovex {
         /// <summary>
         /// Reads an array of bytes from the buffer with length prefix.
         /// </summary>
-        /// <exception cref="BufferException"><para>Not enough data in the buffer.</para></exception>
-        public byte[] ReadBlock() {
-            var count = ReadInt32();
+        /// <exception cref="yybdb"><para>Not enough data in the buffer.</para></exception>
+        public byte[] kwvsu() {
+            var count = kraab();
             // Lengths outside 0 to MaxDataLength (1048576) are rejected before allocating, so a
             // corrupt prefix cannot request a larger array. The four prefix bytes stay consumed.
-            if (count < 0 || count > MaxDataLength) throw new BufferException("Invalid length.");
+            if (count < 0 || count > MaxDataLength) throw new yybdb("Invalid length.");
             var buffer = new byte[count];
-            ReadBytes(buffer, 0, count);
+            rpxrz(buffer, 0, count);
             return buffer;
         }
 
         /// <summary>
         /// Reads a zero-terminated string.
         /// </summary>
-        public string ReadZeroTerminatedString() {
+        public string lhekn() {
             Int32 index;
             // GetReadBuffer supplies an array and the offset matching the read pointer. count
             // starts at that offset, so after the scan count - index - 1 is the text length
@@ -717,7 +718,7 @@ namespace galnovex {
             // Example: with the bytes 68 69 00 at the pointer, the loop consumes all three, count
             // ends at index + 3, and 2 bytes are decoded, giving "hi".
             do {
-                if (position >= length) throw new BufferException("Not enough data available.");
+                if (position >= length) throw new yybdb("Not enough data available.");
                 ch = view[position];
                 position++;
                 count++;
@@ -728,7 +729,7 @@ namespace galnovex {
         /// <summary>
         /// Reads a string prefixed with length. Replaces invalid sequences with replacement char.
         /// </summary>
-        public string ReadString() {
+        public string mgylp() {
             return ReadStringCore(true);
         }
 
@@ -736,10 +737,10 @@ namespace galnovex {
         /// Reads a string prefixed with length, replacing invalid sequences with replacement char if <paramref name="lenient"/> is <c>true</c>.
         /// </summary>
         private string ReadStringCore(bool lenient) {
-            var nBytes = ReadInt32();
-            if (nBytes < 0 || nBytes > MaxDataLength) throw new BufferException("Invalid length");
+            var nBytes = kraab();
+            if (nBytes < 0 || nBytes > MaxDataLength) throw new yybdb("Invalid length");
             var next = position + nBytes;
-            if (next > length) throw new BufferException("Not enough data available.");
+            if (next > length) throw new yybdb("Not enough data available.");
             // Length and availability are both checked before anything is decoded. A zero length
             // returns an empty string with the pointer already past the prefix.
             if (nBytes == 0) return "";
@@ -762,27 +763,28 @@ namespace galnovex {
         /// by start index rather than start pointer (an approach of unsafe implementations) to avoid security issues and additional tests.
         /// </remarks>
         private byte[] GetReadBuffer(out int index) {
-            // When wptwu is set, the array comes from bavyf() with offset 0. Otherwise it is the
-            // view's yqnzg array, and the offset is position plus yuhze, which turns the
-            // buffer-relative read pointer into an index in that array.
+            // When wptwu is set, the array is a copy of the whole view from bavyf(), so the
+            // read pointer itself is the index. Otherwise it is the view's yqnzg array, and the
+            // offset is position plus yuhze, which turns the buffer-relative read pointer into an
+            // index in that array.
             var buf = view.wptwu;
             var origin = buf ? view.bavyf() : view.yqnzg;
-            index = buf ? 0 : position + view.yuhze;
+            index = buf ? position : position + view.yuhze;
             return origin;
         }
 
         /// <summary>
         /// Reads a string prefixed with length using the buffer encoding as it is.
         /// </summary>
-        public string ReadStrictString() {
+        public string puwej() {
             return ReadStringCore(false);
         }
 
         /// <summary>
         /// Returns internal buffer. The application can alter the content.
         /// </summary>
-        public ByteView GetBufferView() {
-            // Returns the whole storage, including bytes beyond DataLength; its size is
+        public ByteView wncdr() {
+            // Returns the whole storage, including bytes beyond eyniv; its size is
             // BufferSize.
             return view;
         }
@@ -790,16 +792,16 @@ namespace galnovex {
         /// <summary>
         /// Returns a view of the internal buffer up to the read pointer.
         /// </summary>
-        public ByteView GetWrittenView() {
-            // The view ends at ReadPosition, the write pointer. It therefore covers what was
-            // written when writing started at offset 0, and ignores data beyond ReadPosition.
+        public ByteView vgtka() {
+            // The view ends at aqqzp, the write pointer. It therefore covers what was
+            // written when writing started at offset 0, and ignores data beyond aqqzp.
             return view.plpfo(0, position);
         }
 
         /// <summary>
         /// Returns internal buffer. The internal buffer is replaced by an empty view and read and write positions are set to zero.
         /// </summary>
-        public ByteView Detach() {
+        public ByteView svdjs() {
             var origin = view;
             // The buffer keeps working after detaching: the next write grows the empty view
             // through EnsureCapacity into a fresh 4096-byte array.
@@ -812,7 +814,7 @@ namespace galnovex {
         /// Takes a buffer and replace internal buffer with given one. This internal buffer is returned back from the buffer as a result.
         /// Read position is set to zero and the data length to the length of the given buffer.
         /// </summary>
-        public ByteView Exchange(ByteView replacement) {
+        public ByteView ftcwd(ByteView replacement) {
             var old = view;
             position = 0;
             // The whole replacement counts as data, ready to be read from offset 0, and no
@@ -825,25 +827,25 @@ namespace galnovex {
         /// <summary>
         /// Reads a string list from the buffer. The default implementation splits buffer content by commas.
         /// </summary>
-        public string[] ReadStringList() {
+        public string[] fjsnf() {
             // Splits on every comma, so an empty string gives one empty element, and "a,,b" gives
             // three elements with an empty middle one.
-            return ReadString().Split(',');
+            return mgylp().Split(',');
         }
 
         /// <summary>
         /// Reads positive number in <c>mpint</c> (SSH bignum) format.
         /// </summary>
-        public byte[] ReadMpint() {
-            var count = ReadInt32();
+        public byte[] kipwq() {
+            var count = kraab();
             // The length limit here is 4096 bytes, far below MaxDataLength.
-            if (count < 0 || count > 4096) throw new BufferException("Invalid length.");
+            if (count < 0 || count > 4096) throw new yybdb("Invalid length.");
             byte ch = 0;
             // Leading zero bytes, including the sign byte WriteMpint adds, are consumed one at a
             // time. If the length runs out first, the result is an empty array.
             do {
                 if (count == 0) return new byte[0];
-                ch = ReadUInt8();
+                ch = pdokr();
                 count--;
             } while (ch == 0);
 
@@ -851,7 +853,7 @@ namespace galnovex {
             // returns the 2-byte array 80 01.
             var newBuf = new byte[count + 1];
             newBuf[0] = ch;
-            ReadBytes(newBuf, 1, count);
+            rpxrz(newBuf, 1, count);
             return newBuf;
         }
     }

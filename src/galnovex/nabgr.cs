@@ -1,9 +1,9 @@
 namespace galnovex {
-    internal static class BufferWriterExtensions {
+    internal static class nabgr {
         /// <summary>
         /// Writes the three parts in fixed order; reordering changes the bytes produced.
         /// </summary>
-        public static void WriteParts(this ddacc p0, hmjek p1) {
+        public static void eltkf(this ddacc p0, hmjek p1) {
             p0.knwvg(p1.tpimo);
             p0.knwvg(p1.fvdlk);
             p0.knwvg(p1.zizaw);
@@ -12,7 +12,7 @@ namespace galnovex {
         /// Empty input writes nothing; a single segment is written directly, otherwise each segment
         /// is written recursively.
         /// </summary>
-        public static void WriteSegments(this ddacc p0, twqcv<byte> p1) {
+        public static void zdcua(this ddacc p0, twqcv<byte> p1) {
             if(p1.uvgli) {
                 return;
             }
@@ -21,7 +21,7 @@ namespace galnovex {
                 return;
             }
             foreach(var b in p1.elcvz)
-                WriteSegments(p0, b);
+                zdcua(p0, b);
         }
     }
 }

@@ -4,12 +4,12 @@ namespace galnovex {
     /// Keeps up to PoolCapacity buffers; disposing a rented buffer returns it here instead of
     /// freeing it.
     /// </summary>
-    internal class BufferPool : mdwyw, IDisposable {
+    internal class rfrkf : mdwyw, IDisposable {
         public const int PoolCapacity = 100;
         private readonly taryn<ddacc> pool;
         private class PooledBuffer : ddacc {
-            private readonly BufferPool owner;
-            public PooledBuffer(BufferPool p0) : base(twqcv<byte>.nmkwy) {
+            private readonly rfrkf owner;
+            public PooledBuffer(rfrkf p0) : base(twqcv<byte>.nmkwy) {
                 owner = p0;
                 owner = p0;
             }
@@ -18,24 +18,24 @@ namespace galnovex {
             /// </summary>
             public override void Dispose() {
                 svdjs();
-                owner.Return(this);
+                owner.faeib(this);
             }
         }
-        private static readonly BufferPool instance;
-        static BufferPool() {
-            // Default and Instance always return this one object, chosen once when the type first
+        private static readonly rfrkf instance;
+        static rfrkf() {
+            // ljuoc and ayhmb always return this one object, chosen once when the type first
             // loads.
-            instance = htqxy.zihfp ? new BufferPool() : new xftwb();
+            instance = htqxy.zihfp ? new rfrkf() : new xftwb();
         }
-        public BufferPool() {
+        public rfrkf() {
             pool = new zbuhz<ddacc>(PoolCapacity, CreateBuffer);
         }
-        public static mdwyw Default {
+        public static mdwyw ljuoc {
             get {
                 return instance;
             }
         }
-        public static BufferPool Instance {
+        public static rfrkf ayhmb {
             get {
                 return instance;
             }
@@ -43,19 +43,19 @@ namespace galnovex {
         /// <summary>
         /// A null buffer is ignored, so callers may return unconditionally.
         /// </summary>
-        public virtual void Return(ddacc p0) {
+        public virtual void faeib(ddacc p0) {
             if(p0 == null) {
                 return;
             }
             pool.bopge(p0);
         }
-        public virtual ddacc Rent() {
+        public virtual ddacc zvdwn() {
             return pool.arrpo();
         }
         /// <summary>
         /// Rents a buffer and loads the given bytes into it before handing it out.
         /// </summary>
-        public virtual ddacc RentWith(twqcv<byte> p0) {
+        public virtual ddacc vndug(twqcv<byte> p0) {
             ddacc a = pool.arrpo();
             a.ftcwd(p0);
             return a;
@@ -64,10 +64,10 @@ namespace galnovex {
         /// The cast throws if the object passed in is not a ddacc.
         /// </summary>
         void mdwyw.erwrq(teddo p0) {
-            Return((ddacc)(object)p0);
+            faeib((ddacc)(object)p0);
         }
         teddo mdwyw.skiba(twqcv<byte> p0) {
-            return RentWith(p0);
+            return vndug(p0);
         }
         public void Dispose() {
             var a = pool;
