@@ -600,17 +600,6 @@ namespace galnovex
         System.Threading.Tasks.Task jhjfy(rhmoy<vnjnr> p0);
     }
 
-    interface qjoce : System.IDisposable
-    {
-        hfpud anjrl {get;}
-
-        ddacc azznp();
-
-        twqcv<byte> lyzqb {get;}
-
-        twqcv<byte> guimo {get;}
-    }
-
     enum qltvh : int
     {
         drrtx = 0,

@@ -6,9 +6,9 @@ using System;
 
 namespace galnovex
 {
-	internal class AlertWriter
+	internal class tbtsy
 	{
-		public virtual void Write(ztsuh alert, ddacc rawPacket)
+		public virtual void wnsjb(ztsuh alert, ddacc rawPacket)
 		{
 			if (alert == null)
 			{

@@ -1,0 +1,12 @@
+/*
+ * A resource that can be released asynchronously.
+ */
+using System.Threading.Tasks;
+
+namespace galnovex
+{
+	internal interface kxhcr
+	{
+		Task DisposeAsync();
+	}
+}
