@@ -453,9 +453,9 @@ namespace galnovex
 
     interface ouswc
     {
-        Rebex.Security.Authentication.ChannelBinding cvptj(seoot p0);
+        Rebex.Security.Authentication.ChannelBinding cvptj(ChannelBindingSpecification p0);
 
-        bool crhvw(seoot p0);
+        bool crhvw(ChannelBindingSpecification p0);
 
         Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
 
@@ -653,15 +653,6 @@ namespace galnovex
     }
 
     delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
-
-    interface rhcdq
-    {
-        bool pnaqo {get;}
-
-        void wuipt(Rebex.Net.SslCertificateValidationEventArgs p0);
-
-        Rebex.Net.SslSettings drgsf {get;}
-    }
 
     delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
@@ -960,40 +951,6 @@ namespace galnovex
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
 
         hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
-    }
-
-    /// <summary>
-    /// Each member is a single bit. Bits 32768 and 16777216 have no name, so a value containing
-    /// them prints as a number from ToString.
-    /// </summary>
-    [System.Flags]
-    enum ukjvy : int
-    {
-        qvaxi = 1,
-        bhazx = 2,
-        wwosj = 4,
-        zenni = 8,
-        zbiqc = 16,
-        sxajr = 32,
-        fvxvd = 64,
-        sefya = 128,
-        rgqhe = 256,
-        dqcpe = 512,
-        scgfn = 1024,
-        wjeuo = 2048,
-        baqta = 4096,
-        vdpab = 8192,
-        emyou = 16384,
-        jiiid = 65536,
-        xcubc = 131072,
-        qgyjd = 262144,
-        zrpgg = 524288,
-        qluos = 1048576,
-        hfaod = 2097152,
-        lzxql = 4194304,
-        erzwl = 8388608,
-        ukzsh = 33554432,
-        qaqvq = 67108864,
     }
 
     /// <summary>

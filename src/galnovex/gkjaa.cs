@@ -676,33 +676,33 @@ private static readonly System.Threading.Tasks.Task<int> InitialPollTask = gxrzd
 private static twqcv<Rebex.Security.Authentication.ChannelBindingType> SupportedBindingTypes = eyczm.qvniw(new [] {
 Rebex.Security.Authentication.ChannelBindingType.TlsServerEndPoint
 });
-public Rebex.Security.Authentication.ChannelBinding cvptj(seoot p0) {
+public Rebex.Security.Authentication.ChannelBinding cvptj(ChannelBindingSpecification p0) {
 if (p0 == null) {
 throw new System.ArgumentNullException("bindingSpecification");
 }
 if (!wprks) {
 // Before the session is secured, and for types other than server end point, the placeholder result
-// from lagih is returned instead of throwing.
-return Rebex.Security.Authentication.ChannelBinding.lagih(p0);
+// from CreateEmpty is returned instead of throwing.
+return Rebex.Security.Authentication.ChannelBinding.CreateEmpty(p0);
 }
-if (p0.cqjec == Rebex.Security.Authentication.ChannelBindingType.TlsServerEndPoint) {
+if (p0.Type == Rebex.Security.Authentication.ChannelBindingType.TlsServerEndPoint) {
 Rebex.Security.Certificates.CertificateChain chain = rkphk;
 // The binding needs the peer's leaf certificate. Without one, the same placeholder result is
 // returned.
-return chain != null && chain.LeafCertificate != null ? chain.LeafCertificate.oujsp(seoot.yhwge) : Rebex.Security.Authentication.ChannelBinding.lagih(p0);
+return chain != null && chain.LeafCertificate != null ? chain.LeafCertificate.oujsp(ChannelBindingSpecification.TlsServerEndPoint) : Rebex.Security.Authentication.ChannelBinding.CreateEmpty(p0);
 } else {
-return Rebex.Security.Authentication.ChannelBinding.lagih(p0);
+return Rebex.Security.Authentication.ChannelBinding.CreateEmpty(p0);
 }
 }
-public bool crhvw(seoot p0) {
+public bool crhvw(ChannelBindingSpecification p0) {
 if (p0 == null) {
 throw new System.ArgumentNullException("bindingSpecification");
 }
 // Reports support only when secured, so it may return false before the handshake and true
 // afterwards for the same type.
-return wprks && SupportedBindingTypes.tsqwi(p0.cqjec);
+return wprks && SupportedBindingTypes.tsqwi(p0.Type);
 }
-public Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType) => cvptj(seoot.henln(bindingType));
-public bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType) => crhvw(seoot.henln(bindingType));
+public Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType) => cvptj(ChannelBindingSpecification.FromType(bindingType));
+public bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType) => crhvw(ChannelBindingSpecification.FromType(bindingType));
 }
 }

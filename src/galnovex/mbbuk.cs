@@ -984,35 +984,35 @@ namespace galnovex
         /// Gets the value of the specified channel binding.
         /// </summary>
         /// <param name="bindingSpecification">Channel binding specification.</param>
-        public ChannelBinding cvptj(seoot bindingSpecification)
+        public ChannelBinding cvptj(ChannelBindingSpecification bindingSpecification)
         {
             if (bindingSpecification == null)
                 throw new ArgumentNullException("bindingSpecification");
 
-            var bindingType = bindingSpecification.cqjec;
+            var bindingType = bindingSpecification.Type;
             var tlsSocket = tlsCore;
-            // A plain socket returns the lagih result for every binding type rather than throwing,
+            // A plain socket returns the CreateEmpty result for every binding type rather than throwing,
             // which matches crhvw returning false.
             if (tlsSocket == null)
-                return ChannelBinding.lagih(bindingSpecification);
+                return ChannelBinding.CreateEmpty(bindingSpecification);
 
             switch (bindingType)
             {
                 case ChannelBindingType.TlsUnique:
                     var keyingMaterial = tlsSocket.nzkjw;
-                    return ChannelBinding.zgmqo(bindingSpecification, keyingMaterial);
+                    return ChannelBinding.FromTlsData(bindingSpecification, keyingMaterial);
 
                 case ChannelBindingType.TlsServerEndPoint:
                     // A server-endpoint binding needs the peer's leaf certificate. With no chain
                     // or no leaf, it falls back to the same result as an unsupported binding.
                     var servingChain = rkphk;
                     if (servingChain == null || servingChain.LeafCertificate == null)
-                        return ChannelBinding.lagih(bindingSpecification);
+                        return ChannelBinding.CreateEmpty(bindingSpecification);
 
-                    return servingChain.LeafCertificate.oujsp(seoot.yhwge);
+                    return servingChain.LeafCertificate.oujsp(ChannelBindingSpecification.TlsServerEndPoint);
 
                 default:
-                    return ChannelBinding.lagih(bindingSpecification);
+                    return ChannelBinding.CreateEmpty(bindingSpecification);
             }
         }
 
@@ -1020,23 +1020,23 @@ namespace galnovex
         /// Returns a value that indicates whether the specified channel binding can be retrieved.
         /// </summary>
         /// <param name="bindingSpecification">Channel binding specification.</param>
-        public bool crhvw(seoot bindingSpecification)
+        public bool crhvw(ChannelBindingSpecification bindingSpecification)
         {
             if (bindingSpecification == null)
                 throw new ArgumentNullException("bindingSpecification");
 
-            return tlsCore != null && supportedBindings.tsqwi(bindingSpecification.cqjec);
+            return tlsCore != null && supportedBindings.tsqwi(bindingSpecification.Type);
         }
 
         /// <summary>
         /// Gets the value of the specified channel binding.
         /// </summary>
-        public ChannelBinding GetChannelBinding(ChannelBindingType bindingType) => cvptj(seoot.henln(bindingType));
+        public ChannelBinding GetChannelBinding(ChannelBindingType bindingType) => cvptj(ChannelBindingSpecification.FromType(bindingType));
 
         /// <summary>
         /// Returns a value that indicates whether the specified channel binding can be retrieved.
         /// </summary>
-        public bool HasChannelBinding(ChannelBindingType bindingType) => crhvw(seoot.henln(bindingType));
+        public bool HasChannelBinding(ChannelBindingType bindingType) => crhvw(ChannelBindingSpecification.FromType(bindingType));
 
         private Task BeginSecuring()
         {

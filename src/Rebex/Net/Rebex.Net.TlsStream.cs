@@ -8,6 +8,7 @@ using Rebex;
 using Rebex.Net;
 using Rebex.Security.Authentication;
 using Rebex.Security.Certificates;
+using galnovex;
 
 namespace Rebex.Net
 {
@@ -23,7 +24,7 @@ namespace Rebex.Net
 	/// another <see cref="Stream"/> or a connected <see cref="Socket"/>.
 	/// </p>
 	/// </remarks>
-	internal class TlsStream : Stream, ISslCertificateValidationController, ITlsClientHelloController, ITlsBindingFunctionality
+	internal class TlsStream : Stream, rhcdq, ITlsClientHelloController, ITlsBindingFunctionality
 	{
 		private static readonly System.Net.EndPoint LocalEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
@@ -55,11 +56,11 @@ namespace Rebex.Net
 
 		private EventHandler<SslCertificateValidationEventArgs> validatingCertificate;
 
-		bool ISslCertificateValidationController.HasValidatingCertificateSubscribers => validatingCertificate != null;
+		bool rhcdq.pnaqo => validatingCertificate != null;
 
-		void ISslCertificateValidationController.NotifyValidateCertificateChain(SslCertificateValidationEventArgs e) => OnValidatingCertificate(e);
+		void rhcdq.wuipt(SslCertificateValidationEventArgs e) => OnValidatingCertificate(e);
 
-		SslSettings ISslCertificateValidationController.Settings => settings;
+		SslSettings rhcdq.drgsf => settings;
 
 		/// <summary>
 		/// Occurs when the certificate of the remote endpoint is being validated.
@@ -1086,7 +1087,7 @@ namespace Rebex.Net
 		/// </exception>
 		public ChannelBinding GetChannelBinding(ChannelBindingType bindingType)
 		{
-			return ((ITlsBindingFunctionality)this).GetChannelBinding(ChannelBindingSpecification.Create(bindingType));
+			return ((ITlsBindingFunctionality)this).GetChannelBinding(ChannelBindingSpecification.FromType(bindingType));
 		}
 
 		/// <summary>
@@ -1100,7 +1101,7 @@ namespace Rebex.Net
 		/// </exception>
 		public bool HasChannelBinding(ChannelBindingType bindingType)
 		{
-			return ((ITlsBindingFunctionality)this).HasChannelBinding(ChannelBindingSpecification.Create(bindingType));
+			return ((ITlsBindingFunctionality)this).HasChannelBinding(ChannelBindingSpecification.FromType(bindingType));
 		}
 
 		ChannelBinding ITlsBindingFunctionality.GetChannelBinding(ChannelBindingSpecification bindingSpecification)

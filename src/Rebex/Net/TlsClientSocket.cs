@@ -443,7 +443,7 @@ namespace Rebex.Net
 
 		private class SslClientSocketSettings : SslSettings
 		{
-			internal override galnovex.seoot vubcb()
+			internal override ChannelBindingSpecification GetChannelBindingSpecification()
 			{
 				return null;
 			}

@@ -272,7 +272,7 @@ namespace Rebex.Net
 
 		private class ServerSslSettings : SslSettings
 		{
-			internal override galnovex.seoot vubcb()
+			internal override galnovex.ChannelBindingSpecification GetChannelBindingSpecification()
 			{
 				return null;
 			}
