@@ -2,7 +2,6 @@
  * Encrypts outgoing records in place with an AEAD cipher, deriving each nonce from fixedIv and a
  * counter that is never sent.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

@@ -2,7 +2,6 @@
  * Holds the nonce and additional-data buffers shared by the explicit-nonce AEAD record classes.
  * The 12-byte nonce starts with fixedNonce. The 13-byte buffer is filled per record.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

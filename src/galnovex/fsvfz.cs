@@ -1,7 +1,6 @@
 /*
  * Defines an item of kind atiti.ipykn that always writes a single byte of value 1.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

@@ -2,7 +2,6 @@
  * Encrypts outgoing records with an AEAD cipher and sends the 8-byte counter in the clear ahead of
  * the ciphertext.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

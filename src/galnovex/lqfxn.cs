@@ -2,7 +2,6 @@
  * Holds buffers for AEAD record classes whose nonce is built by XOR. fixedIv is kept as given, not
  * copied. The 12-byte nonce and 13-byte additional-data buffers are rebuilt for every record.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

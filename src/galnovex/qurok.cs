@@ -3,7 +3,6 @@
  */
 using System;
 using Rebex.Net;
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

@@ -4,7 +4,6 @@
  */
 using System;
 using Rebex.Net;
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

@@ -3,7 +3,6 @@
  * bytes. Subclasses give their size in gzqss and write from an offset in irclw. kzbzr allocates
  * exactly gzqss bytes and fills them from offset 0.
  */
-using Rebex.TlsSecurity;
 
 namespace galnovex
 {

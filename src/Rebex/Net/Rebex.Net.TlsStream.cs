@@ -296,7 +296,7 @@ namespace Rebex.Net
 			get
 			{
 				EnsureNotDisposed();
-				return socket != null ? socket.Cipher : TlsCipher.Empty;
+				return socket != null ? socket.Cipher : TlsCipher.okhtk;
 			}
 		}
 

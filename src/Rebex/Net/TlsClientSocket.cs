@@ -129,7 +129,7 @@ namespace Rebex.Net
 
 		internal override galnovex.pljrc xcrmi()
 		{
-			return galnovex.TlsAssemblyInfo.Get();
+			return galnovex.zgrvc.qojom();
 		}
 
 		private void CheckLicense()
