@@ -1,18 +1,5 @@
 namespace galnovex
 {
-    /// <summary>
-    /// The two writes share a level and two strings. pmgzg additionally takes a byte array with two
-    /// ints, apparently an offset and a count into it.
-    /// </summary>
-    interface lmfev
-    {
-        Rebex.LogLevel Level {get;}
-
-        void okazy(Rebex.LogLevel p0, string p1, string p2);
-
-        void pmgzg(Rebex.LogLevel p0, string p1, string p2, byte[] p3, int p4, int p5);
-    }
-
     interface locra : qjoce, System.IDisposable
     {
         int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
@@ -451,17 +438,6 @@ namespace galnovex
         bgznu = 2,
     }
 
-    interface ouswc
-    {
-        Rebex.Security.Authentication.ChannelBinding cvptj(ChannelBindingSpecification p0);
-
-        bool crhvw(ChannelBindingSpecification p0);
-
-        Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-
-        bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-    }
-
     enum owgqv : int
     {
         lqipp = 0,
@@ -715,23 +691,6 @@ namespace galnovex
         cgpyr ntcga(xlwwu p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
 
         bool ypcwn(xlwwu p0);
-    }
-
-    /// <summary>
-    /// This is a minimal stream surface for timeout, receive, send and close. The Receive and Send
-    /// counts use the usual offset and count convention.
-    /// </summary>
-    interface smfqn
-    {
-        int Timeout {get; set;}
-
-        bool xlxfq(int p0);
-
-        int Receive(byte[] buffer, int offset, int count);
-
-        int Send(byte[] buffer, int offset, int count);
-
-        void Close();
     }
 
     /// <summary>
