@@ -1,18 +1,5 @@
 namespace galnovex
 {
-    /// <summary>
-    /// The two writes share a level and two strings. pmgzg additionally takes a byte array with two
-    /// ints, apparently an offset and a count into it.
-    /// </summary>
-    interface lmfev
-    {
-        Rebex.LogLevel Level {get;}
-
-        void okazy(Rebex.LogLevel p0, string p1, string p2);
-
-        void pmgzg(Rebex.LogLevel p0, string p1, string p2, byte[] p3, int p4, int p5);
-    }
-
     interface locra : qjoce, System.IDisposable
     {
         int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
@@ -424,17 +411,6 @@ namespace galnovex
         bgznu = 2,
     }
 
-    interface ouswc
-    {
-        Rebex.Security.Authentication.ChannelBinding cvptj(seoot p0);
-
-        bool crhvw(seoot p0);
-
-        Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-
-        bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-    }
-
     enum owgqv : int
     {
         lqipp = 0,
@@ -616,15 +592,6 @@ namespace galnovex
 
     delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
 
-    interface rhcdq
-    {
-        bool pnaqo {get;}
-
-        void wuipt(Rebex.Net.SslCertificateValidationEventArgs p0);
-
-        Rebex.Net.SslSettings drgsf {get;}
-    }
-
     delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
     /// <summary>
@@ -686,23 +653,6 @@ namespace galnovex
         cgpyr ntcga(xlwwu p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
 
         bool ypcwn(xlwwu p0);
-    }
-
-    /// <summary>
-    /// This is a minimal stream surface for timeout, receive, send and close. The Receive and Send
-    /// counts use the usual offset and count convention.
-    /// </summary>
-    interface smfqn
-    {
-        int Timeout {get; set;}
-
-        bool xlxfq(int p0);
-
-        int Receive(byte[] buffer, int offset, int count);
-
-        int Send(byte[] buffer, int offset, int count);
-
-        void Close();
     }
 
     /// <summary>
@@ -871,40 +821,6 @@ namespace galnovex
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
 
         hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
-    }
-
-    /// <summary>
-    /// Each member is a single bit. Bits 32768 and 16777216 have no name, so a value containing
-    /// them prints as a number from ToString.
-    /// </summary>
-    [System.Flags]
-    enum ukjvy : int
-    {
-        qvaxi = 1,
-        bhazx = 2,
-        wwosj = 4,
-        zenni = 8,
-        zbiqc = 16,
-        sxajr = 32,
-        fvxvd = 64,
-        sefya = 128,
-        rgqhe = 256,
-        dqcpe = 512,
-        scgfn = 1024,
-        wjeuo = 2048,
-        baqta = 4096,
-        vdpab = 8192,
-        emyou = 16384,
-        jiiid = 65536,
-        xcubc = 131072,
-        qgyjd = 262144,
-        zrpgg = 524288,
-        qluos = 1048576,
-        hfaod = 2097152,
-        lzxql = 4194304,
-        erzwl = 8388608,
-        ukzsh = 33554432,
-        qaqvq = 67108864,
     }
 
     /// <summary>
