@@ -95,6 +95,15 @@ namespace Rebex
 			GC.SuppressFinalize(this);
 		}
 
+		/// <summary>
+		/// Logs the outcome of the product check of a component for the object that ran it.
+		/// </summary>
+		internal static void mkwel(ILogWriter writer, galnovex.pljrc product, galnovex.fdgjq state, Type objectType, Int32 objectId)
+		{
+			if (writer != null)
+				writer.Write(LogLevel.Info, objectType, objectId, "Info", string.Format(CultureInfo.InvariantCulture, "Product check passed ({0}).", state));
+		}
+
 		private static string FormatLine(LogLevel level, Type objectType, Int32 objectId, String area, String message)
 		{
 			return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} {1} {2}({3}) {4}: {5}",
