@@ -24,9 +24,9 @@ namespace galnovex
 		private twqcv<StandardCipherSuite> cipherSuites;
 
 		[twiit]
-		private twqcv<ejmql> namedGroups;
+		private twqcv<Rebex.Net.SignedTlsNamedGroup> namedGroups;
 
-		private readonly twqcv<xlwwu> namedGroupIds;
+		private readonly twqcv<Rebex.Net.NamedGroup> namedGroupIds;
 
 		[twiit]
 		private twqcv<jhjqd> signatureAlgorithms;
@@ -55,8 +55,8 @@ namespace galnovex
 		public HandshakeSettings(
 			twqcv<StandardCipherSuite> cipherSuites,
 			twqcv<ushort> cipherSuitesCodePoints,
-			twqcv<ejmql> namedGroupsInfos,
-			twqcv<xlwwu> namedGroupIds,
+			twqcv<Rebex.Net.SignedTlsNamedGroup> namedGroupsInfos,
+			twqcv<Rebex.Net.NamedGroup> namedGroupIds,
 			twqcv<jhjqd> signatureAlgorithms)
 		{
 			// Any of the three lists being empty makes a handshake impossible, so construction
@@ -100,24 +100,24 @@ namespace galnovex
 		/// Code points and group ids are derived from the given suites and group infos, so the
 		/// parallel lists stay in the same order.
 		/// </summary>
-		public HandshakeSettings(twqcv<StandardCipherSuite> cipherSuites, twqcv<ejmql> namedGroupsInfos, twqcv<jhjqd> signatureAlgorithms)
+		public HandshakeSettings(twqcv<StandardCipherSuite> cipherSuites, twqcv<Rebex.Net.SignedTlsNamedGroup> namedGroupsInfos, twqcv<jhjqd> signatureAlgorithms)
 			: this(
 				cipherSuites,
 				(twqcv<ushort>)cipherSuites.Select(suite => (ushort)suite).ToArray<ushort>(),
 				namedGroupsInfos,
-				(twqcv<xlwwu>)namedGroupsInfos.Select(group => group.kbcip).ToArray<xlwwu>(),
+				(twqcv<Rebex.Net.NamedGroup>)namedGroupsInfos.Select(group => group.Value).ToArray<Rebex.Net.NamedGroup>(),
 				signatureAlgorithms)
 		{
 		}
 
 		/// <summary>
-		/// Each id becomes an ejmql built with true as its second argument.
+		/// Each id becomes an Rebex.Net.SignedTlsNamedGroup built with true as its second argument.
 		/// </summary>
-		public HandshakeSettings(twqcv<StandardCipherSuite> cipherSuites, twqcv<xlwwu> namedGroupIds, twqcv<jhjqd> signatureAlgorithms)
+		public HandshakeSettings(twqcv<StandardCipherSuite> cipherSuites, twqcv<Rebex.Net.NamedGroup> namedGroupIds, twqcv<jhjqd> signatureAlgorithms)
 			: this(
 				cipherSuites,
 				(twqcv<ushort>)cipherSuites.Select(suite => (ushort)suite).ToArray<ushort>(),
-				(twqcv<ejmql>)namedGroupIds.Select(id => new ejmql(id, true)).ToArray<ejmql>(),
+				(twqcv<Rebex.Net.SignedTlsNamedGroup>)namedGroupIds.Select(id => new Rebex.Net.SignedTlsNamedGroup(id, true)).ToArray<Rebex.Net.SignedTlsNamedGroup>(),
 				namedGroupIds,
 				signatureAlgorithms)
 		{
@@ -174,7 +174,7 @@ namespace galnovex
 			}
 		}
 
-		public twqcv<ejmql> NamedGroups
+		public twqcv<Rebex.Net.SignedTlsNamedGroup> NamedGroups
 		{
 			get
 			{
@@ -183,7 +183,7 @@ namespace galnovex
 			}
 		}
 
-		public twqcv<xlwwu> NamedGroupIds
+		public twqcv<Rebex.Net.NamedGroup> NamedGroupIds
 		{
 			get
 			{

@@ -8,13 +8,13 @@ namespace galnovex
 	/// </summary>
 	internal class NamedGroupKeyStore
 	{
-		private readonly IDictionary<xlwwu, ymzwh> keysByGroup;
+		private readonly IDictionary<Rebex.Net.NamedGroup, ymzwh> keysByGroup;
 
 		private bool disposed;
 
 		public NamedGroupKeyStore()
 		{
-			keysByGroup = new Dictionary<xlwwu, ymzwh>();
+			keysByGroup = new Dictionary<Rebex.Net.NamedGroup, ymzwh>();
 		}
 
 		public IEnumerable<ymzwh> Keys
@@ -38,7 +38,7 @@ namespace galnovex
 			keysByGroup.Add(keysForNamedGroup.vvgfm, keysForNamedGroup);
 		}
 
-		public ymzwh Find(xlwwu namedGroup)
+		public ymzwh Find(Rebex.Net.NamedGroup namedGroup)
 		{
 			AssertNotDisposed();
 			ymzwh keys;
@@ -47,7 +47,7 @@ namespace galnovex
 			return keys;
 		}
 
-		public bool Contains(xlwwu namedGroup)
+		public bool Contains(Rebex.Net.NamedGroup namedGroup)
 		{
 			AssertNotDisposed();
 			return keysByGroup.ContainsKey(namedGroup);
@@ -56,7 +56,7 @@ namespace galnovex
 		public void Clear()
 		{
 			AssertNotDisposed();
-			foreach (KeyValuePair<xlwwu, ymzwh> pair in keysByGroup)
+			foreach (KeyValuePair<Rebex.Net.NamedGroup, ymzwh> pair in keysByGroup)
 			{
 				pair.Value.Dispose();
 			}

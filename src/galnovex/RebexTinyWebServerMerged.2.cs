@@ -695,9 +695,9 @@ namespace galnovex
 
     interface rxrwc : System.IDisposable
     {
-        ymzwh gtbpd(xlwwu p0);
+        ymzwh gtbpd(Rebex.Net.NamedGroup p0);
 
-        bool jylxk(xlwwu p0, twqcv<byte> p1);
+        bool jylxk(Rebex.Net.NamedGroup p0, twqcv<byte> p1);
     }
 
     enum scpah : int
@@ -721,9 +721,9 @@ namespace galnovex
 
     interface sjnkk : System.IDisposable
     {
-        cgpyr ntcga(xlwwu p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
+        cgpyr ntcga(Rebex.Net.NamedGroup p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
 
-        bool ypcwn(xlwwu p0);
+        bool ypcwn(Rebex.Net.NamedGroup p0);
     }
 
     /// <summary>
@@ -938,9 +938,9 @@ namespace galnovex
 
         vnjnr tvigl(vnjnr p0, prtjh p1);
 
-        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
 
-        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
 
         vnjnr ihqxq(vnjnr p0, vnjnr p1);
 

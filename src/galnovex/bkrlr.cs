@@ -12,46 +12,46 @@ namespace galnovex
     {
         public const string hdwyh = "Named group is not supported ('{0}').";
 
-        private static readonly Dictionary<xlwwu, abcak> groupParameters;
+        private static readonly Dictionary<Rebex.Net.NamedGroup, abcak> groupParameters;
 
         static bkrlr()
         {
-            groupParameters = new Dictionary<xlwwu, abcak>
+            groupParameters = new Dictionary<Rebex.Net.NamedGroup, abcak>
             {
                 {
-                    xlwwu.luria,
+                    Rebex.Net.NamedGroup.secp256r1,
                     new abcak(AsymmetricKeyAlgorithmId.ECDH, new ywdzg("secp256r1"))
                 },
                 {
-                    xlwwu.lejev,
+                    Rebex.Net.NamedGroup.secp384r1,
                     new abcak(AsymmetricKeyAlgorithmId.ECDH, new ywdzg("secp384r1"))
                 },
                 {
-                    xlwwu.worjc,
+                    Rebex.Net.NamedGroup.secp521r1,
                     new abcak(AsymmetricKeyAlgorithmId.ECDH, new ywdzg("secp521r1"))
                 },
                 {
-                    xlwwu.yxvmg,
+                    Rebex.Net.NamedGroup.x25519,
                     new abcak(AsymmetricKeyAlgorithmId.ECDH, new ywdzg("curve25519"))
                 },
                 {
-                    xlwwu.nraeg,
+                    Rebex.Net.NamedGroup.ffdhe2048,
                     new abcak(AsymmetricKeyAlgorithmId.DiffieHellman, new etggo(2048))
                 },
                 {
-                    xlwwu.hwqko,
+                    Rebex.Net.NamedGroup.ffdhe3072,
                     new abcak(AsymmetricKeyAlgorithmId.DiffieHellman, new etggo(3072))
                 },
                 {
-                    xlwwu.powyd,
+                    Rebex.Net.NamedGroup.ffdhe4096,
                     new abcak(AsymmetricKeyAlgorithmId.DiffieHellman, new etggo(4096))
                 },
                 {
-                    xlwwu.unzhk,
+                    Rebex.Net.NamedGroup.ffdhe6144,
                     new abcak(AsymmetricKeyAlgorithmId.DiffieHellman, new etggo(6144))
                 },
                 {
-                    xlwwu.usqvx,
+                    Rebex.Net.NamedGroup.ffdhe8192,
                     new abcak(AsymmetricKeyAlgorithmId.DiffieHellman, new etggo(8192))
                 }
             };
@@ -60,7 +60,7 @@ namespace galnovex
         /// <summary>
         /// Unlisted groups throw NotSupportedException with the group's display name.
         /// </summary>
-        public static abcak zxzyy(this xlwwu namedGroup)
+        public static abcak zxzyy(this Rebex.Net.NamedGroup namedGroup)
         {
             if (groupParameters.TryGetValue(namedGroup, out var _))
             {
@@ -69,16 +69,16 @@ namespace galnovex
             throw new NotSupportedException(vsbil.yaxws("Named group is not supported ('{0}').", ryxku.pgnew(namedGroup)));
         }
 
-        public static IEnumerable<xlwwu> kvslv(this IEnumerable<xlwwu> namedGroups)
+        public static IEnumerable<Rebex.Net.NamedGroup> kvslv(this IEnumerable<Rebex.Net.NamedGroup> namedGroups)
         {
             if (namedGroups == null)
             {
                 throw new ArgumentNullException("namedGroups");
             }
-            // Drops every group carrying any ymbmw flag bit; the query is lazy, so the source is
+            // Drops every group carrying the ffdhe2048 (0x100) bit, that is the finite-field groups; the query is lazy, so the source is
             // enumerated only when the result is read.
             return from namedGroup in namedGroups
-                   where (namedGroup & xlwwu.ymbmw) == 0
+                   where (namedGroup & Rebex.Net.NamedGroup.ffdhe2048) == 0
                    select namedGroup;
         }
     }

@@ -309,7 +309,7 @@ internal static class cwzrh {
 	#endregion
 	public static uphue mwivs(this tionk extension, uphue builder) {
 		builder.jspzq(ryxku.jcvkm(gnrok.qxqkn));
-		builder.oqgyi<xlwwu>("named_groups", extension.uduub, group => ryxku.waknj(group));
+		builder.oqgyi<Rebex.Net.NamedGroup>("named_groups", extension.uduub, group => ryxku.waknj(group));
 		return builder.tkinx();
 	}
 	#region comment

@@ -7,7 +7,7 @@ namespace galnovex
 {
 	/// <summary>
 	/// Holds the parameters the server settled on for one handshake, plus a mutable set of
-	/// negotiated items keyed by xlwwu. Every public member calls oioqv() first, so no member
+	/// negotiated items keyed by Rebex.Net.NamedGroup. Every public member calls oioqv() first, so no member
 	/// bypasses that check.
 	/// </summary>
 	internal class fcthy : ekxze
@@ -70,13 +70,13 @@ namespace galnovex
 			}
 		}
 
-		public xlwwu oqssu
+		public Rebex.Net.NamedGroup oqssu
 		{
 			get
 			{
 				oioqv();
-				// When no key share is present this falls back to xlwwu.vvevs instead of failing.
-				return gkxjk.mqypa<xlwwu>((shhxp entry) => entry.wgfta, () => xlwwu.vvevs);
+				// When no key share is present this falls back to Rebex.Net.NamedGroup.None instead of failing.
+				return gkxjk.mqypa<Rebex.Net.NamedGroup>((shhxp entry) => entry.wgfta, () => Rebex.Net.NamedGroup.None);
 			}
 		}
 
@@ -208,13 +208,13 @@ namespace galnovex
 			negotiatedItems.suvsg(item);
 		}
 
-		public ymzwh rbtcm(xlwwu key)
+		public ymzwh rbtcm(Rebex.Net.NamedGroup key)
 		{
 			oioqv();
 			return negotiatedItems.cyzvu(key);
 		}
 
-		public bool fetiu(xlwwu key)
+		public bool fetiu(Rebex.Net.NamedGroup key)
 		{
 			oioqv();
 			return negotiatedItems.fiwbb(key);

@@ -339,12 +339,12 @@ namespace galnovex
 			}
 			// Except also removes repeats, so a scheme listed twice in the legacy extension is
 			// appended only once.
-			xlwwu[] missing = legacy.ecnzz<tionk>().uduub.Except(current.uduub).ToArray<xlwwu>();
-			if (!missing.Any<xlwwu>())
+			Rebex.Net.NamedGroup[] missing = legacy.ecnzz<tionk>().uduub.Except(current.uduub).ToArray<Rebex.Net.NamedGroup>();
+			if (!missing.Any<Rebex.Net.NamedGroup>())
 			{
 				return;
 			}
-			tionk merged = new tionk(hhgja.zeujn<xlwwu>(current.uduub, missing), zutnx.qdqfo);
+			tionk merged = new tionk(hhgja.zeujn<Rebex.Net.NamedGroup>(current.uduub, missing), zutnx.qdqfo);
 			clientHello.ncjhb(merged);
 		}
 

@@ -60,10 +60,10 @@ namespace galnovex {
 				// One key pair is made and stored in the state for each group flagged here, but
 				// only the first pair becomes the share at first.
 				for (int i = 0; i < options.zdcuh.qbpqu; i++) {
-					ejmql group = options.zdcuh[i];
-					if (group.yhibr) {
+					Rebex.Net.SignedTlsNamedGroup group = options.zdcuh[i];
+					if (group.GenerateKeyShareInClientHello) {
 						count++;
-						ymzwh keyPair = this.keyPairGenerator.gtbpd(group.kbcip);
+						ymzwh keyPair = this.keyPairGenerator.gtbpd(group.Value);
 						state.lxilt(keyPair);
 						if (keyShares.uowbn) {
 							keyShares = new ajaat<shhxp>(new shhxp(keyPair.vvgfm, keyPair.lzanu));

@@ -76,7 +76,7 @@ namespace galnovex
 			// derived, because that derivation hashes the transcript through the ServerHello.
 			var serverHelloProcessed = weexc.ounbe(withEarlySecret, x => yelwm(serverHello), (x, message) => x);
 			var handshakeSecretComputed = weexc.ounbe(serverHelloProcessed, x => ComputeHandshakeSecret(x.earlySecret, x.serverKeyShare.KeyShare, x.cipherSuite), (x, handshakeSecret) => new { x.version, x.cipherSuite, x.serverKeyShare });
-			var withGroup = weexc.ynenz(handshakeSecretComputed, x => new { x.version, x.cipherSuite, x.serverKeyShare, group = x.serverKeyShare.KeyShare.mqypa<xlwwu>(keyShare => keyShare.pbspe.wgfta, () => xlwwu.vvevs) });
+			var withGroup = weexc.ynenz(handshakeSecretComputed, x => new { x.version, x.cipherSuite, x.serverKeyShare, group = x.serverKeyShare.KeyShare.mqypa<Rebex.Net.NamedGroup>(keyShare => keyShare.pbspe.wgfta, () => Rebex.Net.NamedGroup.None) });
 			var negotiationLogged = weexc.ynenz(withGroup, x => new { x.version, x.cipherSuite, x.group, logged = LogNegotiation(x.serverKeyShare, x.version, x.group, x.cipherSuite) });
 			return weexc.ounbe(negotiationLogged, x => SetNegotiatedCipher(x.version, x.group, x.cipherSuite), (x, cipherSet) => new lygyn(tfcpe.wnibj(this, zfcqq.btxld, ikfau)));
 		}
@@ -125,11 +125,11 @@ namespace galnovex
 			}
 			return njvcl.hxcng;
 		}
-		private njvcl LogNegotiation(ServerKeyShareResult keyShareResult, wiwjy version, xlwwu group, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
+		private njvcl LogNegotiation(ServerKeyShareResult keyShareResult, wiwjy version, Rebex.Net.NamedGroup group, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
 		{
 			oasry.vpsme(uztiw, Rebex.LogLevel.Info, "TLS", "Negotiating {0}, {1}, {2}.", new object[] {
 				ryxku.rrqei(version), 
-				ryxku.pgnew(new System.Nullable<xlwwu>(group)), 
+				ryxku.pgnew(new System.Nullable<Rebex.Net.NamedGroup>(group)), 
 				ryxku.bghea(cipherSuite)
 			});
 			if (keyShareResult.PresharedKey.hwmbj) {
@@ -188,7 +188,7 @@ namespace galnovex
 		}
 		private zyngk CreateRetryExtensions(jklav clientHello, rhmoy<wjcot> cookie, grxqn retryKeyShare)
 		{
-			xlwwu group = retryKeyShare.cmxdc;
+			Rebex.Net.NamedGroup group = retryKeyShare.cmxdc;
 			rhmoy<rjwhg> generatorHolder = this.ndfjr<rjwhg>(zutnx.xmrct);
 			rjwhg generator = generatorHolder.ybkkv();
 			// A fresh key pair is generated for the group the server asked for, and registered
@@ -222,13 +222,13 @@ namespace galnovex
 		private static enxxq<njvcl> CheckHelloRetryKeyShareRespectsClientKeyShares(grxqn retryKeyShare, qiird keyShareExtension)
 		{
 			hotze clientKeyShare = keyShareExtension.ecnzz<hotze>();
-			xlwwu group = retryKeyShare.cmxdc;
+			Rebex.Net.NamedGroup group = retryKeyShare.cmxdc;
 			using (ajaat<shhxp>.pqdbx enumerator = clientKeyShare.uoyxw.bdawn()) {
 				while (enumerator.MoveNext()) {
 					shhxp entry = enumerator.Current;
 					// If the client already sent a share for the requested group, the retry is
 					// pointless, and the message is rejected as an illegal HelloRetryRequest.
-					if (System.Collections.Generic.EqualityComparer<xlwwu>.Default.Equals(entry.wgfta, group)) {
+					if (System.Collections.Generic.EqualityComparer<Rebex.Net.NamedGroup>.Default.Equals(entry.wgfta, group)) {
 						return wahgh.hxvta("ClientWaitForServerHelloState/checkHelloRetryKeyShareRespectsClientKeyShares - KeyShare extension - unexpected KeyShareEntry. KeyShareClientHello extension does not allow server entry.");
 					}
 				}
@@ -247,7 +247,7 @@ namespace galnovex
 		{
 			// The requested group must be one listed in the client's supported groups; a group the
 			// client never supported is rejected.
-			if (!(clientKeyShare.uduub.uxamo(group => System.Collections.Generic.EqualityComparer<xlwwu>.Default.Equals(group, retryKeyShare.cmxdc)))) {
+			if (!(clientKeyShare.uduub.uxamo(group => System.Collections.Generic.EqualityComparer<Rebex.Net.NamedGroup>.Default.Equals(group, retryKeyShare.cmxdc)))) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkHelloRetryKeyShare - KeyShare extension - unexpected KeyShareEntry. KeyShareClientHello extension does not allow server entry.");
 			}
 			return njvcl.hxcng;
@@ -265,8 +265,8 @@ namespace galnovex
 		{
 			if (serverKeyShare.hwmbj) {
 				dnzun keyShare = serverKeyShare.ybkkv();
-				xlwwu selectedGroup = keyShare.pbspe.wgfta;
-				if (!(clientKeyShare.uduub.uxamo(group => System.Collections.Generic.EqualityComparer<xlwwu>.Default.Equals(group, selectedGroup)))) {
+				Rebex.Net.NamedGroup selectedGroup = keyShare.pbspe.wgfta;
+				if (!(clientKeyShare.uduub.uxamo(group => System.Collections.Generic.EqualityComparer<Rebex.Net.NamedGroup>.Default.Equals(group, selectedGroup)))) {
 					return wahgh.hxvta("ClientWaitForServerHelloState/checkServerKeyShare - KeyShare extension - unexpected KeyShareEntry. KeyShareClientHello extension does not allow server entry.");
 				}
 				// Without an earlier HelloRetryRequest, membership in the supported groups is
@@ -294,11 +294,11 @@ namespace galnovex
 			rhmoy<rjwhg> generatorHolder = this.ndfjr<rjwhg>(zutnx.xmrct);
 			rjwhg generator = generatorHolder.ybkkv();
 			try {
-				System.Nullable<xlwwu> group = default(System.Nullable<xlwwu>);
+				System.Nullable<Rebex.Net.NamedGroup> group = default(System.Nullable<Rebex.Net.NamedGroup>);
 				rhmoy<jkfqw> sharedKeyInput = rhmoy<jkfqw>.tlfzp;
 				if (serverKeyShare.hwmbj) {
 					dnzun keyShare = serverKeyShare.ybkkv();
-					group = new System.Nullable<xlwwu>(keyShare.pbspe.wgfta);
+					group = new System.Nullable<Rebex.Net.NamedGroup>(keyShare.pbspe.wgfta);
 					ymzwh keyPair = generator.vebct(group.Value);
 					// The shared-key input pairs the client's key pair with the server's public
 					// key for the same group. It stays empty for PSK-only resumption, and group
@@ -469,7 +469,7 @@ namespace galnovex
 			eptlo = dkjoo.edrlu<sivge, zqoqt>(presharedKey, ticketEntry => ticketEntry.qhmoq);
 			return njvcl.hxcng;
 		}
-		private enxxq<njvcl> SetNegotiatedCipher(wiwjy version, xlwwu group, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
+		private enxxq<njvcl> SetNegotiatedCipher(wiwjy version, Rebex.Net.NamedGroup group, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
 		{
 			Rebex.Net.TlsCipher cipher = ryxku.utrxn(version, group, cipherSuite);
 			tlsConnectionInfo.ynnit = cipher;

@@ -16,7 +16,7 @@ namespace galnovex
             disposed = false;
         }
 
-        public ymzwh gtbpd(xlwwu namedGroup)
+        public ymzwh gtbpd(Rebex.Net.NamedGroup namedGroup)
         {
             msxsx();
             abcak groupInfo = bkrlr.zxzyy(namedGroup);
@@ -53,7 +53,7 @@ namespace galnovex
             return new ymzwh(new jkfqw(asymmetricKeyAlgorithm.Algorithm, asymmetricKeyAlgorithm.PublicOnly ? ((rhmoy<AsymmetricKeyAlgorithm>)rhmoy<AsymmetricKeyAlgorithm>.tlfzp) : ((rhmoy<AsymmetricKeyAlgorithm>)asymmetricKeyAlgorithm), (twqcv<byte>)array), namedGroup);
         }
 
-        public bool jylxk(xlwwu namedGroup, twqcv<byte> publicKey)
+        public bool jylxk(Rebex.Net.NamedGroup namedGroup, twqcv<byte> publicKey)
         {
             // Groups outside the finite-field set are accepted without checking; only those keys
             // are validated.

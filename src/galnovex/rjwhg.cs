@@ -69,13 +69,13 @@ namespace galnovex
 			this.keyShares.suvsg(keyShare);
 		}
 
-		public ymzwh vebct(xlwwu group)
+		public ymzwh vebct(Rebex.Net.NamedGroup group)
 		{
 			this.oioqv();
 			return this.keyShares.cyzvu(group);
 		}
 
-		public bool pivyr(xlwwu group)
+		public bool pivyr(Rebex.Net.NamedGroup group)
 		{
 			this.oioqv();
 			return this.keyShares.fiwbb(group);

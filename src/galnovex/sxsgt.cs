@@ -11,7 +11,7 @@ namespace galnovex
     {
         private readonly AsymmetricKeyAlgorithm keyAlgorithm;
 
-        private readonly xlwwu namedGroup;
+        private readonly Rebex.Net.NamedGroup namedGroup;
 
         private bool disposed;
 
@@ -24,7 +24,7 @@ namespace galnovex
             }
         }
 
-        public sxsgt(AsymmetricKeyAlgorithm asymmetricKeyAlgorithm, xlwwu group)
+        public sxsgt(AsymmetricKeyAlgorithm asymmetricKeyAlgorithm, Rebex.Net.NamedGroup group)
         {
             if (asymmetricKeyAlgorithm == null)
             {

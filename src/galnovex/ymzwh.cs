@@ -10,7 +10,7 @@ namespace galnovex
     {
         private readonly jkfqw keyPair;
 
-        private readonly xlwwu namedGroup;
+        private readonly Rebex.Net.NamedGroup namedGroup;
 
         private bool disposed;
 
@@ -23,7 +23,7 @@ namespace galnovex
             }
         }
 
-        public xlwwu vvgfm
+        public Rebex.Net.NamedGroup vvgfm
         {
             get
             {
@@ -60,7 +60,7 @@ namespace galnovex
             }
         }
 
-        public ymzwh(jkfqw pair, xlwwu group)
+        public ymzwh(jkfqw pair, Rebex.Net.NamedGroup group)
         {
             keyPair = pair;
             namedGroup = group;

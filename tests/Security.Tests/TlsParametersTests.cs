@@ -59,8 +59,8 @@ namespace Security.Tests
 			TlsNamedGroup p256WithoutKeyShare = new TlsNamedGroup("secp256r1", false);
 			parameters.SetNamedGroups(TlsNamedGroup.Secp384r1, p256WithoutKeyShare);
 			Assert.Equal(new[] { TlsNamedGroup.Secp384r1, p256WithoutKeyShare }, parameters.GetNamedGroups());
-			Assert.Equal(new[] { galnovex.xlwwu.tgfvz, galnovex.xlwwu.fchgn }, parameters.cbnqj().arpyx.ToArray());
-			Assert.Equal(new[] { true, false }, parameters.cbnqj().whnys.Select(group => group.yhibr).ToArray());
+			Assert.Equal(new[] { NamedGroup.secp384r1, NamedGroup.secp256r1 }, parameters.cbnqj().arpyx.ToArray());
+			Assert.Equal(new[] { true, false }, parameters.cbnqj().whnys.Select(group => group.GenerateKeyShareInClientHello).ToArray());
 
 			parameters.SetSignatureSchemes(TlsSignatureScheme.Ecdsa_secp256r1_sha256, TlsSignatureScheme.Rsa_pss_rsae_sha256, TlsSignatureScheme.Dsa_sha1);
 			Assert.Equal(new[] { TlsSignatureScheme.Ecdsa_secp256r1_sha256, TlsSignatureScheme.Rsa_pss_rsae_sha256, TlsSignatureScheme.Dsa_sha1 }, parameters.GetSignatureSchemes());

@@ -161,9 +161,9 @@ namespace Rebex.Net
 		/// Carries only the id and the key-share flag; the name and cached availability are not
 		/// passed on.
 		/// </summary>
-		internal galnovex.ejmql ujebj()
+		internal SignedTlsNamedGroup ujebj()
 		{
-			return new galnovex.ejmql((galnovex.xlwwu)Value, GenerateKeyShareInClientHello);
+			return new SignedTlsNamedGroup(Value, GenerateKeyShareInClientHello);
 		}
 
 		/// <summary>

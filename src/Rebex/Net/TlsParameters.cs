@@ -87,7 +87,7 @@ namespace Rebex.Net
             int generation = -1;
             // The startup default lists are empty and flagged as default; the real contents are
             // filled in lazily by the refresh path.
-            TlsParameters.defaultNamedGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, true, generation);
+            TlsParameters.defaultNamedGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, true, generation);
             TlsParameters.defaultSignatureSchemes = new TlsParameters.tstzy(galnovex.twqcv<TlsSignatureScheme>.nmkwy, true, generation);
         }
 
@@ -500,7 +500,7 @@ namespace Rebex.Net
             {
                 throw new ArgumentNullException("namedGroups");
             }
-            galnovex.ejmql[] array = new galnovex.ejmql[namedGroups.Length];
+            SignedTlsNamedGroup[] array = new SignedTlsNamedGroup[namedGroups.Length];
             for (int i = 0; i < namedGroups.Length; i++)
             {
                 TlsNamedGroup tlsNamedGroup = namedGroups[i];
@@ -508,14 +508,14 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'namedGroups' array contains a null item at index {0}.", i), "namedGroups");
                 }
-                galnovex.ejmql ejmql = tlsNamedGroup.ujebj();
-                // array.Contains sees unfilled slots too; they hold the default value of ejmql, so
-                // duplicates are judged against those as well as the filled entries.
-                if (array.Contains(ejmql))
+                SignedTlsNamedGroup id = tlsNamedGroup.ujebj();
+                // array.Contains also sees the unfilled slots, but they hold null, which no group
+                // equals.
+                if (array.Contains(id))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate named group '{0}'.", tlsNamedGroup.Name), "namedGroups");
                 }
-                array[i] = ejmql;
+                array[i] = id;
             }
             this.EnsureWritable();
             lock (this.syncRoot)
@@ -1200,7 +1200,7 @@ namespace Rebex.Net
             TlsParameters.raviv raviv;
             if (!TlsNamedGroup.koimn())
             {
-                raviv = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, true, p1);
+                raviv = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, true, p1);
             }
             else
             {
@@ -1235,7 +1235,7 @@ namespace Rebex.Net
                 }
                 // Only the first num slots are filled, so both lists are built from that prefix.
                 galnovex.twqcv<TlsNamedGroup> groups = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num);
-                galnovex.ejmql[] array2 = groups.Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
+                SignedTlsNamedGroup[] array2 = groups.Select(group => group.ujebj()).ToArray<SignedTlsNamedGroup>();
                 raviv = new TlsParameters.raviv(groups, array2, true, p1);
             }
             // Publishes the new default only if the shared value is still p0, so two threads
@@ -1473,19 +1473,19 @@ namespace Rebex.Net
         internal class raviv
         {
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.ejmql> groupIds;
+            private galnovex.twqcv<SignedTlsNamedGroup> groupIds;
 
             [galnovex.twiit]
             private galnovex.twqcv<TlsNamedGroup> groups;
 
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.ejmql> availableGroupIds;
+            private galnovex.twqcv<SignedTlsNamedGroup> availableGroupIds;
 
             [galnovex.twiit]
             private galnovex.twqcv<TlsNamedGroup> availableGroups;
 
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.xlwwu> groupKeys;
+            private galnovex.twqcv<NamedGroup> groupKeys;
 
             private bool isDefault;
 
@@ -1495,14 +1495,14 @@ namespace Rebex.Net
             /// Available groups and their keys are fixed when this object is built; the refresh
             /// path makes a new object so later availability changes are picked up.
             /// </summary>
-            public raviv(galnovex.twqcv<TlsNamedGroup> p0, galnovex.twqcv<galnovex.ejmql> p1, bool p2, int p3)
+            public raviv(galnovex.twqcv<TlsNamedGroup> p0, galnovex.twqcv<SignedTlsNamedGroup> p1, bool p2, int p3)
             {
                 this.groupIds = p1;
                 this.groups = p0;
                 this.availableGroups = p0.Where((TlsNamedGroup p) => p.IsAvailable).ToArray<TlsNamedGroup>();
-                this.availableGroupIds = this.availableGroups.Select((TlsNamedGroup p) => p.ujebj()).ToArray<galnovex.ejmql>();
+                this.availableGroupIds = this.availableGroups.Select((TlsNamedGroup p) => p.ujebj()).ToArray<SignedTlsNamedGroup>();
                 this.groupKeys = (from p in this.availableGroupIds
-                select p.kbcip).ToArray<galnovex.xlwwu>();
+                select p.Value).ToArray<NamedGroup>();
                 this.xahbu = p2;
                 this.kwlmh = p3;
             }
@@ -1519,7 +1519,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.ejmql> whnys
+            public galnovex.twqcv<SignedTlsNamedGroup> whnys
             {
                 get
                 {
@@ -1527,7 +1527,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.ejmql> cjhuw
+            public galnovex.twqcv<SignedTlsNamedGroup> cjhuw
             {
                 get
                 {
@@ -1555,7 +1555,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.xlwwu> arpyx
+            public galnovex.twqcv<NamedGroup> arpyx
             {
                 get
                 {

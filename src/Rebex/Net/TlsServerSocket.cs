@@ -53,7 +53,7 @@ namespace Rebex.Net
 		#endregion
 
 		// default parameters for the entire class
-		static TlsParameters.raviv defaultGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, false, -1);
+		static TlsParameters.raviv defaultGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, false, -1);
 
 		TlsParameters parameters;
 		readonly SslSettings settings;
