@@ -12,7 +12,7 @@ namespace Rebex.Net
 	{
 		/// <summary>
 		/// These shared instances use the default key-share setting of true and are the ones whose
-		/// availability GetSupportedGroups and bwewo track.
+		/// availability yqksi and bwewo track.
 		/// </summary>
 		private static readonly TlsNamedGroup _secp256r1 = new TlsNamedGroup("secp256r1", NamedGroup.secp256r1);
 		private static readonly TlsNamedGroup _secp384r1 = new TlsNamedGroup("secp384r1", NamedGroup.secp384r1);
@@ -204,7 +204,7 @@ namespace Rebex.Net
 		/// iterator, the refresh and the availability checks run only when enumeration starts, and
 		/// again on each enumeration.
 		/// </summary>
-		internal static IEnumerable<TlsNamedGroup> GetSupportedGroups()
+		internal static IEnumerable<TlsNamedGroup> yqksi()
 		{
 			bwewo();
 
@@ -265,7 +265,7 @@ namespace Rebex.Net
 		/// <summary>
 		/// Any exception from a support probe is swallowed and counted as unavailable, so a missing
 		/// provider or a failing probe never escapes to the caller of IsAvailable. x448, ffdhe6144
-		/// and ffdhe8192 always return false here, which keeps them out of GetSupportedGroups.
+		/// and ffdhe8192 always return false here, which keeps them out of yqksi.
 		/// </summary>
 		private bool CheckAvailability()
 		{
