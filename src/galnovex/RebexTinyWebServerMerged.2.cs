@@ -1,18 +1,5 @@
 namespace galnovex
 {
-    /// <summary>
-    /// The two writes share a level and two strings. pmgzg additionally takes a byte array with two
-    /// ints, apparently an offset and a count into it.
-    /// </summary>
-    interface lmfev
-    {
-        Rebex.LogLevel Level {get;}
-
-        void okazy(Rebex.LogLevel p0, string p1, string p2);
-
-        void pmgzg(Rebex.LogLevel p0, string p1, string p2, byte[] p3, int p4, int p5);
-    }
-
     interface locra : qjoce, System.IDisposable
     {
         int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
@@ -116,13 +103,6 @@ namespace galnovex
         vkevf = 100,
     }
 
-    interface mdwyw : System.IDisposable
-    {
-        void erwrq(teddo p0);
-
-        teddo skiba(twqcv<byte> p0);
-    }
-
     interface mfdjm
     {
         byte[] nwung();
@@ -205,19 +185,6 @@ namespace galnovex
     interface ncszt : hqhmq, System.IDisposable
     {
         twqcv<Rebex.Security.Certificates.DistinguishedName> lxhvh(cqquw p0);
-    }
-
-    /// <summary>
-    /// 3 and 5 are skipped. A cast integer in those gaps is not a defined member.
-    /// </summary>
-    enum ndtpd : int
-    {
-        qsoop = 0,
-        cvfny = 1,
-        chwzv = 2,
-        qhmwb = 4,
-        dzrib = 6,
-        prslu = 7,
     }
 
     struct ngrfj
@@ -444,17 +411,6 @@ namespace galnovex
         bgznu = 2,
     }
 
-    interface ouswc
-    {
-        Rebex.Security.Authentication.ChannelBinding cvptj(seoot p0);
-
-        bool crhvw(seoot p0);
-
-        Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-
-        bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType);
-    }
-
     enum owgqv : int
     {
         lqipp = 0,
@@ -600,17 +556,6 @@ namespace galnovex
         System.Threading.Tasks.Task jhjfy(rhmoy<vnjnr> p0);
     }
 
-    interface qjoce : System.IDisposable
-    {
-        hfpud anjrl {get;}
-
-        ddacc azznp();
-
-        twqcv<byte> lyzqb {get;}
-
-        twqcv<byte> guimo {get;}
-    }
-
 
     /// <summary>
     /// Receives the remote endpoint and a cancellation token. Implementations are expected to
@@ -640,15 +585,6 @@ namespace galnovex
 
     delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
 
-    interface rhcdq
-    {
-        bool pnaqo {get;}
-
-        void wuipt(Rebex.Net.SslCertificateValidationEventArgs p0);
-
-        Rebex.Net.SslSettings drgsf {get;}
-    }
-
     delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
     /// <summary>
@@ -677,9 +613,9 @@ namespace galnovex
 
     interface rxrwc : System.IDisposable
     {
-        ymzwh gtbpd(xlwwu p0);
+        ymzwh gtbpd(Rebex.Net.NamedGroup p0);
 
-        bool jylxk(xlwwu p0, twqcv<byte> p1);
+        bool jylxk(Rebex.Net.NamedGroup p0, twqcv<byte> p1);
     }
 
     enum scpah : int
@@ -703,26 +639,9 @@ namespace galnovex
 
     interface sjnkk : System.IDisposable
     {
-        cgpyr ntcga(xlwwu p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
+        cgpyr ntcga(Rebex.Net.NamedGroup p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
 
-        bool ypcwn(xlwwu p0);
-    }
-
-    /// <summary>
-    /// This is a minimal stream surface for timeout, receive, send and close. The Receive and Send
-    /// counts use the usual offset and count convention.
-    /// </summary>
-    interface smfqn
-    {
-        int Timeout {get; set;}
-
-        bool xlxfq(int p0);
-
-        int Receive(byte[] buffer, int offset, int count);
-
-        int Send(byte[] buffer, int offset, int count);
-
-        void Close();
+        bool ypcwn(Rebex.Net.NamedGroup p0);
     }
 
     /// <summary>
@@ -773,57 +692,6 @@ namespace galnovex
     interface tdwls : vyven, qjoce, System.IDisposable
     {
         void zgore(ssftc p0);
-    }
-
-    interface teddo : System.IDisposable
-    {
-        int eyniv {get;}
-
-        int aqqzp {get; set;}
-
-        void mbtyp(int p0);
-
-        byte pdokr();
-
-        void rpxrz(byte[] p0, int p1, int p2);
-
-        byte[] lwyaf(int p0);
-
-        twqcv<byte> ftmwo(int p0);
-
-        byte[] floef();
-
-        bool avpgq();
-
-        long kcrfb();
-
-        ulong nbqnb();
-
-        int kraab();
-
-        uint upnce();
-
-        short ntxgb();
-
-        ushort iefhy();
-
-        byte[] kwvsu();
-
-        string lhekn();
-
-        string mgylp();
-
-        string[] fjsnf();
-
-        byte[] kipwq();
-
-        string puwej();
-
-        twqcv<byte> wncdr();
-
-        twqcv<byte> svdjs();
-
-        twqcv<byte> ftcwd(twqcv<byte> p0);
     }
 
 
@@ -916,9 +784,9 @@ namespace galnovex
 
         vnjnr tvigl(vnjnr p0, prtjh p1);
 
-        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
 
-        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<xlwwu> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
+        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
 
         vnjnr ihqxq(vnjnr p0, vnjnr p1);
 
@@ -938,40 +806,6 @@ namespace galnovex
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
 
         hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
-    }
-
-    /// <summary>
-    /// Each member is a single bit. Bits 32768 and 16777216 have no name, so a value containing
-    /// them prints as a number from ToString.
-    /// </summary>
-    [System.Flags]
-    enum ukjvy : int
-    {
-        qvaxi = 1,
-        bhazx = 2,
-        wwosj = 4,
-        zenni = 8,
-        zbiqc = 16,
-        sxajr = 32,
-        fvxvd = 64,
-        sefya = 128,
-        rgqhe = 256,
-        dqcpe = 512,
-        scgfn = 1024,
-        wjeuo = 2048,
-        baqta = 4096,
-        vdpab = 8192,
-        emyou = 16384,
-        jiiid = 65536,
-        xcubc = 131072,
-        qgyjd = 262144,
-        zrpgg = 524288,
-        qluos = 1048576,
-        hfaod = 2097152,
-        lzxql = 4194304,
-        erzwl = 8388608,
-        ukzsh = 33554432,
-        qaqvq = 67108864,
     }
 
     /// <summary>
@@ -1177,13 +1011,6 @@ namespace galnovex
         bool qwkih();
 
         Rebex.Net.ISocket Socket {get;}
-    }
-
-    enum xzdhc : int
-    {
-        flhef = 0,
-        omefq = 1,
-        jevba = 2,
     }
 
     interface ydjqt : dycni, pksan, System.IDisposable, kxhcr

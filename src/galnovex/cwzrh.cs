@@ -285,7 +285,7 @@ internal static class cwzrh {
 	#endregion
 	public static uphue wjtdd(this bqfoe extension, uphue builder) {
 		builder.jspzq(ryxku.jcvkm(gnrok.besde));
-		builder.dacqb<mvlkq>("ke_modes", extension.ozvso);
+		builder.dacqb<Rebex.Net.PskKeyExchangeMode>("ke_modes", extension.ozvso);
 		return builder.tkinx();
 	}
 	#region comment
@@ -309,7 +309,7 @@ internal static class cwzrh {
 	#endregion
 	public static uphue mwivs(this tionk extension, uphue builder) {
 		builder.jspzq(ryxku.jcvkm(gnrok.qxqkn));
-		builder.oqgyi<xlwwu>("named_groups", extension.uduub, group => ryxku.waknj(group));
+		builder.oqgyi<Rebex.Net.NamedGroup>("named_groups", extension.uduub, group => ryxku.waknj(group));
 		return builder.tkinx();
 	}
 	#region comment

@@ -129,7 +129,7 @@ namespace Rebex.Net
 
 		internal override galnovex.pljrc xcrmi()
 		{
-			return galnovex.TlsAssemblyInfo.Get();
+			return galnovex.zgrvc.qojom();
 		}
 
 		private void CheckLicense()
@@ -443,7 +443,7 @@ namespace Rebex.Net
 
 		private class SslClientSocketSettings : SslSettings
 		{
-			internal override galnovex.seoot vubcb()
+			internal override ChannelBindingSpecification GetChannelBindingSpecification()
 			{
 				return null;
 			}

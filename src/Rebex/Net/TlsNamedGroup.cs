@@ -12,7 +12,7 @@ namespace Rebex.Net
 	{
 		/// <summary>
 		/// These shared instances use the default key-share setting of true and are the ones whose
-		/// availability GetSupportedGroups and EnsureSupportedGroups track.
+		/// availability yqksi and bwewo track.
 		/// </summary>
 		private static readonly TlsNamedGroup _secp256r1 = new TlsNamedGroup("secp256r1", NamedGroup.secp256r1);
 		private static readonly TlsNamedGroup _secp384r1 = new TlsNamedGroup("secp384r1", NamedGroup.secp384r1);
@@ -34,7 +34,7 @@ namespace Rebex.Net
 		/// this return true. Each call may trigger the first, cached availability check of these
 		/// groups.
 		/// </summary>
-		internal static bool AnyAvailable()
+		internal static bool koimn()
 		{
 			return _x25519.IsAvailable || _secp256r1.IsAvailable || _secp384r1.IsAvailable || _secp521r1.IsAvailable;
 		}
@@ -161,7 +161,7 @@ namespace Rebex.Net
 		/// Carries only the id and the key-share flag; the name and cached availability are not
 		/// passed on.
 		/// </summary>
-		internal SignedTlsNamedGroup ToSigned()
+		internal SignedTlsNamedGroup ujebj()
 		{
 			return new SignedTlsNamedGroup(Value, GenerateKeyShareInClientHello);
 		}
@@ -204,9 +204,9 @@ namespace Rebex.Net
 		/// iterator, the refresh and the availability checks run only when enumeration starts, and
 		/// again on each enumeration.
 		/// </summary>
-		internal static IEnumerable<TlsNamedGroup> GetSupportedGroups()
+		internal static IEnumerable<TlsNamedGroup> yqksi()
 		{
-			EnsureSupportedGroups();
+			bwewo();
 
 			if (_x25519.IsAvailable)
 				yield return _x25519;
@@ -234,7 +234,7 @@ namespace Rebex.Net
 		/// available stays available for the life of the process, while a failed check can later
 		/// succeed.
 		/// </summary>
-		internal static void EnsureSupportedGroups()
+		internal static void bwewo()
 		{
 			if (!_x25519.IsAvailable)
 				_x25519.RefreshStatus();
@@ -265,7 +265,7 @@ namespace Rebex.Net
 		/// <summary>
 		/// Any exception from a support probe is swallowed and counted as unavailable, so a missing
 		/// provider or a failing probe never escapes to the caller of IsAvailable. x448, ffdhe6144
-		/// and ffdhe8192 always return false here, which keeps them out of GetSupportedGroups.
+		/// and ffdhe8192 always return false here, which keeps them out of yqksi.
 		/// </summary>
 		private bool CheckAvailability()
 		{

@@ -87,7 +87,7 @@ namespace Rebex.Net
             int generation = -1;
             // The startup default lists are empty and flagged as default; the real contents are
             // filled in lazily by the refresh path.
-            TlsParameters.defaultNamedGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, true, generation);
+            TlsParameters.defaultNamedGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, true, generation);
             TlsParameters.defaultSignatureSchemes = new TlsParameters.tstzy(galnovex.twqcv<TlsSignatureScheme>.nmkwy, true, generation);
         }
 
@@ -465,7 +465,7 @@ namespace Rebex.Net
             {
                 throw new ArgumentNullException("pskKeyExchangeModes");
             }
-            galnovex.mvlkq[] array = new galnovex.mvlkq[pskKeyExchangeModes.Length];
+            PskKeyExchangeMode[] array = new PskKeyExchangeMode[pskKeyExchangeModes.Length];
             for (int i = 0; i < pskKeyExchangeModes.Length; i++)
             {
                 TlsPskKeyExchangeMode tlsPskKeyExchangeMode = pskKeyExchangeModes[i];
@@ -473,12 +473,12 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'pskKeyExchangeModes' array contains a null item at index {0}.", i), "pskKeyExchangeModes");
                 }
-                galnovex.mvlkq mvlkq = tlsPskKeyExchangeMode.mzlkz();
-                if (galnovex.eyczm.ruzyn<galnovex.mvlkq>(array, 0, i).tsqwi(mvlkq))
+                PskKeyExchangeMode mode = tlsPskKeyExchangeMode.mzlkz();
+                if (galnovex.eyczm.ruzyn<PskKeyExchangeMode>(array, 0, i).tsqwi(mode))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate PSK key exchange mode '{0}'.", tlsPskKeyExchangeMode), "pskKeyExchangeModes");
                 }
-                array[i] = mvlkq;
+                array[i] = mode;
             }
             this.EnsureWritable();
             this.pskModes = new TlsParameters.lrwgo(array, pskKeyExchangeModes);
@@ -500,7 +500,7 @@ namespace Rebex.Net
             {
                 throw new ArgumentNullException("namedGroups");
             }
-            galnovex.ejmql[] array = new galnovex.ejmql[namedGroups.Length];
+            SignedTlsNamedGroup[] array = new SignedTlsNamedGroup[namedGroups.Length];
             for (int i = 0; i < namedGroups.Length; i++)
             {
                 TlsNamedGroup tlsNamedGroup = namedGroups[i];
@@ -508,14 +508,14 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'namedGroups' array contains a null item at index {0}.", i), "namedGroups");
                 }
-                galnovex.ejmql ejmql = tlsNamedGroup.ujebj();
-                // array.Contains sees unfilled slots too; they hold the default value of ejmql, so
-                // duplicates are judged against those as well as the filled entries.
-                if (array.Contains(ejmql))
+                SignedTlsNamedGroup id = tlsNamedGroup.ujebj();
+                // array.Contains also sees the unfilled slots, but they hold null, which no group
+                // equals.
+                if (array.Contains(id))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate named group '{0}'.", tlsNamedGroup.Name), "namedGroups");
                 }
-                array[i] = ejmql;
+                array[i] = id;
             }
             this.EnsureWritable();
             lock (this.syncRoot)
@@ -575,13 +575,13 @@ namespace Rebex.Net
         /// When the override flag is set, only the single mode with code 1 is offered and the
         /// configured modes are ignored.
         /// </summary>
-        internal galnovex.ajaat<galnovex.mvlkq> bqtou()
+        internal galnovex.ajaat<PskKeyExchangeMode> bqtou()
         {
             if (!this.xxzbh)
             {
                 return this.pskModes.uxppk;
             }
-            return (galnovex.mvlkq)1;
+            return PskKeyExchangeMode.psk_dhe_ke;
         }
 
         internal TlsParameters.tstzy tsfhg()
@@ -1167,7 +1167,7 @@ namespace Rebex.Net
         }
 
         /// <summary>
-        /// Extended master secret stays on unless DisableExtendedMasterSecret is set and
+        /// Extended master secret is used when DisableExtendedMasterSecret is not set and
         /// AsymmetricKeyAlgorithm.rbppt() holds.
         /// </summary>
         internal bool fkxph()
@@ -1200,7 +1200,7 @@ namespace Rebex.Net
             TlsParameters.raviv raviv;
             if (!TlsNamedGroup.koimn())
             {
-                raviv = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, true, p1);
+                raviv = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, true, p1);
             }
             else
             {
@@ -1233,11 +1233,10 @@ namespace Rebex.Net
                         array[num++] = new TlsNamedGroup(TlsNamedGroup.Secp521r1.Name, false);
                     }
                 }
-                // Only the first num slots are filled, so the id list is built from that prefix.
-                // The group array itself still holds null tails, which raviv's IsAvailable filter
-                // would meet.
-                galnovex.ejmql[] array2 = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num).Select(group => group.ujebj()).ToArray<galnovex.ejmql>();
-                raviv = new TlsParameters.raviv(array, array2, true, p1);
+                // Only the first num slots are filled, so both lists are built from that prefix.
+                galnovex.twqcv<TlsNamedGroup> groups = galnovex.eyczm.ruzyn<TlsNamedGroup>(array, 0, num);
+                SignedTlsNamedGroup[] array2 = groups.Select(group => group.ujebj()).ToArray<SignedTlsNamedGroup>();
+                raviv = new TlsParameters.raviv(groups, array2, true, p1);
             }
             // Publishes the new default only if the shared value is still p0, so two threads
             // refreshing at once keep one winner; the caller uses its own result either way.
@@ -1247,9 +1246,9 @@ namespace Rebex.Net
 
         private static void InitDefaultPskModes()
         {
-            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new galnovex.mvlkq[]
+            TlsParameters.defaultPskModes = new TlsParameters.lrwgo(new PskKeyExchangeMode[]
             {
-                galnovex.mvlkq.advvd
+                PskKeyExchangeMode.psk_dhe_ke
             }, new TlsPskKeyExchangeMode[]
             {
                 TlsPskKeyExchangeMode.Psk_dhe_ke
@@ -1331,11 +1330,10 @@ namespace Rebex.Net
             {
                 tstzy2 = tstzy.bdkwi(p0);
             }
-            // The value offered to the shared default here is this.signatureSchemes, which is
-            // still the old list at this point, not tstzy2.
+            // A rebuilt default list is offered back to the shared static, as for named groups.
             if (tstzy2.evipa)
             {
-                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, this.signatureSchemes, tstzy);
+                Interlocked.CompareExchange<TlsParameters.tstzy>(ref TlsParameters.defaultSignatureSchemes, tstzy2, tstzy);
             }
             this.signatureSchemes = tstzy2;
             return tstzy2;
@@ -1402,10 +1400,10 @@ namespace Rebex.Net
 
         internal struct lrwgo
         {
-            public galnovex.twqcv<galnovex.mvlkq> uxppk;
+            public galnovex.twqcv<PskKeyExchangeMode> uxppk;
             public galnovex.twqcv<TlsPskKeyExchangeMode> sxtab;
 
-            public lrwgo(galnovex.twqcv<galnovex.mvlkq> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
+            public lrwgo(galnovex.twqcv<PskKeyExchangeMode> p0, galnovex.twqcv<TlsPskKeyExchangeMode> p1)
             {
                 this.uxppk = p0;
                 this.sxtab = p1;
@@ -1475,19 +1473,19 @@ namespace Rebex.Net
         internal class raviv
         {
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.ejmql> groupIds;
+            private galnovex.twqcv<SignedTlsNamedGroup> groupIds;
 
             [galnovex.twiit]
             private galnovex.twqcv<TlsNamedGroup> groups;
 
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.ejmql> availableGroupIds;
+            private galnovex.twqcv<SignedTlsNamedGroup> availableGroupIds;
 
             [galnovex.twiit]
             private galnovex.twqcv<TlsNamedGroup> availableGroups;
 
             [galnovex.twiit]
-            private galnovex.twqcv<galnovex.xlwwu> groupKeys;
+            private galnovex.twqcv<NamedGroup> groupKeys;
 
             private bool isDefault;
 
@@ -1497,14 +1495,14 @@ namespace Rebex.Net
             /// Available groups and their keys are fixed when this object is built; the refresh
             /// path makes a new object so later availability changes are picked up.
             /// </summary>
-            public raviv(galnovex.twqcv<TlsNamedGroup> p0, galnovex.twqcv<galnovex.ejmql> p1, bool p2, int p3)
+            public raviv(galnovex.twqcv<TlsNamedGroup> p0, galnovex.twqcv<SignedTlsNamedGroup> p1, bool p2, int p3)
             {
                 this.groupIds = p1;
                 this.groups = p0;
                 this.availableGroups = p0.Where((TlsNamedGroup p) => p.IsAvailable).ToArray<TlsNamedGroup>();
-                this.availableGroupIds = this.availableGroups.Select((TlsNamedGroup p) => p.ujebj()).ToArray<galnovex.ejmql>();
+                this.availableGroupIds = this.availableGroups.Select((TlsNamedGroup p) => p.ujebj()).ToArray<SignedTlsNamedGroup>();
                 this.groupKeys = (from p in this.availableGroupIds
-                select p.kbcip).ToArray<galnovex.xlwwu>();
+                select p.Value).ToArray<NamedGroup>();
                 this.xahbu = p2;
                 this.kwlmh = p3;
             }
@@ -1521,7 +1519,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.ejmql> whnys
+            public galnovex.twqcv<SignedTlsNamedGroup> whnys
             {
                 get
                 {
@@ -1529,7 +1527,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.ejmql> cjhuw
+            public galnovex.twqcv<SignedTlsNamedGroup> cjhuw
             {
                 get
                 {
@@ -1557,7 +1555,7 @@ namespace Rebex.Net
                 }
             }
 
-            public galnovex.twqcv<galnovex.xlwwu> arpyx
+            public galnovex.twqcv<NamedGroup> arpyx
             {
                 get
                 {

@@ -53,7 +53,7 @@ namespace Rebex.Net
 		#endregion
 
 		// default parameters for the entire class
-		static TlsParameters.raviv defaultGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<galnovex.ejmql>.nmkwy, false, -1);
+		static TlsParameters.raviv defaultGroups = new TlsParameters.raviv(galnovex.twqcv<TlsNamedGroup>.nmkwy, galnovex.twqcv<SignedTlsNamedGroup>.nmkwy, false, -1);
 
 		TlsParameters parameters;
 		readonly SslSettings settings;
@@ -272,7 +272,7 @@ namespace Rebex.Net
 
 		private class ServerSslSettings : SslSettings
 		{
-			internal override galnovex.seoot vubcb()
+			internal override galnovex.ChannelBindingSpecification GetChannelBindingSpecification()
 			{
 				return null;
 			}
