@@ -1,11 +1,5 @@
 namespace galnovex
 {
-    interface locra : qjoce, System.IDisposable
-    {
-        int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-
-        void mcufy(bnmqy p0);
-    }
 
     /// <summary>
     /// Offers both a synchronous and a task-returning way to pass in a T0. It also offers a
@@ -399,10 +393,6 @@ namespace galnovex
         void oqtno(byte[] p0, int p1, int p2);
     }
 
-    interface oqpby : System.IDisposable
-    {
-        int xqbca(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     enum oumhv : int
     {
@@ -689,10 +679,6 @@ namespace galnovex
         npzym = 2,
     }
 
-    interface tdwls : vyven, qjoce, System.IDisposable
-    {
-        void zgore(ssftc p0);
-    }
 
 
     interface tiyya
@@ -723,10 +709,6 @@ namespace galnovex
         uint vqfba(uint p0);
     }
 
-    interface tkgch : System.IDisposable
-    {
-        int isfjj(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     interface tkzyw
     {
@@ -904,12 +886,6 @@ namespace galnovex
         Rebex.Security.Cryptography.KeyMaterialDeriver yvzxq(byte[] p0);
     }
 
-    interface vyven : qjoce, System.IDisposable
-    {
-        void zkcco(vefmy p0);
-
-        int drcpo(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     enum vzfol : int
     {
