@@ -233,7 +233,7 @@ namespace galnovex
 	internal struct PreBaseSecret : IEquatable<PreBaseSecret>
 	{
 		[twiit]
-		private TlsSecret secret;
+		private qebve secret;
 
 		[twiit]
 		private koluc hashSize;
@@ -241,15 +241,15 @@ namespace galnovex
 		[twiit]
 		private bool isValid;
 
-		public PreBaseSecret(TlsSecret preSecret, koluc hashSizeInBytes)
+		public PreBaseSecret(qebve preSecret, koluc hashSizeInBytes)
 		{
-			// Both arguments are checked before the length comparison, so an invalid TlsSecret
+			// Both arguments are checked before the length comparison, so an invalid qebve
 			// fails with its own assertion and not the length error.
-			preSecret.AssertIsValid();
+			preSecret.idwzu();
 			hashSizeInBytes.tqnkc();
 			secret = preSecret;
 			hashSize = hashSizeInBytes;
-			if (preSecret.Secret.qbpqu != (int)hashSizeInBytes)
+			if (preSecret.vjogk.qbpqu != (int)hashSizeInBytes)
 			{
 				throw new ArgumentException("secret");
 			}
@@ -276,7 +276,7 @@ namespace galnovex
 		{
 			get
 			{
-				return secret.Secret;
+				return secret.vjogk;
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace galnovex
 			return vsbil.qxubk("PreBaseSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
 		}
 
-		public static implicit operator TlsSecret(PreBaseSecret preBaseSecret)
+		public static implicit operator qebve(PreBaseSecret preBaseSecret)
 		{
 			preBaseSecret.AssertIsValid();
 			return preBaseSecret.secret;
@@ -332,302 +332,8 @@ namespace galnovex
 		/// </summary>
 		public static PreBaseSecret FromHashAlgorithm(HashingAlgorithmId hashAlgorithm)
 		{
-			return new PreBaseSecret(new TlsSecret(hzbcf.ttkjq(hashAlgorithm)), hzbcf.ifgmo(hashAlgorithm));
+			return new PreBaseSecret(new qebve(hzbcf.ttkjq(hashAlgorithm)), hzbcf.ifgmo(hashAlgorithm));
 		}
 	}
 
-	/// <summary>
-	/// A resumption secret bound to a hash size, with the same length rule and validity flag as
-	/// PreBaseSecret.
-	/// </summary>
-	internal struct ResumptionSecret : IEquatable<ResumptionSecret>
-	{
-		[twiit]
-		private TlsSecret secret;
-
-		[twiit]
-		private koluc hashSize;
-
-		[twiit]
-		private bool isValid;
-
-		public ResumptionSecret(TlsSecret resumptionSecret, koluc hashSizeInBytes)
-		{
-			resumptionSecret.AssertIsValid();
-			hashSizeInBytes.tqnkc();
-			secret = resumptionSecret;
-			hashSize = hashSizeInBytes;
-			if (resumptionSecret.Secret.qbpqu != (int)hashSizeInBytes)
-			{
-				throw new ArgumentException("secret");
-			}
-			isValid = true;
-		}
-
-		public bool IsValid
-		{
-			get
-			{
-				return isValid;
-			}
-		}
-
-		public void AssertIsValid()
-		{
-			if (!IsValid)
-			{
-				mvphh.xvcdw<ResumptionSecret>();
-			}
-		}
-
-		public twqcv<byte> Secret
-		{
-			get
-			{
-				return secret.Secret;
-			}
-		}
-
-		public koluc HashSizeInBytes
-		{
-			get
-			{
-				return hashSize;
-			}
-		}
-
-		public bool Equals(ResumptionSecret other)
-		{
-			return secret.Equals(other.secret) && hashSize.Equals(other.hashSize);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj == null)
-			{
-				return false;
-			}
-			return obj is ResumptionSecret && Equals((ResumptionSecret)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return secret.GetHashCode() * 397 ^ hashSize.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return vsbil.qxubk("ResumptionSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
-		}
-
-		public static implicit operator TlsSecret(ResumptionSecret resumptionSecret)
-		{
-			resumptionSecret.AssertIsValid();
-			return resumptionSecret.secret;
-		}
-
-		public static implicit operator twqcv<byte>(ResumptionSecret resumptionSecret)
-		{
-			resumptionSecret.AssertIsValid();
-			return resumptionSecret.Secret;
-		}
-	}
-
-	/// <summary>
-	/// Base wrapper for raw key material. The constructor rejects a collection flagged uvgli, and a
-	/// default instance stays invalid.
-	/// </summary>
-	internal struct TlsSecret : IEquatable<TlsSecret>
-	{
-		[twiit]
-		private twqcv<byte> secretValue;
-
-		[twiit]
-		private bool isValid;
-
-		public TlsSecret(twqcv<byte> secret)
-		{
-			this = default(TlsSecret);
-			if (secret.uvgli)
-			{
-				throw new ArgumentNullException("secret");
-			}
-			secretValue = secret;
-			isValid = true;
-		}
-
-		public bool IsValid
-		{
-			get
-			{
-				return isValid;
-			}
-		}
-
-		public twqcv<byte> Secret
-		{
-			get
-			{
-				return secretValue;
-			}
-		}
-
-		public void AssertIsValid()
-		{
-			if (!IsValid)
-			{
-				mvphh.xvcdw<TlsSecret>();
-			}
-		}
-
-		public bool Equals(TlsSecret other)
-		{
-			return Secret.Equals(other.Secret);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj == null)
-			{
-				return false;
-			}
-			return obj is TlsSecret && Equals((TlsSecret)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return Secret.GetHashCode();
-		}
-
-		public static implicit operator twqcv<byte>(TlsSecret secret)
-		{
-			secret.AssertIsValid();
-			return secret.Secret;
-		}
-
-		/// <summary>
-		/// Lets a secret be passed where the PRK type epfek is expected, with the validity
-		/// assertion applied first.
-		/// </summary>
-		public static implicit operator epfek(TlsSecret secret)
-		{
-			secret.AssertIsValid();
-			return new epfek(secret.Secret);
-		}
-
-		/// <summary>
-		/// The reverse conversions go through the constructor, so empty key material throws here.
-		/// </summary>
-		public static implicit operator TlsSecret(epfek pseudoRandomKey)
-		{
-			return new TlsSecret(pseudoRandomKey.rkfyo);
-		}
-
-		public static implicit operator TlsSecret(entfv outputKeyingMaterial)
-		{
-			return new TlsSecret(outputKeyingMaterial.hknxu);
-		}
-
-		public override string ToString()
-		{
-			return vsbil.yaxws("Value: {0}", secretValue);
-		}
-	}
-
-	/// <summary>
-	/// A server traffic secret whose length must equal hashSizeInBytes, checked the same way as the
-	/// other secret wrappers.
-	/// </summary>
-	internal struct ServerSecret : IEquatable<ServerSecret>
-	{
-		[twiit]
-		private TlsSecret secret;
-
-		[twiit]
-		private koluc hashSize;
-
-		[twiit]
-		private bool isValid;
-
-		public ServerSecret(TlsSecret serverSecret, koluc hashSizeInBytes)
-		{
-			serverSecret.AssertIsValid();
-			hashSizeInBytes.tqnkc();
-			secret = serverSecret;
-			hashSize = hashSizeInBytes;
-			if (serverSecret.Secret.qbpqu != (int)hashSizeInBytes)
-			{
-				throw new ArgumentException("secret");
-			}
-			isValid = true;
-		}
-
-		public bool IsValid
-		{
-			get
-			{
-				return isValid;
-			}
-		}
-
-		public void AssertIsValid()
-		{
-			if (!IsValid)
-			{
-				mvphh.xvcdw<ServerSecret>();
-			}
-		}
-
-		public twqcv<byte> Secret
-		{
-			get
-			{
-				return secret.Secret;
-			}
-		}
-
-		public koluc HashSizeInBytes
-		{
-			get
-			{
-				return hashSize;
-			}
-		}
-
-		public bool Equals(ServerSecret other)
-		{
-			return secret.Equals(other.secret) && hashSize.Equals(other.hashSize);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj == null)
-			{
-				return false;
-			}
-			return obj is ServerSecret && Equals((ServerSecret)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return secret.GetHashCode() * 397 ^ hashSize.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return vsbil.qxubk("ServerSecret: HashHashSizeInBytes: {0}, Secret: {1}", hashSize, secret);
-		}
-
-		public static implicit operator TlsSecret(ServerSecret serverSecret)
-		{
-			serverSecret.AssertIsValid();
-			return serverSecret.secret;
-		}
-
-		public static implicit operator twqcv<byte>(ServerSecret serverSecret)
-		{
-			serverSecret.AssertIsValid();
-			return serverSecret.Secret;
-		}
-	}
 }
