@@ -2,6 +2,7 @@ using System;
 using System.Formats.Asn1;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using Rebex.Net;
 using Rebex.Security.Certificates;
 using Xunit;
 
@@ -89,6 +90,26 @@ namespace Security.Tests
 
 				Assert.False(result.Valid);
 				Assert.True((result.Status & ValidationStatus.SignatureNotValid) != 0);
+			}
+		}
+
+		[Fact]
+		public void DefaultVerifierTurnsValidationProblemsIntoVerdicts()
+		{
+			using (ECDsa caKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			using (ECDsa leafKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			using (X509Certificate2 ca = MakeCa(caKey))
+			using (X509Certificate2 leaf = MakeLeaf(ca, leafKey))
+			{
+				byte[] tampered = leaf.RawData;
+				tampered[tampered.Length - 1] ^= 1;
+				CertificateChain untrusted = new CertificateChain(new Certificate(leaf.RawData), new Certificate(ca.RawData));
+				CertificateChain forged = new CertificateChain(new Certificate(tampered), new Certificate(ca.RawData));
+
+				Assert.Equal(TlsCertificateAcceptance.UnknownAuthority, CertificateVerifier.Default.Verify(null, "server.test", untrusted));
+				Assert.Equal(TlsCertificateAcceptance.Bad, CertificateVerifier.Default.Verify(null, "server.test", forged));
+				Assert.Equal(TlsCertificateAcceptance.Bad, CertificateVerifier.Default.Verify(null, "server.test", new CertificateChain()));
+				Assert.Equal(TlsCertificateAcceptance.Accepted, CertificateVerifier.AcceptAll.Verify(null, "server.test", forged));
 			}
 		}
 

@@ -44,29 +44,6 @@ namespace Rebex.Net
 			return sb.ToString();
 		}
 
-		/// <summary>
-		/// Whether a certificate name (possibly a leftmost "*." wildcard covering one label) matches the host name.
-		/// </summary>
-		internal static bool NameMatches(string certificateName, string hostName)
-		{
-			if (string.IsNullOrEmpty(certificateName) || string.IsNullOrEmpty(hostName))
-			{
-				return false;
-			}
-			string name = certificateName.TrimEnd('.');
-			string host = hostName.TrimEnd('.');
-			if (name.StartsWith("*.", StringComparison.Ordinal))
-			{
-				int dot = host.IndexOf('.');
-				if (dot <= 0)
-				{
-					return false;
-				}
-				return string.Equals(name.Substring(2), host.Substring(dot + 1), StringComparison.OrdinalIgnoreCase);
-			}
-			return string.Equals(name, host, StringComparison.OrdinalIgnoreCase);
-		}
-
 		private sealed class AcceptAllVerifier : CertificateVerifier
 		{
 			public override TlsCertificateAcceptance Verify(ISocket socket, string commonName, CertificateChain chain)
@@ -76,9 +53,9 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
-		/// Refuses an empty chain and a leaf that does not name the expected server. Trust in the issuing
-		/// authority needs chain validation through CertificateChain, which the build does not hold yet;
-		/// until it does, a chain that passes the other checks is refused as UnknownAuthority.
+		/// Refuses an empty chain; otherwise validates the chain (CertificateChain.Validate) against the
+		/// roots trusted by the default engine and the expected server name, and turns the first problem
+		/// found into the verdict.
 		/// </summary>
 		private sealed class DefaultVerifier : CertificateVerifier
 		{
@@ -88,20 +65,29 @@ namespace Rebex.Net
 				{
 					return TlsCertificateAcceptance.Bad;
 				}
-				if (commonName != null)
+				ValidationResult result = chain.Validate(commonName, ValidationOptions.SkipRevocationCheck, CertificateChain.GetDefaultEngine());
+				if (result.Valid)
 				{
-					bool matched = false;
-					string[] names = chain.LeafCertificate.GetCommonNames();
-					for (int i = 0; names != null && i < names.Length && !matched; i++)
-					{
-						matched = NameMatches(names[i], commonName);
-					}
-					if (!matched)
-					{
-						return TlsCertificateAcceptance.CommonNameMismatch;
-					}
+					return TlsCertificateAcceptance.Accepted;
 				}
-				return TlsCertificateAcceptance.UnknownAuthority;
+				ValidationStatus status = result.Status;
+				if ((status & ValidationStatus.UnsupportedSignatureAlgorithm) != 0)
+				{
+					return TlsCertificateAcceptance.UnsupportedSignatureAlgorithm;
+				}
+				if ((status & (ValidationStatus.SignatureNotValid | ValidationStatus.InvalidBasicConstraints)) != 0)
+				{
+					return TlsCertificateAcceptance.Bad;
+				}
+				if ((status & ValidationStatus.TimeNotValid) != 0)
+				{
+					return TlsCertificateAcceptance.Expired;
+				}
+				if ((status & (ValidationStatus.RootNotTrusted | ValidationStatus.IncompleteChain)) != 0)
+				{
+					return TlsCertificateAcceptance.UnknownAuthority;
+				}
+				return TlsCertificateAcceptance.CommonNameMismatch;
 			}
 		}
 	}
