@@ -3,6 +3,7 @@ using System.Formats.Asn1;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Rebex.Security.Certificates;
+using Rebex.Security.Cryptography.Pkcs;
 using Xunit;
 
 namespace Security.Tests
@@ -89,6 +90,32 @@ namespace Security.Tests
 
 				Assert.False(result.Valid);
 				Assert.True((result.Status & ValidationStatus.SignatureNotValid) != 0);
+			}
+		}
+
+		[Fact]
+		public void RevocationListEntryIsDecoded()
+		{
+			using (ECDsa caKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			using (X509Certificate2 ca = MakeCa(caKey))
+			{
+				DateTimeOffset revoked = new DateTimeOffset(2026, 1, 2, 3, 4, 5, TimeSpan.Zero);
+				CertificateRevocationListBuilder builder = new CertificateRevocationListBuilder();
+				builder.AddEntry(new byte[] { 1, 2, 3, 4 }, revoked, X509RevocationReason.KeyCompromise);
+				byte[] encoded = builder.Build(ca, 1, DateTimeOffset.UtcNow.AddDays(7), HashAlgorithmName.SHA256);
+
+				CertificateRevocationList crl = new CertificateRevocationList();
+				galnovex.kpdfr.euagg(crl, encoded);
+				crl.gpggb();
+
+				byte[] tbs = new AsnReader(encoded, AsnEncodingRules.DER).ReadSequence().ReadEncodedValue().ToArray();
+				galnovex.CertificateRevocationListInfo info = new galnovex.CertificateRevocationListInfo();
+				galnovex.kpdfr.euagg(info, tbs);
+
+				Assert.Equal(new DistinguishedName(ca.SubjectName.RawData), info.Issuer);
+				Assert.Single(info.RevokedCertificates);
+				Assert.Equal(revoked.UtcDateTime, info.RevokedCertificates[0].RevocationDate);
+				Assert.Equal(RevocationReason.KeyCompromise, info.RevokedCertificates[0].GetRevocationReason());
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace Rebex.Security.Certificates
 	/// <summary>
 	/// Represents a certificate extension (RFC 5280): an OID, a critical flag and the encoded value.
 	/// </summary>
-	public class CertificateExtension : Asn1ElementBuilder, IAsn1Object, galnovex.IAsn1
+	public class CertificateExtension : Asn1ElementBuilder, IAsn1Object, galnovex.IAsn1, galnovex.owhmv
 	{
 		private const int OidTag = 6;
 		private const int BooleanTag = 1;
@@ -173,10 +173,41 @@ namespace Rebex.Security.Certificates
 			((IAsn1Object)this).Encode(target.Writer);
 		}
 
+		void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int index)
+		{
+			galnovex.kpdfr.jrjjg(galnovex.impwc.nrdnv, type, constructed);
+			oid = critical = value = current = null;
+		}
+
+		/// <summary>
+		/// Picks the field by the child's universal tag, as AddNewElement does.
+		/// </summary>
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
+		{
+			if (((Asn1ElementBuilder)this).AddNewElement(default(Asn1Flags), constructed, (int)type) == null)
+				return null;
+
+			return new FieldContent(current);
+		}
+
+		void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+		{
+		}
+
+		void galnovex.owhmv.bcyuv()
+		{
+			((galnovex.IAsn1)this).ComposeOut();
+		}
+
+		void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+		{
+			writer.WriteEncoded(Asn1Writer.Encode(this));
+		}
+
 		/// <summary>
 		/// Collects the content of one primitive field of an extension.
 		/// </summary>
-		private sealed class FieldContent : galnovex.IAsn1
+		private sealed class FieldContent : galnovex.IAsn1, galnovex.owhmv
 		{
 			private readonly MemoryStream target;
 
@@ -201,6 +232,29 @@ namespace Rebex.Security.Certificates
 
 			void galnovex.IAsn1.ComposeOut()
 			{
+			}
+
+			void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int index)
+			{
+			}
+
+			galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
+			{
+				return null;
+			}
+
+			void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+			{
+				target.Write(buffer, offset, count);
+			}
+
+			void galnovex.owhmv.bcyuv()
+			{
+			}
+
+			void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+			{
+				throw new NotSupportedException();
 			}
 		}
 

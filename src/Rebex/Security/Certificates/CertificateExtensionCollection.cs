@@ -14,7 +14,7 @@ namespace Rebex.Security.Certificates
 	/// <summary>
 	/// Provides a collection of certificate extensions.
 	/// </summary>
-	public class CertificateExtensionCollection : CryptographicCollection<CertificateExtension>, Asn1ElementBuilder
+	public class CertificateExtensionCollection : CryptographicCollection<CertificateExtension>, Asn1ElementBuilder, galnovex.owhmv
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CertificateExtensionCollection"/> class.
@@ -39,6 +39,13 @@ namespace Rebex.Security.Certificates
 
 		/// <inheritdoc />
 		Asn1ElementBuilder Asn1ElementBuilder.AddNewElement(Asn1Flags flags, bool constructed, int tag)
+		{
+			var element = new CertificateExtension();
+			InnerList.Add(element);
+			return element;
+		}
+
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
 		{
 			var element = new CertificateExtension();
 			InnerList.Add(element);

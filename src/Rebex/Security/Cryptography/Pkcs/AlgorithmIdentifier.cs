@@ -10,7 +10,7 @@ namespace Rebex.Security.Cryptography.Pkcs
 	/// parameters, as a SEQUENCE of the OID and the parameters. It decodes and encodes the same
 	/// way for each kind of ASN.1 object it serves as.
 	/// </summary>
-	public class AlgorithmIdentifier : IAsn1Object, galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem
+	public class AlgorithmIdentifier : IAsn1Object, galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem, galnovex.owhmv
 	{
 		private ObjectIdentifier oid;
 
@@ -218,11 +218,54 @@ namespace Rebex.Security.Cryptography.Pkcs
 			((IAsn1Object)this).Encode(writer.Output);
 		}
 
+		void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int index)
+		{
+			((IAsn1Object)this).Initialize(ToTag(type), constructed, index);
+		}
+
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
+		{
+			IAsn1Object child = ((IAsn1Object)this).GetChild(ToTag(type), constructed, index);
+			return child == null ? null : new AnyChild(child);
+		}
+
+		void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+		{
+		}
+
+		void galnovex.owhmv.bcyuv()
+		{
+			((IAsn1Object)this).Finish();
+		}
+
+		void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+		{
+			writer.WriteEncoded(Asn1Writer.Encode(this));
+		}
+
+		/// <summary>
+		/// An owhmv type below 0x8000 is a universal tag number; a higher one carries the tag
+		/// class in bits 15 and 16, as kpdfr gives it for tagged elements.
+		/// </summary>
+		private static Asn1Tag ToTag(galnovex.impwc type)
+		{
+			int value = (int)type;
+			if (value < 0x8000)
+				return (Asn1Tag)value;
+
+			switch ((value >> 9) & 0xC0)
+			{
+				case 0x40: return Asn1Tag.Application;
+				case 0xC0: return Asn1Tag.Private;
+				default: return Asn1Tag.ContextSpecific;
+			}
+		}
+
 		/// <summary>
 		/// Passes a nested element (the OID, the parameters or anything inside them) on to the
 		/// object that keeps it, for the other kinds of ASN.1 object.
 		/// </summary>
-		private sealed class AnyChild : galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem
+		private sealed class AnyChild : galnovex.IAsn1, Rebex.Security.Cryptography.Internal.ICryptoCollectionItem, galnovex.owhmv
 		{
 			private readonly IAsn1Object element;
 
@@ -276,6 +319,32 @@ namespace Rebex.Security.Cryptography.Pkcs
 			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.EndDecoding()
 			{
 				this.element.Finish();
+			}
+
+			void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int index)
+			{
+				this.element.Initialize(ToTag(type), constructed, index);
+			}
+
+			galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
+			{
+				IAsn1Object child = this.element.GetChild(ToTag(type), constructed, index);
+				return child == null ? null : new AnyChild(child);
+			}
+
+			void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+			{
+				this.element.AppendData(buffer, offset, count);
+			}
+
+			void galnovex.owhmv.bcyuv()
+			{
+				this.element.Finish();
+			}
+
+			void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+			{
+				writer.WriteEncoded(Asn1Writer.Encode(this.element));
 			}
 
 			void Rebex.Security.Cryptography.Internal.ICryptoCollectionItem.Encode(Rebex.Security.Cryptography.Internal.Asn1Writer writer)
