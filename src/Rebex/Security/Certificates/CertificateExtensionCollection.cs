@@ -2,8 +2,7 @@
  * Exposes a certificate's extensions as an ASN.1 sequence, optionally decoded from BER bytes
  * passed to the constructor. Decoding adds each extension through the builder method (or, as an
  * owhmv node, through tbfyx), which appends an empty CertificateExtension and returns it for
- * filling. An OID string indexer finds
- * extensions by a linear scan.
+ * filling. An OID string indexer finds extensions by a linear scan.
  */
 using System;
 using System.Linq;
