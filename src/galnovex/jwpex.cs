@@ -1,36 +1,36 @@
 using System;
 
-namespace Rebex.Net.Tls13
+namespace galnovex
 {
 	/// <summary>
 	/// Once any Set method is called, every getter reads from the override instead of the values
 	/// given to the constructor.
 	/// </summary>
-	class AdjustableTimeoutSettings : TimeoutSettings
+	internal class jwpex : hesqh
 	{
-		private TimeoutSettings _override;
+		private hesqh _override;
 
-		public AdjustableTimeoutSettings(TimeSpan readTimeout, TimeSpan writeTimeout, TimeSpan idleTimeout) : base(readTimeout, writeTimeout, idleTimeout)
+		public jwpex(TimeSpan readTimeout, TimeSpan writeTimeout, TimeSpan idleTimeout) : base(readTimeout, writeTimeout, idleTimeout)
 		{
 		}
 
-		public AdjustableTimeoutSettings(TimeSpan readTimeout, TimeSpan writeTimeout) : base(readTimeout, writeTimeout)
+		public jwpex(TimeSpan readTimeout, TimeSpan writeTimeout) : base(readTimeout, writeTimeout)
 		{
 		}
 
-		public AdjustableTimeoutSettings(int readTimeout, int writeTimeout, int idleTimeout) : base(readTimeout, writeTimeout, idleTimeout)
+		public jwpex(int readTimeout, int writeTimeout, int idleTimeout) : base(readTimeout, writeTimeout, idleTimeout)
 		{
 		}
 
-		public AdjustableTimeoutSettings(int readTimeout, int writeTimeout) : base(readTimeout, writeTimeout)
+		public jwpex(int readTimeout, int writeTimeout) : base(readTimeout, writeTimeout)
 		{
 		}
 
-		public AdjustableTimeoutSettings(TimeSpan timeout) : base(timeout)
+		public jwpex(TimeSpan timeout) : base(timeout)
 		{
 		}
 
-		public AdjustableTimeoutSettings(int timeout) : base(timeout)
+		public jwpex(int timeout) : base(timeout)
 		{
 		}
 
@@ -60,71 +60,71 @@ namespace Rebex.Net.Tls13
 			}
 		}
 
-		public override TimeSpan IdleTimeoutSpan
+		public override TimeSpan odkzn
 		{
 			get
 			{
 				if (_override != null)
 				{
-					return _override.IdleTimeoutSpan;
+					return _override.odkzn;
 				}
 
-				return base.IdleTimeoutSpan;
+				return base.odkzn;
 			}
 		}
 
-		public override int ReadTimeout
+		public override int lltoa
 		{
 			get
 			{
 				if (_override != null)
 				{
-					return _override.ReadTimeout;
+					return _override.lltoa;
 				}
 
-				return base.ReadTimeout;
+				return base.lltoa;
 			}
 		}
 
 		/// <summary>
-		/// Unlike ReadTimeout, this maps 0 and negatives to -1 (infinite).
+		/// Unlike lltoa, this maps 0 and negatives to -1 (infinite).
 		/// </summary>
-		public int EffectiveReadTimeout
+		public int xensu
 		{
 			get
 			{
 				if (_override != null)
 				{
-					return NormalizeInfinite(_override.ReadTimeout);
+					return NormalizeInfinite(_override.lltoa);
 				}
 
-				return NormalizeInfinite(base.ReadTimeout);
+				return NormalizeInfinite(base.lltoa);
 			}
 		}
 
-		public override int WriteTimeout
+		public override int wxhyq
 		{
 			get
 			{
 				if (_override != null)
 				{
-					return _override.WriteTimeout;
+					return _override.wxhyq;
 				}
 
-				return base.WriteTimeout;
+				return base.wxhyq;
 			}
 		}
 
-		public int EffectiveWriteTimeout
+		public int cdgcb
 		{
 			get
 			{
 				if (_override != null)
 				{
-					return NormalizeInfinite(_override.WriteTimeout);
+					return NormalizeInfinite(_override.wxhyq);
 				}
 
-				return NormalizeInfinite(base.WriteTimeout);
+				return NormalizeInfinite(base.wxhyq);
 			}
 		}
 
@@ -141,7 +141,7 @@ namespace Rebex.Net.Tls13
 			}
 		}
 
-		public void SetTimeout(int value)
+		public void azfin(int value)
 		{
 			int timeout = NormalizeTimeout(value);
 			// Repeated calls stack on the previous override, so setting read then write keeps
@@ -149,13 +149,13 @@ namespace Rebex.Net.Tls13
 			_override = _override == null ? WithTimeouts(timeout, timeout, null) : _override.WithTimeouts(timeout, timeout, null);
 		}
 
-		public void SetReadTimeout(int value)
+		public void avtee(int value)
 		{
 			int timeout = NormalizeTimeout(value);
 			_override = _override == null ? WithTimeouts(timeout, null, null) : _override.WithTimeouts(timeout, null, null);
 		}
 
-		public void SetWriteTimeout(int value)
+		public void dfsvx(int value)
 		{
 			int timeout = NormalizeTimeout(value);
 			_override = _override == null ? WithTimeouts(null, timeout, null) : _override.WithTimeouts(null, timeout, null);
@@ -169,7 +169,7 @@ namespace Rebex.Net.Tls13
 		{
 			if (value < -1)
 			{
-				throw ExceptionFactory.ArgumentOutOfRange("value", value, "Timeout is out of range of valid values.");
+				throw dbrab.jsxtt("value", value, "Timeout is out of range of valid values.");
 			}
 
 			if (value <= 0)
