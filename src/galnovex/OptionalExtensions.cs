@@ -22,7 +22,7 @@ namespace galnovex
 
             return value.mqypa(
                 value1 => (rhmoy<TR>) selector(value1),
-                () => Optional.None<TR>());
+                () => bwznh.txibv<TR>());
         }
 
         public static rhmoy<TA> Where<TA>(this rhmoy<TA> value, rbuys<TA, bool> predicate)
@@ -32,8 +32,8 @@ namespace galnovex
             // A value failing the predicate becomes None: with x > 5, a held 3 becomes None and a
             // held 7 is cast back to rhmoy.
             return value.mqypa(
-                value1 => predicate(value1) ? (rhmoy<TA>) value1 : Optional.None<TA>(),
-                () => Optional.None<TA>());
+                value1 => predicate(value1) ? (rhmoy<TA>) value1 : bwznh.txibv<TA>(),
+                () => bwznh.txibv<TA>());
         }
 
         public static rhmoy<TR> Flatten<TR>(this rhmoy<rhmoy<TR>> value)
@@ -54,7 +54,7 @@ namespace galnovex
 
             return value.mqypa(
                 optionalSelector,
-                () => Optional.None<TR>());
+                () => bwznh.txibv<TR>());
         }
 
         public static rhmoy<TR> SelectMany<TA1, TR>(this rhmoy<TA1> value, rbuys<TA1, rhmoy<TR>> optionalSelector)
@@ -73,7 +73,7 @@ namespace galnovex
             // produced by optionalSelector, and its result is wrapped with the rhmoy constructor.
             return value.mqypa(
                 value1 => optionalSelector(value1).Bind(value2 => new rhmoy<TR2>(resultSelector(value1, value2))),
-                () => Optional.None<TR2>());
+                () => bwznh.txibv<TR2>());
         }
 
         #endregion

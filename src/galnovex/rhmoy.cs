@@ -54,7 +54,7 @@ namespace galnovex
 		{
 			if (!hasValue)
 			{
-				throw new InvalidOperationException(Optional.EmptyMessage);
+				throw new InvalidOperationException(bwznh.EmptyMessage);
 			}
 			return value;
 		}
@@ -132,7 +132,7 @@ namespace galnovex
 
 		public override string ToString()
 		{
-			return hasValue ? string.Format(Optional.SomeFormat, value) : Optional.NoneText;
+			return hasValue ? string.Format(bwznh.SomeFormat, value) : bwznh.NoneText;
 		}
 
 		public static bool operator ==(rhmoy<T> left, rhmoy<T> right)

@@ -1,6 +1,6 @@
 /*
- * Creates optional values: Some rejects null, wraps the value in SomeValue and casts it to rhmoy,
- * while None returns the static rhmoy tlfzp member.
+ * Creates optional values: auxjd rejects null, wraps the value in SomeValue and casts it to rhmoy,
+ * while txibv returns the static rhmoy tlfzp member.
  */
 using System;
 using System.Diagnostics;
@@ -8,7 +8,7 @@ using System.Diagnostics;
 namespace galnovex
 {
     [DebuggerStepThrough]
-    abstract class Optional
+    abstract class bwznh
     {
         #region String Constants
 
@@ -20,7 +20,7 @@ namespace galnovex
 
         #region Factory methods
 
-        public static rhmoy<T> Some<T>(T value)
+        public static rhmoy<T> auxjd<T>(T value)
         {
             // Boxing to object lets any T be checked, so an int 0 passes while a null string
             // throws.
@@ -29,7 +29,7 @@ namespace galnovex
         }
 
         public static
-            rhmoy<T> None<T>()
+            rhmoy<T> txibv<T>()
         {
             return
                 rhmoy

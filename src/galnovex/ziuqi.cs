@@ -7,7 +7,7 @@ namespace galnovex {
 	/// Thread-safe list collection.
 	/// </summary>
 	/// <typeparam name="T">The type of elements.</typeparam>
-	internal class ConcurrentObjectList<T> : IEnumerable<T> {
+	internal class ziuqi<T> : IEnumerable<T> {
 		/// <summary>
 		/// Every access is made under syncRoot; the inner list is never handed out.
 		/// </summary>
@@ -17,7 +17,7 @@ namespace galnovex {
 		/// <summary>
 		/// Instantiate a new List
 		/// </summary>
-		public ConcurrentObjectList() {
+		public ziuqi() {
 			list = new List<T>();
 			this.syncRoot = new object();
 		}
@@ -26,7 +26,7 @@ namespace galnovex {
 		/// Add a value to the list
 		/// </summary>
 		/// <param name="item">The item to add</param>
-		public void Add(T item) {
+		public void cyjhv(T item) {
 			lock (this.syncRoot) {
 				this.list.Add(item);
 			}
@@ -36,7 +36,7 @@ namespace galnovex {
 		/// Adds the elements of a collection to the end of the list
 		/// </summary>
 		/// <param name="items">Collection of items to add</param>
-		public void AddRange(IEnumerable<T> items) {
+		public void wgvzq(IEnumerable<T> items) {
 			lock (this.syncRoot) {
 				// The items sequence is enumerated while the lock is held, so it must not touch
 				// this list.
@@ -48,7 +48,7 @@ namespace galnovex {
 		/// Remove a value from the list
 		/// </summary>
 		/// <param name="item">The item to remove</param>
-		public void Remove(T item) {
+		public void oqrle(T item) {
 			lock (this.syncRoot) {
 				// Only the first equal item is removed, and a missing item is ignored.
 				this.list.Remove(item);
@@ -76,7 +76,7 @@ namespace galnovex {
 		/// <summary>
 		/// Returns the number of items in the list
 		/// </summary>
-		public int Count {
+		public int fwizo {
 			get {
 				lock (this.syncRoot) {
 					return list.Count;
@@ -88,7 +88,7 @@ namespace galnovex {
 		/// Removes and returns the first item from the collection.
 		/// </summary>
 		/// <remarks>Returns an empty result if the collection is empty.</remarks>
-		public rhmoy<T> TakeFirst() {
+		public rhmoy<T> zqrxt() {
 			lock (this.syncRoot) {
 				// An empty list gives an empty result rather than an exception.
 				if (this.list.Count == 0) return bwznh.txibv<T>();
@@ -141,7 +141,7 @@ namespace galnovex {
 		/// <summary>
 		/// Removes all items from the collection
 		/// </summary>
-		public void Clear() {
+		public void dlppe() {
 			lock (this.syncRoot) {
 				this.list.Clear();
 			}
