@@ -24,7 +24,7 @@ namespace Rebex.Net
 	/// another <see cref="Stream"/> or a connected <see cref="Socket"/>.
 	/// </p>
 	/// </remarks>
-	internal class TlsStream : Stream, rhcdq, ITlsClientHelloController, ITlsBindingFunctionality
+	internal class TlsStream : Stream, rhcdq, gwutq, ouswc
 	{
 		private static readonly System.Net.EndPoint LocalEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
@@ -42,7 +42,7 @@ namespace Rebex.Net
 		private readonly object syncRoot;
 
 		private readonly ISocket transport;
-		private readonly Logger logger;
+		private readonly npfdn logger;
 		private readonly SslSettings settings = new StreamSslSettings();
 		private readonly TimeoutHelper timeouts = new TimeoutHelper();
 
@@ -109,11 +109,11 @@ namespace Rebex.Net
 
 		private EventHandler<TlsClientHelloReceivedEventArgs> clientHelloReceived;
 
-		Logger ITlsClientHelloController.Logger => logger;
+		npfdn gwutq.alrhr => logger;
 
-		bool ITlsClientHelloController.HasClientHelloReceivedSubscribers => clientHelloReceived != null;
+		bool gwutq.tcgnv => clientHelloReceived != null;
 
-		void ITlsClientHelloController.NotifyClientHelloReceived(TlsClientHelloReceivedEventArgs e) => OnClientHelloReceived(e);
+		void gwutq.dyjwq(TlsClientHelloReceivedEventArgs e) => OnClientHelloReceived(e);
 
 		/// <summary>
 		/// Occurs when a ClientHello message has been received from the remote client.
@@ -161,7 +161,7 @@ namespace Rebex.Net
 			toString = $"{GetType().Name}({instanceId})";
 
 			syncRoot = new object();
-			logger = new Logger(GetType(), instanceId, null);
+			logger = new npfdn(GetType(), instanceId, null);
 
 			// By default, every TLS version from 1.0 to 1.3 is offered; the Parameters setter can
 			// narrow this before authentication starts.
@@ -279,12 +279,12 @@ namespace Rebex.Net
 			get
 			{
 				EnsureNotDisposed();
-				return logger.Writer;
+				return logger.noawt;
 			}
 			set
 			{
 				EnsureNotDisposed();
-				logger.Writer = value;
+				logger.noawt = value;
 			}
 		}
 
@@ -880,7 +880,7 @@ namespace Rebex.Net
 			}
 			catch (Exception e)
 			{
-				logger.Write(LogLevel.Debug, "TLS", "Error when closing TlsStream: {0}", e);
+				logger.okazy(LogLevel.Debug, "TLS", vsbil.yaxws("Error when closing TlsStream: {0}", e));
 			}
 			return TaskResult.Completed;
 		}
@@ -1043,7 +1043,7 @@ namespace Rebex.Net
 				}
 				catch (Exception e)
 				{
-					logger.Write(LogLevel.Debug, "TLS", "Error when closing TlsStream: {0}", e);
+					logger.okazy(LogLevel.Debug, "TLS", vsbil.yaxws("Error when closing TlsStream: {0}", e));
 				}
 			}
 			base.Dispose(disposing);
@@ -1087,7 +1087,7 @@ namespace Rebex.Net
 		/// </exception>
 		public ChannelBinding GetChannelBinding(ChannelBindingType bindingType)
 		{
-			return ((ITlsBindingFunctionality)this).GetChannelBinding(ChannelBindingSpecification.FromType(bindingType));
+			return ((ouswc)this).cvptj(ChannelBindingSpecification.FromType(bindingType));
 		}
 
 		/// <summary>
@@ -1101,10 +1101,10 @@ namespace Rebex.Net
 		/// </exception>
 		public bool HasChannelBinding(ChannelBindingType bindingType)
 		{
-			return ((ITlsBindingFunctionality)this).HasChannelBinding(ChannelBindingSpecification.FromType(bindingType));
+			return ((ouswc)this).crhvw(ChannelBindingSpecification.FromType(bindingType));
 		}
 
-		ChannelBinding ITlsBindingFunctionality.GetChannelBinding(ChannelBindingSpecification bindingSpecification)
+		ChannelBinding ouswc.cvptj(ChannelBindingSpecification bindingSpecification)
 		{
 			EnsureNotDisposed();
 			if (bindingSpecification == null)
@@ -1112,21 +1112,21 @@ namespace Rebex.Net
 
 			// Before authentication, or when the socket does not support bindings, an empty
 			// binding is returned instead of throwing.
-			var bindingFunctionality = socket as ITlsBindingFunctionality;
+			var bindingFunctionality = socket as ouswc;
 			if (bindingFunctionality == null)
 				return ChannelBinding.CreateEmpty(bindingSpecification);
 
-			return bindingFunctionality.GetChannelBinding(bindingSpecification);
+			return bindingFunctionality.cvptj(bindingSpecification);
 		}
 
-		bool ITlsBindingFunctionality.HasChannelBinding(ChannelBindingSpecification bindingSpecification)
+		bool ouswc.crhvw(ChannelBindingSpecification bindingSpecification)
 		{
 			EnsureNotDisposed();
 			if (bindingSpecification == null)
 				throw new ArgumentNullException(nameof(bindingSpecification));
 
-			var bindingFunctionality = socket as ITlsBindingFunctionality;
-			return bindingFunctionality != null && bindingFunctionality.HasChannelBinding(bindingSpecification);
+			var bindingFunctionality = socket as ouswc;
+			return bindingFunctionality != null && bindingFunctionality.crhvw(bindingSpecification);
 		}
 
 		private class StreamSslSettings : SslSettings
