@@ -614,13 +614,6 @@ namespace galnovex
     /// </summary>
     delegate ltpww quagu(System.Net.EndPoint remoteEndPoint, System.Threading.CancellationToken ct);
 
-    interface qukkg
-    {
-        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo szmed(byte[] p0);
-
-        byte[] wcuao(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
-    }
-
     delegate T1 rbuys<T0, T1>(T0 ta1);
 
     interface rcpya : zpfbe, System.Collections.Generic.IEnumerable<zpfbe>, System.Collections.IEnumerable
@@ -1104,22 +1097,6 @@ namespace galnovex
         vnwop = 0,
         rfcyw = 1,
         rqokm = 2,
-    }
-
-    /// <summary>
-    /// hzfwk (0) is the default for an unset value.
-    /// </summary>
-    enum xgmua : int
-    {
-        hzfwk = 0,
-        jmzct = 1162040064,
-        opgbu = 1162038016,
-        coibh = 1162036304,
-        vijco = 1162036310,
-        walfv = 1162038096,
-        vozop = 1162038102,
-        oromj = 1162036224,
-        vxbfz = 4539211,
     }
 
     interface xtaeb : yuvyt
