@@ -1132,20 +1132,6 @@ namespace galnovex
         jevba = 2,
     }
 
-    interface ydjqt : dycni, pksan, System.IDisposable, kxhcr
-    {
-        System.Threading.Tasks.Task<int> zncnx(ynpzj p0);
-
-        System.Threading.Tasks.Task<int> ytnth(ynpzj p0, System.TimeSpan p1);
-    }
-
-    enum ynpzj : int
-    {
-        iqfyd = 0,
-        ravzq = 1,
-        rnyvu = 2,
-    }
-
     interface yoynh
     {
         gnpgt stqcv {get;}
