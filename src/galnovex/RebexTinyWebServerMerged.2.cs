@@ -627,8 +627,6 @@ namespace galnovex
         atftq isoha();
     }
 
-    delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
-
     interface rhcdq
     {
         bool pnaqo {get;}
@@ -637,8 +635,6 @@ namespace galnovex
 
         Rebex.Net.SslSettings drgsf {get;}
     }
-
-    delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
     /// <summary>
     /// 1 is unnamed, so casting 1 gives a value that matches no member.

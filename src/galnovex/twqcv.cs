@@ -301,6 +301,15 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Views the items of the segment; a default segment, which has no array, gives a view with
+		/// no items.
+		/// </summary>
+		public static explicit operator twqcv<T>(System.ArraySegment<T> segment)
+		{
+			return segment.Array == null ? default(twqcv<T>) : new twqcv<T>(segment.Array, segment.Offset, segment.Count);
+		}
+
+		/// <summary>
 		/// Enumerator over the items of a twqcv.
 		/// </summary>
 		public struct czoeb : System.Collections.Generic.IEnumerator<T>

@@ -745,17 +745,6 @@ namespace galnovex {
 		}
 	}
 
-	// A memory stream that carries a text encoding.
-	internal class xizjd : System.IO.MemoryStream {
-		private System.Text.Encoding encoding;
-
-		public xizjd(System.Text.Encoding enc) {
-			encoding = enc;
-		}
-
-		public System.Text.Encoding skgrt { get { return encoding; } set { encoding = value; } }
-	}
-
 	// This view is a stream that passes every operation
 	// on to the functions of its mapping.
 	internal class nxbxa : uklkd {

@@ -12,12 +12,12 @@ using System.Linq;
 
 namespace galnovex
 {
-	internal static class BufferLeases
+	internal static class jlwsz
 	{
 		public static lrkik<ArraySegment<T>> Concat<T>(params T[][] arrays)
 		{
 			var x = Combine(arrays);
-			return WrapSegment<T>(x.Item1, 0, x.Item2, qbjsu<T>.lsrtl);
+			return zkrbj<T>(x.Item1, 0, x.Item2, qbjsu<T>.lsrtl);
 		}
 
 		public static lrkik<twqcv<T>> ConcatSlice<T>(params T[][] arrays)
@@ -28,14 +28,14 @@ namespace galnovex
 
 		public static lrkik<ArraySegment<T>> RentSegment<T>(int length)
 		{
-			return RentSegment<T>(qbjsu<T>.lsrtl, length);
+			return jmynr<T>(qbjsu<T>.lsrtl, length);
 		}
 
-		public static lrkik<ArraySegment<T>> RentSegment<T>(this qbjsu<T> pool, int length)
+		public static lrkik<ArraySegment<T>> jmynr<T>(this qbjsu<T> pool, int length)
 		{
 			var p = pool.drslp(length);
 
-			return WrapSegment(p, 0, length, pool);
+			return zkrbj(p, 0, length, pool);
 		}
 
 		public static lrkik<twqcv<T>> RentSlice<T>(int length)
@@ -50,7 +50,7 @@ namespace galnovex
 			return WrapSlice(p, 0, length, pool);
 		}
 
-		public static lrkik<ArraySegment<T>> WrapSegment<T>(T[] array, int offset, int count, qbjsu<T> pool)
+		public static lrkik<ArraySegment<T>> zkrbj<T>(T[] array, int offset, int count, qbjsu<T> pool)
 		{
 			// Releases through the segment's Array, so the whole rented array goes back, not just
 			// the counted part.

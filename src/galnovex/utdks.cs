@@ -3,37 +3,37 @@ using System.Threading.Tasks;
 
 namespace galnovex {
 	/// <summary>
-	/// Holds live data as the window [offset, offset + Count) of a single array; free space is what
-	/// follows that window up to Capacity.
+	/// Holds live data as the window [offset, offset + iiyib) of a single array; free space is what
+	/// follows that window up to yflaj.
 	/// </summary>
-	internal class AsyncBuffer<T> : IDisposable {
+	internal class utdks<T> : IDisposable {
 		private T[] array; // null after disposal
 
 		private int offset; // data offset in the buffer
-		public int Count { get; private set; } // length of data in the buffer
-		public int Capacity { get { return this.array.Length; } } // buffer size
+		public int iiyib { get; private set; } // length of data in the buffer
+		public int yflaj { get { return this.array.Length; } } // buffer size
 
-		public AsyncBuffer(int bufferSize) {
+		public utdks(int bufferSize) {
 			this.array = qbjsu<T>.lsrtl.drslp(bufferSize);
 		}
 
 		public void Commit(int byteCount) {
 			if (byteCount <= 0) return;
-			// Only the space after the current data window may be committed; with offset 2, Count
+			// Only the space after the current data window may be committed; with offset 2, iiyib
 			// 3 and length 8, at most 3 more items fit.
-			if (byteCount > (this.array.Length - this.Count - this.offset)) throw new ArgumentOutOfRangeException();
-			this.Count += byteCount;
+			if (byteCount > (this.array.Length - this.iiyib - this.offset)) throw new ArgumentOutOfRangeException();
+			this.iiyib += byteCount;
 		}
 
 		public void Clear() {
-			this.Count = 0;
+			this.iiyib = 0;
 		}
 
-		public void Consume(int byteCount) {
-			// No bounds check here, so a caller must never consume more than Count or the window
+		public void ynbca(int byteCount) {
+			// No bounds check here, so a caller must never consume more than iiyib or the window
 			// runs past the data.
 			this.offset += byteCount;
-			this.Count -= byteCount;
+			this.iiyib -= byteCount;
 		}
 
 		public void Dispose() {
@@ -52,61 +52,61 @@ namespace galnovex {
 		public lrkik<ArraySegment<T>> Detach() {
 			var box = System.Threading.Interlocked.Exchange(ref this.array, null);
 			if (box == null) throw new ObjectDisposedException("array");
-			return jlwsz.zkrbj(box, this.offset, this.Count, qbjsu<T>.lsrtl);
+			return jlwsz.zkrbj(box, this.offset, this.iiyib, qbjsu<T>.lsrtl);
 		}
 
 		public void EnsureCapacity(int capacity) {
-			if (capacity <= this.Capacity) return;
+			if (capacity <= this.yflaj) return;
 			// need to make the buffer larger
 			var box = qbjsu<T>.lsrtl.drslp(capacity);
 			// Only the live window is copied, to index 0 of the new array, so offset resets to 0
 			// below.
-			Array.Copy(this.array, this.offset, box, 0, this.Count);
+			Array.Copy(this.array, this.offset, box, 0, this.iiyib);
 			qbjsu<T>.lsrtl.ktqav(this.array, false);
 			this.offset = 0;
 			this.array = box;
 		}
 
 		public ArraySegment<T> GetData() {
-			return new ArraySegment<T>(this.array, this.offset, this.Count);
+			return new ArraySegment<T>(this.array, this.offset, this.iiyib);
 		}
 
-		public ArraySegment<T> GetData(int length) {
-			if (length > this.Count) throw new ArgumentOutOfRangeException("length", "Not enough items in the buffer");
+		public ArraySegment<T> kyppx(int length) {
+			if (length > this.iiyib) throw new ArgumentOutOfRangeException("length", "Not enough items in the buffer");
 
 			return new ArraySegment<T>(this.array, this.offset, length);
 		}
 
-		public twqcv<T> GetSlice(int length) {
-			if (length > this.Count) throw new ArgumentOutOfRangeException("length", "Not enough items in the buffer");
+		public twqcv<T> yypsk(int length) {
+			if (length > this.iiyib) throw new ArgumentOutOfRangeException("length", "Not enough items in the buffer");
 
 			return new twqcv<T>(this.array, this.offset, length);
 		}
 
 		public ArraySegment<T> GetFreeSpace() {
 			// Data is shifted to the start first so all slack sits at the end; with offset 4,
-			// Count 2 and length 10, the free segment becomes index 2 with length 8.
+			// iiyib 2 and length 10, the free segment becomes index 2 with length 8.
 			this.Compact();
 
-			var box = this.offset + this.Count;
+			var box = this.offset + this.iiyib;
 			return new ArraySegment<T>(this.array, box, this.array.Length - box);
 		}
 
-		public int ConsumeWith(ejvgi<T> consumer) {
+		public int wyitq(ejvgi<T> consumer) {
 			var box = this.GetData();
 			var result = consumer(box);
-			this.Consume(result);
+			this.ynbca(result);
 			return result;
 		}
 
 		/// <summary>
 		/// Being async void, a failure in the consumer cannot be observed by the caller, and the
-		/// caller cannot wait for Consume to run.
+		/// caller cannot wait for ynbca to run.
 		/// </summary>
 		public async void ConsumeWithAsync(rhwip<T> consumer) {
 			var box = this.GetData();
 			var result = await consumer(box).ConfigureAwait(false);
-			this.Consume(result);
+			this.ynbca(result);
 		}
 
 		public int FillWith(goaez<T> producer) {
@@ -116,7 +116,7 @@ namespace galnovex {
 			return result;
 		}
 
-		public async Task<int> FillWithAsync(rflic<T> producer) {
+		public async Task<int> hgegb(rflic<T> producer) {
 			var box = this.GetFreeSpace();
 			var result = await producer(box).ConfigureAwait(false);
 			this.Commit(result);
@@ -127,7 +127,7 @@ namespace galnovex {
 			if (this.offset > 0) {
 				// Source and destination overlap, which Array.Copy handles as if through a
 				// temporary copy.
-				if (this.Count > 0) Array.Copy(this.array, this.offset, this.array, 0, this.Count);
+				if (this.iiyib > 0) Array.Copy(this.array, this.offset, this.array, 0, this.iiyib);
 				this.offset = 0;
 			}
 		}
