@@ -570,13 +570,6 @@ namespace galnovex
     /// </summary>
     delegate ltpww quagu(System.Net.EndPoint remoteEndPoint, System.Threading.CancellationToken ct);
 
-    interface qukkg
-    {
-        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo szmed(byte[] p0);
-
-        byte[] wcuao(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
-    }
-
     delegate T1 rbuys<T0, T1>(T0 ta1);
 
     interface rcpya : zpfbe, System.Collections.Generic.IEnumerable<zpfbe>, System.Collections.IEnumerable
@@ -589,10 +582,6 @@ namespace galnovex
 
         atftq isoha();
     }
-
-    delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
-
-    delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
     /// <summary>
     /// 1 is unnamed, so casting 1 gives a value that matches no member.
@@ -990,22 +979,6 @@ namespace galnovex
         rqokm = 2,
     }
 
-    /// <summary>
-    /// hzfwk (0) is the default for an unset value.
-    /// </summary>
-    enum xgmua : int
-    {
-        hzfwk = 0,
-        jmzct = 1162040064,
-        opgbu = 1162038016,
-        coibh = 1162036304,
-        vijco = 1162036310,
-        walfv = 1162038096,
-        vozop = 1162038102,
-        oromj = 1162036224,
-        vxbfz = 4539211,
-    }
-
     interface xtaeb : yuvyt
     {
         hriac mewcf {get;}
@@ -1030,20 +1003,6 @@ namespace galnovex
         bool qwkih();
 
         Rebex.Net.ISocket Socket {get;}
-    }
-
-    interface ydjqt : dycni, pksan, System.IDisposable, kxhcr
-    {
-        System.Threading.Tasks.Task<int> zncnx(ynpzj p0);
-
-        System.Threading.Tasks.Task<int> ytnth(ynpzj p0, System.TimeSpan p1);
-    }
-
-    enum ynpzj : int
-    {
-        iqfyd = 0,
-        ravzq = 1,
-        rnyvu = 2,
     }
 
     interface yoynh
