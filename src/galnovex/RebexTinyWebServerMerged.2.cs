@@ -202,115 +202,6 @@ namespace galnovex
     /// This combines plain socket calls with TLS state such as the session, cipher, certificate
     /// chains and parameters on one object, so callers can use it wherever they would use a socket.
     /// </summary>
-    interface nrtyp : ouswc, System.IDisposable, kxhcr
-    {
-        System.Net.Sockets.Socket cmyaw {get;}
-
-        int Timeout {get; set;}
-
-        int uaifb {get; set;}
-
-        int amceg {get; set;}
-
-        System.Net.EndPoint RemoteEndPoint {get;}
-
-        System.Net.EndPoint LocalEndPoint {get;}
-
-        Rebex.Net.SocketInformation Information {get;}
-
-        bool Connected {get;}
-
-        int Available {get;}
-
-        string uxswn {get;}
-
-        Rebex.Net.TlsSession jedyb {get;}
-
-        Rebex.Net.TlsCipher dtujg {get;}
-
-        byte[] xzoxv();
-
-        string pqdov {get;}
-
-        enxxq<Rebex.Net.TlsVersion> eixil();
-
-        Rebex.Security.Certificates.CertificateChain rkphk {get;}
-
-        Rebex.Security.Certificates.CertificateChain fcczv {get;}
-
-        bool wprks {get;}
-
-        Rebex.Net.TlsConnectionEnd mlypv {get;}
-
-        Rebex.Net.TlsCompressionMethod tnobs {get;}
-
-        Rebex.Net.TlsParameters ogazm {get; set;}
-
-        Rebex.ILogWriter uzabu {get; set;}
-
-        Rebex.Net.SocketState GetConnectionState();
-
-        bool Poll(int microSeconds, Rebex.Net.SocketSelectMode mode);
-
-        int lnwxk(byte[] p0);
-
-        int vvlqh(byte[] p0, System.Net.Sockets.SocketFlags p1);
-
-        int ydnaf(byte[] p0, int p1, System.Net.Sockets.SocketFlags p2);
-
-        int Send(byte[] buffer, int offset, int size);
-
-        int mmclh(System.ArraySegment<byte> p0);
-
-        int gobql(byte[] p0);
-
-        int zkeva(byte[] p0, System.Net.Sockets.SocketFlags p1);
-
-        int nqkjn(byte[] p0, int p1, System.Net.Sockets.SocketFlags p2);
-
-        int Receive(byte[] buffer, int offset, int size);
-
-        int epgok(System.ArraySegment<byte> p0);
-
-        void bhxnr();
-
-        void xqyxi();
-
-        void fszuu();
-
-        void Connect(System.Net.EndPoint remoteEP);
-
-        void Connect(string serverName, int serverPort);
-
-        System.IAsyncResult BeginConnect(System.Net.EndPoint remoteEP, System.AsyncCallback callback, object state);
-
-        System.IAsyncResult BeginConnect(string serverName, int serverPort, System.AsyncCallback callback, object state);
-
-        void EndConnect(System.IAsyncResult asyncResult);
-
-        int Send(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags);
-
-        System.IAsyncResult BeginSend(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags, System.AsyncCallback callback, object state);
-
-        int EndSend(System.IAsyncResult asyncResult);
-
-        int Receive(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags);
-
-        System.IAsyncResult BeginReceive(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags, System.AsyncCallback callback, object state);
-
-        int EndReceive(System.IAsyncResult asyncResult);
-
-        System.IAsyncResult bzgpb(System.AsyncCallback p0, object p1);
-
-        void lpbsk(System.IAsyncResult p0);
-
-        void Shutdown(System.Net.Sockets.SocketShutdown how);
-
-        void Close();
-
-        string ajmwa {get; set;}
-    }
-
     interface ntscc : wrzyh, System.IDisposable
     {
         dcyge joxur(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
@@ -553,13 +444,6 @@ namespace galnovex
     /// </summary>
     delegate ltpww quagu(System.Net.EndPoint remoteEndPoint, System.Threading.CancellationToken ct);
 
-    interface qukkg
-    {
-        Rebex.Security.Cryptography.Pkcs.PublicKeyInfo szmed(byte[] p0);
-
-        byte[] wcuao(Rebex.Security.Cryptography.Pkcs.PublicKeyInfo p0);
-    }
-
     delegate T1 rbuys<T0, T1>(T0 ta1);
 
     interface rcpya : zpfbe, System.Collections.Generic.IEnumerable<zpfbe>, System.Collections.IEnumerable
@@ -572,10 +456,6 @@ namespace galnovex
 
         atftq isoha();
     }
-
-    delegate System.Threading.Tasks.Task<int> rflic<T0>(System.ArraySegment<T0> segment);
-
-    delegate System.Threading.Tasks.Task<int> rhwip<T0>(System.ArraySegment<T0> segment);
 
     /// <summary>
     /// 1 is unnamed, so casting 1 gives a value that matches no member.
@@ -947,22 +827,6 @@ namespace galnovex
         rqokm = 2,
     }
 
-    /// <summary>
-    /// hzfwk (0) is the default for an unset value.
-    /// </summary>
-    enum xgmua : int
-    {
-        hzfwk = 0,
-        jmzct = 1162040064,
-        opgbu = 1162038016,
-        coibh = 1162036304,
-        vijco = 1162036310,
-        walfv = 1162038096,
-        vozop = 1162038102,
-        oromj = 1162036224,
-        vxbfz = 4539211,
-    }
-
     interface xtaeb : yuvyt
     {
         hriac mewcf {get;}
@@ -987,20 +851,6 @@ namespace galnovex
         bool qwkih();
 
         Rebex.Net.ISocket Socket {get;}
-    }
-
-    interface ydjqt : dycni, pksan, System.IDisposable, kxhcr
-    {
-        System.Threading.Tasks.Task<int> zncnx(ynpzj p0);
-
-        System.Threading.Tasks.Task<int> ytnth(ynpzj p0, System.TimeSpan p1);
-    }
-
-    enum ynpzj : int
-    {
-        iqfyd = 0,
-        ravzq = 1,
-        rnyvu = 2,
     }
 
     interface yoynh

@@ -1,8 +1,8 @@
 /*
  * Exposes a certificate's extensions as an ASN.1 sequence, optionally decoded from BER bytes
- * passed to the constructor. Decoding adds each extension through the builder method, which
- * appends an empty CertificateExtension and returns it for filling. An OID string indexer finds
- * extensions by a linear scan.
+ * passed to the constructor. Decoding adds each extension through the builder method (or, as an
+ * owhmv node, through tbfyx), which appends an empty CertificateExtension and returns it for
+ * filling. An OID string indexer finds extensions by a linear scan.
  */
 using System;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace Rebex.Security.Certificates
 	/// <summary>
 	/// Provides a collection of certificate extensions.
 	/// </summary>
-	public class CertificateExtensionCollection : CryptographicCollection<CertificateExtension>, Asn1ElementBuilder
+	public class CertificateExtensionCollection : CryptographicCollection<CertificateExtension>, Asn1ElementBuilder, galnovex.owhmv
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CertificateExtensionCollection"/> class.
@@ -39,6 +39,13 @@ namespace Rebex.Security.Certificates
 
 		/// <inheritdoc />
 		Asn1ElementBuilder Asn1ElementBuilder.AddNewElement(Asn1Flags flags, bool constructed, int tag)
+		{
+			var element = new CertificateExtension();
+			InnerList.Add(element);
+			return element;
+		}
+
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
 		{
 			var element = new CertificateExtension();
 			InnerList.Add(element);
