@@ -4,20 +4,20 @@ namespace galnovex
 	using System;
 
 	/// <summary>
-	/// Holds at most one key set per named group and disposes them on Clear or Dispose.
+	/// Holds at most one key set per named group and disposes them on rizpn or Dispose.
 	/// </summary>
-	internal class NamedGroupKeyStore
+	internal class fpsrv
 	{
 		private readonly IDictionary<Rebex.Net.NamedGroup, ymzwh> keysByGroup;
 
 		private bool disposed;
 
-		public NamedGroupKeyStore()
+		public fpsrv()
 		{
 			keysByGroup = new Dictionary<Rebex.Net.NamedGroup, ymzwh>();
 		}
 
-		public IEnumerable<ymzwh> Keys
+		public IEnumerable<ymzwh> vkwfp
 		{
 			get
 			{
@@ -26,7 +26,7 @@ namespace galnovex
 			}
 		}
 
-		public void Add(ymzwh keysForNamedGroup)
+		public void suvsg(ymzwh keysForNamedGroup)
 		{
 			AssertNotDisposed();
 			if (keysForNamedGroup == null)
@@ -38,7 +38,7 @@ namespace galnovex
 			keysByGroup.Add(keysForNamedGroup.vvgfm, keysForNamedGroup);
 		}
 
-		public ymzwh Find(Rebex.Net.NamedGroup namedGroup)
+		public ymzwh cyzvu(Rebex.Net.NamedGroup namedGroup)
 		{
 			AssertNotDisposed();
 			ymzwh keys;
@@ -47,13 +47,13 @@ namespace galnovex
 			return keys;
 		}
 
-		public bool Contains(Rebex.Net.NamedGroup namedGroup)
+		public bool fiwbb(Rebex.Net.NamedGroup namedGroup)
 		{
 			AssertNotDisposed();
 			return keysByGroup.ContainsKey(namedGroup);
 		}
 
-		public void Clear()
+		public void rizpn()
 		{
 			AssertNotDisposed();
 			foreach (KeyValuePair<Rebex.Net.NamedGroup, ymzwh> pair in keysByGroup)
@@ -66,7 +66,7 @@ namespace galnovex
 		public void Dispose()
 		{
 			Dispose(true);
-			// Dispose is not guarded, so a second call reaches Clear while disposed is already
+			// Dispose is not guarded, so a second call reaches rizpn while disposed is already
 			// true and the assertion throws.
 			disposed = true;
 		}
@@ -83,7 +83,7 @@ namespace galnovex
 		{
 			if (disposing)
 			{
-				Clear();
+				rizpn();
 			}
 		}
 	}
