@@ -2,7 +2,8 @@
  * One handshake message to send, with the secret it is to be protected under (brqny, none for a
  * plaintext message) and two flags saying whether the message updates the transcript. The send
  * step takes the secret over with bqybn before handing the message to the channel, and the record
- * layer disposes the item once the record has been written.
+ * layer disposes the item once the record has been written. The message itself belongs to the
+ * handshake state that recorded it, so disposing the item leaves it alone.
  */
 using System;
 
@@ -58,7 +59,7 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Releases the secret still held (if any) and the message.
+		/// Releases the secret still held, if bqybn has not handed it over.
 		/// </summary>
 		public void Dispose()
 		{
@@ -72,7 +73,6 @@ namespace galnovex
 				secret.ybkkv().Dispose();
 				secret = rhmoy<vnjnr>.tlfzp;
 			}
-			message.Dispose();
 		}
 
 		public override string ToString()
