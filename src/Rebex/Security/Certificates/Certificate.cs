@@ -159,6 +159,27 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Returns the algorithm of the certificate's public key as a key algorithm, for choosing
+		/// the signature algorithm of its private key.
+		/// </summary>
+		internal AsymmetricKeyAlgorithmId huwjm()
+		{
+			switch (this.KeyAlgorithm)
+			{
+				case KeyAlgorithm.RSA:
+					return AsymmetricKeyAlgorithmId.RSA;
+				case KeyAlgorithm.DSA:
+					return AsymmetricKeyAlgorithmId.DSA;
+				case KeyAlgorithm.ECDsa:
+					return AsymmetricKeyAlgorithmId.ECDsa;
+				case KeyAlgorithm.ED25519:
+					return AsymmetricKeyAlgorithmId.EdDsa;
+				default:
+					throw new CryptographicException("Signing is not supported by this algorithm.");
+			}
+		}
+
+		/// <summary>
 		/// Gets the date from which the certificate is valid.
 		/// </summary>
 		public DateTime EffectiveDate

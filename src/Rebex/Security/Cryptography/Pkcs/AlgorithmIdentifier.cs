@@ -2,6 +2,7 @@ using System;
 using System.Security.Cryptography;
 using Asn1Internal;
 using Rebex.Internal;
+using Rebex.Security.Certificates;
 
 namespace Rebex.Security.Cryptography.Pkcs
 {
@@ -60,6 +61,62 @@ namespace Rebex.Security.Cryptography.Pkcs
 			if (parameterOid == null || parameterOid.Value == oid.Value)
 				return new AlgorithmIdentifier(oid, null);
 			return new AlgorithmIdentifier(oid, parameterOid.ToArray());
+		}
+
+		/// <summary>
+		/// Returns the identifier of the signature algorithm that a key of the given algorithm
+		/// signs with using the given hash; without a hash, SHA-256 is used.
+		/// </summary>
+		internal static AlgorithmIdentifier jjasc(AsymmetricKeyAlgorithmId algorithm, SignatureHashAlgorithm? hashAlgorithm)
+		{
+			SignatureHashAlgorithm hash = hashAlgorithm ?? SignatureHashAlgorithm.SHA256;
+
+			string oid = null;
+			switch (algorithm)
+			{
+				case AsymmetricKeyAlgorithmId.RSA:
+					switch (hash)
+					{
+						case SignatureHashAlgorithm.MD5: oid = "1.2.840.113549.1.1.4"; break;
+						case SignatureHashAlgorithm.SHA1: oid = "1.2.840.113549.1.1.5"; break;
+						case SignatureHashAlgorithm.SHA224: oid = "1.2.840.113549.1.1.14"; break;
+						case SignatureHashAlgorithm.SHA256: oid = "1.2.840.113549.1.1.11"; break;
+						case SignatureHashAlgorithm.SHA384: oid = "1.2.840.113549.1.1.12"; break;
+						case SignatureHashAlgorithm.SHA512: oid = "1.2.840.113549.1.1.13"; break;
+					}
+					// RSA signature algorithms carry NULL parameters.
+					if (oid != null)
+						return new AlgorithmIdentifier(oid, new Asn1Null().GetEncoded());
+					break;
+				case AsymmetricKeyAlgorithmId.DSA:
+					switch (hash)
+					{
+						case SignatureHashAlgorithm.SHA1: oid = "1.2.840.10040.4.3"; break;
+						case SignatureHashAlgorithm.SHA224: oid = "2.16.840.1.101.3.4.3.1"; break;
+						case SignatureHashAlgorithm.SHA256: oid = "2.16.840.1.101.3.4.3.2"; break;
+					}
+					break;
+				case AsymmetricKeyAlgorithmId.ECDsa:
+					switch (hash)
+					{
+						case SignatureHashAlgorithm.SHA1: oid = "1.2.840.10045.4.1"; break;
+						case SignatureHashAlgorithm.SHA224: oid = "1.2.840.10045.4.3.1"; break;
+						case SignatureHashAlgorithm.SHA256: oid = "1.2.840.10045.4.3.2"; break;
+						case SignatureHashAlgorithm.SHA384: oid = "1.2.840.10045.4.3.3"; break;
+						case SignatureHashAlgorithm.SHA512: oid = "1.2.840.10045.4.3.4"; break;
+					}
+					break;
+				case AsymmetricKeyAlgorithmId.EdDsa:
+					// Ed25519 hashes with SHA-512 itself; its signature algorithm is the key's OID
+					// with no parameters.
+					return new AlgorithmIdentifier(PrivateKeyInfo.Ed25519Oid, null);
+				default:
+					throw new CryptographicException("Signing is not supported by this algorithm.");
+			}
+
+			if (oid == null)
+				throw new CryptographicException("Unsupported signature hash algorithm.");
+			return new AlgorithmIdentifier(oid, null);
 		}
 
 		/// <summary>
