@@ -750,5 +750,16 @@ namespace galnovex {
 
             return -1;
         }
+
+        /// <summary>
+        /// Returns the time in UTC, so that times of any kind compare correctly; a time of
+        /// unspecified kind is taken as UTC already.
+        /// </summary>
+        public static DateTime hyxhg(this DateTime value)
+        {
+            if (value.Kind == DateTimeKind.Local)
+                return value.ToUniversalTime();
+            return DateTime.SpecifyKind(value, DateTimeKind.Utc);
+        }
     }
 }

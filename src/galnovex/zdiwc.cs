@@ -37,6 +37,17 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Creates a node holding the given time that is written as GeneralizedTime for every
+		/// year, as structures that require GeneralizedTime need (RFC 6960, 4.2.1).
+		/// </summary>
+		public zdiwc(DateTime value, bool generalized)
+			: this(value)
+		{
+			if (generalized)
+				this.type = impwc.svppu;
+		}
+
+		/// <summary>
 		/// Returns the time in UTC.
 		/// </summary>
 		public DateTime ryrlm()

@@ -204,6 +204,22 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Returns the date from which the certificate is valid.
+		/// </summary>
+		public DateTime GetEffectiveDate()
+		{
+			return this.EffectiveDate;
+		}
+
+		/// <summary>
+		/// Returns the date after which the certificate is no longer valid.
+		/// </summary>
+		public DateTime GetExpirationDate()
+		{
+			return this.ExpirationDate;
+		}
+
+		/// <summary>
 		/// Gets the SHA-1 hash of the certificate's encoding as upper-case hexadecimal digits.
 		/// </summary>
 		public string Thumbprint
@@ -242,6 +258,56 @@ namespace Rebex.Security.Certificates
 			CrlDistributionPointCollection points = new CrlDistributionPointCollection();
 			galnovex.kpdfr.euagg(points, extension.Value);
 			return points;
+		}
+
+		/// <summary>
+		/// Returns the OIDs of the extended key usage extension, or null when the certificate has
+		/// no such extension.
+		/// </summary>
+		public string[] GetEnhancedUsage()
+		{
+			CertificateExtension extension = this.Extensions["2.5.29.37"];
+			if (extension == null || extension.Value == null)
+				return null;
+
+			// ExtKeyUsageSyntax ::= SEQUENCE SIZE (1..MAX) OF KeyPurposeId (RFC 5280, 4.2.1.12).
+			AsnReader reader = new AsnReader(extension.Value, AsnEncodingRules.BER);
+			AsnReader purposes = reader.ReadSequence();
+			reader.ThrowIfNotEmpty();
+
+			List<string> oids = new List<string>();
+			while (purposes.HasData)
+				oids.Add(purposes.ReadObjectIdentifier());
+			return oids.ToArray();
+		}
+
+		/// <summary>
+		/// Returns the OCSP responder locations of the authority information access extension, or
+		/// null when the certificate has no such extension.
+		/// </summary>
+		internal List<string> pjoeb()
+		{
+			CertificateExtension extension = this.Extensions["1.3.6.1.5.5.7.1.1"];
+			if (extension == null || extension.Value == null)
+				return null;
+
+			// AuthorityInfoAccessSyntax ::= SEQUENCE SIZE (1..MAX) OF AccessDescription, each a
+			// SEQUENCE of the access method and a GeneralName (RFC 5280, 4.2.2.1); an OCSP
+			// location is a uniformResourceIdentifier [6].
+			AsnReader reader = new AsnReader(extension.Value, AsnEncodingRules.BER);
+			AsnReader descriptions = reader.ReadSequence();
+			reader.ThrowIfNotEmpty();
+
+			System.Formats.Asn1.Asn1Tag uri = new System.Formats.Asn1.Asn1Tag(TagClass.ContextSpecific, 6);
+			List<string> locations = new List<string>();
+			while (descriptions.HasData)
+			{
+				AsnReader description = descriptions.ReadSequence();
+				string method = description.ReadObjectIdentifier();
+				if (method == "1.3.6.1.5.5.7.48.1" && description.PeekTag() == uri)
+					locations.Add(description.ReadCharacterString(UniversalTagNumber.IA5String, uri));
+			}
+			return locations;
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 /*
  * Single-byte value of type wqsau, kept in the RawValue buffer. It can be built from an int,
- * copied from an array, or made to share the caller's array. Value reads it back as a number only
+ * copied from an array, or made to share the caller's array. wvbhi reads it back as a number only
  * when exactly one byte is stored. Load fills a blank instance through kpdfr.teekj.
  */
 using System;
@@ -10,9 +10,9 @@ namespace galnovex
 	/// <summary>
 	/// Value type for storing one byte only (0..255 decimal).
 	/// </summary>
-	internal class ByteValue : RawValue
+	internal class xurvh : RawValue
 	{
-		public int? Value{
+		public int? wvbhi{
 			get
 			{
 				var octetArray = this.Data;
@@ -27,17 +27,17 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ByteValue"/> class.
+		/// Initializes a new instance of the <see cref="xurvh"/> class.
 		/// </summary>
-		internal ByteValue()
+		internal xurvh()
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ByteValue"/> class.
+		/// Initializes a new instance of the <see cref="xurvh"/> class.
 		/// </summary>
 		/// <param name="value">The value.</param>
-		public ByteValue(int value)
+		public xurvh(int value)
 			: this(new byte[] { (byte)value }, false)
 		{
 			// This check runs after the chained constructor has already stored the cast byte. A
@@ -49,21 +49,21 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ByteValue"/> class.
+		/// Initializes a new instance of the <see cref="xurvh"/> class.
 		/// </summary>
 		/// <param name="data">The data.</param>
-		public ByteValue(byte[] data)
+		public xurvh(byte[] data)
 			: this(data, true)
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ByteValue" /> class.
+		/// Initializes a new instance of the <see cref="xurvh" /> class.
 		/// </summary>
 		/// <param name="data">The data.</param>
 		/// <param name="copyData">if set to <c>true</c> the data are copied.</param>
-		public ByteValue(byte[] data, bool copyData)
-			: base(impwc.wqsau, copyData ? ByteValue.CopyData(data) : data)
+		public xurvh(byte[] data, bool copyData)
+			: base(impwc.wqsau, copyData ? xurvh.CopyData(data) : data)
 		{
 		}
 
@@ -98,10 +98,10 @@ namespace galnovex
 		/// Loads the byte value from supplied buffer.
 		/// </summary>
 		/// <param name="data">The data.</param>
-		/// <returns>New instance of <see cref="ByteValue"/> class with loaded data.</returns>
-		public static ByteValue Load(byte[] data)
+		/// <returns>New instance of <see cref="xurvh"/> class with loaded data.</returns>
+		public static xurvh Load(byte[] data)
 		{
-			ByteValue value = new ByteValue();
+			xurvh value = new xurvh();
 			kpdfr.teekj(value, data, 0, data.Length);
 			return value;
 		}
