@@ -1,6 +1,6 @@
 /*
  * Keeps a DistinguishedName alongside its encoded bytes. When built from a name it stores the
- * ToArray bytes; after decoding, bcyuv rebuilds the name from those bytes, and tbfyx rejects any
+ * ToArray bytes; after decoding, bcyuv rebuilds the name from those bytes, and mukxj rejects any
  * outer tag other than impwc.nrdnv.
  */
 using System.Security;
@@ -27,10 +27,10 @@ namespace galnovex
 			get { return name; }
 		}
 
-		public override owhmv tbfyx(impwc tag, bool constructed, int index)
+		public override void mukxj(impwc tag, bool constructed, int index)
 		{
 			kpdfr.jrjjg(impwc.nrdnv, tag, constructed);
-			return base.tbfyx(tag, constructed, index);
+			base.mukxj(tag, constructed, index);
 		}
 
 		public override void bcyuv()

@@ -50,7 +50,7 @@ namespace galnovex
 			}
 		}
 
-		void owhmv.mukxj(impwc type, bool constructed, int index)
+		public virtual void mukxj(impwc type, bool constructed, int index)
 		{
 			int value = (int)type;
 			if (value < 0x8000)
@@ -85,7 +85,7 @@ namespace galnovex
 			Array.Copy(buffer, offset, contents, 0, count);
 		}
 
-		void owhmv.bcyuv()
+		public virtual void bcyuv()
 		{
 			MemoryStream body = new MemoryStream();
 			if (constructed)

@@ -48,7 +48,7 @@ namespace Rebex.Security.Cryptography
 		/// <summary>
 		/// One-way switch, since no member clears the flag again.
 		/// </summary>
-		internal void SetReadOnly() => isReadOnly = true;
+		internal void sqpre() => isReadOnly = true;
 
 		internal void ValidateWriteAccess()
 		{
