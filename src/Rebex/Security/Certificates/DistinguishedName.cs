@@ -46,6 +46,14 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Returns a copy of the name.
+		/// </summary>
+		internal DistinguishedName bjwvt()
+		{
+			return new DistinguishedName(this.encoded);
+		}
+
+		/// <summary>
 		/// Returns the name in the usual form, most specific part first, such as
 		/// "CN=www.example.com, O=Example, C=US".
 		/// </summary>

@@ -9,13 +9,18 @@ namespace Rebex.Security.Cryptography.Pkcs
 	/// A public key with the identifier of its algorithm, encoded as the X.509 SubjectPublicKeyInfo
 	/// SEQUENCE of an AlgorithmIdentifier and a BIT STRING that holds the key.
 	/// </summary>
-	public class PublicKeyInfo : IAsn1Object
+	public class PublicKeyInfo : IAsn1Object, galnovex.owhmv
 	{
 		internal const string RsaOid = "1.2.840.113549.1.1.1";
 		internal const string DsaOid = "1.2.840.10040.4.1";
 
 		private AlgorithmIdentifier algorithm;
 		private BitStringValue publicKey;
+
+		/// <summary>
+		/// The element read through owhmv, decoded into the fields when it ends.
+		/// </summary>
+		private galnovex.hpylg element;
 
 		/// <summary>
 		/// Creates an empty instance for decoding.
@@ -139,6 +144,54 @@ namespace Rebex.Security.Cryptography.Pkcs
 			AlgorithmParts parts = new AlgorithmParts();
 			Asn1Decoder.Decode(parts, Asn1Writer.Encode(algorithm));
 			return parts.Parameters;
+		}
+
+		/// <summary>
+		/// Checks that the key info is complete and that an RSA or DSA key decodes.
+		/// </summary>
+		internal void vbtzs()
+		{
+			if (this.algorithm == null || this.publicKey == null)
+				throw new CryptographicException("Public key is missing.");
+
+			switch (this.algorithm.Oid.Value)
+			{
+				case RsaOid:
+					GetRSAParameters();
+					break;
+				case DsaOid:
+					GetDSAParameters();
+					break;
+			}
+		}
+
+		void galnovex.owhmv.mukxj(galnovex.impwc type, bool constructed, int index)
+		{
+			galnovex.kpdfr.jrjjg(galnovex.impwc.nrdnv, type, constructed);
+			this.element = new galnovex.hpylg();
+			this.element.mukxj(type, constructed, index);
+		}
+
+		galnovex.owhmv galnovex.owhmv.tbfyx(galnovex.impwc type, bool constructed, int index)
+		{
+			return ((galnovex.owhmv)this.element).tbfyx(type, constructed, index);
+		}
+
+		void galnovex.owhmv.izzcn(byte[] buffer, int offset, int count)
+		{
+			((galnovex.owhmv)this.element).izzcn(buffer, offset, count);
+		}
+
+		void galnovex.owhmv.bcyuv()
+		{
+			this.element.bcyuv();
+			Asn1Decoder.Decode(this, this.element.qkwyu);
+			this.element = null;
+		}
+
+		void galnovex.owhmv.bbgut(galnovex.gqxtn writer)
+		{
+			writer.WriteEncoded(Asn1Writer.Encode(this));
 		}
 
 		void IAsn1Object.Initialize(Asn1Tag tag, bool constructed, int index)
