@@ -2,7 +2,7 @@
  * Keeps cryptographic items in one list that both a typed generic layer and a non-generic base
  * read, so counts, enumeration and encoding all see the same items. Every change goes through a
  * virtual Internal method that first rejects null values and then refuses the change once
- * SetReadOnly has been called, while reads skip both checks. The base class also takes part in
+ * sqpre has been called, while reads skip both checks. The base class also takes part in
  * ASN.1 decoding and DER encoding. Decoded child elements are stored on the element the collection
  * was built from, and writing emits that element with the list's items as its children. As an
  * owhmv node the collection checks its own element type, leaves child nodes to the derived class
