@@ -3,7 +3,7 @@
  * enumerate, index and compare them the same way in every case. The non-generic OneItemOrArray
  * supplies factory methods. Implicit conversions from an item, an array or a twqcv<T0> view build
  * values, and the explicit ones read the stored fields back. The kind field decides which of items
- * and oneItem is meaningful, and Count, the indexer, Equals and the nested pqdbx all branch
+ * and oneItem is meaningful, and jusok, the indexer, Equals and the nested pqdbx all branch
  * on it.
  */
 using System;
@@ -74,7 +74,7 @@ namespace galnovex
         {
             // A zero-length array counts as empty too, so FromArray(new int[0]) is empty even
             // though IsArray is true.
-            get { return kind == uwjvh.sqoru || Count == 0; }
+            get { return kind == uwjvh.sqoru || jusok == 0; }
         }
 
         public T0 mqczr
@@ -87,7 +87,7 @@ namespace galnovex
             get { return items; }
         }
 
-        public int Count
+        public int jusok
         {
             get
             {
@@ -106,7 +106,7 @@ namespace galnovex
             }
         }
 
-        public twqcv<T0> ItemsView
+        public twqcv<T0> cuiso
         {
             get { return new twqcv<T0>(zhcra); }
         }
@@ -139,7 +139,7 @@ namespace galnovex
         public static implicit operator ajaat<T0>(T0[] items)
         {
             // A null array becomes the empty value rather than an array kind, so this conversion
-            // never yields a value whose Count would read the Length of a null array.
+            // never yields a value whose jusok would read the Length of a null array.
             if (items == null)
             {
                 return OneItemOrArray.Empty<T0>();
@@ -212,9 +212,9 @@ namespace galnovex
             public pqdbx(ajaat<T0> source)
             {
                 this.source = source;
-                // Only an array value needs an inner enumerator, taken from the ItemsView wrapper.
+                // Only an array value needs an inner enumerator, taken from the cuiso wrapper.
                 // finished starts true for an empty value, so MoveNext returns false at once.
-                arrayEnumerator = source.IsArray ? source.ItemsView.innkr() : default(twqcv<T0>.czoeb);
+                arrayEnumerator = source.IsArray ? source.cuiso.innkr() : default(twqcv<T0>.czoeb);
                 finished = source.uowbn;
             }
 

@@ -32,6 +32,12 @@ namespace galnovex
 			get { return m_error != null; }
 		}
 
+		/// <summary>True when the result holds a value.</summary>
+		public bool htgty
+		{
+			get { return m_error == null; }
+		}
+
 		/// <summary>The error; valid only when upylm is set.</summary>
 		public wahgh spvvk
 		{

@@ -47,7 +47,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 			// Counts must match one to one. For example, 2 identities with 1 binder throws with
 			// LengthMismatchMessage.
-			if (identities.Count != binders.Count)
+			if (identities.jusok != binders.jusok)
 			{
 				throw new ArgumentException(LengthMismatchMessage);
 			}

@@ -130,7 +130,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		protected override ushort GetDataLength()
 		{
-			_listLength = Modes.Count;
+			_listLength = Modes.jusok;
 			// One count byte plus one byte per mode, so 2 modes give 3. The count is written as a
 			// byte, so more than 255 modes would wrap.
 			_dataLength = (ushort)(_listLength + 1);
