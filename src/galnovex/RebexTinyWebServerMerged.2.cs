@@ -561,24 +561,6 @@ namespace galnovex
 
 
 
-    interface tiyya
-    {
-        buvtq<TMessage> wvjhw<TMessage>(twqcv<byte> p0) where TMessage : ekxze;
-
-        buvtq<ekxze> dymcc(twqcv<byte> p0);
-
-        buvtq<ekxze> wsfmk(twqcv<byte> p0, dqgwr p1);
-
-        buvtq<ekxze> rvpqy(teddo p0, dqgwr p1);
-
-        buvtq<TMessage> qwchi<TMessage>(teddo p0, dqgwr p1) where TMessage : ekxze;
-
-        buvtq<ekxze> qpejf(twqcv<byte> p0);
-
-        buvtq<ekxze> uqhfg(teddo p0);
-
-        ekxze cmuwc(teddo p0, dqgwr p1);
-    }
 
     interface tjbis : System.IDisposable
     {

@@ -8,6 +8,15 @@ namespace galnovex
 {
 	internal static class oasry
 	{
+		/// <summary>
+		/// True when a target is given and its level lets messages of the given level through, so
+		/// callers can skip building a message nobody would see.
+		/// </summary>
+		public static bool bzpua(this lmfev log, Rebex.LogLevel level)
+		{
+			return log != null && log.Level <= level;
+		}
+
 		public static void jvivi(this lmfev log, Rebex.LogLevel level, string id, string format, object arg0)
 		{
 			if (log != null && log.Level <= level)
