@@ -623,13 +623,6 @@ namespace galnovex
         int isfjj(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
     }
 
-    interface tkzyw
-    {
-        System.Threading.Tasks.Task<int> duapl();
-
-        string necah {get;}
-    }
-
     /// <summary>
     /// 2 is unnamed, and there is no zero member. default(txmso) is therefore not a defined value.
     /// </summary>

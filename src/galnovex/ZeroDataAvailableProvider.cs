@@ -6,7 +6,7 @@ namespace galnovex
     /// A stateless provider that always reports zero bytes. A single shared instance serves as the
     /// fallback everywhere.
     /// </summary>
-    internal class ZeroDataAvailableProvider : IAvailableDataProvider
+    internal class ZeroDataAvailableProvider : tkzyw
     {
         private const string debugName = "ZeroDataAvailableProvider";
 
@@ -15,14 +15,14 @@ namespace galnovex
             get { return instance; }
         }
 
-        public Task<int> GetAvailable()
+        public Task<int> duapl()
         {
             // Returns a shared, already-completed task rather than allocating a new one on each
             // call.
-            return TaskHelper.ZeroResult;
+            return zeroResult;
         }
 
-        public string DebugString
+        public string necah
         {
             get { return debugName; }
         }
@@ -32,5 +32,7 @@ namespace galnovex
         }
 
         private static readonly ZeroDataAvailableProvider instance = new ZeroDataAvailableProvider();
+
+        private static readonly Task<int> zeroResult = Task.FromResult(0);
     }
 }

@@ -11,29 +11,29 @@ namespace galnovex
     /// <remarks>
     ///This type is intended for internal use only.
     /// </remarks>
-    internal class AvailableDataProvider : IAvailableDataProvider
+    internal class dnzlw : tkzyw
     {
 #pragma warning disable SA1201
         /// <summary>
         /// Neither provider field is ever left null by a constructor. The setters, however, accept
-        /// null, which GetAvailable tolerates.
+        /// null, which duapl tolerates.
         /// </summary>
-        private IAvailableDataProvider primaryProvider;
+        private tkzyw primaryProvider;
 
-        private IAvailableDataProvider secondaryProvider;
+        private tkzyw secondaryProvider;
 
         private string debugFormat = "DefaultAvailableProvider: Primary provider- {{0}} : Secondary provider: {{1}}";
 
         /// <summary>
         /// With no source given, both providers report zero bytes available.
         /// </summary>
-        public AvailableDataProvider()
+        public dnzlw()
         {
             primaryProvider = ZeroDataAvailableProvider.Instance;
             secondaryProvider = ZeroDataAvailableProvider.Instance;
         }
 
-        public AvailableDataProvider(IAvailableDataProvider initialProvider)
+        public dnzlw(tkzyw initialProvider)
         {
             if (initialProvider == null)
             {
@@ -47,9 +47,9 @@ namespace galnovex
 #pragma warning restore SA1201
 
         /// <summary>
-        /// Gets or sets a delegate that is used by the <see cref="AvailableDataProvider" /> to initialize the instance.
+        /// Gets or sets a delegate that is used by the <see cref="dnzlw" /> to initialize the instance.
         /// </summary>
-        public static Func<AvailableDataProvider, AvailableDataProvider> InitializeHook
+        public static Func<dnzlw, dnzlw> InitializeHook
         {
             get { return initializeHook; }
             // Assigning null restores the identity hook, so Create never calls a null delegate.
@@ -60,7 +60,7 @@ namespace galnovex
         /// <summary>
         /// Gets or sets the primary provider.
         /// </summary>
-        public virtual IAvailableDataProvider PrimaryProvider
+        public virtual tkzyw ztsvt
         {
             get { return primaryProvider; }
             set { primaryProvider = value; }
@@ -69,31 +69,31 @@ namespace galnovex
         /// <summary>
         /// Gets or sets the secondary provider.
         /// </summary>
-        public virtual IAvailableDataProvider SecondaryProvider
+        public virtual tkzyw SecondaryProvider
         {
             get { return secondaryProvider; }
             set { secondaryProvider = value; }
         }
 
-        public virtual Task<int> GetAvailable()
+        public virtual Task<int> duapl()
         {
             // Falls back from primary to secondary to the zero provider, so a null property never
             // causes a NullReferenceException here.
-            var provider = this.PrimaryProvider ?? this.SecondaryProvider ?? ZeroDataAvailableProvider.Instance;
-            return provider.GetAvailable();
+            var provider = this.ztsvt ?? this.SecondaryProvider ?? ZeroDataAvailableProvider.Instance;
+            return provider.duapl();
         }
 
-        public string DebugString
+        public string necah
         {
-            get { return StringHelper.Format(debugFormat, this.PrimaryProvider, this.SecondaryProvider); }
+            get { return vsbil.qxubk(debugFormat, this.ztsvt, this.SecondaryProvider); }
         }
 
         /// <summary>
-        /// Creates an <see cref="AvailableDataProvider" /> instance for the given channel.
+        /// Creates an <see cref="dnzlw" /> instance for the given channel.
         /// </summary>
         /// <param name="channel">The channel to create the provider for.</param>
-        /// <returns>The <see cref="AvailableDataProvider" /> instance for the given channel.</returns>
-        public static AvailableDataProvider Create(IChannelExt channel)
+        /// <returns>The <see cref="dnzlw" /> instance for the given channel.</returns>
+        public static dnzlw ftgxo(kgcaa channel)
         {
             if (channel == null)
             {
@@ -103,57 +103,57 @@ namespace galnovex
             // The channel's own provider is preferred over one built from its socket; see
             // CreateInternal.
             var provider = CreateInternal(channel);
-            return InitializeHook(new AvailableDataProvider(provider));
+            return InitializeHook(new dnzlw(provider));
         }
 
         /// <summary>
-        /// Creates an <see cref="AvailableDataProvider" /> instance for the given socket.
+        /// Creates an <see cref="dnzlw" /> instance for the given socket.
         /// </summary>
         /// <param name="socket">The socket to create the provider for.</param>
-        /// <returns>The <see cref="AvailableDataProvider" /> instance for the given socket.</returns>
-        public static AvailableDataProvider Create(ISocket socket)
+        /// <returns>The <see cref="dnzlw" /> instance for the given socket.</returns>
+        public static dnzlw qeapd(ISocket socket)
         {
             if (socket == null)
             {
                 throw new ArgumentNullException("socket");
             }
 
-            // The ISocketExt check comes before the ExtendedSocket check. A socket implementing
+            // The ISocketExt check comes before the gsbnc check. A socket implementing
             // both uses its own Available count.
             var adp = socket as ISocketExt;
             if (adp != null)
             {
-                return InitializeHook(new AvailableDataProvider(SocketExtAvailableProvider.Create(adp)));
+                return InitializeHook(new dnzlw(SocketExtAvailableProvider.Create(adp)));
             }
 
-            var xsocket = socket as ExtendedSocket;
+            var xsocket = socket as gsbnc;
             if (xsocket != null)
             {
                 var provider = CreateInternal(xsocket);
-                return InitializeHook(new AvailableDataProvider(provider));
+                return InitializeHook(new dnzlw(provider));
             }
 
             // Unrecognised socket types still yield a usable provider that always reports zero.
-            return InitializeHook(new AvailableDataProvider(ZeroDataAvailableProvider.Instance));
+            return InitializeHook(new dnzlw(ZeroDataAvailableProvider.Instance));
         }
 
-        public static AvailableDataProvider Create(IAvailableDataProvider provider)
+        public static dnzlw Create(tkzyw provider)
         {
             // A null provider makes the constructor throw ArgumentNullException.
-            return InitializeHook(new AvailableDataProvider(provider));
+            return InitializeHook(new dnzlw(provider));
         }
 
-        private static IAvailableDataProvider CreateInternal(IChannelExt channel)
+        private static tkzyw CreateInternal(kgcaa channel)
         {
-            // A channel that already implements IAvailableDataProvider is used directly, without
+            // A channel that already implements tkzyw is used directly, without
             // wrapping.
-            var adp = channel as IAvailableDataProvider;
+            var adp = channel as tkzyw;
             if (adp != null)
             {
                 return adp;
             }
 
-            var xsocket = channel as ExtendedSocket;
+            var xsocket = channel as gsbnc;
             if (xsocket != null)
             {
                 return CreateInternal(xsocket);
@@ -166,26 +166,27 @@ namespace galnovex
         /// Order of preference: an inner ISocketExt, then the underlying Socket, then zero. The
         /// .NET Socket is consulted only when no inner ISocketExt exists.
         /// </summary>
-        private static IAvailableDataProvider CreateInternal(ExtendedSocket soc)
+        private static tkzyw CreateInternal(gsbnc soc)
         {
             var provider =
-                soc.InnerSocket
-                    .Map(p => p as ISocketExt)
-                    .Map<ISocketExt, IAvailableDataProvider>(SocketExtAvailableProvider.Create)
-                    .OrElse(
-                        () => soc.Socket.Map<Socket, IAvailableDataProvider>(NetSocketAvailableProvider.Create))
-                    .ValueOr(() => ZeroDataAvailableProvider.Instance);
+                soc.cofte
+                    .Select(p => p as ISocketExt)
+                    .Select<ISocketExt, tkzyw>(SocketExtAvailableProvider.Create);
+            if (provider.jjcvu)
+            {
+                provider = soc.wfimt.Select<Socket, tkzyw>(NetSocketAvailableProvider.Create);
+            }
 
-            return provider;
+            return provider.vzqjk(() => ZeroDataAvailableProvider.Instance);
         }
 
         /// <summary>
         /// Starts as the identity function, so Create returns the new instance unchanged until a
         /// hook is set.
         /// </summary>
-        private static Func<AvailableDataProvider, AvailableDataProvider> initializeHook = p => p;
+        private static Func<dnzlw, dnzlw> initializeHook = p => p;
 
-        private class SocketExtAvailableProvider : IAvailableDataProvider
+        private class SocketExtAvailableProvider : tkzyw
         {
             private const string debugName = "SocketExtAvailableProvider";
 
@@ -201,25 +202,25 @@ namespace galnovex
                 this.socketExt = socketExt;
             }
 
-            public Task<int> GetAvailable()
+            public Task<int> duapl()
             {
                 // Reads Available synchronously and wraps it in a completed task. No waiting for
                 // data happens here.
-                return TaskExHelper.FromResult<int>(socketExt.Available);
+                return Task.FromResult<int>(socketExt.Available);
             }
 
-            public string DebugString
+            public string necah
             {
                 get { return debugName; }
             }
 
-            public static IAvailableDataProvider Create(ISocketExt socketExt)
+            public static tkzyw Create(ISocketExt socketExt)
             {
                 return new SocketExtAvailableProvider(socketExt);
             }
         }
 
-        private class NetSocketAvailableProvider : IAvailableDataProvider
+        private class NetSocketAvailableProvider : tkzyw
         {
             private const string debugName = "NetSocketAvailableProvider";
 
@@ -235,19 +236,19 @@ namespace galnovex
                 this.socket = socket;
             }
 
-            public Task<int> GetAvailable()
+            public Task<int> duapl()
             {
                 // Socket.Available throws if the socket has been disposed. The result reflects
                 // only data already buffered.
-                return TaskExHelper.FromResult<int>(socket.Available);
+                return Task.FromResult<int>(socket.Available);
             }
 
-            public string DebugString
+            public string necah
             {
                 get { return debugName; }
             }
 
-            public static IAvailableDataProvider Create(Socket socket)
+            public static tkzyw Create(Socket socket)
             {
                 return new NetSocketAvailableProvider(socket);
             }

@@ -5,16 +5,16 @@ namespace galnovex
 	/// <summary>
 	/// Tells how many bytes can be read now without waiting.
 	/// </summary>
-	internal interface IAvailableDataProvider
+	internal interface tkzyw
 	{
 		/// <summary>
 		/// Completes with the number of bytes available at once.
 		/// </summary>
-		Task<int> GetAvailable();
+		Task<int> duapl();
 
 		/// <summary>
 		/// Text naming the provider in diagnostics.
 		/// </summary>
-		string DebugString { get; }
+		string necah { get; }
 	}
 }
