@@ -1,11 +1,5 @@
 namespace galnovex
 {
-    interface locra : qjoce, System.IDisposable
-    {
-        int ycixp(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-
-        void mcufy(bnmqy p0);
-    }
 
     /// <summary>
     /// Offers both a synchronous and a task-returning way to pass in a T0. It also offers a
@@ -290,10 +284,6 @@ namespace galnovex
         void oqtno(byte[] p0, int p1, int p2);
     }
 
-    interface oqpby : System.IDisposable
-    {
-        int xqbca(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     enum oumhv : int
     {
@@ -447,13 +437,6 @@ namespace galnovex
         System.Threading.Tasks.Task jhjfy(rhmoy<vnjnr> p0);
     }
 
-    enum qltvh : int
-    {
-        drrtx = 0,
-        kuaom = 1,
-        heitg = 2,
-        eaokf = 3,
-    }
 
     /// <summary>
     /// Receives the remote endpoint and a cancellation token. Implementations are expected to
@@ -497,10 +480,6 @@ namespace galnovex
         szcgm = 2,
     }
 
-    interface rvwbu : bnmqy
-    {
-        ulong htovh();
-    }
 
     interface rxrwc : System.IDisposable
     {
@@ -580,15 +559,7 @@ namespace galnovex
         npzym = 2,
     }
 
-    interface tdwls : vyven, qjoce, System.IDisposable
-    {
-        void zgore(ssftc p0);
-    }
 
-    interface tfblb : vefmy
-    {
-        ulong jwxfp();
-    }
 
     interface tiyya
     {
@@ -618,10 +589,6 @@ namespace galnovex
         uint vqfba(uint p0);
     }
 
-    interface tkgch : System.IDisposable
-    {
-        int isfjj(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     /// <summary>
     /// 2 is unnamed, and there is no zero member. default(txmso) is therefore not a defined value.
@@ -737,10 +704,6 @@ namespace galnovex
         pbydx = 255,
     }
 
-    interface vefmy
-    {
-        ulong tanjb {get;}
-    }
 
     enum vhuny : byte
     {
@@ -796,12 +759,6 @@ namespace galnovex
         Rebex.Security.Cryptography.KeyMaterialDeriver yvzxq(byte[] p0);
     }
 
-    interface vyven : qjoce, System.IDisposable
-    {
-        void zkcco(vefmy p0);
-
-        int drcpo(twqcv<byte> p0, twqcv<byte> p1, twqcv<byte> p2, twqcv<byte> p3, twqcv<byte> p4);
-    }
 
     enum vzfol : int
     {
