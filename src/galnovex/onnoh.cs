@@ -48,7 +48,7 @@ namespace galnovex
                     }
                 }
             }
-            if (endPointRole == ectur.mzbbu)
+            if (endPointRole == ectur.yjgtu)
             {
                 throw new ArgumentException("endPointRole");
             }
