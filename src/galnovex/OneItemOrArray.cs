@@ -1,6 +1,6 @@
 /*
  * A value type that holds nothing, exactly one item, or an array of items, and lets callers
- * enumerate, index and compare them the same way in every case. The non-generic OneItemOrArray
+ * enumerate, index and compare them the same way in every case. The non-generic zeayk
  * supplies factory methods. Implicit conversions from an item, an array or a twqcv<T0> view build
  * values, and the explicit ones read the stored fields back. The kind field decides which of items
  * and oneItem is meaningful, and Count, the indexer, Equals and the nested pqdbx all branch
@@ -13,28 +13,6 @@ using Rebex;
 
 namespace galnovex
 {
-    internal struct OneItemOrArray
-    {
-        public static ajaat<T> FromItem<T>(T item)
-        {
-            return new ajaat<T>(item);
-        }
-
-        public static ajaat<T> FromArray<T>(T[] items)
-        {
-            return new ajaat<T>(items);
-        }
-
-        /// <summary>
-        /// Returns the default struct, so no item or array is stored and kind keeps its default
-        /// value.
-        /// </summary>
-        public static ajaat<T> Empty<T>()
-        {
-            return default(ajaat<T>);
-        }
-    }
-
     internal struct ajaat<T0> : System.IEquatable<ajaat<T0>>, System.Collections.Generic.IEnumerable<T0>, System.Collections.IEnumerable
     {
         [twiit]
@@ -142,7 +120,7 @@ namespace galnovex
             // never yields a value whose Count would read the Length of a null array.
             if (items == null)
             {
-                return OneItemOrArray.Empty<T0>();
+                return zeayk.dbkll<T0>();
             }
             return new ajaat<T0>(items);
         }

@@ -17,7 +17,7 @@ namespace galnovex
 		/// Moves to state and sends nothing.
 		/// </summary>
 		public lygyn(jsmof state)
-			: this(state, OneItemOrArray.Empty<qcgpq>())
+			: this(state, zeayk.dbkll<qcgpq>())
 		{
 		}
 
