@@ -1,8 +1,8 @@
 /*
  * Prepares TLS 1.3 handshakes that older peers can still answer, and switches a connection to the
- * legacy TlsSocket path when the peer picks an older version. Enabled versions in TlsParameters
- * become an ordered offer list. A TLS 1.3 ClientHello is merged with a legacy hello built from the
- * same parameters, so one greeting carries both sets of suites and extensions.
+ * legacy TlsSocket path when the peer picks an older version. A TLS 1.3 ClientHello is merged with
+ * a legacy hello built from the same parameters, so one greeting carries both sets of suites and
+ * extensions.
  * LegacyFallbackHandlers feed each handshake message to a LegacyFallbackDetector, which keeps the
  * first hellos; once a version is known, it builds a result from the stored ClientHello bytes and
  * the last ChangeCipherSpec record. PrefetchedDataChannel replays bytes already read before
@@ -127,150 +127,6 @@ namespace galnovex
 }
 namespace galnovex
 {
-	internal static class TlsParametersVersionExtensions
-	{
-		/// <summary>
-		/// True when the enabled flags from fnqkr share at least one bit with protocol, so a
-		/// combined mask asks whether any of its versions is enabled.
-		/// </summary>
-		public static bool HasVersion(this TlsParameters parameters, TlsVersion protocol)
-		{
-			return (parameters.fnqkr() & protocol) > TlsVersion.None;
-		}
-
-		/// <summary>
-		/// Versions listed in qlxkg come first, in their listed order, then any still-enabled
-		/// versions from TLS 1.3 down to TLS 1.0. For example, enabled TLS12|TLS13 with qlxkg =
-		/// [TLS12] gives TLS12 then TLS13. SSL 3.0 is never added on either path.
-		/// </summary>
-		public static ajaat<wiwjy> GetSupportedVersions(this TlsParameters parameters)
-		{
-			TlsVersion tlsVersion = parameters.fnqkr();
-			bxvus<wiwjy, pwoes<wiwjy>> builder = default(bxvus<wiwjy, pwoes<wiwjy>>);
-			wiwjy first = wiwjy.tfphy;
-			TlsVersion[] preferred = parameters.qlxkg;
-			if (preferred != null && preferred.Length != 0)
-			{
-				foreach (TlsVersion version in preferred)
-				{
-					// A preferred version is taken only if all its bits are enabled, and its bits
-					// are then cleared, so a repeat in qlxkg and the descending pass below cannot
-					// add it twice.
-					if (version != TlsVersion.SSL30 && (tlsVersion & version) == version)
-					{
-						tlsVersion &= ~version;
-						TlsParametersVersionExtensions.AddVersion(ref first, ref builder, version);
-					}
-				}
-			}
-			if (tlsVersion > TlsVersion.None)
-			{
-				if ((tlsVersion & TlsVersion.TLS13) > TlsVersion.None)
-				{
-					TlsParametersVersionExtensions.AddVersion(ref first, ref builder, TlsVersion.TLS13);
-				}
-				if ((tlsVersion & TlsVersion.TLS12) > TlsVersion.None)
-				{
-					TlsParametersVersionExtensions.AddVersion(ref first, ref builder, TlsVersion.TLS12);
-				}
-				if ((tlsVersion & TlsVersion.TLS11) > TlsVersion.None)
-				{
-					TlsParametersVersionExtensions.AddVersion(ref first, ref builder, TlsVersion.TLS11);
-				}
-				if ((tlsVersion & TlsVersion.TLS10) > TlsVersion.None)
-				{
-					TlsParametersVersionExtensions.AddVersion(ref first, ref builder, TlsVersion.TLS10);
-				}
-				// Reached when the only enabled bits left lie outside TLS 1.0–1.3, such as SSL30,
-				// so nothing was added and the empty list is returned.
-				if (builder.bcaya && first == wiwjy.tfphy)
-				{
-					return zeayk.dbkll<wiwjy>();
-				}
-			}
-			ajaat<wiwjy> result = TlsParametersVersionExtensions.BuildResult(ref builder, first);
-			if (htqxy.bqmgj && !builder.bcaya)
-			{
-				builder.chkwc();
-			}
-			return result;
-		}
-
-		/// <summary>
-		/// No version gives an empty list. A single version is returned from first alone, with no
-		/// builder allocated. Two or more come from the builder, which already holds first at its
-		/// head.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.AggressiveInlining)]
-		private static ajaat<wiwjy> BuildResult(ref bxvus<wiwjy, pwoes<wiwjy>> builder, wiwjy first)
-		{
-			ajaat<wiwjy> result;
-			if (builder.bcaya && first == wiwjy.tfphy)
-			{
-				result = zeayk.dbkll<wiwjy>();
-			}
-			else if (!builder.bcaya)
-			{
-				result = builder.icbdu();
-			}
-			else
-			{
-				result = first;
-			}
-			return result;
-		}
-
-		/// <summary>
-		/// The first version is kept in a plain field, and the builder (capacity 8) is created only
-		/// when a second one arrives, with first copied in ahead of it to keep the order. While at
-		/// most one version has been added, the builder stays in the initial state that the bcaya
-		/// checks test.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.AggressiveInlining)]
-		private static void AddVersion(ref wiwjy first, ref bxvus<wiwjy, pwoes<wiwjy>> builder, TlsVersion version)
-		{
-			if (first == wiwjy.tfphy)
-			{
-				first = TlsVersionExtensions.ToProtocolVersion(version);
-			}
-			else
-			{
-				if (builder.bcaya)
-				{
-					builder = dvpkv.vlhbb<wiwjy>(8);
-					builder.nfvgm(first);
-				}
-				builder.nfvgm(TlsVersionExtensions.ToProtocolVersion(version));
-			}
-		}
-	}
-	internal static class TlsVersionExtensions
-	{
-		/// <summary>
-		/// Only single flags map. A combined mask such as TLS12|TLS13, or SSL30, matches no case
-		/// and throws.
-		/// </summary>
-		public static wiwjy ToProtocolVersion(this TlsVersion tlsVersion)
-		{
-			switch (tlsVersion)
-			{
-			case TlsVersion.None:
-				return wiwjy.tfphy;
-			case TlsVersion.TLS10:
-				return wiwjy.xapra;
-			case TlsVersion.TLS11:
-				return wiwjy.aigko;
-			case TlsVersion.TLS12:
-				return wiwjy.sdien;
-			case TlsVersion.TLS13:
-				return wiwjy.vdfqy;
-			}
-			throw dbrab.jsxtt("tlsVersion", tlsVersion, "Argument is out of range of valid values.");
-		}
-	}
-}
-namespace galnovex
-{
 	internal static class ClientHelloExtensions
 	{
 		/// <summary>
@@ -361,7 +217,7 @@ namespace galnovex
 			jklav result;
 			// With no flag in common with TlsVersion.Any, the TLS 1.3 hello is returned as is.
 			// Otherwise a legacy hello is built from the same parameters and merged in.
-			if (!TlsParametersVersionExtensions.HasVersion(parameters, TlsVersion.Any))
+			if (!cfbvf.HasVersion(parameters, TlsVersion.Any))
 			{
 				result = tls13ClientHello;
 			}
@@ -572,31 +428,6 @@ namespace galnovex
 		}
 
 		private readonly TlsSocket socket;
-
-		private readonly TlsParameters parameters;
-	}
-}
-namespace galnovex
-{
-	internal class ParametersCertificateProvider : fqlyk
-	{
-		public ParametersCertificateProvider(TlsParameters parameters)
-		{
-			if (parameters == null)
-			{
-				throw new ArgumentNullException("parameters");
-			}
-			this.parameters = parameters;
-		}
-
-		/// <summary>
-		/// qkalw is handed to target first, then target is passed on to yktrf.yqzwt.
-		/// </summary>
-		public override void yqzwt(nelnu target)
-		{
-			target.njkbj(this.parameters.qkalw);
-			this.parameters.yktrf.yqzwt(target);
-		}
 
 		private readonly TlsParameters parameters;
 	}

@@ -1,11 +1,13 @@
 /*
- * Services a TLS 1.3 handshake takes from its owner, such as the session state the connection
- * fills in.
+ * Services a TLS 1.3 handshake takes from its owner, such as the certificate provider and the
+ * session state the connection fills in.
  */
 namespace galnovex
 {
 	internal class xctzq
 	{
+		private fzgyy certificateProvider;
+
 		private rhmoy<fbflw> sessionState;
 
 		public xctzq()
@@ -22,6 +24,15 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Called with the certificate choice for a requested server name.
+		/// </summary>
+		public fzgyy oxxhz
+		{
+			get { return certificateProvider; }
+			set { certificateProvider = value; }
+		}
+
+		/// <summary>
 		/// The session state of the connection; empty until one is set.
 		/// </summary>
 		public rhmoy<fbflw> jwzik
@@ -31,11 +42,12 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Drops the reference to the session state, which belongs to the owner and is not disposed
-		/// here.
+		/// Drops the references to the certificate provider and the session state, which belong to
+		/// the owner and are not disposed here.
 		/// </summary>
 		public void qioci()
 		{
+			certificateProvider = null;
 			sessionState = rhmoy<fbflw>.tlfzp;
 		}
 	}
