@@ -589,7 +589,7 @@ throw new System.InvalidOperationException("Socket is already secured.");
 parameters = parameters.zxyiq();
 parameters.mlzaw();
 efvwe settings = CreateHandshakeSettings();
-wjzls config = new wjzls(ogazm.Entity != Rebex.Net.TlsConnectionEnd.Client ? ectur.bobyg : ectur.gmxiz, timeouts, cfbvf.ywgwu(parameters), settings.vnjth);
+wjzls config = new wjzls(ogazm.Entity != Rebex.Net.TlsConnectionEnd.Client ? ectur.dkeav : ectur.lqnch, timeouts, cfbvf.ywgwu(parameters), settings.vnjth);
 wyomx channel = new wyomx(innerSocket, channelOptions, logger, config);
 // The data monitor and both channel fields point to the new channel before the handshake is
 // awaited, so Poll, Available and Close already act on it mid-handshake.
