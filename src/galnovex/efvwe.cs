@@ -201,6 +201,9 @@ namespace galnovex
 			}
 		}
 
+		/// <summary>
+		/// Offer early data.
+		/// </summary>
 		public bool jnact
 		{
 			get
@@ -215,6 +218,9 @@ namespace galnovex
 			}
 		}
 
+		/// <summary>
+		/// Generate key shares for the flagged groups in the ClientHello.
+		/// </summary>
 		public bool orlsi
 		{
 			get
@@ -229,6 +235,9 @@ namespace galnovex
 			}
 		}
 
+		/// <summary>
+		/// Post-handshake client authentication: offered by a client, allowed to a server.
+		/// </summary>
 		public bool qhyej
 		{
 			get
@@ -243,6 +252,9 @@ namespace galnovex
 			}
 		}
 
+		/// <summary>
+		/// Leave the server name out of the ClientHello.
+		/// </summary>
 		public bool evmza
 		{
 			get
