@@ -590,13 +590,6 @@ namespace galnovex
     }
 
 
-    interface tkzyw
-    {
-        System.Threading.Tasks.Task<int> duapl();
-
-        string necah {get;}
-    }
-
     /// <summary>
     /// 2 is unnamed, and there is no zero member. default(txmso) is therefore not a defined value.
     /// </summary>
