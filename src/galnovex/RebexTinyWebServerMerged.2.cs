@@ -580,15 +580,6 @@ namespace galnovex
         ekxze cmuwc(teddo p0, dqgwr p1);
     }
 
-    interface tjbis : System.IDisposable
-    {
-        twqcv<byte> aurlj(int p0);
-
-        uint ontuz();
-
-        uint vqfba(uint p0);
-    }
-
 
     interface tkzyw
     {

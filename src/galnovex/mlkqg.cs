@@ -7,9 +7,9 @@ using System;
 
 namespace galnovex
 {
-	internal class AlertReader
+	internal class mlkqg
 	{
-		public virtual ztsuh Read(teddo bigEndianReader)
+		public virtual ztsuh kmuzj(teddo bigEndianReader)
 		{
 			if (bigEndianReader == null)
 			{

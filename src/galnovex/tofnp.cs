@@ -1,6 +1,6 @@
 namespace galnovex {
-	internal static class TlsRecordEncoder {
-		public static dpcen<hriac, enxxq<hriac>> CreateEncoder(oxssu recordSerializer, wjzls channelSettings, lmfev log) {
+	internal static class tofnp {
+		public static dpcen<hriac, enxxq<hriac>> qcxpw(oxssu recordSerializer, wjzls channelSettings, lmfev log) {
 			if ((null == recordSerializer)) {
 				throw new System.ArgumentNullException("recordSerializer");
 			}
@@ -14,7 +14,7 @@ namespace galnovex {
 				// The request is released in the finally block whether serialization succeeds or
 				// throws.
 				try {
-					TlsRecordEncoder.LogSentRecord(log, request);
+					tofnp.LogSentRecord(log, request);
 					wiwjy version = TlsUtilities.GetRecordVersion(request, channelSettings);
 					// The serialized length is passed back to the request only when serialization
 					// succeeds.

@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal static class AlertRecordHandlers
+	internal static class jqfzz
 	{
-		public static System.Func<enxxq<nfyxl>, enxxq<ztsuh>> ReadAlert(mlkqg deserializer, lmfev log)
+		public static System.Func<enxxq<nfyxl>, enxxq<ztsuh>> ejxpp(mlkqg deserializer, lmfev log)
 		{
 			if (deserializer == null)
 				throw new System.ArgumentNullException(nameof(deserializer));

@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal static class ClientHelloHandlers
+	internal static class excpm
 	{
-		public static System.Func<ztsuh, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> WrapAlert(bool statefulRecordLayer)
+		public static System.Func<ztsuh, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> uymps(bool statefulRecordLayer)
 		{
 			return (x, _, control) =>
 			{
@@ -16,7 +16,7 @@ namespace galnovex
 			};
 		}
 
-		public static System.Func<nfyxl, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> UpdateProtocolVersion(bool statefulRecordLayer)
+		public static System.Func<nfyxl, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> awvul(bool statefulRecordLayer)
 		{
 			return (x, _, control) =>
 			{
@@ -28,7 +28,7 @@ namespace galnovex
 			};
 		}
 
-		public static System.Func<lygyn, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> WriteRecordHeaderOnClientHello() =>
+		public static System.Func<lygyn, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>> ncyik() =>
 			(x, _, control) =>
 			{
 				var listener = control.xmbxg as swaka;

@@ -1,12 +1,12 @@
 namespace galnovex {
-	internal static class TlsRecordValidator {
+	internal static class xipgw {
 		public const string ChangeCipherSpecNotAllowedMessage = "ChangeCipherSpec record is not allowed.";
 		public const string HandshakeInterleavedMessage = "Handshake messages must not be interleaved with other record types.";
 		public const string ApplicationDataNotAllowedMessage = "Application data record is not allowed." + "Reason: Handshake is not completed or/and application data are not protected.";
 		private static readonly System.Func<nfyxl, System.Func<System.Threading.Tasks.Task>, enxxq<nfyxl>> ApplicationDataCheck = new System.Func<nfyxl, System.Func<System.Threading.Tasks.Task>, enxxq<nfyxl>>(CheckApplicationData);
 		private static readonly System.Func<nfyxl, System.Func<System.Threading.Tasks.Task>, enxxq<nfyxl>> ChangeCipherSpecCheck = new System.Func<nfyxl, System.Func<System.Threading.Tasks.Task>, enxxq<nfyxl>>(CheckChangeCipherSpec);
 		private static readonly System.Func<nfyxl, nfyxl, enxxq<nfyxl>> InterleavingCheck = new System.Func<nfyxl, nfyxl, enxxq<nfyxl>>(CheckInterleaving);
-		public static System.Func<enxxq<nfyxl>, nfyxl, evwxl, rwnod<nfyxl, enxxq<nfyxl>>> CreateValidator(System.Func<System.Threading.Tasks.Task> handshakeTaskFunc) {
+		public static System.Func<enxxq<nfyxl>, nfyxl, evwxl, rwnod<nfyxl, enxxq<nfyxl>>> ncxru(System.Func<System.Threading.Tasks.Task> handshakeTaskFunc) {
 			if ((null == handshakeTaskFunc)) {
 				throw new System.ArgumentNullException("handshakeTaskFunc");
 			}
@@ -18,7 +18,7 @@ namespace galnovex {
 				}
 				// Checks run in order: application data, then ChangeCipherSpec, then interleaving;
 				// the first failure short-circuits the rest.
-				enxxq<nfyxl> validated = weexc.ybpap<nfyxl, nfyxl, nfyxl>(weexc.ybpap<nfyxl, System.Func<System.Threading.Tasks.Task>, nfyxl>(TlsRecordValidator.ApplicationDataCheck.Invoke(result.oxhih, handshakeTaskFunc), TlsRecordValidator.ChangeCipherSpecCheck, handshakeTaskFunc), TlsRecordValidator.InterleavingCheck, previous);
+				enxxq<nfyxl> validated = weexc.ybpap<nfyxl, nfyxl, nfyxl>(weexc.ybpap<nfyxl, System.Func<System.Threading.Tasks.Task>, nfyxl>(xipgw.ApplicationDataCheck.Invoke(result.oxhih, handshakeTaskFunc), xipgw.ChangeCipherSpecCheck, handshakeTaskFunc), xipgw.InterleavingCheck, previous);
 				// The current record becomes the previous record for the next call, even if
 				// validation failed.
 				return sycfb.rkstu<enxxq<nfyxl>, nfyxl>(result.oxhih, validated);
@@ -30,7 +30,7 @@ namespace galnovex {
 				// A ChangeCipherSpec record is rejected when it is protected or arrives after the
 				// handshake task has completed.
 				if (record.myifu.Value || handshakeTask.IsCompleted) {
-					return wahgh.kykcu("RecordValidatorNode/changeCipherSpecDataAllowed - " + TlsRecordValidator.ChangeCipherSpecNotAllowedMessage);
+					return wahgh.kykcu("RecordValidatorNode/changeCipherSpecDataAllowed - " + xipgw.ChangeCipherSpecNotAllowedMessage);
 				}
 			}
 			return record;
@@ -45,7 +45,7 @@ namespace galnovex {
 			// After a record flagged as an unfinished handshake, only handshake records are
 			// accepted.
 			if ((null != previous) && previous.vzrkq && record.lyxka != idujr.nqlwy) {
-				return wahgh.kykcu("RecordValidatorNode/isNotHandshakeRecordInterleavedWithOtherProtocolRecord - " + TlsRecordValidator.HandshakeInterleavedMessage);
+				return wahgh.kykcu("RecordValidatorNode/isNotHandshakeRecordInterleavedWithOtherProtocolRecord - " + xipgw.HandshakeInterleavedMessage);
 			}
 			return record;
 		}
@@ -54,7 +54,7 @@ namespace galnovex {
 			if (record.lyxka == idujr.ckfrg) {
 				// Application data needs both a completed handshake and a protected record.
 				if (!handshakeTask.IsCompleted || !record.myifu.Value) {
-					return wahgh.kykcu("RecordValidatorNode/propagationOfTheAppDataAllowed  - " + TlsRecordValidator.ApplicationDataNotAllowedMessage);
+					return wahgh.kykcu("RecordValidatorNode/propagationOfTheAppDataAllowed  - " + xipgw.ApplicationDataNotAllowedMessage);
 				}
 			}
 			return record;

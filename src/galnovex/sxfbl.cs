@@ -1,8 +1,8 @@
 namespace galnovex {
-	internal static class TlsRecordDecoder {
-		public class DecoderState {
+	internal static class sxfbl {
+		public class rngua {
 			private bool decryptionSucceeded;
-			public DecoderState() {
+			public rngua() {
 				this.DecryptionSucceeded = false;
 			}
 			public bool DecryptionSucceeded {
@@ -14,7 +14,7 @@ namespace galnovex {
 				}
 			}
 		}
-		public static System.Func<twqcv<byte>, DecoderState, evwxl, rwnod<DecoderState, enxxq<nfyxl>>> CreateDecoder(asgdi deserializer, lmfev log) {
+		public static System.Func<twqcv<byte>, rngua, evwxl, rwnod<rngua, enxxq<nfyxl>>> pvfuh(asgdi deserializer, lmfev log) {
 			if ((null == deserializer)) {
 				throw new System.ArgumentNullException("deserializer");
 			}
@@ -24,7 +24,7 @@ namespace galnovex {
 			return (data, state, environment) => {
 				// A null state is replaced, so the first record starts with decryption not yet
 				// succeeded.
-				state = state ?? new DecoderState();
+				state = state ?? new rngua();
 				var context = environment.xmbxg as lyncd;
 				enxxq<nfyxl> result = deserializer.fwymn(data, rhmoy<tmiuf>.tlfzp, context.udiud, context.bbtkl);
 				// Once one record decrypts under this mode, later decrypt failures are no longer
@@ -43,10 +43,10 @@ namespace galnovex {
 					// The level is checked first so the record is not formatted when verbose
 					// logging is off.
 					if (oasry.bzpua(log, Rebex.LogLevel.Verbose)) {
-						TlsRecordDecoder.LogReceivedRecord(log, record);
+						sxfbl.LogReceivedRecord(log, record);
 					}
 				}
-				return sycfb.rkstu<enxxq<nfyxl>, DecoderState>(state, result);
+				return sycfb.rkstu<enxxq<nfyxl>, rngua>(state, result);
 			};
 		}
 		private static void LogReceivedRecord(lmfev log, nfyxl record) {
