@@ -5,9 +5,7 @@ namespace galnovex
     using System.Linq;
     using System.Security.Cryptography;
     using System.Threading.Tasks;
-    using fafpp;
     using Rebex.Net.Tls13.CryptoServices.KeySchedule;
-    using sxfbl;
 
     /// <summary>
     /// Contains all needed functions to process the handshake.

@@ -1,12 +1,12 @@
 namespace galnovex {
-	internal static class TlsStreamWrapper {
-		internal struct ReaderState {
+	internal static class fafpp {
+		internal struct tmfwb {
 			[twiit] public bool IsInitialized;
 			[twiit] public glqbr StreamChannel;
 			[twiit] public dycni ReceiveChannel;
 			[twiit] public bool VersionChecked;
-			public ReaderState(dycni receiveChannel, glqbr streamChannel, bool versionChecked) {
-				this = default(TlsStreamWrapper.ReaderState);
+			public tmfwb(dycni receiveChannel, glqbr streamChannel, bool versionChecked) {
+				this = default(fafpp.tmfwb);
 				if (receiveChannel == null) {
 					throw new System.ArgumentNullException("receiveChannel");
 				}
@@ -35,8 +35,8 @@ namespace galnovex {
 		/// The first call picks a stream-based or channel-based reader, stores it in the captured
 		/// variable and delegates to it; later calls go straight to the chosen reader.
 		/// </summary>
-		public static System.Func<lyncd, TlsStreamWrapper.ReaderState, evwxl, System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>>> CreateReader(dycni receiveChannel) {
-			System.Func<lyncd, TlsStreamWrapper.ReaderState, evwxl, System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>>> reader = null;
+		public static System.Func<lyncd, fafpp.tmfwb, evwxl, System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>>> djfce(dycni receiveChannel) {
+			System.Func<lyncd, fafpp.tmfwb, evwxl, System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>>> reader = null;
 			if ((null == receiveChannel)) {
 				throw new System.ArgumentNullException("receiveChannel");
 			}
@@ -52,20 +52,20 @@ namespace galnovex {
 				}
 				// Overwriting the captured delegate means this selection runs only once per reader
 				// instance.
-				reader = null == streamChannel ? new System.Func<lyncd, TlsStreamWrapper.ReaderState, evwxl, System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>>>(TlsStreamWrapper.ReadFromReceiveChannelAsync) : new System.Func<lyncd, TlsStreamWrapper.ReaderState, evwxl, System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>>>(TlsStreamWrapper.ReadFromStreamChannelAsync);
+				reader = null == streamChannel ? new System.Func<lyncd, fafpp.tmfwb, evwxl, System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>>>(fafpp.ReadFromReceiveChannelAsync) : new System.Func<lyncd, fafpp.tmfwb, evwxl, System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>>>(fafpp.ReadFromStreamChannelAsync);
 				// The incoming state is ignored on the first call; reading always starts from a
 				// fresh state with the version not yet checked.
-				ReaderState initialState = new ReaderState(receiveChannel, streamChannel, false);
+				tmfwb initialState = new tmfwb(receiveChannel, streamChannel, false);
 				return reader(context, initialState, environment);
 			};
-			return (context, state, environment) => dndzk.elayf<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>>(reader(context, state, environment), context.qcgza, context.ydabc);
+			return (context, state, environment) => dndzk.elayf<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>>(reader(context, state, environment), context.qcgza, context.ydabc);
 		}
-		private static async System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>> ReadFromStreamChannelAsync(lyncd context, TlsStreamWrapper.ReaderState state, evwxl environment) {
+		private static async System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>> ReadFromStreamChannelAsync(lyncd context, fafpp.tmfwb state, evwxl environment) {
 			int remaining = RecordHeaderLength;
 			bool readingHeader = true;
 			// One buffer is rented per record and the returned record is a slice of it, so the
 			// header and body stay contiguous.
-			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(TlsStreamWrapper.MaxRecordLength), 0, TlsStreamWrapper.MaxRecordLength);
+			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(fafpp.MaxRecordLength), 0, fafpp.MaxRecordLength);
 			int received = 0;
 			twqcv<byte> pending = record.plpfo(0, remaining);
 			glqbr channel = state.StreamChannel;
@@ -77,7 +77,7 @@ namespace galnovex {
 				// so no further reads use this channel.
 				if (0 == read) {
 					wahgh error = new wahgh(bwznh.txibv<ztsuh>(), new swwuu(), true);
-					return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(default(TlsStreamWrapper.ReaderState), weexc.xpkin<twqcv<byte>>(error));
+					return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(default(fafpp.tmfwb), weexc.xpkin<twqcv<byte>>(error));
 				}
 				pending = pending.xbhle(read);
 				// Runs once, when exactly the 5 header bytes are in; only then are the length
@@ -87,11 +87,11 @@ namespace galnovex {
 					// The protocol version is checked only on the first record of the connection;
 					// the flag is set before the check so a rejected version is not checked again.
 					if (false == state.VersionChecked) {
-						state = new TlsStreamWrapper.ReaderState(state.ReceiveChannel, state.StreamChannel, true);
+						state = new fafpp.tmfwb(state.ReceiveChannel, state.StreamChannel, true);
 						// Version is big-endian, e.g. bytes 0x03,0x03 give 0x0303.
 						if (!ryxku.aifaq((wiwjy)(ushort)(record[VersionMajorByteIndex] << 8 | record[VersionMinorByteIndex]))) {
-							enxxq<twqcv<byte>> versionError = TlsStreamWrapper.CreateProtocolVersionError(record);
-							return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(state, versionError);
+							enxxq<twqcv<byte>> versionError = fafpp.CreateProtocolVersionError(record);
+							return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, versionError);
 						}
 					}
 					// Example: bytes 0x40,0x00 give a body length of 16384.
@@ -109,15 +109,15 @@ namespace galnovex {
 			// Resets the pending-data count kept on the context once a full record is read.
 			context.uypsd = 0;
 			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.plpfo(0, received));
-			return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(state, result);
+			return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, result);
 		}
 		/// <summary>
 		/// Same algorithm as the stream reader, but reads through the receive channel itself.
 		/// </summary>
-		private static async System.Threading.Tasks.Task<rwnod<TlsStreamWrapper.ReaderState, enxxq<twqcv<byte>>>> ReadFromReceiveChannelAsync(lyncd context, TlsStreamWrapper.ReaderState state, evwxl environment) {
+		private static async System.Threading.Tasks.Task<rwnod<fafpp.tmfwb, enxxq<twqcv<byte>>>> ReadFromReceiveChannelAsync(lyncd context, fafpp.tmfwb state, evwxl environment) {
 			int remaining = RecordHeaderLength;
 			bool readingHeader = true;
-			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(TlsStreamWrapper.MaxRecordLength), 0, TlsStreamWrapper.MaxRecordLength);
+			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(fafpp.MaxRecordLength), 0, fafpp.MaxRecordLength);
 			int received = 0;
 			twqcv<byte> pending = record.plpfo(0, remaining);
 			while (remaining > 0) {
@@ -126,16 +126,16 @@ namespace galnovex {
 				remaining -= read;
 				if (0 == read) {
 					wahgh error = new wahgh(bwznh.txibv<ztsuh>(), new swwuu(), true);
-					return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(default(TlsStreamWrapper.ReaderState), weexc.xpkin<twqcv<byte>>(error));
+					return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(default(fafpp.tmfwb), weexc.xpkin<twqcv<byte>>(error));
 				}
 				pending = pending.xbhle(read);
 				if (readingHeader && 0 == remaining) {
 					readingHeader = false;
 					if (false == state.VersionChecked) {
-						state = new TlsStreamWrapper.ReaderState(state.ReceiveChannel, state.StreamChannel, true);
+						state = new fafpp.tmfwb(state.ReceiveChannel, state.StreamChannel, true);
 						if (!ryxku.aifaq((wiwjy)(ushort)(record[VersionMajorByteIndex] << 8 | record[VersionMinorByteIndex]))) {
-							enxxq<twqcv<byte>> versionError = TlsStreamWrapper.CreateProtocolVersionError(record);
-							return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(state, versionError);
+							enxxq<twqcv<byte>> versionError = fafpp.CreateProtocolVersionError(record);
+							return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, versionError);
 						}
 					}
 					ushort length = (ushort)(record[LengthHighByteIndex] << 8 | record[LengthLowByteIndex]);
@@ -148,7 +148,7 @@ namespace galnovex {
 			}
 			context.uypsd = 0;
 			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.plpfo(0, received));
-			return sycfb.rkstu<enxxq<twqcv<byte>>, TlsStreamWrapper.ReaderState>(state, result);
+			return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, result);
 		}
 		/// <summary>
 		/// Stops unless the result succeeded with pending data above zero, or it succeeded and the
