@@ -252,7 +252,7 @@ DeriveBytes {
                 // Only SHA-256, SHA-384 and SHA-512 are supported for a single-hash PRF; any other
                 // value throws.
                 default:
-                    throw new TlsException (mdqmh.InternalError, "Unsupported algorithm.");
+                    throw new TlsException (fsdzm.hqmvl, mdqmh.uempx, "Unsupported algorithm.", null);
                 }
 
                 expander = new HmacExpander (hashingId, secret, labelAndSeed);

@@ -214,24 +214,6 @@ namespace galnovex
     }
 
     /// <summary>
-    /// The values are not contiguous: 3 to 10 and 17 to 19 are unnamed. A cast from an untrusted
-    /// byte can produce an undefined member, which Enum.IsDefined would reject.
-    /// </summary>
-    enum nuqfi : byte
-    {
-        hunrz = 0,
-        cydwq = 1,
-        wifmm = 2,
-        mhtia = 11,
-        zkqlr = 12,
-        rpcaw = 13,
-        lilxh = 14,
-        kainb = 15,
-        grnxj = 16,
-        qwejh = 20,
-    }
-
-    /// <summary>
     /// These are compile-time constants and are inlined into callers. Changing them needs all
     /// dependent code rebuilt.
     /// </summary>
@@ -612,14 +594,6 @@ namespace galnovex
         TInterface dnlqx<TInterface>() where TInterface : class;
     }
 
-    enum tzcbz : int
-    {
-        pxxaw = 0,
-        tqdrk = 1,
-        aewbc = 2,
-        fjkiv = 3,
-    }
-
     interface ubncv<T0>
     {
         void gfybm(System.Action<System.ArraySegment<T0>> p0);
@@ -682,22 +656,6 @@ namespace galnovex
         cexvg = 1,
         sudjs = 3,
         dswro = 5,
-    }
-
-    /// <summary>
-    /// Declaration order differs from value order: gemfx (65281) is listed before smaller values,
-    /// and knlaq (0) comes last. The int type allows values above the byte and ushort ranges used
-    /// by other enums here.
-    /// </summary>
-    enum uxwrl : int
-    {
-        yexdl = 10,
-        exjvg = 11,
-        uijal = 13,
-        gemfx = 65281,
-        gqxrh = 16,
-        uxpmc = 23,
-        knlaq = 0,
     }
 
     /// <summary>

@@ -26,5 +26,30 @@ namespace galnovex
 					return false;
 			}
 		}
+
+		/// <summary>
+		/// Reads a hash algorithm name (MD5, SHA1, SHA224, SHA256, SHA384 or SHA512, any case)
+		/// into its id; any other name throws.
+		/// </summary>
+		public static HashingAlgorithmId qwjfl(string name)
+		{
+			switch (name == null ? null : name.ToUpperInvariant())
+			{
+				case "MD5":
+					return HashingAlgorithmId.MD5;
+				case "SHA1":
+					return HashingAlgorithmId.SHA1;
+				case "SHA224":
+					return HashingAlgorithmId.SHA224;
+				case "SHA256":
+					return HashingAlgorithmId.SHA256;
+				case "SHA384":
+					return HashingAlgorithmId.SHA384;
+				case "SHA512":
+					return HashingAlgorithmId.SHA512;
+				default:
+					throw new System.NotSupportedException("Unsupported hash algorithm.");
+			}
+		}
 	}
 }

@@ -124,5 +124,14 @@ namespace Rebex.Security.Cryptography
 
         internal int iterationCount;
 
+        /// <summary>
+        /// TLS PRF inputs: the protocol version number, the seed and the label bytes.
+        /// </summary>
+        internal int xvzlz;
+
+        internal byte[] ogjhu;
+
+        internal byte[] uqmvk;
+
     }
 }
