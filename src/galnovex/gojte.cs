@@ -10,8 +10,6 @@ using System.Collections.Generic;
 using Rebex.Net;
 using Rebex.Security.Certificates;
 
-using galnovex.ntmkf;
-
 namespace galnovex
 {
 	internal class gojte : kavkf
@@ -117,7 +115,7 @@ namespace galnovex
             };
 
             // TLS 1.2: also send signature and hash algorithms
-            if (p1 >= TlsProtocol.Tls12) 
+            if (p1 >= TlsProtocol.TLS12) 
             {
                 signatureAlgorithms = new ushort[]
                 {
@@ -142,29 +140,29 @@ namespace galnovex
 			int i = p1 + 4;
 			if (p1 + p2 < i + 1)
 			{
-				throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 			}
 			int num = (int)p0[i];
 			i++;
 			if (p1 + p2 < i + num)
 			{
-				throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 			}
 			certificateTypes = new byte[num];
 			Array.Copy(p0, i, certificateTypes, 0, num);
 			i += num;
-			if (p3 >= TlsProtocol.Tls12)
+			if (p3 >= TlsProtocol.TLS12)
 			{
 				if (p1 + p2 < i + 2)
 				{
-					throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+					throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 				}
 				num = (int)((int)p0[i] * 256 + (int)p0[i + 1]);
 				i += 2;
 				// An odd byte count cannot be split into two-byte entries, so it is rejected.
 				if (p1 + p2 < i + num || (num & 1) != 0)
 				{
-					throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+					throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 				}
 				num /= 2;
 				signatureAlgorithms = new ushort[num];
@@ -176,7 +174,7 @@ namespace galnovex
 			}
 			if (p1 + p2 < i + 2)
 			{
-				throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 			}
 			num = (int)((int)p0[i] * 256 + (int)p0[i + 1]);
 			i += 2;
@@ -188,12 +186,12 @@ namespace galnovex
 			{
 				if (p1 + p2 < i + 2)
 				{
-                    throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+                    throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 				}
 				num = (int)((int)p0[i] * 256 + (int)p0[i + 1]);
 				if (p1 + p2 < i + 2 + num)
 				{
-					throw new TlsException(mdqmh.DecodeError, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
+					throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateRequest"));
 				}
 				byte[] p4 = new byte[num];
 				Array.Copy(p0, i + 2, p4, 0, num);

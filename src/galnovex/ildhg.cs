@@ -6,8 +6,6 @@ using Rebex.Security.Certificates;
 using Rebex.Security.Cryptography;
 using Rebex.Net;
 
-using galnovex.ntmkf;
-
 namespace galnovex
 {
 	internal class ildhg : kavkf

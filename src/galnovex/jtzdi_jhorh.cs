@@ -149,7 +149,7 @@ namespace galnovex
 						return;
 					case jhjqd.awzln:
 					default:
-						throw new TlsException(mdqmh.InternalError, "Unsupported algorithm.");
+						throw new TlsException(mdqmh.uempx, "Unsupported algorithm.");
 				}
 
 				parameters = new SignatureParameters { HashAlgorithm = hashingAlgorithm, PaddingScheme = SignaturePaddingScheme.Pss };
@@ -164,7 +164,7 @@ namespace galnovex
 			switch ((eemix)hash)
 			{
 				case eemix.zxsnj:
-					throw new TlsException(mdqmh.InternalError, "Unexpected algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unexpected algorithm.");
 				case eemix.bafeo:
 					hashAlgorithm = SignatureHashAlgorithm.SHA1;
 					break;
@@ -178,7 +178,7 @@ namespace galnovex
 					hashAlgorithm = SignatureHashAlgorithm.SHA512;
 					break;
 				default:
-					throw new TlsException(mdqmh.InternalError, "Unsupported algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unsupported algorithm.");
 			}
 
 			switch ((tzcbz)data[offset + 1])
@@ -193,7 +193,7 @@ namespace galnovex
 					keyAlgorithm = KeyAlgorithm.ECDsa;
 					break;
 				default:
-					throw new TlsException(mdqmh.InternalError, "Unsupported algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unsupported algorithm.");
 			}
 
 			// The offset moves only on success. A thrown exception leaves it pointing at the
@@ -225,7 +225,7 @@ namespace galnovex
 			{
 				case SignatureHashAlgorithm.MD5:
 				case SignatureHashAlgorithm.MD4:
-					throw new TlsException(mdqmh.InternalError, "Unexpected algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unexpected algorithm.");
 				case SignatureHashAlgorithm.SHA1:
 					hash = eemix.bafeo;
 					break;
@@ -239,7 +239,7 @@ namespace galnovex
 					hash = eemix.phxwo;
 					break;
 				default:
-					throw new TlsException(mdqmh.InternalError, "Unexpected algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unexpected algorithm.");
 			}
 
 			// The hash byte is written before the key is validated, so an unsupported key still
@@ -260,7 +260,7 @@ namespace galnovex
 					key = tzcbz.fjkiv;
 					break;
 				default:
-					throw new TlsException(mdqmh.InternalError, "Unexpected algorithm.");
+					throw new TlsException(mdqmh.uempx, "Unexpected algorithm.");
 			}
 
 			buffer[offset] = (byte)key;
@@ -462,7 +462,7 @@ namespace galnovex
 			// The list must have an even length, and its 2-byte prefix must equal the remaining
 			// bytes. For example, the prefix 00 04 requires a total of 6 bytes.
 			if (((list.qbpqu & 1) != 0) || (((list[0] << 8) + list[1] + 2) != list.qbpqu))
-				throw new TlsException(mdqmh.DecodeError, "Invalid extension data.");
+				throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
 
 			return list;
 		}
@@ -490,11 +490,10 @@ namespace galnovex
 				var typeBytes = twqcv<byte>.nmkwy;
 				if (includeType)
 				{
-					typeBytes = eyczm.qvniw(reader.lwyaf(2));
-					// The position is rewound so the type bytes that were just copied are read
-					// again as the length field's predecessor. The copied type and the length read
-					// both come from the same stream position.
+					// The position is rewound over the type just read, so the two type bytes are
+					// copied and the length is read next.
 					reader.aqqzp -= 2;
+					typeBytes = eyczm.qvniw(reader.lwyaf(2));
 				}
 
 				var length = reader.iefhy();
@@ -507,9 +506,9 @@ namespace galnovex
 						return (twqcv<byte>)value;
 					}
 
-					// With includeType set, the result is the extension value joined with the
-					// 2-byte type code taken from the header.
-					return eyczm.qvniw(value).gjxut(typeBytes);
+					// With includeType set, the result is the 2-byte type code taken from the
+					// header followed by the extension value.
+					return typeBytes.gjxut(eyczm.qvniw(value));
 				}
 				else
 				{

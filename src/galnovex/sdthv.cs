@@ -94,7 +94,7 @@ namespace galnovex
             // The header and the list-length field must both fit inside the given length.
             if (offset + length < pos + 3)
             {
-                throw new TlsException(mdqmh.NA, vsbil.yaxws("Invalid {0} message.", "Certificate"));
+                throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "Certificate"));
             }
 
             // Big-endian 24-bit value, so bytes 00 03 20 give 800.
@@ -112,14 +112,14 @@ namespace galnovex
                 // list length that claims more than is present throws here.
                 if (offset + length < pos + 3)
                 {
-                    throw new TlsException(mdqmh.NA, vsbil.yaxws("Invalid {0} message.", "Certificate"));
+                    throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "Certificate"));
                 }
 
                 len = msg[pos] * 0x10000 + msg[pos + 1] * 0x100 + msg[pos + 2];
 
                 if (offset + length < pos + 3 + len)
                 {
-                    throw new TlsException(mdqmh.NA, vsbil.yaxws("Invalid {0} message.", "Certificate"));
+                    throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "Certificate"));
                 }
 
                 // Copies into a fresh array, so entries hold no reference to msg.
@@ -139,15 +139,12 @@ namespace galnovex
             // bytes are written.
             if (chain != null && chain.LeafCertificate != null)
             {
-                using (onntf builder = new onntf())
+                using (twqcv<rnyyq>.czoeb e = onntf.ytuli(chain, parameters.fbrst).innkr())
                 {
-                    using (twqcv<rnyyq>.czoeb e = builder.ytuli(chain, parameters.fbrst).innkr())
+                    while (e.MoveNext())
                     {
-                        while (e.MoveNext())
-                        {
-                            rnyyq item = e.Current;
-                            certificates.Add(item.fcyiz);
-                        }
+                        rnyyq item = e.Current;
+                        certificates.Add(item.fcyiz);
                     }
                 }
             }

@@ -171,6 +171,23 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// A view over a new array holding the items of this view followed by those of other.
+		/// </summary>
+		public twqcv<T> gjxut(twqcv<T> other)
+		{
+			T[] result = new T[count + other.count];
+			if (count > 0)
+			{
+				System.Array.Copy(array, offset, result, 0, count);
+			}
+			if (other.count > 0)
+			{
+				System.Array.Copy(other.array, other.offset, result, count, other.count);
+			}
+			return new twqcv<T>(result);
+		}
+
+		/// <summary>
 		/// Copies the viewed items into a new array, an empty one for a view with no array.
 		/// </summary>
 		public T[] bavyf()

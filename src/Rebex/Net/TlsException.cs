@@ -26,6 +26,13 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Creates an exception that carries a fatal alert of the given description.
+		/// </summary>
+		internal TlsException(galnovex.mdqmh alert, string message) : this(galnovex.fsdzm.hqmvl, alert, message, null)
+		{
+		}
+
+		/// <summary>
 		/// Creates an exception with the given status.
 		/// </summary>
 		internal TlsException(string message, NetworkSessionExceptionStatus status, Exception innerException) : base(message, innerException)
