@@ -43,7 +43,7 @@ namespace galnovex
             get { return kind == uwjvh.nbqol; }
         }
 
-        public bool IsArray
+        public bool lxtoc
         {
             get { return kind == uwjvh.wpinq; }
         }
@@ -51,7 +51,7 @@ namespace galnovex
         public bool uowbn
         {
             // A zero-length array counts as empty too, so FromArray(new int[0]) is empty even
-            // though IsArray is true.
+            // though lxtoc is true.
             get { return kind == uwjvh.sqoru || jusok == 0; }
         }
 
@@ -192,7 +192,7 @@ namespace galnovex
                 this.source = source;
                 // Only an array value needs an inner enumerator, taken from the cuiso wrapper.
                 // finished starts true for an empty value, so MoveNext returns false at once.
-                arrayEnumerator = source.IsArray ? source.cuiso.innkr() : default(twqcv<T0>.czoeb);
+                arrayEnumerator = source.lxtoc ? source.cuiso.innkr() : default(twqcv<T0>.czoeb);
                 finished = source.uowbn;
             }
 

@@ -37,11 +37,11 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			// Because && binds tighter than ||, this reads: empty, or a single unset identity, or
 			// several identities with any unset. The binder check below follows the same pattern.
-			if (identities.uowbn || (identities.nlrkw && !identities.mqczr.IsSet || identities.IsArray && !AllIdentitiesSet(identities)))
+			if (identities.uowbn || (identities.nlrkw && !identities.mqczr.IsSet || identities.lxtoc && !AllIdentitiesSet(identities)))
 			{
 				throw new ArgumentException(nameof(identities));
 			}
-			if (binders.uowbn || (binders.nlrkw && !binders.mqczr.IsSet || binders.IsArray && !AllBindersSet(binders)))
+			if (binders.uowbn || (binders.nlrkw && !binders.mqczr.IsSet || binders.lxtoc && !AllBindersSet(binders)))
 			{
 				throw new ArgumentException(nameof(binders));
 			}
