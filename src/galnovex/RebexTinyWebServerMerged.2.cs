@@ -189,14 +189,6 @@ namespace galnovex
         public byte[] poqie;
     }
 
-    interface nlhgh
-    {
-        bool ckdsg(zfcqq p0, zfcqq p1, zutnx p2);
-
-        bool legny(jsmof p0, jsmof p1, zutnx p2);
-
-        bool xlpug(jsmof p0, jsmof p1, ekxze p2);
-    }
 
     /// <summary>
     /// This combines plain socket calls with TLS state such as the session, cipher, certificate
@@ -259,18 +251,6 @@ namespace galnovex
         pozxa = 3,
     }
 
-    interface oinur : kxhcr, System.IDisposable
-    {
-        System.Threading.Tasks.Task gzghf {get;}
-
-        System.Threading.Tasks.Task<zfcqq> tgnbj();
-
-        System.Threading.Tasks.Task<enxxq<Rebex.Net.TlsVersion>> qkcio(efvwe p0);
-
-        System.Threading.Tasks.Task fqwiz(enxxq<fvbxk> p0, evwxl p1);
-
-        System.Threading.Tasks.Task dgctw();
-    }
 
     enum ojiww : int
     {
@@ -420,22 +400,6 @@ namespace galnovex
         bool vxril(byte[] p0, byte[] p1, beyft p2);
     }
 
-    interface qinkx : kgcaa, aqdlw, pksan, System.IDisposable, kxhcr, dycni, ydjqt
-    {
-        System.Threading.Tasks.Task xgjov(fvbxk p0);
-
-        System.Threading.Tasks.Task zsybx(xtaeb p0);
-
-        System.Threading.Tasks.Task teefs(uctsf p0);
-
-        System.Threading.Tasks.Task<int> uclmn(ckebz p0, rhmoy<vnjnr> p1, rhmoy<vnjnr> p2);
-
-        System.Threading.Tasks.Task<int> jlniv(ckebz p0, rhmoy<vnjnr> p1, rhmoy<vnjnr> p2, bool p3);
-
-        System.Threading.Tasks.Task<evwxl> gztlf();
-
-        System.Threading.Tasks.Task jhjfy(rhmoy<vnjnr> p0);
-    }
 
 
     /// <summary>
@@ -598,10 +562,6 @@ namespace galnovex
         rwoar = 4,
     }
 
-    interface txvot
-    {
-        TInterface dnlqx<TInterface>() where TInterface : class;
-    }
 
     enum tzcbz : int
     {
@@ -616,18 +576,6 @@ namespace galnovex
         void gfybm(System.Action<System.ArraySegment<T0>> p0);
     }
 
-    interface uctsf : yuvyt
-    {
-        vmwjr upbyz {get;}
-
-        fifjs<int> wcojk {get;}
-
-        System.Threading.Tasks.Task drhnz();
-
-        void cmrqj();
-
-        evwxl spwqo();
-    }
 
     interface ueaut : System.IDisposable
     {
@@ -708,13 +656,6 @@ namespace galnovex
         shnkp = 0,
         antuk = 1,
         omtov = 2,
-    }
-
-    enum vmwjr : int
-    {
-        grdvq = 0,
-        dlbpg = 1,
-        ixvrb = 2,
     }
 
     /// <summary>
@@ -818,12 +759,6 @@ namespace galnovex
         rqokm = 2,
     }
 
-    interface xtaeb : yuvyt
-    {
-        hriac mewcf {get;}
-
-        int fbpoy {get;}
-    }
 
     enum xtmad : byte
     {
