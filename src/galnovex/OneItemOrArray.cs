@@ -1,9 +1,9 @@
 /*
  * A value type that holds nothing, exactly one item, or an array of items, and lets callers
- * enumerate, index and compare them the same way in every case. The non-generic OneItemOrArray
+ * enumerate, index and compare them the same way in every case. The non-generic zeayk
  * supplies factory methods. Implicit conversions from an item, an array or a twqcv<T0> view build
  * values, and the explicit ones read the stored fields back. The kind field decides which of items
- * and oneItem is meaningful, and Count, the indexer, Equals and the nested pqdbx all branch
+ * and oneItem is meaningful, and jusok, the indexer, Equals and the nested pqdbx all branch
  * on it.
  */
 using System;
@@ -13,28 +13,6 @@ using Rebex;
 
 namespace galnovex
 {
-    internal struct OneItemOrArray
-    {
-        public static ajaat<T> FromItem<T>(T item)
-        {
-            return new ajaat<T>(item);
-        }
-
-        public static ajaat<T> FromArray<T>(T[] items)
-        {
-            return new ajaat<T>(items);
-        }
-
-        /// <summary>
-        /// Returns the default struct, so no item or array is stored and kind keeps its default
-        /// value.
-        /// </summary>
-        public static ajaat<T> Empty<T>()
-        {
-            return default(ajaat<T>);
-        }
-    }
-
     internal struct ajaat<T0> : System.IEquatable<ajaat<T0>>, System.Collections.Generic.IEnumerable<T0>, System.Collections.IEnumerable
     {
         [twiit]
@@ -74,7 +52,7 @@ namespace galnovex
         {
             // A zero-length array counts as empty too, so FromArray(new int[0]) is empty even
             // though IsArray is true.
-            get { return kind == uwjvh.sqoru || Count == 0; }
+            get { return kind == uwjvh.sqoru || jusok == 0; }
         }
 
         public T0 mqczr
@@ -87,7 +65,7 @@ namespace galnovex
             get { return items; }
         }
 
-        public int Count
+        public int jusok
         {
             get
             {
@@ -106,7 +84,7 @@ namespace galnovex
             }
         }
 
-        public twqcv<T0> ItemsView
+        public twqcv<T0> cuiso
         {
             get { return new twqcv<T0>(zhcra); }
         }
@@ -139,10 +117,10 @@ namespace galnovex
         public static implicit operator ajaat<T0>(T0[] items)
         {
             // A null array becomes the empty value rather than an array kind, so this conversion
-            // never yields a value whose Count would read the Length of a null array.
+            // never yields a value whose jusok would read the Length of a null array.
             if (items == null)
             {
-                return OneItemOrArray.Empty<T0>();
+                return zeayk.dbkll<T0>();
             }
             return new ajaat<T0>(items);
         }
@@ -212,9 +190,9 @@ namespace galnovex
             public pqdbx(ajaat<T0> source)
             {
                 this.source = source;
-                // Only an array value needs an inner enumerator, taken from the ItemsView wrapper.
+                // Only an array value needs an inner enumerator, taken from the cuiso wrapper.
                 // finished starts true for an empty value, so MoveNext returns false at once.
-                arrayEnumerator = source.IsArray ? source.ItemsView.innkr() : default(twqcv<T0>.czoeb);
+                arrayEnumerator = source.IsArray ? source.cuiso.innkr() : default(twqcv<T0>.czoeb);
                 finished = source.uowbn;
             }
 

@@ -206,24 +206,6 @@ namespace galnovex
     }
 
     /// <summary>
-    /// The values are not contiguous: 3 to 10 and 17 to 19 are unnamed. A cast from an untrusted
-    /// byte can produce an undefined member, which Enum.IsDefined would reject.
-    /// </summary>
-    enum nuqfi : byte
-    {
-        hunrz = 0,
-        cydwq = 1,
-        wifmm = 2,
-        mhtia = 11,
-        zkqlr = 12,
-        rpcaw = 13,
-        lilxh = 14,
-        kainb = 15,
-        grnxj = 16,
-        qwejh = 20,
-    }
-
-    /// <summary>
     /// These are compile-time constants and are inlined into callers. Changing them needs all
     /// dependent code rebuilt.
     /// </summary>
@@ -525,32 +507,7 @@ namespace galnovex
 
 
 
-    interface tiyya
-    {
-        buvtq<TMessage> wvjhw<TMessage>(twqcv<byte> p0) where TMessage : ekxze;
 
-        buvtq<ekxze> dymcc(twqcv<byte> p0);
-
-        buvtq<ekxze> wsfmk(twqcv<byte> p0, dqgwr p1);
-
-        buvtq<ekxze> rvpqy(teddo p0, dqgwr p1);
-
-        buvtq<TMessage> qwchi<TMessage>(teddo p0, dqgwr p1) where TMessage : ekxze;
-
-        buvtq<ekxze> qpejf(twqcv<byte> p0);
-
-        buvtq<ekxze> uqhfg(teddo p0);
-
-        ekxze cmuwc(teddo p0, dqgwr p1);
-    }
-
-
-    interface tkzyw
-    {
-        System.Threading.Tasks.Task<int> duapl();
-
-        string necah {get;}
-    }
 
     /// <summary>
     /// 2 is unnamed, and there is no zero member. default(txmso) is therefore not a defined value.
@@ -562,14 +519,6 @@ namespace galnovex
         rwoar = 4,
     }
 
-
-    enum tzcbz : int
-    {
-        pxxaw = 0,
-        tqdrk = 1,
-        aewbc = 2,
-        fjkiv = 3,
-    }
 
     interface ubncv<T0>
     {
@@ -621,22 +570,6 @@ namespace galnovex
         cexvg = 1,
         sudjs = 3,
         dswro = 5,
-    }
-
-    /// <summary>
-    /// Declaration order differs from value order: gemfx (65281) is listed before smaller values,
-    /// and knlaq (0) comes last. The int type allows values above the byte and ushort ranges used
-    /// by other enums here.
-    /// </summary>
-    enum uxwrl : int
-    {
-        yexdl = 10,
-        exjvg = 11,
-        uijal = 13,
-        gemfx = 65281,
-        gqxrh = 16,
-        uxpmc = 23,
-        knlaq = 0,
     }
 
     /// <summary>
