@@ -61,7 +61,7 @@ namespace galnovex
 					// which kckel fills and which is encrypted with the rest.
 					if (earbg != TlsProtocol.TLS10)
 					{
-						Array.Copy(record, 5, record, 5 + blockSize, length + mac.Length);
+						Array.Copy(record, 5, record, 5 + blockSize, length - 5 + mac.Length);
 						length += blockSize;
 						total += blockSize;
 						nizzg.kckel(record, 5, blockSize);

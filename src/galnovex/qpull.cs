@@ -45,7 +45,7 @@ namespace galnovex
 			}
 			catch (Exception ex)
 			{
-				throw new TlsException(mdqmh.DecryptionFailed, ex);
+				throw new TlsException(mdqmh.vrsrf, ex);
 			}
 			int dataLength = length - macSize;
 			bool invalid = false;
@@ -57,7 +57,7 @@ namespace galnovex
 				dataLength -= padding + 1;
 				if (dataLength < 5)
 				{
-					throw new TlsException(mdqmh.BadRecordMac);
+					throw new TlsException(mdqmh.xvbjm);
 				}
 				if (earbg >= TlsProtocol.TLS10)
 				{
@@ -76,7 +76,7 @@ namespace galnovex
 					dataLength -= blockSize;
 					if (dataLength < 5)
 					{
-						throw new TlsException(mdqmh.BadRecordMac);
+						throw new TlsException(mdqmh.xvbjm);
 					}
 					// Removes the leading block by moving content and code left over it.
 					Array.Copy(record, 5 + blockSize, record, 5, dataLength - 5 + macSize);
@@ -96,7 +96,7 @@ namespace galnovex
 			}
 			if (invalid)
 			{
-				throw new TlsException(mdqmh.BadRecordMac);
+				throw new TlsException(mdqmh.xvbjm);
 			}
 			veaaf();
 			return dataLength;

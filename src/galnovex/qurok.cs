@@ -42,7 +42,7 @@ namespace galnovex
 			}
 			catch (Exception ex)
 			{
-				throw new TlsException(mdqmh.DecryptionFailed, ex);
+				throw new TlsException(mdqmh.vrsrf, ex);
 			}
 		}
 

@@ -46,7 +46,7 @@ namespace galnovex
 			catch (Exception ex)
 			{
 				// Decryption failures are rethrown as DecryptionFailed.
-				throw new TlsException(mdqmh.DecryptionFailed, ex);
+				throw new TlsException(mdqmh.vrsrf, ex);
 			}
 		}
 

@@ -33,6 +33,22 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Creates an exception that carries a fatal alert of the given description, with the
+		/// general secure-communication message.
+		/// </summary>
+		internal TlsException(galnovex.mdqmh alert) : this(galnovex.fsdzm.hqmvl, alert, "An exception in secure communication has occurred.", null)
+		{
+		}
+
+		/// <summary>
+		/// Creates an exception that carries a fatal alert of the given description and the
+		/// failure that caused it.
+		/// </summary>
+		internal TlsException(galnovex.mdqmh alert, Exception innerException) : this(galnovex.fsdzm.hqmvl, alert, "An exception in secure communication has occurred.", innerException)
+		{
+		}
+
+		/// <summary>
 		/// Creates an exception with the given status.
 		/// </summary>
 		internal TlsException(string message, NetworkSessionExceptionStatus status, Exception innerException) : base(message, innerException)
