@@ -233,14 +233,6 @@ namespace galnovex
         wtyes dojpt();
     }
 
-    enum ofsrs : int
-    {
-        tvlby = 0,
-        prfpy = 1,
-        jcemq = 2,
-        pozxa = 3,
-    }
-
     interface oinur : kxhcr, System.IDisposable
     {
         System.Threading.Tasks.Task gzghf {get;}
