@@ -225,15 +225,6 @@ namespace galnovex
         wtyes dojpt();
     }
 
-    enum ofsrs : int
-    {
-        tvlby = 0,
-        prfpy = 1,
-        jcemq = 2,
-        pozxa = 3,
-    }
-
-
     enum ojiww : int
     {
         ifyfd = 0,
