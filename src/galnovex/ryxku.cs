@@ -1,7 +1,8 @@
 /*
- * Names and range checks for the TLS enumerations, as the log and error texts show them. Only
- * the handshake message type is covered here: hsnpp names it and nxfhq rejects a value that is
- * no message type.
+ * Names and range checks for the TLS enumerations, as the log and error texts show them: hsnpp
+ * names a handshake message type and nxfhq rejects a value that is no message type; jcvkm names
+ * an extension type and fuijb tells whether it is one of the known types; selnr tells whether a
+ * server name type is supported.
  */
 namespace galnovex
 {
@@ -76,6 +77,105 @@ namespace galnovex
 			default:
 				throw new lwldr(vsbil.yaxws("The value is not defined (0x{0:X}).", (byte)value));
 			}
+		}
+
+		/// <summary>
+		/// The name of an extension type; a value that is no known type prints as "Unknown".
+		/// </summary>
+		public static string jcvkm(gnrok value)
+		{
+			switch (value)
+			{
+			case gnrok.mvkvg:
+				return "ServerName";
+			case gnrok.rgeby:
+				return "MaxFragmentLength";
+			case gnrok.reeox:
+				return "StatusRequest";
+			case gnrok.qxqkn:
+				return "SupportedGroups";
+			case gnrok.tbrvj:
+				return "SignatureAlgorithms";
+			case gnrok.kfiph:
+				return "UseSrtp";
+			case gnrok.cokni:
+				return "Heartbeat";
+			case gnrok.ppsye:
+				return "AppLayerProtocolNegotiation";
+			case gnrok.zitmi:
+				return "SignedCertificateTimestamp";
+			case gnrok.inbum:
+				return "ClientCertificateType";
+			case gnrok.kajgd:
+				return "ServerCertificateType";
+			case gnrok.lrthe:
+				return "Padding";
+			case gnrok.sbkss:
+				return "PreSharedKey";
+			case gnrok.ilytr:
+				return "EarlyData";
+			case gnrok.vnoen:
+				return "SupportedVersions";
+			case gnrok.gbeum:
+				return "Cookie";
+			case gnrok.besde:
+				return "PskKeyExchangeModes";
+			case gnrok.nupbl:
+				return "CertificateAuthorities";
+			case gnrok.htjey:
+				return "OidFilters";
+			case gnrok.rlrfh:
+				return "PostHandshakeAuth";
+			case gnrok.aaxza:
+				return "SignatureAlgorithmsCert";
+			case gnrok.poyoi:
+				return "KeyShare";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// Whether value is one of the known extension types.
+		/// </summary>
+		public static bool fuijb(gnrok value)
+		{
+			switch (value)
+			{
+			case gnrok.mvkvg:
+			case gnrok.rgeby:
+			case gnrok.reeox:
+			case gnrok.qxqkn:
+			case gnrok.tbrvj:
+			case gnrok.kfiph:
+			case gnrok.cokni:
+			case gnrok.ppsye:
+			case gnrok.zitmi:
+			case gnrok.inbum:
+			case gnrok.kajgd:
+			case gnrok.lrthe:
+			case gnrok.sbkss:
+			case gnrok.ilytr:
+			case gnrok.vnoen:
+			case gnrok.gbeum:
+			case gnrok.besde:
+			case gnrok.nupbl:
+			case gnrok.htjey:
+			case gnrok.rlrfh:
+			case gnrok.aaxza:
+			case gnrok.poyoi:
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Whether a server name of this type is supported; host_name is the only one.
+		/// </summary>
+		public static bool selnr(zqqzj value)
+		{
+			return value == zqqzj.peshg;
 		}
 	}
 }
