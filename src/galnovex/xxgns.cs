@@ -13,14 +13,14 @@ namespace galnovex
     /// </summary>
     /// <remarks>
     /// <para>
-    /// Initial handshake processing is started in <see cref="StartHandshakeAsync"/>. Incoming messages are passed
+    /// Initial handshake processing is started in <see cref="qkcio"/>. Incoming messages are passed
     /// to the handshake message node, outgoing handshake protocol messages are sent through the transport channel.
     /// </para>
-    /// <para>For system resources saving purposes, it is strongly recommended to use dispose pattern to release <see cref="DataflowHandshakeController"/> resources once not needed.</para>
+    /// <para>For system resources saving purposes, it is strongly recommended to use dispose pattern to release <see cref="xxgns"/> resources once not needed.</para>
     /// </remarks>
-    internal class DataflowHandshakeController : oinur, kxhcr, IDisposable
+    internal class xxgns : oinur, kxhcr, IDisposable
     {
-        private const string ControllerName = nameof(DataflowHandshakeController);
+        private const string ControllerName = nameof(xxgns);
 
         // Exception messages text. Not suitable for a resource file due to internal type. 
         public const string s_TaskCompletionSourceNotAvailableExceptionMessage = "Could not start handshake. Handshake dataflow node rejected initial message.";
@@ -73,9 +73,9 @@ namespace galnovex
         /// Task that completes when the protocol handshake process finishes.
         /// </summary>
         /// <exception cref="System.InvalidOperationException">
-        /// Throws exception when performing subscription without previous call of <see cref="StartHandshakeAsync"/>.
+        /// Throws exception when performing subscription without previous call of <see cref="qkcio"/>.
         /// </exception>
-        public Task HandshakeIsComplete
+        public Task gzghf
         {
             get
             {
@@ -89,14 +89,14 @@ namespace galnovex
         }
 
         /// <summary>
-        /// <see cref="DataflowHandshakeController"/> constructor
+        /// <see cref="xxgns"/> constructor
         /// </summary>
         /// <param name="tlsDataFlowChannel">Transport channel instance</param>
         /// <param name="handshakeMessageNode">Node processing handshake messages</param>
         /// <param name="endPointRole">Local end point role</param>
         /// <param name="tlsConnectionInfo">TLS Connection info.</param>
         /// <param name="preventHandshake">Prevents sending acknowledgements and alerts to remote party.</param>
-        public DataflowHandshakeController(qinkx tlsDataFlowChannel,
+        public xxgns(qinkx tlsDataFlowChannel,
                                             Func<enxxq<ekxze>, evwxl, Task<int>> handshakeMessageNode,
                                             ectur endPointRole,
                                             fbflw tlsConnectionInfo,
@@ -129,7 +129,7 @@ namespace galnovex
         /// <summary>
         /// Gets current connection state.
         /// </summary>
-        public virtual Task<zfcqq> GetConnectionStateAsync()
+        public virtual Task<zfcqq> tgnbj()
         {
             ThrowIfDisposed();
             return chceu.vxofn<zfcqq>(m_currentState);
@@ -143,7 +143,7 @@ namespace galnovex
         /// <exception cref="System.ArgumentNullException">
         /// Throws exception when provided value <paramref name="handshakeSettings"/> is null.
         /// </exception>
-        public virtual Task<enxxq<TlsVersion>> StartHandshakeAsync(efvwe handshakeSettings)
+        public virtual Task<enxxq<TlsVersion>> qkcio(efvwe handshakeSettings)
         {
             ThrowIfDisposed();
 
@@ -172,7 +172,7 @@ namespace galnovex
         /// </summary>
         /// <param name="flight">Flight of messages to be handled</param>
         /// <param name="readingEncryptionContext">Reading encryption context</param>
-        public async Task HandleHandshakeMessageAsync(enxxq<fvbxk> flight, evwxl readingEncryptionContext)
+        public async Task fqwiz(enxxq<fvbxk> flight, evwxl readingEncryptionContext)
         {
             try
             {
@@ -193,7 +193,7 @@ namespace galnovex
 
                 // Reading is told to continue with -2 while the handshake is still in progress, so
                 // further handshake records are expected.
-                if (!HandshakeIsComplete.IsCompleted)
+                if (!gzghf.IsCompleted)
                 {
                     readingEncryptionContext.xmbxg.lcppm(-2);
                 }
@@ -209,12 +209,12 @@ namespace galnovex
         /// <summary>
         /// Sends a new session ticket once the handshake has completed.
         /// </summary>
-        public async Task SendNewSessionTicketAsync()
+        public async Task dgctw()
         {
             ThrowIfDisposed();
             // A session ticket is only sent after the handshake succeeds. If the handshake failed,
-            // the exception from HandshakeIsComplete surfaces here.
-            await HandshakeIsComplete.ConfigureAwait(false);
+            // the exception from gzghf surfaces here.
+            await gzghf.ConfigureAwait(false);
 
             try
             {
@@ -225,7 +225,7 @@ namespace galnovex
             }
             catch (Exception ex)
             {
-                mvphh.blwsf("HandshakeController-SendNewSessionTicketAsync method failed", ex);
+                mvphh.blwsf("HandshakeController-dgctw method failed", ex);
                 throw;
             }
         }
@@ -326,7 +326,7 @@ namespace galnovex
 
             // Errors from the send are not rethrown here; FinishHandshakeTask faults the
             // completion source, and awaiting it surfaces that failure to the caller of
-            // StartHandshakeAsync.
+            // qkcio.
             return await m_handshakeIsComplete.srkri.qqeqn.ConfigureAwait(false);
         }
 
@@ -341,7 +341,7 @@ namespace galnovex
             {
                 ThrowIfDisposed();
 
-                // Messages arriving before StartHandshakeAsync has installed a completion source
+                // Messages arriving before qkcio has installed a completion source
                 // are dropped.
                 if (m_handshakeIsComplete.srkri == null)
                     return;
@@ -450,7 +450,7 @@ namespace galnovex
 
                 // After completion, every protocol message is acknowledged on the reading context,
                 // and nothing is sent on the transport channel.
-                if (HandshakeIsComplete.IsCompleted)
+                if (gzghf.IsCompleted)
                 {
                     if (!m_preventHandshake)
                     {
@@ -580,7 +580,7 @@ namespace galnovex
         {
             var completionSource = m_handshakeIsComplete.srkri;
 
-            //StartHandshakeAsync was not called or the task was already finished.
+            //qkcio was not called or the task was already finished.
             if (completionSource == null || completionSource.qqeqn.IsCompleted)
                 return;
 
