@@ -4,7 +4,7 @@ namespace galnovex
 	{
 		protected override void mufvw(ddacc writer, wckqj message)
 		{
-			// Writes the mirror image of CertificateVerifyDeserializer.
+			// Writes the mirror image of jhott.
 			writer.qisrb((ushort)message.mmflm);
 			writer.qisrb((ushort)message.xsxtp.qbpqu);
 			nabgr.zdcua(writer, message.xsxtp);

@@ -373,52 +373,52 @@ namespace galnovex {
             var handlers = new Dictionary<zutnx, tiyya>
                                  {
                                      {
-                                         zutnx.hniqe,
+                                         zutnx.mitwd,
                                          new mylhk(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.vcorw,
+                                         zutnx.mpvzw,
                                          new hrgeu(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.ewqgq,
+                                         zutnx.nafnd,
                                          new jhott(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.rrbve,
+                                         zutnx.qdqfo,
                                          new ghait(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.ybgjm,
+                                         zutnx.xqjsn,
                                          new ppawh(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.stguf,
+                                         zutnx.voxnn,
                                          new ipgyc(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.kmspn,
+                                         zutnx.ojphf,
                                          new hhuez(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.bpqga,
+                                         zutnx.avyph,
                                          new lrefn(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.qenys,
+                                         zutnx.eymap,
                                          new cdhwn(sharedContext, provider)
                                      },
 
                                      {
-                                         zutnx.smkvw,
+                                         zutnx.wizja,
                                          new pakge(sharedContext, provider)
                                      }
                                  };

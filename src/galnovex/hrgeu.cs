@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal class CertificateRequestDeserializer : pqxus<xnlnt>
+	internal class hrgeu : pqxus<xnlnt>
 	{
-		public CertificateRequestDeserializer(pidtv parent, mdwyw helper)
+		public hrgeu(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}

@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal class EndOfEarlyDataDeserializer : pqxus<doegy>
+	internal class hhuez : pqxus<doegy>
 	{
-		public EndOfEarlyDataDeserializer(pidtv parent, mdwyw helper)
+		public hhuez(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}

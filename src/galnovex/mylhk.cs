@@ -1,10 +1,10 @@
 namespace galnovex
 {
-	internal class CertificateMessageDeserializer : pqxus<jlsbz>
+	internal class mylhk : pqxus<jlsbz>
 	{
 		private const string InvalidEntryLengthMessage = "Deserializer - invalid length of the certificate entry.";
 
-		public CertificateMessageDeserializer(pidtv parent, mdwyw helper)
+		public mylhk(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}

@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal class EncryptedExtensionsDeserializer : pqxus<nimti>
+	internal class ipgyc : pqxus<nimti>
 	{
-		public EncryptedExtensionsDeserializer(pidtv parent, mdwyw helper)
+		public ipgyc(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}

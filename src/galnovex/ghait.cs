@@ -2,16 +2,16 @@ namespace galnovex
 {
 	using System;
 
-	internal class ClientHelloDeserializer : pqxus<jklav>
+	internal class ghait : pqxus<jklav>
 	{
 		private static readonly Func<teddo, ushort> ReadUInt16Func;
 
-		static ClientHelloDeserializer()
+		static ghait()
 		{
 			ReadUInt16Func = ReadUInt16;
 		}
 
-		public ClientHelloDeserializer(pidtv parent, mdwyw helper)
+		public ghait(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}

@@ -1,8 +1,8 @@
 namespace galnovex
 {
-	internal class CertificateVerifyDeserializer : pqxus<wckqj>
+	internal class jhott : pqxus<wckqj>
 	{
-		public CertificateVerifyDeserializer(pidtv parent, mdwyw helper)
+		public jhott(pidtv parent, mdwyw helper)
 			: base(parent, helper)
 		{
 		}
