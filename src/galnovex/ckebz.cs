@@ -2,7 +2,6 @@ namespace galnovex
 {
     using System;
     using System.Linq;
-    using fafpp;
 
     /// <summary>
     /// Holds data to be sent from messages.

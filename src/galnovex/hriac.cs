@@ -4,7 +4,6 @@ namespace galnovex
     using System.Security.Cryptography.X509Certificates;
     using System.Threading;
     using System.Threading.Tasks;
-    using fafpp;
 
     /// <summary>
     /// Message to be sent to client.

@@ -2,7 +2,6 @@ namespace galnovex
 {
     using System;
     using System.Threading.Tasks;
-    using fafpp;
 
     /// <summary>
     /// Message that sends its content through a function.

@@ -6,7 +6,6 @@ namespace galnovex
     using System.Security.Cryptography;
     using System.Threading;
     using System.Threading.Tasks;
-    using fafpp;
     using Rebex.Net.Tls13.CryptoServices.KeySchedule;
 
     /// <summary>
