@@ -73,7 +73,7 @@ namespace galnovex
 			byte[] recordBytes = recordData.bavyf();
 			ekxze serverHello = base.ServerHello.ybkkv();
 			twqcv<byte> clientHelloData = base.ClientHello.ybkkv().odkjo;
-			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, base.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
+			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
 			// The ServerHello is disposed only after its version and data were taken, and
 			// Complete's Reset then drops it.
 			serverHello.Dispose();

@@ -62,7 +62,7 @@ namespace galnovex
 			twqcv<byte> clientHelloData = this.ClientHello.ybkkv().odkjo;
 			twqcv<byte> recordData = hhgja.zeujn<byte>(lastRecord.vuoir, lastRecord.tslzd);
 			byte[] recordBytes = recordData.bavyf();
-			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, base.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
+			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
 			// Disposal comes last because the lines above still read this ClientHello.
 			this.ClientHello.ybkkv().Dispose();
 			return result;
