@@ -3,11 +3,12 @@
  * The constructor validates a 32-byte key, refuses FIPS-only mode and rents pooled buffers for the
  * Poly1305 one-time key and the tag. A nonce and optional AAD, given through SetupNonce and
  * SetupAad or as arguments to Encrypt and DecryptAndVerify, mark the state as pending. The next
- * operation then calls ReinitializeIfNeeded, which rekeys ChaCha20 and Poly1305 and absorbs the
- * AAD before any data. The direction fixed at construction decides whether TransformFinalBlock
+ * operation then calls ReinitializeIfNeeded, which rekeys ChaCha20 (wrgvs) and Poly1305 (onszn)
+ * and absorbs the AAD before any data. The direction fixed at construction decides whether TransformFinalBlock
  * authenticates its input or its output, and Dispose wipes the key and pooled buffers.
  */
 using System;
+using System.Buffers;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
@@ -16,9 +17,9 @@ using System.Threading;
 namespace galnovex
 {
 	/// <summary>
-	/// Represents AEAD construction which uses <see cref="ChaCha20" /> and <see cref="Poly1305" />.
+	/// Represents AEAD construction which uses <see cref="wrgvs" /> and <see cref="onszn" />.
 	/// </summary>
-	internal abstract class AeadChaCha20Poly1305TransformBase : AuthenticatedSymmetricAlgorithmBase, IDisposable, ISymmetricKeyTransform, IAeadTransform
+	internal abstract class AeadChaCha20Poly1305TransformBase : IDisposable
 	{
 		public const int TagLength = 16;
 
@@ -38,18 +39,18 @@ namespace galnovex
 		protected byte[] m_tagFinal;
 
 		/// <summary>
-		/// Scratch span that receives the computed tag in DecryptAndVerify before it is compared
+		/// Scratch view that receives the computed tag in DecryptAndVerify before it is compared
 		/// with the supplied tag.
 		/// </summary>
-		protected readonly Span<byte> m_tag;
+		protected readonly twqcv<byte> m_tag;
 
 		private readonly AeadAlgorithmType m_algorithmType;
 
 		private byte[] m_key;
 
-		private Poly1305 m_authenticator;
+		private onszn m_authenticator;
 
-		private ChaCha20 m_cipher;
+		private wrgvs m_cipher;
 
 		private byte[] m_aad;
 
@@ -69,18 +70,12 @@ namespace galnovex
 		private bool m_initialized;
 
 		/// <summary>
-		/// Exactly KeyLength bytes of m_stateBuffer, receiving the first keystream block that
-		/// becomes the Poly1305 key.
+		/// Exactly KeyLength bytes of m_stateBuffer, receiving the first 32 bytes of keystream
+		/// block 0, which become the Poly1305 key.
 		/// </summary>
-		private Span<byte> m_chaChaPolyKeystreamSpan;
+		private twqcv<byte> m_chaChaPolyKeystreamSpan;
 
 		private byte[] m_stateBuffer;
-
-		/// <summary>
-		/// Pinned view of the keystream span, whose pointer is handed to GetKeystreamBlock and
-		/// whose state is cleaned on dispose.
-		/// </summary>
-		private PinnedBufferState m_globalState;
 
 		private bool m_isDisposed;
 
@@ -105,10 +100,9 @@ namespace galnovex
 			// Rent can return a longer array, so the spans below restrict use to exactly KeyLength
 			// and TagLength bytes.
 			this.m_stateBuffer = ArrayPool<byte>.Shared.Rent(KeyLength);
-			this.m_chaChaPolyKeystreamSpan = SpanFactory.Create<byte>(this.m_stateBuffer, 0, KeyLength);
-			this.m_globalState = (PinnedBufferState)this.m_chaChaPolyKeystreamSpan;
+			this.m_chaChaPolyKeystreamSpan = new twqcv<byte>(this.m_stateBuffer, 0, KeyLength);
 			this.m_tagFinal = ArrayPool<byte>.Shared.Rent(TagLength);
-			this.m_tag = SpanFactory.Create<byte>(this.m_tagFinal, 0, TagLength);
+			this.m_tag = new twqcv<byte>(this.m_tagFinal, 0, TagLength);
 			this.m_isDisposed = false;
 		}
 
@@ -173,9 +167,9 @@ namespace galnovex
 		/// The tag buffer.
 		/// </param>
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
-		public void GetTag(Span<byte> tag)
+		public void GetTag(twqcv<byte> tag)
 		{
-			this.m_authenticator.GetHash(tag);
+			this.m_authenticator.qqtuh(tag);
 		}
 
 		/// <summary>
@@ -238,49 +232,49 @@ namespace galnovex
 			// For 13 AAD bytes and 100 transformed bytes, ProcessLengths receives (13, 100),
 			// closing the message as the construction requires.
 			ulong aadBytes = (ulong)((this.m_aad == null) ? 0L : ((long)this.m_aad.Length));
-			this.m_authenticator.ProcessLengths(aadBytes, (ulong)this.m_totalBytesEncrypted);
+			this.ProcessLengths(aadBytes, (ulong)this.m_totalBytesEncrypted);
 			this.OnTransformFinished();
 			return result;
 		}
 
-		public int Encrypt(Span<byte> plainText, Span<byte> cipherText, Span<byte> nonce, Span<byte> tag, Span<byte> associatedData)
+		public int Encrypt(twqcv<byte> plainText, twqcv<byte> cipherText, twqcv<byte> nonce, twqcv<byte> tag, twqcv<byte> associatedData)
 		{
-			// The spans' arrays become the nonce and AAD and the state is forced to rekey, so each
-			// call is a separate one-shot message.
-			this.m_nonce = nonce.UnderlyingArray;
-			this.m_aad = associatedData.UnderlyingArray;
+			// Copies of the views become the nonce and AAD and the state is forced to rekey, so
+			// each call is a separate one-shot message.
+			this.m_nonce = nonce.ladlc();
+			this.m_aad = associatedData.ladlc();
 			this.ResetInit();
 			this.ReinitializeIfNeeded();
-			byte[] array = plainText.UnderlyingArray;
-			int length = plainText.Length;
-			int offset = plainText.Offset;
-			byte[] outputArray = cipherText.UnderlyingArray;
-			int outputOffset = cipherText.Offset;
-			int num = this.m_cipher.Transform(array, offset, length, outputArray, outputOffset);
+			byte[] array = plainText.yqnzg;
+			int length = plainText.vczol;
+			int offset = plainText.yuhze;
+			byte[] outputArray = cipherText.yqnzg;
+			int outputOffset = cipherText.yuhze;
+			int num = this.m_cipher.cssmt(array, offset, length, outputArray, outputOffset);
 			// The tag covers the ciphertext, so the output is authenticated after encryption.
-			this.m_authenticator.ProcessBytes(outputArray, outputOffset, length, true);
-			this.m_authenticator.ProcessLengths((ulong)associatedData.Count, (ulong)num);
-			this.m_authenticator.GetHash(tag);
+			this.ProcessBytes(outputArray, outputOffset, length);
+			this.ProcessLengths((ulong)associatedData.Count, (ulong)num);
+			this.m_authenticator.qqtuh(tag);
 			return num;
 		}
 
-		public int DecryptAndVerify(Span<byte> cipherText, Span<byte> plainText, Span<byte> nonce, Span<byte> tag, Span<byte> associatedData)
+		public int DecryptAndVerify(twqcv<byte> cipherText, twqcv<byte> plainText, twqcv<byte> nonce, twqcv<byte> tag, twqcv<byte> associatedData)
 		{
-			this.m_nonce = nonce.UnderlyingArray;
-			this.m_aad = associatedData.UnderlyingArray;
+			this.m_nonce = nonce.ladlc();
+			this.m_aad = associatedData.ladlc();
 			this.ResetInit();
 			this.ReinitializeIfNeeded();
-			byte[] underlyingArray = cipherText.UnderlyingArray;
-			int offset = cipherText.Offset;
-			int length = cipherText.Length;
+			byte[] underlyingArray = cipherText.yqnzg;
+			int offset = cipherText.yuhze;
+			int length = cipherText.vczol;
 			// The ciphertext is authenticated before decryption, which keeps the tag correct even
 			// when plaintext overwrites ciphertext in place.
-			this.m_authenticator.ProcessBytes(underlyingArray, offset, length, true);
-			int num = this.m_cipher.Transform(underlyingArray, offset, length, plainText.UnderlyingArray, plainText.Offset);
-			this.m_authenticator.ProcessLengths((ulong)associatedData.Count, (ulong)num);
-			this.m_authenticator.GetHash(this.m_tag.Content);
+			this.ProcessBytes(underlyingArray, offset, length);
+			int num = this.m_cipher.cssmt(underlyingArray, offset, length, plainText.yqnzg, plainText.yuhze);
+			this.ProcessLengths((ulong)associatedData.Count, (ulong)num);
+			this.m_authenticator.qqtuh(this.m_tag);
 			// A constant-time comparison keeps timing independent of how many tag bytes match.
-			if (!Validation.IsEqualConstantTime(this.m_tag.Content, tag))
+			if (tag.vczol != TagLength || !CryptographicOperations.FixedTimeEquals(this.m_tag.xkhth.AsSpan(), tag.xkhth.AsSpan()))
 			{
 				throw new CryptographicException(TagCheckFailedMessage);
 			}
@@ -318,9 +312,6 @@ namespace galnovex
 				byte[] value2 = this.m_stateBuffer;
 				if (value2 != null && (value2 = Interlocked.CompareExchange<byte[]>(ref this.m_stateBuffer, null, value2)) != null)
 				{
-					// The pinned state is cleaned before its buffer is zeroed and returned to the
-					// pool.
-					this.m_globalState.CleanState();
 					Array.Clear(value2, 0, value2.Length);
 					ArrayPool<byte>.Shared.Return(value2, false);
 				}
@@ -354,30 +345,29 @@ namespace galnovex
 			if (this.m_cipher == null)
 			{
 				// The IETF format takes the 12-byte nonce checked by SetupNonce, starting at block
-				// counter 0. Later messages reuse the object through Reinitialize.
-				this.m_cipher = ChaCha20.Create(this.m_key, this.m_nonce, 0, ChaCha20Format.Ietf);
+				// counter 0. Later messages reuse the object through xknhx.
+				this.m_cipher = wrgvs.qgfbp(this.m_key, this.m_nonce, 0, ctrar.zthhi);
 			}
 			else
 			{
-				this.m_cipher.Reinitialize(this.m_nonce, 0);
+				this.m_cipher.xknhx(this.m_nonce, 0);
 			}
-			Span<byte> chaChaPolyKeystreamSpan = this.m_chaChaPolyKeystreamSpan;
-			// The first keystream block for this nonce becomes the one-time Poly1305 key, so each
-			// nonce yields a different authenticator key.
-			this.m_cipher.GetKeystreamBlock(chaChaPolyKeystreamSpan, this.m_globalState.GetPointer());
+			twqcv<byte> chaChaPolyKeystreamSpan = this.m_chaChaPolyKeystreamSpan;
+			// The first 32 keystream bytes of block 0 for this nonce become the one-time Poly1305
+			// key, so each nonce yields a different authenticator key. Each cssmt call starts a
+			// fresh block, so the data that follows is transformed from block 1 on.
+			Array.Clear(this.m_stateBuffer, 0, KeyLength);
+			this.m_cipher.cssmt(this.m_stateBuffer, 0, KeyLength, this.m_stateBuffer, 0);
 			if (this.m_authenticator == null)
 			{
-				this.m_authenticator = Poly1305.Create(chaChaPolyKeystreamSpan);
+				this.m_authenticator = onszn.ktgut();
 			}
-			else
-			{
-				this.m_authenticator.ProcessSetKey(chaChaPolyKeystreamSpan);
-			}
+			this.m_authenticator.ivfkt(chaChaPolyKeystreamSpan);
 			// The AAD goes into Poly1305 before any ciphertext, matching the order the lengths are
 			// reported in.
 			if (this.m_aad != null)
 			{
-				this.m_authenticator.ProcessBytes(this.m_aad, 0, this.m_aad.Length, true);
+				this.ProcessBytes(this.m_aad, 0, this.m_aad.Length);
 			}
 			// Clearing the flag here means later calls with the same nonce continue the same
 			// message instead of rekeying.
@@ -428,12 +418,12 @@ namespace galnovex
 			switch (this.m_algorithmType)
 			{
 			case AeadChaCha20Poly1305TransformBase.AeadAlgorithmType.AeadDecryption:
-				this.m_authenticator.ProcessBytes(inputBuffer, inputOffset, inputCount, true);
-				result = this.m_cipher.Transform(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+				this.ProcessBytes(inputBuffer, inputOffset, inputCount);
+				result = this.m_cipher.cssmt(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
 				break;
 			case AeadChaCha20Poly1305TransformBase.AeadAlgorithmType.AeadEncryption:
-				result = this.m_cipher.Transform(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
-				this.m_authenticator.ProcessBytes(outputBuffer, outputOffset, inputCount, true);
+				result = this.m_cipher.cssmt(inputBuffer, inputOffset, inputCount, outputBuffer, outputOffset);
+				this.ProcessBytes(outputBuffer, outputOffset, inputCount);
 				break;
 			default:
 				throw new NotSupportedException();
@@ -442,6 +432,32 @@ namespace galnovex
 			// reported to Poly1305.
 			this.m_totalBytesEncrypted = checked(this.m_totalBytesEncrypted + inputCount);
 			return result;
+		}
+
+		/// <summary>
+		/// Feeds the bytes into Poly1305 followed by zeros up to a multiple of 16 bytes, as the
+		/// construction pads the AAD and the ciphertext.
+		/// </summary>
+		private void ProcessBytes(byte[] data, int offset, int count)
+		{
+			this.m_authenticator.Process(data, offset, count);
+			int padding = (16 - (count & 15)) & 15;
+			if (padding > 0)
+			{
+				this.m_authenticator.Process(new byte[padding], 0, padding);
+			}
+		}
+
+		/// <summary>
+		/// Feeds the final block: the AAD length and the ciphertext length in bytes, each as a
+		/// 64-bit little-endian number.
+		/// </summary>
+		private void ProcessLengths(ulong aadBytes, ulong dataBytes)
+		{
+			byte[] lengths = new byte[16];
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt64LittleEndian(lengths.AsSpan(0, 8), aadBytes);
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt64LittleEndian(lengths.AsSpan(8, 8), dataBytes);
+			this.m_authenticator.Process(lengths, 0, 16);
 		}
 
 		/// <summary>
