@@ -205,10 +205,10 @@ namespace Rebex.Net.Tls13
 			// cipher suite's hash, is resumable and is still valid; the first such hit wins, and
 			// its binder is taken from the same index, so Identities and Binders must stay
 			// aligned.
-			return preSharedKey.OfferedPsks.Identities
+			return preSharedKey.cnjnf.ozjis
 				.Select((identity, index) => m_serverPskSessionTicketService.FindTicket(identity.Identity)
 					.Filter(ticket => ticket.Info.HashingAlgorithm == hashingAlgorithmId && ticket.IsResumable && ticket.IsValid())
-					.Map(ticket => new PskSelection(ticket, preSharedKey.OfferedPsks.Binders[index], index, modes)))
+					.Map(ticket => new PskSelection(ticket, preSharedKey.cnjnf.mhcit[index], index, modes)))
 				.FirstOrDefault(selection => selection.IsSome)
 				.Map(selection =>
 				{

@@ -13,7 +13,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 	{
 		private const int DefaultSelectedIdentity = 0;
 
-		private OfferedPsks _offeredPsks;
+		private galnovex.mpakj _offeredPsks;
 		/// <summary>
 		/// Set only by the offered-keys constructor. Parsing leaves it false.
 		/// </summary>
@@ -25,12 +25,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public PreSharedKeyExtension(OfferedPsks offeredPsks, ExtensionDirection extensionDirection, bool isResumption)
+		public PreSharedKeyExtension(galnovex.mpakj offeredPsks, ExtensionDirection extensionDirection, bool isResumption)
 				: base(ExtensionType.PreSharedKey, extensionDirection)
 		{
 			if (!offeredPsks.IsSet)
 			{
-				// A default OfferedPsks is rejected. A set one already has matching non-empty
+				// A default mpakj is rejected. A set one already has matching non-empty
 				// lists.
 				throw new ArgumentException(nameof(offeredPsks));
 			}
@@ -40,7 +40,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			_hasSelectedIdentity = false;
 		}
 
-		public PreSharedKeyExtension(OfferedPsks offeredPsks, ExtensionDirection extensionDirection)
+		public PreSharedKeyExtension(galnovex.mpakj offeredPsks, ExtensionDirection extensionDirection)
 				: this(offeredPsks, extensionDirection, false)
 		{
 		}
@@ -66,7 +66,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public OfferedPsks OfferedPsks => _offeredPsks;
+		public galnovex.mpakj cnjnf => _offeredPsks;
 
 		public ushort SelectedIdentity => _selectedIdentity;
 
@@ -86,16 +86,16 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return 0;
 			}
-			return OfferedPsks.GetBindersSerializedLength();
+			return cnjnf.GetBindersSerializedLength();
 		}
 
 		#region Equality members
 
 		public bool Equals(PreSharedKeyExtension other)
 		{
-			// This compares SelectedIdentity and OfferedPsks but not the form flags. For a
-			// selected-identity instance, OfferedPsks is the default value.
-			return SelectedIdentity == other.SelectedIdentity && OfferedPsks.Equals(other.OfferedPsks);
+			// This compares SelectedIdentity and cnjnf but not the form flags. For a
+			// selected-identity instance, cnjnf is the default value.
+			return SelectedIdentity == other.SelectedIdentity && cnjnf.Equals(other.cnjnf);
 		}
 
 		public override bool Equals(object obj)
@@ -110,7 +110,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		public override int GetHashCode()
 		{
-			return OfferedPsks.GetHashCode() * 397 ^ SelectedIdentity.GetHashCode();
+			return cnjnf.GetHashCode() * 397 ^ SelectedIdentity.GetHashCode();
 		}
 
 		#endregion
@@ -147,7 +147,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			using (BigEndianDataReader reader = BufferPool.BigEndianDataReader.ReadFrom(_rawData))
 			{
 				// At least 2 bytes are required, the size of a selected identity. The offered
-				// form's own minimums are checked by OfferedPsks.Deserialize.
+				// form's own minimums are checked by mpakj.Deserialize.
 				if (reader.ReadUInt16() < 2)
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
@@ -175,8 +175,8 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		private void ReadOfferedPsks(BigEndianDataReader reader)
 		{
-			_offeredPsks = OfferedPsks.Deserialize(reader);
-			// OfferedPsks.Deserialize reads exactly the two lists, so anything after them is
+			_offeredPsks = galnovex.mpakj.Deserialize(reader);
+			// mpakj.Deserialize reads exactly the two lists, so anything after them is
 			// rejected here.
 			if (!SerializationHelper.AllBytesAreRead(reader))
 			{

@@ -5,10 +5,11 @@
  * an empty identity. The serialization members call EnsureSet to refuse a default instance.
  */
 using System;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 
-namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+namespace galnovex
 {
-	internal struct PskIdentity : IEquatable<PskIdentity>
+	internal struct fkrpg : IEquatable<fkrpg>
 	{
 		#region Constants
 
@@ -23,7 +24,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public PskIdentity(galnovex.twqcv<byte> identity, uint obfuscatedTicketAge)
+		public fkrpg(galnovex.twqcv<byte> identity, uint obfuscatedTicketAge)
 			: this()
 		{
 			// The upper bound matches the two-byte length prefix, so any accepted value is written
@@ -51,7 +52,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Equality members
 
-		public bool Equals(PskIdentity other)
+		public bool Equals(fkrpg other)
 		{
 			return Identity.Equals(other.Identity) && ObfuscatedTicketAge == other.ObfuscatedTicketAge;
 		}
@@ -62,7 +63,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return false;
 			}
-			return obj is PskIdentity && Equals((PskIdentity)obj);
+			return obj is fkrpg && Equals((fkrpg)obj);
 		}
 
 		public override int GetHashCode()
@@ -81,7 +82,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			return 2 + _identity.Count + 4;
 		}
 
-		public static PskIdentity Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static fkrpg Deserialize(BigEndianDataReader bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
@@ -90,7 +91,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			ushort identityLength = bigEndianDataReader.ReadUInt16();
 			galnovex.twqcv<byte> identity = bigEndianDataReader.ReadBytes(identityLength);
 			uint obfuscatedTicketAge = bigEndianDataReader.ReadUInt32();
-			return new PskIdentity(identity, obfuscatedTicketAge);
+			return new fkrpg(identity, obfuscatedTicketAge);
 		}
 
 		public void Serialize(BigEndianDataWriter stream)
@@ -110,10 +111,10 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			if (!IsSet)
 			{
-				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<PskIdentity>();
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<fkrpg>();
 			}
 		}
 
-		public static Func<BigEndianDataReader, PskIdentity> Deserializer = Deserialize;
+		public static Func<BigEndianDataReader, fkrpg> Deserializer = Deserialize;
 	}
 }

@@ -4,10 +4,11 @@
  * constructor, and the serialization members refuse a default instance via EnsureSet.
  */
 using System;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 
-namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+namespace galnovex
 {
-	internal struct PskBinderEntry : IEquatable<PskBinderEntry>
+	internal struct hepbv : IEquatable<hepbv>
 	{
 		#region Constants
 
@@ -21,7 +22,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public PskBinderEntry(galnovex.twqcv<byte> value)
+		public hepbv(galnovex.twqcv<byte> value)
 			: this()
 		{
 			// The upper limit keeps the length within the one-byte prefix. A value outside the
@@ -47,7 +48,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Equality members
 
-		public bool Equals(PskBinderEntry other)
+		public bool Equals(hepbv other)
 		{
 			return Value.Equals(other.Value);
 		}
@@ -58,7 +59,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return false;
 			}
-			return obj is PskBinderEntry && Equals((PskBinderEntry)obj);
+			return obj is hepbv && Equals((hepbv)obj);
 		}
 
 		public override int GetHashCode()
@@ -86,27 +87,27 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			buffercopy.ByteCopy(packetStream, _value);
 		}
 
-		public static PskBinderEntry Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static hepbv Deserialize(BigEndianDataReader bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
 				throw new ArgumentNullException(nameof(bigEndianDataReader));
 			}
 			byte length = bigEndianDataReader.ReadByte();
-			return new PskBinderEntry(bigEndianDataReader.ReadBytes(length));
+			return new hepbv(bigEndianDataReader.ReadBytes(length));
 		}
 
 		private void EnsureSet()
 		{
 			if (!IsSet)
 			{
-				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<PskBinderEntry>();
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<hepbv>();
 			}
 		}
 
 		/// <summary>
-		/// Passed to SerializationHelper.ReadList by OfferedPsks.Deserialize.
+		/// Passed to SerializationHelper.ReadList by mpakj.Deserialize.
 		/// </summary>
-		public static Func<BigEndianDataReader, PskBinderEntry> Deserializer = Deserialize;
+		public static Func<BigEndianDataReader, hepbv> Deserializer = Deserialize;
 	}
 }

@@ -7,16 +7,17 @@
  * result through the same constructor, so parsed data meets the same rules.
  */
 using System;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 
-namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+namespace galnovex
 {
-	internal struct OfferedPsks : IEquatable<OfferedPsks>
+	internal struct mpakj : IEquatable<mpakj>
 	{
 		#region Constants
 
 		/// <summary>
 		/// The identity minimum of 7 is one identity with a one-byte value: 2 length bytes + 1 + 4
-		/// age bytes. The binder minimum of 33 is one binder of PskBinderEntry.MinLength 32 plus
+		/// age bytes. The binder minimum of 33 is one binder of hepbv.MinLength 32 plus
 		/// its length byte.
 		/// </summary>
 		public const int MinIdentitiesLength = 7;
@@ -27,13 +28,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constants
 
-		private galnovex.ajaat<PskIdentity> _identities;
-		private galnovex.ajaat<PskBinderEntry> _binders;
+		private galnovex.ajaat<fkrpg> _identities;
+		private galnovex.ajaat<hepbv> _binders;
 		private bool _entrySet;
 
 		#region Constructors
 
-		public OfferedPsks(galnovex.ajaat<PskIdentity> identities, galnovex.ajaat<PskBinderEntry> binders)
+		public mpakj(galnovex.ajaat<fkrpg> identities, galnovex.ajaat<hepbv> binders)
 		{
 			// Because && binds tighter than ||, this reads: empty, or a single unset identity, or
 			// several identities with any unset. The binder check below follows the same pattern.
@@ -58,9 +59,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constructors
 
-		private static bool AllIdentitiesSet(galnovex.ajaat<PskIdentity> identities)
+		private static bool AllIdentitiesSet(galnovex.ajaat<fkrpg> identities)
 		{
-			foreach (PskIdentity identity in identities)
+			foreach (fkrpg identity in identities)
 			{
 				if (!identity.IsSet)
 				{
@@ -70,9 +71,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			return true;
 		}
 
-		private static bool AllBindersSet(galnovex.ajaat<PskBinderEntry> binders)
+		private static bool AllBindersSet(galnovex.ajaat<hepbv> binders)
 		{
-			foreach (PskBinderEntry binder in binders)
+			foreach (hepbv binder in binders)
 			{
 				if (!binder.IsSet)
 				{
@@ -84,9 +85,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public galnovex.ajaat<PskIdentity> Identities => _identities;
+		public galnovex.ajaat<fkrpg> ozjis => _identities;
 
-		public galnovex.ajaat<PskBinderEntry> Binders => _binders;
+		public galnovex.ajaat<hepbv> mhcit => _binders;
 
 		public bool IsSet => _entrySet;
 
@@ -94,9 +95,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Equality members
 
-		public bool Equals(OfferedPsks other)
+		public bool Equals(mpakj other)
 		{
-			return Identities.Equals(other.Identities) && Binders.Equals(other.Binders);
+			return ozjis.Equals(other.ozjis) && mhcit.Equals(other.mhcit);
 		}
 
 		public override bool Equals(object obj)
@@ -105,12 +106,12 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return false;
 			}
-			return obj is OfferedPsks && Equals((OfferedPsks)obj);
+			return obj is mpakj && Equals((mpakj)obj);
 		}
 
 		public override int GetHashCode()
 		{
-			return Identities.GetHashCode() * 397 ^ Binders.GetHashCode();
+			return ozjis.GetHashCode() * 397 ^ mhcit.GetHashCode();
 		}
 
 		#endregion
@@ -139,13 +140,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				_binders.mqczr.Serialize(stream);
 				return;
 			}
-			foreach (PskBinderEntry binder in Binders)
+			foreach (hepbv binder in mhcit)
 			{
 				binder.Serialize(stream);
 			}
 		}
 
-		public static OfferedPsks Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static mpakj Deserialize(BigEndianDataReader bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
@@ -156,19 +157,19 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 			}
-			// ReadList consumes identitiesLength bytes of PskIdentity entries. Each identity's
+			// ReadList consumes identitiesLength bytes of fkrpg entries. Each identity's
 			// constructor rejects an empty value.
-			galnovex.twqcv<PskIdentity> identities = SerializationHelper.ReadList(bigEndianDataReader, PskIdentity.Deserializer, identitiesLength);
+			galnovex.twqcv<fkrpg> identities = SerializationHelper.ReadList(bigEndianDataReader, fkrpg.Deserializer, identitiesLength);
 			ushort bindersLength = bigEndianDataReader.ReadUInt16();
 			if (bindersLength < MinBindersLength || bindersLength > MaxBindersLength)
 			{
 				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 			}
-			galnovex.twqcv<PskBinderEntry> binders = SerializationHelper.ReadList(bigEndianDataReader, PskBinderEntry.Deserializer, bindersLength);
+			galnovex.twqcv<hepbv> binders = SerializationHelper.ReadList(bigEndianDataReader, hepbv.Deserializer, bindersLength);
 			// The explicit conversions turn the parsed lists into OneOrMany values. The
 			// constructor then enforces non-empty lists, set elements and equal counts, throwing
 			// ArgumentException rather than ProtocolException.
-			return new OfferedPsks((galnovex.ajaat<PskIdentity>)identities, (galnovex.ajaat<PskBinderEntry>)binders);
+			return new mpakj((galnovex.ajaat<fkrpg>)identities, (galnovex.ajaat<hepbv>)binders);
 		}
 
 		/// <summary>
@@ -188,7 +189,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				_identities.mqczr.Serialize(stream);
 				return;
 			}
-			foreach (PskIdentity identity in _identities.zhcra)
+			foreach (fkrpg identity in _identities.zhcra)
 			{
 				identity.Serialize(stream);
 			}
@@ -198,7 +199,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			if (!IsSet)
 			{
-				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<OfferedPsks>();
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<mpakj>();
 			}
 		}
 
@@ -209,7 +210,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				return (ushort)_binders.mqczr.GetSerializedLength();
 			}
 			int length = 0;
-			foreach (PskBinderEntry binder in _binders.zhcra)
+			foreach (hepbv binder in _binders.zhcra)
 			{
 				length += binder.GetSerializedLength();
 			}
@@ -225,7 +226,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				return (ushort)_identities.mqczr.GetSerializedLength();
 			}
 			int length = 0;
-			foreach (PskIdentity identity in _identities.zhcra)
+			foreach (fkrpg identity in _identities.zhcra)
 			{
 				length += identity.GetSerializedLength();
 			}
