@@ -1,7 +1,7 @@
 /*
  * Wraps one key share entry in a key share extension, built from a set entry or parsed from raw
  * bytes. Parsing reads a nonzero two-byte length, then one entry through
- * KeyShareServerHelloExtensionEntry.DeserializeAndAdvance, and rejects bytes left over.
+ * galnovex.shhxp.DeserializeAndAdvance, and rejects bytes left over.
  * GetDataLength caches the entry size in _length, which SerializeData writes before the entry, so
  * it must be called first.
  */
@@ -15,7 +15,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public KeyShareClientHelloExtension(KeyShareServerHelloExtensionEntry serverShare, ExtensionDirection extensionDirection)
+		public KeyShareClientHelloExtension(galnovex.shhxp serverShare, ExtensionDirection extensionDirection)
 				: base(ExtensionType.KeyShare, extensionDirection)
 		{
 			// An unset (default) entry is rejected. It is reported as ArgumentNullException
@@ -33,7 +33,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			DeserializeData();
 		}
 
-		public KeyShareServerHelloExtensionEntry ServerShare { get; private set; }
+		public galnovex.shhxp ServerShare { get; private set; }
 
 		#endregion Properties
 
@@ -47,7 +47,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 				}
-				ServerShare = KeyShareServerHelloExtensionEntry.DeserializeAndAdvance(reader);
+				ServerShare = galnovex.shhxp.DeserializeAndAdvance(reader);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");

@@ -19,7 +19,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Constructors
 
-		public ServerHelloExtension(galnovex.ajaat<KeyShareServerHelloExtensionEntry> publicKeys, ExtensionDirection extensionDirection)
+		public ServerHelloExtension(galnovex.ajaat<galnovex.shhxp> publicKeys, ExtensionDirection extensionDirection)
 			: base(ExtensionType.KeyShare, extensionDirection)
 		{
 			KeyShareEntries = publicKeys;
@@ -35,7 +35,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public galnovex.ajaat<KeyShareServerHelloExtensionEntry> KeyShareEntries { get; private set; }
+		public galnovex.ajaat<galnovex.shhxp> KeyShareEntries { get; private set; }
 
 		#endregion
 
@@ -52,7 +52,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 				}
-				KeyShareEntries = (galnovex.ajaat<KeyShareServerHelloExtensionEntry>)DeserializeKeyShareEntries(reader);
+				KeyShareEntries = (galnovex.ajaat<galnovex.shhxp>)DeserializeKeyShareEntries(reader);
 				if (!SerializationHelper.AllBytesAreRead(reader))
 				{
 					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
@@ -89,7 +89,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		protected override ushort GetDataLength()
 		{
 			_keyShareEntriesLength = 0;
-			foreach (KeyShareServerHelloExtensionEntry entry in KeyShareEntries)
+			foreach (galnovex.shhxp entry in KeyShareEntries)
 			{
 				_keyShareEntriesLength += entry.GetSerializedLength();
 			}
@@ -105,24 +105,24 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			writer.Write(_length);
 			writer.Write((ushort)_keyShareEntriesLength);
-			foreach (KeyShareServerHelloExtensionEntry entry in KeyShareEntries)
+			foreach (galnovex.shhxp entry in KeyShareEntries)
 			{
 				entry.Serialize(writer);
 			}
 		}
 
-		private static galnovex.twqcv<KeyShareServerHelloExtensionEntry> DeserializeKeyShareEntries(BigEndianDataReader reader)
+		private static galnovex.twqcv<galnovex.shhxp> DeserializeKeyShareEntries(BigEndianDataReader reader)
 		{
 			ushort byteLength = reader.ReadUInt16();
 			// A zero list length yields an empty collection rather than an error, so an extension
 			// with no entries still parses.
 			if (byteLength == 0)
 			{
-				return galnovex.twqcv<KeyShareServerHelloExtensionEntry>.nmkwy;
+				return galnovex.twqcv<galnovex.shhxp>.nmkwy;
 			}
 			// ReadList consumes byteLength bytes of entries through DeserializeAndAdvance, and
 			// each entry checks its own length.
-			return SerializationHelper.ReadList(reader, KeyShareServerHelloExtensionEntry.DeserializeAndAdvance, byteLength);
+			return SerializationHelper.ReadList(reader, galnovex.shhxp.DeserializeAndAdvance, byteLength);
 		}
 	}
 }

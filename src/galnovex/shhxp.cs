@@ -5,10 +5,11 @@
  * that constructor, so parsed entries are always set.
  */
 using System;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 
-namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+namespace galnovex
 {
-	internal struct KeyShareServerHelloExtensionEntry : IEquatable<KeyShareServerHelloExtensionEntry>
+	internal struct shhxp : IEquatable<shhxp>
 	{
 		#region Constants
 
@@ -21,13 +22,13 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion Constants
 
-		private NamedGroup _keyExchange;
+		private Rebex.Net.NamedGroup _keyExchange;
 		private galnovex.twqcv<byte> _exchangeValue;
 		private bool _entrySet;
 
 		#region Constructors
 
-		public KeyShareServerHelloExtensionEntry(NamedGroup group, galnovex.twqcv<byte> keyExchange)
+		public shhxp(Rebex.Net.NamedGroup group, galnovex.twqcv<byte> keyExchange)
 			: this()
 		{
 			// A null buffer throws ArgumentNullException. An empty but non-null buffer is accepted
@@ -47,9 +48,9 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#region Properties
 
-		public NamedGroup KeyExchange => _keyExchange;
+		public Rebex.Net.NamedGroup wgfta => _keyExchange;
 
-		public galnovex.twqcv<byte> ExchangeValue => _exchangeValue;
+		public galnovex.twqcv<byte> frkig => _exchangeValue;
 
 		public bool IsSet => _entrySet;
 
@@ -59,7 +60,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 		{
 			// Two bytes for the group, two for the length, then the value, so a 32-byte value
 			// gives 36. The ushort cast wraps if UsedCount exceeds 65531.
-			return (ushort)(2 + 2 + ExchangeValue.Count);
+			return (ushort)(2 + 2 + frkig.Count);
 		}
 
 		public void Serialize(BigEndianDataWriter stream)
@@ -70,42 +71,42 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 			if (!_entrySet)
 			{
-				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<KeyShareServerHelloExtensionEntry>();
+				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<shhxp>();
 			}
 
 			stream.Write((ushort)_keyExchange);
-			stream.Write((ushort)ExchangeValue.Count);
-			buffercopy.ByteCopy(stream, ExchangeValue);
+			stream.Write((ushort)frkig.Count);
+			buffercopy.ByteCopy(stream, frkig);
 		}
 
-		public static KeyShareServerHelloExtensionEntry DeserializeAndAdvance(BigEndianDataReader bigEndianReader)
+		public static shhxp DeserializeAndAdvance(BigEndianDataReader bigEndianReader)
 		{
 			if (bigEndianReader == null)
 			{
 				throw new ArgumentNullException(nameof(bigEndianReader));
 			}
-			// The group code is cast without checking that it is a defined NamedGroup, so
+			// The group code is cast without checking that it is a defined Rebex.Net.NamedGroup, so
 			// unknown codes pass through.
-			NamedGroup keyExchange = (NamedGroup)bigEndianReader.ReadUInt16();
+			Rebex.Net.NamedGroup keyExchange = (Rebex.Net.NamedGroup)bigEndianReader.ReadUInt16();
 			ushort keyLength = bigEndianReader.ReadUInt16();
 			if (keyLength < MinSize || keyLength > MaxSize)
 			{
 				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
 			}
 			galnovex.twqcv<byte> publicKey = bigEndianReader.ReadBytes(keyLength);
-			return new KeyShareServerHelloExtensionEntry(keyExchange, publicKey);
+			return new shhxp(keyExchange, publicKey);
 		}
 
 		#region Equality members
 
-		public bool Equals(KeyShareServerHelloExtensionEntry other)
+		public bool Equals(shhxp other)
 		{
 			// Equality includes the set flag, so a default entry never equals a constructed one.
 			if (_entrySet != other._entrySet || _keyExchange != other._keyExchange)
 			{
 				return false;
 			}
-			return ExchangeValue.Equals(other.ExchangeValue);
+			return frkig.Equals(other.frkig);
 		}
 
 		public override bool Equals(object obj)
@@ -114,7 +115,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return false;
 			}
-			return obj is KeyShareServerHelloExtensionEntry && Equals((KeyShareServerHelloExtensionEntry)obj);
+			return obj is shhxp && Equals((shhxp)obj);
 		}
 
 		public override int GetHashCode()
@@ -123,7 +124,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				int hashCode = _entrySet.GetHashCode();
 				hashCode = (hashCode * 397) ^ (ushort)_keyExchange;
-				hashCode = (hashCode * 397) ^ ExchangeValue.GetHashCode();
+				hashCode = (hashCode * 397) ^ frkig.GetHashCode();
 				return hashCode;
 			}
 		}
