@@ -598,25 +598,6 @@ namespace galnovex
         public const string hmiad = "Authentication tag check failed.";
     }
 
-    interface vtijz : System.IDisposable
-    {
-        System.Collections.Generic.IEnumerable<qiird> zuafg {get;}
-
-        rhmoy<qiird> dtdvq {get;}
-
-        int guakl {get;}
-
-        rhmoy<qiird> lhdue(gnrok p0);
-
-        int dlpze();
-
-        bool abebo(gnrok p0);
-
-        void ncjhb(qiird p0);
-
-        void xrdsx();
-    }
-
     interface vwlhi
     {
         Rebex.Security.Cryptography.KeyMaterialDeriver yvzxq(byte[] p0);

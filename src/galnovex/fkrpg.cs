@@ -82,29 +82,29 @@ namespace galnovex
 			return 2 + _identity.Count + 4;
 		}
 
-		public static fkrpg Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static fkrpg Deserialize(teddo bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
 				throw new ArgumentNullException(nameof(bigEndianDataReader));
 			}
-			ushort identityLength = bigEndianDataReader.ReadUInt16();
-			galnovex.twqcv<byte> identity = bigEndianDataReader.ReadBytes(identityLength);
-			uint obfuscatedTicketAge = bigEndianDataReader.ReadUInt32();
+			ushort identityLength = bigEndianDataReader.iefhy();
+			galnovex.twqcv<byte> identity = bigEndianDataReader.ftmwo(identityLength);
+			uint obfuscatedTicketAge = bigEndianDataReader.upnce();
 			return new fkrpg(identity, obfuscatedTicketAge);
 		}
 
-		public void Serialize(BigEndianDataWriter stream)
+		public void Serialize(ddacc stream)
 		{
 			if (stream == null)
 			{
 				throw new ArgumentNullException(nameof(stream));
 			}
 			EnsureSet();
-			stream.Write((ushort)_identity.Count);
-			buffercopy.ByteCopy(stream, _identity);
-			// Written as four bytes after the identity, matching the ReadUInt32 in Deserialize.
-			stream.Write(_obfuscatedTicketAge);
+			stream.qisrb((ushort)_identity.Count);
+			nabgr.zdcua(stream, _identity);
+			// Written as four bytes after the identity, matching the upnce in Deserialize.
+			stream.pngmp(_obfuscatedTicketAge);
 		}
 
 		private void EnsureSet()
@@ -115,6 +115,6 @@ namespace galnovex
 			}
 		}
 
-		public static Func<BigEndianDataReader, fkrpg> Deserializer = Deserialize;
+		public static Func<teddo, fkrpg> Deserializer = Deserialize;
 	}
 }

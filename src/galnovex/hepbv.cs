@@ -76,25 +76,25 @@ namespace galnovex
 			return 1 + Value.Count;
 		}
 
-		public void Serialize(BigEndianDataWriter packetStream)
+		public void Serialize(ddacc packetStream)
 		{
 			if (packetStream == null)
 			{
 				throw new ArgumentNullException(nameof(packetStream));
 			}
 			EnsureSet();
-			packetStream.Write((byte)_value.Count);
-			buffercopy.ByteCopy(packetStream, _value);
+			packetStream.knwvg((byte)_value.Count);
+			nabgr.zdcua(packetStream, _value);
 		}
 
-		public static hepbv Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static hepbv Deserialize(teddo bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
 				throw new ArgumentNullException(nameof(bigEndianDataReader));
 			}
-			byte length = bigEndianDataReader.ReadByte();
-			return new hepbv(bigEndianDataReader.ReadBytes(length));
+			byte length = bigEndianDataReader.pdokr();
+			return new hepbv(bigEndianDataReader.ftmwo(length));
 		}
 
 		private void EnsureSet()
@@ -106,8 +106,8 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Passed to SerializationHelper.ReadList by mpakj.Deserialize.
+		/// Passed to vjijm.onmbl by mpakj.Deserialize.
 		/// </summary>
-		public static Func<BigEndianDataReader, hepbv> Deserializer = Deserialize;
+		public static Func<teddo, hepbv> Deserializer = Deserialize;
 	}
 }

@@ -124,7 +124,7 @@ namespace galnovex
 			return 2 + GetIdentitiesLength() + 2 + GetBindersLength();
 		}
 
-		public void Serialize(BigEndianDataWriter stream)
+		public void Serialize(ddacc stream)
 		{
 			if (stream == null)
 			{
@@ -134,7 +134,7 @@ namespace galnovex
 			SerializeIdentities(stream);
 			// The binder list's byte length precedes the binders, mirroring the layout
 			// SerializeIdentities writes for identities.
-			stream.Write(GetBindersLength());
+			stream.qisrb(GetBindersLength());
 			if (_binders.nlrkw)
 			{
 				_binders.mqczr.Serialize(stream);
@@ -146,26 +146,26 @@ namespace galnovex
 			}
 		}
 
-		public static mpakj Deserialize(BigEndianDataReader bigEndianDataReader)
+		public static mpakj Deserialize(teddo bigEndianDataReader)
 		{
 			if (bigEndianDataReader == null)
 			{
 				throw new ArgumentNullException(nameof(bigEndianDataReader));
 			}
-			ushort identitiesLength = bigEndianDataReader.ReadUInt16();
+			ushort identitiesLength = bigEndianDataReader.iefhy();
 			if (identitiesLength < MinIdentitiesLength || identitiesLength > MaxIdentitiesLength)
 			{
-				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+				throw new ntqwj("Invalid raw (byte[]) data for extension.");
 			}
-			// ReadList consumes identitiesLength bytes of fkrpg entries. Each identity's
+			// onmbl consumes identitiesLength bytes of fkrpg entries. Each identity's
 			// constructor rejects an empty value.
-			galnovex.twqcv<fkrpg> identities = SerializationHelper.ReadList(bigEndianDataReader, fkrpg.Deserializer, identitiesLength);
-			ushort bindersLength = bigEndianDataReader.ReadUInt16();
+			galnovex.twqcv<fkrpg> identities = vjijm.onmbl(bigEndianDataReader, fkrpg.Deserializer, identitiesLength);
+			ushort bindersLength = bigEndianDataReader.iefhy();
 			if (bindersLength < MinBindersLength || bindersLength > MaxBindersLength)
 			{
-				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+				throw new ntqwj("Invalid raw (byte[]) data for extension.");
 			}
-			galnovex.twqcv<hepbv> binders = SerializationHelper.ReadList(bigEndianDataReader, hepbv.Deserializer, bindersLength);
+			galnovex.twqcv<hepbv> binders = vjijm.onmbl(bigEndianDataReader, hepbv.Deserializer, bindersLength);
 			// The explicit conversions turn the parsed lists into OneOrMany values. The
 			// constructor then enforces non-empty lists, set elements and equal counts, throwing
 			// ArgumentException rather than ProtocolException.
@@ -181,9 +181,9 @@ namespace galnovex
 			return 2 + GetBindersLength();
 		}
 
-		private void SerializeIdentities(BigEndianDataWriter stream)
+		private void SerializeIdentities(ddacc stream)
 		{
-			stream.Write(GetIdentitiesLength());
+			stream.qisrb(GetIdentitiesLength());
 			if (_identities.nlrkw)
 			{
 				_identities.mqczr.Serialize(stream);

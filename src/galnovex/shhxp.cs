@@ -63,7 +63,7 @@ namespace galnovex
 			return (ushort)(2 + 2 + frkig.Count);
 		}
 
-		public void Serialize(BigEndianDataWriter stream)
+		public void Serialize(ddacc stream)
 		{
 			if (stream == null)
 			{
@@ -74,12 +74,12 @@ namespace galnovex
 				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<shhxp>();
 			}
 
-			stream.Write((ushort)_keyExchange);
-			stream.Write((ushort)frkig.Count);
-			buffercopy.ByteCopy(stream, frkig);
+			stream.qisrb((ushort)_keyExchange);
+			stream.qisrb((ushort)frkig.Count);
+			nabgr.zdcua(stream, frkig);
 		}
 
-		public static shhxp DeserializeAndAdvance(BigEndianDataReader bigEndianReader)
+		public static shhxp DeserializeAndAdvance(teddo bigEndianReader)
 		{
 			if (bigEndianReader == null)
 			{
@@ -87,13 +87,13 @@ namespace galnovex
 			}
 			// The group code is cast without checking that it is a defined Rebex.Net.NamedGroup, so
 			// unknown codes pass through.
-			Rebex.Net.NamedGroup keyExchange = (Rebex.Net.NamedGroup)bigEndianReader.ReadUInt16();
-			ushort keyLength = bigEndianReader.ReadUInt16();
+			Rebex.Net.NamedGroup keyExchange = (Rebex.Net.NamedGroup)bigEndianReader.iefhy();
+			ushort keyLength = bigEndianReader.iefhy();
 			if (keyLength < MinSize || keyLength > MaxSize)
 			{
-				throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+				throw new ntqwj("Invalid raw (byte[]) data for extension.");
 			}
-			galnovex.twqcv<byte> publicKey = bigEndianReader.ReadBytes(keyLength);
+			galnovex.twqcv<byte> publicKey = bigEndianReader.ftmwo(keyLength);
 			return new shhxp(keyExchange, publicKey);
 		}
 

@@ -171,6 +171,18 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// The only viewed item; a view holding no item or more than one throws.
+		/// </summary>
+		public T kxvrv()
+		{
+			if (count != 1)
+			{
+				throw new System.InvalidOperationException("The view does not hold exactly one item.");
+			}
+			return array[offset];
+		}
+
+		/// <summary>
 		/// A view over a new array holding the items of this view followed by those of other.
 		/// </summary>
 		public twqcv<T> gjxut(twqcv<T> other)

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 using TickClock = Rebex.Internal.TickClock;
 using Rebex.Net;
 using Xunit;
@@ -85,16 +84,19 @@ namespace Security.Tests
 		public void SupportedGroupsExtensionIsReadBackAsWritten()
 		{
 			NamedGroup[] groups = { NamedGroup.x25519, NamedGroup.secp256r1, NamedGroup.secp384r1 };
-			var stream = new MemoryStream();
-			new SupportedGroupsExtension(groups, ExtensionDirection.ClientHello).Serialize(new BigEndianDataWriter(stream));
-			byte[] wire = stream.ToArray();
+			byte[] wire;
+			using (galnovex.ddacc writer = galnovex.rfrkf.ayhmb.zvdwn())
+			{
+				new galnovex.tionk(groups, galnovex.zutnx.qdqfo).qqgkj(writer);
+				wire = writer.vgtka().bavyf();
+			}
 			Assert.Equal(new byte[] { 0x00, 0x0a, 0x00, 0x08, 0x00, 0x06, 0x00, 0x1d, 0x00, 0x17, 0x00, 0x18 }, wire);
 
-			var read = new SupportedGroupsExtension(new galnovex.twqcv<byte>(wire, 2, wire.Length - 2), ExtensionDirection.ClientHello);
-			Assert.Equal(groups, read.SupportedGroups.ToArray());
+			var read = new galnovex.tionk(new galnovex.twqcv<byte>(wire, 2, wire.Length - 2), galnovex.zutnx.qdqfo);
+			Assert.Equal(groups, read.uduub.ToArray());
 
 			byte[] odd = { 0x00, 0x03, 0x00, 0x01, 0x00 };
-			Assert.Throws<ProtocolException>(() => new SupportedGroupsExtension(odd, ExtensionDirection.ClientHello));
+			Assert.Throws<galnovex.ntqwj>(() => new galnovex.tionk(odd, galnovex.zutnx.qdqfo));
 		}
 	}
 }

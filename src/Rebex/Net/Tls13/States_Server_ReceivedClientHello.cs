@@ -197,8 +197,8 @@ namespace Rebex.Net.Tls13
 			if (modesExtension.IsNone)
 				return TlsError.HandshakeFailure("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sNonZeroNumberOfExtensionsMessagePskBinders);
 
-			PskKeyExchangeModesExtension modes = modesExtension.GetValue().CastExtensionData<PskKeyExchangeModesExtension>();
-			PreSharedKeyExtension preSharedKey = pskExtension.GetValue().CastExtensionData<PreSharedKeyExtension>();
+			galnovex.bqfoe modes = modesExtension.GetValue().CastExtensionData<galnovex.bqfoe>();
+			galnovex.yzajj preSharedKey = pskExtension.GetValue().CastExtensionData<galnovex.yzajj>();
 			HashingAlgorithmId hashingAlgorithmId = m_hashServiceProvider.GetHashingAlgorithmId(cipherSuite);
 
 			// Each offered identity is looked up in order and kept only if its ticket uses this
@@ -467,7 +467,7 @@ namespace Rebex.Net.Tls13
 				return TlsError.MissingExtension("ServerReceivedClientHelloState/selectNamedGroup - " + sNonZeroNumberOfExtensionsMessageSupportedGroups);
 			}
 
-			NamedGroup[] commonGroups = supportedGroupsExtension.GetValue().CastExtensionData<SupportedGroupsExtension>().NamedGroups
+			NamedGroup[] commonGroups = supportedGroupsExtension.GetValue().CastExtensionData<galnovex.tionk>().uduub
 				.Intersect(options.NamedGroups)
 				.ToArray();
 

@@ -5,23 +5,24 @@
  * stores the received data length plus 4, so a round trip keeps PaddingLength.
  */
 using System;
+using Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions;
 
-namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensions
+namespace galnovex
 {
-	internal class PaddingExtension : Ssh2Extension, IEquatable<PaddingExtension>
+	internal class noivd : qiird, IEquatable<noivd>
 	{
 		private ushort _paddingLength;
 
 		#region Constructors
 
-		public PaddingExtension(ushort paddingLength, ExtensionDirection extensionDirection)
-				: base(ExtensionType.Padding, extensionDirection)
+		public noivd(ushort paddingLength, zutnx extensionDirection)
+				: base(gnrok.lrthe, extensionDirection)
 		{
 			_paddingLength = paddingLength;
 		}
 
-		public PaddingExtension(galnovex.twqcv<byte> data, ExtensionDirection extensionDirection)
-				: base(ExtensionType.Padding, data, extensionDirection)
+		public noivd(twqcv<byte> data, zutnx extensionDirection)
+				: base(gnrok.lrthe, data, extensionDirection)
 		{
 			DeserializeData();
 		}
@@ -62,22 +63,22 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			}
 		}
 
-		public override bool ShouldBeSerialized => IsEnabled;
+		public override bool sscfl => IsEnabled;
 
 		#endregion Properties
 
 		/// <summary>
-		/// Changes the size after construction. Setting 0 turns off ShouldBeSerialized and makes
-		/// GetSerializedLength return null.
+		/// Changes the size after construction. Setting 0 turns off sscfl and makes ocomz return
+		/// null.
 		/// </summary>
-		public void SetPaddingLength(ushort paddingLength)
+		public void zcysj(ushort paddingLength)
 		{
 			_paddingLength = paddingLength;
 		}
 
 		#region Equality members
 
-		public bool Equals(PaddingExtension other)
+		public bool Equals(noivd other)
 		{
 			if (other == null)
 			{
@@ -87,7 +88,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return true;
 			}
-			return base.Equals((Ssh2Extension)other) && _paddingLength == other._paddingLength;
+			return base.Equals((qiird)other) && _paddingLength == other._paddingLength;
 		}
 
 		public override bool Equals(object obj)
@@ -104,7 +105,7 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 			{
 				return false;
 			}
-			return Equals((PaddingExtension)obj);
+			return Equals((noivd)obj);
 		}
 
 		public override int GetHashCode()
@@ -114,37 +115,37 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		#endregion
 
-		protected override ushort? GetSerializedLength()
+		protected override ushort? ocomz()
 		{
 			if (!IsEnabled)
 			{
 				return null;
 			}
 			// A disabled padding returns null instead of the base length.
-			return base.GetSerializedLength();
+			return base.ocomz();
 		}
 
-		protected override ushort GetDataLength()
+		protected override ushort gbbze()
 		{
 			return DataLength;
 		}
 
-		protected override void SerializeData(BigEndianDataWriter writer)
+		protected override void xtjod(ddacc writer)
 		{
-			writer.Write(DataLength);
+			writer.qisrb(DataLength);
 			if (DataLength == 0)
 			{
 				return;
 			}
 			// The view is limited to DataLength bytes from offset 0, so only that many bytes are
 			// cleared and written, whatever the rented array's size.
-			galnovex.twqcv<byte> padding = new galnovex.twqcv<byte>(SharedArrayPool<byte>.Instance.Rent(DataLength), 0, DataLength);
+			twqcv<byte> padding = new twqcv<byte>(SharedArrayPool<byte>.Instance.Rent(DataLength), 0, DataLength);
 			try
 			{
 				// A pooled array can still hold earlier contents, so it is zeroed before being
 				// written.
 				MemoryHelper.Clear(padding);
-				buffercopy.ByteCopy(writer, padding);
+				nabgr.zdcua(writer, padding);
 			}
 			finally
 			{
@@ -157,17 +158,17 @@ namespace Rebex.Net.Servers.TinyWebServer.Implementation.Protocols.Ssh2.Extensio
 
 		private void DeserializeData()
 		{
-			using (BigEndianDataReader reader = BufferPool.BigEndianDataReader.ReadFrom(_rawData))
+			using (teddo reader = rfrkf.ljuoc.skiba(nenkz))
 			{
-				ushort length = reader.ReadUInt16();
+				ushort length = reader.iefhy();
 				// The padding content is skipped unread, so any byte values are accepted.
-				reader.Skip(length);
+				reader.mbtyp(length);
 				// Example: a received length of 6 gives PaddingLength 10, which DataLength turns
 				// back into 6. Lengths above 65531 wrap in the cast.
 				_paddingLength = (ushort)(length + 4);
-				if (!SerializationHelper.AllBytesAreRead(reader))
+				if (!vjijm.afyuv(reader))
 				{
-					throw new ProtocolException("Invalid raw (byte[]) data for extension.");
+					throw new ntqwj("Invalid raw (byte[]) data for extension.");
 				}
 			}
 		}
