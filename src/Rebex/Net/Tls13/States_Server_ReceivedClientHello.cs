@@ -197,18 +197,18 @@ namespace Rebex.Net.Tls13
 			if (modesExtension.IsNone)
 				return TlsError.HandshakeFailure("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sNonZeroNumberOfExtensionsMessagePskBinders);
 
-			PskKeyExchangeModesExtension modes = modesExtension.GetValue().CastExtensionData<PskKeyExchangeModesExtension>();
-			PreSharedKeyExtension preSharedKey = pskExtension.GetValue().CastExtensionData<PreSharedKeyExtension>();
+			galnovex.bqfoe modes = modesExtension.GetValue().CastExtensionData<galnovex.bqfoe>();
+			galnovex.yzajj preSharedKey = pskExtension.GetValue().CastExtensionData<galnovex.yzajj>();
 			HashingAlgorithmId hashingAlgorithmId = m_hashServiceProvider.GetHashingAlgorithmId(cipherSuite);
 
 			// Each offered identity is looked up in order and kept only if its ticket uses this
 			// cipher suite's hash, is resumable and is still valid; the first such hit wins, and
 			// its binder is taken from the same index, so Identities and Binders must stay
 			// aligned.
-			return preSharedKey.OfferedPsks.Identities
+			return preSharedKey.cnjnf.ozjis
 				.Select((identity, index) => m_serverPskSessionTicketService.FindTicket(identity.Identity)
 					.Filter(ticket => ticket.Info.HashingAlgorithm == hashingAlgorithmId && ticket.IsResumable && ticket.IsValid())
-					.Map(ticket => new PskSelection(ticket, preSharedKey.OfferedPsks.Binders[index], index, modes)))
+					.Map(ticket => new PskSelection(ticket, preSharedKey.cnjnf.mhcit[index], index, modes)))
 				.FirstOrDefault(selection => selection.IsSome)
 				.Map(selection =>
 				{
@@ -467,7 +467,7 @@ namespace Rebex.Net.Tls13
 				return TlsError.MissingExtension("ServerReceivedClientHelloState/selectNamedGroup - " + sNonZeroNumberOfExtensionsMessageSupportedGroups);
 			}
 
-			NamedGroup[] commonGroups = supportedGroupsExtension.GetValue().CastExtensionData<SupportedGroupsExtension>().NamedGroups
+			NamedGroup[] commonGroups = supportedGroupsExtension.GetValue().CastExtensionData<galnovex.tionk>().uduub
 				.Intersect(options.NamedGroups)
 				.ToArray();
 
