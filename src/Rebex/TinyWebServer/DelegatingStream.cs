@@ -1,17 +1,18 @@
 /*
- * An abstract stream base that reduces disposal to a single OnDispose hook. Dispose(true) calls
- * OnDispose only when xwqpj on the yymrw field returns true, and base.Dispose runs on every call
- * either way. The finalizer path, where disposing is false, never reaches OnDispose. Derived
- * classes put their cleanup in OnDispose instead of overriding Dispose.
+ * An abstract stream base that reduces disposal to a single ReleaseManagedResources hook. Dispose(true) calls
+ * ReleaseManagedResources only when xwqpj on the yymrw field returns true, and base.Dispose runs on every call
+ * either way. The finalizer path, where disposing is false, never reaches ReleaseManagedResources. Derived
+ * classes put their cleanup in ReleaseManagedResources instead of overriding Dispose.
  */
-namespace galnovex
+namespace Rebex.TinyWebServer
 {
     using System.IO;
+    using galnovex;
 
     /// <summary>
     /// A <see cref="Stream"/> base class that runs its own cleanup only once on disposal.
     /// </summary>
-    internal abstract class DisposableStream : Stream, System.IDisposable
+    internal abstract class DelegatingStream : Stream, System.IDisposable
     {
         #region " Class implementation "
 
@@ -25,10 +26,10 @@ namespace galnovex
         #region " Constructors "
 
         /// <summary>
-        /// Creates a new instance of the <see cref="DisposableStream"/>
+        /// Creates a new instance of the <see cref="DelegatingStream"/>
         /// class.
         /// </summary>
-        protected DisposableStream()
+        protected DelegatingStream()
         {
         }
 
@@ -38,7 +39,7 @@ namespace galnovex
 
         /// <summary>
         /// Releases the unmanaged resources used by the
-        /// <see cref="DisposableStream"/>
+        /// <see cref="DelegatingStream"/>
         /// and optionally releases the
         /// managed resources.
         /// </summary>
@@ -49,10 +50,10 @@ namespace galnovex
         /// </param>
         protected override void Dispose(bool disposing)
         {
-            // OnDispose runs before base.Dispose, so derived cleanup happens while the base stream
+            // ReleaseManagedResources runs before base.Dispose, so derived cleanup happens while the base stream
             // has not yet been disposed.
             if (disposing && this.disposeFlag.xwqpj())
-                this.OnDispose();
+                this.ReleaseManagedResources();
 
             base.Dispose(disposing);
         }
@@ -64,7 +65,7 @@ namespace galnovex
         /// The default implementation of this method does nothing at all, so derived classes should
         /// override this method if they have to do some special finalization.
         /// </remarks>
-        protected virtual void OnDispose()
+        protected virtual void ReleaseManagedResources()
         {
         }
 
