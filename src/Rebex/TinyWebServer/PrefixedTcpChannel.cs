@@ -5,15 +5,16 @@
  */
 using System;
 using System.Threading.Tasks;
+using galnovex;
 
 namespace Rebex.TinyWebServer
 {
-	class PrefixedTcpChannel : ITcpChannel
+	class PrefixedTcpChannel : kgcaa
 	{
-		private readonly ITcpChannel innerChannel;
+		private readonly kgcaa innerChannel;
 		private ArraySegment<byte> prefix;
 
-		public PrefixedTcpChannel(ITcpChannel channel, ArraySegment<byte> data)
+		public PrefixedTcpChannel(kgcaa channel, ArraySegment<byte> data)
 		{
 			innerChannel = channel;
 			prefix = data;

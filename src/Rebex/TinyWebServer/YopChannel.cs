@@ -2,36 +2,37 @@
  * Forwards send, receive, shutdown and dispose to a TCP channel that a supplied factory builds
  * only on first use. Creation goes through Lazy<T>, so concurrent first calls run the factory
  * once. Shutdown never creates the channel, and dispose creates it only when the
- * UnwrapInnerChannel flag is set. GetChannel searches the inner chain for a requested interface.
+ * UnwrapInnerChannel flag is set. dnlqx searches the inner chain for a requested interface.
  */
 using System;
 using System.Threading.Tasks;
+using galnovex;
 
 namespace Rebex.TinyWebServer
 {
 	/// <summary>
 	/// A channel that forwards all operations to an underlying channel which is created lazily on first use.
 	/// </summary>
-	class YopChannel : ITcpChannel, IChannelProvider
+	class YopChannel : kgcaa, txvot
 	{
 		/// <summary>
 		/// Only UnwrapInnerChannel is tested, in HandleDisposeAndUnwrapInnerChannel.
 		/// </summary>
 		private readonly YopChannelFlags flags;
 
-		private readonly Lazy<ITcpChannel> _getChannel;
+		private readonly Lazy<kgcaa> _getChannel;
 
 		/// <summary>
 		/// Initializes a new instance of <see cref="YopChannel"/> class with a function to create channel, none flags.
 		/// </summary>
-		public YopChannel(Func<ITcpChannel> createChannelFunc) : this(createChannelFunc, YopChannelFlags.None)
+		public YopChannel(Func<kgcaa> createChannelFunc) : this(createChannelFunc, YopChannelFlags.None)
 		{
 		}
 
 		/// <summary>
 		/// Initializes a new instance of <see cref="YopChannel"/> class with a function to create channel and flags
 		/// </summary>
-		public YopChannel(Func<ITcpChannel> createChannelFunc, YopChannelFlags flags)
+		public YopChannel(Func<kgcaa> createChannelFunc, YopChannelFlags flags)
 		{
 			if (createChannelFunc == null)
 				throw new ArgumentNullException("createChannelFunc");
@@ -39,7 +40,7 @@ namespace Rebex.TinyWebServer
 			// A Lazy<T> built from a factory alone uses ExecutionAndPublication, so the factory
 			// runs at most once even under concurrent first access. If the factory throws, that
 			// exception is cached and thrown again on every later Value access.
-			_getChannel = new Lazy<ITcpChannel>(createChannelFunc);
+			_getChannel = new Lazy<kgcaa>(createChannelFunc);
 
 			this.flags = flags;
 		}
@@ -117,7 +118,7 @@ namespace Rebex.TinyWebServer
 		/// <summary>
 		/// Gets the underlying channel, creating it if needed.
 		/// </summary>
-		public ITcpChannel Channel => _getChannel.Value;
+		public kgcaa Channel => _getChannel.Value;
 
 		private bool HandleDisposeAndUnwrapInnerChannel()
 		{
@@ -125,16 +126,16 @@ namespace Rebex.TinyWebServer
 		}
 
 		/// <summary>
-		/// strongly typed GetChannel (resolution by type match recursive in chain)
+		/// strongly typed dnlqx (resolution by type match recursive in chain)
 		/// </summary>
-		public TInterface GetChannel<TInterface>() where TInterface : class
+		public TInterface dnlqx<TInterface>() where TInterface : class
 		{
 			// Reading Channel creates the inner channel if needed. Providers further down the
 			// chain are asked first, so a deeper match wins over the direct cast below.
-			var that = Channel as IChannelProvider;
+			var that = Channel as txvot;
 			if (that != null)
 			{
-				TInterface result = that.GetChannel<TInterface>();
+				TInterface result = that.dnlqx<TInterface>();
 				if (result != null)
 					return result;
 			}
