@@ -8,7 +8,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using System.Windows.Forms;
+using galnovex;
+using Rebex.TinyWebServer;
 
 namespace TinyWebServer
 {
@@ -235,11 +236,11 @@ namespace TinyWebServer
 		#region Conversion and Bridging
 
 		/// <summary>
-		/// Converts an action to a function that will perform the action and then return a unit value <see cref="Unit"/>.
+		/// Converts an action to a function that will perform the action and then return a unit value <see cref="njvcl"/>.
 		/// </summary>
 		/// <param name="action">An action to convert to a function.</param>
-		/// <returns>A function that performs the action and returns <see cref="Unit"/>.</returns>
-		public static Func<Unit> AsFunction(this Action action)
+		/// <returns>A function that performs the action and returns <see cref="njvcl"/>.</returns>
+		public static Func<njvcl> AsFunction(this Action action)
 		{
 			if (action == null)
 			{
@@ -249,16 +250,16 @@ namespace TinyWebServer
 			return delegate
 			{
 				action();
-				return Unit.Value;
+				return njvcl.hxcng;
 			};
 		}
 
 		/// <summary>
-		/// Converts an action to a function that will perform the action and then return a unit value <see cref="Unit"/>.
+		/// Converts an action to a function that will perform the action and then return a unit value <see cref="njvcl"/>.
 		/// </summary>
 		/// <param name="action">An action to convert to a function.</param>
-		/// <returns>A function that performs the action and returns <see cref="Unit"/>.</returns>
-		public static Func<TA, Unit> AsFunction<TA>(this Action<TA> action)
+		/// <returns>A function that performs the action and returns <see cref="njvcl"/>.</returns>
+		public static Func<TA, njvcl> AsFunction<TA>(this Action<TA> action)
 		{
 			if (action == null)
 			{
@@ -268,7 +269,7 @@ namespace TinyWebServer
 			return arg =>
 			{
 				action(arg);
-				return Unit.Value;
+				return njvcl.hxcng;
 			};
 		}
 
@@ -646,7 +647,7 @@ namespace TinyWebServer
 		/// <param name="exceptionalFunc">Function to invoke iff the original function throws.</param>
 		/// <returns>A function returning the result of the original function or the result of the exceptional function if an exception
 		/// is thrown in the original function.</returns>
-		public static Func<Unit> CatchAndHandle<TR>(this Func<Unit> originalFunc, Func<Exception, Unit> exceptionalFunc)
+		public static Func<njvcl> CatchAndHandle<TR>(this Func<njvcl> originalFunc, Func<Exception, njvcl> exceptionalFunc)
 		{
 			if (originalFunc == null)
 			{
@@ -672,7 +673,7 @@ namespace TinyWebServer
 		/// in the invocation of the original action.</param>
 		/// <exception cref="ArgumentNullException">Thrown when any of the input parameters is null.</exception>
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-		public static Func<Unit> CatchAndHandle<TR>(this Action originalAction, Action<Exception> exceptionalAction)
+		public static Func<njvcl> CatchAndHandle<TR>(this Action originalAction, Action<Exception> exceptionalAction)
 		{
 			if (originalAction == null)
 			{
@@ -747,7 +748,7 @@ namespace TinyWebServer
 			return CatchAndHandle<TR>(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.FromResult(default(TR));
+				return TaskUtility.FromResult(default(TR));
 			});
 		}
 
@@ -815,7 +816,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return TaskUtility.CompletedTask;
 			});
 		}
 
@@ -824,7 +825,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument1, argument2, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return TaskUtility.CompletedTask;
 			});
 		}
 
@@ -837,7 +838,7 @@ namespace TinyWebServer
 			return CatchAndHandle(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return TaskUtility.CompletedTask;
 			});
 		}
 
@@ -991,7 +992,7 @@ namespace TinyWebServer
 		/// <summary>
 		/// A function that does nothing and returns a completed task.
 		/// </summary>
-		public static readonly Func<Task> NoOperationAsync = () => TaskResults.Completed;
+		public static readonly Func<Task> NoOperationAsync = () => TaskUtility.CompletedTask;
 
 		/// <summary>
 		/// An action that does absolutely nothing.
