@@ -152,7 +152,7 @@ namespace galnovex {
                 return length;
             }
             set {
-                // Growing past BufferSize calls EnsureFreeSpace(value - position), which asks
+                // Growing past woskz calls EnsureFreeSpace(value - position), which asks
                 // EnsureCapacity for position + (value - position), that is value. Growing within
                 // the storage only moves the length mark.
                 if (value > view.qbpqu) EnsureFreeSpace(value - position);
@@ -180,7 +180,7 @@ namespace galnovex {
         /// <summary>
         /// Gets size of the internal buffer.
         /// </summary>
-        public int BufferSize {
+        public int woskz {
             get { return view.qbpqu; }
         }
 
@@ -785,7 +785,7 @@ namespace galnovex {
         /// </summary>
         public ByteView wncdr() {
             // Returns the whole storage, including bytes beyond eyniv; its size is
-            // BufferSize.
+            // woskz.
             return view;
         }
 

@@ -2,7 +2,8 @@
  * Names and range checks for the TLS enumerations, as the log and error texts show them: hsnpp
  * names a handshake message type and nxfhq rejects a value that is no message type; jcvkm names
  * an extension type and fuijb tells whether it is one of the known types; selnr tells whether a
- * server name type is supported.
+ * server name type is supported; tjpwg and xbygd check a record content type and vukef names it;
+ * aifaq tells whether a record version is one of TLS 1.0 to 1.3.
  */
 namespace galnovex
 {
@@ -176,6 +177,71 @@ namespace galnovex
 		public static bool selnr(zqqzj value)
 		{
 			return value == zqqzj.peshg;
+		}
+
+		/// <summary>
+		/// Whether value is one of the four record content types; hnzap (0) is none.
+		/// </summary>
+		public static bool tjpwg(idujr value)
+		{
+			switch (value)
+			{
+			case idujr.jumfq:
+			case idujr.raham:
+			case idujr.nqlwy:
+			case idujr.ckfrg:
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Throws when value is not one of the four record content types.
+		/// </summary>
+		public static void xbygd(idujr value)
+		{
+			if (!tjpwg(value))
+			{
+				throw new lwldr(vsbil.yaxws("The value is not defined (0x{0:X}).", (byte)value));
+			}
+		}
+
+		/// <summary>
+		/// The name of a record content type; any other value prints as "Unknown".
+		/// </summary>
+		public static string vukef(idujr value)
+		{
+			switch (value)
+			{
+			case idujr.jumfq:
+				return "ChangeCipherSpec";
+			case idujr.raham:
+				return "Alert";
+			case idujr.nqlwy:
+				return "Handshake";
+			case idujr.ckfrg:
+				return "ApplicationData";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// Whether value is one of the TLS versions 1.0 to 1.3; tfphy (0) and any other code fail.
+		/// </summary>
+		public static bool aifaq(wiwjy value)
+		{
+			switch (value)
+			{
+			case wiwjy.xapra:
+			case wiwjy.aigko:
+			case wiwjy.sdien:
+			case wiwjy.vdfqy:
+				return true;
+			default:
+				return false;
+			}
 		}
 	}
 }

@@ -333,7 +333,7 @@ namespace galnovex
 		/// Views the items of the segment; a default segment, which has no array, gives a view with
 		/// no items.
 		/// </summary>
-		public static explicit operator twqcv<T>(System.ArraySegment<T> segment)
+		public static implicit operator twqcv<T>(System.ArraySegment<T> segment)
 		{
 			return segment.Array == null ? default(twqcv<T>) : new twqcv<T>(segment.Array, segment.Offset, segment.Count);
 		}
