@@ -1,6 +1,7 @@
 /*
  * Writes formatted messages to a log target: the message is formatted and passed to okazy only
- * when a target is given and its level lets messages of the given level through.
+ * when a target is given and its level lets messages of the given level through; gecus also
+ * passes a span of bytes.
  */
 using System.Globalization;
 
@@ -27,6 +28,16 @@ namespace galnovex
 		{
 			if (log != null && log.Level <= level)
 				log.okazy(level, id, string.Format(CultureInfo.InvariantCulture, format, arg0, arg1));
+		}
+
+		/// <summary>
+		/// Writes the message with the bytes of data; a default view, which has no array, is
+		/// written as no bytes.
+		/// </summary>
+		public static void gecus(this lmfev log, Rebex.LogLevel level, string id, string message, twqcv<byte> data)
+		{
+			if (log != null && log.Level <= level)
+				log.pmgzg(level, id, message, data.aiiww ? data.yqnzg : new byte[0], data.yuhze, data.qbpqu);
 		}
 	}
 }
