@@ -339,6 +339,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// The viewed region as an array segment (as xkhth).
+		/// </summary>
+		public static implicit operator System.ArraySegment<T>(twqcv<T> view)
+		{
+			return view.xkhth;
+		}
+
+		/// <summary>
 		/// Enumerator over the items of a twqcv.
 		/// </summary>
 		public struct czoeb : System.Collections.Generic.IEnumerator<T>
