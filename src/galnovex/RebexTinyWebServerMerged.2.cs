@@ -191,21 +191,6 @@ namespace galnovex
 
 
     /// <summary>
-    /// This combines plain socket calls with TLS state such as the session, cipher, certificate
-    /// chains and parameters on one object, so callers can use it wherever they would use a socket.
-    /// </summary>
-    interface ntscc : wrzyh, System.IDisposable
-    {
-        dcyge joxur(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
-
-        dcyge xgvaj(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
-
-        yguvg zafjy(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
-
-        yguvg fvneb(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
-    }
-
-    /// <summary>
     /// These are compile-time constants and are inlined into callers. Changing them needs all
     /// dependent code rebuilt.
     /// </summary>
@@ -351,17 +336,6 @@ namespace galnovex
         int ydeim(twqcv<byte> p0);
 
         int auypb(twqcv<byte> p0);
-    }
-
-    interface qfapi : wrzyh, System.IDisposable
-    {
-        tdwls yomsw(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
-
-        tdwls txxfm(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
-
-        qphye psoaf(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
-
-        qphye catmu(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
     }
 
     interface qhwtt
@@ -641,21 +615,6 @@ namespace galnovex
         kaidl akgoi();
     }
 
-
-    interface wrzyh : System.IDisposable
-    {
-        etggo odpph(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        bool psced(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        jamgf vumkc(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        jwnpb vfkpa(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        hfpud wreiy(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        twqcv<Rebex.Net.Tls13.StandardCipherSuite> cexyy();
-    }
 
     enum xfrvx : int
     {
