@@ -665,12 +665,6 @@ namespace galnovex
     }
 
 
-    enum xtmad : byte
-    {
-        atsss = 0,
-        gqufv = 1,
-    }
-
     enum xunbn : int
     {
         zpmim = 1,

@@ -42,7 +42,7 @@ namespace galnovex
 
 		public galnovex.twqcv<byte> Value => _value;
 
-		public bool IsSet => _entrySet;
+		public bool yycux => _entrySet;
 
 		#endregion Properties
 
@@ -99,7 +99,7 @@ namespace galnovex
 
 		private void EnsureSet()
 		{
-			if (!IsSet)
+			if (!yycux)
 			{
 				PreconditionFailed.UnableToDisambiguateValueFromUnassigned<hepbv>();
 			}

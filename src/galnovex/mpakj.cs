@@ -42,7 +42,7 @@ namespace galnovex
 			{
 				throw new ArgumentException(nameof(identities));
 			}
-			if (binders.uowbn || (binders.nlrkw && !binders.mqczr.IsSet || binders.lxtoc && !AllBindersSet(binders)))
+			if (binders.uowbn || (binders.nlrkw && !binders.mqczr.yycux || binders.lxtoc && !AllBindersSet(binders)))
 			{
 				throw new ArgumentException(nameof(binders));
 			}
@@ -75,7 +75,7 @@ namespace galnovex
 		{
 			foreach (hepbv binder in binders)
 			{
-				if (!binder.IsSet)
+				if (!binder.yycux)
 				{
 					return false;
 				}

@@ -2,7 +2,9 @@
  * Names and range checks for the TLS enumerations, as the log and error texts show them: hsnpp
  * names a handshake message type and nxfhq rejects a value that is no message type; jcvkm names
  * an extension type and fuijb tells whether it is one of the known types; selnr tells whether a
- * server name type is supported.
+ * server name type is supported; ikaoc and tdajg reject an undefined signature scheme or key update
+ * request, and vsfxr, trbsf, waknj, drvnb, vvwyy, wyegl and immcz name the values the handshake log
+ * shows.
  */
 namespace galnovex
 {
@@ -176,6 +178,225 @@ namespace galnovex
 		public static bool selnr(zqqzj value)
 		{
 			return value == zqqzj.peshg;
+		}
+
+		/// <summary>
+		/// Throws when value is no signature scheme this engine knows.
+		/// </summary>
+		public static void ikaoc(jhjqd value)
+		{
+			switch ((ushort)value)
+			{
+			case 0x0201:
+			case 0x0203:
+			case 0x0401:
+			case 0x0403:
+			case 0x0501:
+			case 0x0503:
+			case 0x0601:
+			case 0x0603:
+			case 0x0804:
+			case 0x0805:
+			case 0x0806:
+			case 0x0807:
+			case 0x0808:
+			case 0x0809:
+			case 0x080A:
+			case 0x080B:
+				break;
+			default:
+				throw new lwldr(vsbil.yaxws("The value is not defined (0x{0:X}).", (ushort)value));
+			}
+		}
+
+		/// <summary>
+		/// Throws when value is neither update_not_requested nor update_requested.
+		/// </summary>
+		public static void tdajg(fvsgx value)
+		{
+			if (value == fvsgx.katsj || value == fvsgx.extub)
+			{
+				return;
+			}
+			throw new lwldr(vsbil.yaxws("The value is not defined (0x{0:X}).", (byte)value));
+		}
+
+		/// <summary>
+		/// The name of a key update request.
+		/// </summary>
+		public static string vsfxr(fvsgx value)
+		{
+			switch (value)
+			{
+			case fvsgx.katsj:
+				return "UpdateNoRequested";
+			case fvsgx.extub:
+				return "UpdateRequested";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// The name of a compression method.
+		/// </summary>
+		public static string trbsf(xtmad value)
+		{
+			switch (value)
+			{
+			case xtmad.atsss:
+				return "null";
+			case xtmad.gqufv:
+				return "deflate";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// The name of a group; the brainpool codes of earlier versions are named too, and any
+		/// other value prints as four hex digits.
+		/// </summary>
+		public static string waknj(Rebex.Net.NamedGroup value)
+		{
+			switch (value)
+			{
+			case Rebex.Net.NamedGroup.secp256r1:
+				return "secp256r1";
+			case Rebex.Net.NamedGroup.secp384r1:
+				return "secp384r1";
+			case Rebex.Net.NamedGroup.secp521r1:
+				return "secp521r1";
+			case Rebex.Net.NamedGroup.x25519:
+				return "x25519";
+			case Rebex.Net.NamedGroup.x448:
+				return "x448";
+			case Rebex.Net.NamedGroup.ffdhe2048:
+				return "ffdhe2048";
+			case Rebex.Net.NamedGroup.ffdhe3072:
+				return "ffdhe3072";
+			case Rebex.Net.NamedGroup.ffdhe4096:
+				return "ffdhe4096";
+			case Rebex.Net.NamedGroup.ffdhe6144:
+				return "ffdhe6144";
+			case Rebex.Net.NamedGroup.ffdhe8192:
+				return "ffdhe8192";
+			}
+			switch ((Rebex.Net.Tls13.LegacyNamedGroup)value)
+			{
+			case Rebex.Net.Tls13.LegacyNamedGroup.brainpoolP256r1:
+				return "brainpoolp256r1";
+			case Rebex.Net.Tls13.LegacyNamedGroup.brainpoolP384r1:
+				return "brainpoolp384r1";
+			case Rebex.Net.Tls13.LegacyNamedGroup.brainpoolP512r1:
+				return "brainpoolp512r1";
+			default:
+				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// The name of a cipher suite; any other value prints as four hex digits.
+		/// </summary>
+		public static string drvnb(Rebex.Net.Tls13.StandardCipherSuite value)
+		{
+			switch (value)
+			{
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256:
+				return "TLS_AES_128_GCM_SHA256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_256_GCM_SHA384:
+				return "TLS_AES_256_GCM_SHA384";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256:
+				return "TLS_CHACHA20_POLY1305_SHA256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_SHA256:
+				return "TLS_AES_128_CCM_SHA256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_8_SHA256:
+				return "TLS_AES_128_CCM_8_SHA256";
+			default:
+				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// The name of a protocol version; any other value prints as four hex digits.
+		/// </summary>
+		public static string vvwyy(wiwjy value)
+		{
+			switch (value)
+			{
+			case wiwjy.xapra:
+				return "TLS_1.0";
+			case wiwjy.aigko:
+				return "TLS_1.1";
+			case wiwjy.sdien:
+				return "TLS_1.2";
+			case wiwjy.vdfqy:
+				return "TLS_1.3";
+			default:
+				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// The name of a certificate type (1 is OpenPGP).
+		/// </summary>
+		public static string wyegl(igipt value)
+		{
+			switch ((int)value)
+			{
+			case 0:
+				return "X509";
+			case 1:
+				return "OpenPGP";
+			case 2:
+				return "RawPublicKey";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// The name of a signature scheme; any other value prints as four hex digits.
+		/// </summary>
+		public static string immcz(jhjqd value)
+		{
+			switch ((ushort)value)
+			{
+			case 0x0401:
+				return "rsa_pkcs1_sha256";
+			case 0x0501:
+				return "rsa_pkcs1_sha384";
+			case 0x0601:
+				return "rsa_pkcs1_sha512";
+			case 0x0403:
+				return "ecdsa_secp256r1_sha256";
+			case 0x0503:
+				return "ecdsa_secp384r1_sha384";
+			case 0x0603:
+				return "ecdsa_secp521r1_sha512";
+			case 0x0804:
+				return "rsa_pss_rsae_sha256";
+			case 0x0805:
+				return "rsa_pss_rsae_sha384";
+			case 0x0806:
+				return "rsa_pss_rsae_sha512";
+			case 0x0807:
+				return "ed25519";
+			case 0x0808:
+				return "ed448";
+			case 0x0809:
+				return "rsa_pss_pss_sha256";
+			case 0x080A:
+				return "rsa_pss_pss_sha384";
+			case 0x080B:
+				return "rsa_pss_pss_sha512";
+			case 0x0201:
+				return "rsa_pkcs1_sha1";
+			case 0x0203:
+				return "ecdsa_sha1";
+			default:
+				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
 		}
 	}
 }

@@ -61,6 +61,11 @@ namespace galnovex
 
 		public bool cjmls => _hasSelectedIdentity;
 
+		/// <summary>
+		/// True when the extension holds neither offered keys nor a selected identity.
+		/// </summary>
+		public bool ffype => !_hasOfferedPsks && !_hasSelectedIdentity;
+
 		public bool IsResumption => _isResumption;
 
 		#endregion Properties

@@ -6,7 +6,7 @@ namespace galnovex
 	/// <summary>
 	/// Protocol constants and HKDF labels. Every label carries LabelPrefix before its text.
 	/// </summary>
-	internal static class Tls13Constants
+	internal static class azhqy
 	{
 		public const string InvalidExtensionMessage = "Invalid (uninitialized) extension.";
 
@@ -55,15 +55,15 @@ namespace galnovex
 		/// <summary>
 		/// Legacy downgrade sentinels. The two arrays differ only in their final byte.
 		/// </summary>
-		public static readonly byte[] DowngradeTls12Marker = new byte[] { 68, 79, 87, 78, 71, 82, 68, 1 };
+		public static readonly byte[] vsqah = new byte[] { 68, 79, 87, 78, 71, 82, 68, 1 };
 
-		public static readonly byte[] DowngradeTls11Marker = new byte[] { 68, 79, 87, 78, 71, 82, 68, 0 };
+		public static readonly byte[] kktai = new byte[] { 68, 79, 87, 78, 71, 82, 68, 0 };
 
 		/// <summary>
 		/// Computed once at type load from the ASCII text, so it always equals the SHA-256 digest
 		/// of that fixed string.
 		/// </summary>
-		public static readonly byte[] HelloRetryRequestRandom = HashingAlgorithm.ComputeHash(HashingAlgorithmId.SHA256, Encoding.ASCII.GetBytes("HelloRetryRequest"));
+		public static readonly byte[] rfjhe = HashingAlgorithm.ComputeHash(HashingAlgorithmId.SHA256, Encoding.ASCII.GetBytes("HelloRetryRequest"));
 
 		/// <summary>
 		/// Full label strings are spelled out, so they must match LabelPrefix plus the matching
@@ -180,7 +180,7 @@ namespace galnovex
 			}
 		}
 
-		public static HkdfLabel FinishedLabel
+		public static HkdfLabel vvotb
 		{
 			get
 			{
@@ -204,7 +204,7 @@ namespace galnovex
 			}
 		}
 
-		public static HkdfLabel ResumptionLabel
+		public static HkdfLabel uxrgs
 		{
 			get
 			{

@@ -8,15 +8,14 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 
-namespace TinyWebServer
+namespace galnovex
 {
 	/// <summary>
 	/// Contains extension methods for all types of functions and other delegates.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static class DelegateExtensions
+	internal static class mmmph
 	{
 		#region Repeat Invocation
 
@@ -72,7 +71,7 @@ namespace TinyWebServer
 		/// <returns>
 		/// A new function that will provide the cached value.
 		/// </returns>
-		public static Func<TA1, TR> MemoizeRepetition<TR, TA1>(this Func<TA1, TR> originalFunction)
+		public static Func<TA1, TR> nmxfl<TR, TA1>(this Func<TA1, TR> originalFunction)
 		{
 			ConcurrentDictionary<TA1, TR> cache = new ConcurrentDictionary<TA1, TR>();
 
@@ -235,11 +234,11 @@ namespace TinyWebServer
 		#region Conversion and Bridging
 
 		/// <summary>
-		/// Converts an action to a function that will perform the action and then return a unit value <see cref="Unit"/>.
+		/// Converts an action to a function that will perform the action and then return a unit value <see cref="njvcl"/>.
 		/// </summary>
 		/// <param name="action">An action to convert to a function.</param>
-		/// <returns>A function that performs the action and returns <see cref="Unit"/>.</returns>
-		public static Func<Unit> AsFunction(this Action action)
+		/// <returns>A function that performs the action and returns <see cref="njvcl"/>.</returns>
+		public static Func<njvcl> AsFunction(this Action action)
 		{
 			if (action == null)
 			{
@@ -249,16 +248,16 @@ namespace TinyWebServer
 			return delegate
 			{
 				action();
-				return Unit.Value;
+				return njvcl.hxcng;
 			};
 		}
 
 		/// <summary>
-		/// Converts an action to a function that will perform the action and then return a unit value <see cref="Unit"/>.
+		/// Converts an action to a function that will perform the action and then return a unit value <see cref="njvcl"/>.
 		/// </summary>
 		/// <param name="action">An action to convert to a function.</param>
-		/// <returns>A function that performs the action and returns <see cref="Unit"/>.</returns>
-		public static Func<TA, Unit> AsFunction<TA>(this Action<TA> action)
+		/// <returns>A function that performs the action and returns <see cref="njvcl"/>.</returns>
+		public static Func<TA, njvcl> AsFunction<TA>(this Action<TA> action)
 		{
 			if (action == null)
 			{
@@ -268,7 +267,7 @@ namespace TinyWebServer
 			return arg =>
 			{
 				action(arg);
-				return Unit.Value;
+				return njvcl.hxcng;
 			};
 		}
 
@@ -610,8 +609,8 @@ namespace TinyWebServer
 				throw new ArgumentNullException(nameof(action));
 			}
 
-			// The action is wrapped as a Unit-returning function so the generic catching path can
-			// be reused. The Unit result is discarded.
+			// The action is wrapped as a njvcl-returning function so the generic catching path can
+			// be reused. The njvcl result is discarded.
 			action.AsFunction().TrySilently();
 		}
 
@@ -646,7 +645,7 @@ namespace TinyWebServer
 		/// <param name="exceptionalFunc">Function to invoke iff the original function throws.</param>
 		/// <returns>A function returning the result of the original function or the result of the exceptional function if an exception
 		/// is thrown in the original function.</returns>
-		public static Func<Unit> CatchAndHandle<TR>(this Func<Unit> originalFunc, Func<Exception, Unit> exceptionalFunc)
+		public static Func<njvcl> CatchAndHandle<TR>(this Func<njvcl> originalFunc, Func<Exception, njvcl> exceptionalFunc)
 		{
 			if (originalFunc == null)
 			{
@@ -672,7 +671,7 @@ namespace TinyWebServer
 		/// in the invocation of the original action.</param>
 		/// <exception cref="ArgumentNullException">Thrown when any of the input parameters is null.</exception>
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-		public static Func<Unit> CatchAndHandle<TR>(this Action originalAction, Action<Exception> exceptionalAction)
+		public static Func<njvcl> CatchAndHandle<TR>(this Action originalAction, Action<Exception> exceptionalAction)
 		{
 			if (originalAction == null)
 			{
@@ -685,7 +684,7 @@ namespace TinyWebServer
 			}
 
 			// Both actions are wrapped only when the returned function is invoked. The exceptional
-			// action's Unit becomes the result when the original throws.
+			// action's njvcl becomes the result when the original throws.
 			return () => originalAction.AsFunction()
 				.TryOrReportException(exceptionalAction.AsFunction());
 		}
@@ -747,7 +746,7 @@ namespace TinyWebServer
 			return CatchAndHandle<TR>(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.FromResult(default(TR));
+				return Task.FromResult(default(TR));
 			});
 		}
 
@@ -815,7 +814,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -824,7 +823,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument1, argument2, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -837,7 +836,7 @@ namespace TinyWebServer
 			return CatchAndHandle(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskResults.Completed;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -991,7 +990,7 @@ namespace TinyWebServer
 		/// <summary>
 		/// A function that does nothing and returns a completed task.
 		/// </summary>
-		public static readonly Func<Task> NoOperationAsync = () => TaskResults.Completed;
+		public static readonly Func<Task> NoOperationAsync = () => Task.CompletedTask;
 
 		/// <summary>
 		/// An action that does absolutely nothing.
