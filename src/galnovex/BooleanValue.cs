@@ -52,7 +52,7 @@ namespace galnovex
 		{
 			// Only a single byte equal to 255 reads as true. Null data, {1}, {0} and a two-byte
 			// array such as {255, 0} all give false.
-			byte[] temp = this.Data;
+			byte[] temp = this.ptqmn;
 			if (temp == null)
 				return false;
 			if (temp.Length != 1)

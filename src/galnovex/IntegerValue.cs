@@ -2,7 +2,7 @@
  * Integer value of type xdjgr, kept as bytes in the RawValue buffer. An int, or a byte array
  * already in encoded form, becomes the stored bytes at construction. Caller arrays are copied, so
  * changing them later does not change the value. A byte string in either byte order is parsed and
- * then encoded the same way an int is. ToInt32 reads Data back, Load fills a blank instance from a
+ * then encoded the same way an int is. ToInt32 reads ptqmn back, Load fills a blank instance from a
  * whole buffer through kpdfr.teekj, and the static Process and Verify helpers only forward to
  * aqjgp.
  */
@@ -91,9 +91,9 @@ namespace galnovex
 		/// <returns>The integer value.</returns>
 		public int ToInt32()
 		{
-			// Reads Data with baqwu.ekxbj, the same reader the byte-string constructor uses when
+			// Reads ptqmn with baqwu.ekxbj, the same reader the byte-string constructor uses when
 			// littleEndian is true.
-			return baqwu.ekxbj(this.Data).exjjw();
+			return baqwu.ekxbj(this.ptqmn).exjjw();
 		}
 
 		/// <summary>

@@ -45,7 +45,7 @@ namespace galnovex
 		/// Gets the raw data.
 		/// </summary>
 		/// <value>The raw data.</value>
-		public byte[] Data
+		public byte[] ptqmn
 		{
 			get
 			{
@@ -115,7 +115,7 @@ namespace galnovex
 		/// </summary>
 		public override void bcyuv()
 		{
-			// If no chunk was received, Data becomes an empty array, so it is not null after
+			// If no chunk was received, ptqmn becomes an empty array, so it is not null after
 			// bcyuv.
 			if (this.data == null)
 			{
@@ -160,7 +160,7 @@ namespace galnovex
 		/// Gets the encoded bytes of the value.
 		/// </summary>
 		/// <returns>The encoded bytes of the value.</returns>
-		public byte[] GetEncoded()
+		public byte[] zqglx()
 		{
 			// Delegates to gqxtn.gelyr, passing this value.
 			return gqxtn.gelyr(this);

@@ -101,14 +101,14 @@ namespace galnovex
 		/// </summary>
 		public override void bcyuv()
 		{
-			// The base call runs first so that Data is trimmed to the received length. Decoding
+			// The base call runs first so that ptqmn is trimmed to the received length. Decoding
 			// the untrimmed array would include the unused bytes at the end of the grown buffer.
 			base.bcyuv();
 
 			// convert data to string
 			if (encoding != null)
 			{
-				text = encoding.GetString(this.Data, 0, this.Data.Length);
+				text = encoding.GetString(this.ptqmn, 0, this.ptqmn.Length);
 			}
 		}
 

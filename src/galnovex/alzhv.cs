@@ -19,7 +19,7 @@ namespace galnovex
 
 		private pkfgt responderName;
 
-		private BinaryValue responderKeyHash;
+		private xerje responderKeyHash;
 
 		private zdiwc producedAt;
 
@@ -69,7 +69,7 @@ namespace galnovex
 					extensions = new CertificateExtensionCollection();
 					return new vcwtl(extensions, 1);
 				case 0x10002:
-					responderKeyHash = new BinaryValue();
+					responderKeyHash = new xerje();
 					return new vcwtl(responderKeyHash, 2);
 			}
 

@@ -14,7 +14,7 @@ namespace galnovex
 
 		private gadot responseType;
 
-		private BinaryValue response;
+		private xerje response;
 
 		private ksngx basicResponse;
 
@@ -48,7 +48,7 @@ namespace galnovex
 					responseType = new gadot();
 					return responseType;
 				case 1:
-					response = new BinaryValue();
+					response = new xerje();
 					return response;
 				default:
 					return null;
@@ -71,12 +71,12 @@ namespace galnovex
 				throw new CryptographicException("Unsupported OCSP response type.");
 
 			basicResponse = new ksngx();
-			kpdfr.euagg(basicResponse, response.Data);
+			kpdfr.euagg(basicResponse, response.ptqmn);
 		}
 
 		void owhmv.bbgut(gqxtn coder)
 		{
-			coder.mbjqr(new owhmv[] { new gadot(new ObjectIdentifier(BasicResponseOid)), new BinaryValue(gqxtn.gelyr(basicResponse), false) });
+			coder.mbjqr(new owhmv[] { new gadot(new ObjectIdentifier(BasicResponseOid)), new xerje(gqxtn.gelyr(basicResponse), false) });
 		}
 	}
 }

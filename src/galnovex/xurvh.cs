@@ -15,7 +15,7 @@ namespace galnovex
 		public int? wvbhi{
 			get
 			{
-				var octetArray = this.Data;
+				var octetArray = this.ptqmn;
 				// Null data, or any length other than one byte, gives null. An empty array and a
 				// two-byte array both give null.
 				if (octetArray == null || octetArray.Length != 1)

@@ -1,7 +1,7 @@
 /*
- * Raw byte block of type elifm, stored in the RawValue buffer. The constructors copy the whole
+ * OCTET STRING node: a raw byte block of type elifm, stored in the RawValue buffer. The constructors copy the whole
  * array or a slice of it by default. Only the (data, false) form keeps the caller's array, so
- * later changes to that array show up in Data and in what is sent. Load builds a blank instance
+ * later changes to that array show up in ptqmn and in what is sent. regwc builds a blank instance
  * and fills it from a buffer.
  */
 using System;
@@ -11,42 +11,42 @@ namespace galnovex
 	/// <summary>
 	/// Value type for storing a block of raw bytes.
 	/// </summary>
-	internal class BinaryValue : RawValue
+	internal class xerje : RawValue
 	{
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BinaryValue"/> class.
+		/// Initializes a new instance of the <see cref="xerje"/> class.
 		/// </summary>
-		internal BinaryValue()
+		internal xerje()
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BinaryValue"/> class.
+		/// Initializes a new instance of the <see cref="xerje"/> class.
 		/// </summary>
 		/// <param name="data">The data.</param>
-		public BinaryValue(byte[] data)
+		public xerje(byte[] data)
 			: this(data, true)
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BinaryValue"/> class.
+		/// Initializes a new instance of the <see cref="xerje"/> class.
 		/// </summary>
 		/// <param name="data">The data.</param>
 		/// <param name="index">First index to be stored as a data.</param>
 		/// <param name="length">Length of the data.</param>
-		public BinaryValue(byte[] data, int index, int length)
+		public xerje(byte[] data, int index, int length)
 			: this(CopyRange(data, index, length), true)
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BinaryValue"/> class.
+		/// Initializes a new instance of the <see cref="xerje"/> class.
 		/// </summary>
 		/// <param name="data">The data.</param>
 		/// <param name="copyData">If set to <c>true</c> the data are copied.</param>
-		public BinaryValue(byte[] data, bool copyData)
-			: base(galnovex.impwc.elifm, copyData ? BinaryValue.CopyRange(data, 0, data.Length) : data)
+		public xerje(byte[] data, bool copyData)
+			: base(galnovex.impwc.elifm, copyData ? xerje.CopyRange(data, 0, data.Length) : data)
 		{
 		}
 
@@ -83,11 +83,11 @@ namespace galnovex
 		/// Loads the value from supplied buffer.
 		/// </summary>
 		/// <param name="data">The data.</param>
-		/// <returns>New instance of <see cref="BinaryValue"/> class with loaded data.</returns>
-		public static BinaryValue Load(byte[] data)
+		/// <returns>New instance of <see cref="xerje"/> class with loaded data.</returns>
+		public static xerje regwc(byte[] data)
 		{
-			BinaryValue value = new BinaryValue();
-			// The internal blank constructor leaves Data null until the whole buffer, from offset
+			xerje value = new xerje();
+			// The internal blank constructor leaves ptqmn null until the whole buffer, from offset
 			// 0, has been fed in by kpdfr.teekj.
 			kpdfr.teekj(value, data, 0, data.Length);
 			return value;
