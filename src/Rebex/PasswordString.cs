@@ -1,12 +1,11 @@
 using System.Text;
-using Rebex;
 
-namespace galnovex {
+namespace Rebex {
 	/// <summary>
 	/// Holds either text or bytes and converts to the other form on request; when both are null the
 	/// value counts as null and empty.
 	/// </summary>
-	internal struct TextOrBytes {
+	internal struct PasswordString {
 		private readonly string text;
 		private readonly byte[] bytes;
 
@@ -15,12 +14,12 @@ namespace galnovex {
 		public string Text { get { return this.text; } }
 		public byte[] Bytes { get { return this.bytes; } }
 
-		public TextOrBytes(string text) {
+		public PasswordString(string text) {
 			this.text = text;
 			this.bytes = null;
 		}
 
-		public TextOrBytes(byte[] bytes) {
+		public PasswordString(byte[] bytes) {
 			this.text = null;
 			this.bytes = bytes;
 		}
