@@ -6,19 +6,19 @@
  * parsed content.
  */
 using Rebex;
-using Rebex.Asn1;
+using galnovex;
 using Rebex.Security.Certificates;
 using System.Security.Cryptography;
 
 namespace Rebex.Security.Cryptography.Pkcs
 {
-    internal class SignedPublicKeyAndChallenge : IAsnElement {
+    internal class SignedPublicKeyAndChallenge : owhmv {
         private PublicKeyAndChallenge publicKeyAndChallenge;
         private AlgorithmIdentifier signatureAlgorithm;
-        private AsnBitString signature;
+        private ojkzr signature;
         private ParsedPublicKeyAndChallenge parsedContent;
         public SignedPublicKeyAndChallenge(byte[] request) {
-            AsnOperations.ParseSequence(this, request);
+            kpdfr.euagg(this, request);
         }
         /// <summary>
         /// Verifies the signature over the encoded body with the enclosed key, using the hash named
@@ -29,9 +29,9 @@ namespace Rebex.Security.Cryptography.Pkcs
             using (AsymmetricKeyAlgorithm a = new AsymmetricKeyAlgorithm()) {
                 a.ImportKey(parsedContent.Key);
                 SignatureParameters b = new SignatureParameters();
-                b.HashAlgorithm = signatureAlgorithm.GetHashAlgorithm(true);
+                b.HashAlgorithm = signatureAlgorithm.idgim(true);
                 byte[] d = publicKeyAndChallenge.Encoded;
-                if (!a.VerifyMessage(d, signature.ByteArrayContent, b)) {
+                if (!a.VerifyMessage(d, signature.sqhje, b)) {
                     return false;
                 }
             }
@@ -46,10 +46,10 @@ namespace Rebex.Security.Cryptography.Pkcs
             }
         }
 
-        void IAsnElement.PackPayload(AsnPacket p0, bool p1, int p2) {
-            AsnOperations.PackSequence(AsnPacket.SequenceOfAny, p0, p1);
+        void owhmv.mukxj(impwc p0, bool p1, int p2) {
+            kpdfr.jrjjg(impwc.nrdnv, p0, p1);
         }
-        IAsnElement IAsnElement.Unpack(AsnPacket p0, bool p1, int p2) {
+        owhmv owhmv.tbfyx(impwc p0, bool p1, int p2) {
             // Sequence positions map as 0 to the signed body, 1 to the algorithm identifier and 2
             // to the signature; any later position returns null.
             switch (p2) {
@@ -60,16 +60,16 @@ namespace Rebex.Security.Cryptography.Pkcs
                 signatureAlgorithm = new AlgorithmIdentifier();
                 return signatureAlgorithm;
             case 2:
-                signature = new AsnBitString();
+                signature = new ojkzr();
                 return signature;
             default:
                 return null;
             }
         }
-        void IAsnElement.UnpackPayload(byte[] p0, int p1, int p2) {
+        void owhmv.izzcn(byte[] p0, int p1, int p2) {
         }
 
-        void IAsnElement.Prepare() {
+        void owhmv.bcyuv() {
             if (publicKeyAndChallenge == null) {
                 throw new System.Security.Cryptography.CryptographicException("Public key and challenge not found in SPKAC.");
             }
@@ -82,11 +82,11 @@ namespace Rebex.Security.Cryptography.Pkcs
             parsedContent = new ParsedPublicKeyAndChallenge();
             // Reads key and challenge from the same encoded bytes Validate checks the signature
             // against.
-            AsnOperations.ParseSequence(parsedContent, publicKeyAndChallenge.Encoded);
+            kpdfr.euagg(parsedContent, publicKeyAndChallenge.Encoded);
         }
-        void IAsnElement.Encode(AsnWriter p0) {
+        void owhmv.bbgut(gqxtn p0) {
             // Writes the parts in the same order Unpack reads them.
-            p0.WriteSequence(new IAsnElement[] { publicKeyAndChallenge, signatureAlgorithm, signature });
+            p0.mbjqr(new owhmv[] { publicKeyAndChallenge, signatureAlgorithm, signature });
         }
     }
 }
