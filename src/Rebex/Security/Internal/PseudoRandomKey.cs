@@ -1,10 +1,11 @@
 /*
  * Wraps a non-empty byte slice as a key value and records whether it came through the constructor,
  * so a default instance stays invalid and Validate can reject it. Equality and hashing go only
- * through the slice, and the implicit conversion hands the slice back wherever a BufferSlice<byte>
+ * through the slice, and the implicit conversion hands the slice back wherever a twqcv<byte>
  * is expected.
  */
 using System;
+using galnovex;
 
 namespace Rebex.Security.Internal
 {
@@ -15,16 +16,16 @@ namespace Rebex.Security.Internal
     {
         const string InvalidObjectMessage = "Object is not valid (PseudoRandomKey).";
         [Hidden]
-        private BufferSlice<byte> keyMaterial;
+        private twqcv<byte> keyMaterial;
         [Hidden]
         private bool valid;
 
-        public PseudoRandomKey(BufferSlice<byte> key)
+        public PseudoRandomKey(twqcv<byte> key)
         {
             // Zeroes both fields first, because a struct constructor must assign every field
             // before it returns.
             this = default(PseudoRandomKey);
-            if (key.IsEmpty)
+            if (key.uvgli)
                 throw new ArgumentException("key");
             keyMaterial = key;
             valid = true;
@@ -33,7 +34,7 @@ namespace Rebex.Security.Internal
         /// <summary>
         /// Gets the key material.
         /// </summary>
-        public BufferSlice<byte> KeyMaterial => keyMaterial;
+        public twqcv<byte> KeyMaterial => keyMaterial;
 
         /// <summary>
         /// Gets a value indicating whether the current instance is valid.
@@ -75,7 +76,7 @@ namespace Rebex.Security.Internal
             return KeyMaterial.GetHashCode();
         }
 
-        public static implicit operator BufferSlice<byte>(PseudoRandomKey prk)
+        public static implicit operator twqcv<byte>(PseudoRandomKey prk)
         {
             return prk.KeyMaterial;
         }
