@@ -425,15 +425,6 @@ namespace galnovex
         bool jylxk(Rebex.Net.NamedGroup p0, twqcv<byte> p1);
     }
 
-    enum scpah : int
-    {
-        sekip = 0,
-        jyrzc = 1,
-        rqppc = 2,
-    }
-
-
-
     enum sirqw : int
     {
         rdutm = 0,

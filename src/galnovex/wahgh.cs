@@ -4,45 +4,46 @@ using Rebex.Net.Tls13.AlertProtocol;
 namespace galnovex
 {
 	/// <summary>
-	/// A handshake error: a message, the alert description to send for it, an optional exception
-	/// and whether the error is fatal for the connection.
+	/// A handshake error: a message, the alert that reports it, an optional exception, whether the
+	/// peer needs no alert for it (cqhom) and an optional value attached by fgekb.
 	/// </summary>
 	internal sealed class wahgh
 	{
 		private readonly string m_message;
 		private readonly rhmoy<ztsuh> m_alert;
 		private readonly rhmoy<Exception> m_exception;
-		private readonly bool m_fatal;
+		private readonly bool m_noAlertToPeer;
+		private readonly rhmoy<object> m_context;
 
-		public wahgh(string message, rhmoy<Exception> exception, bool fatal)
-			: this(message, AlertDescription.InternalError, exception, fatal)
+		/// <summary>An error raised here; its fatal alert with the given description goes to the
+		/// peer.</summary>
+		private wahgh(string message, AlertDescription description, rhmoy<Exception> exception)
+			: this(message, new ztsuh(nalwt.Fatal, description), exception, false, rhmoy<object>.tlfzp)
 		{
 		}
 
-		public wahgh(string message, AlertDescription description, rhmoy<Exception> exception, bool fatal)
-			: this(message, new ztsuh(nalwt.Fatal, description), exception, fatal)
-		{
-		}
-
-		/// <summary>An error that sends the given alert and ends the connection.</summary>
+		/// <summary>An error that is the given alert itself (one the peer sent, or the close_notify
+		/// that ends the session); no further alert goes to the peer.</summary>
 		public wahgh(ztsuh alert)
 			: this(alert, rhmoy<Exception>.tlfzp, true)
 		{
 		}
 
-		/// <summary>An error with an optional alert to send and an optional exception; the message
-		/// is taken from the exception, else from the alert.</summary>
-		public wahgh(rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool fatal)
-			: this(exception.hwmbj ? exception.ybkkv().Message : alert.mqypa<string>(a => a.dskxd(), () => string.Empty), alert, exception, fatal)
+		/// <summary>An error with an optional alert and an optional exception; the message is taken
+		/// from the exception, else from the alert. noAlertToPeer is set for errors the peer must
+		/// not be answered for (its own alert, a closed connection, a fallback).</summary>
+		public wahgh(rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool noAlertToPeer)
+			: this(exception.hwmbj ? exception.ybkkv().Message : alert.mqypa<string>(a => a.dskxd(), () => string.Empty), alert, exception, noAlertToPeer, rhmoy<object>.tlfzp)
 		{
 		}
 
-		private wahgh(string message, rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool fatal)
+		private wahgh(string message, rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool noAlertToPeer, rhmoy<object> context)
 		{
 			m_message = message ?? string.Empty;
 			m_alert = alert;
 			m_exception = exception;
-			m_fatal = fatal;
+			m_noAlertToPeer = noAlertToPeer;
+			m_context = context;
 		}
 
 		/// <summary>The error message.</summary>
@@ -58,27 +59,35 @@ namespace galnovex
 		}
 
 		/// <summary>The exception that caused the error, if any.</summary>
-		public rhmoy<Exception> nuzcm
+		public rhmoy<Exception> ohvti
 		{
 			get { return m_exception; }
 		}
 
-		/// <summary>Whether the error ends the connection.</summary>
-		public bool zqwfo
+		/// <summary>Whether the peer needs no alert for this error: set when the error is the
+		/// peer's own alert, a closed connection or a switch to the legacy path.</summary>
+		public bool cqhom
 		{
-			get { return m_fatal; }
+			get { return m_noAlertToPeer; }
+		}
+
+		/// <summary>The same error with the given value attached (the record reader attaches the
+		/// bytes that follow a record it failed on).</summary>
+		public wahgh fgekb(object context)
+		{
+			return new wahgh(m_message, m_alert, m_exception, m_noAlertToPeer, new rhmoy<object>(context));
 		}
 
 		private static wahgh Fatal(string message, AlertDescription description)
 		{
-			return new wahgh(message, description, rhmoy<Exception>.tlfzp, true);
+			return new wahgh(message, description, rhmoy<Exception>.tlfzp);
 		}
 
 		/// <summary>An internal error, optionally caused by an exception.</summary>
 		public static wahgh ykhtn(rhmoy<Exception> exception)
 		{
 			string message = exception.hwmbj ? exception.ybkkv().Message : "Internal error.";
-			return new wahgh(message, AlertDescription.InternalError, exception, true);
+			return new wahgh(message, AlertDescription.InternalError, exception);
 		}
 
 		/// <summary>An illegal_parameter error.</summary>
@@ -138,7 +147,7 @@ namespace galnovex
 		/// <summary>An error with the given alert description, optionally caused by an exception.</summary>
 		public static wahgh vkxwy(string message, AlertDescription description, Exception exception)
 		{
-			return new wahgh(message, description, exception == null ? rhmoy<Exception>.tlfzp : new rhmoy<Exception>(exception), true);
+			return new wahgh(message, description, exception == null ? rhmoy<Exception>.tlfzp : new rhmoy<Exception>(exception));
 		}
 
 		public override string ToString()
