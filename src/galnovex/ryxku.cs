@@ -4,7 +4,8 @@
  * an extension type and fuijb tells whether it is one of the known types; selnr tells whether a
  * server name type is supported; ikaoc and tdajg reject an undefined signature scheme or key update
  * request, and vsfxr, trbsf, waknj, drvnb, vvwyy, wyegl and immcz name the values the handshake log
- * shows.
+ * shows; tjpwg and xbygd check a record content type and vukef names it; aifaq tells whether a
+ * record version is one of TLS 1.0 to 1.3.
  */
 namespace galnovex
 {
@@ -396,6 +397,71 @@ namespace galnovex
 				return "ecdsa_sha1";
 			default:
 				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// Whether value is one of the four record content types; hnzap (0) is none.
+		/// </summary>
+		public static bool tjpwg(idujr value)
+		{
+			switch (value)
+			{
+			case idujr.jumfq:
+			case idujr.raham:
+			case idujr.nqlwy:
+			case idujr.ckfrg:
+				return true;
+			default:
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Throws when value is not one of the four record content types.
+		/// </summary>
+		public static void xbygd(idujr value)
+		{
+			if (!tjpwg(value))
+			{
+				throw new lwldr(vsbil.yaxws("The value is not defined (0x{0:X}).", (byte)value));
+			}
+		}
+
+		/// <summary>
+		/// The name of a record content type; any other value prints as "Unknown".
+		/// </summary>
+		public static string vukef(idujr value)
+		{
+			switch (value)
+			{
+			case idujr.jumfq:
+				return "ChangeCipherSpec";
+			case idujr.raham:
+				return "Alert";
+			case idujr.nqlwy:
+				return "Handshake";
+			case idujr.ckfrg:
+				return "ApplicationData";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// Whether value is one of the TLS versions 1.0 to 1.3; tfphy (0) and any other code fail.
+		/// </summary>
+		public static bool aifaq(wiwjy value)
+		{
+			switch (value)
+			{
+			case wiwjy.xapra:
+			case wiwjy.aigko:
+			case wiwjy.sdien:
+			case wiwjy.vdfqy:
+				return true;
+			default:
+				return false;
 			}
 		}
 	}
