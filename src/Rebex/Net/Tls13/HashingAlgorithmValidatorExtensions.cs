@@ -1,5 +1,5 @@
 using System;
-using Rebex.Net.Tls13.Helpers;
+using galnovex;
 using Rebex.Security.Cryptography;
 
 namespace Rebex.Net.Tls13
@@ -9,14 +9,14 @@ namespace Rebex.Net.Tls13
 		/// <summary>
 		/// Throws on null and on algorithms without a known hash size.
 		/// </summary>
-		public static KHashSize HashSize(this HashingAlgorithm hashingAlgorithm)
+		public static koluc HashSize(this HashingAlgorithm hashingAlgorithm)
 		{
 			if (hashingAlgorithm == null)
 			{
 				throw new ArgumentNullException(nameof(hashingAlgorithm));
 			}
 
-			return hashingAlgorithm.Algorithm.HashSizeOrThrow();
+			return hashingAlgorithm.Algorithm.ifgmo();
 		}
 	}
 }

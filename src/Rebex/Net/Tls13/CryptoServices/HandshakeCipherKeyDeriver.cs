@@ -1,6 +1,6 @@
 using System;
 using Rebex.Net.Tls13.CryptoServices.KeySchedule;
-using Rebex.Net.Tls13.Helpers;
+using galnovex;
 using Rebex.Security.Cryptography;
 
 namespace Rebex.Net.Tls13.CryptoServices
@@ -64,14 +64,14 @@ namespace Rebex.Net.Tls13.CryptoServices
 				throw new ArgumentNullException(nameof(hashService));
 			}
 
-			KHashSize hashSize = hashService.HashSize;
+			koluc hashSize = hashService.HashSize;
 			// TLS 1.3 uses an all-zero salt of hash length for the first extract.
 			DerivedSecret salt = DerivedSecret.CreateZeroed(hashService.HashType);
 
 			ReadOnlyMemory<byte> pskKey = psk.Key;
 			// Without a PSK the extract input is a zeroed key of hash length, e.g. 32 zero bytes
 			// for SHA-256, as the key schedule requires.
-			SecretKey inputKey = pskKey.IsEmpty ? new SecretKey(hashService.HashType.GetZeroedHashingAlgorithmKeyArray()) : psk;
+			SecretKey inputKey = pskKey.IsEmpty ? new SecretKey(hashService.HashType.ttkjq()) : psk;
 
 			var earlySecret = new StageSecret(Hkdf.Extract((ReadOnlyMemory<byte>)salt, inputKey, (int)hashSize, hashService.HashType), hashSize);
 			var clientEarlyTrafficSecret = new ClientTrafficSecret(TlsKeyDerivation.DeriveSecret(earlySecret, TlsLabels.ClientEarlyTraffic, hashService.TranscriptHash, hashService.HashType), hashSize);
@@ -235,7 +235,7 @@ namespace Rebex.Net.Tls13.CryptoServices
 			CheckSchedulingParameters(lastKeyScheduleResult, hashService);
 
 			DerivedSecret salt = DeriveSalt(lastKeyScheduleResult.Secrets.StageSecret, hashService);
-			var masterSecret = new StageSecret(Hkdf.Extract((ReadOnlyMemory<byte>)salt, new SecretKey(hashService.HashType.GetZeroedHashingAlgorithmKeyArray()), (int)hashService.HashSize, hashService.HashType), hashService.HashSize);
+			var masterSecret = new StageSecret(Hkdf.Extract((ReadOnlyMemory<byte>)salt, new SecretKey(hashService.HashType.ttkjq()), (int)hashService.HashSize, hashService.HashType), hashService.HashSize);
 
 			return DeriveTrafficSecrets(lastKeyScheduleResult, KeyScheduleType.Application, hashService, lastKeyScheduleResult.CipherSuite, masterSecret, TlsLabels.ClientApplicationTraffic, TlsLabels.ServerApplicationTraffic);
 		}
@@ -365,7 +365,7 @@ namespace Rebex.Net.Tls13.CryptoServices
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
 		private static ClientTrafficSecret UpdateClientTrafficSecret(ClientTrafficSecret secret, HashingAlgorithmId hashAlgorithmId)
 		{
-			KHashSize hashSize = hashAlgorithmId.HashSizeOrThrow();
+			koluc hashSize = hashAlgorithmId.ifgmo();
 			// The next secret is expanded with an empty context to the hash length, e.g. 32 bytes
 			// for SHA-256.
 			return new ClientTrafficSecret(TlsKeyDerivation.ExpandLabel(secret, TlsLabels.TrafficUpdate, new LabelContext(ReadOnlyMemory<byte>.Empty), (int)hashSize, hashAlgorithmId), hashSize);
@@ -374,7 +374,7 @@ namespace Rebex.Net.Tls13.CryptoServices
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
 		private static ServerTrafficSecret UpdateServerTrafficSecret(ServerTrafficSecret secret, HashingAlgorithmId hashAlgorithmId)
 		{
-			KHashSize hashSize = hashAlgorithmId.HashSizeOrThrow();
+			koluc hashSize = hashAlgorithmId.ifgmo();
 			return new ServerTrafficSecret(TlsKeyDerivation.ExpandLabel(secret, TlsLabels.TrafficUpdate, new LabelContext(ReadOnlyMemory<byte>.Empty), (int)hashSize, hashAlgorithmId), hashSize);
 		}
 
@@ -394,7 +394,7 @@ namespace Rebex.Net.Tls13.CryptoServices
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
 		private KeyScheduleResult DeriveTrafficSecrets(KeyScheduleResult lastKeyScheduleResult, KeyScheduleType keyScheduleType, IHandshakeHashService hashService, StandardCipherSuite cipherSuite, StageSecret stageSecret, TlsLabel clientTrafficLabel, TlsLabel serverTrafficLabel)
 		{
-			KHashSize hashSize = hashService.HashSize;
+			koluc hashSize = hashService.HashSize;
 
 			var clientTrafficSecret = new ClientTrafficSecret(TlsKeyDerivation.DeriveSecret(stageSecret, clientTrafficLabel, hashService.TranscriptHash, hashService.HashType), hashSize);
 			var serverTrafficSecret = new ServerTrafficSecret(TlsKeyDerivation.DeriveSecret(stageSecret, serverTrafficLabel, hashService.TranscriptHash, hashService.HashType), hashSize);
@@ -531,7 +531,7 @@ namespace Rebex.Net.Tls13.CryptoServices
 		/// </summary>
 		private static ISecretMaterial ExtractWithoutKeyShare(IHandshakeHashService hashService, DerivedSecret salt)
 		{
-			return Hkdf.Extract((ReadOnlyMemory<byte>)salt, new SecretKey(hashService.HashType.GetZeroedHashingAlgorithmKeyArray()), (int)hashService.HashSize, hashService.HashType);
+			return Hkdf.Extract((ReadOnlyMemory<byte>)salt, new SecretKey(hashService.HashType.ttkjq()), (int)hashService.HashSize, hashService.HashType);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
