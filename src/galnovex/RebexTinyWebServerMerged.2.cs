@@ -307,21 +307,6 @@ namespace galnovex
         vxkew = 2,
     }
 
-    interface prtjh : System.IDisposable
-    {
-        adims hypej {get;}
-
-        Rebex.Security.Cryptography.HashingAlgorithmId iqnru {get;}
-
-        koluc crgkf {get;}
-
-        void lhzkw(twqcv<byte> p0);
-
-        adims yptmb {get;}
-
-        prtjh ihxor();
-    }
-
     /// <summary>
     /// Every field sits at offset 0, so all three hold the same array reference seen with a
     /// different element type. The runtime does not rescale Length for the view, so it always
@@ -418,13 +403,6 @@ namespace galnovex
     }
 
 
-    interface rxrwc : System.IDisposable
-    {
-        ymzwh gtbpd(Rebex.Net.NamedGroup p0);
-
-        bool jylxk(Rebex.Net.NamedGroup p0, twqcv<byte> p1);
-    }
-
     enum scpah : int
     {
         sekip = 0,
@@ -517,31 +495,6 @@ namespace galnovex
     }
 
 
-    interface ueaut : System.IDisposable
-    {
-        vnjnr qpxdm(ectur p0, dxlvx p1, prtjh p2, pdexh p3 = null);
-
-        vnjnr cnlku(vnjnr p0, prtjh p1);
-
-        vnjnr tvigl(vnjnr p0, prtjh p1);
-
-        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
-
-        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
-
-        vnjnr ihqxq(vnjnr p0, vnjnr p1);
-
-        vnjnr jyqge(vnjnr p0);
-
-        vnjnr uumhb(vnjnr p0);
-
-        vnjnr jfcnk(vnjnr p0);
-
-        vnjnr uahro(vnjnr p0);
-
-        vnjnr jtzyk(vnjnr p0);
-    }
-
     interface uidmf
     {
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
@@ -609,19 +562,6 @@ namespace galnovex
         ghxot = 0,
         ymvqp = 1,
         zdfrt = 2,
-    }
-
-    interface vznxw : System.IDisposable
-    {
-        prtjh obmgb(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        prtjh skmjx(Rebex.Security.Cryptography.HashingAlgorithmId p0);
-
-        bool yunge(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        Rebex.Security.Cryptography.HashingAlgorithm xoeij(Rebex.Security.Cryptography.HashingAlgorithmId p0);
-
-        Rebex.Security.Cryptography.HashingAlgorithmId ffgxl(Rebex.Net.Tls13.StandardCipherSuite p0);
     }
 
     interface wgskc
