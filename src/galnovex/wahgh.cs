@@ -52,7 +52,8 @@ namespace galnovex
 			get { return m_message; }
 		}
 
-		/// <summary>The alert that reports this error to the peer, if any.</summary>
+		/// <summary>The alert of this error, if any: the one to send to the peer, or the one the
+		/// peer sent.</summary>
 		public rhmoy<ztsuh> eoszc
 		{
 			get { return m_alert; }
