@@ -191,21 +191,6 @@ namespace galnovex
 
 
     /// <summary>
-    /// This combines plain socket calls with TLS state such as the session, cipher, certificate
-    /// chains and parameters on one object, so callers can use it wherever they would use a socket.
-    /// </summary>
-    interface ntscc : wrzyh, System.IDisposable
-    {
-        dcyge joxur(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
-
-        dcyge xgvaj(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
-
-        yguvg zafjy(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1, nruyv p2);
-
-        yguvg fvneb(Rebex.Net.Tls13.StandardCipherSuite p0, nxawb p1);
-    }
-
-    /// <summary>
     /// These are compile-time constants and are inlined into callers. Changing them needs all
     /// dependent code rebuilt.
     /// </summary>
@@ -307,21 +292,6 @@ namespace galnovex
         vxkew = 2,
     }
 
-    interface prtjh : System.IDisposable
-    {
-        adims hypej {get;}
-
-        Rebex.Security.Cryptography.HashingAlgorithmId iqnru {get;}
-
-        koluc crgkf {get;}
-
-        void lhzkw(twqcv<byte> p0);
-
-        adims yptmb {get;}
-
-        prtjh ihxor();
-    }
-
     /// <summary>
     /// Every field sits at offset 0, so all three hold the same array reference seen with a
     /// different element type. The runtime does not rescale Length for the view, so it always
@@ -351,17 +321,6 @@ namespace galnovex
         int ydeim(twqcv<byte> p0);
 
         int auypb(twqcv<byte> p0);
-    }
-
-    interface qfapi : wrzyh, System.IDisposable
-    {
-        tdwls yomsw(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
-
-        tdwls txxfm(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
-
-        qphye psoaf(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1, nruyv p2);
-
-        qphye catmu(Rebex.Net.Tls13.StandardCipherSuite p0, jpzyn p1);
     }
 
     interface qhwtt
@@ -416,22 +375,6 @@ namespace galnovex
         bgbij = 1,
         szcgm = 2,
     }
-
-
-    interface rxrwc : System.IDisposable
-    {
-        ymzwh gtbpd(Rebex.Net.NamedGroup p0);
-
-        bool jylxk(Rebex.Net.NamedGroup p0, twqcv<byte> p1);
-    }
-
-    enum scpah : int
-    {
-        sekip = 0,
-        jyrzc = 1,
-        rqppc = 2,
-    }
-
 
 
     enum sirqw : int
@@ -517,31 +460,6 @@ namespace galnovex
     }
 
 
-    interface ueaut : System.IDisposable
-    {
-        vnjnr qpxdm(ectur p0, dxlvx p1, prtjh p2, pdexh p3 = null);
-
-        vnjnr cnlku(vnjnr p0, prtjh p1);
-
-        vnjnr tvigl(vnjnr p0, prtjh p1);
-
-        vnjnr sflal(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
-
-        vnjnr pwynp(vnjnr p0, prtjh p1, rhmoy<jkfqw> p2, System.Nullable<Rebex.Net.NamedGroup> p3, Rebex.Net.Tls13.StandardCipherSuite p4);
-
-        vnjnr ihqxq(vnjnr p0, vnjnr p1);
-
-        vnjnr jyqge(vnjnr p0);
-
-        vnjnr uumhb(vnjnr p0);
-
-        vnjnr jfcnk(vnjnr p0);
-
-        vnjnr uahro(vnjnr p0);
-
-        vnjnr jtzyk(vnjnr p0);
-    }
-
     interface uidmf
     {
         Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
@@ -611,19 +529,6 @@ namespace galnovex
         zdfrt = 2,
     }
 
-    interface vznxw : System.IDisposable
-    {
-        prtjh obmgb(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        prtjh skmjx(Rebex.Security.Cryptography.HashingAlgorithmId p0);
-
-        bool yunge(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        Rebex.Security.Cryptography.HashingAlgorithm xoeij(Rebex.Security.Cryptography.HashingAlgorithmId p0);
-
-        Rebex.Security.Cryptography.HashingAlgorithmId ffgxl(Rebex.Net.Tls13.StandardCipherSuite p0);
-    }
-
     interface wgskc
     {
         System.Collections.Generic.IEnumerable<zpfbe> fsqhs(System.Collections.Generic.IEnumerable<yocrm> p0);
@@ -642,21 +547,6 @@ namespace galnovex
     }
 
 
-    interface wrzyh : System.IDisposable
-    {
-        etggo odpph(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        bool psced(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        jamgf vumkc(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        jwnpb vfkpa(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        hfpud wreiy(Rebex.Net.Tls13.StandardCipherSuite p0);
-
-        twqcv<Rebex.Net.Tls13.StandardCipherSuite> cexyy();
-    }
-
     enum xfrvx : int
     {
         vnwop = 0,
@@ -664,12 +554,6 @@ namespace galnovex
         rqokm = 2,
     }
 
-
-    enum xtmad : byte
-    {
-        atsss = 0,
-        gqufv = 1,
-    }
 
     enum xunbn : int
     {

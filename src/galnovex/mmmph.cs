@@ -8,16 +8,14 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using galnovex;
-using Rebex.TinyWebServer;
 
-namespace TinyWebServer
+namespace galnovex
 {
 	/// <summary>
 	/// Contains extension methods for all types of functions and other delegates.
 	/// </summary>
 	[DebuggerStepThrough]
-	internal static class DelegateExtensions
+	internal static class mmmph
 	{
 		#region Repeat Invocation
 
@@ -73,7 +71,7 @@ namespace TinyWebServer
 		/// <returns>
 		/// A new function that will provide the cached value.
 		/// </returns>
-		public static Func<TA1, TR> MemoizeRepetition<TR, TA1>(this Func<TA1, TR> originalFunction)
+		public static Func<TA1, TR> nmxfl<TR, TA1>(this Func<TA1, TR> originalFunction)
 		{
 			ConcurrentDictionary<TA1, TR> cache = new ConcurrentDictionary<TA1, TR>();
 
@@ -611,8 +609,8 @@ namespace TinyWebServer
 				throw new ArgumentNullException(nameof(action));
 			}
 
-			// The action is wrapped as a Unit-returning function so the generic catching path can
-			// be reused. The Unit result is discarded.
+			// The action is wrapped as a njvcl-returning function so the generic catching path can
+			// be reused. The njvcl result is discarded.
 			action.AsFunction().TrySilently();
 		}
 
@@ -686,7 +684,7 @@ namespace TinyWebServer
 			}
 
 			// Both actions are wrapped only when the returned function is invoked. The exceptional
-			// action's Unit becomes the result when the original throws.
+			// action's njvcl becomes the result when the original throws.
 			return () => originalAction.AsFunction()
 				.TryOrReportException(exceptionalAction.AsFunction());
 		}
@@ -748,7 +746,7 @@ namespace TinyWebServer
 			return CatchAndHandle<TR>(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskUtility.FromResult(default(TR));
+				return Task.FromResult(default(TR));
 			});
 		}
 
@@ -816,7 +814,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument, exception =>
 			{
 				IgnoreException(exception);
-				return TaskUtility.CompletedTask;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -825,7 +823,7 @@ namespace TinyWebServer
 			return originalFunc.CatchAndHandle(argument1, argument2, exception =>
 			{
 				IgnoreException(exception);
-				return TaskUtility.CompletedTask;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -838,7 +836,7 @@ namespace TinyWebServer
 			return CatchAndHandle(originalFunc, exception =>
 			{
 				IgnoreException(exception);
-				return TaskUtility.CompletedTask;
+				return Task.CompletedTask;
 			});
 		}
 
@@ -992,7 +990,7 @@ namespace TinyWebServer
 		/// <summary>
 		/// A function that does nothing and returns a completed task.
 		/// </summary>
-		public static readonly Func<Task> NoOperationAsync = () => TaskUtility.CompletedTask;
+		public static readonly Func<Task> NoOperationAsync = () => Task.CompletedTask;
 
 		/// <summary>
 		/// An action that does absolutely nothing.
