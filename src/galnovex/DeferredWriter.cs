@@ -5,14 +5,14 @@ using System.Threading.Tasks;
 namespace galnovex
 {
     /// <summary>
-    /// Outgoing-data item whose entries collect in PendingItems until the item is written.
+    /// Outgoing-data item whose entries collect in fglpa until the item is written.
     /// </summary>
     class DeferredWriter : swaka, fvbxk, yuvyt
     {
         public DeferredWriter(twqcv<byte> data, int offset, long length, CancellationTokenSource cancellationSource)
             : base(qltvh.eaokf, data, offset, length, cancellationSource)
         {
-            // Both constructors create the list, so PendingItems is never null.
+            // Both constructors create the list, so fglpa is never null.
             pendingItems = new List<lygyn>();
         }
 
@@ -62,7 +62,7 @@ namespace galnovex
         /// <summary>
         /// Returns the live list, so callers add entries directly to it rather than to a copy.
         /// </summary>
-        public List<lygyn> PendingItems
+        List<lygyn> fvbxk.fglpa
         {
             get { return pendingItems; }
         }
