@@ -1,10 +1,10 @@
 namespace galnovex {
     using System.Collections.Generic;
     using Rebex.Net;
-    internal static class TlsVersionExtensions {
+    internal static class zclux {
         private static readonly Dictionary<wiwjy, TlsVersion> tlsVersions;
         private static readonly Dictionary<wiwjy, TlsProtocol> tlsProtocols;
-        static TlsVersionExtensions() {
+        static zclux() {
             // Keys are wire version codes: 0x0303 maps to TLS12; 0x0000 maps to None.
             tlsVersions = new Dictionary<wiwjy, TlsVersion>() {
                 {
@@ -56,7 +56,7 @@ namespace galnovex {
         /// Returns known versions unchanged; an unknown code whose high byte is 0x7F, such as
         /// 0x7F12, becomes sdien, and any other code is returned unchanged.
         /// </summary>
-        public static wiwjy NormalizeDraftVersion(this wiwjy p0) {
+        public static wiwjy rsvrv(this wiwjy p0) {
             if(ryxku.aifaq(p0))
                 return p0;
             if((p0 & (wiwjy)0x7F00) != (wiwjy)0x7F00)
