@@ -1,0 +1,19 @@
+/*
+ * Shared contexts for work that has none of its own: uogdj is an empty context (no connection, no
+ * operation), passed where a fault or a control item needs a context but none was given.
+ */
+namespace galnovex
+{
+	internal static class uupjv
+	{
+		private static readonly olezt none = olezt.xmmcy();
+
+		/// <summary>
+		/// The empty context.
+		/// </summary>
+		public static evwxl uogdj
+		{
+			get { return none; }
+		}
+	}
+}
