@@ -59,11 +59,11 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Creates an operation nobody awaits: it has no completion, no timeout and takes its token
-		/// from the source.
+		/// Creates an operation with a completion of its own and no timeout; it takes its token from
+		/// the source.
 		/// </summary>
 		protected swaka(qltvh kind, twqcv<byte> buffer, int channelId, long key, CancellationTokenSource tokenSource)
-			: this(kind, buffer, null, channelId, key, tokenSource != null ? tokenSource.Token : CancellationToken.None, tokenSource, -1)
+			: this(kind, buffer, new fifjs<int>(), channelId, key, tokenSource != null ? tokenSource.Token : CancellationToken.None, tokenSource, -1)
 		{
 		}
 
