@@ -90,7 +90,7 @@ namespace galnovex
 			if (previousState.hwmbj)
 			{
 				wvnxt previous = previousState.ybkkv();
-				parentState = (jsmof)previous;
+				parentState = new rhmoy<jsmof>(previous);
 				sharedState = previous.sharedState;
 				return;
 			}

@@ -251,9 +251,18 @@ namespace Rebex.Security.Certificates
 		/// Returns a new chain that holds the same certificates in the same order; changes to one
 		/// chain do not affect the other.
 		/// </summary>
-		internal CertificateChain CloneChain()
+		internal CertificateChain isjyy()
 		{
 			return new CertificateChain(this.certificates.ToArray());
+		}
+
+		/// <summary>
+		/// Releases the chain's hold on its certificates; the chain is empty afterwards. Chains
+		/// made by <see cref="isjyy"/> keep their certificates.
+		/// </summary>
+		internal void Dispose()
+		{
+			this.certificates.Clear();
 		}
 
 		/// <summary>

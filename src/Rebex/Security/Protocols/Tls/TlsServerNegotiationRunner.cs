@@ -120,10 +120,10 @@ namespace Rebex.Security.Protocols.Tls
 			CertificateChain chain = certificateChain.Value();
 			// Clones are stored rather than the chain that was passed in. The connection info
 			// receives a further clone of each entry.
-			localCertificateChain = chain.CloneChain();
+			localCertificateChain = chain.isjyy();
 			tlsConnectionInfo.Certificates = new TlsCertificateInfo(
 				OptionExtensions.Flatten(tlsConnectionInfo.Certificates.Select(certificates => certificates.RemoteChain)),
-				localCertificateChain.Select(c => c.CloneChain()));
+				localCertificateChain.Select(c => c.isjyy()));
 			return Unit.Value;
 		}
 
