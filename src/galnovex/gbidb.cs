@@ -215,7 +215,7 @@ namespace galnovex
             // The scheme name is built only when debug logging is enabled.
             if (logger.bzpua(LogLevel.Debug))
             {
-                logger.jvivi(LogLevel.Debug, "TLS", "Generated CertificateVerify message with {0} signature.", signer_info.lbstw.immcz());
+                logger.jvivi(LogLevel.Debug, "TLS", "Generated CertificateVerify message with {0} signature.", ryxku.immcz(signer_info.lbstw));
             }
 
             wckqj cv = new wckqj(signer_info.lbstw, signer_info.psqbq);
