@@ -1,7 +1,11 @@
 /*
  * Helpers on optional values (rhmoy): edrlu maps the value, when there is one, to an optional
- * value of another type.
+ * value of another type; xofjz keeps it only when a test holds; fvhyb unwraps a nested optional;
+ * hbyfv maps to an optional and unwraps; iczsg pairs the value with a second optional one and
+ * combines both.
  */
+using System;
+
 namespace galnovex
 {
 	internal static class dkjoo
@@ -9,13 +13,68 @@ namespace galnovex
 		/// <summary>
 		/// The value passed through map, or no value when the source holds none.
 		/// </summary>
-		public static rhmoy<TR> edrlu<T, TR>(rhmoy<T> source, rbuys<T, TR> map)
+		public static rhmoy<TR> edrlu<T, TR>(this rhmoy<T> source, rbuys<T, TR> map)
 		{
 			if (!source.hwmbj)
 			{
 				return rhmoy<TR>.tlfzp;
 			}
 			return new rhmoy<TR>(map(source.ybkkv()));
+		}
+
+		/// <summary>
+		/// The value when there is one and the test holds for it, otherwise no value.
+		/// </summary>
+		public static rhmoy<T> xofjz<T>(this rhmoy<T> source, rbuys<T, bool> test)
+		{
+			if (!source.hwmbj || !test(source.ybkkv()))
+			{
+				return rhmoy<T>.tlfzp;
+			}
+			return source;
+		}
+
+		/// <summary>
+		/// The inner optional value, or no value when the outer one holds none.
+		/// </summary>
+		public static rhmoy<T> fvhyb<T>(this rhmoy<rhmoy<T>> source)
+		{
+			if (!source.hwmbj)
+			{
+				return rhmoy<T>.tlfzp;
+			}
+			return source.ybkkv();
+		}
+
+		/// <summary>
+		/// The optional value map gives for the value, or no value when the source holds none.
+		/// </summary>
+		public static rhmoy<TR> hbyfv<T, TR>(this rhmoy<T> source, rbuys<T, rhmoy<TR>> map)
+		{
+			if (!source.hwmbj)
+			{
+				return rhmoy<TR>.tlfzp;
+			}
+			return map(source.ybkkv());
+		}
+
+		/// <summary>
+		/// When the source holds a value and select gives a second value for it, the two combined
+		/// through result; otherwise no value.
+		/// </summary>
+		public static rhmoy<TR> iczsg<T, T2, TR>(this rhmoy<T> source, rbuys<T, rhmoy<T2>> select, Func<T, T2, TR> result)
+		{
+			if (!source.hwmbj)
+			{
+				return rhmoy<TR>.tlfzp;
+			}
+			T value = source.ybkkv();
+			rhmoy<T2> second = select(value);
+			if (!second.hwmbj)
+			{
+				return rhmoy<TR>.tlfzp;
+			}
+			return new rhmoy<TR>(result(value, second.ybkkv()));
 		}
 	}
 }
