@@ -1,3 +1,8 @@
+/*
+ * State of a TLS data channel: started (zkpmh), able to send (njjtn) or receive, idle (glrgc,
+ * nrwxd), closing (ssnra), closed (ijygd, xhjfg, kpgmj), stopped (odtqk), disposed (xcdza, wsnti,
+ * ktojc) and its first error (wcwzi); xmstr, qhzwi and uxnck throw when the channel cannot be used.
+ */
 namespace galnovex
 {
 	using System;
@@ -6,7 +11,7 @@ namespace galnovex
 	/// <summary>
 	/// Tracks the state of a bidirectional data channel.
 	/// </summary>
-	internal sealed class ChannelState
+	internal sealed class pbztr
 	{
 		public const string SendChannelInvalidMessage = "Could not send data. (Send) channel is invalid/disposed.";
 		public const string ReceiveChannelInvalidMessage = "Could not receive data. (Receive) channel is invalid/disposed.";
@@ -21,67 +26,67 @@ namespace galnovex
 		private readonly fifjs<int> closed;
 		private bool isIdle;
 
-		public ChannelState()
+		public pbztr()
 		{
 			this.disposingFlag = new yymrw();
 			this.startedFlag = new yymrw();
 			this.stoppedFlag = new yymrw();
 			this.closingFlag = new yymrw();
 			this.abortingFlag = new yymrw();
-			this.IdleSignal = new yymrw();
+			this.nrwxd = new yymrw();
 			this.disposed = new fifjs<object>();
 			this.closed = new fifjs<int>();
-			// A new channel can neither send nor receive until TryStart succeeds.
-			this.CanReceive = this.CanSend = false;
-			this.Error = rhmoy<Exception>.tlfzp;
-			this.IsIdle = false;
+			// A new channel can neither send nor receive until zkpmh succeeds.
+			this.CanReceive = this.njjtn = false;
+			this.wcwzi = rhmoy<Exception>.tlfzp;
+			this.glrgc = false;
 		}
 
 		public bool CanReceive { get; set; }
 
-		public bool CanSend { get; set; }
+		public bool njjtn { get; set; }
 
 		public bool IsFaulted { get; private set; }
 
-		public bool IsIdle
+		public bool glrgc
 		{
 			get { return this.isIdle; }
 			set
 			{
 				// The idle signal is raised only on a change from busy to idle while sending is
 				// still allowed and no error has been recorded.
-				if (!this.isIdle && value && this.CanSend)
+				if (!this.isIdle && value && this.njjtn)
 				{
-					if (this.Error.jjcvu)
+					if (this.wcwzi.jjcvu)
 					{
-						this.IdleSignal.xwqpj();
+						this.nrwxd.xwqpj();
 					}
 				}
 				this.isIdle = value;
 			}
 		}
 
-		public Task DisposedTask
+		public Task ktojc
 		{
 			get { return this.disposed.qqeqn; }
 		}
 
-		public void CloseSend(Exception error = null)
+		public void gljbl(Exception error = null)
 		{
 			// Only the first error is kept; later errors still mark the channel faulted but do not
 			// replace it.
 			if (error != null)
 			{
-				if (this.Error.jjcvu)
+				if (this.wcwzi.jjcvu)
 				{
-					this.Error = (rhmoy<Exception>)error;
+					this.wcwzi = (rhmoy<Exception>)error;
 				}
 				this.IsFaulted = true;
 			}
-			this.CanSend = false;
+			this.njjtn = false;
 		}
 
-		public void CloseReceive()
+		public void umncg()
 		{
 			this.CanReceive = false;
 		}
@@ -90,12 +95,12 @@ namespace galnovex
 		/// Only the first successful call opens both directions; later calls return false and
 		/// change nothing.
 		/// </summary>
-		public bool TryStart()
+		public bool zkpmh()
 		{
 			bool started = this.startedFlag.xwqpj();
 			if (started)
 			{
-				this.CanSend = this.CanReceive = true;
+				this.njjtn = this.CanReceive = true;
 			}
 			return started;
 		}
@@ -103,17 +108,17 @@ namespace galnovex
 		/// <summary>
 		/// Only the first successful call closes both directions; later calls return false.
 		/// </summary>
-		public bool TryStop()
+		public bool odtqk()
 		{
 			bool stopped = this.stoppedFlag.xwqpj();
 			if (stopped)
 			{
-				this.CanSend = this.CanReceive = false;
+				this.njjtn = this.CanReceive = false;
 			}
 			return stopped;
 		}
 
-		public bool TryMarkClosing()
+		public bool ssnra()
 		{
 			return this.closingFlag.xwqpj();
 		}
@@ -128,42 +133,42 @@ namespace galnovex
 			get { return this.startedFlag.ybhbw; }
 		}
 
-		public Task ClosedTask
+		public Task xhjfg
 		{
 			get { return this.closed.qqeqn; }
 		}
 
-		public fifjs<int> ClosedCompletion
+		public fifjs<int> kpgmj
 		{
 			get { return this.closed; }
 		}
 
-		public yymrw IdleSignal { get; private set; }
+		public yymrw nrwxd { get; private set; }
 
-		public rhmoy<Exception> Error { get; set; }
+		public rhmoy<Exception> wcwzi { get; set; }
 
 		public void Close()
 		{
-			this.CloseSend(null);
-			this.CloseReceive();
+			this.gljbl(null);
+			this.umncg();
 		}
 
-		public bool TryMarkDisposing()
+		public bool xcdza()
 		{
 			return this.disposingFlag.xwqpj();
 		}
 
-		public void ThrowIfDisposed<TObject>()
+		public void uxnck<TObject>()
 		{
 			// Disposal is read from the completion task, so the check stays true after
-			// MarkDisposed completes it.
+			// wsnti completes it.
 			if (this.disposed.qqeqn.IsCompleted)
 			{
 				throw new ObjectDisposedException(typeof(TObject).FullName);
 			}
 		}
 
-		public void ThrowIfDisposed<TObject>(string message)
+		public void uxnck<TObject>(string message)
 		{
 			if (this.disposed.qqeqn.IsCompleted)
 			{
@@ -171,15 +176,15 @@ namespace galnovex
 			}
 		}
 
-		public void EnsureCanSend(Func<Exception, Exception> createException)
+		public void xmstr(Func<Exception, Exception> createException)
 		{
-			if (!this.CanSend)
+			if (!this.njjtn)
 			{
 				throw createException(new InvalidOperationException(SendChannelInvalidMessage));
 			}
 		}
 
-		public void EnsureCanReceive(Func<Exception, Exception> createException)
+		public void qhzwi(Func<Exception, Exception> createException)
 		{
 			if (!this.CanReceive)
 			{
@@ -195,16 +200,16 @@ namespace galnovex
 			}
 		}
 
-		public void MarkDisposed()
+		public void wsnti()
 		{
 			this.disposed.bwsdw(null);
 		}
 
-		public void MarkClosed()
+		public void ijygd()
 		{
 			// Sending is closed before the closed task completes, so code that continues on
-			// ClosedTask already sees CanSend as false.
-			this.CloseSend(null);
+			// xhjfg already sees njjtn as false.
+			this.gljbl(null);
 			this.closed.bwsdw(0);
 		}
 	}
