@@ -1,6 +1,6 @@
 /*
  * The kind of a channel operation: kuaom a read, heitg a write, eaokf a deferred one (see
- * DeferredWriter), drrtx none. pdexh also reports through it which direction reached its record
+ * xkrru), drrtx none. pdexh also reports through it which direction reached its record
  * limit.
  */
 namespace galnovex
