@@ -6,24 +6,24 @@ using System.Threading.Tasks;
 using Rebex;
 using Rebex.Net;
 
-namespace Rebex.Security.Cryptography.Tls13
+namespace galnovex
 {
 	/// <summary>
 	/// TLS 1.3 channel built on top of a lower data flow layer. Until the handshake is complete,
 	/// data transfers wait for it; afterwards they go directly through the API entry nodes.
 	/// </summary>
-	internal class Tls13Channel
+	internal class wyomx
 		:
-		ILoggable,
-		IDataFlow,
-		IChannel,
-		ITlsInformationAccessor,
+		eawvv,
+		kgcaa,
+		aqdlw,
+		dycni,
+		pksan,
 		IDisposable,
-		ILayeredDataFlow,
-		IHandshakeDataFlow,
-		IMultiplexer,
-		ISocketedChannel,
-		IAvailableDataProvider
+		kxhcr,
+		ydjqt,
+		gsbnc,
+		tkzyw
 	{
 		private const string CHANNEL_NAME = "Tls13Channel";
 
@@ -35,12 +35,12 @@ namespace Rebex.Security.Cryptography.Tls13
 		/// <summary>
 		/// Entry nodes factory
 		/// </summary>
-		private readonly NetworkDataFlowEntryNodesFactory _dataFlowEntryNodesFactory;
+		private readonly nvtqt _dataFlowEntryNodesFactory;
 
 		/// <summary>
 		/// The settings of the channel.
 		/// </summary>
-		private readonly NetworkChannelSettings _channelSettings;
+		private readonly wjzls _channelSettings;
 
 		/// <summary>
 		/// Channel instance ID.
@@ -50,69 +50,54 @@ namespace Rebex.Security.Cryptography.Tls13
 		/// <summary>
 		/// Logger.
 		/// </summary>
-		private readonly NetLogger _logger;
+		private readonly lmfev _logger;
 
 		/// <summary>
 		/// Lower layer.
 		/// </summary>
-		private readonly IDataFlow _lowerLayer;
+		private readonly kgcaa _lowerLayer;
 
 		/// <summary>
 		/// Lower layer as a data availability provider, used before the handshake is complete.
 		/// </summary>
-		private Maybe<IAvailableDataProvider> _lowerLayerDataProvider;
+		private rhmoy<tkzyw> _lowerLayerDataProvider;
 
 		/// <summary>
 		/// API multiplexer as a data availability provider, used after the handshake is complete.
 		/// </summary>
-		private Maybe<IAvailableDataProvider> _apiDataProvider;
+		private rhmoy<tkzyw> _apiDataProvider;
 
 		/// <summary>
 		/// Whether the channel has been disposed.
 		/// </summary>
 		private bool _disposed;
 
-		private TlsDataFlow _tlsDataFlow = null;
-		private IChannel _apiChannel = null;
-		private IMultiplexer _apiMultiplexer = null;
-		private TlsDataFlowEntryNodes _apiDataFlowEntryNodes = null;
+		private oinur _tlsDataFlow = null;
+		private kgcaa _apiChannel = null;
+		private ydjqt _apiMultiplexer = null;
+		private dxkoj _apiDataFlowEntryNodes = null;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="Tls13Channel"/> class.
-		/// </summary>
-		/// <param name="lowerLayer">A channel to be used for data transfer.</param>
-		/// <param name="dataFlowEntryNodesFactory">The data flow entry nodes factory for the underlying data flow.</param>
-		/// <param name="channelSettings">The settings of the channel.</param>
-		public Tls13Channel(
-			IDataFlow lowerLayer,
-			NetworkDataFlowEntryNodesFactory dataFlowEntryNodesFactory,
-			NetworkChannelSettings channelSettings)
-			: this(
-				lowerLayer,
-				dataFlowEntryNodesFactory,
-				NetLogger.Empty,
-				channelSettings)
-		{
-		}
-
-		/// <summary>
-		/// Initializes a new instance of the <see cref="Tls13Channel"/> class.
+		/// Initializes a new instance of the <see cref="wyomx"/> class.
 		/// </summary>
 		/// <param name="lowerLayer">A channel to be used for data transfer.</param>
 		/// <param name="dataFlowEntryNodesFactory">The data flow entry nodes factory for the underlying data flow.</param>
 		/// <param name="logger">The logger.</param>
 		/// <param name="channelSettings">The settings of the channel.</param>
-		public Tls13Channel(
-			IDataFlow lowerLayer,
-			NetworkDataFlowEntryNodesFactory dataFlowEntryNodesFactory,
-			NetLogger logger,
-			NetworkChannelSettings channelSettings)
+		public wyomx(
+			kgcaa lowerLayer,
+			nvtqt dataFlowEntryNodesFactory,
+			lmfev logger,
+			wjzls channelSettings)
 		{
 			if (lowerLayer == null)
 				throw new ArgumentNullException("lowerLayer");
 
 			if (dataFlowEntryNodesFactory == null)
 				throw new ArgumentNullException("dataFlowEntryNodesFactory");
+
+			if (logger == null)
+				throw new ArgumentNullException("logger");
 
 			if (channelSettings == null)
 				throw new ArgumentNullException("channelSettings");
@@ -122,13 +107,13 @@ namespace Rebex.Security.Cryptography.Tls13
 			_lowerLayer = lowerLayer;
 			_dataFlowEntryNodesFactory = dataFlowEntryNodesFactory;
 			_channelSettings = channelSettings;
-			_logger = logger ?? NetLogger.Empty;
+			_logger = logger;
 
 			InitializeDataFlow(lowerLayer);
 
 			// Both providers are resolved once, here, after InitializeDataFlow has set
 			// _apiMultiplexer; run before it, the API provider would always be empty. A lower
-			// layer or multiplexer that does not implement IAvailableDataProvider stays empty for
+			// layer or multiplexer that does not implement tkzyw stays empty for
 			// the life of the channel.
 			_apiDataProvider = GetApiMultiplexerAsDataProvider();
 			_lowerLayerDataProvider = GetLowerLayerAsDataProvider();
@@ -137,41 +122,40 @@ namespace Rebex.Security.Cryptography.Tls13
 		}
 
 		/// <summary>
-		/// Sets the expected TLS version for this channel.
+		/// Starts the handshake with the given settings.
 		/// </summary>
-		public virtual Task<ExactlyOneValue<TlsVersion>> SetProtocolVersionAsync(TlsProtocolVersions tlsVersions)
+		/// <returns>A task that completes with the negotiated TLS version when the handshake is complete.</returns>
+		public virtual Task<enxxq<TlsVersion>> jpzxe(efvwe options)
 		{
-			return _tlsDataFlow.SetProtocolVersionAsync(tlsVersions);
+			return _tlsDataFlow.qkcio(options);
 		}
 
 		/// <summary>
-		/// Starts the handshake.
+		/// Sends a session ticket once the handshake is complete.
 		/// </summary>
-		/// <returns>A task that represents the entire asynchronous operation. 
-		/// The task is accomplished when the handshake is complete.</returns>
-		public Task StartHandshakeAsync()
+		public Task uahjq()
 		{
-			return _tlsDataFlow.StartHandshakeAsync();
+			return _tlsDataFlow.dgctw();
 		}
 
 		/// <summary>
 		/// Waits for the handshake, then reads data into the buffer through the API multiplexer.
 		/// </summary>
-		public async Task<int> ReadAsync(ReceiveBuffer buffer)
+		public async Task<int> zncnx(ynpzj buffer)
 		{
 			// A faulted or cancelled handshake surfaces here as the read's exception, and no read
 			// is attempted.
-			await _tlsDataFlow.Handshake.ConfigureAwait(false);
-			return await _apiMultiplexer.ReadAsync(buffer).ConfigureAwait(false);
+			await _tlsDataFlow.gzghf.ConfigureAwait(false);
+			return await _apiMultiplexer.zncnx(buffer).ConfigureAwait(false);
 		}
 
 		/// <summary>
 		/// Waits for the handshake, then reads data into the buffer through the API multiplexer within the timeout.
 		/// </summary>
-		public async Task<int> ReadAsync(ReceiveBuffer buffer, TimeSpan timeout)
+		public async Task<int> ytnth(ynpzj buffer, TimeSpan timeout)
 		{
-			await _tlsDataFlow.Handshake.ConfigureAwait(false);
-			return await _apiMultiplexer.ReadAsync(buffer, timeout).ConfigureAwait(false);
+			await _tlsDataFlow.gzghf.ConfigureAwait(false);
+			return await _apiMultiplexer.ytnth(buffer, timeout).ConfigureAwait(false);
 		}
 
 		/// <summary>
@@ -182,12 +166,9 @@ namespace Rebex.Security.Cryptography.Tls13
 			// Fast path: once the handshake task has completed, the call goes straight to the
 			// multiplexer with no extra async state machine; only the pre-handshake case pays for
 			// the wrapper that awaits it.
-			if (!_tlsDataFlow.Handshake.IsCompleted)
+			if (!_tlsDataFlow.gzghf.IsCompleted)
 				return ReceiveAsyncInternal(data);
 
-			// Reached only when IsCompleted was true, so the handshake task is already finished
-			// here.
-			OtherHelper.AssumeCompleted(_tlsDataFlow.Handshake);
 			return _apiMultiplexer.ReceiveAsync(data);
 		}
 
@@ -199,10 +180,9 @@ namespace Rebex.Security.Cryptography.Tls13
 			// Same split as ReceiveAsync: data written before the handshake ends is held in
 			// SendAsyncInternal until the handshake task finishes, so it never reaches the lower
 			// layer unencrypted.
-			if (!_tlsDataFlow.Handshake.IsCompleted)
+			if (!_tlsDataFlow.gzghf.IsCompleted)
 				return SendAsyncInternal(data);
 
-			OtherHelper.AssumeCompleted(_tlsDataFlow.Handshake);
 			return _apiChannel.SendAsync(data);
 		}
 
@@ -211,7 +191,7 @@ namespace Rebex.Security.Cryptography.Tls13
 		/// </summary>
 		public virtual async Task ShutdownAsync()
 		{
-			_logger.Log(LogLevel.Verbose, "TLS", "Tls13Channel - shutting down.");
+			_logger.okazy(LogLevel.Verbose, "TLS", "Tls13Channel - shutting down.");
 
 			// The API channel is shut down before the lower layer, so it can still pass its
 			// closing traffic through an open connection. Each step has its own catch, so a
@@ -222,27 +202,25 @@ namespace Rebex.Security.Cryptography.Tls13
 			}
 			catch (Exception ex)
 			{
-				_logger.Log(LogLevel.Verbose, "TLS", ex.ToString());
+				_logger.okazy(LogLevel.Verbose, "TLS", ex.ToString());
 			}
 
 			try
 			{
-				_logger.Log(LogLevel.Verbose, "TLS", "Tls13Channel - shutting down lower layer.");
+				_logger.okazy(LogLevel.Verbose, "TLS", "Tls13Channel - shutting down lower layer.");
 				await _lowerLayer.ShutdownAsync().ConfigureAwait(false);
 			}
 			catch (Exception ex)
 			{
-				_logger.Log(LogLevel.Verbose, "TLS", ex.ToString());
+				_logger.okazy(LogLevel.Verbose, "TLS", ex.ToString());
 			}
 		}
 
 		/// <inheritdoc cref="DisposeAsync"/>
 		public virtual void Dispose()
 		{
-			// Blocks the caller until DisposeAsync ends; NoSyncContext keeps the continuations
-			// from needing the caller's synchronization context, which the blocking Wait would
-			// hold.
-			OtherHelper.NoSyncContext(DisposeAsync()).Wait();
+			// Blocks the caller until DisposeAsync ends.
+			DisposeAsync().Wait();
 		}
 
 		/// <summary>
@@ -263,30 +241,30 @@ namespace Rebex.Security.Cryptography.Tls13
 
 				try
 				{
-					_logger.Log(LogLevel.Verbose, "TLS", "Tls13Channel - Disposing tlsDataFlow.");
+					_logger.okazy(LogLevel.Verbose, "TLS", "Tls13Channel - Disposing tlsDataFlow.");
 					// Entry nodes are disposed before the lower layer they were built on.
 					await _apiDataFlowEntryNodes.DisposeAsync().ConfigureAwait(false);
 				}
 				catch (Exception ex)
 				{
-					_logger.Log(LogLevel.Verbose, "TLS", ex.ToString());
+					_logger.okazy(LogLevel.Verbose, "TLS", ex.ToString());
 				}
 
 				try
 				{
-					_logger.Log(LogLevel.Verbose, "TLS", "Tls13Channel - Disposing LowerLayer.");
+					_logger.okazy(LogLevel.Verbose, "TLS", "Tls13Channel - Disposing LowerLayer.");
 					await _lowerLayer.DisposeAsync().ConfigureAwait(false);
 				}
 				catch (Exception ex)
 				{
-					_logger.Log(LogLevel.Verbose, "TLS", ex.ToString());
+					_logger.okazy(LogLevel.Verbose, "TLS", ex.ToString());
 				}
 			}
 			catch (Exception ex)
 			{
 				// Exceptions from the steps above are only logged, so DisposeAsync and Dispose
 				// never throw to the caller.
-				_logger.Log(LogLevel.Verbose, "TLS",
+				_logger.jvivi(LogLevel.Verbose, "TLS",
 					"Tls13Channel - Exception while disposing LowerLayer: {0}", ex);
 			}
 			finally
@@ -295,58 +273,56 @@ namespace Rebex.Security.Cryptography.Tls13
 			}
 		}
 
-		async Task<int> IAvailableDataProvider.GetAvailableAsync()
+		async Task<int> tkzyw.duapl()
 		{
-			return await GetActualDataProvider().GetAvailableAsync().ConfigureAwait(false);
+			return await GetActualDataProvider().duapl().ConfigureAwait(false);
 		}
 
-		public string Name
+		public string necah
 		{
 			get { return CHANNEL_NAME; }
 		}
 
-		public int InstanceId
+		public int soyix
 		{
 			get { return _instanceId; }
 		}
 
-		public IDataFlow LowerLayer
+		public kgcaa aqdli
 		{
 			get { return _lowerLayer; }
 		}
 
-		public Task Handshake
+		public Task varnb
 		{
-			get { return _tlsDataFlow.Handshake; }
+			get { return _tlsDataFlow.gzghf; }
 		}
 
 		/// <summary>
-		/// Each access calls GetTlsInformationAsync again rather than returning a cached task.
+		/// Each access calls tgnbj again rather than returning a cached task.
 		/// </summary>
-		public Task<TlsSessionInformation> TlsInformation
+		public Task<zfcqq> nhjqk
 		{
-			get { return _tlsDataFlow.GetTlsInformationAsync(); }
+			get { return _tlsDataFlow.tgnbj(); }
 		}
 
-		Maybe<ISocket> ISocketedChannel.Socket
+		rhmoy<ISocket> gsbnc.cofte
 		{
 			get
 			{
-				// Empty when the lower layer is not an ISocketedChannel, or when it is one but
-				// reports no socket; Flatten merges both cases into one empty value.
-				return GetLowerLayerAsSocketedChannel()
-					.Map(channel => channel.Socket)
-					.Flatten();
+				// Empty when the lower layer is not a gsbnc, or when it is one but reports no
+				// socket.
+				rhmoy<gsbnc> channel = GetLowerLayerAsSocketedChannel();
+				return channel.hwmbj ? channel.ybkkv().cofte : rhmoy<ISocket>.tlfzp;
 			}
 		}
 
-		Maybe<Socket> ISocketedChannel.RawSocket
+		rhmoy<Socket> gsbnc.wfimt
 		{
 			get
 			{
-				return GetLowerLayerAsSocketedChannel()
-					.Map(channel => channel.RawSocket)
-					.Flatten();
+				rhmoy<gsbnc> channel = GetLowerLayerAsSocketedChannel();
+				return channel.hwmbj ? channel.ybkkv().wfimt : rhmoy<Socket>.tlfzp;
 			}
 		}
 
@@ -360,7 +336,7 @@ namespace Rebex.Security.Cryptography.Tls13
 			if (!_disposed)
 				return;
 
-			HelperDebug.AssertionFailed(GetType());
+			mvphh.vatvz(GetType());
 		}
 
 		#region Private methods
@@ -372,14 +348,14 @@ namespace Rebex.Security.Cryptography.Tls13
 			return Interlocked.Increment(ref sm_instanceCounter);
 		}
 
-		private void InitializeDataFlow(IDataFlow lowerLayer)
+		private void InitializeDataFlow(kgcaa lowerLayer)
 		{
 			// The API multiplexer, API channel and TLS data flow all come from this one factory
 			// result, so they share the same lower layer, instance ID, logger and settings.
-			_apiDataFlowEntryNodes = _dataFlowEntryNodesFactory.Create
+			_apiDataFlowEntryNodes = _dataFlowEntryNodesFactory.gwtdu
 				(
 					lowerLayer,
-					InstanceId,
+					soyix,
 					_logger,
 					_channelSettings
 				);
@@ -389,56 +365,56 @@ namespace Rebex.Security.Cryptography.Tls13
 			_tlsDataFlow = _apiDataFlowEntryNodes.TlsDataFlow;
 		}
 
-		/// <returns>The lower layer as an <see cref="ISocketedChannel"/>, or an empty value if it is not one.</returns>
-		private Maybe<ISocketedChannel> GetLowerLayerAsSocketedChannel()
+		/// <returns>The lower layer as a <see cref="gsbnc"/>, or an empty value if it is not one.</returns>
+		private rhmoy<gsbnc> GetLowerLayerAsSocketedChannel()
 		{
-			ISocketedChannel ich = (object)_lowerLayer as ISocketedChannel;
+			gsbnc ich = (object)_lowerLayer as gsbnc;
 			return ich == null
-				? Maybe<ISocketedChannel>.None
-				: Maybe.Some<ISocketedChannel>(ich);
+				? rhmoy<gsbnc>.tlfzp
+				: new rhmoy<gsbnc>(ich);
 		}
 
 		/// <summary>
 		/// Uses the lower layer until the handshake is complete, the API multiplexer afterwards.
 		/// </summary>
-		private IAvailableDataProvider GetActualDataProvider()
+		private tkzyw GetActualDataProvider()
 		{
 			// The choice is made per call from the handshake state, so a caller polling across
 			// handshake completion switches from raw lower-layer bytes to decrypted bytes without
 			// any extra signal.
 			return
-			  !Handshake.IsCompleted
-				? _lowerLayerDataProvider.GetValue(MaybeOptions.Default)
-				: _apiDataProvider.GetValue(MaybeOptions.Default);
+			  !varnb.IsCompleted
+				? _lowerLayerDataProvider.ybkkv()
+				: _apiDataProvider.ybkkv();
 		}
 
-		/// <returns>The lower layer as an <see cref="IAvailableDataProvider"/>, or an empty value if it is not one.</returns>
-		private Maybe<IAvailableDataProvider> GetLowerLayerAsDataProvider()
+		/// <returns>The lower layer as a <see cref="tkzyw"/>, or an empty value if it is not one.</returns>
+		private rhmoy<tkzyw> GetLowerLayerAsDataProvider()
 		{
-			IAvailableDataProvider provider = (object)_lowerLayer as IAvailableDataProvider;
+			tkzyw provider = (object)_lowerLayer as tkzyw;
 			return provider == null
-				? Maybe<IAvailableDataProvider>.None
-				: Maybe.Some<IAvailableDataProvider>(provider);
+				? rhmoy<tkzyw>.tlfzp
+				: new rhmoy<tkzyw>(provider);
 		}
 
-		/// <returns>The API multiplexer as an <see cref="IAvailableDataProvider"/>, or an empty value if it is not one.</returns>
-		private Maybe<IAvailableDataProvider> GetApiMultiplexerAsDataProvider()
+		/// <returns>The API multiplexer as a <see cref="tkzyw"/>, or an empty value if it is not one.</returns>
+		private rhmoy<tkzyw> GetApiMultiplexerAsDataProvider()
 		{
-			IAvailableDataProvider provider = (object)_apiMultiplexer as IAvailableDataProvider;
+			tkzyw provider = (object)_apiMultiplexer as tkzyw;
 			return provider == null
-				? Maybe<IAvailableDataProvider>.None
-				: Maybe.Some<IAvailableDataProvider>(provider);
+				? rhmoy<tkzyw>.tlfzp
+				: new rhmoy<tkzyw>(provider);
 		}
 
 		private async Task<int> ReceiveAsyncInternal(ArraySegment<byte> data)
 		{
-			await _tlsDataFlow.Handshake.ConfigureAwait(false);
+			await _tlsDataFlow.gzghf.ConfigureAwait(false);
 			return await _apiMultiplexer.ReceiveAsync(data).ConfigureAwait(false);
 		}
 
 		private async Task<int> SendAsyncInternal(ArraySegment<byte> data)
 		{
-			await _tlsDataFlow.Handshake.ConfigureAwait(false);
+			await _tlsDataFlow.gzghf.ConfigureAwait(false);
 			return await _apiChannel.SendAsync(data).ConfigureAwait(false);
 		}
 		#endregion
