@@ -200,11 +200,6 @@ namespace galnovex
         internal const int ldyhu = 16;
     }
 
-    interface nvtqt : kxhcr
-    {
-        dxkoj gwtdu(kgcaa p0, int p1, lmfev p2, wjzls p3);
-    }
-
     interface nyrvn : zalon
     {
         wtyes dojpt();

@@ -21,7 +21,7 @@ namespace galnovex {
             if (!state.rxryi()) {
                 return;
             }
-            System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz((System.ArraySegment<byte>) ebnoe.tkvcr.niymg, idujr.ChangeCipherSpec), rhmoy<vnjnr>.tlfzp, rhmoy<vnjnr>.tlfzp);
+            System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz((System.ArraySegment<byte>) ebnoe.tkvcr.niymg, idujr.jumfq), rhmoy<vnjnr>.tlfzp, rhmoy<vnjnr>.tlfzp);
             state.swxeu.Add((System.Threading.Tasks.Task)sendTask);
             state.xwdoo = true;
         }
@@ -129,7 +129,7 @@ namespace galnovex {
                         rrxva.SendChangeCipherSpec(channel, state);
                         // The last argument is true only for the first handshake message sent
                         // through this state.
-                        System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz(message.odkjo, idujr.Handshake, (rhmoy<object>)(object)item, !state.lznfl), itemKey, sendKey);
+                        System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz(message.odkjo, idujr.nqlwy, (rhmoy<object>)(object)item, !state.lznfl), itemKey, sendKey);
                         state.swxeu.Add((System.Threading.Tasks.Task)sendTask);
                         state.lznfl = true;
                         if (last) {
