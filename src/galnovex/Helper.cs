@@ -1,7 +1,7 @@
 /*
  * Static helpers used when opening and securing connections: they pick a socket factory that
- * carries the session log writer, read connection state, resolve host names into an IPv4-first
- * address list, classify exceptions as timeouts and upgrade an open socket to TLS. UpgradeToTls
+ * carries the session log writer, resolve host names into an IPv4-first address list and
+ * upgrade an open socket to TLS. UpgradeToTls
  * first offers the socket to UpgradeWithCustomStream and negotiates a TlsSocket itself only when
  * no custom stream callback is set. OAuthHelper separately builds the bearer login string from a
  * user name and an access token.
@@ -38,22 +38,6 @@ namespace galnovex {
             cloned.LogWriter = logWriter;
             return cloned;
         }
-        #endregion
-        #region Socket extensions
-
-        public static SocketState GetConnectionState(ISocket socket) {
-            ISocketExt socketExt = socket as ISocketExt;
-            if (socketExt != null)
-                return socketExt.GetConnectionState();
-
-            // Without ISocketExt only the Connected flag is available, so the result is either
-            // NotConnected or Connected.
-            if (!socket.Connected)
-                return SocketState.NotConnected;
-
-            return SocketState.Connected;
-        }
-
         #endregion
         #region Endpoints
         public static IPAddress GetAddress(EndPoint endPoint) {
@@ -107,45 +91,6 @@ namespace galnovex {
                 // with NameResolutionFailure and the original exception as its inner exception.
                 throw new ProxySocketException("Unable to resolve host name: " + ex.Message, ProxySocketExceptionStatus.NameResolutionFailure, ex);
             }
-        }
-        #endregion
-        #region Exceptions
-
-        public static string GetHostName(EndPoint endPoint) {
-            IPEndPoint inetEndPoint = endPoint as IPEndPoint;
-            if (inetEndPoint != null) {
-                if (inetEndPoint.Address == null)
-                    return null;
-                return inetEndPoint.Address.ToString();
-            }
-
-            DnsEndPoint dnsEndPoint = endPoint as DnsEndPoint;
-            if (dnsEndPoint != null)
-                return dnsEndPoint.Host;
-
-            return null;
-        }
-        public static bool IsTimeout(Exception ex) {
-
-            // Walks the whole InnerException chain, so a timeout wrapped at any depth counts, and
-            // the first matching link returns true.
-            for (Exception innerEx = ex; innerEx != null; innerEx = innerEx.InnerException) {
-                if (innerEx is TimeoutException)
-                    return true;
-
-                NetworkSessionException ns = innerEx as NetworkSessionException;
-                if (ns != null)
-                    if (ns.Status == NetworkSessionExceptionStatus.Timeout)
-                        return true;
-
-                // A socket error counts as a timeout only when vogzk.trmre reports 10060.
-                SocketException se = innerEx as SocketException;
-                if (se != null)
-                    if (vogzk.trmre(se) == 10060)
-                        return true;
-            }
-
-            return false;
         }
         #endregion
         #region TLS Upgrade

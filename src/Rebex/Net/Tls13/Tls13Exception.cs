@@ -51,5 +51,38 @@ namespace Rebex.Net.Tls13
 		{
 			return new Tls13Exception(message, innerException, alert);
 		}
+
+		/// <summary>
+		/// A TLS 1.3 exception reporting a timeout, holding the exception that timed out.
+		/// </summary>
+		public static Exception CreateTimeoutTls13Exception(Exception exception)
+		{
+			if (exception == null)
+			{
+				throw new ArgumentNullException("exception");
+			}
+			return new Tls13Exception("Timeout exceeded: " + exception.Message, exception, rhmoy<ztsuh>.tlfzp);
+		}
+
+		/// <summary>
+		/// Returns a TLS 1.3 exception as it is; a timeout becomes a timeout exception and any
+		/// other exception a general one.
+		/// </summary>
+		public static Exception WrapAsTls13Exception(Exception exception)
+		{
+			if (exception == null)
+			{
+				throw new ArgumentNullException("exception");
+			}
+			if (exception is Tls13Exception)
+			{
+				return exception;
+			}
+			if (pgkzp.kwomh(exception))
+			{
+				return CreateTimeoutTls13Exception(exception);
+			}
+			return CreateGeneralTls13Exception(exception);
+		}
 	}
 }
