@@ -4,7 +4,7 @@
  * an extension type and fuijb tells whether it is one of the known types; selnr tells whether a
  * server name type is supported; ikaoc and tdajg reject an undefined signature scheme or key update
  * request, and vsfxr, trbsf, waknj, drvnb, vvwyy, wyegl and immcz name the values the handshake log
- * shows.
+ * shows; boptb gives the alert for a rejected certificate.
  */
 namespace galnovex
 {
@@ -396,6 +396,41 @@ namespace galnovex
 				return "ecdsa_sha1";
 			default:
 				return vsbil.yaxws("0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// Turns a rejected certificate verdict into the alert to send. Accept is not a rejection,
+		/// so callers must test for it first; passing it throws. Several verdicts share the same
+		/// alert: name mismatch, failed revocation checks and any verdict not listed all give
+		/// CertificateUnknown.
+		/// </summary>
+		public static Rebex.Net.Tls13.AlertProtocol.AlertDescription boptb(Rebex.Net.TlsCertificateAcceptance value)
+		{
+			switch (value)
+			{
+			case Rebex.Net.TlsCertificateAcceptance.Accept:
+				// Thrown because there is no alert that fits an accepted certificate, so calling
+				// this after acceptance is a usage error.
+				throw new System.InvalidOperationException("Invalid use of method.");
+			case Rebex.Net.TlsCertificateAcceptance.CommonNameMismatch:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateUnknown;
+			case Rebex.Net.TlsCertificateAcceptance.RevocationCheckFailed:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateUnknown;
+			case Rebex.Net.TlsCertificateAcceptance.UnsupportedSignatureAlgorithm:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.UnsupportedCertificate;
+			case Rebex.Net.TlsCertificateAcceptance.Bad:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.BadCertificate;
+			case Rebex.Net.TlsCertificateAcceptance.Unsupported:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.UnsupportedCertificate;
+			case Rebex.Net.TlsCertificateAcceptance.Revoked:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateRevoked;
+			case Rebex.Net.TlsCertificateAcceptance.Expired:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateExpired;
+			case Rebex.Net.TlsCertificateAcceptance.UnknownAuthority:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.UnknownCa;
+			default:
+				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateUnknown;
 			}
 		}
 	}

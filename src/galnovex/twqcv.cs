@@ -260,6 +260,21 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// True when every viewed item matches predicate; an empty view gives true.
+		/// </summary>
+		public bool mqibk(System.Func<T, bool> predicate)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				if (!predicate(array[offset + i]))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// Copies the viewed items into a new array; a view with no array gives null.
 		/// </summary>
 		public T[] ladlc()

@@ -25,9 +25,9 @@ namespace Rebex.Net
 		public abstract TlsCertificateAcceptance Verify(ISocket socket, string commonName, CertificateChain chain);
 
 		/// <summary>
-		/// Describes a refused peer certificate: the side ("client" or "server"), the leaf subject, the verdict and the expected server name if any.
+		/// The error for a refused peer certificate; its message names the side ("client" or "server"), the leaf subject, the verdict and the expected server name if any.
 		/// </summary>
-		internal static string jsshk(TlsCertificateAcceptance acceptance, string side, CertificateChain chain, string serverName)
+		internal static Exception jsshk(TlsCertificateAcceptance acceptance, string side, CertificateChain chain, string serverName)
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.Append("The ").Append(side).Append(" certificate");
@@ -41,7 +41,7 @@ namespace Rebex.Net
 			{
 				sb.Append(" Expected name: '").Append(serverName).Append("'.");
 			}
-			return sb.ToString();
+			return new TlsException(sb.ToString());
 		}
 
 		private sealed class AcceptAllVerifier : CertificateVerifier

@@ -125,41 +125,6 @@ namespace Rebex.Net.Tls13
 		}
 
 		/// <summary>
-		/// Turns a rejected certificate verdict into the alert to send. Accept is not a rejection,
-		/// so callers must test for it first; passing it throws. Several verdicts share the same
-		/// alert: name mismatch, failed revocation checks and any verdict not listed all give
-		/// CertificateUnknown.
-		/// </summary>
-		public static AlertProtocol.AlertDescription GetAlertForCertificateAcceptance(this TlsCertificateAcceptance value)
-		{
-			switch (value)
-			{
-			case TlsCertificateAcceptance.Accept:
-				// Thrown because there is no alert that fits an accepted certificate, so calling
-				// this after acceptance is a usage error.
-				throw new InvalidOperationException("Invalid use of method.");
-			case TlsCertificateAcceptance.CommonNameMismatch:
-				return AlertProtocol.AlertDescription.CertificateUnknown;
-			case TlsCertificateAcceptance.RevocationCheckFailed:
-				return AlertProtocol.AlertDescription.CertificateUnknown;
-			case TlsCertificateAcceptance.UnsupportedSignatureAlgorithm:
-				return AlertProtocol.AlertDescription.UnsupportedCertificate;
-			case TlsCertificateAcceptance.Bad:
-				return AlertProtocol.AlertDescription.BadCertificate;
-			case TlsCertificateAcceptance.Unsupported:
-				return AlertProtocol.AlertDescription.UnsupportedCertificate;
-			case TlsCertificateAcceptance.Revoked:
-				return AlertProtocol.AlertDescription.CertificateRevoked;
-			case TlsCertificateAcceptance.Expired:
-				return AlertProtocol.AlertDescription.CertificateExpired;
-			case TlsCertificateAcceptance.UnknownAuthority:
-				return AlertProtocol.AlertDescription.UnknownCa;
-			default:
-				return AlertProtocol.AlertDescription.CertificateUnknown;
-			}
-		}
-
-		/// <summary>
 		/// Rejects any group outside the ten listed, throwing TlsFormatException with the raw value
 		/// in hex, so a received value can be checked before it is used. This list includes x448,
 		/// which the key-exchange mapping above does not cover.
