@@ -91,6 +91,15 @@ namespace galnovex
 			get { return ToMilliseconds(writeTimeout); }
 		}
 
+		/// <summary>
+		/// The bound on waiting for the channel to close while it is disposed: closing sends the
+		/// close notification, so the write timeout applies.
+		/// </summary>
+		public TimeSpan dgiii
+		{
+			get { return WriteTimeoutSpan; }
+		}
+
 		public virtual int IdleTimeout
 		{
 			get { return ToMilliseconds(idleTimeout); }

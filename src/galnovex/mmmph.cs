@@ -828,6 +828,20 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// A handler that runs the original one and swallows any failure of it or its task, so
+		/// the task it returns never faults.
+		/// </summary>
+		public static Func<TA1, TA2, Task> dipdb<TA1, TA2>(Func<TA1, TA2, Task> originalFunc)
+		{
+			if (originalFunc == null)
+			{
+				throw new ArgumentNullException(nameof(originalFunc));
+			}
+
+			return (argument1, argument2) => originalFunc.BindTo(argument1, argument2);
+		}
+
+		/// <summary>
 		/// Same as the argument-binding forms: any failure of the function or its task is
 		/// swallowed, and a completed task is returned.
 		/// </summary>

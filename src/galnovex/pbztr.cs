@@ -128,6 +128,15 @@ namespace galnovex
 			return this.abortingFlag.xwqpj();
 		}
 
+		/// <summary>
+		/// True once closing has begun (ssnra succeeded); a request for the available byte count
+		/// then skips the receive check.
+		/// </summary>
+		public bool fmfrj
+		{
+			get { return this.closingFlag.ybhbw; }
+		}
+
 		public bool IsStarted
 		{
 			get { return this.startedFlag.ybhbw; }

@@ -84,6 +84,13 @@ namespace galnovex
 			return new wahgh(message, description, rhmoy<Exception>.tlfzp);
 		}
 
+		/// <summary>An error caused by the given exception, with no alert of its own; the alert for
+		/// the peer is later taken from the exception.</summary>
+		public static implicit operator wahgh(Exception exception)
+		{
+			return new wahgh(rhmoy<ztsuh>.tlfzp, (rhmoy<Exception>)exception, false);
+		}
+
 		/// <summary>An internal error, optionally caused by an exception.</summary>
 		public static wahgh ykhtn(rhmoy<Exception> exception)
 		{

@@ -38,6 +38,14 @@ namespace galnovex
 			get { return role; }
 		}
 
+		/// <summary>
+		/// The timeouts of the channel.
+		/// </summary>
+		public hesqh melff
+		{
+			get { return timeouts; }
+		}
+
 		public xctzq fatic
 		{
 			get { return services; }
