@@ -9,7 +9,7 @@ namespace Rebex.Security.Certificates
 	/// Represents a certificate chain: the leaf certificate first, followed by the certificates
 	/// that issued it, each one issued by the next.
 	/// </summary>
-	public class CertificateChain : IEnumerable<Certificate>
+	public class CertificateChain : IEnumerable<Certificate>, IDisposable
 	{
 		private readonly List<Certificate> certificates;
 
@@ -260,7 +260,7 @@ namespace Rebex.Security.Certificates
 		/// Releases the chain's hold on its certificates; the chain is empty afterwards. Chains
 		/// made by <see cref="isjyy"/> keep their certificates.
 		/// </summary>
-		internal void Dispose()
+		public void Dispose()
 		{
 			this.certificates.Clear();
 		}

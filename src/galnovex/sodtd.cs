@@ -1,0 +1,34 @@
+namespace galnovex
+{
+	/// <summary>
+	/// Immutable pair of values carried from one step of a handshake state chain to the next.
+	/// </summary>
+	internal sealed class sodtd<T0, T1>
+	{
+		private readonly T0 first;
+
+		private readonly T1 second;
+
+		public sodtd(T0 first, T1 second)
+		{
+			this.first = first;
+			this.second = second;
+		}
+
+		public T0 oxuou
+		{
+			get
+			{
+				return first;
+			}
+		}
+
+		public T1 qzygw
+		{
+			get
+			{
+				return second;
+			}
+		}
+	}
+}

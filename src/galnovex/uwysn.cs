@@ -1,0 +1,18 @@
+namespace galnovex
+{
+	/// <summary>
+	/// Immutable pair of values carried from one step of a handshake state chain to the next.
+	/// </summary>
+	internal sealed class uwysn<T0, T1>
+	{
+		private readonly T0 first;
+
+		private readonly T1 second;
+
+		public uwysn(T0 first, T1 second)
+		{
+			this.first = first;
+			this.second = second;
+		}
+	}
+}

@@ -1,0 +1,26 @@
+namespace galnovex
+{
+	/// <summary>
+	/// Immutable pair of values carried from one step of a handshake state chain to the next.
+	/// </summary>
+	internal sealed class xeviv<T0, T1>
+	{
+		private readonly T0 first;
+
+		private readonly T1 second;
+
+		public xeviv(T0 first, T1 second)
+		{
+			this.first = first;
+			this.second = second;
+		}
+
+		public T1 ujrvr
+		{
+			get
+			{
+				return second;
+			}
+		}
+	}
+}
