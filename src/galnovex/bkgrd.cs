@@ -6,19 +6,19 @@ namespace galnovex
     /// Builds the pre-shared-key offer for a resumed handshake greeting from stored tickets and
     /// their identities.
     /// </summary>
-    static class PskHelper
+    static class bkgrd
     {
-        public static enxxq<Tls13ProcessPskResult> ProcessPsk(jklav clientHello, efvwe context, ajaat<zqoqt> tickets, ajaat<fkrpg> identities, cdokd keyDeriver, ervmj binderCalculator)
+        public static enxxq<zntpv> hhsia(jklav clientHello, efvwe context, ajaat<zqoqt> tickets, ajaat<fkrpg> identities, cdokd keyDeriver, ervmj binderCalculator)
         {
             ajaat<sivge> ticketsWithEarlySecrets = keyDeriver.qjvou(tickets, twqcv<byte>.nmkwy, context.uohal());
             // The binders are computed over the greeting serialized before the key extension is
             // attached, so ticket and identity lists must stay in the same order.
-            enxxq<jklav> result = CreateClientHelloWithBinders(clientHello, ticketsWithEarlySecrets, identities, twqcv<byte>.nmkwy, binderCalculator);
+            enxxq<jklav> result = szsbu(clientHello, ticketsWithEarlySecrets, identities, twqcv<byte>.nmkwy, binderCalculator);
             if (result.htgty)
-                return new Tls13ProcessPskResult(result.oxhih, ticketsWithEarlySecrets);
+                return new zntpv(result.oxhih, ticketsWithEarlySecrets);
             return result.spvvk;
         }
-        public static enxxq<jklav> CreateClientHelloWithBinders(jklav clientHello, ajaat<sivge> ticketsWithEarlySecrets, ajaat<fkrpg> identities, twqcv<byte> transcriptPrefix, ervmj binderCalculator)
+        public static enxxq<jklav> szsbu(jklav clientHello, ajaat<sivge> ticketsWithEarlySecrets, ajaat<fkrpg> identities, twqcv<byte> transcriptPrefix, ervmj binderCalculator)
         {
             // The transcript the binders cover is the prefix followed by the greeting bytes; here
             // the prefix is always empty.
@@ -37,7 +37,7 @@ namespace galnovex
         /// Builds the key extension with binders from the tickets' own bytes rather than computed
         /// from a transcript.
         /// </summary>
-        public static yzajj CreatePskExtension(ajaat<zqoqt> tickets)
+        public static yzajj ulcxh(ajaat<zqoqt> tickets)
         {
             ajaat<fkrpg> identities;
             ajaat<hepbv> binders;
@@ -53,7 +53,7 @@ namespace galnovex
                 binders = tickets.zhcra.Select(ticket => new hepbv(hzbcf.ttkjq(ticket.vklrl.ypcji))).ToArray();
             }
             // The extra true argument is the only difference from the extension built in
-            // CreateClientHelloWithBinders.
+            // szsbu.
             return new yzajj(new mpakj(identities, binders), (zutnx)1, true);
         }
     }

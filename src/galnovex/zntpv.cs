@@ -3,24 +3,24 @@ namespace galnovex
     /// <summary>
     /// Pairs the rebuilt greeting with the tickets whose early secrets produced its binders.
     /// </summary>
-    class Tls13ProcessPskResult
+    class zntpv
     {
-        public Tls13ProcessPskResult(jklav newClientHelloMessage, ajaat<sivge> ticketsWithEarlySecrets)
+        public zntpv(jklav newClientHelloMessage, ajaat<sivge> ticketsWithEarlySecrets)
         {
             if (newClientHelloMessage == null) throw new System.ArgumentNullException("newClientHelloMessage");
             // An empty ticket list is rejected the same way as a null greeting, so a result always
             // carries both.
             if (ticketsWithEarlySecrets.uowbn) throw new System.ArgumentNullException("ticketsWithEarlySecrets");
-            NewClientHelloMessage = newClientHelloMessage;
+            nezhb = newClientHelloMessage;
             this.ticketsWithEarlySecrets = ticketsWithEarlySecrets;
         }
 
-        public jklav NewClientHelloMessage
+        public jklav nezhb
         {
             get { return newClientHelloMessage; }
             private set { newClientHelloMessage = value; }
         }
-        public ajaat<sivge> TicketsWithEarlySecrets
+        public ajaat<sivge> asqvy
         {
             get { return ticketsWithEarlySecrets; }
         }
