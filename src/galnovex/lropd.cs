@@ -14,5 +14,21 @@ namespace galnovex
 			this.first = first;
 			this.second = second;
 		}
+
+		public T0 lfcpz
+		{
+			get
+			{
+				return first;
+			}
+		}
+
+		public T1 zinye
+		{
+			get
+			{
+				return second;
+			}
+		}
 	}
 }

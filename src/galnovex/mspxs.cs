@@ -14,5 +14,21 @@ namespace galnovex
 			this.first = first;
 			this.second = second;
 		}
+
+		public T0 kvifj
+		{
+			get
+			{
+				return first;
+			}
+		}
+
+		public T1 cukxo
+		{
+			get
+			{
+				return second;
+			}
+		}
 	}
 }

@@ -14,5 +14,21 @@ namespace galnovex
 			this.first = first;
 			this.second = second;
 		}
+
+		public T0 idiak
+		{
+			get
+			{
+				return first;
+			}
+		}
+
+		public T1 wdsea
+		{
+			get
+			{
+				return second;
+			}
+		}
 	}
 }

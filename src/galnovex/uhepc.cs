@@ -14,5 +14,13 @@ namespace galnovex
 			this.first = first;
 			this.second = second;
 		}
+
+		public T0 rkjez
+		{
+			get
+			{
+				return first;
+			}
+		}
 	}
 }
