@@ -2,7 +2,7 @@
  * Helpers on optional values (rhmoy): edrlu maps the value, when there is one, to an optional
  * value of another type; xofjz keeps it only when a test holds; fvhyb unwraps a nested optional;
  * hbyfv maps to an optional and unwraps; iczsg pairs the value with a second optional one and
- * combines both.
+ * combines both; xnqxj falls back to a second optional value when there is none.
  */
 using System;
 
@@ -75,6 +75,14 @@ namespace galnovex
 				return rhmoy<TR>.tlfzp;
 			}
 			return new rhmoy<TR>(result(value, second.ybkkv()));
+		}
+
+		/// <summary>
+		/// The source when it holds a value, otherwise fallback.
+		/// </summary>
+		public static rhmoy<T> xnqxj<T>(this rhmoy<T> source, rhmoy<T> fallback)
+		{
+			return source.hwmbj ? source : fallback;
 		}
 	}
 }

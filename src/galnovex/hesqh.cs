@@ -92,6 +92,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// The write timeout in milliseconds with 0 and negatives mapped to -1 (no limit).
+		/// </summary>
+		public int cdgcb
+		{
+			get { return jwpex.NormalizeInfinite(wxhyq); }
+		}
+
+		/// <summary>
 		/// The bound on waiting for the channel to close while it is disposed: closing sends the
 		/// close notification, so the write timeout applies.
 		/// </summary>

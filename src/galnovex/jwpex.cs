@@ -115,19 +115,6 @@ namespace galnovex
 			}
 		}
 
-		public int cdgcb
-		{
-			get
-			{
-				if (_override != null)
-				{
-					return NormalizeInfinite(_override.wxhyq);
-				}
-
-				return NormalizeInfinite(base.wxhyq);
-			}
-		}
-
 		public override int IdleTimeout
 		{
 			get

@@ -118,6 +118,14 @@ namespace galnovex
 			return stopped;
 		}
 
+		/// <summary>
+		/// Marks the channel as in use, which raises nrwxd when it can send and has no error.
+		/// </summary>
+		public void fcqyu()
+		{
+			this.glrgc = true;
+		}
+
 		public bool ssnra()
 		{
 			return this.closingFlag.xwqpj();

@@ -2,8 +2,8 @@
  * One operation of the TLS channel (ewqgn): a read (lyncd), a write (hriac) or a deferred item,
  * with its kind (utara), buffer (izgkn), completion (qdspb, awaited through iogar), channel id
  * (wgjgd), operation key (bfqyo), cancellation (ydabc, nkhik) and timeout (qcgza). The first of
- * lcppm, ajpvq, oyfqc and cwxli ends the operation (hemjc decides which); errors are collected
- * in vxlld even after that. iaifl counts the parts of a record still to come (tzmlt adds, zsfvj
+ * lcppm, ajpvq, oyfqc and cwxli ends the operation (hemjc decides which; eoepq keeps the result
+ * lcppm gave); errors are collected in vxlld even after that. iaifl counts the parts of a record still to come (tzmlt adds, zsfvj
  * takes one). tczgk fills a reused operation anew; ocmym releases its resources (nyykd) and
  * clears it (cgdxt) when its context is released.
  */
@@ -41,6 +41,8 @@ namespace galnovex
 		private int released;
 
 		private int pending;
+
+		private int? result;
 
 		/// <summary>
 		/// Creates an operation with all its values.
@@ -163,6 +165,15 @@ namespace galnovex
 			}
 		}
 
+		/// <summary>
+		/// The result the operation was ended with through lcppm; null while it runs or when it
+		/// ended otherwise.
+		/// </summary>
+		public int? eoepq
+		{
+			get { return this.result; }
+		}
+
 		public fifjs<int> qdspb
 		{
 			get { return this.completion; }
@@ -210,6 +221,7 @@ namespace galnovex
 		{
 			if (this.hemjc())
 			{
+				this.result = value;
 				fifjs<int> current = this.completion;
 				if (current != null)
 					current.bwsdw(value);
@@ -304,6 +316,7 @@ namespace galnovex
 				if (this.errors != null)
 					this.errors.Clear();
 			}
+			this.result = null;
 			Volatile.Write(ref this.pending, 1);
 			Volatile.Write(ref this.released, 0);
 			Volatile.Write(ref this.finished, 0);
