@@ -739,7 +739,7 @@ namespace galnovex
 		/// </summary>
 		/// <param name="originalFunc">Function to invoke.</param>
 		/// <returns>The result of the original function or the default value on an exception.</returns>
-		public static Task<TR> TrySilently<TR>(this Func<Task<TR>> originalFunc)
+		public static Task<TR> rhxxp<TR>(this Func<Task<TR>> originalFunc)
 		{
 			// A failure of the task, or a synchronous throw from the function, yields a completed
 			// task holding default(TR) instead of a faulted one.

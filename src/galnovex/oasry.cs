@@ -1,7 +1,7 @@
 /*
  * Writes formatted messages to a log target: the message is formatted and passed to okazy only
  * when a target is given and its level lets messages of the given level through; gecus also
- * passes a span of bytes.
+ * passes a span of bytes and pewus an exception after the message.
  */
 using System.Globalization;
 
@@ -38,6 +38,15 @@ namespace galnovex
 		{
 			if (log != null && log.Level <= level)
 				log.pmgzg(level, id, message, data.aiiww ? data.yqnzg : new byte[0], data.yuhze, data.qbpqu);
+		}
+
+		/// <summary>
+		/// Writes the message followed by the exception on the next line.
+		/// </summary>
+		public static void pewus(this lmfev log, Rebex.LogLevel level, string id, string message, System.Exception error)
+		{
+			if (log != null && log.Level <= level)
+				log.okazy(level, id, string.Format(CultureInfo.InvariantCulture, "{0}{1}{2}", message, System.Environment.NewLine, error));
 		}
 	}
 }
