@@ -72,6 +72,13 @@ namespace galnovex
 			get { return m_noAlertToPeer; }
 		}
 
+		/// <summary>Whether the error has a cause to report: an alert or an exception. The send
+		/// step logs and answers only such errors.</summary>
+		public bool kftcb()
+		{
+			return m_alert.hwmbj || m_exception.hwmbj;
+		}
+
 		/// <summary>The same error with the given value attached (the record reader attaches the
 		/// bytes that follow a record it failed on).</summary>
 		public wahgh fgekb(object context)
