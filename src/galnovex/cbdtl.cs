@@ -1,3 +1,6 @@
+/*
+ * HKDF-Expand-Label and Derive-Secret of the TLS 1.3 key schedule (RFC 8446 7.1).
+ */
 namespace galnovex {
 	#pragma warning disable 1591
 	using System;
@@ -5,56 +8,7 @@ namespace galnovex {
 	#pragma warning restore 1591
 
 
-	/// <summary>
-	/// Allows only read-only usage.
-	/// </summary>
-	internal struct SecretContext : System.IEquatable<SecretContext> {
-
-		public SecretContext(twqcv<byte> context) {
-			this = default(SecretContext);
-			value = context;
-			isInitialized = true;
-		}
-
-		[twiit]
-		private twqcv<byte> value;
-		[twiit]
-		private bool isInitialized;
-
-	  public bool IsInitialized {
-	    get {return isInitialized;}
-	  }
-
-		public twqcv<byte> Value {
-			get {return value;}
-		}
-
-		/// <summary>
-		/// Equality compares only the context bytes. A default instance and an initialized one
-		/// holding the same value are equal.
-		/// </summary>
-		public bool Equals(SecretContext other) {
-			return Value.Equals(other.Value);
-		}
-
-		public override bool Equals(object obj) {
-			if (obj == null) return false;
-			return obj is SecretContext && Equals((SecretContext)obj);
-		}
-
-		public override int GetHashCode() {
-			return Value.GetHashCode();
-		}
-
-		public static implicit operator twqcv<byte> (SecretContext context) {
-			// Reading a default instance through this conversion throws.
-			if (!context.IsInitialized) mvphh.xvcdw<SecretContext>();
-			return context.Value;
-		}
-
-	} // SecretContext
-
-	internal static class SecretExpansion {
+	internal static class cbdtl {
 		/// <summary>
 		/// Expands the given secret with a label and context to the hash length.
 		/// </summary>
@@ -63,10 +17,10 @@ namespace galnovex {
 		/// <param name="context">Context.</param>
 		/// <param name="hashingAlgorithm">Algorithm for hashing.</param>
 		/// <returns>Expanded secret.</returns>
-		public static qebve DeriveSecret(qebve secret, ivzgx label,
+		public static qebve DeriveSecret(qebve secret, HkdfLabel label,
 		  adims context, Rebex.Security.Cryptography.HashingAlgorithmId hashingAlgorithm) {
 			// The output length equals the hash length of the chosen algorithm.
-			return ExpandLabel(secret, label, (SecretContext)context, (int)hzbcf.ifgmo(hashingAlgorithm), hashingAlgorithm);
+			return rnpsa(secret, label, new pekls(context.qfpzs), (int)hzbcf.ifgmo(hashingAlgorithm), hashingAlgorithm);
 		}
 
 		/// <summary>
@@ -78,7 +32,7 @@ namespace galnovex {
 		/// <param name="lengthInBytes">Length in bytes.</param>
 		/// <param name="hashingAlgorithm">Algorithm for hashing.</param>
 		/// <returns>Expanded secret.</returns>
-		public static qebve ExpandLabel(qebve secret, ivzgx label, SecretContext context,
+		public static qebve rnpsa(qebve secret, HkdfLabel label, pekls context,
 		  int lengthInBytes, Rebex.Security.Cryptography.HashingAlgorithmId hashingAlgorithm) {
 			twqcv<byte> info = CreateLabel(label, context, lengthInBytes);
 			entfv expanded = vxlma.kbcdz((epfek)secret, info,
@@ -88,10 +42,10 @@ namespace galnovex {
 			return (qebve)expanded;
 		}
 
-		private static twqcv<byte> CreateLabel(ivzgx label, SecretContext context, int lengthInBytes) {
+		private static twqcv<byte> CreateLabel(HkdfLabel label, pekls context, int lengthInBytes) {
 			twqcv<byte> bytes = context.Value;
 			int contextLength = bytes.qbpqu;
-			bytes = label.dkqxx;
+			bytes = label.Value;
 			int labelLength = bytes.qbpqu;
 
 			// The 4 extra bytes are a 2-byte output length, a 1-byte label length and a 1-byte
@@ -113,5 +67,5 @@ namespace galnovex {
 
 			return result;
 		}
-	} // SecretExpansion
+	} // cbdtl
 }
