@@ -382,13 +382,6 @@ namespace galnovex
         dwjbu = 5,
     }
 
-    interface sjnkk : System.IDisposable
-    {
-        cgpyr ntcga(Rebex.Net.NamedGroup p0, rhmoy<Rebex.Security.Cryptography.AsymmetricKeyAlgorithm> p1);
-
-        bool ypcwn(Rebex.Net.NamedGroup p0);
-    }
-
     /// <summary>
     /// jmokt is 1 + 2 + 4 + 32 + 512 + 1024 = 1575, the union of every other flag. Adding a flag
     /// here leaves jmokt unchanged unless it is updated too.
