@@ -10,7 +10,7 @@ namespace galnovex
 {
 	/// <summary>
 	/// Derives the TLS 1.3 key schedule stage by stage; each call takes the previous
-	/// vnjnr and returns a new validated one, so callers must chain early, handshake,
+	/// vnjnr and returns a new one, so callers must chain early, handshake,
 	/// application and update steps in that order.
 	/// </summary>
 	internal sealed class qhkdr : ueaut, IDisposable

@@ -80,5 +80,20 @@ namespace Security.Tests
 					aead.Decrypt(nonce, cipherText, tag, plainText, associatedData);
 			}
 		}
+
+		[Fact]
+		public void ServerHandshakeWriteKeyAndIvComeOutAsRfc8448Lists()
+		{
+			// RFC 8448, simple 1-RTT: the server handshake traffic secret and the write key and
+			// IV expanded from it (HKDF-Expand-Label "key"/"iv", empty context, SHA-256).
+			byte[] secret = Convert.FromHexString("b67b7d690cc16c4e75e54213cb2d37b4e9c912bcded9105d42befd59d391ad38");
+			var hash = Rebex.Security.Cryptography.HashingAlgorithmId.SHA256;
+
+			qebve key = cbdtl.rnpsa(new qebve(secret), azhqy.KeyLabel, new pekls(twqcv<byte>.nmkwy), 16, hash);
+			qebve iv = cbdtl.rnpsa(new qebve(secret), azhqy.IvLabel, new pekls(twqcv<byte>.nmkwy), 12, hash);
+
+			Assert.Equal("3fce516009c21727d0f2e4e86ee403bc", Convert.ToHexString(key.vjogk.bavyf()).ToLowerInvariant());
+			Assert.Equal("5d313eb2671276ee13000b30", Convert.ToHexString(iv.vjogk.bavyf()).ToLowerInvariant());
+		}
 	}
 }
