@@ -13,7 +13,7 @@ namespace galnovex
 	/// vnjnr and returns a new one, so callers must chain early, handshake,
 	/// application and update steps in that order.
 	/// </summary>
-	internal sealed class qhkdr : ueaut, IDisposable
+	internal sealed class HandshakeCipherKeyDeriver : ueaut, IDisposable
 	{
 		#region Private and internal members
 
@@ -27,7 +27,7 @@ namespace galnovex
 		#endregion
 
 		#region Constructors
-		public qhkdr(sjnkk handshakeSecretDeriverProvider, fcllx tlsAeadTransformProvider)
+		public HandshakeCipherKeyDeriver(sjnkk handshakeSecretDeriverProvider, fcllx tlsAeadTransformProvider)
 		{
 			if (handshakeSecretDeriverProvider == null)
 			{
