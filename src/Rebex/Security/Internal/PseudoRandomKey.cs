@@ -15,9 +15,9 @@ namespace Rebex.Security.Internal
     struct PseudoRandomKey : IEquatable<PseudoRandomKey>
     {
         const string InvalidObjectMessage = "Object is not valid (PseudoRandomKey).";
-        [Hidden]
+        [twiit]
         private twqcv<byte> keyMaterial;
-        [Hidden]
+        [twiit]
         private bool valid;
 
         public PseudoRandomKey(twqcv<byte> key)
