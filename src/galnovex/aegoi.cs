@@ -3,18 +3,18 @@ using System;
 namespace galnovex
 {
 	/// <summary>
-	/// Creates buffered stream wrappers; the overloads with an owner tie the new instance to that
-	/// owner.
+	/// Creates the TLS 1.3 handshake states: the first state of a client or a server, and each
+	/// next or failed state.
 	/// </summary>
 	internal interface aegoi : IDisposable
 	{
-		jsmof bzmju(int capacity, lmfev bufferManager);
+		jsmof bzmju(int id, lmfev log);
 
-		jsmof ccngd(int capacity, lmfev bufferManager);
+		jsmof ccngd(int id, lmfev log);
 
-		jsmof latsi(int capacity, xctzq owner, lmfev bufferManager);
+		jsmof latsi(int id, xctzq owner, lmfev log);
 
-		jsmof bxohw(int capacity, xctzq owner, lmfev bufferManager);
+		jsmof bxohw(int id, xctzq owner, lmfev log);
 
 		jsmof vpnpt(jsmof source, zfcqq settings);
 

@@ -8,6 +8,10 @@ namespace galnovex
 	{
 		private fzgyy certificateProvider;
 
+		private hqhmq certificateService;
+
+		private onntf certificateCallbacks;
+
 		private rhmoy<fbflw> sessionState;
 
 		public xctzq()
@@ -33,6 +37,25 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Builds, signs and verifies the certificates of the handshake.
+		/// </summary>
+		public hqhmq dtgnx
+		{
+			get { return certificateService; }
+			set { certificateService = value; }
+		}
+
+		/// <summary>
+		/// The certificate callbacks of the connection's parameters (chain choice, client
+		/// certificate request and verdict).
+		/// </summary>
+		public onntf iqlme
+		{
+			get { return certificateCallbacks; }
+			set { certificateCallbacks = value; }
+		}
+
+		/// <summary>
 		/// The session state of the connection; empty until one is set.
 		/// </summary>
 		public rhmoy<fbflw> jwzik
@@ -48,6 +71,8 @@ namespace galnovex
 		public void qioci()
 		{
 			certificateProvider = null;
+			certificateService = null;
+			certificateCallbacks = null;
 			sessionState = rhmoy<fbflw>.tlfzp;
 		}
 	}
