@@ -269,17 +269,6 @@ namespace galnovex
     /// </summary>
     delegate bool pkwqw(lmfev log, int sessionObjectId, System.Exception error);
 
-    interface pmtqv : cdokd, System.IDisposable
-    {
-        zqoqt bjlps(onnoh p0, vnjnr p1);
-
-        zqoqt trsdo(onnoh p0, vnjnr p1, hxnvj p2);
-
-        rhmoy<zqoqt> cxzhv(twqcv<byte> p0);
-
-        rhmoy<zqoqt> hoyuk(twqcv<byte> p0);
-    }
-
     enum pnuog : int
     {
         gomka = 0,
