@@ -16,7 +16,7 @@ namespace galnovex
 		private readonly HandshakeCipherKeyDeriver keySchedule;
 		private readonly mbkyx binderService;
 		private readonly hvltl verifyDataService;
-		private readonly admrq ticketService;
+		private readonly avpzv ticketService;
 
 		public qovuu()
 		{
@@ -39,7 +39,7 @@ namespace galnovex
 			keySchedule = new HandshakeCipherKeyDeriver(new HandshakeSecretDeriverProvider(), new wezms());
 			binderService = new mbkyx(hashServices);
 			verifyDataService = new hvltl(hashServices);
-			ticketService = new admrq(hashServices, keySchedule, () => DateTime.UtcNow);
+			ticketService = new avpzv(new admrq(hashServices, keySchedule, () => DateTime.UtcNow), randomGenerator);
 		}
 
 		public jsmof bzmju(int id, lmfev log)
@@ -121,7 +121,7 @@ namespace galnovex
 				case zfcqq.kdiyt:
 					return new ectdy(this, serializer, previous, verifyDataService, keySchedule, owner.jwzik.ybkkv());
 				case zfcqq.wuzot:
-					return new ServerConnectedState(this, serializer, previous);
+					return new ServerConnectedState(this, serializer, previous, keySchedule, ticketService);
 				default:
 					throw new ArgumentOutOfRangeException("settings");
 			}
