@@ -1,0 +1,217 @@
+/*
+ * The server flight of a TLS 1.3 handshake, used by the ClientHello state once the parameters are
+ * chosen: ServerHello with the server key share, the early and handshake secrets,
+ * EncryptedExtensions, an optional CertificateRequest, the application secrets and the connection
+ * info. Certificate, CertificateVerify and Finished are built through gbidb. The state stores the
+ * secrets the steps return in its own key schedule.
+ */
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using Rebex.Net;
+using Rebex.Net.Tls13;
+using Rebex.Security.Certificates;
+using Rebex.Security.Cryptography;
+
+namespace galnovex
+{
+	internal class TlsServerNegotiationRunner
+	{
+		private const int ServerRandomLength = 32;
+
+		private readonly rxrwc keyExchangeParametersService;
+		private readonly ueaut keyScheduleService;
+		private readonly hqhmq certificateService;
+		private readonly ddovx serverVerifyFinishedDataService;
+		private readonly fbflw tlsConnectionInfo;
+
+		public TlsServerNegotiationRunner(
+			rxrwc privatePublicKeyPairGenerator,
+			ueaut keyScheduleService,
+			hqhmq certificateService,
+			ddovx serverVerifyFinishedDataService,
+			fbflw tlsConnectionInfo)
+		{
+			// All dependencies are checked before any field is set.
+			if (privatePublicKeyPairGenerator == null) { throw new ArgumentNullException("privatePublicKeyPairGenerator"); }
+			if (keyScheduleService == null) { throw new ArgumentNullException("keyScheduleService"); }
+			if (certificateService == null) { throw new ArgumentNullException("certificateService"); }
+			if (serverVerifyFinishedDataService == null) { throw new ArgumentNullException("serverVerifyFinishedDataService"); }
+			if (tlsConnectionInfo == null) { throw new ArgumentNullException("tlsConnectionInfo"); }
+			this.keyExchangeParametersService = privatePublicKeyPairGenerator;
+			this.keyScheduleService = keyScheduleService;
+			this.certificateService = certificateService;
+			this.serverVerifyFinishedDataService = serverVerifyFinishedDataService;
+			this.tlsConnectionInfo = tlsConnectionInfo;
+		}
+
+		public hqhmq CertificateService
+		{
+			get { return certificateService; }
+		}
+
+		/// <summary>
+		/// Server Finished verify data, computed from the server handshake traffic secret.
+		/// </summary>
+		public twqcv<byte> ComputeVerifyData(qebve baseKey, adims transcriptHash, HashingAlgorithmId hashAlgorithm)
+		{
+			return serverVerifyFinishedDataService.qdrke(baseKey, transcriptHash, hashAlgorithm);
+		}
+
+		/// <summary>
+		/// Computes the early secret from zeros as long as the hash output; no pre-shared key is
+		/// accepted by the server.
+		/// </summary>
+		public vnjnr ComputeEarlySecret(ectur role, prtjh hash, efvwe settings)
+		{
+			dxlvx key = new dxlvx(hzbcf.ttkjq(hash.iqnru));
+			return keyScheduleService.qpxdm(role, key, hash, settings.uohal());
+		}
+
+		/// <summary>
+		/// Sends the ServerHello message with the supported versions and key share extensions and
+		/// records it in the transcript; the generated key pair is returned for the handshake
+		/// secret.
+		/// </summary>
+		public enxxq<ymzwh> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup group, List<qcgpq> messages)
+		{
+			byte[] serverRandom = new byte[ServerRandomLength];
+			RandomNumberGenerator.Fill(serverRandom);
+
+			zyngk extensions = new zyngk();
+			prpsh supportedVersions = new prpsh(new ajaat<wiwjy>(wiwjy.vdfqy), zutnx.xqjsn);
+			extensions.Add(supportedVersions.mgmcj, supportedVersions);
+
+			ymzwh keyShare = keyExchangeParametersService.gtbpd(group);
+			dnzun keyShareExtension = new dnzun(new shhxp(group, keyShare.lzanu), zutnx.xqjsn);
+			extensions.Add(keyShareExtension.mgmcj, keyShareExtension);
+
+			// The legacy version field carries TLS 1.2; TLS 1.3 itself is announced only through
+			// the supported_versions extension. The client's session id is echoed back, and the
+			// compression method is 0.
+			npdwn serverHello = new npdwn(wiwjy.sdien, (twqcv<byte>)serverRandom, clientHello.nityq, (ushort)cipherSuite, 0, extensions);
+
+			// ServerHello is queued with no secret, so it goes out unprotected.
+			enxxq<ekxze> sent = state.lelwx(serverHello);
+			if (sent.upylm)
+			{
+				keyShare.Dispose();
+				return sent.spvvk;
+			}
+
+			messages.Add(new qcgpq(serverHello, rhmoy<vnjnr>.tlfzp, false, false));
+			enxxq<ekxze> appended = state.yelwm(serverHello);
+			if (appended.upylm)
+			{
+				keyShare.Dispose();
+				return appended.spvvk;
+			}
+
+			return keyShare;
+		}
+
+		/// <summary>
+		/// Computes the handshake secrets from the early secret and the key agreement; the server
+		/// key pair is released afterwards.
+		/// </summary>
+		public vnjnr ComputeHandshakeSecret(vnjnr earlySecret, prtjh hash, ymzwh serverKeyShare, shhxp clientKeyShare, NamedGroup group, StandardCipherSuite cipherSuite)
+		{
+			try
+			{
+				rhmoy<jkfqw> keyAgreement = new jkfqw(serverKeyShare.cifqu, serverKeyShare.ifith, clientKeyShare.frkig);
+				return keyScheduleService.pwynp(earlySecret, hash, keyAgreement, group, cipherSuite);
+			}
+			finally
+			{
+				serverKeyShare.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Sends the EncryptedExtensions message. server_name is acknowledged, with empty data,
+		/// only when the client sent a name.
+		/// </summary>
+		public enxxq<List<qcgpq>> SendEncryptedExtensions(wvnxt state, string serverName, List<qcgpq> messages, vnjnr handshakeSecret)
+		{
+			zyngk extensions = new zyngk();
+			if (!string.IsNullOrEmpty(serverName))
+			{
+				swtir serverNameExtension = new swtir(twqcv<cqquw>.nmkwy, zutnx.voxnn);
+				extensions.Add(serverNameExtension.mgmcj, serverNameExtension);
+			}
+
+			nimti encryptedExtensions = new nimti(extensions);
+			return Send(state, encryptedExtensions, messages, handshakeSecret);
+		}
+
+		/// <summary>
+		/// Sends the CertificateRequest message with an empty context, as for a request made during
+		/// the handshake, and the server's signature algorithms.
+		/// </summary>
+		public enxxq<List<qcgpq>> SendCertificateRequest(wvnxt state, List<qcgpq> messages, vnjnr handshakeSecret)
+		{
+			zyngk extensions = new zyngk();
+			najbd signatureAlgorithms = new najbd(gnrok.tbrvj, state.ldqyv.jbslm, zutnx.mpvzw);
+			extensions.Add(signatureAlgorithms.mgmcj, signatureAlgorithms);
+
+			xnlnt certificateRequest = new xnlnt(twqcv<byte>.nmkwy, extensions);
+			return Send(state, certificateRequest, messages, handshakeSecret);
+		}
+
+		/// <summary>
+		/// Stores the local certificate chain in the connection info next to the remote chain
+		/// already there, and returns a clone for the state.
+		/// </summary>
+		public CertificateChain StoreCertificateChain(CertificateChain chain)
+		{
+			CertificateChain localCertificateChain = chain.isjyy();
+			tlsConnectionInfo.hkphi = new rdywt(
+				dkjoo.fvhyb<CertificateChain>(dkjoo.edrlu<rdywt, rhmoy<CertificateChain>>(tlsConnectionInfo.hkphi, info => info.odbwn)),
+				localCertificateChain.isjyy());
+			return localCertificateChain;
+		}
+
+		/// <summary>
+		/// Computes the master secret and the application traffic secrets; the transcript must end
+		/// at the server Finished.
+		/// </summary>
+		public vnjnr ComputeApplicationSecret(vnjnr handshakeSecret, prtjh hash)
+		{
+			return keyScheduleService.tvigl(handshakeSecret, hash);
+		}
+
+		/// <summary>
+		/// Writes under the application secrets while reading under the handshake secrets.
+		/// </summary>
+		public vnjnr CombineSecrets(vnjnr handshakeSecret, vnjnr applicationSecret)
+		{
+			return keyScheduleService.ihqxq(handshakeSecret, applicationSecret);
+		}
+
+		/// <summary>
+		/// Publishes the negotiated server name in the connection info.
+		/// </summary>
+		public void UpdateConnectionInfo(string serverName)
+		{
+			tlsConnectionInfo.wrhjd = serverName;
+		}
+
+		private static enxxq<List<qcgpq>> Send(wvnxt state, ekxze message, List<qcgpq> messages, vnjnr handshakeSecret)
+		{
+			enxxq<ekxze> sent = state.lelwx(message);
+			if (sent.upylm)
+			{
+				return sent.spvvk;
+			}
+
+			messages.Add(new qcgpq(message, handshakeSecret, false, false));
+			enxxq<ekxze> appended = state.yelwm(message);
+			if (appended.upylm)
+			{
+				return appended.spvvk;
+			}
+
+			return messages;
+		}
+	}
+}
