@@ -94,7 +94,7 @@ namespace galnovex {
 				extensions.qeukc(new swtir((ajaat<cqquw>)options.fteya, (zutnx)1));
 			}
 			if (options.jnact) {
-				extensions.qeukc(new arsve(null, (zutnx)1));
+				extensions.qeukc(new arsve((uint?)null, (zutnx)1));
 			}
 			if (options.qhyej) {
 				extensions.qeukc(cltid.ppmgm);

@@ -1,7 +1,8 @@
 /*
  * Writes formatted messages to a log target: the message is formatted and passed to okazy only
- * when a target is given and its level lets messages of the given level through; gecus also
- * passes a span of bytes and pewus an exception after the message.
+ * when a target is given and its level lets messages of the given level through; vpsme takes any
+ * number of arguments, zchrw builds the message only then, gecus also passes a span of bytes and
+ * pewus an exception after the message.
  */
 using System.Globalization;
 
@@ -28,6 +29,21 @@ namespace galnovex
 		{
 			if (log != null && log.Level <= level)
 				log.okazy(level, id, string.Format(CultureInfo.InvariantCulture, format, arg0, arg1));
+		}
+
+		public static void vpsme(this lmfev log, Rebex.LogLevel level, string id, string format, params object[] args)
+		{
+			if (log != null && log.Level <= level)
+				log.okazy(level, id, string.Format(CultureInfo.InvariantCulture, format, args));
+		}
+
+		/// <summary>
+		/// Builds the message only when it will be written, for texts that cost work to make.
+		/// </summary>
+		public static void zchrw(this lmfev log, Rebex.LogLevel level, string id, System.Func<string> message)
+		{
+			if (log != null && log.Level <= level)
+				log.okazy(level, id, message());
 		}
 
 		/// <summary>

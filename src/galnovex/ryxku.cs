@@ -5,7 +5,9 @@
  * server name type is supported; ikaoc and tdajg reject an undefined signature scheme or key update
  * request, and vsfxr, trbsf, waknj, drvnb, vvwyy, wyegl and immcz name the values the handshake log
  * shows; tjpwg and xbygd check a record content type and vukef names it; aifaq tells whether a
- * record version is one of TLS 1.0 to 1.3; boptb gives the alert for a rejected certificate.
+ * record version is one of TLS 1.0 to 1.3; boptb gives the alert for a rejected certificate;
+ * utrxn builds the cipher settings of a negotiated connection, and bghea, rrqei, cjuhd and pgnew
+ * give the informal names the negotiation log shows.
  */
 namespace galnovex
 {
@@ -497,6 +499,187 @@ namespace galnovex
 				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.UnknownCa;
 			default:
 				return Rebex.Net.Tls13.AlertProtocol.AlertDescription.CertificateUnknown;
+			}
+		}
+
+		/// <summary>
+		/// The cipher settings of a negotiated connection. The suite decides the bulk algorithm,
+		/// mode and key size, the version the protocol, and the group the key exchange kind. A
+		/// suite not listed leaves the algorithm and mode at None and the key size at 0, so the
+		/// result describes no bulk cipher rather than throwing.
+		/// </summary>
+		public static Rebex.Net.TlsCipher utrxn(wiwjy version, Rebex.Net.NamedGroup group, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
+		{
+			Rebex.Net.TlsBulkCipherAlgorithm bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.None;
+			Rebex.Net.TlsBulkCipherMode bulkCipherMode = Rebex.Net.TlsBulkCipherMode.None;
+			int keySize = 0;
+			switch (cipherSuite)
+			{
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256:
+				bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.Chacha20Poly1305;
+				bulkCipherMode = Rebex.Net.TlsBulkCipherMode.GCM;
+				// Key sizes are in bytes: 32 bytes is a 256-bit key and 16 bytes a 128-bit key.
+				keySize = 32;
+				break;
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256:
+				bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.AES;
+				bulkCipherMode = Rebex.Net.TlsBulkCipherMode.GCM;
+				keySize = 16;
+				break;
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_256_GCM_SHA384:
+				bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.AES;
+				bulkCipherMode = Rebex.Net.TlsBulkCipherMode.GCM;
+				keySize = 32;
+				break;
+			// The two CCM suites set no bulk cipher mode, so it stays at None.
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_SHA256:
+				bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.AES;
+				keySize = 16;
+				break;
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_8_SHA256:
+				bulkCipherAlgorithm = Rebex.Net.TlsBulkCipherAlgorithm.AES;
+				keySize = 16;
+				break;
+			}
+			Rebex.Net.TlsProtocol protocol;
+			switch (version)
+			{
+			case wiwjy.xapra:
+				protocol = Rebex.Net.TlsProtocol.TLS10;
+				break;
+			case wiwjy.aigko:
+				protocol = Rebex.Net.TlsProtocol.TLS11;
+				break;
+			case wiwjy.sdien:
+				protocol = Rebex.Net.TlsProtocol.TLS12;
+				break;
+			case wiwjy.vdfqy:
+				protocol = Rebex.Net.TlsProtocol.TLS13;
+				break;
+			default:
+				protocol = Rebex.Net.TlsProtocol.None;
+				break;
+			}
+			// secp and x25519 groups are elliptic-curve (ECDHE), ffdhe groups finite-field (DHE);
+			// any other group, x448 included, maps to None.
+			Rebex.Net.TlsKeyExchangeAlgorithm keyExchangeAlgorithm;
+			switch (group)
+			{
+			case Rebex.Net.NamedGroup.secp256r1:
+			case Rebex.Net.NamedGroup.secp384r1:
+			case Rebex.Net.NamedGroup.secp521r1:
+			case Rebex.Net.NamedGroup.x25519:
+				keyExchangeAlgorithm = Rebex.Net.TlsKeyExchangeAlgorithm.ECDHE;
+				break;
+			case Rebex.Net.NamedGroup.ffdhe2048:
+			case Rebex.Net.NamedGroup.ffdhe3072:
+			case Rebex.Net.NamedGroup.ffdhe4096:
+			case Rebex.Net.NamedGroup.ffdhe6144:
+			case Rebex.Net.NamedGroup.ffdhe8192:
+				keyExchangeAlgorithm = Rebex.Net.TlsKeyExchangeAlgorithm.DHE;
+				break;
+			default:
+				keyExchangeAlgorithm = Rebex.Net.TlsKeyExchangeAlgorithm.None;
+				break;
+			}
+			// The key size fills both key slots. The MAC is None and the other sizes are zero
+			// because every suite here is an AEAD suite, with no separate MAC key.
+			return new Rebex.Net.TlsCipher(bulkCipherAlgorithm, Rebex.Net.TlsMacAlgorithm.None, bulkCipherMode, 0, keySize, keySize, 0, 0, 0, 0, protocol, keyExchangeAlgorithm, Rebex.Net.TlsCipherSuiteId.NULL, Rebex.Security.Certificates.SignatureHashAlgorithm.MD5, false);
+		}
+
+		/// <summary>
+		/// The informal name of a cipher suite, as the negotiation log shows it.
+		/// </summary>
+		public static string bghea(Rebex.Net.Tls13.StandardCipherSuite value)
+		{
+			switch (value)
+			{
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256:
+				return "AES with 128-bit key in GCM mode, SHA-256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_256_GCM_SHA384:
+				return "AES with 256-bit key in GCM mode, SHA-384";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256:
+				return "ChaCha20-Poly1305, SHA-256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_SHA256:
+				return "AES with 128-bit key in CCM mode, SHA-256";
+			case Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_CCM_8_SHA256:
+				return "AES with 128-bit key in CCM-8 mode, SHA-256";
+			default:
+				return "Unknown";
+			}
+		}
+
+		/// <summary>
+		/// The informal name of a protocol version; any other value prints as "TLS" and four hex
+		/// digits.
+		/// </summary>
+		public static string rrqei(wiwjy value)
+		{
+			switch (value)
+			{
+			case wiwjy.xapra:
+				return "TLS 1.0";
+			case wiwjy.aigko:
+				return "TLS 1.1";
+			case wiwjy.sdien:
+				return "TLS 1.2";
+			case wiwjy.vdfqy:
+				return "TLS 1.3";
+			default:
+				return vsbil.yaxws("TLS 0x{0:X4}", (ushort)value);
+			}
+		}
+
+		/// <summary>
+		/// The informal name of a PSK key exchange mode.
+		/// </summary>
+		public static string cjuhd(Rebex.Net.PskKeyExchangeMode value)
+		{
+			switch (value)
+			{
+			case Rebex.Net.PskKeyExchangeMode.psk_ke:
+				return "PSK-only";
+			case Rebex.Net.PskKeyExchangeMode.psk_dhe_ke:
+				return "PSK with (EC)DHE";
+			default:
+				return vsbil.yaxws("Unknown 0x{0:X4}", (byte)value);
+			}
+		}
+
+		/// <summary>
+		/// The informal name of the key exchange for a group. Null means no key exchange took
+		/// place, which differs from a group that is present but not recognised.
+		/// </summary>
+		public static string pgnew(Rebex.Net.NamedGroup? value)
+		{
+			if (!value.HasValue)
+			{
+				return "No key exchange";
+			}
+			switch (value.GetValueOrDefault())
+			{
+			case Rebex.Net.NamedGroup.secp256r1:
+				return "ECDH with secp256r1";
+			case Rebex.Net.NamedGroup.secp384r1:
+				return "ECDH with secp384r1";
+			case Rebex.Net.NamedGroup.secp521r1:
+				return "ECDH with secp521r1";
+			case Rebex.Net.NamedGroup.x25519:
+				return "ECDH with X25519";
+			case Rebex.Net.NamedGroup.x448:
+				return "ECDH with X448";
+			case Rebex.Net.NamedGroup.ffdhe2048:
+				return "Diffie-Hellman with 2048-bit prime";
+			case Rebex.Net.NamedGroup.ffdhe3072:
+				return "Diffie-Hellman with 3072-bit prime";
+			case Rebex.Net.NamedGroup.ffdhe4096:
+				return "Diffie-Hellman with 4096-bit prime";
+			case Rebex.Net.NamedGroup.ffdhe6144:
+				return "Diffie-Hellman with 6144-bit prime";
+			case Rebex.Net.NamedGroup.ffdhe8192:
+				return "Diffie-Hellman with 8192-bit prime";
+			default:
+				return vsbil.yaxws("Unknown 0x{0:X4}", (ushort)value.Value);
 			}
 		}
 	}

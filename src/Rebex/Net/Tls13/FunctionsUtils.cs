@@ -36,98 +36,9 @@ namespace Rebex.Net.Tls13
 		}
 
 		/// <summary>
-		/// Builds the cipher settings from the three negotiated values. The suite decides the bulk
-		/// algorithm, mode and key size, the version decides the protocol, and the group decides
-		/// the key exchange kind. A suite not listed below leaves the algorithm and mode at None
-		/// and the key size at 0, so the result describes no bulk cipher rather than throwing.
-		/// </summary>
-		public static TlsCipher CreateCipher(TlsVersion tlsVersion, NamedGroup namedGroup, StandardCipherSuite standardCipherSuite)
-		{
-			// These defaults stay in place for any suite the switch does not match.
-			TlsBulkCipherAlgorithm bulkCipherAlgorithm = TlsBulkCipherAlgorithm.None;
-			TlsBulkCipherMode bulkCipherMode = TlsBulkCipherMode.None;
-			int keySize = 0;
-			switch (standardCipherSuite)
-			{
-			case StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256:
-				bulkCipherAlgorithm = TlsBulkCipherAlgorithm.Chacha20Poly1305;
-				bulkCipherMode = TlsBulkCipherMode.GCM;
-				// Key sizes are in bytes: 32 bytes is a 256-bit key and 16 bytes is a 128-bit key.
-				keySize = 32;
-				break;
-			case StandardCipherSuite.TLS_AES_128_GCM_SHA256:
-				bulkCipherAlgorithm = TlsBulkCipherAlgorithm.AES;
-				bulkCipherMode = TlsBulkCipherMode.GCM;
-				keySize = 16;
-				break;
-			case StandardCipherSuite.TLS_AES_256_GCM_SHA384:
-				bulkCipherAlgorithm = TlsBulkCipherAlgorithm.AES;
-				bulkCipherMode = TlsBulkCipherMode.GCM;
-				keySize = 32;
-				break;
-			// The two CCM suites set no bulk cipher mode, so it stays at None.
-			case StandardCipherSuite.TLS_AES_128_CCM_SHA256:
-				bulkCipherAlgorithm = TlsBulkCipherAlgorithm.AES;
-				keySize = 16;
-				break;
-			case StandardCipherSuite.TLS_AES_128_CCM_8_SHA256:
-				bulkCipherAlgorithm = TlsBulkCipherAlgorithm.AES;
-				keySize = 16;
-				break;
-			}
-			TlsProtocol protocol = MapProfile(tlsVersion);
-			TlsKeyExchangeAlgorithm keyExchangeAlgorithm = MapKeyExchangeAlgo(namedGroup);
-			// The key size is passed twice, once per argument slot that takes it. The MAC is None
-			// and the numeric slots are zero because every suite here is an AEAD suite, so no
-			// separate MAC key or length applies.
-			return new TlsCipher(bulkCipherAlgorithm, TlsMacAlgorithm.None, bulkCipherMode, 0, keySize, keySize, 0, 0, 0, 0, protocol, keyExchangeAlgorithm, TlsCipherSuiteId.NULL, SignatureHashAlgorithm.MD5, false);
-		}
-
-		/// <summary>
-		/// Groups named secp or x25519 are elliptic-curve and map to ECDHE. Groups named ffdhe are
-		/// finite-field and map to DHE. Any other value, including groups accepted elsewhere in
-		/// this class, maps to None.
-		/// </summary>
-		private static TlsKeyExchangeAlgorithm MapKeyExchangeAlgo(NamedGroup namedGroup)
-		{
-			switch (namedGroup)
-			{
-			case NamedGroup.secp256r1:
-			case NamedGroup.secp384r1:
-			case NamedGroup.secp521r1:
-			case NamedGroup.x25519:
-				return TlsKeyExchangeAlgorithm.ECDHE;
-			case NamedGroup.ffdhe2048:
-			case NamedGroup.ffdhe3072:
-			case NamedGroup.ffdhe4096:
-			case NamedGroup.ffdhe6144:
-			case NamedGroup.ffdhe8192:
-				return TlsKeyExchangeAlgorithm.DHE;
-			default:
-				return TlsKeyExchangeAlgorithm.None;
-			}
-		}
-
-		/// <summary>
-		/// Versions are mapped one to one, and anything unrecognised maps to None rather than
-		/// throwing.
-		/// </summary>
-		private static TlsProtocol MapProfile(TlsVersion tlsVersion)
-		{
-			return tlsVersion switch
-			{
-				TlsVersion.TLS_1_0 => TlsProtocol.TLS10, 
-				TlsVersion.TLS_1_1 => TlsProtocol.TLS11, 
-				TlsVersion.TLS_1_2 => TlsProtocol.TLS12, 
-				TlsVersion.TLS_1_3 => TlsProtocol.TLS13, 
-				_ => TlsProtocol.None, 
-			};
-		}
-
-		/// <summary>
 		/// Rejects any group outside the ten listed, throwing TlsFormatException with the raw value
 		/// in hex, so a received value can be checked before it is used. This list includes x448,
-		/// which the key-exchange mapping above does not cover.
+		/// which the key-exchange mapping of ryxku.utrxn does not cover.
 		/// </summary>
 		public static void EnsureDefined(NamedGroup value)
 		{
@@ -374,7 +285,7 @@ namespace Rebex.Net.Tls13
 		}
 
 		/// <summary>
-		/// Exactly the five suites that CreateCipher handles pass this check. Any other value
+		/// Exactly the five suites that ryxku.utrxn handles pass this check. Any other value
 		/// throws TlsFormatException.
 		/// </summary>
 		internal static void EnsureDefined(StandardCipherSuite value)
@@ -531,25 +442,6 @@ namespace Rebex.Net.Tls13
 			}
 		}
 
-		internal static string GetInformalName(StandardCipherSuite value)
-		{
-			switch (value)
-			{
-			case StandardCipherSuite.TLS_AES_128_GCM_SHA256:
-				return "AES with 128-bit key in GCM mode, SHA-256";
-			case StandardCipherSuite.TLS_AES_256_GCM_SHA384:
-				return "AES with 256-bit key in GCM mode, SHA-384";
-			case StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256:
-				return "ChaCha20-Poly1305, SHA-256";
-			case StandardCipherSuite.TLS_AES_128_CCM_SHA256:
-				return "AES with 128-bit key in CCM mode, SHA-256";
-			case StandardCipherSuite.TLS_AES_128_CCM_8_SHA256:
-				return "AES with 128-bit key in CCM-8 mode, SHA-256";
-			default:
-				return "Unknown";
-			}
-		}
-
 		/// <summary>
 		/// Unknown versions fall back to FormatHexValue with its default width of four hex digits.
 		/// </summary>
@@ -565,18 +457,6 @@ namespace Rebex.Net.Tls13
 			};
 		}
 
-		internal static string GetInformalName(TlsVersion value)
-		{
-			return value switch
-			{
-				TlsVersion.TLS_1_0 => "TLS 1.0", 
-				TlsVersion.TLS_1_1 => "TLS 1.1", 
-				TlsVersion.TLS_1_2 => "TLS 1.2", 
-				TlsVersion.TLS_1_3 => "TLS 1.3", 
-				_ => $"TLS {FormatHexValue((ushort)value)}", 
-			};
-		}
-
 		public static string GetDescription(PskKeyExchangeMode value)
 		{
 			// Key exchange modes are single bytes, so the cast keeps the value within one byte.
@@ -586,16 +466,6 @@ namespace Rebex.Net.Tls13
 				PskKeyExchangeMode.psk_ke => "psk_ke", 
 				PskKeyExchangeMode.psk_dhe_ke => "psk_dhe_ke", 
 				_ => FormatHexValue((byte)value), 
-			};
-		}
-
-		internal static string GetInformalName(PskKeyExchangeMode value)
-		{
-			return value switch
-			{
-				PskKeyExchangeMode.psk_ke => "PSK-only", 
-				PskKeyExchangeMode.psk_dhe_ke => "PSK with (EC)DHE", 
-				_ => $"Unknown {FormatHexValue((byte)value)}", 
 			};
 		}
 
@@ -827,32 +697,6 @@ namespace Rebex.Net.Tls13
 			default:
 				return "Unknown";
 			}
-		}
-
-		/// <summary>
-		/// Null means no key exchange took place, which differs from a group that is present but
-		/// not recognised.
-		/// </summary>
-		internal static string GetInformalName(NamedGroup? value)
-		{
-			if (!value.HasValue)
-			{
-				return "No key exchange";
-			}
-			return value.GetValueOrDefault() switch
-			{
-				NamedGroup.secp256r1 => "ECDH with secp256r1", 
-				NamedGroup.secp384r1 => "ECDH with secp384r1", 
-				NamedGroup.secp521r1 => "ECDH with secp521r1", 
-				NamedGroup.x25519 => "ECDH with X25519", 
-				NamedGroup.x448 => "ECDH with X448", 
-				NamedGroup.ffdhe2048 => "Diffie-Hellman with 2048-bit prime", 
-				NamedGroup.ffdhe3072 => "Diffie-Hellman with 3072-bit prime", 
-				NamedGroup.ffdhe4096 => "Diffie-Hellman with 4096-bit prime", 
-				NamedGroup.ffdhe6144 => "Diffie-Hellman with 6144-bit prime", 
-				NamedGroup.ffdhe8192 => "Diffie-Hellman with 8192-bit prime", 
-				_ => $"Unknown {FormatHexValue((ushort)value.Value, 2)}", 
-			};
 		}
 
 		public static bool IsDefined(PskKeyExchangeMode value)
