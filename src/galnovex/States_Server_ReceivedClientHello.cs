@@ -213,7 +213,7 @@ namespace galnovex
 			kzpir = applicationSecret;
 			kzpir = m_runner.CombineSecrets(handshakeSecret, applicationSecret);
 
-			m_runner.UpdateConnectionInfo(serverName);
+			m_runner.UpdateConnectionInfo(serverName, selection.Group, cipherSuite);
 
 			jsmof nextState = tfcpe.wnibj(this, zfcqq.xsopr, ikfau);
 			return new lygyn(nextState, (ajaat<qcgpq>)messages.ToArray());
@@ -259,8 +259,10 @@ namespace galnovex
 
 		private void LogNegotiation(NamedGroup group, StandardCipherSuite cipherSuite)
 		{
-			if (uztiw.bzpua(LogLevel.Info))
-				uztiw.okazy(LogLevel.Info, "TLS", string.Format("Negotiating TLS 1.3, {0}, {1}.", group, cipherSuite));
+			uztiw.vpsme(LogLevel.Info, "TLS", "Negotiating {0}, {1}, {2}.",
+				ryxku.rrqei(wiwjy.vdfqy),
+				ryxku.pgnew(group),
+				ryxku.bghea(cipherSuite));
 		}
 
 		private static NamedGroup GetHelloRetryGroup(npdwn helloRetryRequest)
@@ -330,11 +332,11 @@ namespace galnovex
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sInvalidVersionsSupportedVersions);
 
 			// The version extension passes only when it lists TLS 1.3; a list of older versions
-			// alone fails the handshake.
+			// alone fails the handshake with protocol_version (RFC 8446, 4.2.1).
 			if (supportedVersions.fltww.Contains(wiwjy.vdfqy))
 				return njvcl.hxcng;
 
-			return wahgh.yxzma("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sExpectedTls13SupportedVersions);
+			return wahgh.vkxwy("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sExpectedTls13SupportedVersions, Rebex.Net.Tls13.AlertProtocol.AlertDescription.ProtocolVersion, null);
 		}
 
 		private static enxxq<njvcl> CheckLegacyCompression(jklav message)

@@ -189,11 +189,12 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Publishes the negotiated server name in the connection info.
+		/// Publishes the negotiated server name and cipher in the connection info.
 		/// </summary>
-		public void UpdateConnectionInfo(string serverName)
+		public void UpdateConnectionInfo(string serverName, NamedGroup group, StandardCipherSuite cipherSuite)
 		{
 			tlsConnectionInfo.wrhjd = serverName;
+			tlsConnectionInfo.ynnit = ryxku.utrxn(wiwjy.vdfqy, group, cipherSuite);
 		}
 
 		private static enxxq<List<qcgpq>> Send(wvnxt state, ekxze message, List<qcgpq> messages, vnjnr handshakeSecret)
