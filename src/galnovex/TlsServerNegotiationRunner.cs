@@ -173,11 +173,12 @@ namespace galnovex
 
 		/// <summary>
 		/// Computes the master secret and the application traffic secrets; the transcript must end
-		/// at the server Finished.
+		/// at the server Finished. cnlku is the step the client (fvmvh) takes at the same point;
+		/// tvigl is the later one (resumption master secret, ectdy).
 		/// </summary>
 		public vnjnr ComputeApplicationSecret(vnjnr handshakeSecret, prtjh hash)
 		{
-			return keyScheduleService.tvigl(handshakeSecret, hash);
+			return keyScheduleService.cnlku(handshakeSecret, hash);
 		}
 
 		/// <summary>
