@@ -54,6 +54,7 @@ namespace galnovex
 			dhicd options,
 			wvnxt previous,
 			vznxw hashServiceProvider,
+			tjbis randomBytesGenerator,
 			rxrwc keyShareGenerator,
 			ueaut keyScheduleService,
 			hqhmq certificateService,
@@ -69,7 +70,7 @@ namespace galnovex
 
 			m_hashServiceProvider = hashServiceProvider;
 			m_keyShareGenerator = keyShareGenerator;
-			m_runner = new TlsServerNegotiationRunner(keyShareGenerator, keyScheduleService, certificateService, serverVerifyFinishedDataService, tlsConnectionInfo);
+			m_runner = new TlsServerNegotiationRunner(randomBytesGenerator, keyShareGenerator, keyScheduleService, certificateService, serverVerifyFinishedDataService, tlsConnectionInfo);
 		}
 
 		/// <summary>
@@ -221,10 +222,10 @@ namespace galnovex
 
 		private enxxq<lygyn> SendHelloRetryRequest(jklav message, StandardCipherSuite cipherSuite, NamedGroup namedGroup)
 		{
-			// Only one retry request is allowed per handshake; a second one would be an unexpected
-			// message.
+			// Only one retry request is allowed per handshake: a second greeting that still lacks
+			// a share for the requested group is an illegal parameter.
 			if (bgxui.hwmbj)
-				return wahgh.kykcu("ServerReceivedClientHelloState/createHelloRetryRequest - " + sUpdatedSecondClientHelloMustSelectGroupHelloRetry);
+				return wahgh.hxvta("ServerReceivedClientHelloState/createHelloRetryRequest - " + sUpdatedSecondClientHelloMustSelectGroupHelloRetry);
 
 			uztiw.okazy(LogLevel.Info, "TLS", "Sending Hello Retry Request.");
 

@@ -7,7 +7,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 using Rebex.Net;
 using Rebex.Net.Tls13;
 using Rebex.Security.Certificates;
@@ -19,6 +18,7 @@ namespace galnovex
 	{
 		private const int ServerRandomLength = 32;
 
+		private readonly tjbis randomBytesGenerator;
 		private readonly rxrwc keyExchangeParametersService;
 		private readonly ueaut keyScheduleService;
 		private readonly hqhmq certificateService;
@@ -26,6 +26,7 @@ namespace galnovex
 		private readonly fbflw tlsConnectionInfo;
 
 		public TlsServerNegotiationRunner(
+			tjbis randomBytesGenerator,
 			rxrwc privatePublicKeyPairGenerator,
 			ueaut keyScheduleService,
 			hqhmq certificateService,
@@ -33,11 +34,13 @@ namespace galnovex
 			fbflw tlsConnectionInfo)
 		{
 			// All dependencies are checked before any field is set.
+			if (randomBytesGenerator == null) { throw new ArgumentNullException("randomBytesGenerator"); }
 			if (privatePublicKeyPairGenerator == null) { throw new ArgumentNullException("privatePublicKeyPairGenerator"); }
 			if (keyScheduleService == null) { throw new ArgumentNullException("keyScheduleService"); }
 			if (certificateService == null) { throw new ArgumentNullException("certificateService"); }
 			if (serverVerifyFinishedDataService == null) { throw new ArgumentNullException("serverVerifyFinishedDataService"); }
 			if (tlsConnectionInfo == null) { throw new ArgumentNullException("tlsConnectionInfo"); }
+			this.randomBytesGenerator = randomBytesGenerator;
 			this.keyExchangeParametersService = privatePublicKeyPairGenerator;
 			this.keyScheduleService = keyScheduleService;
 			this.certificateService = certificateService;
@@ -75,8 +78,7 @@ namespace galnovex
 		/// </summary>
 		public enxxq<ymzwh> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup group, List<qcgpq> messages)
 		{
-			byte[] serverRandom = new byte[ServerRandomLength];
-			RandomNumberGenerator.Fill(serverRandom);
+			twqcv<byte> serverRandom = randomBytesGenerator.aurlj(ServerRandomLength);
 
 			zyngk extensions = new zyngk();
 			prpsh supportedVersions = new prpsh(new ajaat<wiwjy>(wiwjy.vdfqy), zutnx.xqjsn);
@@ -89,7 +91,7 @@ namespace galnovex
 			// The legacy version field carries TLS 1.2; TLS 1.3 itself is announced only through
 			// the supported_versions extension. The client's session id is echoed back, and the
 			// compression method is 0.
-			npdwn serverHello = new npdwn(wiwjy.sdien, (twqcv<byte>)serverRandom, clientHello.nityq, (ushort)cipherSuite, 0, extensions);
+			npdwn serverHello = new npdwn(wiwjy.sdien, serverRandom, clientHello.nityq, (ushort)cipherSuite, 0, extensions);
 
 			// ServerHello is queued with no secret, so it goes out unprotected.
 			enxxq<ekxze> sent = state.lelwx(serverHello);
