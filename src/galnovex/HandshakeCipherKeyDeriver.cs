@@ -102,7 +102,7 @@ namespace galnovex
 		/// Only valid after application secrets exist; the transcript must cover the full handshake
 		/// when this is called.
 		/// </summary>
-		public vnjnr cnlku(vnjnr lastKeyScheduleResult, prtjh hashService)
+		public vnjnr tvigl(vnjnr lastKeyScheduleResult, prtjh hashService)
 		{
 			CheckSchedulingParameters(lastKeyScheduleResult, hashService);
 
@@ -233,7 +233,7 @@ namespace galnovex
 		/// Master secret = HKDF-Extract(Derive-Secret(handshake secret, "derived", empty hash),
 		/// zero key); the transcript must end at server Finished.
 		/// </summary>
-		public vnjnr tvigl(vnjnr lastKeyScheduleResult, prtjh hashService)
+		public vnjnr cnlku(vnjnr lastKeyScheduleResult, prtjh hashService)
 		{
 			CheckSchedulingParameters(lastKeyScheduleResult, hashService);
 
