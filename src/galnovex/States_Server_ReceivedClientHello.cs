@@ -155,13 +155,14 @@ namespace galnovex
 			LogNegotiation(selection.Group, cipherSuite.oxhih);
 
 			string serverName = GetServerName(sniExtension.oxhih);
-			return Negotiate(message, cipherSuite.oxhih, selection, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName);
+			nelnu certificateChoice = SelectServerCertificates(message, serverName);
+			return Negotiate(message, cipherSuite.oxhih, selection, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, certificateChoice);
 		}
 
 		/// <summary>
 		/// Builds the server flight through the runner and moves to xsopr with it.
 		/// </summary>
-		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName)
+		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, nelnu certificateChoice)
 		{
 			// Setting the transcript hash feeds it every message recorded so far: the ClientHello,
 			// or after a retry the message hash of the first hello, the retry request and the
@@ -180,7 +181,7 @@ namespace galnovex
 			vnjnr handshakeSecret = m_runner.ComputeHandshakeSecret(kzpir.ybkkv(), hash, keyShare.oxhih, selection.KeyShare.ybkkv(), selection.Group, cipherSuite);
 			kzpir = handshakeSecret;
 
-			enxxq<List<qcgpq>> sent = m_runner.SendEncryptedExtensions(this, serverName, messages, handshakeSecret);
+			enxxq<List<qcgpq>> sent = m_runner.SendEncryptedExtensions(this, serverName, certificateChoice.sedhr, messages, handshakeSecret);
 			if (sent.upylm)
 				return sent.spvvk;
 
@@ -191,9 +192,7 @@ namespace galnovex
 					return sent.spvvk;
 			}
 
-			twqcv<Rebex.Security.Certificates.CertificateChain> chains = ldqyv.warjr.mqypa<twqcv<Rebex.Security.Certificates.CertificateChain>>(
-				parameters => (twqcv<Rebex.Security.Certificates.CertificateChain>)parameters.qkalw,
-				() => twqcv<Rebex.Security.Certificates.CertificateChain>.nmkwy);
+			twqcv<Rebex.Security.Certificates.CertificateChain> chains = certificateChoice.hgcdn;
 			enxxq<rhmoy<Rebex.Security.Certificates.CertificateChain>> certificateChain = gbidb.iiqja(
 				rhmoy<xnlnt>.tlfzp, chains, handshakeSecret, false, messages, m_runner.CertificateService, hash, this,
 				signatureAlgorithms, certificateSignatureAlgorithms, uztiw);
@@ -355,6 +354,30 @@ namespace galnovex
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkLegacyVersion - " + sClientHelloLegacyVersionMustBeSetToTls12);
 
 			return njvcl.hxcng;
+		}
+
+		/// <summary>
+		/// Offers the requested server name and the client's application protocols to the
+		/// owner's certificate provider, which hands them on to the ClientHelloReceived handlers;
+		/// the chains and the protocol chosen there are the ones the flight uses.
+		/// </summary>
+		private nelnu SelectServerCertificates(jklav message, string serverName)
+		{
+			ajaat<string> protocols = message.lhdue(gnrok.ppsye).mqypa<ajaat<string>>(extension => extension.ecnzz<uixvz>().wfigg, () => zeayk.dbkll<string>());
+			nelnu choice = new nelnu(serverName, protocols, true);
+			fzgyy provider = ikfau.oxxhz;
+			if (provider != null)
+			{
+				provider.yqzwt(choice);
+			}
+			else
+			{
+				choice.njkbj(ldqyv.warjr.mqypa<twqcv<Rebex.Security.Certificates.CertificateChain>>(
+					parameters => (twqcv<Rebex.Security.Certificates.CertificateChain>)parameters.qkalw,
+					() => twqcv<Rebex.Security.Certificates.CertificateChain>.nmkwy));
+				choice.hgcdn = choice.wpmhi;
+			}
+			return choice;
 		}
 
 		private static string GetServerName(rhmoy<swtir> serverNameList)

@@ -131,15 +131,21 @@ namespace galnovex
 
 		/// <summary>
 		/// Sends the EncryptedExtensions message. server_name is acknowledged, with empty data,
-		/// only when the client sent a name.
+		/// only when the client sent a name; the chosen application protocol, if any, is sent
+		/// as the ALPN selection.
 		/// </summary>
-		public enxxq<List<qcgpq>> SendEncryptedExtensions(wvnxt state, string serverName, List<qcgpq> messages, vnjnr handshakeSecret)
+		public enxxq<List<qcgpq>> SendEncryptedExtensions(wvnxt state, string serverName, string applicationProtocol, List<qcgpq> messages, vnjnr handshakeSecret)
 		{
 			zyngk extensions = new zyngk();
 			if (!string.IsNullOrEmpty(serverName))
 			{
 				swtir serverNameExtension = new swtir(twqcv<cqquw>.nmkwy, zutnx.voxnn);
 				extensions.Add(serverNameExtension.mgmcj, serverNameExtension);
+			}
+			if (applicationProtocol != null)
+			{
+				uixvz protocolExtension = new uixvz(zeayk.FromItem(applicationProtocol), zutnx.voxnn);
+				extensions.Add(protocolExtension.mgmcj, protocolExtension);
 			}
 
 			nimti encryptedExtensions = new nimti(extensions);
