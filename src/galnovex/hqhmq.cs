@@ -24,9 +24,10 @@ namespace galnovex
 		rhmoy<CertificateChain> ltxcc(twqcv<rnyyq> entries);
 
 		/// <summary>
-		/// Checks a signature over data against the certificate for the given usage.
+		/// Checks the peer's signature against the certificate over the CertificateVerify content
+		/// built from the transcript hash; usage is the checking side.
 		/// </summary>
-		bool xofwf(Certificate certificate, twqcv<byte> data, jhjqd algorithm, twqcv<byte> signature, ectur usage);
+		bool xofwf(Certificate certificate, twqcv<byte> signature, jhjqd algorithm, twqcv<byte> transcriptHash, ectur usage);
 
 		/// <summary>
 		/// Picks a chain whose issuer appears in the given names; empty means none found.
