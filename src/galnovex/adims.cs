@@ -7,6 +7,11 @@ namespace galnovex
 	{
 		private twqcv<byte> digest;
 
+		public adims(twqcv<byte> digest)
+		{
+			this.digest = digest;
+		}
+
 		public twqcv<byte> qfpzs
 		{
 			get

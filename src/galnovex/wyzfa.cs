@@ -25,34 +25,34 @@ namespace galnovex
             // state; only the SHA-384 suite differs from SHA-256.
             hashServiceFactories = new Dictionary<StandardCipherSuite, Func<prtjh>>
             {
-                { StandardCipherSuite.Tls13WithAes128Gcm, () => CreateHashService(HashingAlgorithmId.SHA256) },
-                { StandardCipherSuite.Tls13WithAes256Ccm8, () => CreateHashService(HashingAlgorithmId.SHA256) },
-                { StandardCipherSuite.Tls13WithAes256Ccm, () => CreateHashService(HashingAlgorithmId.SHA256) },
-                { StandardCipherSuite.Tls13WithAes256Gcmsha384, () => CreateHashService(HashingAlgorithmId.SHA384) },
-                { StandardCipherSuite.Tls13WithChacha20Poly1305Sha256, () => CreateHashService(HashingAlgorithmId.SHA256) }
+                { StandardCipherSuite.TLS_AES_128_GCM_SHA256, () => CreateHashService(HashingAlgorithmId.SHA256) },
+                { StandardCipherSuite.TLS_AES_128_CCM_8_SHA256, () => CreateHashService(HashingAlgorithmId.SHA256) },
+                { StandardCipherSuite.TLS_AES_128_CCM_SHA256, () => CreateHashService(HashingAlgorithmId.SHA256) },
+                { StandardCipherSuite.TLS_AES_256_GCM_SHA384, () => CreateHashService(HashingAlgorithmId.SHA384) },
+                { StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256, () => CreateHashService(HashingAlgorithmId.SHA256) }
             };
             // Kept in step with the factory table by hand; a suite added to one table but not the
             // other makes obmgb and ffgxl disagree.
             hashAlgorithmIds = new Dictionary<StandardCipherSuite, HashingAlgorithmId>
             {
                 {
-                    StandardCipherSuite.Tls13WithAes128Gcm,
+                    StandardCipherSuite.TLS_AES_128_GCM_SHA256,
                     HashingAlgorithmId.SHA256
                 },
                 {
-                    StandardCipherSuite.Tls13WithAes256Ccm,
+                    StandardCipherSuite.TLS_AES_128_CCM_SHA256,
                     HashingAlgorithmId.SHA256
                 },
                 {
-                    StandardCipherSuite.Tls13WithAes256Ccm8,
+                    StandardCipherSuite.TLS_AES_128_CCM_8_SHA256,
                     HashingAlgorithmId.SHA256
                 },
                 {
-                    StandardCipherSuite.Tls13WithAes256Gcmsha384,
+                    StandardCipherSuite.TLS_AES_256_GCM_SHA384,
                     HashingAlgorithmId.SHA384
                 },
                 {
-                    StandardCipherSuite.Tls13WithChacha20Poly1305Sha256,
+                    StandardCipherSuite.TLS_CHACHA20_POLY1305_SHA256,
                     HashingAlgorithmId.SHA256
                 }
             };
