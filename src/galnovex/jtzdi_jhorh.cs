@@ -448,6 +448,41 @@ namespace galnovex
 		public byte[] hbbnp => qevqj;
 
 		/// <summary>
+		/// Reads the optional extensions block that closes a hello message, from i to the end of
+		/// the message: nothing left means no extensions, otherwise a two-byte length that must
+		/// cover the rest exactly. The block is kept in qevqj without that length.
+		/// </summary>
+		protected void ReadExtensions(byte[] data, int i, int end, string messageName)
+		{
+			if (i == end)
+				return;
+
+			if (end < i + 2 || end != i + 2 + (data[i] << 8) + data[i + 1])
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+			qevqj = new byte[end - i - 2];
+			System.Array.Copy(data, i + 2, qevqj, 0, qevqj.Length);
+		}
+
+		/// <summary>
+		/// The size of the extensions block as written: nothing when there are none.
+		/// </summary>
+		protected int ExtensionsSize => qevqj == null ? 0 : 2 + qevqj.Length;
+
+		/// <summary>
+		/// Writes the extensions block at offset, with its two-byte length, if there is one.
+		/// </summary>
+		protected void WriteExtensions(byte[] buffer, int offset)
+		{
+			if (qevqj == null)
+				return;
+
+			buffer[offset] = (byte)((qevqj.Length >> 8) & 0xff);
+			buffer[offset + 1] = (byte)(qevqj.Length & 0xff);
+			System.Array.Copy(qevqj, 0, buffer, offset + 2, qevqj.Length);
+		}
+
+		/// <summary>
 		/// Gets encoded lists of supported compression algorithms according to extension type.
 		/// </summary>
 		/// <returns>An empty array if the type is not found; otherwise a list of supported algorithms.</returns>

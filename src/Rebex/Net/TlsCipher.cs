@@ -61,6 +61,14 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Gets the key exchange algorithm of the cipher suite.
+		/// </summary>
+		public TlsKeyExchangeAlgorithm KeyExchangeAlgorithm
+		{
+			get { return keyExchangeAlgorithm; }
+		}
+
+		/// <summary>
 		/// Gives the name of a protocol version as written in logs, such as "TLS 1.2".
 		/// </summary>
 		internal static string adjlw(TlsProtocol protocol)

@@ -1,0 +1,93 @@
+/*
+ * Represents the ServerHello handshake message: version, 32-byte random, session ID, the chosen
+ * cipher suite and compression method, and the optional extensions block.
+ */
+using System;
+using Rebex.Net;
+
+namespace galnovex
+{
+	// RFC 5246 7.4.1.3.
+	//
+	// struct {
+	// ProtocolVersion server_version;
+	// Random random;
+	// SessionID session_id;
+	// CipherSuite cipher_suite;
+	// CompressionMethod compression_method;
+	// select (extensions_present) {
+	// case false: struct {};
+	// case true: Extension extensions<0..2^16-1>;
+	// };
+	// } ServerHello;
+
+	internal class gldts : vdewu
+	{
+		private readonly ushort version;
+
+		private readonly byte[] random;
+
+		private readonly byte[] sessionId;
+
+		private readonly ushort cipherSuite;
+
+		private readonly byte compressionMethod;
+
+		public override int gzqss => 4 + 2 + 32 + 1 + sessionId.Length + 2 + 1 + ExtensionsSize;
+
+		public override void irclw(byte[] buffer, int offset)
+		{
+			base.irclw(buffer, offset);
+			offset += 4;
+			buffer[offset] = (byte)(version >> 8);
+			buffer[offset + 1] = (byte)(version & 0xff);
+			offset += 2;
+			Array.Copy(random, 0, buffer, offset, 32);
+			offset += 32;
+			buffer[offset] = (byte)sessionId.Length;
+			Array.Copy(sessionId, 0, buffer, offset + 1, sessionId.Length);
+			offset += 1 + sessionId.Length;
+			buffer[offset] = (byte)(cipherSuite >> 8);
+			buffer[offset + 1] = (byte)(cipherSuite & 0xff);
+			buffer[offset + 2] = compressionMethod;
+			WriteExtensions(buffer, offset + 3);
+		}
+
+		/// <summary>
+		/// Parses a message of length bytes, header included, that starts at offset.
+		/// </summary>
+		public gldts(byte[] data, int offset, int length) : base(nuqfi.wifmm)
+		{
+			int end = offset + length;
+			int i = offset + 4;
+			if (end < i + 2 + 32 + 1)
+				throw Invalid();
+
+			version = (ushort)((data[i] << 8) | data[i + 1]);
+			i += 2;
+			random = new byte[32];
+			Array.Copy(data, i, random, 0, 32);
+			i += 32;
+
+			// A session ID holds at most 32 bytes.
+			int count = data[i];
+			i++;
+			if (count > 32 || end < i + count + 2 + 1)
+				throw Invalid();
+
+			sessionId = new byte[count];
+			Array.Copy(data, i, sessionId, 0, count);
+			i += count;
+			cipherSuite = (ushort)((data[i] << 8) | data[i + 1]);
+			compressionMethod = data[i + 2];
+			i += 3;
+
+			ReadExtensions(data, i, end, "ServerHello");
+		}
+
+		private static TlsException Invalid()
+		{
+			return new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "ServerHello"));
+		}
+	}
+}

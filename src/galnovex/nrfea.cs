@@ -1,0 +1,87 @@
+/*
+ * Represents the CertificateVerify handshake message: from TLS 1.2 on, the two-byte signature
+ * algorithm code, then the signature with a two-byte length; before TLS 1.2, the signature
+ * alone.
+ */
+using System;
+using Rebex.Net;
+using Rebex.Security.Certificates;
+using Rebex.Security.Cryptography;
+
+namespace galnovex
+{
+	// RFC 5246 7.4.8.
+	//
+	// struct {
+	// digitally-signed struct {
+	// opaque handshake_messages[handshake_messages_length];
+	// }
+	// } CertificateVerify;
+
+	internal class nrfea : kavkf
+	{
+		/// <summary>
+		/// The algorithm code as received (hash byte first), or null before TLS 1.2, when the
+		/// message carries no code.
+		/// </summary>
+		private readonly byte[] algorithmCode;
+
+		private readonly byte[] signature;
+
+		public override int gzqss => 4 + (algorithmCode == null ? 0 : 2) + 2 + signature.Length;
+
+		public override void irclw(byte[] buffer, int offset)
+		{
+			base.irclw(buffer, offset);
+			offset += 4;
+			if (algorithmCode != null)
+			{
+				buffer[offset] = algorithmCode[0];
+				buffer[offset + 1] = algorithmCode[1];
+				offset += 2;
+			}
+			buffer[offset] = (byte)((signature.Length >> 8) & 0xff);
+			buffer[offset + 1] = (byte)(signature.Length & 0xff);
+			Array.Copy(signature, 0, buffer, offset + 2, signature.Length);
+		}
+
+		/// <summary>
+		/// Parses a message of length bytes, header included, that starts at offset. An unknown
+		/// algorithm code throws, as gqobv does.
+		/// </summary>
+		public nrfea(byte[] data, int offset, int length, TlsProtocol protocol) : base(nuqfi.kainb)
+		{
+			int end = offset + length;
+			int i = offset + 4;
+			if (protocol >= TlsProtocol.TLS12)
+			{
+				if (end < i + 2)
+					throw Invalid();
+
+				algorithmCode = new byte[] { data[i], data[i + 1] };
+				// Reading the code checks that it names a known algorithm pair.
+				SignatureHashAlgorithm? hash;
+				KeyAlgorithm? key;
+				SignatureParameters parameters;
+				gqobv(data, ref i, out hash, out key, out parameters);
+			}
+
+			if (end < i + 2)
+				throw Invalid();
+
+			int count = data[i] * 256 + data[i + 1];
+			i += 2;
+			// The signature must fill the rest of the message exactly.
+			if (end != i + count)
+				throw Invalid();
+
+			signature = new byte[count];
+			Array.Copy(data, i, signature, 0, count);
+		}
+
+		private static TlsException Invalid()
+		{
+			return new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateVerify"));
+		}
+	}
+}
