@@ -809,7 +809,7 @@ namespace galnovex
 		/// Runs the function with the argument and swallows any failure, so the returned task never
 		/// faults.
 		/// </summary>
-		public static Task BindTo<TA>(this Func<TA, Task> originalFunc, TA argument)
+		public static Task brmux<TA>(this Func<TA, Task> originalFunc, TA argument)
 		{
 			return originalFunc.CatchAndHandle(argument, exception =>
 			{
@@ -845,7 +845,7 @@ namespace galnovex
 		/// Same as the argument-binding forms: any failure of the function or its task is
 		/// swallowed, and a completed task is returned.
 		/// </summary>
-		public static Task BindTo(this Func<Task> originalFunc)
+		public static Task ghioa(this Func<Task> originalFunc)
 		{
 			return CatchAndHandle(originalFunc, exception =>
 			{

@@ -69,6 +69,22 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Gives the negotiated protocol as a version flag; an error when nothing was negotiated.
+		/// </summary>
+		internal galnovex.enxxq<TlsVersion> ovnaw()
+		{
+			switch (protocol)
+			{
+				case TlsProtocol.TLS10: return TlsVersion.TLS10;
+				case TlsProtocol.TLS11: return TlsVersion.TLS11;
+				case TlsProtocol.TLS12: return TlsVersion.TLS12;
+				case TlsProtocol.TLS13: return TlsVersion.TLS13;
+				case TlsProtocol.SSL30: return TlsVersion.SSL30;
+				default: return new galnovex.enxxq<TlsVersion>((galnovex.wahgh)new System.InvalidOperationException("No protocol has been negotiated."));
+			}
+		}
+
+		/// <summary>
 		/// Gives the name of a protocol version as written in logs, such as "TLS 1.2".
 		/// </summary>
 		internal static string adjlw(TlsProtocol protocol)

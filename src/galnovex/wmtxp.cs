@@ -1,0 +1,1252 @@
+/*
+ * The TLS 1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the plain
+ * channel (AES-GCM record protection through hsxuo/qurok), the server handshake (ClientHello,
+ * ServerHello, Certificate, ECDHE ServerKeyExchange signed with the RSA or ECDSA key of the
+ * server certificate, ServerHelloDone, ClientKeyExchange, ChangeCipherSpec, Finished; extended
+ * master secret and renegotiation_info), then application data and close_notify. The client role
+ * and renegotiation are refused with NotSupportedException.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Threading.Tasks;
+using Rebex;
+using Rebex.Net;
+using Rebex.Security.Certificates;
+using Rebex.Security.Cryptography;
+
+namespace galnovex
+{
+	internal class wmtxp : tkzyw
+	{
+		private const int MaxFragment = 16384;
+
+		private const byte ContentChangeCipherSpec = 20;
+		private const byte ContentAlert = 21;
+		private const byte ContentHandshake = 22;
+		private const byte ContentApplicationData = 23;
+
+		private const int ExtServerName = 0;
+		private const int ExtSupportedGroups = 10;
+		private const int ExtPointFormats = 11;
+		private const int ExtSignatureAlgorithms = 13;
+		private const int ExtExtendedMasterSecret = 23;
+		private const int ExtRenegotiationInfo = 0xff01;
+
+		private const ushort EmptyRenegotiationInfoScsv = 0x00ff;
+
+		/// <summary>
+		/// A cipher suite this core can run: wire code, public flag, key size, PRF hash and whether
+		/// the server certificate signs with ECDSA (otherwise RSA).
+		/// </summary>
+		private sealed class Suite
+		{
+			public ushort Code;
+			public TlsCipherSuite Flag;
+			public int KeySize;
+			public SignatureHashAlgorithm PrfHash;
+			public bool Ecdsa;
+
+			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa)
+			{
+				Code = code;
+				Flag = flag;
+				KeySize = keySize;
+				PrfHash = prfHash;
+				Ecdsa = ecdsa;
+			}
+		}
+
+		private static readonly Suite[] Suites = new Suite[]
+		{
+			new Suite(0xc02b, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, true),
+			new Suite(0xc02c, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, true),
+			new Suite(0xc02f, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, false),
+			new Suite(0xc030, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, false),
+		};
+
+		private readonly mbbuk owner;
+		private readonly kgcaa channel;
+		private readonly TlsParameters parameters;
+		private readonly string hostName;
+
+		private readonly SemaphoreSlim receiveLock = new SemaphoreSlim(1, 1);
+		private readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
+
+		// Raw bytes read from the channel and not yet taken as records.
+		private byte[] rawBuffer = new byte[5 + MaxFragment + 2048];
+		private int rawStart;
+		private int rawEnd;
+		private bool rawClosed;
+
+		// Decrypted application data not yet read.
+		private byte[] plainBuffer = new byte[0];
+		private int plainStart;
+		private int plainEnd;
+
+		// Handshake bytes received but not yet taken as whole messages.
+		private readonly MemoryStream handshakeInput = new MemoryStream();
+		private readonly MemoryStream transcript = new MemoryStream();
+
+		private efuzd readProtection;
+		private efuzd writeProtection;
+		private ushort recordVersion = 0x0301;
+
+		private ofsrs state = ofsrs.tvlby;
+		private bool closeNotifySent;
+		private bool closeNotifyReceived;
+
+		private TlsCipher cipher = TlsCipher.okhtk;
+		private TlsSession session;
+		private byte[] sessionId;
+		private byte[] tlsUnique;
+		private CertificateChain localChain;
+		private CertificateChain peerChain;
+
+		private jwpex timeouts = new jwpex(-1);
+		private ILogWriter logWriter;
+
+		public wmtxp(mbbuk owner, kgcaa channel, TlsParameters parameters, string hostName)
+		{
+			if (channel == null)
+				throw new ArgumentNullException("channel");
+			if (parameters == null)
+				throw new ArgumentNullException("parameters");
+
+			this.owner = owner;
+			this.channel = channel;
+			this.parameters = parameters;
+			this.hostName = hostName;
+		}
+
+		/// <summary>
+		/// Gets or sets the timeouts shared with the socket.
+		/// </summary>
+		public jwpex nqbpt
+		{
+			get => timeouts;
+			set => timeouts = value ?? new jwpex(-1);
+		}
+
+		/// <summary>
+		/// Gets or sets the log writer.
+		/// </summary>
+		public ILogWriter ddbuc
+		{
+			get => logWriter;
+			set => logWriter = value;
+		}
+
+		/// <summary>
+		/// Gets the state of the core.
+		/// </summary>
+		public ofsrs qjsxx => state;
+
+		/// <summary>
+		/// Gets whether raw bytes read from the network are waiting to be processed.
+		/// </summary>
+		public bool ulxfd => rawEnd > rawStart;
+
+		/// <summary>
+		/// Gets the number of decrypted bytes ready to be read.
+		/// </summary>
+		public int kgsyu => plainEnd - plainStart;
+
+		/// <summary>
+		/// Completes with whether the connection is still usable.
+		/// </summary>
+		public Task<bool> mvqkv => Task.FromResult((state == ofsrs.prfpy || state == ofsrs.jcemq) && !closeNotifyReceived);
+
+		/// <summary>
+		/// Gets the negotiated cipher.
+		/// </summary>
+		public TlsCipher pufgd => cipher;
+
+		/// <summary>
+		/// Gets the session ID as text, or null before the handshake.
+		/// </summary>
+		public string oyxzm => sessionId == null ? null : TlsSession.gfgmg(sessionId);
+
+		/// <summary>
+		/// Gets the session ID bytes (empty before the handshake).
+		/// </summary>
+		public byte[] djfui => sessionId ?? new byte[0];
+
+		/// <summary>
+		/// Gets the tls-unique channel binding (the first Finished verify data of the handshake).
+		/// </summary>
+		public byte[] nzkjw => tlsUnique == null ? null : (byte[])tlsUnique.Clone();
+
+		/// <summary>
+		/// Gets the peer's authentication method: the key algorithm of its certificate, or null when
+		/// the peer did not authenticate.
+		/// </summary>
+		public string usnqi
+		{
+			get
+			{
+				if (peerChain == null || peerChain.LeafCertificate == null)
+					return null;
+				return peerChain.LeafCertificate.KeyAlgorithm.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Gets the peer's certificate chain, or null.
+		/// </summary>
+		public CertificateChain lkkyo => peerChain;
+
+		/// <summary>
+		/// Gets the local certificate chain, or null.
+		/// </summary>
+		public CertificateChain dkcvc => localChain;
+
+		/// <summary>
+		/// Returns the current session, or null before the handshake completes.
+		/// </summary>
+		public TlsSession rtfcl() => session;
+
+		/// <summary>
+		/// Shuts down the connection in the given direction; sending ends with close_notify.
+		/// </summary>
+		public Func<SocketShutdown, Task> siepk => ShutdownAsync;
+
+		/// <summary>
+		/// Shuts down the sending direction.
+		/// </summary>
+		public Func<Task> mellx => () => ShutdownAsync(SocketShutdown.Send);
+
+		public string necah => "wmtxp";
+
+		public Task<int> duapl()
+		{
+			return Task.FromResult(kgsyu);
+		}
+
+		/// <summary>
+		/// Runs the handshake. Only the first handshake of the server role is supported.
+		/// </summary>
+		public Task eenxv()
+		{
+			if (state != ofsrs.tvlby)
+				return Task.FromException(new NotSupportedException("Renegotiation is not supported by the TLS 1.2 core."));
+
+			if (parameters.Entity != TlsConnectionEnd.Server)
+				return Task.FromException(new NotSupportedException("The client role is not supported by the TLS 1.2 core yet."));
+
+			return RunServerHandshakeAsync();
+		}
+
+		/// <summary>
+		/// Processes one record from the network (reading it if needed).
+		/// </summary>
+		public async Task eppwh()
+		{
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				if (state != ofsrs.jcemq || closeNotifyReceived)
+					return;
+				await ProcessRecordAsync().ConfigureAwait(false);
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Receives decrypted data; 0 once the peer has closed. With peek the data stays buffered.
+		/// </summary>
+		public async Task<int> hnncx(byte[] buffer, int offset, int count, bool peek)
+		{
+			if (buffer == null)
+				throw new ArgumentNullException("buffer");
+			if (offset < 0 || count < 0 || offset + count > buffer.Length)
+				throw new ArgumentOutOfRangeException("count");
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (kgsyu == 0)
+				{
+					if (state != ofsrs.jcemq || closeNotifyReceived)
+						return 0;
+					await ProcessRecordAsync().ConfigureAwait(false);
+				}
+
+				int n = Math.Min(count, kgsyu);
+				Array.Copy(plainBuffer, plainStart, buffer, offset, n);
+				if (!peek)
+					plainStart += n;
+				return n;
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Sends application data.
+		/// </summary>
+		public async Task akdah(byte[] buffer, int offset, int count)
+		{
+			if (buffer == null)
+				throw new ArgumentNullException("buffer");
+			if (state != ofsrs.jcemq || closeNotifySent)
+				throw new TlsException("Cannot send data: the TLS connection is not open.");
+
+			await sendLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (count > 0)
+				{
+					int n = Math.Min(count, MaxFragment);
+					await WriteRecordAsync(ContentApplicationData, buffer, offset, n).ConfigureAwait(false);
+					offset += n;
+					count -= n;
+				}
+			}
+			finally
+			{
+				sendLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Closes the TLS connection (close_notify) and disposes the channel.
+		/// </summary>
+		public async Task ahigx()
+		{
+			try
+			{
+				await SendCloseNotifyAsync().ConfigureAwait(false);
+			}
+			catch (Exception)
+			{
+				// The channel may already be gone; closing goes on.
+			}
+
+			state = ofsrs.pozxa;
+			DisposeProtection();
+			await channel.DisposeAsync().ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Ends TLS on the connection: close_notify both ways, then the channel is plain again.
+		/// </summary>
+		public async Task zvzgq()
+		{
+			await SendCloseNotifyAsync().ConfigureAwait(false);
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (!closeNotifyReceived && state == ofsrs.jcemq)
+					await ProcessRecordAsync().ConfigureAwait(false);
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+
+			state = ofsrs.pozxa;
+			DisposeProtection();
+		}
+
+		/// <summary>
+		/// Builds the ClientHello this core offers for the given parameters. The client role is
+		/// not implemented, so no hello can be built yet.
+		/// </summary>
+		public static udvmc njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool renegotiating, bool fallback, byte[] renegotiationData)
+		{
+			if (parameters == null)
+				throw new ArgumentNullException("parameters");
+
+			throw new NotSupportedException("The client role is not supported by the TLS 1.2 core yet.");
+		}
+
+		private async Task ShutdownAsync(SocketShutdown how)
+		{
+			if (how == SocketShutdown.Send || how == SocketShutdown.Both)
+			{
+				await SendCloseNotifyAsync().ConfigureAwait(false);
+				await channel.ShutdownAsync().ConfigureAwait(false);
+			}
+		}
+
+		private async Task SendCloseNotifyAsync()
+		{
+			if (state != ofsrs.jcemq || closeNotifySent)
+				return;
+
+			await sendLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				if (closeNotifySent)
+					return;
+				closeNotifySent = true;
+				await WriteRecordAsync(ContentAlert, new byte[] { 1, (byte)mdqmh.hetgj }, 0, 2).ConfigureAwait(false);
+				Log(LogLevel.Debug, "Alert:CloseNotify was sent.");
+			}
+			finally
+			{
+				sendLock.Release();
+			}
+		}
+
+		private void DisposeProtection()
+		{
+			if (readProtection != null)
+			{
+				readProtection.ahrjn();
+				readProtection = null;
+			}
+			if (writeProtection != null)
+			{
+				writeProtection.ahrjn();
+				writeProtection = null;
+			}
+		}
+
+		#region Server handshake
+
+		private async Task RunServerHandshakeAsync()
+		{
+			state = ofsrs.prfpy;
+			owner?.wdlav(TlsDebugEventType.Negotiating, kbwtl.uhspd, dczey.pxbpq);
+			try
+			{
+				await ServerHandshakeAsync().ConfigureAwait(false);
+			}
+			catch (Exception ex)
+			{
+				state = ofsrs.pozxa;
+				TlsException tex = ex as TlsException;
+				mdqmh alert = mdqmh.uempx;
+				int code;
+				if (tex != null && tex.ProtocolCode != null && int.TryParse(tex.ProtocolCode, out code))
+					alert = (mdqmh)code;
+
+				if (!(ex is TlsAlertReceived))
+				{
+					try
+					{
+						await WriteRecordAsync(ContentAlert, new byte[] { 2, (byte)alert }, 0, 2).ConfigureAwait(false);
+					}
+					catch (Exception)
+					{
+						// The alert is best effort.
+					}
+				}
+
+				DisposeProtection();
+				try
+				{
+					await channel.DisposeAsync().ConfigureAwait(false);
+				}
+				catch (Exception)
+				{
+				}
+
+				Log(LogLevel.Info, "Handshake failed: " + ex.Message);
+				if (ex is TlsAlertReceived)
+					throw ((TlsAlertReceived)ex).Exception;
+				if (tex != null || ex is TimeoutException)
+					throw;
+				throw new TlsException(mdqmh.uempx, ex);
+			}
+		}
+
+		private async Task ServerHandshakeAsync()
+		{
+			TlsVersion versions = parameters.fnqkr();
+			if ((versions & TlsVersion.TLS12) == 0)
+				throw new TlsException(mdqmh.zsqqm, "The TLS 1.2 core supports TLS 1.2 only; it is not enabled in TlsParameters.Version.");
+
+			// ClientHello.
+			byte[] hello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (hello[0] != 1)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientHello expected.");
+			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.uhspd, dczey.pxbpq);
+
+			udvmc clientHello = new udvmc(hello, 0, hello.Length);
+			int clientVersion = (hello[4] << 8) | hello[5];
+			if (clientVersion < 0x0303)
+				throw new TlsException(mdqmh.zsqqm, "The client does not support TLS 1.2.");
+
+			Dictionary<int, byte[]> extensions = ParseExtensions(clientHello.hbbnp);
+			twqcv<ushort> offered = clientHello.wonuf();
+
+			bool secureRenegotiation = extensions.ContainsKey(ExtRenegotiationInfo);
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == EmptyRenegotiationInfoScsv)
+					secureRenegotiation = true;
+			}
+			if (extensions.ContainsKey(ExtRenegotiationInfo))
+			{
+				byte[] ri = extensions[ExtRenegotiationInfo];
+				if (ri.Length != 1 || ri[0] != 0)
+					throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+			}
+
+			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
+
+			// The group: the first NIST curve the client lists that is allowed.
+			int group = ChooseGroup(extensions);
+			if (group == 0)
+				throw new TlsException(mdqmh.wjczb, "No common elliptic curve group.");
+
+			// The suite and certificate: the client's order of preference.
+			TlsCipherSuite allowed = parameters.aqszs();
+			CertificateChain[] chains = parameters.qkalw;
+			Suite suite = null;
+			CertificateChain chain = null;
+			for (int i = 0; i < offered.qbpqu && suite == null; i++)
+			{
+				foreach (Suite candidate in Suites)
+				{
+					if (candidate.Code != offered[i] || (allowed & candidate.Flag) == 0)
+						continue;
+
+					CertificateChain match = FindChain(chains, candidate.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA);
+					if (match == null)
+						continue;
+
+					suite = candidate;
+					chain = match;
+					break;
+				}
+			}
+			if (suite == null)
+			{
+				if (chains.Length == 0)
+					throw new TlsException(mdqmh.wjczb, "Server certificate was not specified.");
+				throw new TlsException(mdqmh.wjczb, "No common cipher suite.");
+			}
+
+			Certificate leaf = chain.LeafCertificate;
+			if (!leaf.HasPrivateKey())
+				throw new TlsException(mdqmh.uempx, "Specified server certificate has no associated private key.");
+
+			byte[] signatureScheme = ChooseSignatureScheme(extensions, suite.Ecdsa);
+			if (signatureScheme == null)
+				throw new TlsException(mdqmh.wjczb, "No common signature algorithm.");
+
+			byte[] clientRandom = clientHello.texae;
+			byte[] serverRandom = RandomBytes(32);
+			sessionId = RandomBytes(32);
+			recordVersion = 0x0303;
+
+			cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, TlsProtocol.TLS12, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, suite.PrfHash, false);
+
+			// ServerHello.
+			MemoryStream body = new MemoryStream();
+			body.WriteByte(3);
+			body.WriteByte(3);
+			body.Write(serverRandom, 0, 32);
+			body.WriteByte((byte)sessionId.Length);
+			body.Write(sessionId, 0, sessionId.Length);
+			WriteUInt16(body, suite.Code);
+			body.WriteByte(0);
+			MemoryStream ext = new MemoryStream();
+			if (secureRenegotiation)
+			{
+				WriteUInt16(ext, ExtRenegotiationInfo);
+				WriteUInt16(ext, 1);
+				ext.WriteByte(0);
+			}
+			if (extendedMasterSecret)
+			{
+				WriteUInt16(ext, ExtExtendedMasterSecret);
+				WriteUInt16(ext, 0);
+			}
+			if (extensions.ContainsKey(ExtPointFormats))
+			{
+				WriteUInt16(ext, ExtPointFormats);
+				WriteUInt16(ext, 2);
+				ext.WriteByte(1);
+				ext.WriteByte(0);
+			}
+			if (ext.Length > 0)
+			{
+				WriteUInt16(body, (int)ext.Length);
+				body.Write(ext.ToArray(), 0, (int)ext.Length);
+			}
+			MemoryStream flight = new MemoryStream();
+			AppendHandshake(flight, 2, body.ToArray());
+
+			// Certificate.
+			body = new MemoryStream();
+			MemoryStream list = new MemoryStream();
+			foreach (Certificate cert in chain)
+			{
+				byte[] der = cert.GetRawCertData();
+				WriteUInt24(list, der.Length);
+				list.Write(der, 0, der.Length);
+			}
+			WriteUInt24(body, (int)list.Length);
+			body.Write(list.ToArray(), 0, (int)list.Length);
+			AppendHandshake(flight, 11, body.ToArray());
+			localChain = chain;
+
+			// ServerKeyExchange: named curve, the ephemeral point and the signature over both
+			// randoms and those parameters.
+			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
+			{
+				byte[] point = EncodePoint(ephemeral.ExportParameters(false));
+				MemoryStream keyParameters = new MemoryStream();
+				keyParameters.WriteByte(3);
+				WriteUInt16(keyParameters, group);
+				keyParameters.WriteByte((byte)point.Length);
+				keyParameters.Write(point, 0, point.Length);
+				byte[] signedParameters = keyParameters.ToArray();
+
+				byte[] signed = Concat(clientRandom, serverRandom, signedParameters);
+				byte[] signature = leaf.SignMessage(signed, SignatureParametersOf(signatureScheme));
+
+				body = new MemoryStream();
+				body.Write(signedParameters, 0, signedParameters.Length);
+				body.Write(signatureScheme, 0, 2);
+				WriteUInt16(body, signature.Length);
+				body.Write(signature, 0, signature.Length);
+				AppendHandshake(flight, 12, body.ToArray());
+
+				// ServerHelloDone.
+				AppendHandshake(flight, 14, new byte[0]);
+
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.vpeuk, dczey.pxbpq);
+
+				// ClientKeyExchange.
+				byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (keyExchange[0] != 16)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientKeyExchange expected.");
+				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.uhspd, dczey.pxbpq);
+				if (keyExchange.Length < 5 || keyExchange[4] != keyExchange.Length - 5)
+					throw new TlsException(mdqmh.gcsto, "Invalid ClientKeyExchange message.");
+				byte[] clientPoint = new byte[keyExchange.Length - 5];
+				Array.Copy(keyExchange, 5, clientPoint, 0, clientPoint.Length);
+
+				byte[] preMasterSecret;
+				try
+				{
+					preMasterSecret = Agree(ephemeral, clientPoint);
+				}
+				catch (CryptographicException ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange point.", ex);
+				}
+
+				byte[] masterSecret;
+				if (extendedMasterSecret)
+					masterSecret = Prf(suite.PrfHash, preMasterSecret, "extended master secret", TranscriptHash(suite.PrfHash), 48);
+				else
+					masterSecret = Prf(suite.PrfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+
+				// Keys: client write key, server write key, client IV, server IV.
+				byte[] keyBlock = Prf(suite.PrfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * suite.KeySize + 8);
+				byte[] clientKey = Slice(keyBlock, 0, suite.KeySize);
+				byte[] serverKey = Slice(keyBlock, suite.KeySize, suite.KeySize);
+				byte[] clientIv = Slice(keyBlock, 2 * suite.KeySize, 4);
+				byte[] serverIv = Slice(keyBlock, 2 * suite.KeySize + 4, 4);
+				Array.Clear(keyBlock, 0, keyBlock.Length);
+
+				// ChangeCipherSpec from the client.
+				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+				readProtection = new qurok(wlddy.kznex(clientKey, 16, 16), clientIv);
+
+				// Client Finished.
+				byte[] expected = Prf(suite.PrfHash, masterSecret, "client finished", TranscriptHash(suite.PrfHash), 12);
+				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (finished[0] != 20)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+				byte[] verifyData = Slice(finished, 4, finished.Length - 4);
+				if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
+					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+				tlsUnique = verifyData;
+
+				// Server ChangeCipherSpec and Finished.
+				byte[] serverVerifyData = Prf(suite.PrfHash, masterSecret, "server finished", TranscriptHash(suite.PrfHash), 12);
+				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+				writeProtection = new hsxuo(wlddy.yrndo(serverKey, 16, 16), serverIv);
+				flight = new MemoryStream();
+				AppendHandshake(flight, 20, serverVerifyData);
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+
+				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
+			}
+
+			state = ofsrs.jcemq;
+			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.yaxws("Connection secured using cipher: TLS 1.2, {0}.", SuiteName(suite.Code)));
+		}
+
+		private int ChooseGroup(Dictionary<int, byte[]> extensions)
+		{
+			TlsEllipticCurve curves = parameters.AllowedCurves;
+			byte[] groups;
+			if (!extensions.TryGetValue(ExtSupportedGroups, out groups))
+				return (curves & TlsEllipticCurve.NistP256) != 0 ? 23 : 0;
+
+			if (groups.Length < 2 || ((groups[0] << 8) | groups[1]) != groups.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid supported_groups extension.");
+
+			for (int i = 2; i + 1 < groups.Length; i += 2)
+			{
+				int g = (groups[i] << 8) | groups[i + 1];
+				if (g == 23 && (curves & TlsEllipticCurve.NistP256) != 0)
+					return g;
+				if (g == 24 && (curves & TlsEllipticCurve.NistP384) != 0)
+					return g;
+				if (g == 25 && (curves & TlsEllipticCurve.NistP521) != 0)
+					return g;
+			}
+			return 0;
+		}
+
+		private static ECCurve CurveOf(int group)
+		{
+			switch (group)
+			{
+				case 23: return ECCurve.NamedCurves.nistP256;
+				case 24: return ECCurve.NamedCurves.nistP384;
+				default: return ECCurve.NamedCurves.nistP521;
+			}
+		}
+
+		private static CertificateChain FindChain(CertificateChain[] chains, KeyAlgorithm keyAlgorithm)
+		{
+			foreach (CertificateChain chain in chains)
+			{
+				if (chain != null && chain.LeafCertificate != null && chain.LeafCertificate.KeyAlgorithm == keyAlgorithm)
+					return chain;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The two-byte signature scheme for the ServerKeyExchange: SHA-256, SHA-384, SHA-512, then
+		/// SHA-1 with the certificate's key (PKCS#1 v1.5 for RSA), or RSA-PSS when the client lists
+		/// only that.
+		/// </summary>
+		private static byte[] ChooseSignatureScheme(Dictionary<int, byte[]> extensions, bool ecdsa)
+		{
+			byte sig = (byte)(ecdsa ? 3 : 1);
+			byte[] list;
+			if (!extensions.TryGetValue(ExtSignatureAlgorithms, out list))
+				return new byte[] { 2, sig };
+
+			if (list.Length < 2 || ((list[0] << 8) | list[1]) != list.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid signature_algorithms extension.");
+
+			byte[] hashes = { 4, 5, 6, 2 };
+			foreach (byte hash in hashes)
+			{
+				for (int i = 2; i + 1 < list.Length; i += 2)
+				{
+					if (list[i] == hash && list[i + 1] == sig)
+						return new byte[] { hash, sig };
+				}
+			}
+
+			if (!ecdsa)
+			{
+				// rsa_pss_rsae_sha256/384/512.
+				for (byte pss = 4; pss <= 6; pss++)
+				{
+					for (int i = 2; i + 1 < list.Length; i += 2)
+					{
+						if (list[i] == 8 && list[i + 1] == pss)
+							return new byte[] { 8, pss };
+					}
+				}
+			}
+			return null;
+		}
+
+		private static SignatureParameters SignatureParametersOf(byte[] scheme)
+		{
+			SignatureParameters p = new SignatureParameters();
+			if (scheme[0] == 8)
+			{
+				p.PaddingScheme = SignaturePaddingScheme.Pss;
+				p.HashAlgorithm = scheme[1] == 4 ? HashingAlgorithmId.SHA256 : scheme[1] == 5 ? HashingAlgorithmId.SHA384 : HashingAlgorithmId.SHA512;
+				return p;
+			}
+
+			switch (scheme[0])
+			{
+				case 2: p.HashAlgorithm = HashingAlgorithmId.SHA1; break;
+				case 4: p.HashAlgorithm = HashingAlgorithmId.SHA256; break;
+				case 5: p.HashAlgorithm = HashingAlgorithmId.SHA384; break;
+				default: p.HashAlgorithm = HashingAlgorithmId.SHA512; break;
+			}
+			if (scheme[1] == 3)
+				p.Format = SignatureFormat.Pkcs;
+			return p;
+		}
+
+		private static byte[] EncodePoint(ECParameters p)
+		{
+			byte[] point = new byte[1 + p.Q.X.Length + p.Q.Y.Length];
+			point[0] = 4;
+			Array.Copy(p.Q.X, 0, point, 1, p.Q.X.Length);
+			Array.Copy(p.Q.Y, 0, point, 1 + p.Q.X.Length, p.Q.Y.Length);
+			return point;
+		}
+
+		private static byte[] Agree(ECDiffieHellman own, byte[] peerPoint)
+		{
+			ECParameters ownParameters = own.ExportParameters(false);
+			int size = ownParameters.Q.X.Length;
+			if (peerPoint.Length != 1 + 2 * size || peerPoint[0] != 4)
+				throw new CryptographicException("Invalid elliptic curve point.");
+
+			ECParameters other = new ECParameters();
+			other.Curve = ownParameters.Curve;
+			other.Q.X = Slice(peerPoint, 1, size);
+			other.Q.Y = Slice(peerPoint, 1 + size, size);
+			using (ECDiffieHellman peer = ECDiffieHellman.Create(other))
+			{
+				return own.DeriveRawSecretAgreement(peer.PublicKey);
+			}
+		}
+
+		private static byte[] Prf(SignatureHashAlgorithm hash, byte[] secret, string label, byte[] seed, int length)
+		{
+			TlsPrf prf = new TlsPrf(hash, secret, label, seed);
+			try
+			{
+				return prf.GetBytes(length);
+			}
+			finally
+			{
+				prf.Reset();
+			}
+		}
+
+		private byte[] TranscriptHash(SignatureHashAlgorithm hash)
+		{
+			byte[] data = transcript.ToArray();
+			return hash == SignatureHashAlgorithm.SHA384 ? SHA384.HashData(data) : SHA256.HashData(data);
+		}
+
+		private static string SuiteName(ushort code)
+		{
+			switch (code)
+			{
+				case 0xc02b: return "ECDHE_ECDSA_WITH_AES_128_GCM_SHA256";
+				case 0xc02c: return "ECDHE_ECDSA_WITH_AES_256_GCM_SHA384";
+				case 0xc02f: return "ECDHE_RSA_WITH_AES_128_GCM_SHA256";
+				case 0xc030: return "ECDHE_RSA_WITH_AES_256_GCM_SHA384";
+				default: return "0x" + code.ToString("X4");
+			}
+		}
+
+		#endregion
+
+		#region Messages
+
+		private static Dictionary<int, byte[]> ParseExtensions(byte[] block)
+		{
+			Dictionary<int, byte[]> result = new Dictionary<int, byte[]>();
+			if (block == null)
+				return result;
+
+			int i = 0;
+			while (i < block.Length)
+			{
+				if (i + 4 > block.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
+				int type = (block[i] << 8) | block[i + 1];
+				int length = (block[i + 2] << 8) | block[i + 3];
+				i += 4;
+				if (i + length > block.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
+				if (result.ContainsKey(type))
+					throw new TlsException(mdqmh.gcsto, "Duplicate extension.");
+				result[type] = Slice(block, i, length);
+				i += length;
+			}
+			return result;
+		}
+
+		private void AppendHandshake(MemoryStream flight, byte type, byte[] body)
+		{
+			byte[] message = new byte[4 + body.Length];
+			message[0] = type;
+			message[1] = (byte)(body.Length >> 16);
+			message[2] = (byte)(body.Length >> 8);
+			message[3] = (byte)body.Length;
+			Array.Copy(body, 0, message, 4, body.Length);
+			flight.Write(message, 0, message.Length);
+			transcript.Write(message, 0, message.Length);
+		}
+
+		private async Task WriteHandshakeFlightAsync(byte[] flight)
+		{
+			for (int offset = 0; offset < flight.Length; offset += MaxFragment)
+				await WriteRecordAsync(ContentHandshake, flight, offset, Math.Min(MaxFragment, flight.Length - offset)).ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Returns the next whole handshake message (header included) and adds it to the transcript.
+		/// </summary>
+		private async Task<byte[]> ReadHandshakeMessageAsync()
+		{
+			while (true)
+			{
+				byte[] pending = handshakeInput.ToArray();
+				if (pending.Length >= 4)
+				{
+					int length = (pending[1] << 16) | (pending[2] << 8) | pending[3];
+					if (length > 0x10000)
+						throw new TlsException(mdqmh.gcsto, "Handshake message too long.");
+					if (pending.Length >= 4 + length)
+					{
+						byte[] message = Slice(pending, 0, 4 + length);
+						handshakeInput.SetLength(0);
+						handshakeInput.Write(pending, 4 + length, pending.Length - 4 - length);
+						// HelloRequest is not part of the transcript.
+						if (message[0] != 0)
+							transcript.Write(message, 0, message.Length);
+						return message;
+					}
+				}
+
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				switch (record.Type)
+				{
+					case ContentHandshake:
+						handshakeInput.Write(record.Data, 0, record.Data.Length);
+						break;
+					case ContentAlert:
+						HandleAlert(record.Data);
+						break;
+					default:
+						throw new TlsException(mdqmh.rcarf, "Unexpected record during the handshake.");
+				}
+			}
+		}
+
+		private async Task ReadChangeCipherSpecAsync()
+		{
+			if (handshakeInput.Length != 0)
+				throw new TlsException(mdqmh.rcarf, "Handshake message split across ChangeCipherSpec.");
+
+			while (true)
+			{
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				if (record.Type == ContentAlert)
+				{
+					HandleAlert(record.Data);
+					continue;
+				}
+				if (record.Type != ContentChangeCipherSpec || record.Data.Length != 1 || record.Data[0] != 1)
+					throw new TlsException(mdqmh.rcarf, "ChangeCipherSpec expected.");
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.uhspd, dczey.pxbpq);
+				return;
+			}
+		}
+
+		#endregion
+
+		#region Records
+
+		private sealed class Record
+		{
+			public byte Type;
+			public byte[] Data;
+		}
+
+		/// <summary>
+		/// Thrown inside the core when the peer sent a fatal alert, so no alert is sent back.
+		/// </summary>
+		private sealed class TlsAlertReceived : Exception
+		{
+			public readonly TlsException Exception;
+
+			public TlsAlertReceived(TlsException exception) : base(exception.Message)
+			{
+				Exception = exception;
+			}
+		}
+
+		/// <summary>
+		/// Reads one record after the handshake and acts on it: data is buffered, close_notify ends
+		/// reading, a new ClientHello is refused with a no_renegotiation warning.
+		/// </summary>
+		private async Task ProcessRecordAsync()
+		{
+			Record record;
+			try
+			{
+				record = await ReadRecordAsync().ConfigureAwait(false);
+			}
+			catch (EndOfStreamException)
+			{
+				// The peer closed the connection without close_notify.
+				closeNotifyReceived = true;
+				return;
+			}
+
+			switch (record.Type)
+			{
+				case ContentApplicationData:
+					AppendPlain(record.Data);
+					break;
+
+				case ContentAlert:
+					try
+					{
+						HandleAlert(record.Data);
+					}
+					catch (TlsAlertReceived ex)
+					{
+						state = ofsrs.pozxa;
+						throw ex.Exception;
+					}
+					break;
+
+				case ContentHandshake:
+					handshakeInput.Write(record.Data, 0, record.Data.Length);
+					byte[] pending = handshakeInput.ToArray();
+					if (pending.Length >= 4 && pending.Length >= 4 + ((pending[1] << 16) | (pending[2] << 8) | pending[3]))
+					{
+						handshakeInput.SetLength(0);
+						await sendLock.WaitAsync().ConfigureAwait(false);
+						try
+						{
+							await WriteRecordAsync(ContentAlert, new byte[] { 1, (byte)mdqmh.cyyoc }, 0, 2).ConfigureAwait(false);
+						}
+						finally
+						{
+							sendLock.Release();
+						}
+					}
+					break;
+
+				default:
+					throw new TlsException(mdqmh.rcarf, "Unexpected record.");
+			}
+		}
+
+		private void AppendPlain(byte[] data)
+		{
+			if (data.Length == 0)
+				return;
+
+			if (plainStart == plainEnd)
+			{
+				plainStart = 0;
+				plainEnd = 0;
+			}
+			if (plainEnd + data.Length > plainBuffer.Length)
+			{
+				byte[] bigger = new byte[Math.Max(plainBuffer.Length * 2, plainEnd - plainStart + data.Length)];
+				Array.Copy(plainBuffer, plainStart, bigger, 0, plainEnd - plainStart);
+				plainEnd -= plainStart;
+				plainStart = 0;
+				plainBuffer = bigger;
+			}
+			Array.Copy(data, 0, plainBuffer, plainEnd, data.Length);
+			plainEnd += data.Length;
+		}
+
+		/// <summary>
+		/// Acts on an alert: close_notify is noted, other warnings are ignored, a fatal alert throws
+		/// TlsAlertReceived.
+		/// </summary>
+		private void HandleAlert(byte[] data)
+		{
+			if (data.Length != 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid alert.");
+
+			owner?.wdlav(TlsDebugEventType.Alert, kbwtl.uhspd, dczey.pxbpq);
+			if (data[1] == (byte)mdqmh.hetgj)
+			{
+				closeNotifyReceived = true;
+				Log(LogLevel.Debug, "Alert:CloseNotify was received.");
+				if (state != ofsrs.jcemq)
+					throw new TlsAlertReceived(new TlsException("The connection was closed by the remote end during the handshake."));
+				return;
+			}
+
+			Log(LogLevel.Info, vsbil.qxubk("Alert {0} (level {1}) was received.", data[1], data[0]));
+			if (data[0] == 2)
+				throw new TlsAlertReceived(new TlsException(fsdzm.hqmvl, (mdqmh)data[1], vsbil.yaxws("Fatal alert {0} was received from the remote end.", data[1]), null));
+		}
+
+		private async Task<Record> ReadRecordAsync()
+		{
+			await FillAsync(5).ConfigureAwait(false);
+			byte type = rawBuffer[rawStart];
+			int length = (rawBuffer[rawStart + 3] << 8) | rawBuffer[rawStart + 4];
+			if (type < ContentChangeCipherSpec || type > ContentApplicationData || rawBuffer[rawStart + 1] != 3)
+				throw new TlsException(mdqmh.gcsto, "Invalid record.");
+			if (length > MaxFragment + 2048)
+				throw new TlsException(mdqmh.lrcrj, "Record too long.");
+
+			await FillAsync(5 + length).ConfigureAwait(false);
+			byte[] record = new byte[5 + length];
+			Array.Copy(rawBuffer, rawStart, record, 0, record.Length);
+			rawStart += record.Length;
+
+			Record result = new Record();
+			result.Type = type;
+			if (readProtection == null)
+			{
+				result.Data = Slice(record, 5, length);
+				return result;
+			}
+
+			if (length < 24)
+				throw new TlsException(mdqmh.vrsrf, "Record too short.");
+			int end = readProtection.wtekc(record, record.Length);
+			result.Data = Slice(record, 5, end - 5);
+			if (result.Data.Length > MaxFragment)
+				throw new TlsException(mdqmh.lrcrj, "Record too long.");
+			return result;
+		}
+
+		/// <summary>
+		/// Makes at least count raw bytes available from rawStart.
+		/// </summary>
+		private async Task FillAsync(int count)
+		{
+			if (rawEnd - rawStart >= count)
+				return;
+
+			if (rawStart > 0)
+			{
+				Array.Copy(rawBuffer, rawStart, rawBuffer, 0, rawEnd - rawStart);
+				rawEnd -= rawStart;
+				rawStart = 0;
+			}
+
+			while (rawEnd < count)
+			{
+				if (rawClosed)
+					throw new EndOfStreamException("The connection was closed by the remote end.");
+
+				int n = await ReceiveAsync(new ArraySegment<byte>(rawBuffer, rawEnd, rawBuffer.Length - rawEnd)).ConfigureAwait(false);
+				if (n <= 0)
+				{
+					rawClosed = true;
+					if (state == ofsrs.prfpy)
+						throw new TlsException("The connection was closed by the remote end during the handshake.");
+					throw new EndOfStreamException("The connection was closed by the remote end.");
+				}
+				rawEnd += n;
+			}
+		}
+
+		private async Task<int> ReceiveAsync(ArraySegment<byte> buffer)
+		{
+			Task<int> receive = channel.ReceiveAsync(buffer);
+			int timeout = timeouts.lltoa;
+			if (timeout > 0 && !receive.IsCompleted)
+			{
+				Task done = await Task.WhenAny(receive, Task.Delay(timeout)).ConfigureAwait(false);
+				if (done != receive)
+					throw new TimeoutException("The operation was not completed within the specified time limit.");
+			}
+			return await receive.ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Writes one record (at most MaxFragment bytes), protected once ChangeCipherSpec was sent.
+		/// </summary>
+		private async Task WriteRecordAsync(byte type, byte[] data, int offset, int count)
+		{
+			byte[] record = new byte[5 + count + 8 + 16];
+			record[0] = type;
+			record[1] = (byte)(recordVersion >> 8);
+			record[2] = (byte)recordVersion;
+			record[3] = (byte)(count >> 8);
+			record[4] = (byte)count;
+			Array.Copy(data, offset, record, 5, count);
+
+			int length = 5 + count;
+			if (writeProtection != null)
+				length = writeProtection.wtekc(record, length);
+
+			int sent = 0;
+			while (sent < length)
+			{
+				int n = await channel.SendAsync(new ArraySegment<byte>(record, sent, length - sent)).ConfigureAwait(false);
+				if (n <= 0)
+					throw new TlsException("The connection was closed by the remote end.");
+				sent += n;
+			}
+		}
+
+		#endregion
+
+		#region Helpers
+
+		private void Log(LogLevel level, string message)
+		{
+			ILogWriter log = logWriter;
+			if (log != null && log.Level <= level)
+				log.Write(level, typeof(TlsSocket), owner == null ? GetHashCode() : owner.zjaaq, "TLS", message);
+		}
+
+		private static byte[] RandomBytes(int count)
+		{
+			byte[] data = new byte[count];
+			RandomNumberGenerator.Fill(data);
+			return data;
+		}
+
+		private static byte[] Slice(byte[] data, int offset, int count)
+		{
+			byte[] result = new byte[count];
+			Array.Copy(data, offset, result, 0, count);
+			return result;
+		}
+
+		private static byte[] Concat(params byte[][] parts)
+		{
+			int length = 0;
+			foreach (byte[] part in parts)
+				length += part.Length;
+			byte[] result = new byte[length];
+			int offset = 0;
+			foreach (byte[] part in parts)
+			{
+				Array.Copy(part, 0, result, offset, part.Length);
+				offset += part.Length;
+			}
+			return result;
+		}
+
+		private static void WriteUInt16(Stream stream, int value)
+		{
+			stream.WriteByte((byte)(value >> 8));
+			stream.WriteByte((byte)value);
+		}
+
+		private static void WriteUInt24(Stream stream, int value)
+		{
+			stream.WriteByte((byte)(value >> 16));
+			stream.WriteByte((byte)(value >> 8));
+			stream.WriteByte((byte)value);
+		}
+
+		#endregion
+	}
+}
