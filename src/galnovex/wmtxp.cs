@@ -1,10 +1,11 @@
 /*
- * The TLS 1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the plain
- * channel (AES-GCM record protection through hsxuo/qurok), the server handshake (ClientHello,
- * ServerHello, Certificate, ECDHE ServerKeyExchange signed with the RSA or ECDSA key of the
- * server certificate, ServerHelloDone, ClientKeyExchange, ChangeCipherSpec, Finished; extended
- * master secret and renegotiation_info), then application data and close_notify. The client role
- * and renegotiation are refused with NotSupportedException.
+ * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
+ * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull), the
+ * server handshake (ClientHello, ServerHello, Certificate, ECDHE ServerKeyExchange on a NIST curve
+ * signed with the RSA or ECDSA key of the server certificate, ServerHelloDone, ClientKeyExchange,
+ * ChangeCipherSpec, Finished; extended master secret, renegotiation_info, fallback SCSV), then
+ * application data and close_notify. The client role and renegotiation are refused with
+ * NotSupportedException.
  */
 using System;
 using System.Collections.Generic;
@@ -37,35 +38,59 @@ namespace galnovex
 		private const int ExtRenegotiationInfo = 0xff01;
 
 		private const ushort EmptyRenegotiationInfoScsv = 0x00ff;
+		private const ushort FallbackScsv = 0x5600;
+		private const int InappropriateFallback = 86;
 
 		/// <summary>
-		/// A cipher suite this core can run: wire code, public flag, key size, PRF hash and whether
-		/// the server certificate signs with ECDSA (otherwise RSA).
+		/// A cipher suite this core can run: wire code, public flag, AES key size, the TLS 1.2 PRF
+		/// hash, whether the server certificate signs with ECDSA (otherwise RSA), and for CBC
+		/// suites the record MAC hash and its size (MacSize 0 means AES-GCM, TLS 1.2 only).
 		/// </summary>
 		private sealed class Suite
 		{
 			public ushort Code;
 			public TlsCipherSuite Flag;
+			public string Name;
 			public int KeySize;
 			public SignatureHashAlgorithm PrfHash;
 			public bool Ecdsa;
+			public HashingAlgorithmId MacHash;
+			public int MacSize;
 
-			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa)
+			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa, HashingAlgorithmId macHash, int macSize)
 			{
 				Code = code;
 				Flag = flag;
+				Name = flag.ToString();
 				KeySize = keySize;
 				PrfHash = prfHash;
 				Ecdsa = ecdsa;
+				MacHash = macHash;
+				MacSize = macSize;
 			}
+
+			public bool Cbc => MacSize != 0;
+
+			/// <summary>
+			/// GCM suites and CBC suites with a SHA-2 MAC exist from TLS 1.2 on.
+			/// </summary>
+			public bool Tls12Only => MacSize != 20;
 		}
 
 		private static readonly Suite[] Suites = new Suite[]
 		{
-			new Suite(0xc02b, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, true),
-			new Suite(0xc02c, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, true),
-			new Suite(0xc02f, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, false),
-			new Suite(0xc030, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, false),
+			new Suite(0xc02b, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA256, 0),
+			new Suite(0xc02c, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 0),
+			new Suite(0xc02f, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 0),
+			new Suite(0xc030, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 0),
+			new Suite(0xc009, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc00a, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc013, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc014, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc023, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA256, 32),
+			new Suite(0xc024, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 48),
+			new Suite(0xc027, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 32),
+			new Suite(0xc028, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 48),
 		};
 
 		private readonly mbbuk owner;
@@ -465,8 +490,8 @@ namespace galnovex
 		private async Task ServerHandshakeAsync()
 		{
 			TlsVersion versions = parameters.fnqkr();
-			if ((versions & TlsVersion.TLS12) == 0)
-				throw new TlsException(mdqmh.zsqqm, "The TLS 1.2 core supports TLS 1.2 only; it is not enabled in TlsParameters.Version.");
+			if ((versions & (TlsVersion.TLS10 | TlsVersion.TLS11 | TlsVersion.TLS12)) == 0)
+				throw new TlsException(mdqmh.zsqqm, "None of TLS 1.0, 1.1 and 1.2 is enabled in TlsParameters.Version.");
 
 			// ClientHello.
 			byte[] hello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
@@ -475,12 +500,29 @@ namespace galnovex
 			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.uhspd, dczey.pxbpq);
 
 			udvmc clientHello = new udvmc(hello, 0, hello.Length);
+			// The version: the highest one both sides support.
 			int clientVersion = (hello[4] << 8) | hello[5];
-			if (clientVersion < 0x0303)
-				throw new TlsException(mdqmh.zsqqm, "The client does not support TLS 1.2.");
+			TlsProtocol protocol;
+			if (clientVersion >= 0x0303 && (versions & TlsVersion.TLS12) != 0)
+				protocol = TlsProtocol.TLS12;
+			else if (clientVersion >= 0x0302 && (versions & TlsVersion.TLS11) != 0)
+				protocol = TlsProtocol.TLS11;
+			else if (clientVersion >= 0x0301 && (versions & TlsVersion.TLS10) != 0)
+				protocol = TlsProtocol.TLS10;
+			else
+				throw new TlsException(mdqmh.zsqqm, "No common protocol version.");
+			bool tls12 = protocol == TlsProtocol.TLS12;
 
 			Dictionary<int, byte[]> extensions = ParseExtensions(clientHello.hbbnp);
 			twqcv<ushort> offered = clientHello.wonuf();
+
+			// A client retrying with a lower version than this server supports was downgraded.
+			TlsProtocol highest = (versions & TlsVersion.TLS12) != 0 ? TlsProtocol.TLS12 : (versions & TlsVersion.TLS11) != 0 ? TlsProtocol.TLS11 : TlsProtocol.TLS10;
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == FallbackScsv && protocol < highest)
+					throw new TlsException(fsdzm.hqmvl, (mdqmh)InappropriateFallback, "The client fell back to a lower protocol version than the server supports.", null);
+			}
 
 			bool secureRenegotiation = extensions.ContainsKey(ExtRenegotiationInfo);
 			for (int i = 0; i < offered.qbpqu; i++)
@@ -513,6 +555,8 @@ namespace galnovex
 				{
 					if (candidate.Code != offered[i] || (allowed & candidate.Flag) == 0)
 						continue;
+					if (!tls12 && (candidate.Tls12Only || !candidate.Ecdsa))
+						continue;
 
 					CertificateChain match = FindChain(chains, candidate.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA);
 					if (match == null)
@@ -527,6 +571,8 @@ namespace galnovex
 			{
 				if (chains.Length == 0)
 					throw new TlsException(mdqmh.wjczb, "Server certificate was not specified.");
+				if (!tls12 && FindChain(chains, KeyAlgorithm.ECDsa) == null)
+					throw new TlsException(mdqmh.wjczb, "No common cipher suite: before TLS 1.2 this core signs with ECDSA certificates only.");
 				throw new TlsException(mdqmh.wjczb, "No common cipher suite.");
 			}
 
@@ -534,21 +580,25 @@ namespace galnovex
 			if (!leaf.HasPrivateKey())
 				throw new TlsException(mdqmh.uempx, "Specified server certificate has no associated private key.");
 
-			byte[] signatureScheme = ChooseSignatureScheme(extensions, suite.Ecdsa);
+			byte[] signatureScheme = tls12 ? ChooseSignatureScheme(extensions, suite.Ecdsa) : new byte[] { 2, 3 };
 			if (signatureScheme == null)
 				throw new TlsException(mdqmh.wjczb, "No common signature algorithm.");
 
 			byte[] clientRandom = clientHello.texae;
 			byte[] serverRandom = RandomBytes(32);
 			sessionId = RandomBytes(32);
-			recordVersion = 0x0303;
+			recordVersion = (ushort)protocol;
+			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
 
-			cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, TlsProtocol.TLS12, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, suite.PrfHash, false);
+			if (suite.Cbc)
+				cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			else
+				cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
 
 			// ServerHello.
 			MemoryStream body = new MemoryStream();
 			body.WriteByte(3);
-			body.WriteByte(3);
+			body.WriteByte((byte)protocol);
 			body.Write(serverRandom, 0, 32);
 			body.WriteByte((byte)sessionId.Length);
 			body.Write(sessionId, 0, sessionId.Length);
@@ -612,7 +662,8 @@ namespace galnovex
 
 				body = new MemoryStream();
 				body.Write(signedParameters, 0, signedParameters.Length);
-				body.Write(signatureScheme, 0, 2);
+				if (tls12)
+					body.Write(signatureScheme, 0, 2);
 				WriteUInt16(body, signature.Length);
 				body.Write(signature, 0, signature.Length);
 				AppendHandshake(flight, 12, body.ToArray());
@@ -648,25 +699,33 @@ namespace galnovex
 
 				byte[] masterSecret;
 				if (extendedMasterSecret)
-					masterSecret = Prf(suite.PrfHash, preMasterSecret, "extended master secret", TranscriptHash(suite.PrfHash), 48);
+					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
 				else
-					masterSecret = Prf(suite.PrfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
 				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
 
-				// Keys: client write key, server write key, client IV, server IV.
-				byte[] keyBlock = Prf(suite.PrfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * suite.KeySize + 8);
-				byte[] clientKey = Slice(keyBlock, 0, suite.KeySize);
-				byte[] serverKey = Slice(keyBlock, suite.KeySize, suite.KeySize);
-				byte[] clientIv = Slice(keyBlock, 2 * suite.KeySize, 4);
-				byte[] serverIv = Slice(keyBlock, 2 * suite.KeySize + 4, 4);
+				// Keys: client and server MAC keys (CBC), client and server write keys, client and
+				// server IVs (the 4-byte GCM salt, or the CBC IV of TLS 1.0).
+				int macSize = suite.MacSize;
+				int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : 4;
+				byte[] keyBlock = Prf(prfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * (macSize + suite.KeySize + ivSize));
+				byte[] clientMacKey = Slice(keyBlock, 0, macSize);
+				byte[] serverMacKey = Slice(keyBlock, macSize, macSize);
+				byte[] clientKey = Slice(keyBlock, 2 * macSize, suite.KeySize);
+				byte[] serverKey = Slice(keyBlock, 2 * macSize + suite.KeySize, suite.KeySize);
+				byte[] clientIv = Slice(keyBlock, 2 * (macSize + suite.KeySize), ivSize);
+				byte[] serverIv = Slice(keyBlock, 2 * (macSize + suite.KeySize) + ivSize, ivSize);
 				Array.Clear(keyBlock, 0, keyBlock.Length);
 
 				// ChangeCipherSpec from the client.
 				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
-				readProtection = new qurok(wlddy.kznex(clientKey, 16, 16), clientIv);
+				if (suite.Cbc)
+					readProtection = new qpull(CreateMac(suite.MacHash, clientMacKey), CreateCbc(clientKey, clientIv, false), true, protocol);
+				else
+					readProtection = new qurok(wlddy.kznex(clientKey, 16, 16), clientIv);
 
 				// Client Finished.
-				byte[] expected = Prf(suite.PrfHash, masterSecret, "client finished", TranscriptHash(suite.PrfHash), 12);
+				byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
 				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
 				if (finished[0] != 20)
 					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
@@ -677,10 +736,13 @@ namespace galnovex
 				tlsUnique = verifyData;
 
 				// Server ChangeCipherSpec and Finished.
-				byte[] serverVerifyData = Prf(suite.PrfHash, masterSecret, "server finished", TranscriptHash(suite.PrfHash), 12);
+				byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
 				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
-				writeProtection = new hsxuo(wlddy.yrndo(serverKey, 16, 16), serverIv);
+				if (suite.Cbc)
+					writeProtection = new kbidp(CreateMac(suite.MacHash, serverMacKey), CreateCbc(serverKey, serverIv, true), true, protocol);
+				else
+					writeProtection = new hsxuo(wlddy.yrndo(serverKey, 16, 16), serverIv);
 				flight = new MemoryStream();
 				AppendHandshake(flight, 20, serverVerifyData);
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
@@ -691,7 +753,7 @@ namespace galnovex
 
 			state = ofsrs.jcemq;
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
-			Log(LogLevel.Info, vsbil.yaxws("Connection secured using cipher: TLS 1.2, {0}.", SuiteName(suite.Code)));
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
 		}
 
 		private int ChooseGroup(Dictionary<int, byte[]> extensions)
@@ -841,18 +903,49 @@ namespace galnovex
 		private byte[] TranscriptHash(SignatureHashAlgorithm hash)
 		{
 			byte[] data = transcript.ToArray();
-			return hash == SignatureHashAlgorithm.SHA384 ? SHA384.HashData(data) : SHA256.HashData(data);
+			switch (hash)
+			{
+				case SignatureHashAlgorithm.SHA384:
+					return SHA384.HashData(data);
+				case SignatureHashAlgorithm.MD5SHA1:
+					return Concat(MD5.HashData(data), SHA1.HashData(data));
+				default:
+					return SHA256.HashData(data);
+			}
 		}
 
-		private static string SuiteName(ushort code)
+		private static TlsMacAlgorithm MacOf(HashingAlgorithmId hash)
 		{
-			switch (code)
+			switch (hash)
 			{
-				case 0xc02b: return "ECDHE_ECDSA_WITH_AES_128_GCM_SHA256";
-				case 0xc02c: return "ECDHE_ECDSA_WITH_AES_256_GCM_SHA384";
-				case 0xc02f: return "ECDHE_RSA_WITH_AES_128_GCM_SHA256";
-				case 0xc030: return "ECDHE_RSA_WITH_AES_256_GCM_SHA384";
-				default: return "0x" + code.ToString("X4");
+				case HashingAlgorithmId.SHA1: return TlsMacAlgorithm.SHA1;
+				case HashingAlgorithmId.SHA256: return TlsMacAlgorithm.SHA256;
+				default: return TlsMacAlgorithm.SHA384;
+			}
+		}
+
+		private static IHashTransform CreateMac(HashingAlgorithmId hash, byte[] key)
+		{
+			HashingAlgorithm mac = new HashingAlgorithm(hash);
+			mac.KeyMode = HashingAlgorithmKeyMode.HMAC;
+			mac.SetKey(key);
+			return mac.CreateTransform();
+		}
+
+		/// <summary>
+		/// An AES-CBC transform without padding that keeps its chaining state from record to
+		/// record. From TLS 1.1 on each record leads with its own IV block, so the starting IV
+		/// only has to be unpredictable.
+		/// </summary>
+		private static ICryptoTransform CreateCbc(byte[] key, byte[] iv, bool encrypt)
+		{
+			using (Aes aes = Aes.Create())
+			{
+				aes.Mode = CipherMode.CBC;
+				aes.Padding = PaddingMode.None;
+				aes.Key = key;
+				aes.IV = iv.Length == 16 ? iv : RandomBytes(16);
+				return encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor();
 			}
 		}
 
@@ -1113,8 +1206,8 @@ namespace galnovex
 				return result;
 			}
 
-			if (length < 24)
-				throw new TlsException(mdqmh.vrsrf, "Record too short.");
+			if (readProtection is qurok ? length < 24 : (length == 0 || length % 16 != 0))
+				throw new TlsException(mdqmh.xvbjm, "Invalid protected record length.");
 			int end = readProtection.wtekc(record, record.Length);
 			result.Data = Slice(record, 5, end - 5);
 			if (result.Data.Length > MaxFragment)
@@ -1172,7 +1265,8 @@ namespace galnovex
 		/// </summary>
 		private async Task WriteRecordAsync(byte type, byte[] data, int offset, int count)
 		{
-			byte[] record = new byte[5 + count + 8 + 16];
+			// Room for the explicit IV or nonce, the tag or MAC and the CBC padding.
+			byte[] record = new byte[5 + count + 16 + 48 + 16];
 			record[0] = type;
 			record[1] = (byte)(recordVersion >> 8);
 			record[2] = (byte)recordVersion;

@@ -10,5 +10,8 @@ namespace Rebex.Net
 
 		/// <summary>Galois/counter mode (AEAD).</summary>
 		GCM = 1,
+
+		/// <summary>Cipher block chaining with a separate record MAC.</summary>
+		CBC = 2,
 	}
 }
