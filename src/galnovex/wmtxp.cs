@@ -259,10 +259,9 @@ namespace galnovex
 			if (state != ofsrs.tvlby)
 				return Task.FromException(new NotSupportedException("Renegotiation is not supported by the TLS 1.2 core."));
 
-			if (parameters.Entity != TlsConnectionEnd.Server)
-				return Task.FromException(new NotSupportedException("The client role is not supported by the TLS 1.2 core yet."));
-
-			return RunServerHandshakeAsync();
+			if (parameters.Entity == TlsConnectionEnd.Server)
+				return RunHandshakeAsync(ServerHandshakeAsync);
+			return RunHandshakeAsync(ClientHandshakeAsync);
 		}
 
 		/// <summary>
@@ -384,16 +383,141 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Builds the ClientHello this core offers for the given parameters. The client role is
-		/// not implemented, so no hello can be built yet.
+		/// Builds the ClientHello this core offers for the given parameters: the highest enabled
+		/// version up to TLS 1.2, the suites this core runs that the parameters allow, and the
+		/// extensions (server name, groups, point formats, signature algorithms, extended master
+		/// secret). An initial hello carries the empty renegotiation_info SCSV, a later one the
+		/// renegotiation_info extension with renegotiationData. session gives the session ID to
+		/// ask for, fallback adds the fallback SCSV, withoutExtensions leaves the extensions out.
 		/// </summary>
-		public static udvmc njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool renegotiating, bool fallback, byte[] renegotiationData)
+		public static udvmc njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool fallback, bool withoutExtensions, byte[] renegotiationData)
 		{
 			if (parameters == null)
 				throw new ArgumentNullException("parameters");
 
-			throw new NotSupportedException("The client role is not supported by the TLS 1.2 core yet.");
+			TlsVersion versions = parameters.fnqkr();
+			TlsProtocol highest;
+			if ((versions & TlsVersion.TLS12) != 0)
+				highest = TlsProtocol.TLS12;
+			else if ((versions & TlsVersion.TLS11) != 0)
+				highest = TlsProtocol.TLS11;
+			else if ((versions & TlsVersion.TLS10) != 0)
+				highest = TlsProtocol.TLS10;
+			else
+				throw new TlsException(mdqmh.zsqqm, "None of TLS 1.0, 1.1 and 1.2 is enabled in TlsParameters.Version.");
+
+			MemoryStream body = new MemoryStream();
+			WriteUInt16(body, (int)highest);
+			body.Write(RandomBytes(32), 0, 32);
+			byte[] id = session == null ? null : session.GetSessionId();
+			if (id == null)
+				id = new byte[0];
+			body.WriteByte((byte)id.Length);
+			body.Write(id, 0, id.Length);
+
+			TlsCipherSuite allowed = parameters.aqszs();
+			List<ushort> suites = new List<ushort>();
+			foreach (Suite suite in Suites)
+			{
+				if ((allowed & suite.Flag) == 0)
+					continue;
+				// Before TLS 1.2 only ECDSA can sign the key exchange here.
+				if (highest != TlsProtocol.TLS12 && (suite.Tls12Only || !suite.Ecdsa))
+					continue;
+				suites.Add(suite.Code);
+			}
+			if (suites.Count == 0)
+				throw new TlsException(mdqmh.wjczb, "No cipher suite that this core supports is enabled.");
+			if (initial)
+				suites.Add(EmptyRenegotiationInfoScsv);
+			if (fallback)
+				suites.Add(FallbackScsv);
+			WriteUInt16(body, suites.Count * 2);
+			foreach (ushort code in suites)
+				WriteUInt16(body, code);
+			body.WriteByte(1);
+			body.WriteByte(0);
+
+			if (!withoutExtensions)
+			{
+				MemoryStream ext = new MemoryStream();
+				if (!string.IsNullOrEmpty(serverName))
+				{
+					byte[] name = System.Text.Encoding.ASCII.GetBytes(serverName);
+					WriteUInt16(ext, ExtServerName);
+					WriteUInt16(ext, name.Length + 5);
+					WriteUInt16(ext, name.Length + 3);
+					ext.WriteByte(0);
+					WriteUInt16(ext, name.Length);
+					ext.Write(name, 0, name.Length);
+				}
+
+				List<int> groups = new List<int>();
+				TlsEllipticCurve curves = parameters.AllowedCurves;
+				if ((curves & TlsEllipticCurve.NistP256) != 0)
+					groups.Add(23);
+				if ((curves & TlsEllipticCurve.NistP384) != 0)
+					groups.Add(24);
+				if ((curves & TlsEllipticCurve.NistP521) != 0)
+					groups.Add(25);
+				if (groups.Count == 0)
+					throw new TlsException(mdqmh.wjczb, "None of the NIST curves this core supports is enabled.");
+				WriteUInt16(ext, ExtSupportedGroups);
+				WriteUInt16(ext, 2 + groups.Count * 2);
+				WriteUInt16(ext, groups.Count * 2);
+				foreach (int g in groups)
+					WriteUInt16(ext, g);
+
+				WriteUInt16(ext, ExtPointFormats);
+				WriteUInt16(ext, 2);
+				ext.WriteByte(1);
+				ext.WriteByte(0);
+
+				if (highest == TlsProtocol.TLS12)
+				{
+					WriteUInt16(ext, ExtSignatureAlgorithms);
+					WriteUInt16(ext, 2 + OfferedSignatureSchemes.Length);
+					WriteUInt16(ext, OfferedSignatureSchemes.Length);
+					ext.Write(OfferedSignatureSchemes, 0, OfferedSignatureSchemes.Length);
+				}
+
+				if (parameters.fkxph())
+				{
+					WriteUInt16(ext, ExtExtendedMasterSecret);
+					WriteUInt16(ext, 0);
+				}
+
+				if (!initial)
+				{
+					byte[] data = renegotiationData ?? new byte[0];
+					WriteUInt16(ext, ExtRenegotiationInfo);
+					WriteUInt16(ext, data.Length + 1);
+					ext.WriteByte((byte)data.Length);
+					ext.Write(data, 0, data.Length);
+				}
+
+				WriteUInt16(body, (int)ext.Length);
+				body.Write(ext.ToArray(), 0, (int)ext.Length);
+			}
+
+			byte[] bytes = body.ToArray();
+			byte[] message = new byte[4 + bytes.Length];
+			message[0] = 1;
+			message[1] = (byte)(bytes.Length >> 16);
+			message[2] = (byte)(bytes.Length >> 8);
+			message[3] = (byte)bytes.Length;
+			Array.Copy(bytes, 0, message, 4, bytes.Length);
+			return new udvmc(message, 0, message.Length);
 		}
+
+		/// <summary>
+		/// Signature schemes the client accepts: ECDSA and RSA (PKCS#1 v1.5) with SHA-256/384/512,
+		/// RSA-PSS, then the SHA-1 pairs.
+		/// </summary>
+		private static readonly byte[] OfferedSignatureSchemes = new byte[]
+		{
+			4, 3, 5, 3, 6, 3, 8, 4, 8, 5, 8, 6, 4, 1, 5, 1, 6, 1, 2, 3, 2, 1,
+		};
 
 		private async Task ShutdownAsync(SocketShutdown how)
 		{
@@ -438,15 +562,15 @@ namespace galnovex
 			}
 		}
 
-		#region Server handshake
+		#region Handshake
 
-		private async Task RunServerHandshakeAsync()
+		private async Task RunHandshakeAsync(Func<Task> handshake)
 		{
 			state = ofsrs.prfpy;
 			owner?.wdlav(TlsDebugEventType.Negotiating, kbwtl.uhspd, dczey.pxbpq);
 			try
 			{
-				await ServerHandshakeAsync().ConfigureAwait(false);
+				await handshake().ConfigureAwait(false);
 			}
 			catch (Exception ex)
 			{
@@ -590,10 +714,7 @@ namespace galnovex
 			recordVersion = (ushort)protocol;
 			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
 
-			if (suite.Cbc)
-				cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
-			else
-				cipher = new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			cipher = CipherOf(suite, protocol, prfHash);
 
 			// ServerHello.
 			MemoryStream body = new MemoryStream();
@@ -704,25 +825,11 @@ namespace galnovex
 					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
 				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
 
-				// Keys: client and server MAC keys (CBC), client and server write keys, client and
-				// server IVs (the 4-byte GCM salt, or the CBC IV of TLS 1.0).
-				int macSize = suite.MacSize;
-				int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : 4;
-				byte[] keyBlock = Prf(prfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * (macSize + suite.KeySize + ivSize));
-				byte[] clientMacKey = Slice(keyBlock, 0, macSize);
-				byte[] serverMacKey = Slice(keyBlock, macSize, macSize);
-				byte[] clientKey = Slice(keyBlock, 2 * macSize, suite.KeySize);
-				byte[] serverKey = Slice(keyBlock, 2 * macSize + suite.KeySize, suite.KeySize);
-				byte[] clientIv = Slice(keyBlock, 2 * (macSize + suite.KeySize), ivSize);
-				byte[] serverIv = Slice(keyBlock, 2 * (macSize + suite.KeySize) + ivSize, ivSize);
-				Array.Clear(keyBlock, 0, keyBlock.Length);
+				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
 				// ChangeCipherSpec from the client.
 				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
-				if (suite.Cbc)
-					readProtection = new qpull(CreateMac(suite.MacHash, clientMacKey), CreateCbc(clientKey, clientIv, false), true, protocol);
-				else
-					readProtection = new qurok(wlddy.kznex(clientKey, 16, 16), clientIv);
+				readProtection = CreateProtection(suite, protocol, keys, true, false);
 
 				// Client Finished.
 				byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
@@ -739,10 +846,7 @@ namespace galnovex
 				byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
 				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
-				if (suite.Cbc)
-					writeProtection = new kbidp(CreateMac(suite.MacHash, serverMacKey), CreateCbc(serverKey, serverIv, true), true, protocol);
-				else
-					writeProtection = new hsxuo(wlddy.yrndo(serverKey, 16, 16), serverIv);
+				writeProtection = CreateProtection(suite, protocol, keys, false, true);
 				flight = new MemoryStream();
 				AppendHandshake(flight, 20, serverVerifyData);
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
@@ -754,6 +858,274 @@ namespace galnovex
 			state = ofsrs.jcemq;
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		private async Task ClientHandshakeAsync()
+		{
+			// The server name goes out for host names only, not for addresses.
+			System.Net.IPAddress address;
+			string serverName = string.IsNullOrEmpty(hostName) || System.Net.IPAddress.TryParse(hostName, out address) ? null : hostName;
+			bool extendedMasterSecretOffered = parameters.fkxph();
+
+			udvmc clientHello = njwav(parameters, true, serverName, null, false, false, null);
+			byte[] hello = new byte[clientHello.gzqss];
+			clientHello.irclw(hello, 0);
+			transcript.Write(hello, 0, hello.Length);
+			await WriteHandshakeFlightAsync(hello).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.vpeuk, dczey.pxbpq);
+			twqcv<ushort> offered = clientHello.wonuf();
+			byte[] clientRandom = clientHello.texae;
+			int offeredVersion = (hello[4] << 8) | hello[5];
+
+			// ServerHello.
+			byte[] serverHello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (serverHello[0] != 2)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHello expected.");
+			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.uhspd, dczey.pxbpq);
+			if (serverHello.Length < 4 + 2 + 32 + 1)
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+
+			int version = (serverHello[4] << 8) | serverHello[5];
+			TlsVersion versions = parameters.fnqkr();
+			TlsProtocol protocol = (TlsProtocol)version;
+			if (version > offeredVersion
+				|| !((protocol == TlsProtocol.TLS12 && (versions & TlsVersion.TLS12) != 0) || (protocol == TlsProtocol.TLS11 && (versions & TlsVersion.TLS11) != 0) || (protocol == TlsProtocol.TLS10 && (versions & TlsVersion.TLS10) != 0)))
+				throw new TlsException(mdqmh.zsqqm, "The server chose a protocol version that was not offered.");
+			bool tls12 = protocol == TlsProtocol.TLS12;
+
+			byte[] serverRandom = Slice(serverHello, 6, 32);
+			int i = 38;
+			int idLength = serverHello[i++];
+			if (idLength > 32 || serverHello.Length < i + idLength + 3)
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+			sessionId = Slice(serverHello, i, idLength);
+			i += idLength;
+			ushort code = (ushort)((serverHello[i] << 8) | serverHello[i + 1]);
+			byte compression = serverHello[i + 2];
+			i += 3;
+			Dictionary<int, byte[]> extensions = new Dictionary<int, byte[]>();
+			if (i < serverHello.Length)
+			{
+				if (serverHello.Length < i + 2 || ((serverHello[i] << 8) | serverHello[i + 1]) != serverHello.Length - i - 2)
+					throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+				extensions = ParseExtensions(Slice(serverHello, i + 2, serverHello.Length - i - 2));
+			}
+
+			Suite suite = null;
+			for (int j = 0; j < offered.qbpqu; j++)
+			{
+				if (offered[j] == code)
+				{
+					foreach (Suite candidate in Suites)
+					{
+						if (candidate.Code == code)
+							suite = candidate;
+					}
+				}
+			}
+			if (suite == null || compression != 0)
+				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite or compression that was not offered.");
+			if (!tls12 && (suite.Tls12Only || !suite.Ecdsa))
+				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite that does not fit the protocol version.");
+
+			byte[] renegotiationInfo;
+			if (extensions.TryGetValue(ExtRenegotiationInfo, out renegotiationInfo) && (renegotiationInfo.Length != 1 || renegotiationInfo[0] != 0))
+				throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret);
+			if (extendedMasterSecret && !extendedMasterSecretOffered)
+				throw new TlsException(mdqmh.jaeaq, "Unexpected extended_master_secret extension.");
+			foreach (int type in extensions.Keys)
+			{
+				if (type != ExtRenegotiationInfo && type != ExtExtendedMasterSecret && type != ExtPointFormats && type != ExtServerName)
+					throw new TlsException(mdqmh.jaeaq, "The server sent an extension that was not offered.");
+			}
+
+			recordVersion = (ushort)protocol;
+			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
+			cipher = CipherOf(suite, protocol, prfHash);
+
+			// Certificate, checked by the certificate verifier.
+			byte[] certificate = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (certificate[0] != 11)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Certificate expected.");
+			owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
+			peerChain = ParseCertificateChain(certificate);
+			Certificate leaf = peerChain.LeafCertificate;
+			if (leaf == null)
+				throw new TlsException(mdqmh.wzdxw, "The server sent no certificate.");
+			if (leaf.KeyAlgorithm != (suite.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA))
+				throw new TlsException(mdqmh.owjtq, "The server certificate key does not fit the cipher suite.");
+
+			ICertificateVerifier verifier = parameters.CertificateVerifier ?? CertificateVerifier.Default;
+			string expectedName = parameters.CommonName ?? hostName;
+			Log(LogLevel.Debug, vsbil.yaxws("Verifying server certificate ('{0}').", leaf.GetSubjectName()));
+			TlsCertificateAcceptance acceptance = verifier.Verify(owner as ISocket, expectedName, peerChain);
+			Log(LogLevel.Debug, vsbil.yaxws("Certificate verification result: {0}.", acceptance));
+			if (acceptance != TlsCertificateAcceptance.Accepted)
+			{
+				Exception refused = CertificateVerifier.jsshk(acceptance, "server", peerChain, expectedName);
+				throw new TlsException(fsdzm.hqmvl, (mdqmh)(int)ryxku.boptb(acceptance), refused.Message, null);
+			}
+
+			// ServerKeyExchange: the curve and point, signed by the certificate key.
+			byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (keyExchange[0] != 12)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerKeyExchange expected.");
+			owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.uhspd, dczey.pxbpq);
+			if (keyExchange.Length < 8 || keyExchange[4] != 3 || keyExchange.Length < 8 + keyExchange[7])
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+			int group = (keyExchange[5] << 8) | keyExchange[6];
+			if ((group != 23 || (parameters.AllowedCurves & TlsEllipticCurve.NistP256) == 0)
+				&& (group != 24 || (parameters.AllowedCurves & TlsEllipticCurve.NistP384) == 0)
+				&& (group != 25 || (parameters.AllowedCurves & TlsEllipticCurve.NistP521) == 0))
+				throw new TlsException(mdqmh.jaeaq, "The server chose a curve that was not offered.");
+			byte[] serverPoint = Slice(keyExchange, 8, keyExchange[7]);
+			byte[] signedParameters = Slice(keyExchange, 4, 4 + serverPoint.Length);
+			i = 8 + serverPoint.Length;
+			byte[] scheme = new byte[] { 2, 3 };
+			if (tls12)
+			{
+				if (keyExchange.Length < i + 2)
+					throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+				scheme = Slice(keyExchange, i, 2);
+				i += 2;
+				if (!IsOffered(scheme) || (scheme[1] == 3) != suite.Ecdsa || (scheme[0] == 8) && suite.Ecdsa)
+					throw new TlsException(mdqmh.jaeaq, "The server used a signature algorithm that was not offered.");
+			}
+			if (keyExchange.Length < i + 2 || keyExchange.Length != i + 2 + ((keyExchange[i] << 8) | keyExchange[i + 1]))
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+			byte[] signature = Slice(keyExchange, i + 2, keyExchange.Length - i - 2);
+			bool valid;
+			try
+			{
+				valid = leaf.VerifyMessage(Concat(clientRandom, serverRandom, signedParameters), signature, SignatureParametersOf(scheme));
+			}
+			catch (CryptographicException)
+			{
+				valid = false;
+			}
+			if (!valid)
+				throw new TlsException(mdqmh.pslap, "The server key exchange signature is not valid.");
+
+			// CertificateRequest (answered with no certificate) and ServerHelloDone.
+			bool certificateRequested = false;
+			while (true)
+			{
+				byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (message[0] == 13 && !certificateRequested)
+				{
+					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.uhspd, dczey.pxbpq);
+					certificateRequested = true;
+					continue;
+				}
+				if (message[0] != 14 || message.Length != 4)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHelloDone expected.");
+				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.uhspd, dczey.pxbpq);
+				break;
+			}
+
+			MemoryStream flight = new MemoryStream();
+			if (certificateRequested)
+			{
+				Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
+				AppendHandshake(flight, 11, new byte[] { 0, 0, 0 });
+			}
+
+			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
+			{
+				byte[] point = EncodePoint(ephemeral.ExportParameters(false));
+				byte[] body = new byte[1 + point.Length];
+				body[0] = (byte)point.Length;
+				Array.Copy(point, 0, body, 1, point.Length);
+				AppendHandshake(flight, 16, body);
+
+				byte[] preMasterSecret;
+				try
+				{
+					preMasterSecret = Agree(ephemeral, serverPoint);
+				}
+				catch (CryptographicException ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid server key exchange point.", ex);
+				}
+
+				byte[] masterSecret;
+				if (extendedMasterSecret)
+					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
+				else
+					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
+
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+
+				// Client ChangeCipherSpec and Finished.
+				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+				writeProtection = CreateProtection(suite, protocol, keys, true, true);
+				byte[] clientVerifyData = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
+				flight = new MemoryStream();
+				AppendHandshake(flight, 20, clientVerifyData);
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+				tlsUnique = clientVerifyData;
+
+				// Server ChangeCipherSpec and Finished.
+				byte[] expected = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
+				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+				readProtection = CreateProtection(suite, protocol, keys, false, false);
+				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (finished[0] != 20)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+				if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
+					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+
+				session = new TlsSession(sessionId, masterSecret, null, peerChain, extendedMasterSecret);
+			}
+
+			state = ofsrs.jcemq;
+			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		private static bool IsOffered(byte[] scheme)
+		{
+			for (int i = 0; i + 1 < OfferedSignatureSchemes.Length; i += 2)
+			{
+				if (OfferedSignatureSchemes[i] == scheme[0] && OfferedSignatureSchemes[i + 1] == scheme[1])
+					return true;
+			}
+			return false;
+		}
+
+		private static CertificateChain ParseCertificateChain(byte[] message)
+		{
+			if (message.Length < 7 || ((message[4] << 16) | (message[5] << 8) | message[6]) != message.Length - 7)
+				throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+
+			List<Certificate> certificates = new List<Certificate>();
+			int i = 7;
+			while (i < message.Length)
+			{
+				if (message.Length < i + 3)
+					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+				int length = (message[i] << 16) | (message[i + 1] << 8) | message[i + 2];
+				i += 3;
+				if (length == 0 || message.Length < i + length)
+					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+				try
+				{
+					certificates.Add(new Certificate(Slice(message, i, length)));
+				}
+				catch (Exception ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.wzdxw, "Invalid certificate.", ex);
+				}
+				i += length;
+			}
+			return new CertificateChain(certificates.ToArray());
 		}
 
 		private int ChooseGroup(Dictionary<int, byte[]> extensions)
@@ -912,6 +1284,55 @@ namespace galnovex
 				default:
 					return SHA256.HashData(data);
 			}
+		}
+
+		private static TlsCipher CipherOf(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash)
+		{
+			if (suite.Cbc)
+				return new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			return new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+		}
+
+		/// <summary>
+		/// Expands the master secret into the client and server MAC keys (CBC), write keys and IVs
+		/// (the 4-byte GCM salt, or the CBC IV of TLS 1.0), in that order.
+		/// </summary>
+		private static byte[][] DeriveKeys(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash, byte[] masterSecret, byte[] clientRandom, byte[] serverRandom)
+		{
+			int macSize = suite.MacSize;
+			int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : 4;
+			byte[] keyBlock = Prf(prfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * (macSize + suite.KeySize + ivSize));
+			byte[][] keys = new byte[][]
+			{
+				Slice(keyBlock, 0, macSize),
+				Slice(keyBlock, macSize, macSize),
+				Slice(keyBlock, 2 * macSize, suite.KeySize),
+				Slice(keyBlock, 2 * macSize + suite.KeySize, suite.KeySize),
+				Slice(keyBlock, 2 * (macSize + suite.KeySize), ivSize),
+				Slice(keyBlock, 2 * (macSize + suite.KeySize) + ivSize, ivSize),
+			};
+			Array.Clear(keyBlock, 0, keyBlock.Length);
+			return keys;
+		}
+
+		/// <summary>
+		/// The record protection for the keys of one side (client or server), sealing or opening.
+		/// </summary>
+		private static efuzd CreateProtection(Suite suite, TlsProtocol protocol, byte[][] keys, bool client, bool encrypt)
+		{
+			int side = client ? 0 : 1;
+			byte[] macKey = keys[side];
+			byte[] key = keys[2 + side];
+			byte[] iv = keys[4 + side];
+			if (suite.Cbc)
+			{
+				if (encrypt)
+					return new kbidp(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, true), true, protocol);
+				return new qpull(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, false), true, protocol);
+			}
+			if (encrypt)
+				return new hsxuo(wlddy.yrndo(key, 16, 16), iv);
+			return new qurok(wlddy.kznex(key, 16, 16), iv);
 		}
 
 		private static TlsMacAlgorithm MacOf(HashingAlgorithmId hash)
