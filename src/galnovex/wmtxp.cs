@@ -120,9 +120,12 @@ namespace galnovex
 		private efuzd writeProtection;
 		private ushort recordVersion = 0x0301;
 
+		// tvlby before the handshake, prfpy during it, jcemq while records can be read, pozxa once
+		// reading has ended (close_notify, end of stream, failure or close).
 		private ofsrs state = ofsrs.tvlby;
+		private bool secured;
+		private bool failed;
 		private bool closeNotifySent;
-		private bool closeNotifyReceived;
 
 		private TlsCipher cipher = TlsCipher.okhtk;
 		private TlsSession session;
@@ -171,9 +174,18 @@ namespace galnovex
 		public ofsrs qjsxx => state;
 
 		/// <summary>
-		/// Gets whether raw bytes read from the network are waiting to be processed.
+		/// Gets whether a whole record read from the network waits to be processed, so that eppwh
+		/// can go on without waiting for the network.
 		/// </summary>
-		public bool ulxfd => rawEnd > rawStart;
+		public bool ulxfd
+		{
+			get
+			{
+				if (state != ofsrs.jcemq || rawEnd - rawStart < 5)
+					return false;
+				return rawEnd - rawStart >= 5 + ((rawBuffer[rawStart + 3] << 8) | rawBuffer[rawStart + 4]);
+			}
+		}
 
 		/// <summary>
 		/// Gets the number of decrypted bytes ready to be read.
@@ -183,7 +195,7 @@ namespace galnovex
 		/// <summary>
 		/// Completes with whether the connection is still usable.
 		/// </summary>
-		public Task<bool> mvqkv => Task.FromResult((state == ofsrs.prfpy || state == ofsrs.jcemq) && !closeNotifyReceived);
+		public Task<bool> mvqkv => Task.FromResult(state == ofsrs.prfpy || state == ofsrs.jcemq);
 
 		/// <summary>
 		/// Gets the negotiated cipher.
@@ -246,9 +258,25 @@ namespace galnovex
 
 		public string necah => "wmtxp";
 
-		public Task<int> duapl()
+		/// <summary>
+		/// Completes with the number of decrypted bytes ready, after opening the whole records
+		/// already read (without waiting for the network, and only when no receive is running).
+		/// </summary>
+		public async Task<int> duapl()
 		{
-			return Task.FromResult(kgsyu);
+			if (kgsyu == 0 && ulxfd && receiveLock.Wait(0))
+			{
+				try
+				{
+					while (kgsyu == 0 && ulxfd)
+						await ProcessRecordGuardedAsync().ConfigureAwait(false);
+				}
+				finally
+				{
+					receiveLock.Release();
+				}
+			}
+			return kgsyu;
 		}
 
 		/// <summary>
@@ -272,9 +300,9 @@ namespace galnovex
 			await receiveLock.WaitAsync().ConfigureAwait(false);
 			try
 			{
-				if (state != ofsrs.jcemq || closeNotifyReceived)
+				if (state != ofsrs.jcemq)
 					return;
-				await ProcessRecordAsync().ConfigureAwait(false);
+				await ProcessRecordGuardedAsync().ConfigureAwait(false);
 			}
 			finally
 			{
@@ -297,9 +325,13 @@ namespace galnovex
 			{
 				while (kgsyu == 0)
 				{
-					if (state != ofsrs.jcemq || closeNotifyReceived)
+					if (state != ofsrs.jcemq)
+					{
+						if (failed)
+							throw new TlsException("The TLS connection has failed.");
 						return 0;
-					await ProcessRecordAsync().ConfigureAwait(false);
+					}
+					await ProcessRecordGuardedAsync().ConfigureAwait(false);
 				}
 
 				int n = Math.Min(count, kgsyu);
@@ -321,7 +353,7 @@ namespace galnovex
 		{
 			if (buffer == null)
 				throw new ArgumentNullException("buffer");
-			if (state != ofsrs.jcemq || closeNotifySent)
+			if (!secured || failed || closeNotifySent)
 				throw new TlsException("Cannot send data: the TLS connection is not open.");
 
 			await sendLock.WaitAsync().ConfigureAwait(false);
@@ -370,8 +402,8 @@ namespace galnovex
 			await receiveLock.WaitAsync().ConfigureAwait(false);
 			try
 			{
-				while (!closeNotifyReceived && state == ofsrs.jcemq)
-					await ProcessRecordAsync().ConfigureAwait(false);
+				while (state == ofsrs.jcemq)
+					await ProcessRecordGuardedAsync().ConfigureAwait(false);
 			}
 			finally
 			{
@@ -530,7 +562,7 @@ namespace galnovex
 
 		private async Task SendCloseNotifyAsync()
 		{
-			if (state != ofsrs.jcemq || closeNotifySent)
+			if (!secured || failed || closeNotifySent)
 				return;
 
 			await sendLock.WaitAsync().ConfigureAwait(false);
@@ -575,6 +607,7 @@ namespace galnovex
 			catch (Exception ex)
 			{
 				state = ofsrs.pozxa;
+				failed = true;
 				TlsException tex = ex as TlsException;
 				mdqmh alert = mdqmh.uempx;
 				int code;
@@ -855,6 +888,7 @@ namespace galnovex
 				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
 			}
 
+			secured = true;
 			state = ofsrs.jcemq;
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
@@ -1085,6 +1119,7 @@ namespace galnovex
 				session = new TlsSession(sessionId, masterSecret, null, peerChain, extendedMasterSecret);
 			}
 
+			secured = true;
 			state = ofsrs.jcemq;
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
@@ -1500,8 +1535,58 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Reads one record after the handshake and acts on it: data is buffered, close_notify ends
-		/// reading, a new ClientHello is refused with a no_renegotiation warning.
+		/// Runs ProcessRecordAsync; a failure ends the connection with a fatal alert (unless the
+		/// peer sent one) before it is rethrown.
+		/// </summary>
+		private async Task ProcessRecordGuardedAsync()
+		{
+			try
+			{
+				await ProcessRecordAsync().ConfigureAwait(false);
+			}
+			catch (TimeoutException)
+			{
+				throw;
+			}
+			catch (TlsAlertReceived ex)
+			{
+				state = ofsrs.pozxa;
+				failed = true;
+				throw ex.Exception;
+			}
+			catch (Exception ex)
+			{
+				state = ofsrs.pozxa;
+				failed = true;
+				TlsException tex = ex as TlsException;
+				int code;
+				if (tex != null && tex.ProtocolCode != null && int.TryParse(tex.ProtocolCode, out code) && !rawClosed)
+				{
+					try
+					{
+						await sendLock.WaitAsync().ConfigureAwait(false);
+						try
+						{
+							await WriteRecordAsync(ContentAlert, new byte[] { 2, (byte)code }, 0, 2).ConfigureAwait(false);
+						}
+						finally
+						{
+							sendLock.Release();
+						}
+					}
+					catch (Exception)
+					{
+						// The alert is best effort.
+					}
+				}
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// Reads one record after the handshake and acts on it: data is buffered, close_notify or
+		/// the end of the stream ends reading, a new hello is refused with a no_renegotiation
+		/// warning.
 		/// </summary>
 		private async Task ProcessRecordAsync()
 		{
@@ -1513,7 +1598,7 @@ namespace galnovex
 			catch (EndOfStreamException)
 			{
 				// The peer closed the connection without close_notify.
-				closeNotifyReceived = true;
+				state = ofsrs.pozxa;
 				return;
 			}
 
@@ -1524,15 +1609,7 @@ namespace galnovex
 					break;
 
 				case ContentAlert:
-					try
-					{
-						HandleAlert(record.Data);
-					}
-					catch (TlsAlertReceived ex)
-					{
-						state = ofsrs.pozxa;
-						throw ex.Exception;
-					}
+					HandleAlert(record.Data);
 					break;
 
 				case ContentHandshake:
@@ -1592,10 +1669,10 @@ namespace galnovex
 			owner?.wdlav(TlsDebugEventType.Alert, kbwtl.uhspd, dczey.pxbpq);
 			if (data[1] == (byte)mdqmh.hetgj)
 			{
-				closeNotifyReceived = true;
 				Log(LogLevel.Debug, "Alert:CloseNotify was received.");
 				if (state != ofsrs.jcemq)
 					throw new TlsAlertReceived(new TlsException("The connection was closed by the remote end during the handshake."));
+				state = ofsrs.pozxa;
 				return;
 			}
 
