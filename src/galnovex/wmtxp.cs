@@ -787,8 +787,21 @@ namespace galnovex
 
 			// Certificate.
 			body = new MemoryStream();
+			// The chain as the chain mode asks: the leaf only, without a self-signed root (the
+			// default), or as supplied.
+			List<Certificate> sent = new List<Certificate>(chain);
+			if (parameters.fbrst == bjshz.bptku)
+			{
+				sent.RemoveRange(1, sent.Count - 1);
+			}
+			else if (parameters.fbrst == bjshz.bmiud && sent.Count > 1)
+			{
+				Certificate last = sent[sent.Count - 1];
+				if (last.GetSubject().Equals(last.GetIssuer()))
+					sent.RemoveAt(sent.Count - 1);
+			}
 			MemoryStream list = new MemoryStream();
-			foreach (Certificate cert in chain)
+			foreach (Certificate cert in sent)
 			{
 				byte[] der = cert.GetRawCertData();
 				WriteUInt24(list, der.Length);
@@ -1462,7 +1475,7 @@ namespace galnovex
 				if (pending.Length >= 4)
 				{
 					int length = (pending[1] << 16) | (pending[2] << 8) | pending[3];
-					if (length > 0x10000)
+					if (length > 0x40000)
 						throw new TlsException(mdqmh.gcsto, "Handshake message too long.");
 					if (pending.Length >= 4 + length)
 					{
