@@ -1,0 +1,1857 @@
+/*
+ * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
+ * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull), the
+ * server handshake (ClientHello, ServerHello, Certificate, ECDHE ServerKeyExchange on a NIST curve
+ * signed with the RSA or ECDSA key of the server certificate, ServerHelloDone, ClientKeyExchange,
+ * ChangeCipherSpec, Finished; extended master secret, renegotiation_info, fallback SCSV), then
+ * application data and close_notify. The client role and renegotiation are refused with
+ * NotSupportedException.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Threading.Tasks;
+using Rebex;
+using Rebex.Net;
+using Rebex.Security.Certificates;
+using Rebex.Security.Cryptography;
+
+namespace galnovex
+{
+	internal class wmtxp : tkzyw
+	{
+		private const int MaxFragment = 16384;
+
+		private const byte ContentChangeCipherSpec = 20;
+		private const byte ContentAlert = 21;
+		private const byte ContentHandshake = 22;
+		private const byte ContentApplicationData = 23;
+
+		private const int ExtServerName = 0;
+		private const int ExtSupportedGroups = 10;
+		private const int ExtPointFormats = 11;
+		private const int ExtSignatureAlgorithms = 13;
+		private const int ExtExtendedMasterSecret = 23;
+		private const int ExtRenegotiationInfo = 0xff01;
+
+		private const ushort EmptyRenegotiationInfoScsv = 0x00ff;
+		private const ushort FallbackScsv = 0x5600;
+		private const int InappropriateFallback = 86;
+
+		/// <summary>
+		/// A cipher suite this core can run: wire code, public flag, AES key size, the TLS 1.2 PRF
+		/// hash, whether the server certificate signs with ECDSA (otherwise RSA), and for CBC
+		/// suites the record MAC hash and its size (MacSize 0 means AES-GCM, TLS 1.2 only).
+		/// </summary>
+		private sealed class Suite
+		{
+			public ushort Code;
+			public TlsCipherSuite Flag;
+			public string Name;
+			public int KeySize;
+			public SignatureHashAlgorithm PrfHash;
+			public bool Ecdsa;
+			public HashingAlgorithmId MacHash;
+			public int MacSize;
+
+			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa, HashingAlgorithmId macHash, int macSize)
+			{
+				Code = code;
+				Flag = flag;
+				Name = flag.ToString();
+				KeySize = keySize;
+				PrfHash = prfHash;
+				Ecdsa = ecdsa;
+				MacHash = macHash;
+				MacSize = macSize;
+			}
+
+			public bool Cbc => MacSize != 0;
+
+			/// <summary>
+			/// GCM suites and CBC suites with a SHA-2 MAC exist from TLS 1.2 on.
+			/// </summary>
+			public bool Tls12Only => MacSize != 20;
+		}
+
+		private static readonly Suite[] Suites = new Suite[]
+		{
+			new Suite(0xc02b, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA256, 0),
+			new Suite(0xc02c, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 0),
+			new Suite(0xc02f, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 0),
+			new Suite(0xc030, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 0),
+			new Suite(0xc009, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc00a, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc013, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc014, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA1, 20),
+			new Suite(0xc023, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA256, 32),
+			new Suite(0xc024, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 48),
+			new Suite(0xc027, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 32),
+			new Suite(0xc028, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 48),
+		};
+
+		private readonly mbbuk owner;
+		private readonly kgcaa channel;
+		private readonly TlsParameters parameters;
+		private readonly string hostName;
+
+		private readonly SemaphoreSlim receiveLock = new SemaphoreSlim(1, 1);
+		private readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
+
+		// Raw bytes read from the channel and not yet taken as records.
+		private byte[] rawBuffer = new byte[5 + MaxFragment + 2048];
+		private int rawStart;
+		private int rawEnd;
+		private bool rawClosed;
+
+		// Decrypted application data not yet read.
+		private byte[] plainBuffer = new byte[0];
+		private int plainStart;
+		private int plainEnd;
+
+		// Handshake bytes received but not yet taken as whole messages.
+		private readonly MemoryStream handshakeInput = new MemoryStream();
+		private readonly MemoryStream transcript = new MemoryStream();
+
+		private efuzd readProtection;
+		private efuzd writeProtection;
+		private ushort recordVersion = 0x0301;
+
+		// tvlby before the handshake, prfpy during it, jcemq while records can be read, pozxa once
+		// reading has ended (close_notify, end of stream, failure or close).
+		private ofsrs state = ofsrs.tvlby;
+		private bool secured;
+		private bool failed;
+		private bool closeNotifySent;
+
+		private TlsCipher cipher = TlsCipher.okhtk;
+		private TlsSession session;
+		private byte[] sessionId;
+		private byte[] tlsUnique;
+		private CertificateChain localChain;
+		private CertificateChain peerChain;
+
+		private jwpex timeouts = new jwpex(-1);
+		private ILogWriter logWriter;
+
+		public wmtxp(mbbuk owner, kgcaa channel, TlsParameters parameters, string hostName)
+		{
+			if (channel == null)
+				throw new ArgumentNullException("channel");
+			if (parameters == null)
+				throw new ArgumentNullException("parameters");
+
+			this.owner = owner;
+			this.channel = channel;
+			this.parameters = parameters;
+			this.hostName = hostName;
+		}
+
+		/// <summary>
+		/// Gets or sets the timeouts shared with the socket.
+		/// </summary>
+		public jwpex nqbpt
+		{
+			get => timeouts;
+			set => timeouts = value ?? new jwpex(-1);
+		}
+
+		/// <summary>
+		/// Gets or sets the log writer.
+		/// </summary>
+		public ILogWriter ddbuc
+		{
+			get => logWriter;
+			set => logWriter = value;
+		}
+
+		/// <summary>
+		/// Gets the state of the core.
+		/// </summary>
+		public ofsrs qjsxx => state;
+
+		/// <summary>
+		/// Gets whether a whole record read from the network waits to be processed, so that eppwh
+		/// can go on without waiting for the network.
+		/// </summary>
+		public bool ulxfd
+		{
+			get
+			{
+				if (state != ofsrs.jcemq || rawEnd - rawStart < 5)
+					return false;
+				return rawEnd - rawStart >= 5 + ((rawBuffer[rawStart + 3] << 8) | rawBuffer[rawStart + 4]);
+			}
+		}
+
+		/// <summary>
+		/// Gets the number of decrypted bytes ready to be read.
+		/// </summary>
+		public int kgsyu => plainEnd - plainStart;
+
+		/// <summary>
+		/// Completes with whether the connection is still usable.
+		/// </summary>
+		public Task<bool> mvqkv => Task.FromResult(state == ofsrs.prfpy || state == ofsrs.jcemq);
+
+		/// <summary>
+		/// Gets the negotiated cipher.
+		/// </summary>
+		public TlsCipher pufgd => cipher;
+
+		/// <summary>
+		/// Gets the session ID as text, or null before the handshake.
+		/// </summary>
+		public string oyxzm => sessionId == null ? null : TlsSession.gfgmg(sessionId);
+
+		/// <summary>
+		/// Gets the session ID bytes (empty before the handshake).
+		/// </summary>
+		public byte[] djfui => sessionId ?? new byte[0];
+
+		/// <summary>
+		/// Gets the tls-unique channel binding (the first Finished verify data of the handshake).
+		/// </summary>
+		public byte[] nzkjw => tlsUnique == null ? null : (byte[])tlsUnique.Clone();
+
+		/// <summary>
+		/// Gets the peer's authentication method: the key algorithm of its certificate, or null when
+		/// the peer did not authenticate.
+		/// </summary>
+		public string usnqi
+		{
+			get
+			{
+				if (peerChain == null || peerChain.LeafCertificate == null)
+					return null;
+				return peerChain.LeafCertificate.KeyAlgorithm.ToString();
+			}
+		}
+
+		/// <summary>
+		/// Gets the peer's certificate chain, or null.
+		/// </summary>
+		public CertificateChain lkkyo => peerChain;
+
+		/// <summary>
+		/// Gets the local certificate chain, or null.
+		/// </summary>
+		public CertificateChain dkcvc => localChain;
+
+		/// <summary>
+		/// Returns the current session, or null before the handshake completes.
+		/// </summary>
+		public TlsSession rtfcl() => session;
+
+		/// <summary>
+		/// Shuts down the connection in the given direction; sending ends with close_notify.
+		/// </summary>
+		public Func<SocketShutdown, Task> siepk => ShutdownAsync;
+
+		/// <summary>
+		/// Shuts down the sending direction.
+		/// </summary>
+		public Func<Task> mellx => () => ShutdownAsync(SocketShutdown.Send);
+
+		public string necah => "wmtxp";
+
+		/// <summary>
+		/// Completes with the number of decrypted bytes ready, after opening the whole records
+		/// already read (without waiting for the network, and only when no receive is running).
+		/// </summary>
+		public async Task<int> duapl()
+		{
+			if (kgsyu == 0 && ulxfd && receiveLock.Wait(0))
+			{
+				try
+				{
+					while (kgsyu == 0 && ulxfd)
+						await ProcessRecordGuardedAsync().ConfigureAwait(false);
+				}
+				finally
+				{
+					receiveLock.Release();
+				}
+			}
+			return kgsyu;
+		}
+
+		/// <summary>
+		/// Runs the handshake. Only the first handshake of the server role is supported.
+		/// </summary>
+		public Task eenxv()
+		{
+			if (state != ofsrs.tvlby)
+				return Task.FromException(new NotSupportedException("Renegotiation is not supported by the TLS 1.2 core."));
+
+			if (parameters.Entity == TlsConnectionEnd.Server)
+				return RunHandshakeAsync(ServerHandshakeAsync);
+			return RunHandshakeAsync(ClientHandshakeAsync);
+		}
+
+		/// <summary>
+		/// Processes one record from the network (reading it if needed).
+		/// </summary>
+		public async Task eppwh()
+		{
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				if (state != ofsrs.jcemq)
+					return;
+				await ProcessRecordGuardedAsync().ConfigureAwait(false);
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Receives decrypted data; 0 once the peer has closed. With peek the data stays buffered.
+		/// </summary>
+		public async Task<int> hnncx(byte[] buffer, int offset, int count, bool peek)
+		{
+			if (buffer == null)
+				throw new ArgumentNullException("buffer");
+			if (offset < 0 || count < 0 || offset + count > buffer.Length)
+				throw new ArgumentOutOfRangeException("count");
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (kgsyu == 0)
+				{
+					if (state != ofsrs.jcemq)
+					{
+						if (failed)
+							throw new TlsException("The TLS connection has failed.");
+						return 0;
+					}
+					await ProcessRecordGuardedAsync().ConfigureAwait(false);
+				}
+
+				int n = Math.Min(count, kgsyu);
+				Array.Copy(plainBuffer, plainStart, buffer, offset, n);
+				if (!peek)
+					plainStart += n;
+				return n;
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Sends application data.
+		/// </summary>
+		public async Task akdah(byte[] buffer, int offset, int count)
+		{
+			if (buffer == null)
+				throw new ArgumentNullException("buffer");
+			if (!secured || failed || closeNotifySent)
+				throw new TlsException("Cannot send data: the TLS connection is not open.");
+
+			await sendLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (count > 0)
+				{
+					int n = Math.Min(count, MaxFragment);
+					await WriteRecordAsync(ContentApplicationData, buffer, offset, n).ConfigureAwait(false);
+					offset += n;
+					count -= n;
+				}
+			}
+			finally
+			{
+				sendLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// Closes the TLS connection (close_notify) and disposes the channel.
+		/// </summary>
+		public async Task ahigx()
+		{
+			try
+			{
+				await SendCloseNotifyAsync().ConfigureAwait(false);
+			}
+			catch (Exception)
+			{
+				// The channel may already be gone; closing goes on.
+			}
+
+			state = ofsrs.pozxa;
+			DisposeProtection();
+			await channel.DisposeAsync().ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Ends TLS on the connection: close_notify both ways, then the channel is plain again.
+		/// </summary>
+		public async Task zvzgq()
+		{
+			await SendCloseNotifyAsync().ConfigureAwait(false);
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				while (state == ofsrs.jcemq)
+					await ProcessRecordGuardedAsync().ConfigureAwait(false);
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+
+			state = ofsrs.pozxa;
+			DisposeProtection();
+		}
+
+		/// <summary>
+		/// Builds the ClientHello this core offers for the given parameters: the highest enabled
+		/// version up to TLS 1.2, the suites this core runs that the parameters allow, and the
+		/// extensions (server name, groups, point formats, signature algorithms, extended master
+		/// secret). An initial hello carries the empty renegotiation_info SCSV, a later one the
+		/// renegotiation_info extension with renegotiationData. session gives the session ID to
+		/// ask for, fallback adds the fallback SCSV, withoutExtensions leaves the extensions out.
+		/// </summary>
+		public static udvmc njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool fallback, bool withoutExtensions, byte[] renegotiationData)
+		{
+			if (parameters == null)
+				throw new ArgumentNullException("parameters");
+
+			TlsVersion versions = parameters.fnqkr();
+			TlsProtocol highest;
+			if ((versions & TlsVersion.TLS12) != 0)
+				highest = TlsProtocol.TLS12;
+			else if ((versions & TlsVersion.TLS11) != 0)
+				highest = TlsProtocol.TLS11;
+			else if ((versions & TlsVersion.TLS10) != 0)
+				highest = TlsProtocol.TLS10;
+			else
+				throw new TlsException(mdqmh.zsqqm, "None of TLS 1.0, 1.1 and 1.2 is enabled in TlsParameters.Version.");
+
+			MemoryStream body = new MemoryStream();
+			WriteUInt16(body, (int)highest);
+			body.Write(RandomBytes(32), 0, 32);
+			byte[] id = session == null ? null : session.GetSessionId();
+			if (id == null)
+				id = new byte[0];
+			body.WriteByte((byte)id.Length);
+			body.Write(id, 0, id.Length);
+
+			TlsCipherSuite allowed = parameters.aqszs();
+			List<ushort> suites = new List<ushort>();
+			foreach (Suite suite in Suites)
+			{
+				if ((allowed & suite.Flag) == 0)
+					continue;
+				// Before TLS 1.2 only ECDSA can sign the key exchange here.
+				if (highest != TlsProtocol.TLS12 && (suite.Tls12Only || !suite.Ecdsa))
+					continue;
+				suites.Add(suite.Code);
+			}
+			if (suites.Count == 0)
+				throw new TlsException(mdqmh.wjczb, "No cipher suite that this core supports is enabled.");
+			if (initial)
+				suites.Add(EmptyRenegotiationInfoScsv);
+			if (fallback)
+				suites.Add(FallbackScsv);
+			WriteUInt16(body, suites.Count * 2);
+			foreach (ushort code in suites)
+				WriteUInt16(body, code);
+			body.WriteByte(1);
+			body.WriteByte(0);
+
+			if (!withoutExtensions)
+			{
+				MemoryStream ext = new MemoryStream();
+				if (!string.IsNullOrEmpty(serverName))
+				{
+					byte[] name = System.Text.Encoding.ASCII.GetBytes(serverName);
+					WriteUInt16(ext, ExtServerName);
+					WriteUInt16(ext, name.Length + 5);
+					WriteUInt16(ext, name.Length + 3);
+					ext.WriteByte(0);
+					WriteUInt16(ext, name.Length);
+					ext.Write(name, 0, name.Length);
+				}
+
+				List<int> groups = new List<int>();
+				TlsEllipticCurve curves = parameters.AllowedCurves;
+				if ((curves & TlsEllipticCurve.NistP256) != 0)
+					groups.Add(23);
+				if ((curves & TlsEllipticCurve.NistP384) != 0)
+					groups.Add(24);
+				if ((curves & TlsEllipticCurve.NistP521) != 0)
+					groups.Add(25);
+				if (groups.Count == 0)
+					throw new TlsException(mdqmh.wjczb, "None of the NIST curves this core supports is enabled.");
+				WriteUInt16(ext, ExtSupportedGroups);
+				WriteUInt16(ext, 2 + groups.Count * 2);
+				WriteUInt16(ext, groups.Count * 2);
+				foreach (int g in groups)
+					WriteUInt16(ext, g);
+
+				WriteUInt16(ext, ExtPointFormats);
+				WriteUInt16(ext, 2);
+				ext.WriteByte(1);
+				ext.WriteByte(0);
+
+				if (highest == TlsProtocol.TLS12)
+				{
+					WriteUInt16(ext, ExtSignatureAlgorithms);
+					WriteUInt16(ext, 2 + OfferedSignatureSchemes.Length);
+					WriteUInt16(ext, OfferedSignatureSchemes.Length);
+					ext.Write(OfferedSignatureSchemes, 0, OfferedSignatureSchemes.Length);
+				}
+
+				if (parameters.fkxph())
+				{
+					WriteUInt16(ext, ExtExtendedMasterSecret);
+					WriteUInt16(ext, 0);
+				}
+
+				if (!initial)
+				{
+					byte[] data = renegotiationData ?? new byte[0];
+					WriteUInt16(ext, ExtRenegotiationInfo);
+					WriteUInt16(ext, data.Length + 1);
+					ext.WriteByte((byte)data.Length);
+					ext.Write(data, 0, data.Length);
+				}
+
+				WriteUInt16(body, (int)ext.Length);
+				body.Write(ext.ToArray(), 0, (int)ext.Length);
+			}
+
+			byte[] bytes = body.ToArray();
+			byte[] message = new byte[4 + bytes.Length];
+			message[0] = 1;
+			message[1] = (byte)(bytes.Length >> 16);
+			message[2] = (byte)(bytes.Length >> 8);
+			message[3] = (byte)bytes.Length;
+			Array.Copy(bytes, 0, message, 4, bytes.Length);
+			return new udvmc(message, 0, message.Length);
+		}
+
+		/// <summary>
+		/// Signature schemes the client accepts: ECDSA and RSA (PKCS#1 v1.5) with SHA-256/384/512,
+		/// RSA-PSS, then the SHA-1 pairs.
+		/// </summary>
+		private static readonly byte[] OfferedSignatureSchemes = new byte[]
+		{
+			4, 3, 5, 3, 6, 3, 8, 4, 8, 5, 8, 6, 4, 1, 5, 1, 6, 1, 2, 3, 2, 1,
+		};
+
+		private async Task ShutdownAsync(SocketShutdown how)
+		{
+			if (how == SocketShutdown.Send || how == SocketShutdown.Both)
+			{
+				await SendCloseNotifyAsync().ConfigureAwait(false);
+				await channel.ShutdownAsync().ConfigureAwait(false);
+			}
+		}
+
+		private async Task SendCloseNotifyAsync()
+		{
+			if (!secured || failed || closeNotifySent)
+				return;
+
+			await sendLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				if (closeNotifySent)
+					return;
+				closeNotifySent = true;
+				await WriteRecordAsync(ContentAlert, new byte[] { 1, (byte)mdqmh.hetgj }, 0, 2).ConfigureAwait(false);
+				Log(LogLevel.Debug, "Alert:CloseNotify was sent.");
+			}
+			finally
+			{
+				sendLock.Release();
+			}
+		}
+
+		private void DisposeProtection()
+		{
+			if (readProtection != null)
+			{
+				readProtection.ahrjn();
+				readProtection = null;
+			}
+			if (writeProtection != null)
+			{
+				writeProtection.ahrjn();
+				writeProtection = null;
+			}
+		}
+
+		#region Handshake
+
+		private async Task RunHandshakeAsync(Func<Task> handshake)
+		{
+			state = ofsrs.prfpy;
+			owner?.wdlav(TlsDebugEventType.Negotiating, kbwtl.uhspd, dczey.pxbpq);
+			try
+			{
+				await handshake().ConfigureAwait(false);
+			}
+			catch (Exception ex)
+			{
+				state = ofsrs.pozxa;
+				failed = true;
+				TlsException tex = ex as TlsException;
+				mdqmh alert = mdqmh.uempx;
+				int code;
+				if (tex != null && tex.ProtocolCode != null && int.TryParse(tex.ProtocolCode, out code))
+					alert = (mdqmh)code;
+
+				if (!(ex is TlsAlertReceived))
+				{
+					try
+					{
+						await WriteRecordAsync(ContentAlert, new byte[] { 2, (byte)alert }, 0, 2).ConfigureAwait(false);
+					}
+					catch (Exception)
+					{
+						// The alert is best effort.
+					}
+				}
+
+				DisposeProtection();
+				try
+				{
+					await channel.DisposeAsync().ConfigureAwait(false);
+				}
+				catch (Exception)
+				{
+				}
+
+				Log(LogLevel.Info, "Handshake failed: " + ex.Message);
+				if (ex is TlsAlertReceived)
+					throw ((TlsAlertReceived)ex).Exception;
+				if (tex != null || ex is TimeoutException)
+					throw;
+				throw new TlsException(mdqmh.uempx, ex);
+			}
+		}
+
+		private async Task ServerHandshakeAsync()
+		{
+			TlsVersion versions = parameters.fnqkr();
+			if ((versions & (TlsVersion.TLS10 | TlsVersion.TLS11 | TlsVersion.TLS12)) == 0)
+				throw new TlsException(mdqmh.zsqqm, "None of TLS 1.0, 1.1 and 1.2 is enabled in TlsParameters.Version.");
+
+			// ClientHello.
+			byte[] hello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (hello[0] != 1)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientHello expected.");
+			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.uhspd, dczey.pxbpq);
+
+			udvmc clientHello = new udvmc(hello, 0, hello.Length);
+			// The version: the highest one both sides support.
+			int clientVersion = (hello[4] << 8) | hello[5];
+			TlsProtocol protocol;
+			if (clientVersion >= 0x0303 && (versions & TlsVersion.TLS12) != 0)
+				protocol = TlsProtocol.TLS12;
+			else if (clientVersion >= 0x0302 && (versions & TlsVersion.TLS11) != 0)
+				protocol = TlsProtocol.TLS11;
+			else if (clientVersion >= 0x0301 && (versions & TlsVersion.TLS10) != 0)
+				protocol = TlsProtocol.TLS10;
+			else
+				throw new TlsException(mdqmh.zsqqm, "No common protocol version.");
+			bool tls12 = protocol == TlsProtocol.TLS12;
+
+			Dictionary<int, byte[]> extensions = ParseExtensions(clientHello.hbbnp);
+			twqcv<ushort> offered = clientHello.wonuf();
+
+			// A client retrying with a lower version than this server supports was downgraded.
+			TlsProtocol highest = (versions & TlsVersion.TLS12) != 0 ? TlsProtocol.TLS12 : (versions & TlsVersion.TLS11) != 0 ? TlsProtocol.TLS11 : TlsProtocol.TLS10;
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == FallbackScsv && protocol < highest)
+					throw new TlsException(fsdzm.hqmvl, (mdqmh)InappropriateFallback, "The client fell back to a lower protocol version than the server supports.", null);
+			}
+
+			bool secureRenegotiation = extensions.ContainsKey(ExtRenegotiationInfo);
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == EmptyRenegotiationInfoScsv)
+					secureRenegotiation = true;
+			}
+			if (extensions.ContainsKey(ExtRenegotiationInfo))
+			{
+				byte[] ri = extensions[ExtRenegotiationInfo];
+				if (ri.Length != 1 || ri[0] != 0)
+					throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+			}
+
+			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
+
+			// The group: the first NIST curve the client lists that is allowed.
+			int group = ChooseGroup(extensions);
+			if (group == 0)
+				throw new TlsException(mdqmh.wjczb, "No common elliptic curve group.");
+
+			// The suite and certificate: the client's order of preference.
+			TlsCipherSuite allowed = parameters.aqszs();
+			CertificateChain[] chains = parameters.qkalw;
+			Suite suite = null;
+			CertificateChain chain = null;
+			for (int i = 0; i < offered.qbpqu && suite == null; i++)
+			{
+				foreach (Suite candidate in Suites)
+				{
+					if (candidate.Code != offered[i] || (allowed & candidate.Flag) == 0)
+						continue;
+					if (!tls12 && (candidate.Tls12Only || !candidate.Ecdsa))
+						continue;
+
+					CertificateChain match = FindChain(chains, candidate.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA);
+					if (match == null)
+						continue;
+
+					suite = candidate;
+					chain = match;
+					break;
+				}
+			}
+			if (suite == null)
+			{
+				if (chains.Length == 0)
+					throw new TlsException(mdqmh.wjczb, "Server certificate was not specified.");
+				if (!tls12 && FindChain(chains, KeyAlgorithm.ECDsa) == null)
+					throw new TlsException(mdqmh.wjczb, "No common cipher suite: before TLS 1.2 this core signs with ECDSA certificates only.");
+				throw new TlsException(mdqmh.wjczb, "No common cipher suite.");
+			}
+
+			Certificate leaf = chain.LeafCertificate;
+			if (!leaf.HasPrivateKey())
+				throw new TlsException(mdqmh.uempx, "Specified server certificate has no associated private key.");
+
+			byte[] signatureScheme = tls12 ? ChooseSignatureScheme(extensions, suite.Ecdsa) : new byte[] { 2, 3 };
+			if (signatureScheme == null)
+				throw new TlsException(mdqmh.wjczb, "No common signature algorithm.");
+
+			byte[] clientRandom = clientHello.texae;
+			byte[] serverRandom = RandomBytes(32);
+			sessionId = RandomBytes(32);
+			recordVersion = (ushort)protocol;
+			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
+
+			cipher = CipherOf(suite, protocol, prfHash);
+
+			// ServerHello.
+			MemoryStream body = new MemoryStream();
+			body.WriteByte(3);
+			body.WriteByte((byte)protocol);
+			body.Write(serverRandom, 0, 32);
+			body.WriteByte((byte)sessionId.Length);
+			body.Write(sessionId, 0, sessionId.Length);
+			WriteUInt16(body, suite.Code);
+			body.WriteByte(0);
+			MemoryStream ext = new MemoryStream();
+			if (secureRenegotiation)
+			{
+				WriteUInt16(ext, ExtRenegotiationInfo);
+				WriteUInt16(ext, 1);
+				ext.WriteByte(0);
+			}
+			if (extendedMasterSecret)
+			{
+				WriteUInt16(ext, ExtExtendedMasterSecret);
+				WriteUInt16(ext, 0);
+			}
+			if (extensions.ContainsKey(ExtPointFormats))
+			{
+				WriteUInt16(ext, ExtPointFormats);
+				WriteUInt16(ext, 2);
+				ext.WriteByte(1);
+				ext.WriteByte(0);
+			}
+			if (ext.Length > 0)
+			{
+				WriteUInt16(body, (int)ext.Length);
+				body.Write(ext.ToArray(), 0, (int)ext.Length);
+			}
+			MemoryStream flight = new MemoryStream();
+			AppendHandshake(flight, 2, body.ToArray());
+
+			// Certificate.
+			body = new MemoryStream();
+			// The chain as the chain mode asks: the leaf only, without a self-signed root (the
+			// default), or as supplied.
+			List<Certificate> sent = new List<Certificate>(chain);
+			if (parameters.fbrst == bjshz.bptku)
+			{
+				sent.RemoveRange(1, sent.Count - 1);
+			}
+			else if (parameters.fbrst == bjshz.bmiud && sent.Count > 1)
+			{
+				Certificate last = sent[sent.Count - 1];
+				if (last.GetSubject().Equals(last.GetIssuer()))
+					sent.RemoveAt(sent.Count - 1);
+			}
+			MemoryStream list = new MemoryStream();
+			foreach (Certificate cert in sent)
+			{
+				byte[] der = cert.GetRawCertData();
+				WriteUInt24(list, der.Length);
+				list.Write(der, 0, der.Length);
+			}
+			WriteUInt24(body, (int)list.Length);
+			body.Write(list.ToArray(), 0, (int)list.Length);
+			AppendHandshake(flight, 11, body.ToArray());
+			localChain = chain;
+
+			// ServerKeyExchange: named curve, the ephemeral point and the signature over both
+			// randoms and those parameters.
+			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
+			{
+				byte[] point = EncodePoint(ephemeral.ExportParameters(false));
+				MemoryStream keyParameters = new MemoryStream();
+				keyParameters.WriteByte(3);
+				WriteUInt16(keyParameters, group);
+				keyParameters.WriteByte((byte)point.Length);
+				keyParameters.Write(point, 0, point.Length);
+				byte[] signedParameters = keyParameters.ToArray();
+
+				byte[] signed = Concat(clientRandom, serverRandom, signedParameters);
+				byte[] signature = leaf.SignMessage(signed, SignatureParametersOf(signatureScheme));
+
+				body = new MemoryStream();
+				body.Write(signedParameters, 0, signedParameters.Length);
+				if (tls12)
+					body.Write(signatureScheme, 0, 2);
+				WriteUInt16(body, signature.Length);
+				body.Write(signature, 0, signature.Length);
+				AppendHandshake(flight, 12, body.ToArray());
+
+				// ServerHelloDone.
+				AppendHandshake(flight, 14, new byte[0]);
+
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.vpeuk, dczey.pxbpq);
+
+				// ClientKeyExchange.
+				byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (keyExchange[0] != 16)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientKeyExchange expected.");
+				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.uhspd, dczey.pxbpq);
+				if (keyExchange.Length < 5 || keyExchange[4] != keyExchange.Length - 5)
+					throw new TlsException(mdqmh.gcsto, "Invalid ClientKeyExchange message.");
+				byte[] clientPoint = new byte[keyExchange.Length - 5];
+				Array.Copy(keyExchange, 5, clientPoint, 0, clientPoint.Length);
+
+				byte[] preMasterSecret;
+				try
+				{
+					preMasterSecret = Agree(ephemeral, clientPoint);
+				}
+				catch (CryptographicException ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange point.", ex);
+				}
+
+				byte[] masterSecret;
+				if (extendedMasterSecret)
+					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
+				else
+					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+
+				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
+
+				// ChangeCipherSpec from the client.
+				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+				readProtection = CreateProtection(suite, protocol, keys, true, false);
+
+				// Client Finished.
+				byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
+				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (finished[0] != 20)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+				byte[] verifyData = Slice(finished, 4, finished.Length - 4);
+				if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
+					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+				tlsUnique = verifyData;
+
+				// Server ChangeCipherSpec and Finished.
+				byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
+				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+				writeProtection = CreateProtection(suite, protocol, keys, false, true);
+				flight = new MemoryStream();
+				AppendHandshake(flight, 20, serverVerifyData);
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+
+				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
+			}
+
+			secured = true;
+			state = ofsrs.jcemq;
+			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		private async Task ClientHandshakeAsync()
+		{
+			// The server name goes out for host names only, not for addresses.
+			System.Net.IPAddress address;
+			string serverName = string.IsNullOrEmpty(hostName) || System.Net.IPAddress.TryParse(hostName, out address) ? null : hostName;
+			bool extendedMasterSecretOffered = parameters.fkxph();
+
+			udvmc clientHello = njwav(parameters, true, serverName, null, false, false, null);
+			byte[] hello = new byte[clientHello.gzqss];
+			clientHello.irclw(hello, 0);
+			transcript.Write(hello, 0, hello.Length);
+			await WriteHandshakeFlightAsync(hello).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.vpeuk, dczey.pxbpq);
+			twqcv<ushort> offered = clientHello.wonuf();
+			byte[] clientRandom = clientHello.texae;
+			int offeredVersion = (hello[4] << 8) | hello[5];
+
+			// ServerHello.
+			byte[] serverHello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (serverHello[0] != 2)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHello expected.");
+			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.uhspd, dczey.pxbpq);
+			if (serverHello.Length < 4 + 2 + 32 + 1)
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+
+			int version = (serverHello[4] << 8) | serverHello[5];
+			TlsVersion versions = parameters.fnqkr();
+			TlsProtocol protocol = (TlsProtocol)version;
+			if (version > offeredVersion
+				|| !((protocol == TlsProtocol.TLS12 && (versions & TlsVersion.TLS12) != 0) || (protocol == TlsProtocol.TLS11 && (versions & TlsVersion.TLS11) != 0) || (protocol == TlsProtocol.TLS10 && (versions & TlsVersion.TLS10) != 0)))
+				throw new TlsException(mdqmh.zsqqm, "The server chose a protocol version that was not offered.");
+			bool tls12 = protocol == TlsProtocol.TLS12;
+
+			byte[] serverRandom = Slice(serverHello, 6, 32);
+			int i = 38;
+			int idLength = serverHello[i++];
+			if (idLength > 32 || serverHello.Length < i + idLength + 3)
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+			sessionId = Slice(serverHello, i, idLength);
+			i += idLength;
+			ushort code = (ushort)((serverHello[i] << 8) | serverHello[i + 1]);
+			byte compression = serverHello[i + 2];
+			i += 3;
+			Dictionary<int, byte[]> extensions = new Dictionary<int, byte[]>();
+			if (i < serverHello.Length)
+			{
+				if (serverHello.Length < i + 2 || ((serverHello[i] << 8) | serverHello[i + 1]) != serverHello.Length - i - 2)
+					throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
+				extensions = ParseExtensions(Slice(serverHello, i + 2, serverHello.Length - i - 2));
+			}
+
+			Suite suite = null;
+			for (int j = 0; j < offered.qbpqu; j++)
+			{
+				if (offered[j] == code)
+				{
+					foreach (Suite candidate in Suites)
+					{
+						if (candidate.Code == code)
+							suite = candidate;
+					}
+				}
+			}
+			if (suite == null || compression != 0)
+				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite or compression that was not offered.");
+			if (!tls12 && (suite.Tls12Only || !suite.Ecdsa))
+				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite that does not fit the protocol version.");
+
+			byte[] renegotiationInfo;
+			if (extensions.TryGetValue(ExtRenegotiationInfo, out renegotiationInfo) && (renegotiationInfo.Length != 1 || renegotiationInfo[0] != 0))
+				throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret);
+			if (extendedMasterSecret && !extendedMasterSecretOffered)
+				throw new TlsException(mdqmh.jaeaq, "Unexpected extended_master_secret extension.");
+			foreach (int type in extensions.Keys)
+			{
+				if (type != ExtRenegotiationInfo && type != ExtExtendedMasterSecret && type != ExtPointFormats && type != ExtServerName)
+					throw new TlsException(mdqmh.jaeaq, "The server sent an extension that was not offered.");
+			}
+
+			recordVersion = (ushort)protocol;
+			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
+			cipher = CipherOf(suite, protocol, prfHash);
+
+			// Certificate, checked by the certificate verifier.
+			byte[] certificate = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (certificate[0] != 11)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Certificate expected.");
+			owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
+			peerChain = ParseCertificateChain(certificate);
+			Certificate leaf = peerChain.LeafCertificate;
+			if (leaf == null)
+				throw new TlsException(mdqmh.wzdxw, "The server sent no certificate.");
+			if (leaf.KeyAlgorithm != (suite.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA))
+				throw new TlsException(mdqmh.owjtq, "The server certificate key does not fit the cipher suite.");
+
+			ICertificateVerifier verifier = parameters.CertificateVerifier ?? CertificateVerifier.Default;
+			string expectedName = parameters.CommonName ?? hostName;
+			Log(LogLevel.Debug, vsbil.yaxws("Verifying server certificate ('{0}').", leaf.GetSubjectName()));
+			TlsCertificateAcceptance acceptance = verifier.Verify(owner as ISocket, expectedName, peerChain);
+			Log(LogLevel.Debug, vsbil.yaxws("Certificate verification result: {0}.", acceptance));
+			if (acceptance != TlsCertificateAcceptance.Accepted)
+			{
+				Exception refused = CertificateVerifier.jsshk(acceptance, "server", peerChain, expectedName);
+				throw new TlsException(fsdzm.hqmvl, (mdqmh)(int)ryxku.boptb(acceptance), refused.Message, null);
+			}
+
+			// ServerKeyExchange: the curve and point, signed by the certificate key.
+			byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (keyExchange[0] != 12)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerKeyExchange expected.");
+			owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.uhspd, dczey.pxbpq);
+			if (keyExchange.Length < 8 || keyExchange[4] != 3 || keyExchange.Length < 8 + keyExchange[7])
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+			int group = (keyExchange[5] << 8) | keyExchange[6];
+			if ((group != 23 || (parameters.AllowedCurves & TlsEllipticCurve.NistP256) == 0)
+				&& (group != 24 || (parameters.AllowedCurves & TlsEllipticCurve.NistP384) == 0)
+				&& (group != 25 || (parameters.AllowedCurves & TlsEllipticCurve.NistP521) == 0))
+				throw new TlsException(mdqmh.jaeaq, "The server chose a curve that was not offered.");
+			byte[] serverPoint = Slice(keyExchange, 8, keyExchange[7]);
+			byte[] signedParameters = Slice(keyExchange, 4, 4 + serverPoint.Length);
+			i = 8 + serverPoint.Length;
+			byte[] scheme = new byte[] { 2, 3 };
+			if (tls12)
+			{
+				if (keyExchange.Length < i + 2)
+					throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+				scheme = Slice(keyExchange, i, 2);
+				i += 2;
+				if (!IsOffered(scheme) || (scheme[1] == 3) != suite.Ecdsa || (scheme[0] == 8) && suite.Ecdsa)
+					throw new TlsException(mdqmh.jaeaq, "The server used a signature algorithm that was not offered.");
+			}
+			if (keyExchange.Length < i + 2 || keyExchange.Length != i + 2 + ((keyExchange[i] << 8) | keyExchange[i + 1]))
+				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
+			byte[] signature = Slice(keyExchange, i + 2, keyExchange.Length - i - 2);
+			bool valid;
+			try
+			{
+				valid = leaf.VerifyMessage(Concat(clientRandom, serverRandom, signedParameters), signature, SignatureParametersOf(scheme));
+			}
+			catch (CryptographicException)
+			{
+				valid = false;
+			}
+			if (!valid)
+				throw new TlsException(mdqmh.pslap, "The server key exchange signature is not valid.");
+
+			// CertificateRequest (answered with no certificate) and ServerHelloDone.
+			bool certificateRequested = false;
+			while (true)
+			{
+				byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (message[0] == 13 && !certificateRequested)
+				{
+					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.uhspd, dczey.pxbpq);
+					certificateRequested = true;
+					continue;
+				}
+				if (message[0] != 14 || message.Length != 4)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHelloDone expected.");
+				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.uhspd, dczey.pxbpq);
+				break;
+			}
+
+			MemoryStream flight = new MemoryStream();
+			if (certificateRequested)
+			{
+				Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
+				AppendHandshake(flight, 11, new byte[] { 0, 0, 0 });
+			}
+
+			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
+			{
+				byte[] point = EncodePoint(ephemeral.ExportParameters(false));
+				byte[] body = new byte[1 + point.Length];
+				body[0] = (byte)point.Length;
+				Array.Copy(point, 0, body, 1, point.Length);
+				AppendHandshake(flight, 16, body);
+
+				byte[] preMasterSecret;
+				try
+				{
+					preMasterSecret = Agree(ephemeral, serverPoint);
+				}
+				catch (CryptographicException ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid server key exchange point.", ex);
+				}
+
+				byte[] masterSecret;
+				if (extendedMasterSecret)
+					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
+				else
+					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
+
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+
+				// Client ChangeCipherSpec and Finished.
+				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+				writeProtection = CreateProtection(suite, protocol, keys, true, true);
+				byte[] clientVerifyData = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
+				flight = new MemoryStream();
+				AppendHandshake(flight, 20, clientVerifyData);
+				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+				tlsUnique = clientVerifyData;
+
+				// Server ChangeCipherSpec and Finished.
+				byte[] expected = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
+				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+				readProtection = CreateProtection(suite, protocol, keys, false, false);
+				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+				if (finished[0] != 20)
+					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+				if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
+					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+
+				session = new TlsSession(sessionId, masterSecret, null, peerChain, extendedMasterSecret);
+			}
+
+			secured = true;
+			state = ofsrs.jcemq;
+			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		private static bool IsOffered(byte[] scheme)
+		{
+			for (int i = 0; i + 1 < OfferedSignatureSchemes.Length; i += 2)
+			{
+				if (OfferedSignatureSchemes[i] == scheme[0] && OfferedSignatureSchemes[i + 1] == scheme[1])
+					return true;
+			}
+			return false;
+		}
+
+		private static CertificateChain ParseCertificateChain(byte[] message)
+		{
+			if (message.Length < 7 || ((message[4] << 16) | (message[5] << 8) | message[6]) != message.Length - 7)
+				throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+
+			List<Certificate> certificates = new List<Certificate>();
+			int i = 7;
+			while (i < message.Length)
+			{
+				if (message.Length < i + 3)
+					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+				int length = (message[i] << 16) | (message[i + 1] << 8) | message[i + 2];
+				i += 3;
+				if (length == 0 || message.Length < i + length)
+					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
+				try
+				{
+					certificates.Add(new Certificate(Slice(message, i, length)));
+				}
+				catch (Exception ex)
+				{
+					throw new TlsException(fsdzm.hqmvl, mdqmh.wzdxw, "Invalid certificate.", ex);
+				}
+				i += length;
+			}
+			return new CertificateChain(certificates.ToArray());
+		}
+
+		private int ChooseGroup(Dictionary<int, byte[]> extensions)
+		{
+			TlsEllipticCurve curves = parameters.AllowedCurves;
+			byte[] groups;
+			if (!extensions.TryGetValue(ExtSupportedGroups, out groups))
+				return (curves & TlsEllipticCurve.NistP256) != 0 ? 23 : 0;
+
+			if (groups.Length < 2 || ((groups[0] << 8) | groups[1]) != groups.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid supported_groups extension.");
+
+			for (int i = 2; i + 1 < groups.Length; i += 2)
+			{
+				int g = (groups[i] << 8) | groups[i + 1];
+				if (g == 23 && (curves & TlsEllipticCurve.NistP256) != 0)
+					return g;
+				if (g == 24 && (curves & TlsEllipticCurve.NistP384) != 0)
+					return g;
+				if (g == 25 && (curves & TlsEllipticCurve.NistP521) != 0)
+					return g;
+			}
+			return 0;
+		}
+
+		private static ECCurve CurveOf(int group)
+		{
+			switch (group)
+			{
+				case 23: return ECCurve.NamedCurves.nistP256;
+				case 24: return ECCurve.NamedCurves.nistP384;
+				default: return ECCurve.NamedCurves.nistP521;
+			}
+		}
+
+		private static CertificateChain FindChain(CertificateChain[] chains, KeyAlgorithm keyAlgorithm)
+		{
+			foreach (CertificateChain chain in chains)
+			{
+				if (chain != null && chain.LeafCertificate != null && chain.LeafCertificate.KeyAlgorithm == keyAlgorithm)
+					return chain;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The two-byte signature scheme for the ServerKeyExchange: SHA-256, SHA-384, SHA-512, then
+		/// SHA-1 with the certificate's key (PKCS#1 v1.5 for RSA), or RSA-PSS when the client lists
+		/// only that.
+		/// </summary>
+		private static byte[] ChooseSignatureScheme(Dictionary<int, byte[]> extensions, bool ecdsa)
+		{
+			byte sig = (byte)(ecdsa ? 3 : 1);
+			byte[] list;
+			if (!extensions.TryGetValue(ExtSignatureAlgorithms, out list))
+				return new byte[] { 2, sig };
+
+			if (list.Length < 2 || ((list[0] << 8) | list[1]) != list.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid signature_algorithms extension.");
+
+			byte[] hashes = { 4, 5, 6, 2 };
+			foreach (byte hash in hashes)
+			{
+				for (int i = 2; i + 1 < list.Length; i += 2)
+				{
+					if (list[i] == hash && list[i + 1] == sig)
+						return new byte[] { hash, sig };
+				}
+			}
+
+			if (!ecdsa)
+			{
+				// rsa_pss_rsae_sha256/384/512.
+				for (byte pss = 4; pss <= 6; pss++)
+				{
+					for (int i = 2; i + 1 < list.Length; i += 2)
+					{
+						if (list[i] == 8 && list[i + 1] == pss)
+							return new byte[] { 8, pss };
+					}
+				}
+			}
+			return null;
+		}
+
+		private static SignatureParameters SignatureParametersOf(byte[] scheme)
+		{
+			SignatureParameters p = new SignatureParameters();
+			if (scheme[0] == 8)
+			{
+				p.PaddingScheme = SignaturePaddingScheme.Pss;
+				p.HashAlgorithm = scheme[1] == 4 ? HashingAlgorithmId.SHA256 : scheme[1] == 5 ? HashingAlgorithmId.SHA384 : HashingAlgorithmId.SHA512;
+				return p;
+			}
+
+			switch (scheme[0])
+			{
+				case 2: p.HashAlgorithm = HashingAlgorithmId.SHA1; break;
+				case 4: p.HashAlgorithm = HashingAlgorithmId.SHA256; break;
+				case 5: p.HashAlgorithm = HashingAlgorithmId.SHA384; break;
+				default: p.HashAlgorithm = HashingAlgorithmId.SHA512; break;
+			}
+			if (scheme[1] == 3)
+				p.Format = SignatureFormat.Pkcs;
+			return p;
+		}
+
+		private static byte[] EncodePoint(ECParameters p)
+		{
+			byte[] point = new byte[1 + p.Q.X.Length + p.Q.Y.Length];
+			point[0] = 4;
+			Array.Copy(p.Q.X, 0, point, 1, p.Q.X.Length);
+			Array.Copy(p.Q.Y, 0, point, 1 + p.Q.X.Length, p.Q.Y.Length);
+			return point;
+		}
+
+		private static byte[] Agree(ECDiffieHellman own, byte[] peerPoint)
+		{
+			ECParameters ownParameters = own.ExportParameters(false);
+			int size = ownParameters.Q.X.Length;
+			if (peerPoint.Length != 1 + 2 * size || peerPoint[0] != 4)
+				throw new CryptographicException("Invalid elliptic curve point.");
+
+			ECParameters other = new ECParameters();
+			other.Curve = ownParameters.Curve;
+			other.Q.X = Slice(peerPoint, 1, size);
+			other.Q.Y = Slice(peerPoint, 1 + size, size);
+			using (ECDiffieHellman peer = ECDiffieHellman.Create(other))
+			{
+				return own.DeriveRawSecretAgreement(peer.PublicKey);
+			}
+		}
+
+		private static byte[] Prf(SignatureHashAlgorithm hash, byte[] secret, string label, byte[] seed, int length)
+		{
+			TlsPrf prf = new TlsPrf(hash, secret, label, seed);
+			try
+			{
+				return prf.GetBytes(length);
+			}
+			finally
+			{
+				prf.Reset();
+			}
+		}
+
+		private byte[] TranscriptHash(SignatureHashAlgorithm hash)
+		{
+			byte[] data = transcript.ToArray();
+			switch (hash)
+			{
+				case SignatureHashAlgorithm.SHA384:
+					return SHA384.HashData(data);
+				case SignatureHashAlgorithm.MD5SHA1:
+					return Concat(MD5.HashData(data), SHA1.HashData(data));
+				default:
+					return SHA256.HashData(data);
+			}
+		}
+
+		private static TlsCipher CipherOf(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash)
+		{
+			if (suite.Cbc)
+				return new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			return new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+		}
+
+		/// <summary>
+		/// Expands the master secret into the client and server MAC keys (CBC), write keys and IVs
+		/// (the 4-byte GCM salt, or the CBC IV of TLS 1.0), in that order.
+		/// </summary>
+		private static byte[][] DeriveKeys(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash, byte[] masterSecret, byte[] clientRandom, byte[] serverRandom)
+		{
+			int macSize = suite.MacSize;
+			int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : 4;
+			byte[] keyBlock = Prf(prfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * (macSize + suite.KeySize + ivSize));
+			byte[][] keys = new byte[][]
+			{
+				Slice(keyBlock, 0, macSize),
+				Slice(keyBlock, macSize, macSize),
+				Slice(keyBlock, 2 * macSize, suite.KeySize),
+				Slice(keyBlock, 2 * macSize + suite.KeySize, suite.KeySize),
+				Slice(keyBlock, 2 * (macSize + suite.KeySize), ivSize),
+				Slice(keyBlock, 2 * (macSize + suite.KeySize) + ivSize, ivSize),
+			};
+			Array.Clear(keyBlock, 0, keyBlock.Length);
+			return keys;
+		}
+
+		/// <summary>
+		/// The record protection for the keys of one side (client or server), sealing or opening.
+		/// </summary>
+		private static efuzd CreateProtection(Suite suite, TlsProtocol protocol, byte[][] keys, bool client, bool encrypt)
+		{
+			int side = client ? 0 : 1;
+			byte[] macKey = keys[side];
+			byte[] key = keys[2 + side];
+			byte[] iv = keys[4 + side];
+			if (suite.Cbc)
+			{
+				if (encrypt)
+					return new kbidp(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, true), true, protocol);
+				return new qpull(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, false), true, protocol);
+			}
+			if (encrypt)
+				return new hsxuo(wlddy.yrndo(key, 16, 16), iv);
+			return new qurok(wlddy.kznex(key, 16, 16), iv);
+		}
+
+		private static TlsMacAlgorithm MacOf(HashingAlgorithmId hash)
+		{
+			switch (hash)
+			{
+				case HashingAlgorithmId.SHA1: return TlsMacAlgorithm.SHA1;
+				case HashingAlgorithmId.SHA256: return TlsMacAlgorithm.SHA256;
+				default: return TlsMacAlgorithm.SHA384;
+			}
+		}
+
+		private static IHashTransform CreateMac(HashingAlgorithmId hash, byte[] key)
+		{
+			HashingAlgorithm mac = new HashingAlgorithm(hash);
+			mac.KeyMode = HashingAlgorithmKeyMode.HMAC;
+			mac.SetKey(key);
+			return mac.CreateTransform();
+		}
+
+		/// <summary>
+		/// An AES-CBC transform without padding that keeps its chaining state from record to
+		/// record. From TLS 1.1 on each record leads with its own IV block, so the starting IV
+		/// only has to be unpredictable.
+		/// </summary>
+		private static ICryptoTransform CreateCbc(byte[] key, byte[] iv, bool encrypt)
+		{
+			using (Aes aes = Aes.Create())
+			{
+				aes.Mode = CipherMode.CBC;
+				aes.Padding = PaddingMode.None;
+				aes.Key = key;
+				aes.IV = iv.Length == 16 ? iv : RandomBytes(16);
+				return encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor();
+			}
+		}
+
+		#endregion
+
+		#region Messages
+
+		private static Dictionary<int, byte[]> ParseExtensions(byte[] block)
+		{
+			Dictionary<int, byte[]> result = new Dictionary<int, byte[]>();
+			if (block == null)
+				return result;
+
+			int i = 0;
+			while (i < block.Length)
+			{
+				if (i + 4 > block.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
+				int type = (block[i] << 8) | block[i + 1];
+				int length = (block[i + 2] << 8) | block[i + 3];
+				i += 4;
+				if (i + length > block.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
+				if (result.ContainsKey(type))
+					throw new TlsException(mdqmh.gcsto, "Duplicate extension.");
+				result[type] = Slice(block, i, length);
+				i += length;
+			}
+			return result;
+		}
+
+		private void AppendHandshake(MemoryStream flight, byte type, byte[] body)
+		{
+			byte[] message = new byte[4 + body.Length];
+			message[0] = type;
+			message[1] = (byte)(body.Length >> 16);
+			message[2] = (byte)(body.Length >> 8);
+			message[3] = (byte)body.Length;
+			Array.Copy(body, 0, message, 4, body.Length);
+			flight.Write(message, 0, message.Length);
+			transcript.Write(message, 0, message.Length);
+		}
+
+		private async Task WriteHandshakeFlightAsync(byte[] flight)
+		{
+			for (int offset = 0; offset < flight.Length; offset += MaxFragment)
+				await WriteRecordAsync(ContentHandshake, flight, offset, Math.Min(MaxFragment, flight.Length - offset)).ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Returns the next whole handshake message (header included) and adds it to the transcript.
+		/// </summary>
+		private async Task<byte[]> ReadHandshakeMessageAsync()
+		{
+			while (true)
+			{
+				byte[] pending = handshakeInput.ToArray();
+				if (pending.Length >= 4)
+				{
+					int length = (pending[1] << 16) | (pending[2] << 8) | pending[3];
+					if (length > 0x40000)
+						throw new TlsException(mdqmh.gcsto, "Handshake message too long.");
+					if (pending.Length >= 4 + length)
+					{
+						byte[] message = Slice(pending, 0, 4 + length);
+						handshakeInput.SetLength(0);
+						handshakeInput.Write(pending, 4 + length, pending.Length - 4 - length);
+						// HelloRequest is not part of the transcript.
+						if (message[0] != 0)
+							transcript.Write(message, 0, message.Length);
+						return message;
+					}
+				}
+
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				switch (record.Type)
+				{
+					case ContentHandshake:
+						handshakeInput.Write(record.Data, 0, record.Data.Length);
+						break;
+					case ContentAlert:
+						HandleAlert(record.Data);
+						break;
+					default:
+						throw new TlsException(mdqmh.rcarf, "Unexpected record during the handshake.");
+				}
+			}
+		}
+
+		private async Task ReadChangeCipherSpecAsync()
+		{
+			if (handshakeInput.Length != 0)
+				throw new TlsException(mdqmh.rcarf, "Handshake message split across ChangeCipherSpec.");
+
+			while (true)
+			{
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				if (record.Type == ContentAlert)
+				{
+					HandleAlert(record.Data);
+					continue;
+				}
+				if (record.Type != ContentChangeCipherSpec || record.Data.Length != 1 || record.Data[0] != 1)
+					throw new TlsException(mdqmh.rcarf, "ChangeCipherSpec expected.");
+				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.uhspd, dczey.pxbpq);
+				return;
+			}
+		}
+
+		#endregion
+
+		#region Records
+
+		private sealed class Record
+		{
+			public byte Type;
+			public byte[] Data;
+		}
+
+		/// <summary>
+		/// Thrown inside the core when the peer sent a fatal alert, so no alert is sent back.
+		/// </summary>
+		private sealed class TlsAlertReceived : Exception
+		{
+			public readonly TlsException Exception;
+
+			public TlsAlertReceived(TlsException exception) : base(exception.Message)
+			{
+				Exception = exception;
+			}
+		}
+
+		/// <summary>
+		/// Runs ProcessRecordAsync; a failure ends the connection with a fatal alert (unless the
+		/// peer sent one) before it is rethrown.
+		/// </summary>
+		private async Task ProcessRecordGuardedAsync()
+		{
+			try
+			{
+				await ProcessRecordAsync().ConfigureAwait(false);
+			}
+			catch (TimeoutException)
+			{
+				throw;
+			}
+			catch (TlsAlertReceived ex)
+			{
+				state = ofsrs.pozxa;
+				failed = true;
+				throw ex.Exception;
+			}
+			catch (Exception ex)
+			{
+				state = ofsrs.pozxa;
+				failed = true;
+				TlsException tex = ex as TlsException;
+				int code;
+				if (tex != null && tex.ProtocolCode != null && int.TryParse(tex.ProtocolCode, out code) && !rawClosed)
+				{
+					try
+					{
+						await sendLock.WaitAsync().ConfigureAwait(false);
+						try
+						{
+							await WriteRecordAsync(ContentAlert, new byte[] { 2, (byte)code }, 0, 2).ConfigureAwait(false);
+						}
+						finally
+						{
+							sendLock.Release();
+						}
+					}
+					catch (Exception)
+					{
+						// The alert is best effort.
+					}
+				}
+				throw;
+			}
+		}
+
+		/// <summary>
+		/// Reads one record after the handshake and acts on it: data is buffered, close_notify or
+		/// the end of the stream ends reading, a new hello is refused with a no_renegotiation
+		/// warning.
+		/// </summary>
+		private async Task ProcessRecordAsync()
+		{
+			Record record;
+			try
+			{
+				record = await ReadRecordAsync().ConfigureAwait(false);
+			}
+			catch (EndOfStreamException)
+			{
+				// The peer closed the connection without close_notify.
+				state = ofsrs.pozxa;
+				return;
+			}
+
+			switch (record.Type)
+			{
+				case ContentApplicationData:
+					AppendPlain(record.Data);
+					break;
+
+				case ContentAlert:
+					HandleAlert(record.Data);
+					break;
+
+				case ContentHandshake:
+					handshakeInput.Write(record.Data, 0, record.Data.Length);
+					byte[] pending = handshakeInput.ToArray();
+					if (pending.Length >= 4 && pending.Length >= 4 + ((pending[1] << 16) | (pending[2] << 8) | pending[3]))
+					{
+						handshakeInput.SetLength(0);
+						await sendLock.WaitAsync().ConfigureAwait(false);
+						try
+						{
+							await WriteRecordAsync(ContentAlert, new byte[] { 1, (byte)mdqmh.cyyoc }, 0, 2).ConfigureAwait(false);
+						}
+						finally
+						{
+							sendLock.Release();
+						}
+					}
+					break;
+
+				default:
+					throw new TlsException(mdqmh.rcarf, "Unexpected record.");
+			}
+		}
+
+		private void AppendPlain(byte[] data)
+		{
+			if (data.Length == 0)
+				return;
+
+			if (plainStart == plainEnd)
+			{
+				plainStart = 0;
+				plainEnd = 0;
+			}
+			if (plainEnd + data.Length > plainBuffer.Length)
+			{
+				byte[] bigger = new byte[Math.Max(plainBuffer.Length * 2, plainEnd - plainStart + data.Length)];
+				Array.Copy(plainBuffer, plainStart, bigger, 0, plainEnd - plainStart);
+				plainEnd -= plainStart;
+				plainStart = 0;
+				plainBuffer = bigger;
+			}
+			Array.Copy(data, 0, plainBuffer, plainEnd, data.Length);
+			plainEnd += data.Length;
+		}
+
+		/// <summary>
+		/// Acts on an alert: close_notify is noted, other warnings are ignored, a fatal alert throws
+		/// TlsAlertReceived.
+		/// </summary>
+		private void HandleAlert(byte[] data)
+		{
+			if (data.Length != 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid alert.");
+
+			owner?.wdlav(TlsDebugEventType.Alert, kbwtl.uhspd, dczey.pxbpq);
+			if (data[1] == (byte)mdqmh.hetgj)
+			{
+				Log(LogLevel.Debug, "Alert:CloseNotify was received.");
+				if (state != ofsrs.jcemq)
+					throw new TlsAlertReceived(new TlsException("The connection was closed by the remote end during the handshake."));
+				state = ofsrs.pozxa;
+				return;
+			}
+
+			Log(LogLevel.Info, vsbil.qxubk("Alert {0} (level {1}) was received.", data[1], data[0]));
+			if (data[0] == 2)
+				throw new TlsAlertReceived(new TlsException(fsdzm.hqmvl, (mdqmh)data[1], vsbil.yaxws("Fatal alert {0} was received from the remote end.", data[1]), null));
+		}
+
+		private async Task<Record> ReadRecordAsync()
+		{
+			await FillAsync(5).ConfigureAwait(false);
+			byte type = rawBuffer[rawStart];
+			int length = (rawBuffer[rawStart + 3] << 8) | rawBuffer[rawStart + 4];
+			if (type < ContentChangeCipherSpec || type > ContentApplicationData || rawBuffer[rawStart + 1] != 3)
+				throw new TlsException(mdqmh.gcsto, "Invalid record.");
+			if (length > MaxFragment + 2048)
+				throw new TlsException(mdqmh.lrcrj, "Record too long.");
+
+			await FillAsync(5 + length).ConfigureAwait(false);
+			byte[] record = new byte[5 + length];
+			Array.Copy(rawBuffer, rawStart, record, 0, record.Length);
+			rawStart += record.Length;
+
+			Record result = new Record();
+			result.Type = type;
+			if (readProtection == null)
+			{
+				result.Data = Slice(record, 5, length);
+				return result;
+			}
+
+			if (readProtection is qurok ? length < 24 : (length == 0 || length % 16 != 0))
+				throw new TlsException(mdqmh.xvbjm, "Invalid protected record length.");
+			int end = readProtection.wtekc(record, record.Length);
+			result.Data = Slice(record, 5, end - 5);
+			if (result.Data.Length > MaxFragment)
+				throw new TlsException(mdqmh.lrcrj, "Record too long.");
+			return result;
+		}
+
+		/// <summary>
+		/// Makes at least count raw bytes available from rawStart.
+		/// </summary>
+		private async Task FillAsync(int count)
+		{
+			if (rawEnd - rawStart >= count)
+				return;
+
+			if (rawStart > 0)
+			{
+				Array.Copy(rawBuffer, rawStart, rawBuffer, 0, rawEnd - rawStart);
+				rawEnd -= rawStart;
+				rawStart = 0;
+			}
+
+			while (rawEnd < count)
+			{
+				if (rawClosed)
+					throw new EndOfStreamException("The connection was closed by the remote end.");
+
+				int n = await ReceiveAsync(new ArraySegment<byte>(rawBuffer, rawEnd, rawBuffer.Length - rawEnd)).ConfigureAwait(false);
+				if (n <= 0)
+				{
+					rawClosed = true;
+					if (state == ofsrs.prfpy)
+						throw new TlsException("The connection was closed by the remote end during the handshake.");
+					throw new EndOfStreamException("The connection was closed by the remote end.");
+				}
+				rawEnd += n;
+			}
+		}
+
+		private async Task<int> ReceiveAsync(ArraySegment<byte> buffer)
+		{
+			Task<int> receive = channel.ReceiveAsync(buffer);
+			int timeout = timeouts.lltoa;
+			if (timeout > 0 && !receive.IsCompleted)
+			{
+				Task done = await Task.WhenAny(receive, Task.Delay(timeout)).ConfigureAwait(false);
+				if (done != receive)
+					throw new TimeoutException("The operation was not completed within the specified time limit.");
+			}
+			return await receive.ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Writes one record (at most MaxFragment bytes), protected once ChangeCipherSpec was sent.
+		/// </summary>
+		private async Task WriteRecordAsync(byte type, byte[] data, int offset, int count)
+		{
+			// Room for the explicit IV or nonce, the tag or MAC and the CBC padding.
+			byte[] record = new byte[5 + count + 16 + 48 + 16];
+			record[0] = type;
+			record[1] = (byte)(recordVersion >> 8);
+			record[2] = (byte)recordVersion;
+			record[3] = (byte)(count >> 8);
+			record[4] = (byte)count;
+			Array.Copy(data, offset, record, 5, count);
+
+			int length = 5 + count;
+			if (writeProtection != null)
+				length = writeProtection.wtekc(record, length);
+
+			int sent = 0;
+			while (sent < length)
+			{
+				int n = await channel.SendAsync(new ArraySegment<byte>(record, sent, length - sent)).ConfigureAwait(false);
+				if (n <= 0)
+					throw new TlsException("The connection was closed by the remote end.");
+				sent += n;
+			}
+		}
+
+		#endregion
+
+		#region Helpers
+
+		private void Log(LogLevel level, string message)
+		{
+			ILogWriter log = logWriter;
+			if (log != null && log.Level <= level)
+				log.Write(level, typeof(TlsSocket), owner == null ? GetHashCode() : owner.zjaaq, "TLS", message);
+		}
+
+		private static byte[] RandomBytes(int count)
+		{
+			byte[] data = new byte[count];
+			RandomNumberGenerator.Fill(data);
+			return data;
+		}
+
+		private static byte[] Slice(byte[] data, int offset, int count)
+		{
+			byte[] result = new byte[count];
+			Array.Copy(data, offset, result, 0, count);
+			return result;
+		}
+
+		private static byte[] Concat(params byte[][] parts)
+		{
+			int length = 0;
+			foreach (byte[] part in parts)
+				length += part.Length;
+			byte[] result = new byte[length];
+			int offset = 0;
+			foreach (byte[] part in parts)
+			{
+				Array.Copy(part, 0, result, offset, part.Length);
+				offset += part.Length;
+			}
+			return result;
+		}
+
+		private static void WriteUInt16(Stream stream, int value)
+		{
+			stream.WriteByte((byte)(value >> 8));
+			stream.WriteByte((byte)value);
+		}
+
+		private static void WriteUInt24(Stream stream, int value)
+		{
+			stream.WriteByte((byte)(value >> 16));
+			stream.WriteByte((byte)(value >> 8));
+			stream.WriteByte((byte)value);
+		}
+
+		#endregion
+	}
+}
