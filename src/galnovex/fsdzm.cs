@@ -6,6 +6,9 @@ namespace galnovex
 	internal enum fsdzm : byte
 	{
 		ytoqs = 1,
-		hqmvl
+		hqmvl,
+
+		/// <summary>The fatal level under the name the TLS 1.3 socket's setup errors use.</summary>
+		Ixesu = hqmvl
 	}
 }

@@ -395,8 +395,8 @@ rhmoy<zqoqt> storedSession;
 ajaat<zqoqt> sessionCandidate;
 // Resumption is only offered when the stored session reports it can be used; otherwise, an empty
 // candidate is passed.
-if (parameters.Session != null && parameters.Session.dgvqe) {
-storedSession = parameters.Session.pbdsx;
+if (parameters.Session != null && parameters.Session.HasPskSessionTicket) {
+storedSession = parameters.Session.GetPskSessionTicket();
 sessionCandidate = storedSession.ybkkv();
 } else {
 sessionCandidate = zeayk.dbkll<zqoqt>();

@@ -28,6 +28,8 @@ namespace galnovex
 		zsqqm = 70,
 		bqezn = 71,
 		uempx = 80,
+		/// <summary>internal_error, under the name the TLS 1.3 socket's setup errors use.</summary>
+		Devyp = uempx,
 		oomcj = 90,
 		cyyoc = 100,
 	}

@@ -602,7 +602,7 @@ namespace galnovex
 		/// </summary>
 		/// <param name="action">Action to invoke and ignore any exceptions.</param>
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-		public static void TrySilently(this Action action)
+		public static void cihgd(this Action action)
 		{
 			if (action == null)
 			{

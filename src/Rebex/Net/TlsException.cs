@@ -49,6 +49,24 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// The TLS 1.3 engine's exception as the sockets report it: with the alert it carries, or
+		/// as a timeout when it wraps one.
+		/// </summary>
+		internal static TlsException hzbro(Rebex.Net.Tls13.Tls13Exception exception)
+		{
+			if (exception.Tls13Alert.hwmbj)
+			{
+				galnovex.ztsuh alert = exception.Tls13Alert.ybkkv();
+				return new TlsException(galnovex.fsdzm.hqmvl, (galnovex.mdqmh)alert.ejfux, exception.Message, exception);
+			}
+			if (exception.InnerException is TimeoutException)
+			{
+				return new TlsException(exception.Message, NetworkSessionExceptionStatus.Timeout, exception);
+			}
+			return new TlsException(exception.Message, NetworkSessionExceptionStatus.ProtocolError, exception);
+		}
+
+		/// <summary>
 		/// Creates an exception with the given status.
 		/// </summary>
 		internal TlsException(string message, NetworkSessionExceptionStatus status, Exception innerException) : base(message, innerException)

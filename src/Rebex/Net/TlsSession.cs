@@ -45,7 +45,7 @@ namespace Rebex.Net
         private readonly bool _extendedMasterSecret;
         private bool _resumed;
         [Mutable]
-        private rhmoy<TlsPskSessionTicket> _pskSessionTicket;
+        private rhmoy<zqoqt> _pskSessionTicket;
 
         internal string Id
         {
@@ -232,7 +232,7 @@ namespace Rebex.Net
             return _extendedMasterSecret;
         }
 
-        internal rhmoy<TlsPskSessionTicket> GetPskSessionTicket()
+        internal rhmoy<zqoqt> GetPskSessionTicket()
         {
             return _pskSessionTicket;
         }
@@ -269,19 +269,19 @@ namespace Rebex.Net
             _localCertificates = localCertificates;
             _peerCertificates = peerCertificates;
             _extendedMasterSecret = extendedMasterSecret;
-            _pskSessionTicket = rhmoy<TlsPskSessionTicket>.tlfzp;
+            _pskSessionTicket = rhmoy<zqoqt>.tlfzp;
         }
 
         /// <summary>
-        /// Ticket-based sessions are keyed by the ticket hash. ntrxb refuses them, so they
+        /// Ticket-based sessions are keyed by the ticket id. ntrxb refuses them, so they
         /// never enter the shared cache.
         /// </summary>
-        internal TlsSession(TlsPskSessionTicket pskSessionTicket)
+        internal TlsSession(zqoqt pskSessionTicket)
         {
             if (pskSessionTicket == null)
                 throw new ArgumentNullException("pskSessionTicket");
 
-            _id = pskSessionTicket.Hash;
+            _id = pskSessionTicket.lydrq;
             _pskSessionTicket = pskSessionTicket;
         }
     }

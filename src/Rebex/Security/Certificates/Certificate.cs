@@ -500,6 +500,50 @@ namespace Rebex.Security.Certificates
 			}
 		}
 
+		/// <summary>
+		/// Whether this certificate names itself as issuer and its signature verifies with its
+		/// own key: a root, whose own signature a peer does not need to check.
+		/// </summary>
+		internal bool gtwrw
+		{
+			get { return GetSubject().Equals(GetIssuer()) && zfpnz(this); }
+		}
+
+		/// <summary>
+		/// The tls-server-end-point channel binding of this certificate (RFC 5929): the hash of its
+		/// DER form under the hash of its signature algorithm, SHA-256 in place of MD5 and SHA-1
+		/// and for signatures without a separate hash.
+		/// </summary>
+		internal Rebex.Security.Authentication.ChannelBinding oujsp(galnovex.ChannelBindingSpecification specification)
+		{
+			EnsureLoaded();
+			AsnReader algorithm = new AsnReader(this.signatureAlgorithm, AsnEncodingRules.BER).ReadSequence();
+			string oid = algorithm.ReadObjectIdentifier();
+			HashAlgorithmName hash;
+			switch (oid)
+			{
+				case "1.2.840.113549.1.1.12":
+				case "1.2.840.10045.4.3.3":
+					hash = HashAlgorithmName.SHA384;
+					break;
+				case "1.2.840.113549.1.1.13":
+				case "1.2.840.10045.4.3.4":
+					hash = HashAlgorithmName.SHA512;
+					break;
+				case "1.2.840.113549.1.1.10":
+					hash = GetPssHash(algorithm);
+					if (hash == HashAlgorithmName.SHA1)
+						hash = HashAlgorithmName.SHA256;
+					break;
+				default:
+					hash = HashAlgorithmName.SHA256;
+					break;
+			}
+			byte[] data = GetRawCertData();
+			byte[] digest = hash == HashAlgorithmName.SHA384 ? SHA384.HashData(data) : hash == HashAlgorithmName.SHA512 ? SHA512.HashData(data) : SHA256.HashData(data);
+			return Rebex.Security.Authentication.ChannelBinding.FromTlsData(specification, digest);
+		}
+
 		private bool VerifyRsa(PublicKey key, HashAlgorithmName hash, RSASignaturePadding padding)
 		{
 			using (RSA rsa = key.GetRSAPublicKey())

@@ -137,7 +137,7 @@ namespace Rebex.Security.Certificates
 
 		private static bool IsSelfSigned(Certificate certificate)
 		{
-			return certificate.GetSubject().Equals(certificate.GetIssuer()) && certificate.zfpnz(certificate);
+			return certificate.gtwrw;
 		}
 
 		/// <summary>
