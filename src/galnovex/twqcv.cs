@@ -183,6 +183,28 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// A view over a new array holding the items of this view followed by those of other
+		/// that this view does not hold.
+		/// </summary>
+		public twqcv<T> izofp(twqcv<T> other)
+		{
+			System.Collections.Generic.List<T> result = new System.Collections.Generic.List<T>(count + other.count);
+			for (int i = 0; i < count; i++)
+			{
+				result.Add(array[offset + i]);
+			}
+			for (int i = 0; i < other.count; i++)
+			{
+				T item = other.array[other.offset + i];
+				if (!result.Contains(item))
+				{
+					result.Add(item);
+				}
+			}
+			return new twqcv<T>(result.ToArray());
+		}
+
+		/// <summary>
 		/// A view over a new array holding the items of this view followed by those of other.
 		/// </summary>
 		public twqcv<T> gjxut(twqcv<T> other)

@@ -26,6 +26,13 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Creates an exception that carries an alert of the given level and description.
+		/// </summary>
+		internal TlsException(galnovex.fsdzm level, galnovex.mdqmh alert, string message) : this(level, alert, message, null)
+		{
+		}
+
+		/// <summary>
 		/// Creates an exception that carries a fatal alert of the given description.
 		/// </summary>
 		internal TlsException(galnovex.mdqmh alert, string message) : this(galnovex.fsdzm.hqmvl, alert, message, null)
