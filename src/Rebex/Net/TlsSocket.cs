@@ -197,7 +197,7 @@ namespace Rebex.Net
 			}
 
 			zqepg(false);
-			galnovex.enxxq<TlsVersion> result = CreateCore().eixil();
+			galnovex.enxxq<TlsVersion> result = CreateCore(parameters).eixil();
 			if (result.upylm)
 				throw new TlsException(result.spvvk.tvmav);
 		}
@@ -216,17 +216,17 @@ namespace Rebex.Net
 			}
 
 			zqepg(false);
-			galnovex.enxxq<TlsVersion> result = await CreateCore().fzdfr().ConfigureAwait(false);
+			galnovex.enxxq<TlsVersion> result = await CreateCore(parameters).fzdfr().ConfigureAwait(false);
 			if (result.upylm)
 				throw new TlsException(result.spvvk.tvmav);
 		}
 
 		/// <summary>
-		/// Builds the core over the plain channel with the parameters stored by ajjnp.
+		/// Builds the core over the plain channel with the negotiation's parameters (those that
+		/// zqepg stored through ajjnp).
 		/// </summary>
-		private galnovex.equaz CreateCore()
+		internal galnovex.equaz CreateCore(TlsParameters negotiated)
 		{
-			TlsParameters negotiated = parameters;
 			galnovex.equaz created;
 			if (pauig(negotiated))
 			{
