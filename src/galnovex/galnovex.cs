@@ -100,29 +100,6 @@ namespace galnovex
 }
 namespace galnovex
 {
-	internal static class TlsConnectionEndExtensions
-	{
-		/// <summary>
-		/// None maps to yjgtu, which nanwb refuses. Any value outside the three
-		/// named cases throws ArgumentOutOfRangeException.
-		/// </summary>
-		public static ectur ToEndPointRole(this TlsConnectionEnd tlsConnectionEnd)
-		{
-			switch (tlsConnectionEnd)
-			{
-			case TlsConnectionEnd.None:
-				return ectur.yjgtu;
-			case TlsConnectionEnd.Server:
-				return ectur.dkeav;
-			case TlsConnectionEnd.Client:
-				return ectur.lqnch;
-			}
-			throw new ArgumentOutOfRangeException("tlsConnectionEnd", tlsConnectionEnd.ToString());
-		}
-	}
-}
-namespace galnovex
-{
 	internal static class ExtensionWriter
 	{
 		public static void WriteApplicationProtocols(ddacc packetStream, twqcv<string> protocols)

@@ -1,3 +1,5 @@
+using System;
+
 namespace galnovex
 {
 	/// <summary>
@@ -5,5 +7,15 @@ namespace galnovex
 	/// </summary>
 	internal class welmm
 	{
+		private Func<kgcaa, ectur, kgcaa> wrapper;
+
+		/// <summary>
+		/// Wraps the plain channel of a connection with the given role.
+		/// </summary>
+		public Func<kgcaa, ectur, kgcaa> fetxt
+		{
+			get { return wrapper; }
+			set { wrapper = value; }
+		}
 	}
 }
