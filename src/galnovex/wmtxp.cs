@@ -835,6 +835,39 @@ namespace galnovex
 				body.Write(signature, 0, signature.Length);
 				AppendHandshake(flight, 12, body.ToArray());
 
+				// CertificateRequest when the certificate policy asks for a client certificate: RSA
+				// and ECDSA from TLS 1.2 on (ECDSA only before, see SignatureParametersOf), the
+				// signature schemes and the acceptable authorities.
+				TlsCertificatePolicy policy = parameters.CertificatePolicy;
+				bool requestCertificate = policy == TlsCertificatePolicy.AllowClientCertificate || policy == TlsCertificatePolicy.RequireClientCertificate;
+				if (requestCertificate)
+				{
+					body = new MemoryStream();
+					if (tls12)
+					{
+						body.WriteByte(2);
+						body.WriteByte(1);
+						body.WriteByte(64);
+						WriteUInt16(body, OfferedSignatureSchemes.Length);
+						body.Write(OfferedSignatureSchemes, 0, OfferedSignatureSchemes.Length);
+					}
+					else
+					{
+						body.WriteByte(1);
+						body.WriteByte(64);
+					}
+					MemoryStream authorities = new MemoryStream();
+					foreach (DistinguishedName name in parameters.yhgwh())
+					{
+						byte[] der = name.ToArray();
+						WriteUInt16(authorities, der.Length);
+						authorities.Write(der, 0, der.Length);
+					}
+					WriteUInt16(body, (int)authorities.Length);
+					body.Write(authorities.ToArray(), 0, (int)authorities.Length);
+					AppendHandshake(flight, 13, body.ToArray());
+				}
+
 				// ServerHelloDone.
 				AppendHandshake(flight, 14, new byte[0]);
 
@@ -842,7 +875,32 @@ namespace galnovex
 				owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+				if (requestCertificate)
+					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.vpeuk, dczey.pxbpq);
+
+				// The client's Certificate, checked by the certificate verifier.
+				if (requestCertificate)
+				{
+					byte[] clientCertificate = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+					if (clientCertificate[0] != 11)
+						throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Certificate expected.");
+					owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
+					CertificateChain clientChain = ParseCertificateChain(clientCertificate);
+					if (clientChain.Count == 0)
+					{
+						if (policy == TlsCertificatePolicy.RequireClientCertificate)
+							throw new TlsException(mdqmh.wjczb, "The client sent no certificate, but one is required.");
+					}
+					else
+					{
+						KeyAlgorithm clientKey = clientChain.LeafCertificate.KeyAlgorithm;
+						if (clientKey != KeyAlgorithm.ECDsa && (clientKey != KeyAlgorithm.RSA || !tls12))
+							throw new TlsException(mdqmh.owjtq, "The client certificate key is not supported.");
+						VerifyPeerChain(clientChain, "client", null);
+						peerChain = clientChain;
+					}
+				}
 
 				// ClientKeyExchange.
 				byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
@@ -872,6 +930,32 @@ namespace galnovex
 				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
 
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
+
+				// CertificateVerify: the client's signature over the messages so far.
+				if (peerChain != null)
+				{
+					byte[] signedMessages = transcript.ToArray();
+					byte[] verify = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+					if (verify[0] != 15)
+						throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; CertificateVerify expected.");
+					owner?.wdlav(TlsDebugEventType.CertificateVerify, kbwtl.uhspd, dczey.pxbpq);
+					bool ecdsa = peerChain.LeafCertificate.KeyAlgorithm == KeyAlgorithm.ECDsa;
+					int j = 4;
+					byte[] verifyScheme = new byte[] { 2, 3 };
+					if (tls12)
+					{
+						if (verify.Length < 6)
+							throw new TlsException(mdqmh.gcsto, "Invalid CertificateVerify message.");
+						verifyScheme = Slice(verify, 4, 2);
+						j = 6;
+						if (!IsOffered(verifyScheme) || (verifyScheme[1] == 3) != ecdsa || (verifyScheme[0] == 8 && ecdsa))
+							throw new TlsException(mdqmh.jaeaq, "The client used a signature algorithm that was not offered.");
+					}
+					if (verify.Length < j + 2 || verify.Length != j + 2 + ((verify[j] << 8) | verify[j + 1]))
+						throw new TlsException(mdqmh.gcsto, "Invalid CertificateVerify message.");
+					if (!VerifySignature(peerChain.LeafCertificate, signedMessages, Slice(verify, j + 2, verify.Length - j - 2), verifyScheme))
+						throw new TlsException(mdqmh.pslap, "The client's CertificateVerify signature is not valid.");
+				}
 
 				// ChangeCipherSpec from the client.
 				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
@@ -1003,16 +1087,7 @@ namespace galnovex
 			if (leaf.KeyAlgorithm != (suite.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA))
 				throw new TlsException(mdqmh.owjtq, "The server certificate key does not fit the cipher suite.");
 
-			ICertificateVerifier verifier = parameters.CertificateVerifier ?? CertificateVerifier.Default;
-			string expectedName = parameters.CommonName ?? hostName;
-			Log(LogLevel.Debug, vsbil.yaxws("Verifying server certificate ('{0}').", leaf.GetSubjectName()));
-			TlsCertificateAcceptance acceptance = verifier.Verify(owner as ISocket, expectedName, peerChain);
-			Log(LogLevel.Debug, vsbil.yaxws("Certificate verification result: {0}.", acceptance));
-			if (acceptance != TlsCertificateAcceptance.Accepted)
-			{
-				Exception refused = CertificateVerifier.jsshk(acceptance, "server", peerChain, expectedName);
-				throw new TlsException(fsdzm.hqmvl, (mdqmh)(int)ryxku.boptb(acceptance), refused.Message, null);
-			}
+			VerifyPeerChain(peerChain, "server", parameters.CommonName ?? hostName);
 
 			// ServerKeyExchange: the curve and point, signed by the certificate key.
 			byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
@@ -1042,20 +1117,14 @@ namespace galnovex
 			if (keyExchange.Length < i + 2 || keyExchange.Length != i + 2 + ((keyExchange[i] << 8) | keyExchange[i + 1]))
 				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
 			byte[] signature = Slice(keyExchange, i + 2, keyExchange.Length - i - 2);
-			bool valid;
-			try
-			{
-				valid = leaf.VerifyMessage(Concat(clientRandom, serverRandom, signedParameters), signature, SignatureParametersOf(scheme));
-			}
-			catch (CryptographicException)
-			{
-				valid = false;
-			}
-			if (!valid)
+			if (!VerifySignature(leaf, Concat(clientRandom, serverRandom, signedParameters), signature, scheme))
 				throw new TlsException(mdqmh.pslap, "The server key exchange signature is not valid.");
 
-			// CertificateRequest (answered with no certificate) and ServerHelloDone.
+			// CertificateRequest (answered through the certificate request handler) and
+			// ServerHelloDone.
 			bool certificateRequested = false;
+			CertificateChain clientChain = null;
+			byte[] clientScheme = null;
 			while (true)
 			{
 				byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
@@ -1063,6 +1132,7 @@ namespace galnovex
 				{
 					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.uhspd, dczey.pxbpq);
 					certificateRequested = true;
+					clientChain = ChooseClientChain(message, tls12, out clientScheme);
 					continue;
 				}
 				if (message[0] != 14 || message.Length != 4)
@@ -1074,8 +1144,27 @@ namespace galnovex
 			MemoryStream flight = new MemoryStream();
 			if (certificateRequested)
 			{
-				Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
-				AppendHandshake(flight, 11, new byte[] { 0, 0, 0 });
+				MemoryStream list = new MemoryStream();
+				if (clientChain != null)
+				{
+					foreach (Certificate cert in clientChain)
+					{
+						byte[] der = cert.GetRawCertData();
+						WriteUInt24(list, der.Length);
+						list.Write(der, 0, der.Length);
+					}
+					localChain = clientChain;
+				}
+				else
+				{
+					Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
+				}
+				byte[] certificateBody = new byte[3 + list.Length];
+				certificateBody[0] = (byte)(list.Length >> 16);
+				certificateBody[1] = (byte)(list.Length >> 8);
+				certificateBody[2] = (byte)list.Length;
+				Array.Copy(list.ToArray(), 0, certificateBody, 3, (int)list.Length);
+				AppendHandshake(flight, 11, certificateBody);
 			}
 
 			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
@@ -1104,8 +1193,24 @@ namespace galnovex
 				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
+				// CertificateVerify: the client's signature over the messages so far.
+				if (clientChain != null)
+				{
+					byte[] signed = clientChain.LeafCertificate.SignMessage(transcript.ToArray(), SignatureParametersOf(clientScheme));
+					MemoryStream verify = new MemoryStream();
+					if (tls12)
+						verify.Write(clientScheme, 0, 2);
+					WriteUInt16(verify, signed.Length);
+					verify.Write(signed, 0, signed.Length);
+					AppendHandshake(flight, 15, verify.ToArray());
+				}
+
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+				if (certificateRequested)
+					owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+				if (clientChain != null)
+					owner?.wdlav(TlsDebugEventType.CertificateVerify, kbwtl.vpeuk, dczey.pxbpq);
 
 				// Client ChangeCipherSpec and Finished.
 				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
@@ -1129,13 +1234,111 @@ namespace galnovex
 				if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
 					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
 
-				session = new TlsSession(sessionId, masterSecret, null, peerChain, extendedMasterSecret);
+				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
 			}
 
 			secured = true;
 			state = ofsrs.jcemq;
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		/// <summary>
+		/// Passes the peer's chain to the certificate verifier; a refusal ends the handshake with
+		/// the alert that fits the verdict.
+		/// </summary>
+		private void VerifyPeerChain(CertificateChain chain, string side, string expectedName)
+		{
+			ICertificateVerifier verifier = parameters.CertificateVerifier ?? CertificateVerifier.Default;
+			Log(LogLevel.Debug, vsbil.qxubk("Verifying {0} certificate ('{1}').", side, chain.LeafCertificate.GetSubjectName()));
+			TlsCertificateAcceptance acceptance = verifier.Verify(owner as ISocket, expectedName, chain);
+			Log(LogLevel.Debug, vsbil.yaxws("Certificate verification result: {0}.", acceptance));
+			if (acceptance != TlsCertificateAcceptance.Accepted)
+			{
+				Exception refused = CertificateVerifier.jsshk(acceptance, side, chain, expectedName);
+				throw new TlsException(fsdzm.hqmvl, (mdqmh)(int)ryxku.boptb(acceptance), refused.Message, null);
+			}
+		}
+
+		private static bool VerifySignature(Certificate certificate, byte[] message, byte[] signature, byte[] scheme)
+		{
+			try
+			{
+				return certificate.VerifyMessage(message, signature, SignatureParametersOf(scheme));
+			}
+			catch (CryptographicException)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Reads a CertificateRequest and asks the certificate request handler for a chain; the
+		/// chain is used when its leaf has a private key and a signature scheme fits it (ECDSA
+		/// only before TLS 1.2), otherwise no certificate is sent.
+		/// </summary>
+		private CertificateChain ChooseClientChain(byte[] message, bool tls12, out byte[] scheme)
+		{
+			scheme = null;
+			int i = 4;
+			if (message.Length < i + 1 || message.Length < i + 1 + message[i])
+				throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
+			byte[] types = Slice(message, i + 1, message[i]);
+			i += 1 + types.Length;
+			byte[] schemes = null;
+			if (tls12)
+			{
+				if (message.Length < i + 2 || message.Length < i + 2 + ((message[i] << 8) | message[i + 1]))
+					throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
+				schemes = Slice(message, i, 2 + ((message[i] << 8) | message[i + 1]));
+				i += schemes.Length;
+			}
+			if (message.Length < i + 2 || message.Length != i + 2 + ((message[i] << 8) | message[i + 1]))
+				throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
+			List<DistinguishedName> issuers = new List<DistinguishedName>();
+			i += 2;
+			while (i < message.Length)
+			{
+				if (message.Length < i + 2 || message.Length < i + 2 + ((message[i] << 8) | message[i + 1]))
+					throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
+				int length = (message[i] << 8) | message[i + 1];
+				issuers.Add(new DistinguishedName(Slice(message, i + 2, length)));
+				i += 2 + length;
+			}
+
+			ICertificateRequestHandler handler = parameters.CertificateRequestHandler ?? CertificateRequestHandler.NoCertificate;
+			CertificateChain chain = handler.Request(owner as ISocket, issuers.ToArray());
+			if (chain == null || chain.LeafCertificate == null)
+				return null;
+			Certificate leaf = chain.LeafCertificate;
+			if (!leaf.HasPrivateKey())
+			{
+				Log(LogLevel.Info, "The client certificate has no private key; none is sent.");
+				return null;
+			}
+
+			bool ecdsa = leaf.KeyAlgorithm == KeyAlgorithm.ECDsa;
+			byte type = (byte)(ecdsa ? 64 : 1);
+			if (Array.IndexOf(types, type) < 0 || (!ecdsa && (leaf.KeyAlgorithm != KeyAlgorithm.RSA || !tls12)))
+			{
+				Log(LogLevel.Info, "The client certificate's key does not fit the request; none is sent.");
+				return null;
+			}
+
+			if (!tls12)
+			{
+				scheme = new byte[] { 2, 3 };
+				return chain;
+			}
+			Dictionary<int, byte[]> list = new Dictionary<int, byte[]>();
+			list[ExtSignatureAlgorithms] = schemes;
+			scheme = ChooseSignatureScheme(list, ecdsa);
+			if (scheme == null)
+			{
+				Log(LogLevel.Info, "No signature scheme fits the client certificate; none is sent.");
+				return null;
+			}
+			return chain;
 		}
 
 		private static bool IsOffered(byte[] scheme)
