@@ -1,11 +1,11 @@
 /*
  * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
- * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull), the
- * server handshake (ClientHello, ServerHello, Certificate, ECDHE ServerKeyExchange on a NIST curve
- * signed with the RSA or ECDSA key of the server certificate, ServerHelloDone, ClientKeyExchange,
- * ChangeCipherSpec, Finished; extended master secret, renegotiation_info, fallback SCSV), then
- * application data and close_notify. The client role and renegotiation are refused with
- * NotSupportedException.
+ * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull) and
+ * the handshake of either role: ECDHE key exchange on a NIST curve, signed with the RSA or ECDSA
+ * key of the server certificate; client certificates under the certificate policy and request
+ * handler; extended master secret, renegotiation_info and the fallback SCSV. Then application
+ * data both ways and close_notify. Renegotiation and session resumption are not supported: a new
+ * handshake is refused with NotSupportedException (no_renegotiation towards the peer).
  */
 using System;
 using System.Collections.Generic;
@@ -987,6 +987,7 @@ namespace galnovex
 
 			secured = true;
 			state = ofsrs.jcemq;
+			transcript.SetLength(0);
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
 		}
@@ -1239,6 +1240,7 @@ namespace galnovex
 
 			secured = true;
 			state = ofsrs.jcemq;
+			transcript.SetLength(0);
 			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
 		}
