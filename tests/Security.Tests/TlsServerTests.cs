@@ -10,6 +10,7 @@ using System.Text;
 using System.Threading.Tasks;
 using galnovex;
 using Rebex.Net;
+using TlsCipherSuite = System.Net.Security.TlsCipherSuite;
 using Rebex.Security.Certificates;
 using Xunit;
 
