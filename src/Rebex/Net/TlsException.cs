@@ -26,6 +26,13 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Creates an exception that carries an alert of the given level and description.
+		/// </summary>
+		internal TlsException(galnovex.fsdzm level, galnovex.mdqmh alert, string message) : this(level, alert, message, null)
+		{
+		}
+
+		/// <summary>
 		/// Creates an exception that carries a fatal alert of the given description.
 		/// </summary>
 		internal TlsException(galnovex.mdqmh alert, string message) : this(galnovex.fsdzm.hqmvl, alert, message, null)
@@ -46,6 +53,24 @@ namespace Rebex.Net
 		/// </summary>
 		internal TlsException(galnovex.mdqmh alert, Exception innerException) : this(galnovex.fsdzm.hqmvl, alert, "An exception in secure communication has occurred.", innerException)
 		{
+		}
+
+		/// <summary>
+		/// The TLS 1.3 engine's exception as the sockets report it: with the alert it carries, or
+		/// as a timeout when it wraps one.
+		/// </summary>
+		internal static TlsException hzbro(Rebex.Net.Tls13.Tls13Exception exception)
+		{
+			if (exception.Tls13Alert.hwmbj)
+			{
+				galnovex.ztsuh alert = exception.Tls13Alert.ybkkv();
+				return new TlsException(galnovex.fsdzm.hqmvl, (galnovex.mdqmh)alert.ejfux, exception.Message, exception);
+			}
+			if (exception.InnerException is TimeoutException)
+			{
+				return new TlsException(exception.Message, NetworkSessionExceptionStatus.Timeout, exception);
+			}
+			return new TlsException(exception.Message, NetworkSessionExceptionStatus.ProtocolError, exception);
 		}
 
 		/// <summary>
