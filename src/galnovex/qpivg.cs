@@ -5,7 +5,8 @@
  * EnsurePublicKey decodes the public key bytes, and each runs CheckKeyPair once both halves exist.
  * All curve math goes through AddPoints, DoublePoint and MultiplyPoint in extended coordinates,
  * with field values reduced modulo FieldPrime and scalars modulo GroupOrder. The static iatzp
- * hands out a Factory that builds these keys from key infos or from fresh bytes.
+ * hands out a Factory that builds these keys from key infos or from fresh bytes. The static X25519
+ * is the key agreement function of RFC 7748 on the same field (Montgomery ladder).
  */
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -34,6 +35,11 @@ namespace galnovex
         /// the Fermat inverse from Inverse.
         /// </summary>
         private static readonly baqwu CurveD = Mod(-121665 * Inverse(121666));
+
+        /// <summary>
+        /// Value of `(486662 - 2) / 4`, the Montgomery curve constant of the RFC 7748 ladder.
+        /// </summary>
+        private static readonly baqwu A24 = 121665;
 
         /// <summary>
         /// Value of `2^252 + 27742317777372353535851937790883648493`.
@@ -638,7 +644,83 @@ namespace galnovex
             });
         }
 
+        /// <summary>
+        /// Swaps the two values when swap is set (the cswap of RFC 7748).
+        /// </summary>
+        private static void Swap(bool swap, ref baqwu a, ref baqwu b)
+        {
+            if(swap)
+            {
+                var t = a;
+                a = b;
+                b = t;
+            }
+        }
+
         #endregion
+
+        /// <summary>
+        /// The X25519 function of RFC 7748, section 5: multiplies the u-coordinate (32 bytes,
+        /// little-endian, top bit ignored, reduced modulo FieldPrime) by the clamped 32-byte scalar
+        /// and returns the resulting u-coordinate as 32 bytes. The public key is X25519(k, 9); the
+        /// shared secret is X25519(k, peer's public key), all zeros for a small-order peer key.
+        /// </summary>
+        internal static byte[] X25519(byte[] scalar, byte[] uCoordinate)
+        {
+            if(scalar == null || scalar.Length != 32)
+            {
+                throw new ArgumentException("Scalar has invalid length.");
+            }
+
+            if(uCoordinate == null || uCoordinate.Length != 32)
+            {
+                throw new ArgumentException("U-coordinate has invalid length.");
+            }
+
+            var k = ToNumber(scalar, 0, 32, p => {
+                p[0] &= 0xF8;
+                p[31] &= 0x7F;
+                p[31] |= 0x40;
+            });
+            var x_1 = Mod(ToNumber(uCoordinate, 0, 32, p => p[31] &= 0x7F));
+
+            baqwu x_2 = 1;
+            baqwu z_2 = 0;
+            var x_3 = x_1;
+            baqwu z_3 = 1;
+            var swap = false;
+
+            for(var t = 254; t >= 0; t--)
+            {
+                var k_t = mvden.vtrfh(k >> t);
+                swap ^= k_t;
+                Swap(swap, ref x_2, ref x_3);
+                Swap(swap, ref z_2, ref z_3);
+                swap = k_t;
+
+                var a = Mod(x_2 + z_2);
+                var aa = Mod(a * a);
+                var b = Mod(x_2 - z_2);
+                var bb = Mod(b * b);
+                var e = Mod(aa - bb);
+                var c = Mod(x_3 + z_3);
+                var d = Mod(x_3 - z_3);
+                var da = Mod(d * a);
+                var cb = Mod(c * b);
+                x_3 = Mod((da + cb) * (da + cb));
+                z_3 = Mod(x_1 * Mod((da - cb) * (da - cb)));
+                x_2 = Mod(aa * bb);
+                z_2 = Mod(e * (aa + A24 * e));
+            }
+
+            Swap(swap, ref x_2, ref x_3);
+            Swap(swap, ref z_2, ref z_3);
+
+            // Inverse(0) is 0, so a zero z_2 gives the all-zero result RFC 7748 expects.
+            var result = new byte[32];
+            mvden.qaypp(Mod(x_2 * Inverse(z_2)), result);
+            return result;
+        }
 
         /// <summary>
         /// Returns null in FIPS-only mode, for a name zzuds.mkurf cannot parse, or for anything
