@@ -156,13 +156,13 @@ namespace galnovex
 
 			string serverName = GetServerName(sniExtension.oxhih);
 			nelnu certificateChoice = SelectServerCertificates(message, serverName);
-			return Negotiate(message, cipherSuite.oxhih, selection, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, certificateChoice);
+			return Negotiate(message, cipherSuite.oxhih, selection, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, sniExtension.oxhih, certificateChoice);
 		}
 
 		/// <summary>
 		/// Builds the server flight through the runner and moves to xsopr with it.
 		/// </summary>
-		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, nelnu certificateChoice)
+		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, rhmoy<swtir> serverNames, nelnu certificateChoice)
 		{
 			// Setting the transcript hash feeds it every message recorded so far: the ClientHello,
 			// or after a retry the message hash of the first hello, the retry request and the
@@ -171,6 +171,14 @@ namespace galnovex
 			rzqfj = bwznh.auxjd<prtjh>(hash);
 
 			List<qcgpq> messages = new List<qcgpq>();
+
+			// The negotiated parameters are recorded for the later states: the client
+			// certificate check (ectdy) and the handshake summary read them back.
+			fcthy negotiated = new fcthy(wiwjy.vdfqy, cipherSuite, hash.iqnru, selection.KeyShare, rhmoy<ybese>.tlfzp, signatureAlgorithms, certificateSignatureAlgorithms,
+				ndfjr<dnbik>(zutnx.vmduk).bmcfw(null), serverNames, certificateChoice.hgcdn, certificateChoice.sedhr);
+			enxxq<ekxze> recordedParameters = yelwm(negotiated);
+			if (recordedParameters.upylm)
+				return recordedParameters.spvvk;
 
 			kzpir = m_runner.ComputeEarlySecret(bivqk, hash, ldqyv);
 

@@ -111,11 +111,10 @@ namespace galnovex
             var parameters = current.ybkkv();
             if (parameters.xaqyg)
                 return;
-            // A message marked dirty replaces the parameters through xhkkx before Dispose is
-            // called.
+            // The parameters stay in use by later records until the channel replaces them; only
+            // a message marked dirty (salaz: replaced while it was pending) releases their owner.
             if (this.isDirty)
-                parameters = parameters.xhkkx();
-            parameters.Dispose();
+                parameters.xhkkx().Dispose();
         }
         public virtual hriac errpu(twqcv<byte> data)
         {

@@ -129,7 +129,7 @@ namespace galnovex {
                         rrxva.SendChangeCipherSpec(channel, state);
                         // The last argument is true only for the first handshake message sent
                         // through this state.
-                        System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz(message.odkjo, idujr.nqlwy, (rhmoy<object>)(object)item, !state.lznfl), itemKey, sendKey);
+                        System.Threading.Tasks.Task<int> sendTask = channel.uclmn(new ckebz(message.odkjo, idujr.nqlwy, new rhmoy<object>(item), !state.lznfl), itemKey, sendKey);
                         state.swxeu.Add((System.Threading.Tasks.Task)sendTask);
                         state.lznfl = true;
                         if (last) {

@@ -47,7 +47,7 @@ namespace galnovex {
         private static void SendAlert(twqcv<byte> data, ztsuh alert, qinkx channel, bool close, System.Func<wahgh, evwxl, System.Threading.Tasks.Task> errorHandler) {
             wsrrv.SendContinuation continuation = new wsrrv.SendContinuation();
             continuation.errorHandler = errorHandler;
-            chceu.bulpk<int, System.Threading.Tasks.Task>(channel.jlniv(new ckebz(data, idujr.raham, (rhmoy<object>)(object)alert), rhmoy<vnjnr>.tlfzp, rhmoy<vnjnr>.tlfzp, close), new System.Func<System.Threading.Tasks.Task<int>, System.Threading.Tasks.Task>(continuation.OnSendCompletedAsync));
+            chceu.bulpk<int, System.Threading.Tasks.Task>(channel.jlniv(new ckebz(data, idujr.raham, new rhmoy<object>(alert)), rhmoy<vnjnr>.tlfzp, rhmoy<vnjnr>.tlfzp, close), new System.Func<System.Threading.Tasks.Task<int>, System.Threading.Tasks.Task>(continuation.OnSendCompletedAsync));
         }
         private static twqcv<byte> SerializeAlert(ztsuh alert, tbtsy serializer) {
             using (ddacc writer = rfrkf.ayhmb.zvdwn()) {
