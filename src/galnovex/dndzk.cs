@@ -10,14 +10,23 @@ namespace galnovex
 	/// </summary>
 	internal static class dndzk
 	{
+		/// <summary>
+		/// A timeout longer than a timer can hold (TimeSpan.MaxValue for "never") waits without
+		/// limit.
+		/// </summary>
+		private static TimeSpan Limit(TimeSpan timeout)
+		{
+			return timeout.TotalMilliseconds > int.MaxValue - 1 ? Timeout.InfiniteTimeSpan : timeout;
+		}
+
 		public static Task<T> wepvd<T>(Task<T> task, TimeSpan timeout)
 		{
-			return task.WaitAsync(timeout);
+			return task.WaitAsync(Limit(timeout));
 		}
 
 		public static Task nckzh(Task task, TimeSpan timeout)
 		{
-			return task.WaitAsync(timeout);
+			return task.WaitAsync(Limit(timeout));
 		}
 
 		public static Task<T> meure<T>(Task<T> task, CancellationToken cancellationToken)
@@ -27,7 +36,7 @@ namespace galnovex
 
 		public static Task<T> elayf<T>(Task<T> task, TimeSpan timeout, CancellationToken cancellationToken)
 		{
-			return task.WaitAsync(timeout, cancellationToken);
+			return task.WaitAsync(Limit(timeout), cancellationToken);
 		}
 	}
 }

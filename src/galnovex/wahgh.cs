@@ -22,10 +22,10 @@ namespace galnovex
 		{
 		}
 
-		/// <summary>An error that is the given alert itself (one the peer sent, or the close_notify
-		/// that ends the session); no further alert goes to the peer.</summary>
+		/// <summary>An error that is the given alert itself, to be sent to the peer: the
+		/// close_notify that ends the session, or the answer to an alert the peer sent.</summary>
 		public wahgh(ztsuh alert)
-			: this(alert, rhmoy<Exception>.tlfzp, true)
+			: this(alert, rhmoy<Exception>.tlfzp, false)
 		{
 		}
 
