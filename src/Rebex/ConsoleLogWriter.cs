@@ -12,7 +12,7 @@ namespace Rebex
 	/// <summary>
 	/// Specifies a log writer that logs messages to the console.
 	/// </summary>
-	internal class ConsoleLogWriter : LogWriterBase
+	public class ConsoleLogWriter : LogWriterBase
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ConsoleLogWriter"/> class.
