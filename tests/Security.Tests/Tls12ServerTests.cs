@@ -1,0 +1,191 @@
+using System;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading.Tasks;
+using Rebex.Net;
+using Rebex.Security.Certificates;
+using Xunit;
+using TlsCipherSuite = System.Net.Security.TlsCipherSuite;
+using static Security.Tests.TlsServerTests;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// The TLS 1.2 server (TlsServerSocket over the legacy core) against SslStream on 127.0.0.1.
+	/// </summary>
+	public class Tls12ServerTests
+	{
+		[Theory]
+		[InlineData("RSA", TlsVersion.TLS12, TlsCipherSuite.TLS_ECDHE_RSA_WITH_AES_128_GCM_SHA256)]
+		[InlineData("ECDSA", TlsVersion.TLS10 | TlsVersion.TLS11 | TlsVersion.TLS12, TlsCipherSuite.TLS_ECDHE_ECDSA_WITH_AES_256_GCM_SHA384)]
+		public void Tls12HandshakeCarriesDataBothWaysAndShutsDown(string keyKind, TlsVersion versions, TlsCipherSuite expected)
+		{
+			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.Version = versions;
+					});
+					using (SslStream client = Connect(listener, SslProtocols.Tls12, new[] { expected }))
+					{
+						Assert.Equal(SslProtocols.Tls12, client.SslProtocol);
+						Assert.Equal(expected, client.NegotiatedCipherSuite);
+						Assert.Equal("hello over TLS 1.2", Echo(client, "hello over TLS 1.2"));
+						client.ShutdownAsync().Wait();
+					}
+					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		[Fact]
+		public void ClientOfferingOnlySuitesTheServerDoesNotAllowIsRefusedWithHandshakeFailure()
+		{
+			using (RSA key = RSA.Create(2048))
+			{
+				CertificateChain chain = LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.Version = TlsVersion.TLS12;
+						s.Parameters.AllowedSuites = Rebex.Net.TlsCipherSuite.ECDHE_RSA_WITH_AES_256_GCM_SHA384;
+					});
+					Assert.Throws<AuthenticationException>(() => Connect(listener, SslProtocols.Tls12, new[] { TlsCipherSuite.TLS_ECDHE_RSA_WITH_AES_128_GCM_SHA256 }));
+					TlsException refused = ServerFailure(server);
+					Assert.Equal("40", refused.ProtocolCode);
+					Assert.Contains("No common cipher suite", refused.Message);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		[Fact]
+		public void RequiredClientCertificateMissingIsRefused()
+		{
+			using (RSA key = RSA.Create(2048))
+			{
+				CertificateChain chain = LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.Version = TlsVersion.TLS12;
+						s.Parameters.CertificatePolicy = TlsCertificatePolicy.RequireClientCertificate;
+					});
+					Assert.Throws<AuthenticationException>(() => Connect(listener, SslProtocols.Tls12));
+					TlsException refused = ServerFailure(server);
+					Assert.Equal("40", refused.ProtocolCode);
+					Assert.Contains("no certificate", refused.Message);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The client's certificate goes to the server's ValidatingCertificate handlers after its
+		/// CertificateVerify signature; the handler's verdict decides.
+		/// </summary>
+		[Theory]
+		[InlineData(TlsCertificateAcceptance.Accepted)]
+		[InlineData(TlsCertificateAcceptance.UnknownAuthority)]
+		public void ClientCertificateIsCheckedByTheValidatingHandler(TlsCertificateAcceptance verdict)
+		{
+			using (RSA key = RSA.Create(2048))
+			using (ECDsa clientKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = LoadChain(key);
+				X509Certificate2 clientCertificate = new CertificateRequest("CN=client.test", clientKey, HashAlgorithmName.SHA256)
+					.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
+				string seenByHandler = null;
+				string seenAfterNegotiation = null;
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.Version = TlsVersion.TLS12;
+						s.Parameters.CertificatePolicy = TlsCertificatePolicy.RequireClientCertificate;
+						s.ValidatingCertificate += (sender, e) =>
+						{
+							seenByHandler = e.CertificateChain.LeafCertificate.Thumbprint;
+							e.Result = verdict;
+						};
+					}, s => seenAfterNegotiation = s.ClientCertificate.LeafCertificate.Thumbprint);
+
+					if (verdict == TlsCertificateAcceptance.Accepted)
+					{
+						using (SslStream client = ConnectWithCertificate(listener, clientCertificate))
+						{
+							Assert.Equal("signed by the client", Echo(client, "signed by the client"));
+							client.ShutdownAsync().Wait();
+						}
+						Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+						Assert.Equal(clientCertificate.Thumbprint, seenAfterNegotiation);
+					}
+					else
+					{
+						Assert.Throws<AuthenticationException>(() => ConnectWithCertificate(listener, clientCertificate));
+						TlsException refused = ServerFailure(server);
+						Assert.Equal("48", refused.ProtocolCode);
+						Assert.Null(seenAfterNegotiation);
+					}
+					Assert.Equal(clientCertificate.Thumbprint, seenByHandler);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		private static TlsException ServerFailure(Task server)
+		{
+			AggregateException failure = Assert.Throws<AggregateException>(() => server.Wait(TimeSpan.FromSeconds(20)));
+			return Assert.IsType<TlsException>(failure.InnerException);
+		}
+
+		private static SslStream ConnectWithCertificate(TcpListener listener, X509Certificate2 certificate)
+		{
+			TcpClient client = new TcpClient();
+			client.Connect((IPEndPoint)listener.LocalEndpoint);
+			SslStream stream = new SslStream(client.GetStream(), false);
+			stream.AuthenticateAsClient(new SslClientAuthenticationOptions
+			{
+				TargetHost = "server.test",
+				EnabledSslProtocols = SslProtocols.Tls12,
+				RemoteCertificateValidationCallback = (sender, c, chain, errors) => true,
+				LocalCertificateSelectionCallback = (sender, host, local, remote, issuers) => certificate,
+			});
+			return stream;
+		}
+	}
+}
