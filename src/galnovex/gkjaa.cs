@@ -665,7 +665,7 @@ receiveShutdown.xwqpj();
 }
 private static readonly System.Threading.Tasks.Task<int> InitialPollTask = gxrzd.soidp<int>(1);
 /// <summary>
-/// Only tls-server-end-point binding is offered, derived from the peer leaf certificate.
+/// Only tls-server-end-point binding is offered, derived from the server's leaf certificate.
 /// </summary>
 private static twqcv<Rebex.Security.Authentication.ChannelBindingType> SupportedBindingTypes = eyczm.qvniw(new [] {
 Rebex.Security.Authentication.ChannelBindingType.TlsServerEndPoint
@@ -681,7 +681,7 @@ return Rebex.Security.Authentication.ChannelBinding.CreateEmpty(p0);
 }
 if (p0.Type == Rebex.Security.Authentication.ChannelBindingType.TlsServerEndPoint) {
 Rebex.Security.Certificates.CertificateChain chain = rkphk;
-// The binding needs the peer's leaf certificate. Without one, the same placeholder result is
+// The binding needs the server's leaf certificate (rkphk on both ends). Without one, the same placeholder result is
 // returned.
 return chain != null && chain.LeafCertificate != null ? chain.LeafCertificate.oujsp(ChannelBindingSpecification.TlsServerEndPoint) : Rebex.Security.Authentication.ChannelBinding.CreateEmpty(p0);
 } else {

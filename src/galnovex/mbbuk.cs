@@ -272,26 +272,28 @@ namespace galnovex
         }
 
         /// <summary>
-        /// Gets the certificate chain supplied by the peer, or <b>null</b> if the socket is not secured.
+        /// Gets the server's certificate chain (the peer's on a client, the own on a server), as the
+        /// TLS 1.3 core keeps it, or <b>null</b> if the socket is not secured.
         /// </summary>
         public CertificateChain rkphk
         {
             get
             {
                 var w = tlsCore;
-                return w == null ? null : w.lkkyo;
+                return w == null ? null : mlypv == TlsConnectionEnd.Server ? w.dkcvc : w.lkkyo;
             }
         }
 
         /// <summary>
-        /// Gets the local certificate chain, or <b>null</b> if the socket is not secured.
+        /// Gets the client's certificate chain (the own on a client, the peer's on a server), or
+        /// <b>null</b> if the socket is not secured.
         /// </summary>
         public CertificateChain fcczv
         {
             get
             {
                 var w = tlsCore;
-                return w == null ? null : w.dkcvc;
+                return w == null ? null : mlypv == TlsConnectionEnd.Server ? w.lkkyo : w.dkcvc;
             }
         }
 
@@ -1003,7 +1005,7 @@ namespace galnovex
                     return ChannelBinding.FromTlsData(bindingSpecification, keyingMaterial);
 
                 case ChannelBindingType.TlsServerEndPoint:
-                    // A server-endpoint binding needs the peer's leaf certificate. With no chain
+                    // A server-endpoint binding needs the server's leaf certificate. With no chain
                     // or no leaf, it falls back to the same result as an unsupported binding.
                     var servingChain = rkphk;
                     if (servingChain == null || servingChain.LeafCertificate == null)

@@ -85,6 +85,20 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
+		/// Describes the cipher as the log shows it, such as "TLS 1.3, ECDHE, AES with 128-bit key
+		/// in GCM mode".
+		/// </summary>
+		public override string ToString()
+		{
+			string text = adjlw(protocol) + ", " + keyExchangeAlgorithm + ", " + cipherAlgorithm + " with " + (keySize * 8) + "-bit key";
+			if (cipherMode != TlsBulkCipherMode.None)
+				text += " in " + cipherMode + " mode";
+			if (macAlgorithm != TlsMacAlgorithm.None)
+				text += ", " + macAlgorithm + " MAC";
+			return text;
+		}
+
+		/// <summary>
 		/// Gives the name of a protocol version as written in logs, such as "TLS 1.2".
 		/// </summary>
 		internal static string adjlw(TlsProtocol protocol)

@@ -16,7 +16,7 @@ namespace Rebex.Net
 	/// <summary>
 	/// Securely encrypts and transfers data over a socket.
 	/// </summary>
-	public class TlsSocket : ISocket
+	public class TlsSocket : ISocket, galnovex.ouswc
 	{
 		private const string NotSupported = "This method is not supported by this socket.";
 
@@ -271,7 +271,8 @@ namespace Rebex.Net
 		}
 
 		/// <summary>
-		/// Gets the certificate chain of the server, or null when not known.
+		/// Gets the certificate chain of the server, or null when not known (the cores keep the
+		/// server's chain in rkphk and the client's in fcczv on both ends).
 		/// </summary>
 		public CertificateChain ServerCertificate
 		{
@@ -279,7 +280,7 @@ namespace Rebex.Net
 			{
 				if (core == null)
 					return null;
-				return core.mlypv == TlsConnectionEnd.Server ? core.fcczv : core.rkphk;
+				return core.rkphk;
 			}
 		}
 
@@ -292,7 +293,7 @@ namespace Rebex.Net
 			{
 				if (core == null)
 					return null;
-				return core.mlypv == TlsConnectionEnd.Client ? core.fcczv : core.rkphk;
+				return core.fcczv;
 			}
 		}
 
@@ -364,6 +365,43 @@ namespace Rebex.Net
 		void ISocket.Connect(string host, int port)
 		{
 			lwgbj(host, port);
+		}
+
+		#endregion
+
+		#region Channel binding
+
+		/// <summary>
+		/// Gets the channel binding of the given type; empty before negotiation and for types
+		/// the core does not offer.
+		/// </summary>
+		public Rebex.Security.Authentication.ChannelBinding GetChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType)
+		{
+			return ((galnovex.ouswc)this).cvptj(galnovex.ChannelBindingSpecification.FromType(bindingType));
+		}
+
+		/// <summary>
+		/// Returns whether the channel binding of the given type can be had.
+		/// </summary>
+		public bool HasChannelBinding(Rebex.Security.Authentication.ChannelBindingType bindingType)
+		{
+			return ((galnovex.ouswc)this).crhvw(galnovex.ChannelBindingSpecification.FromType(bindingType));
+		}
+
+		Rebex.Security.Authentication.ChannelBinding galnovex.ouswc.cvptj(galnovex.ChannelBindingSpecification bindingSpecification)
+		{
+			if (bindingSpecification == null)
+				throw new ArgumentNullException("bindingSpecification");
+			galnovex.ouswc binding = core as galnovex.ouswc;
+			return binding != null ? binding.cvptj(bindingSpecification) : Rebex.Security.Authentication.ChannelBinding.CreateEmpty(bindingSpecification);
+		}
+
+		bool galnovex.ouswc.crhvw(galnovex.ChannelBindingSpecification bindingSpecification)
+		{
+			if (bindingSpecification == null)
+				throw new ArgumentNullException("bindingSpecification");
+			galnovex.ouswc binding = core as galnovex.ouswc;
+			return binding != null && binding.crhvw(bindingSpecification);
 		}
 
 		#endregion
