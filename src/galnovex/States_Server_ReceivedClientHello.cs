@@ -3,11 +3,14 @@
  * supported_versions, compression, server name, ALPN, pre_shared_key placement), selects the
  * cipher suite, the key exchange group and the signature algorithms, and then either answers with
  * a HelloRetryRequest and waits here for the second ClientHello, or has TlsServerNegotiationRunner
- * build the server flight and moves on to xsopr.
+ * build the server flight and moves on to xsopr. An offered ticket this server issued (found in
+ * the ticket store, still valid, with a verified binder) resumes the session in psk_dhe_ke mode:
+ * the early secret comes from its PSK and Certificate/CertificateVerify are left out.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using Rebex;
 using Rebex.Net;
 using Rebex.Net.Tls13;
@@ -35,6 +38,7 @@ namespace galnovex
 		private const string sClientHelloLegacyCompressionMethodMustBeOneZeroByte = "ClientHello.LegacyCompressionMethods must contain exactly one byte, set to zero.";
 		private const string sPskMustBeLast = "PresharedKey must be the last extension in the ClientHello.";
 		private const string sNonZeroNumberOfExtensionsMessagePskBinders = "PresharedKey exchange modes extension - invalid number of extensions (expected 1 because PresharedKeyExtension is present).";
+		private const string sInvalidPskBinder = "PresharedKey extension - the binder of the selected identity is not valid.";
 
 		private const string sClientHelloLegacyVersionMustBeSetToTls12 = "The ClientHello legacy_version field must be set to 0x0303 (TLS 1.2).";
 
@@ -48,6 +52,8 @@ namespace galnovex
 		private readonly vznxw m_hashServiceProvider;
 		private readonly rxrwc m_keyShareGenerator;
 		private readonly TlsServerNegotiationRunner m_runner;
+		private readonly pmtqv m_ticketService;
+		private readonly ervmj m_binderService;
 
 		public States_Server_ReceivedClientHello(
 			aegoi context,
@@ -59,7 +65,9 @@ namespace galnovex
 			ueaut keyScheduleService,
 			hqhmq certificateService,
 			ddovx serverVerifyFinishedDataService,
-			fbflw tlsConnectionInfo)
+			fbflw tlsConnectionInfo,
+			pmtqv serverPskSessionTicketService,
+			ervmj binderService)
 			: base(context, options, previous, zfcqq.ezidm)
 		{
 			if (hashServiceProvider == null)
@@ -68,8 +76,16 @@ namespace galnovex
 			if (keyShareGenerator == null)
 				throw new ArgumentNullException("keyShareGenerator");
 
+			if (serverPskSessionTicketService == null)
+				throw new ArgumentNullException("serverPskSessionTicketService");
+
+			if (binderService == null)
+				throw new ArgumentNullException("binderService");
+
 			m_hashServiceProvider = hashServiceProvider;
 			m_keyShareGenerator = keyShareGenerator;
+			m_ticketService = serverPskSessionTicketService;
+			m_binderService = binderService;
 			m_runner = new TlsServerNegotiationRunner(randomBytesGenerator, keyShareGenerator, keyScheduleService, certificateService, serverVerifyFinishedDataService, tlsConnectionInfo);
 		}
 
@@ -121,8 +137,7 @@ namespace galnovex
 			if (check.upylm)
 				return check.spvvk;
 
-			// No server-side ticket store exists, so an offered pre-shared key is never accepted
-			// and a full handshake follows; the offer must still be well formed.
+			// An offered pre-shared key must be well formed even when it is not accepted.
 			check = CheckPreSharedKeyExtension(message);
 			if (check.upylm)
 				return check.spvvk;
@@ -152,17 +167,25 @@ namespace galnovex
 			if (bgxui.hwmbj && GetHelloRetryGroup(bgxui.ybkkv()) != selection.Group)
 				return wahgh.hxvta("ServerReceivedClientHelloState/selectNamedGroup - " + sUpdatedSecondClientHelloMustSelectGroupHelloRetry);
 
-			LogNegotiation(selection.Group, cipherSuite.oxhih);
+			// The ticket is looked up only once no retry request is due, so a ticket offered in a
+			// first greeting that is answered with a retry stays in the store for the second one.
+			enxxq<rhmoy<ybese>> psk = TrySelectPskSessionTicket(message, cipherSuite.oxhih, sniExtension.oxhih, options);
+			if (psk.upylm)
+				return psk.spvvk;
+
+			LogNegotiation(selection.Group, cipherSuite.oxhih, psk.oxhih);
 
 			string serverName = GetServerName(sniExtension.oxhih);
-			nelnu certificateChoice = SelectServerCertificates(message, serverName);
-			return Negotiate(message, cipherSuite.oxhih, selection, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, sniExtension.oxhih, certificateChoice);
+			nelnu certificateChoice = SelectServerCertificates(message, serverName, psk.oxhih.jjcvu);
+			return Negotiate(message, cipherSuite.oxhih, selection, psk.oxhih, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, sniExtension.oxhih, certificateChoice);
 		}
 
 		/// <summary>
-		/// Builds the server flight through the runner and moves to xsopr with it.
+		/// Builds the server flight through the runner and moves to xsopr with it. A resumed
+		/// session (psk) authenticates by its ticket, so no CertificateRequest, Certificate or
+		/// CertificateVerify is sent.
 		/// </summary>
-		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, rhmoy<swtir> serverNames, nelnu certificateChoice)
+		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, rhmoy<ybese> psk, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, rhmoy<swtir> serverNames, nelnu certificateChoice)
 		{
 			// Setting the transcript hash feeds it every message recorded so far: the ClientHello,
 			// or after a retry the message hash of the first hello, the retry request and the
@@ -174,15 +197,20 @@ namespace galnovex
 
 			// The negotiated parameters are recorded for the later states: the client
 			// certificate check (ectdy) and the handshake summary read them back.
-			fcthy negotiated = new fcthy(wiwjy.vdfqy, cipherSuite, hash.iqnru, selection.KeyShare, rhmoy<ybese>.tlfzp, signatureAlgorithms, certificateSignatureAlgorithms,
+			fcthy negotiated = new fcthy(wiwjy.vdfqy, cipherSuite, hash.iqnru, selection.KeyShare, psk, signatureAlgorithms, certificateSignatureAlgorithms,
 				ndfjr<dnbik>(zutnx.vmduk).bmcfw(null), serverNames, certificateChoice.hgcdn, certificateChoice.sedhr);
 			enxxq<ekxze> recordedParameters = yelwm(negotiated);
 			if (recordedParameters.upylm)
 				return recordedParameters.spvvk;
 
-			kzpir = m_runner.ComputeEarlySecret(bivqk, hash, ldqyv);
+			// The resumed ticket goes into this handshake's summary, so the tickets issued next
+			// live no longer than it does.
+			if (psk.hwmbj)
+				eptlo = psk.ybkkv().dzlsh;
 
-			enxxq<ymzwh> keyShare = m_runner.SendServerHello(this, message, cipherSuite, selection.Group, messages);
+			kzpir = m_runner.ComputeEarlySecret(bivqk, hash, ldqyv, psk);
+
+			enxxq<ymzwh> keyShare = m_runner.SendServerHello(this, message, cipherSuite, selection.Group, psk, messages);
 			if (keyShare.upylm)
 				return keyShare.spvvk;
 
@@ -193,26 +221,31 @@ namespace galnovex
 			if (sent.upylm)
 				return sent.spvvk;
 
-			if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.vgiot(), () => false))
+			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
+			if (psk.jjcvu)
 			{
-				sent = m_runner.SendCertificateRequest(this, messages, handshakeSecret);
-				if (sent.upylm)
-					return sent.spvvk;
-			}
+				if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.vgiot(), () => false))
+				{
+					sent = m_runner.SendCertificateRequest(this, messages, handshakeSecret);
+					if (sent.upylm)
+						return sent.spvvk;
+				}
 
-			twqcv<Rebex.Security.Certificates.CertificateChain> chains = certificateChoice.hgcdn;
-			enxxq<rhmoy<Rebex.Security.Certificates.CertificateChain>> certificateChain = gbidb.iiqja(
-				rhmoy<xnlnt>.tlfzp, chains, handshakeSecret, false, messages, m_runner.CertificateService, hash, this,
-				signatureAlgorithms, certificateSignatureAlgorithms, uztiw);
-			if (certificateChain.upylm)
-				return certificateChain.spvvk;
+				twqcv<Rebex.Security.Certificates.CertificateChain> chains = certificateChoice.hgcdn;
+				enxxq<rhmoy<Rebex.Security.Certificates.CertificateChain>> certificateChain = gbidb.iiqja(
+					rhmoy<xnlnt>.tlfzp, chains, handshakeSecret, false, messages, m_runner.CertificateService, hash, this,
+					signatureAlgorithms, certificateSignatureAlgorithms, uztiw);
+				if (certificateChain.upylm)
+					return certificateChain.spvvk;
+				localChain = certificateChain.oxhih;
+			}
 
 			sent = gbidb.faoel(messages, false, m_runner.ComputeVerifyData, handshakeSecret, false, hash, this);
 			if (sent.upylm)
 				return sent.spvvk;
 
-			if (certificateChain.oxhih.hwmbj)
-				qdnua = m_runner.StoreCertificateChain(certificateChain.oxhih.ybkkv());
+			if (localChain.hwmbj)
+				qdnua = m_runner.StoreCertificateChain(localChain.ybkkv());
 
 			// The application secrets cover the transcript up to the server Finished. The server
 			// then writes under them while it still reads the client's flight under the handshake
@@ -265,12 +298,120 @@ namespace galnovex
 			return new lygyn(this, (ekxze)helloRetryRequest);
 		}
 
-		private void LogNegotiation(NamedGroup group, StandardCipherSuite cipherSuite)
+		private void LogNegotiation(NamedGroup group, StandardCipherSuite cipherSuite, rhmoy<ybese> psk)
 		{
 			uztiw.vpsme(LogLevel.Info, "TLS", "Negotiating {0}, {1}, {2}.",
 				ryxku.rrqei(wiwjy.vdfqy),
 				ryxku.pgnew(group),
 				ryxku.bghea(cipherSuite));
+
+			if (psk.hwmbj)
+			{
+				zqoqt ticket = psk.ybkkv().dzlsh;
+				uztiw.vpsme(LogLevel.Info, "TLS", "Resuming session using PSK ticket in {0} mode (created: {1:yyyy-MM-dd HH:mm:ss}, valid to: {2:yyyy-MM-dd HH:mm:ss}).",
+					"psk_dhe_ke", ticket.qjdbp, ticket.hvmic);
+			}
+		}
+
+		/// <summary>
+		/// Looks the offered identities up in the ticket store, in the client's order, and accepts
+		/// the first ticket that uses the hash of the chosen suite, is still valid, is no older
+		/// than its lifetime by the client's own count, and was issued for the server name this
+		/// greeting asks for. The accepted ticket is taken out of the store (single use) and its
+		/// binder must then verify (RFC 8446, 4.2.11), or the handshake fails with decrypt_error.
+		/// Only psk_dhe_ke is used, so both the client and TlsParameters must allow that mode;
+		/// otherwise, and when no ticket fits, a full handshake follows.
+		/// </summary>
+		private enxxq<rhmoy<ybese>> TrySelectPskSessionTicket(jklav message, StandardCipherSuite cipherSuite, rhmoy<swtir> serverNames, efvwe options)
+		{
+			rhmoy<qiird> pskExtension = message.lhdue(gnrok.sbkss);
+			if (pskExtension.jjcvu)
+				return rhmoy<ybese>.tlfzp;
+
+			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
+			if (!modes.chhnq() || !options.nqptt.Contains(PskKeyExchangeMode.psk_dhe_ke))
+				return rhmoy<ybese>.tlfzp;
+
+			mpakj offered = pskExtension.ybkkv().ecnzz<yzajj>().cnjnf;
+			HashingAlgorithmId hashAlgorithm = m_hashServiceProvider.ffgxl(cipherSuite);
+			for (int index = 0; index < offered.ozjis.jusok; index++)
+			{
+				fkrpg identity = offered.ozjis[index];
+				rhmoy<zqoqt> found = m_ticketService.hoyuk(identity.Identity);
+				if (found.jjcvu)
+					continue;
+
+				zqoqt ticket = found.ybkkv();
+				if (ticket.vklrl.ypcji != hashAlgorithm || !ticket.aiamo || !IsTicketAgeValid(ticket, identity) || !IsServerNameMatching(ticket, serverNames))
+					continue;
+
+				// Another connection may have taken the same ticket meanwhile.
+				if (m_ticketService.cxzhv(identity.Identity).jjcvu || !ticket.dtcui())
+					continue;
+
+				hepbv binder = offered.mhcit[index];
+				if (!IsBinderValid(message, ticket, binder, options))
+					return wahgh.ylkrr("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sInvalidPskBinder);
+
+				return new rhmoy<ybese>(new ybese(ticket, binder, index, modes));
+			}
+
+			return rhmoy<ybese>.tlfzp;
+		}
+
+		/// <summary>
+		/// The client's age of the ticket is its obfuscated age less the ticket's age_add, in
+		/// milliseconds; a client must not use a ticket older than the lifetime it was given.
+		/// </summary>
+		private static bool IsTicketAgeValid(zqoqt ticket, fkrpg identity)
+		{
+			uint clientAge = unchecked(identity.ObfuscatedTicketAge - ticket.dadri.eacdm);
+			return clientAge <= (ulong)ticket.dadri.eaxiz * 1000UL;
+		}
+
+		/// <summary>
+		/// A ticket issued for a server name resumes only a greeting asking for one of its names;
+		/// a ticket issued without a name resumes only a greeting without one.
+		/// </summary>
+		private static bool IsServerNameMatching(zqoqt ticket, rhmoy<swtir> serverNames)
+		{
+			ajaat<cqquw> ticketNames = ticket.vklrl.jsqax;
+			if (serverNames.jjcvu)
+				return ticketNames.uowbn;
+
+			ajaat<cqquw> requested = serverNames.ybkkv().vxcpf;
+			return ((IEnumerable<cqquw>)ticketNames).Any(name => ((IEnumerable<cqquw>)requested).Contains(name));
+		}
+
+		/// <summary>
+		/// The binder is an HMAC under the ticket's binder key over the transcript up to this
+		/// greeting without its binders: after a retry request the message hash of the first
+		/// greeting and the retry request come first.
+		/// </summary>
+		private bool IsBinderValid(jklav message, zqoqt ticket, hepbv binder, efvwe options)
+		{
+			List<byte> transcript = new List<byte>();
+			foreach (ekxze recorded in ohvkj)
+			{
+				if (recorded.uhhwf)
+					continue;
+				if ((object)recorded == (object)message)
+					break;
+				transcript.AddRange(recorded.llgxb.ladlc());
+			}
+			transcript.AddRange(message.tfcbk.ladlc());
+
+			ajaat<sivge> candidates = m_ticketService.qjvou(ticket, twqcv<byte>.nmkwy, options.uohal());
+			sivge candidate = candidates.mqczr;
+			try
+			{
+				hepbv expected = m_binderService.sqwji((qebve)candidate.vrkqd.zbcdl.jnddo, (twqcv<byte>)transcript.ToArray(), ticket.vklrl.ypcji);
+				return CryptographicOperations.FixedTimeEquals(expected.Value.ladlc(), binder.Value.ladlc());
+			}
+			finally
+			{
+				candidate.jhoox();
+			}
 		}
 
 		private static NamedGroup GetHelloRetryGroup(npdwn helloRetryRequest)
@@ -367,12 +508,13 @@ namespace galnovex
 		/// <summary>
 		/// Offers the requested server name and the client's application protocols to the
 		/// owner's certificate provider, which hands them on to the ClientHelloReceived handlers;
-		/// the chains and the protocol chosen there are the ones the flight uses.
+		/// the chains and the protocol chosen there are the ones the flight uses. A resumed
+		/// handshake (fullHandshake false) sends no chain, so the chains set there are not checked.
 		/// </summary>
-		private nelnu SelectServerCertificates(jklav message, string serverName)
+		private nelnu SelectServerCertificates(jklav message, string serverName, bool fullHandshake)
 		{
 			ajaat<string> protocols = message.lhdue(gnrok.ppsye).mqypa<ajaat<string>>(extension => extension.ecnzz<uixvz>().wfigg, () => zeayk.dbkll<string>());
-			nelnu choice = new nelnu(serverName, protocols, true);
+			nelnu choice = new nelnu(serverName, protocols, fullHandshake);
 			fzgyy provider = ikfau.oxxhz;
 			if (provider != null)
 			{

@@ -1,6 +1,7 @@
 /*
  * The server flight of a TLS 1.3 handshake, used by the ClientHello state once the parameters are
- * chosen: ServerHello with the server key share, the early and handshake secrets,
+ * chosen: ServerHello with the server key share (and the selected identity of an accepted
+ * pre-shared key), the early and handshake secrets,
  * EncryptedExtensions, an optional CertificateRequest, the application secrets and the connection
  * info. Certificate, CertificateVerify and Finished are built through gbidb. The state stores the
  * secrets the steps return in its own key schedule.
@@ -62,21 +63,22 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Computes the early secret from zeros as long as the hash output; no pre-shared key is
-		/// accepted by the server.
+		/// Computes the early secret from the resumption PSK of the accepted ticket, or from zeros
+		/// as long as the hash output when no pre-shared key was accepted.
 		/// </summary>
-		public vnjnr ComputeEarlySecret(ectur role, prtjh hash, efvwe settings)
+		public vnjnr ComputeEarlySecret(ectur role, prtjh hash, efvwe settings, rhmoy<ybese> psk)
 		{
-			dxlvx key = new dxlvx(hzbcf.ttkjq(hash.iqnru));
+			dxlvx key = psk.hwmbj ? (dxlvx)psk.ybkkv().dzlsh.cpeca : new dxlvx(hzbcf.ttkjq(hash.iqnru));
 			return keyScheduleService.qpxdm(role, key, hash, settings.uohal());
 		}
 
 		/// <summary>
-		/// Sends the ServerHello message with the supported versions and key share extensions and
-		/// records it in the transcript; the generated key pair is returned for the handshake
-		/// secret.
+		/// Sends the ServerHello message with the supported versions and key share extensions,
+		/// and the pre_shared_key extension naming the client's identity when a ticket was
+		/// accepted, and records it in the transcript; the generated key pair is returned for the
+		/// handshake secret.
 		/// </summary>
-		public enxxq<ymzwh> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup group, List<qcgpq> messages)
+		public enxxq<ymzwh> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup group, rhmoy<ybese> psk, List<qcgpq> messages)
 		{
 			twqcv<byte> serverRandom = randomBytesGenerator.aurlj(ServerRandomLength);
 
@@ -87,6 +89,14 @@ namespace galnovex
 			ymzwh keyShare = keyExchangeParametersService.gtbpd(group);
 			dnzun keyShareExtension = new dnzun(new shhxp(group, keyShare.lzanu), zutnx.xqjsn);
 			extensions.Add(keyShareExtension.mgmcj, keyShareExtension);
+
+			if (psk.hwmbj)
+			{
+				// The extension data is the two-byte length (2) and the selected identity index.
+				int index = psk.ybkkv().qcych;
+				yzajj selectedIdentity = new yzajj((twqcv<byte>)new byte[] { 0, 2, (byte)(index >> 8), (byte)index }, zutnx.xqjsn);
+				extensions.Add(selectedIdentity.mgmcj, selectedIdentity);
+			}
 
 			// The legacy version field carries TLS 1.2; TLS 1.3 itself is announced only through
 			// the supported_versions extension. The client's session id is echoed back, and the

@@ -109,7 +109,7 @@ namespace galnovex
 				case zfcqq.lvsbt:
 					return new nwprw(this, previous, serializer, keySchedule, owner.dtgnx, verifyDataService, ticketService, owner.jwzik.ybkkv());
 				case zfcqq.ezidm:
-					return new States_Server_ReceivedClientHello(this, serializer, previous, hashServices, randomGenerator, keyShareGenerator, keySchedule, owner.dtgnx, verifyDataService, owner.jwzik.ybkkv());
+					return new States_Server_ReceivedClientHello(this, serializer, previous, hashServices, randomGenerator, keyShareGenerator, keySchedule, owner.dtgnx, verifyDataService, owner.jwzik.ybkkv(), ticketService, binderService);
 				case zfcqq.xsopr:
 					return new sqggk(this, serializer, previous);
 				case zfcqq.lmfcn:

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Threading.Tasks;
+using Rebex;
+using Rebex.Net;
+using Rebex.Security.Certificates;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class TlsResumptionTests
+	{
+		/// <summary>
+		/// Keeps the server's log lines so a test can tell a resumed handshake from a full one.
+		/// </summary>
+		private sealed class CapturingLogWriter : ILogWriter
+		{
+			private readonly List<string> lines = new List<string>();
+
+			public LogLevel Level { get; set; } = LogLevel.Debug;
+
+			public string[] Lines
+			{
+				get { lock (lines) return lines.ToArray(); }
+			}
+
+			public void Write(LogLevel level, Type objectType, int objectId, string area, string message)
+			{
+				lock (lines)
+					lines.Add(message);
+			}
+
+			public void Write(LogLevel level, Type objectType, int objectId, string area, string message, byte[] buffer, int offset, int length)
+			{
+				Write(level, objectType, objectId, area, message);
+			}
+		}
+
+		/// <summary>
+		/// The client caches sessions per target host for the whole process, so each test uses a
+		/// host name of its own and its first connection is a full handshake.
+		/// </summary>
+		private static SslStream Connect(TcpListener listener, SslProtocols protocols, string targetHost)
+		{
+			TcpClient client = new TcpClient();
+			client.Connect((IPEndPoint)listener.LocalEndpoint);
+			SslStream stream = new SslStream(client.GetStream(), false);
+			stream.AuthenticateAsClient(new SslClientAuthenticationOptions
+			{
+				TargetHost = targetHost,
+				EnabledSslProtocols = protocols,
+				RemoteCertificateValidationCallback = (sender, certificate, chain, errors) => true,
+			});
+			return stream;
+		}
+
+		private static string[] RunOnce(TcpListener listener, CertificateChain chain, TlsVersion version, SslProtocols protocols, string targetHost, TlsNamedGroup group = null)
+		{
+			CapturingLogWriter log = new CapturingLogWriter();
+			Task server = TlsServerTests.RunEchoServer(listener, s =>
+			{
+				s.LogWriter = log;
+				s.Parameters.Certificate = chain;
+				s.Parameters.Version = version;
+				if (group != null)
+					s.Parameters.SetNamedGroups(group);
+			});
+			using (SslStream client = Connect(listener, protocols, targetHost))
+			{
+				// Reading the echo also makes the client take the tickets sent after the handshake.
+				Assert.Equal("resume me", TlsServerTests.Echo(client, "resume me"));
+				client.ShutdownAsync().Wait();
+			}
+			Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+			return log.Lines;
+		}
+
+		/// <summary>
+		/// The client keeps the server's ticket from the first connection and offers it on the
+		/// second; the server finds it in its ticket store, verifies the binder and resumes. With
+		/// only secp384r1 allowed the client's first greeting (x25519 share) gets a retry request,
+		/// so the binder of the second greeting covers the retry transcript.
+		/// </summary>
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void Tls13SecondConnectionResumesWithTicket(bool helloRetry)
+		{
+			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = TlsServerTests.LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					TlsNamedGroup group = helloRetry ? TlsNamedGroup.Secp384r1 : null;
+					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
+					string[] first = RunOnce(listener, chain, TlsVersion.TLS13, SslProtocols.Tls13, host, group);
+					string[] second = RunOnce(listener, chain, TlsVersion.TLS13, SslProtocols.Tls13, host, group);
+					Assert.DoesNotContain(first, line => line.Contains("Resuming session"));
+					Assert.Contains(second, line => line.Contains("Resuming session"));
+					// A resumed handshake authenticates by the ticket: no CertificateVerify.
+					Assert.DoesNotContain(second, line => line.Contains("CertificateVerify"));
+					if (helloRetry)
+						Assert.Contains(second, line => line.Contains("Hello Retry Request"));
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+	}
+}
