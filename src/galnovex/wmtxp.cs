@@ -4,8 +4,10 @@
  * the handshake of either role: ECDHE key exchange on a NIST curve, signed with the RSA or ECDSA
  * key of the server certificate; client certificates under the certificate policy and request
  * handler; extended master secret, renegotiation_info and the fallback SCSV. Then application
- * data both ways and close_notify. Renegotiation and session resumption are not supported: a new
- * handshake is refused with NotSupportedException (no_renegotiation towards the peer).
+ * data both ways and close_notify. The server keeps its sessions in the session cache
+ * (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
+ * does not offer sessions. Renegotiation is not supported: a new handshake is refused with
+ * NotSupportedException (no_renegotiation towards the peer).
  */
 using System;
 using System.Collections.Generic;
@@ -696,6 +698,14 @@ namespace galnovex
 
 			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
 
+			Suite resumedSuite;
+			TlsSession resumed = FindResumableSession(clientHello.qifwj, protocol, offered, extendedMasterSecret, out resumedSuite);
+			if (resumed != null)
+			{
+				await ResumeServerSessionAsync(resumed, resumedSuite, protocol, clientHello.texae, secureRenegotiation, extensions.ContainsKey(ExtPointFormats)).ConfigureAwait(false);
+				return;
+			}
+
 			// The group: the first NIST curve the client lists that is allowed.
 			int group = ChooseGroup(extensions);
 			if (group == 0)
@@ -750,43 +760,11 @@ namespace galnovex
 			cipher = CipherOf(suite, protocol, prfHash);
 
 			// ServerHello.
-			MemoryStream body = new MemoryStream();
-			body.WriteByte(3);
-			body.WriteByte((byte)protocol);
-			body.Write(serverRandom, 0, 32);
-			body.WriteByte((byte)sessionId.Length);
-			body.Write(sessionId, 0, sessionId.Length);
-			WriteUInt16(body, suite.Code);
-			body.WriteByte(0);
-			MemoryStream ext = new MemoryStream();
-			if (secureRenegotiation)
-			{
-				WriteUInt16(ext, ExtRenegotiationInfo);
-				WriteUInt16(ext, 1);
-				ext.WriteByte(0);
-			}
-			if (extendedMasterSecret)
-			{
-				WriteUInt16(ext, ExtExtendedMasterSecret);
-				WriteUInt16(ext, 0);
-			}
-			if (extensions.ContainsKey(ExtPointFormats))
-			{
-				WriteUInt16(ext, ExtPointFormats);
-				WriteUInt16(ext, 2);
-				ext.WriteByte(1);
-				ext.WriteByte(0);
-			}
-			if (ext.Length > 0)
-			{
-				WriteUInt16(body, (int)ext.Length);
-				body.Write(ext.ToArray(), 0, (int)ext.Length);
-			}
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 2, body.ToArray());
+			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats)));
 
 			// Certificate.
-			body = new MemoryStream();
+			MemoryStream body = new MemoryStream();
 			// The chain as the chain mode asks: the leaf only, without a self-signed root (the
 			// default), or as supplied.
 			List<Certificate> sent = new List<Certificate>(chain);
@@ -982,9 +960,168 @@ namespace galnovex
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
 
-				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
+				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret, protocol, suite.Code);
+				shwau cache = parameters.pwwmw();
+				if (cache != null)
+					cache.heofh(sessionId, session);
 			}
 
+			secured = true;
+			state = ofsrs.jcemq;
+			transcript.SetLength(0);
+			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
+		/// <summary>
+		/// The ServerHello body: version, random, session id, suite, no compression, and the
+		/// renegotiation_info, extended_master_secret and ec_point_formats answers.
+		/// </summary>
+		private byte[] ServerHelloBody(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats)
+		{
+			MemoryStream body = new MemoryStream();
+			body.WriteByte(3);
+			body.WriteByte((byte)protocol);
+			body.Write(serverRandom, 0, 32);
+			body.WriteByte((byte)sessionId.Length);
+			body.Write(sessionId, 0, sessionId.Length);
+			WriteUInt16(body, suite.Code);
+			body.WriteByte(0);
+			MemoryStream ext = new MemoryStream();
+			if (secureRenegotiation)
+			{
+				WriteUInt16(ext, ExtRenegotiationInfo);
+				WriteUInt16(ext, 1);
+				ext.WriteByte(0);
+			}
+			if (extendedMasterSecret)
+			{
+				WriteUInt16(ext, ExtExtendedMasterSecret);
+				WriteUInt16(ext, 0);
+			}
+			if (pointFormats)
+			{
+				WriteUInt16(ext, ExtPointFormats);
+				WriteUInt16(ext, 2);
+				ext.WriteByte(1);
+				ext.WriteByte(0);
+			}
+			if (ext.Length > 0)
+			{
+				WriteUInt16(body, (int)ext.Length);
+				body.Write(ext.ToArray(), 0, (int)ext.Length);
+			}
+			return body.ToArray();
+		}
+
+		/// <summary>
+		/// The session the client names by its session id, when the session cache still holds it
+		/// and it can be resumed here: same protocol version, its suite offered by the client and
+		/// allowed, the extended master secret used as before (RFC 7627, 5.3: a session that used
+		/// it is never resumed without it), a client certificate if the policy requires one, and
+		/// a server certificate that is still configured. Null means a full handshake.
+		/// </summary>
+		private TlsSession FindResumableSession(byte[] id, TlsProtocol protocol, twqcv<ushort> offered, bool extendedMasterSecret, out Suite suite)
+		{
+			suite = null;
+			shwau cache = parameters.pwwmw();
+			if (id == null || id.Length == 0 || cache == null)
+				return null;
+
+			TlsSession session = cache.crrgf(id);
+			if (session == null || session.HasPskSessionTicket || session.GetProtocol() != protocol)
+				return null;
+
+			if (session.IsExtendedMasterSecretUsed() != extendedMasterSecret)
+			{
+				if (session.IsExtendedMasterSecretUsed())
+					throw new TlsException(mdqmh.wjczb, "The client resumes a session that used the extended master secret without that extension.");
+				return null;
+			}
+
+			if (parameters.CertificatePolicy == TlsCertificatePolicy.RequireClientCertificate && session.GetPeerCertificates() == null)
+				return null;
+
+			// The cache is shared by every server, so the session must have been made with a
+			// certificate this server is configured with.
+			CertificateChain local = session.GetLocalCertificates();
+			if (local == null || local.LeafCertificate == null)
+				return null;
+			byte[] localLeaf = local.LeafCertificate.GetRawCertData();
+			bool configured = false;
+			foreach (CertificateChain chain in parameters.qkalw)
+			{
+				if (chain.LeafCertificate != null && CryptographicOperations.FixedTimeEquals(chain.LeafCertificate.GetRawCertData(), localLeaf))
+					configured = true;
+			}
+			if (!configured)
+				return null;
+
+			TlsCipherSuite allowed = parameters.aqszs();
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] != session.GetCipherSuite())
+					continue;
+				foreach (Suite candidate in Suites)
+				{
+					if (candidate.Code == offered[i] && (allowed & candidate.Flag) != 0)
+					{
+						suite = candidate;
+						return session;
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The abbreviated handshake (RFC 5246, 7.3): ServerHello with the session's id and suite,
+		/// then the server's ChangeCipherSpec and Finished, then the client's; the keys come from
+		/// the session's master secret and the new randoms, and the chains are the session's.
+		/// </summary>
+		private async Task ResumeServerSessionAsync(TlsSession resumed, Suite suite, TlsProtocol protocol, byte[] clientRandom, bool secureRenegotiation, bool pointFormats)
+		{
+			bool tls12 = protocol == TlsProtocol.TLS12;
+			byte[] serverRandom = RandomBytes(32);
+			sessionId = resumed.GetSessionId();
+			recordVersion = (ushort)protocol;
+			SignatureHashAlgorithm prfHash = tls12 ? suite.PrfHash : SignatureHashAlgorithm.MD5SHA1;
+			cipher = CipherOf(suite, protocol, prfHash);
+			byte[] masterSecret = resumed.GetMasterSecret();
+			owner?.wdlav(TlsDebugEventType.ResumingCachedSession, kbwtl.vpeuk, dczey.pxbpq);
+
+			MemoryStream flight = new MemoryStream();
+			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, resumed.IsExtendedMasterSecretUsed(), pointFormats));
+			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
+
+			byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
+
+			// Server ChangeCipherSpec and Finished first.
+			byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
+			await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+			writeProtection = CreateProtection(suite, protocol, keys, false, true);
+			flight = new MemoryStream();
+			AppendHandshake(flight, 20, serverVerifyData);
+			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+			tlsUnique = serverVerifyData;
+
+			// Client ChangeCipherSpec and Finished.
+			byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
+			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+			readProtection = CreateProtection(suite, protocol, keys, true, false);
+			byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (finished[0] != 20)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+			if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
+				throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+
+			localChain = resumed.GetLocalCertificates();
+			peerChain = resumed.GetPeerCertificates();
+			session = resumed;
 			secured = true;
 			state = ofsrs.jcemq;
 			transcript.SetLength(0);
@@ -1235,7 +1372,7 @@ namespace galnovex
 				if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
 					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
 
-				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret);
+				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret, protocol, suite.Code);
 			}
 
 			secured = true;

@@ -115,5 +115,38 @@ namespace Security.Tests
 				}
 			}
 		}
+
+		/// <summary>
+		/// TLS 1.2: the server keeps the session in its session cache and the client offers its
+		/// session id again on the second connection, which the server resumes with the
+		/// abbreviated handshake.
+		/// </summary>
+		[Theory]
+		[InlineData("RSA")]
+		[InlineData("ECDSA")]
+		public void Tls12SecondConnectionResumesBySessionId(string keyKind)
+		{
+			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = TlsServerTests.LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
+					string[] first = RunOnce(listener, chain, TlsVersion.TLS12, SslProtocols.Tls12, host);
+					string[] second = RunOnce(listener, chain, TlsVersion.TLS12, SslProtocols.Tls12, host);
+					Assert.DoesNotContain(first, line => line.Contains("Resuming session"));
+					Assert.Contains(second, line => line.Contains("Resuming session"));
+					// The abbreviated handshake sends no Certificate and no ServerKeyExchange.
+					Assert.Contains(first, line => line.Contains("Certificate was sent"));
+					Assert.DoesNotContain(second, line => line.Contains("Certificate was sent") || line.Contains("ServerKeyExchange"));
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
 	}
 }

@@ -47,10 +47,10 @@ namespace Security.Tests
 			TlsSession.ntrxb(key, null);
 			Assert.Null(TlsSession.uucvk(key));
 
-			TlsSession session = new TlsSession(id, new byte[48], null, null, false);
+			TlsSession session = new TlsSession(id, new byte[48], null, null, false, TlsProtocol.TLS12, 0xc02f);
 			TlsSession.ntrxb(key, session);
 			Assert.Same(session, TlsSession.uucvk(key));
-			Assert.Throws<ArgumentException>(() => TlsSession.ntrxb(key, new TlsSession(id, new byte[48], null, null, false)));
+			Assert.Throws<ArgumentException>(() => TlsSession.ntrxb(key, new TlsSession(id, new byte[48], null, null, false, TlsProtocol.TLS12, 0xc02f)));
 		}
 
 		[Fact]
@@ -59,12 +59,12 @@ namespace Security.Tests
 			MethodInfo isExpired = typeof(TlsSession).GetMethod("IsExpired", BindingFlags.Instance | BindingFlags.NonPublic);
 			const long Minute = 60 * 1000;
 
-			TlsSession fresh = new TlsSession(new byte[] { 1 }, new byte[48], null, null, false);
+			TlsSession fresh = new TlsSession(new byte[] { 1 }, new byte[48], null, null, false, TlsProtocol.TLS12, 0xc02f);
 			long start = TickClock.Now;
 			Assert.False((bool)isExpired.Invoke(fresh, new object[] { start + 4 * Minute }));
 			Assert.True((bool)isExpired.Invoke(fresh, new object[] { start + 6 * Minute }));
 
-			TlsSession reused = new TlsSession(new byte[] { 2 }, new byte[48], null, null, false);
+			TlsSession reused = new TlsSession(new byte[] { 2 }, new byte[48], null, null, false, TlsProtocol.TLS12, 0xc02f);
 			reused.SetNewSessionUsage();
 			long used = TickClock.Now;
 			Assert.False((bool)isExpired.Invoke(reused, new object[] { used + 29 * Minute }));

@@ -43,6 +43,8 @@ namespace Rebex.Net
         private readonly CertificateChain _peerCertificates;
         private readonly CertificateChain _localCertificates;
         private readonly bool _extendedMasterSecret;
+        private readonly TlsProtocol _protocol;
+        private readonly ushort _cipherSuite;
         private bool _resumed;
         [Mutable]
         private rhmoy<zqoqt> _pskSessionTicket;
@@ -89,7 +91,7 @@ namespace Rebex.Net
                 {
                     // add placeholder in session cache for new session session id
                     if (!_sessions.ContainsKey(key))
-                        _sessions.Add(key, new TlsSession(key, null, null, null, null, false));
+                        _sessions.Add(key, new TlsSession(key, null, null, null, null, false, TlsProtocol.None, 0));
                 }
                 else
                 {
@@ -232,6 +234,22 @@ namespace Rebex.Net
             return _extendedMasterSecret;
         }
 
+        /// <summary>
+        /// The protocol version the session was negotiated with; a resumed handshake keeps it.
+        /// </summary>
+        internal TlsProtocol GetProtocol()
+        {
+            return _protocol;
+        }
+
+        /// <summary>
+        /// The wire code of the session's cipher suite; a resumed handshake keeps it.
+        /// </summary>
+        internal ushort GetCipherSuite()
+        {
+            return _cipherSuite;
+        }
+
         internal rhmoy<zqoqt> GetPskSessionTicket()
         {
             return _pskSessionTicket;
@@ -251,8 +269,8 @@ namespace Rebex.Net
             get { return GetMasterSecret() == null; }
         }
 
-        internal TlsSession(byte[] sessionId, byte[] masterSecret, CertificateChain localCertificates, CertificateChain peerCertificates, bool extendedMasterSecret)
-            : this(gfgmg(sessionId), sessionId, masterSecret, localCertificates, peerCertificates, extendedMasterSecret)
+        internal TlsSession(byte[] sessionId, byte[] masterSecret, CertificateChain localCertificates, CertificateChain peerCertificates, bool extendedMasterSecret, TlsProtocol protocol, ushort cipherSuite)
+            : this(gfgmg(sessionId), sessionId, masterSecret, localCertificates, peerCertificates, extendedMasterSecret, protocol, cipherSuite)
         {
         }
 
@@ -260,7 +278,7 @@ namespace Rebex.Net
         /// Both clocks start at creation, so a fresh session's sliding window and absolute age
         /// begin together.
         /// </summary>
-        private TlsSession(string key, byte[] sessionId, byte[] masterSecret, CertificateChain localCertificates, CertificateChain peerCertificates, bool extendedMasterSecret)
+        private TlsSession(string key, byte[] sessionId, byte[] masterSecret, CertificateChain localCertificates, CertificateChain peerCertificates, bool extendedMasterSecret, TlsProtocol protocol, ushort cipherSuite)
         {
             _id = key;
             _expirationStart = _startTime = TickClock.Now;
@@ -269,6 +287,8 @@ namespace Rebex.Net
             _localCertificates = localCertificates;
             _peerCertificates = peerCertificates;
             _extendedMasterSecret = extendedMasterSecret;
+            _protocol = protocol;
+            _cipherSuite = cipherSuite;
             _pskSessionTicket = rhmoy<zqoqt>.tlfzp;
         }
 
