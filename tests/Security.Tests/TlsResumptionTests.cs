@@ -59,7 +59,7 @@ namespace Security.Tests
 			return stream;
 		}
 
-		private static string[] RunOnce(TcpListener listener, CertificateChain chain, TlsVersion version, SslProtocols protocols, string targetHost, TlsNamedGroup group = null)
+		private static string[] RunOnce(TcpListener listener, CertificateChain chain, TlsVersion version, SslProtocols protocols, string targetHost, TlsNamedGroup group = null, TlsOptions options = TlsOptions.None)
 		{
 			CapturingLogWriter log = new CapturingLogWriter();
 			Task server = TlsServerTests.RunEchoServer(listener, s =>
@@ -67,6 +67,7 @@ namespace Security.Tests
 				s.LogWriter = log;
 				s.Parameters.Certificate = chain;
 				s.Parameters.Version = version;
+				s.Parameters.Options |= options;
 				if (group != null)
 					s.Parameters.SetNamedGroups(group);
 			});
@@ -108,6 +109,36 @@ namespace Security.Tests
 					Assert.DoesNotContain(second, line => line.Contains("CertificateVerify"));
 					if (helloRetry)
 						Assert.Contains(second, line => line.Contains("Hello Retry Request"));
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		/// <summary>
+		/// With DoNotCacheSessions the server keeps neither TLS 1.3 tickets nor TLS 1.2 sessions,
+		/// so what the client offers on the second connection is not found and a full handshake
+		/// follows.
+		/// </summary>
+		[Theory]
+		[InlineData(TlsVersion.TLS13, SslProtocols.Tls13)]
+		[InlineData(TlsVersion.TLS12, SslProtocols.Tls12)]
+		public void SecondConnectionDoesNotResumeWhenTheServerCachesNoSessions(TlsVersion version, SslProtocols protocols)
+		{
+			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = TlsServerTests.LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
+					RunOnce(listener, chain, version, protocols, host, null, TlsOptions.DoNotCacheSessions);
+					string[] second = RunOnce(listener, chain, version, protocols, host, null, TlsOptions.DoNotCacheSessions);
+					Assert.DoesNotContain(second, line => line.Contains("Resuming session"));
+					Assert.Contains(second, line => line.Contains("CertificateVerify") || line.Contains("Certificate was sent"));
 				}
 				finally
 				{
