@@ -33,5 +33,31 @@ namespace galnovex
 		{
 			qeesn(array, "array", offset, "offset", count, "count");
 		}
+
+		/// <summary>
+		/// Checks that the string is neither null nor empty.
+		/// </summary>
+		public static void jvimo(string value, string name)
+		{
+			if (value == null)
+			{
+				throw new ArgumentNullException(name);
+			}
+			if (value.Length == 0)
+			{
+				throw new ArgumentException("Value cannot be empty.", name);
+			}
+		}
+
+		/// <summary>
+		/// Checks that the number is a valid TCP/UDP port (0 to 65535).
+		/// </summary>
+		public static void fkuhn(int port, string name)
+		{
+			if (port < System.Net.IPEndPoint.MinPort || port > System.Net.IPEndPoint.MaxPort)
+			{
+				throw new ArgumentOutOfRangeException(name);
+			}
+		}
 	}
 }
