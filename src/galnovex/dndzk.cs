@@ -38,5 +38,15 @@ namespace galnovex
 		{
 			return task.WaitAsync(Limit(timeout), cancellationToken);
 		}
+
+		public static Task ozjvu(Task task, CancellationToken cancellationToken)
+		{
+			return task.WaitAsync(cancellationToken);
+		}
+
+		public static Task cbqrw(Task task, TimeSpan timeout, CancellationToken cancellationToken)
+		{
+			return task.WaitAsync(Limit(timeout), cancellationToken);
+		}
 	}
 }
