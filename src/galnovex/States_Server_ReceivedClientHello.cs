@@ -221,7 +221,8 @@ namespace galnovex
 			if (sent.upylm)
 				return sent.spvvk;
 
-			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
+			// A resumed session keeps the certificate its ticket was issued under.
+			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = psk.hwmbj ? psk.ybkkv().dzlsh.pnihi.xiwba : rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
 			if (psk.jjcvu)
 			{
 				if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.vgiot(), () => false))
@@ -342,7 +343,7 @@ namespace galnovex
 					continue;
 
 				zqoqt ticket = found.ybkkv();
-				if (ticket.vklrl.ypcji != hashAlgorithm || !ticket.aiamo || !IsTicketAgeValid(ticket, identity) || !IsServerNameMatching(ticket, serverNames))
+				if (ticket.vklrl.ypcji != hashAlgorithm || !ticket.aiamo || !IsTicketAgeValid(ticket, identity) || !IsServerNameMatching(ticket, serverNames) || !IsServerCertificateMatching(ticket, options))
 					continue;
 
 				// Another connection may have taken the same ticket meanwhile.
@@ -367,6 +368,19 @@ namespace galnovex
 		{
 			uint clientAge = unchecked(identity.ObfuscatedTicketAge - ticket.dadri.eacdm);
 			return clientAge <= (ulong)ticket.dadri.eaxiz * 1000UL;
+		}
+
+		/// <summary>
+		/// A ticket resumes only on a server that still has the certificate it was issued under
+		/// (the ticket store is shared by every server of the process).
+		/// </summary>
+		private static bool IsServerCertificateMatching(zqoqt ticket, efvwe options)
+		{
+			rhmoy<Rebex.Security.Certificates.CertificateChain> issuedUnder = ticket.pnihi.xiwba;
+			if (issuedUnder.jjcvu || issuedUnder.ybkkv().LeafCertificate == null || options.warjr.jjcvu)
+				return false;
+			string thumbprint = issuedUnder.ybkkv().LeafCertificate.Thumbprint;
+			return options.warjr.ybkkv().qkalw.Any(chain => chain != null && chain.LeafCertificate != null && chain.LeafCertificate.Thumbprint == thumbprint);
 		}
 
 		/// <summary>

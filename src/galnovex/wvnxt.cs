@@ -1085,11 +1085,12 @@ namespace galnovex
 
 		private onnoh CreateHandshakeInfo()
 		{
-			// On the client, the peer chain and the protocol list come from the server side (qdnua
-			// and the gnrok.mvkvg extension of the latest server hello). On the server they come
-			// from the recorded npygr message, and there is no peer chain.
+			// The summary holds the peer's chain (zwaod) and this side's own chain (qdnua), so a
+			// ticket remembers the server certificate it was issued under. On the client the
+			// protocol list comes from the gnrok.mvkvg extension of the latest server hello, on the
+			// server from the recorded npygr message.
 			bool isClient = bivqk == ectur.lqnch;
-			rhmoy<CertificateChain> peerChain = isClient ? dkjoo.edrlu<CertificateChain, CertificateChain>(qdnua, chain => chain.isjyy()) : rhmoy<CertificateChain>.tlfzp;
+			rhmoy<CertificateChain> peerChain = dkjoo.edrlu<CertificateChain, CertificateChain>(qdnua, chain => chain.isjyy());
 			ajaat<cqquw> protocols = twqcv<cqquw>.nmkwy;
 			if (isClient)
 			{
