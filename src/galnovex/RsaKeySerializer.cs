@@ -4,7 +4,6 @@
  */
 using System.Security.Cryptography;
 using Rebex.Security.Cryptography.Pkcs;
-using Rebex.Security.Cryptography.X509Certificates;
 
 namespace galnovex
 {

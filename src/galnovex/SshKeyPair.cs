@@ -2,7 +2,6 @@
  * SshKeyPair holds the two serialized key blobs that each serializer's liwzf method returns.
  */
 using Rebex.Security.Cryptography.Pkcs;
-using Rebex.Security.Cryptography.X509Certificates;
 
 namespace galnovex
 {

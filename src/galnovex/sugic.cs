@@ -50,6 +50,14 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Gets the named curve, or null when the key carries none.
+		/// </summary>
+		public ObjectIdentifier CurveOid
+		{
+			get { return curve == null ? null : curve.ufnhq; }
+		}
+
+		/// <summary>
 		/// Gets the public point, or null when the key carries none.
 		/// </summary>
 		public ojkzr pzwns

@@ -31,6 +31,14 @@ namespace Rebex.Security.Cryptography.Pkcs
 		}
 
 		/// <summary>
+		/// Creates an identifier from an OID, with the parameters absent.
+		/// </summary>
+		public AlgorithmIdentifier(ObjectIdentifier oid)
+			: this(oid, null)
+		{
+		}
+
+		/// <summary>
 		/// Creates an identifier from an OID and the complete encoding of its parameters, which
 		/// may be null when the algorithm has none.
 		/// </summary>

@@ -112,6 +112,23 @@ namespace Rebex.Security.Cryptography.Pkcs
 		}
 
 		/// <summary>
+		/// Creates an EC private key info from an ECPrivateKey: the algorithm is id-ecPublicKey with
+		/// the key's named curve as its parameters, and the encoded ECPrivateKey is the key.
+		/// </summary>
+		internal PrivateKeyInfo(galnovex.sugic key, AsymmetricKeyAlgorithmId algorithmId)
+		{
+			if (key == null)
+				throw new ArgumentNullException("key");
+			if (key.CurveOid == null)
+				throw new CryptographicException("EC private key has no named curve.");
+
+			this.version = new Asn1Integer(0);
+			this.algorithm = AlgorithmIdentifier.nhcjz((ObjectIdentifier)EcOid, key.CurveOid);
+			this.privateKey = new Asn1OctetString(galnovex.gqxtn.gelyr(key), false);
+			this.algorithmId = algorithmId;
+		}
+
+		/// <summary>
 		/// Gets the identifier of the key algorithm.
 		/// </summary>
 		public AlgorithmIdentifier KeyAlgorithm
