@@ -4,11 +4,11 @@ namespace galnovex
 {
     internal static class NamedSignatureScheme
     {
-        public static Option<SignatureScheme> Parse(string strValue)
+        public static rhmoy<SignatureScheme> Parse(string strValue)
         {
             // Null and empty input return None instead of throwing.
             if (String.IsNullOrEmpty(strValue))
-                return Option<SignatureScheme>.None;
+                return rhmoy<SignatureScheme>.tlfzp;
 
             // Matching is case-insensitive. "ED25519" and "ed25519" both parse.
             switch (strValue.ToLowerInvariant())
@@ -42,7 +42,7 @@ namespace galnovex
 
                 // Unknown names return None, so callers decide whether to skip or reject them.
                 default:
-                    return Option<SignatureScheme>.None;
+                    return rhmoy<SignatureScheme>.tlfzp;
             }
         }
     }

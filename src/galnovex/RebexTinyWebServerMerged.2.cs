@@ -35,67 +35,6 @@ namespace galnovex
         public const Rebex.Security.Cryptography.SymmetricKeyAlgorithmId ejbyq = ((Rebex.Security.Cryptography.SymmetricKeyAlgorithmId)7);
     }
 
-    /// <summary>
-    /// Several members share a value, such as bdftl, zulhy and msjkz at 30, and gtjos, jdznj, nxntx
-    /// and zikjx at 60. These are aliases of one value. A switch cannot have case labels for two
-    /// aliases, and ToString or Enum.GetName may return any of the aliased names. The underlying
-    /// type is byte, so new values must stay within 0 to 255.
-    /// </summary>
-    enum mcsuk : byte
-    {
-        dsvdf = 1,
-        vfypc = 2,
-        quagi = 3,
-        heymb = 4,
-        nnsvx = 5,
-        infge = 6,
-        nukif = 7,
-        zbpfp = 20,
-        svdhl = 21,
-        /// <summary>
-        /// Equal to zulhy and msjkz. Comparisons cannot tell these three apart.
-        /// </summary>
-        bdftl = 30,
-        vgaea = 31,
-        zulhy = 30,
-        nrcau = 31,
-        ddoub = 32,
-        ytbzi = 33,
-        evwhu = 34,
-        msjkz = 30,
-        pkupu = 31,
-        hahrk = 50,
-        qejqz = 51,
-        vtztd = 52,
-        cxpbn = 53,
-        gtjos = 60,
-        /// <summary>
-        /// jdznj, nxntx and zikjx hold the same value as gtjos. rzljx and vcseg are both 61.
-        /// </summary>
-        jdznj = 60,
-        nxntx = 60,
-        rzljx = 61,
-        zikjx = 60,
-        vcseg = 61,
-        hnouj = 63,
-        xoddm = 64,
-        kxpyu = 65,
-        xswsn = 66,
-        kluvy = 80,
-        mlpjh = 81,
-        ynpdg = 82,
-        tpivb = 90,
-        ithhy = 91,
-        sdfbq = 92,
-        beyrx = 93,
-        pakrz = 94,
-        tvtoi = 95,
-        ufklg = 96,
-        lmmug = 97,
-        ejunu = 98,
-        mxwfa = 99,
-        vkevf = 100,
-    }
 
     interface mfdjm
     {
@@ -132,31 +71,6 @@ namespace galnovex
         void nejfy(System.Exception p0, System.Threading.Tasks.TaskCompletionSource<T0> p1);
     }
 
-    /// <summary>
-    /// Members are not declared in value order. bkhch (-1) and trcrc (0) are followed by 9 to 15
-    /// and then 1 to 8. Together they cover -1 through 15 with no gaps. Code relying on declaration
-    /// order, such as Enum.GetValues, sees values sorted as unsigned integers, so bkhch comes last.
-    /// </summary>
-    enum msxzs : int
-    {
-        bkhch = -1,
-        trcrc = 0,
-        linda = 9,
-        gkrgc = 10,
-        bfjnu = 11,
-        hduny = 12,
-        lxeuw = 13,
-        eaqaj = 14,
-        bjjid = 15,
-        gbvug = 1,
-        fovdc = 2,
-        zsbcw = 3,
-        lwxsd = 4,
-        tvzjs = 5,
-        dziag = 6,
-        panfz = 7,
-        ozaaj = 8,
-    }
 
 
     /// <summary>

@@ -1140,10 +1140,4 @@ namespace galnovex
         }
     }
 
-    internal class xszdm : hcwdz
-    {
-        public xszdm()
-        {
-        }
-    }
 }
