@@ -27,7 +27,7 @@ namespace galnovex
 			return new PrivateKeyInfo(kp);
 		}
 
-		public SshKeyPair liwzf(PrivateKeyInfo key)
+		public hhxug liwzf(PrivateKeyInfo key)
 		{
 			var dsaParams = key.GetDSAParameters();
 
@@ -46,7 +46,7 @@ namespace galnovex
 			@public.wdwgf(dsaParams.G);
 			@public.wdwgf(dsaParams.Y);
 
-			return new SshKeyPair(@public.yaxan(), @private.yaxan());
+			return new hhxug(@public.yaxan(), @private.yaxan());
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace galnovex
 			return new PrivateKeyInfo(new sugic(privateKey, publicKey, (ObjectIdentifier)curveOid), AsymmetricKeyAlgorithmId.ECDsa);
 		}
 
-		public SshKeyPair liwzf(PrivateKeyInfo key)
+		public hhxug liwzf(PrivateKeyInfo key)
 		{
 			var publicKey = key.GetPublicKey().ToBytes();
 
@@ -45,7 +45,7 @@ namespace galnovex
 
 			// The first blob carries tklfi, the algorithm name and the point; the second carries
 			// the name, the point and a curve field taken from sugic.
-			return new SshKeyPair(@private.yaxan(), @public.yaxan());
+			return new hhxug(@private.yaxan(), @public.yaxan());
 		}
 	}
 }

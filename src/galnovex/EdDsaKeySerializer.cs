@@ -26,7 +26,7 @@ namespace galnovex
 			return new PrivateKeyInfo(algoId, privateKey, null, AsymmetricKeyAlgorithmId.EdDsa);
 		}
 
-		public SshKeyPair liwzf(PrivateKeyInfo key)
+		public hhxug liwzf(PrivateKeyInfo key)
 		{
 			var publicKey = key.GetPublicKey().ToBytes();
 
@@ -40,7 +40,7 @@ namespace galnovex
 
 			// The first blob holds ssh-ed25519 and the public key; the second holds the public key
 			// and the bytes from gmdjh.
-			return new SshKeyPair(@private.yaxan(), @public.yaxan());
+			return new hhxug(@private.yaxan(), @public.yaxan());
 		}
 	}
 }

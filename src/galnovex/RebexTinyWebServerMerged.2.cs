@@ -16,15 +16,6 @@ namespace galnovex
         T0[] vuznh();
     }
 
-    /// <summary>
-    /// There is no zero member, so default(lpkhk) is 0, which matches none of the names.
-    /// </summary>
-    enum lpkhk : int
-    {
-        kpfjj = 1,
-        dqzqj = 2,
-        epgfo = 3,
-    }
 
     /// <summary>
     /// The value is a cast from a plain integer. It is a const, so it is copied into every use site
@@ -351,26 +342,7 @@ namespace galnovex
     }
 
 
-    interface uidmf
-    {
-        Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
 
-        hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
-    }
-
-    /// <summary>
-    /// uihca is 0, so HasFlag(uihca) is always true. sudjs (3) and dswro (5) each include cexvg's
-    /// bit 1. A test for sudjs or dswro therefore also matches cexvg, and the order of such tests
-    /// decides the result.
-    /// </summary>
-    [System.Flags]
-    enum uldfi : int
-    {
-        uihca = 0,
-        cexvg = 1,
-        sudjs = 3,
-        dswro = 5,
-    }
 
     /// <summary>
     /// The underlying type is byte, so pbydx at 255 is the largest value this enum can hold.

@@ -27,7 +27,7 @@ namespace galnovex
 			return new PrivateKeyInfo(kp);
 		}
 
-		public SshKeyPair liwzf(PrivateKeyInfo key)
+		public hhxug liwzf(PrivateKeyInfo key)
 		{
 			var rsa = key.GetRSAParameters();
 
@@ -45,7 +45,7 @@ namespace galnovex
 			@public.wdwgf(rsa.Exponent);
 			@public.wdwgf(rsa.Modulus);
 
-			return new SshKeyPair(@public.yaxan(), @private.yaxan());
+			return new hhxug(@public.yaxan(), @private.yaxan());
 		}
 	}
 }

@@ -2,14 +2,12 @@
  * Converts one kind of key between the fields of an SSH key blob and a PrivateKeyInfo: dydhe reads
  * the private key fields, liwzf writes the public and private blobs.
  */
-using Rebex.Security.Cryptography.Pkcs;
-
 namespace galnovex
 {
-	internal interface uidmf
-	{
-		PrivateKeyInfo dydhe(ddacc k, string algorithm);
+    interface uidmf
+    {
+        Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo dydhe(ddacc p0, string p1);
 
-		SshKeyPair liwzf(PrivateKeyInfo key);
-	}
+        hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
+    }
 }

@@ -1,16 +1,16 @@
 /*
- * SshKeyPair holds the two serialized key blobs that each serializer's liwzf method returns.
+ * hhxug holds the two serialized key blobs that each serializer's liwzf method returns.
  */
 using Rebex.Security.Cryptography.Pkcs;
 
 namespace galnovex
 {
-	struct SshKeyPair
+	struct hhxug
 	{
 		public byte[] Public;
 		public byte[] Private;
 
-		public SshKeyPair(byte[] @public, byte[] @private)
+		public hhxug(byte[] @public, byte[] @private)
 		{
 			Public = @public;
 			Private = @private;

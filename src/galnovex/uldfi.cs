@@ -1,0 +1,20 @@
+/*
+ * How uqsxo and kikme flush after taking in data (uihca: not at all; cexvg: end the data on a
+ * byte boundary so the peer can read all of it at once).
+ */
+namespace galnovex
+{
+    /// <summary>
+    /// uihca is 0, so HasFlag(uihca) is always true. sudjs (3) and dswro (5) each include cexvg's
+    /// bit 1. A test for sudjs or dswro therefore also matches cexvg, and the order of such tests
+    /// decides the result.
+    /// </summary>
+    [System.Flags]
+    enum uldfi : int
+    {
+        uihca = 0,
+        cexvg = 1,
+        sudjs = 3,
+        dswro = 5,
+    }
+}
