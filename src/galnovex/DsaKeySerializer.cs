@@ -5,7 +5,6 @@
 using System.Security.Cryptography;
 
 using Rebex.Security.Cryptography.Pkcs;
-using Rebex.Security.Cryptography.X509Certificates;
 
 namespace galnovex
 {
@@ -28,7 +27,7 @@ namespace galnovex
 			return new PrivateKeyInfo(kp);
 		}
 
-		public SshKeyPair liwzf(PrivateKeyInfo key)
+		public hhxug liwzf(PrivateKeyInfo key)
 		{
 			var dsaParams = key.GetDSAParameters();
 
@@ -47,7 +46,7 @@ namespace galnovex
 			@public.wdwgf(dsaParams.G);
 			@public.wdwgf(dsaParams.Y);
 
-			return new SshKeyPair(@public.yaxan(), @private.yaxan());
+			return new hhxug(@public.yaxan(), @private.yaxan());
 		}
 	}
 }
