@@ -1,30 +1,7 @@
 namespace galnovex
 {
 
-    /// <summary>
-    /// Offers both a synchronous and a task-returning way to pass in a T0. It also offers a
-    /// cancellable way to take one out, and vuznh returns an array.
-    /// </summary>
-    interface lohad<T0> : System.IDisposable
-    {
-        void edzbt(T0 p0);
 
-        System.Threading.Tasks.Task bdaqe(T0 p0);
-
-        System.Threading.Tasks.Task<T0> kqphz(System.Threading.CancellationToken p0);
-
-        T0[] vuznh();
-    }
-
-    /// <summary>
-    /// There is no zero member, so default(lpkhk) is 0, which matches none of the names.
-    /// </summary>
-    enum lpkhk : int
-    {
-        kpfjj = 1,
-        dqzqj = 2,
-        epgfo = 3,
-    }
 
     /// <summary>
     /// The value is a cast from a plain integer. It is a const, so it is copied into every use site
@@ -337,15 +314,6 @@ namespace galnovex
         atftq isoha();
     }
 
-    /// <summary>
-    /// 1 is unnamed, so casting 1 gives a value that matches no member.
-    /// </summary>
-    enum rqdac : int
-    {
-        tcwly = 0,
-        jozeb = 2,
-        hwdgb = 3,
-    }
 
     enum rsbdu : byte
     {
@@ -371,24 +339,6 @@ namespace galnovex
         dwjbu = 5,
     }
 
-    /// <summary>
-    /// jmokt is 1 + 2 + 4 + 32 + 512 + 1024 = 1575, the union of every other flag. Adding a flag
-    /// here leaves jmokt unchanged unless it is updated too.
-    /// </summary>
-    [System.Flags]
-    enum squvx : int
-    {
-        dsljj = 1,
-        sgxxx = 2,
-        sfzcj = 4,
-        lzvzm = 32,
-        exlyv = 512,
-        boibh = 1024,
-        /// <summary>
-        /// Equals dsljj | sgxxx | sfzcj | lzvzm | exlyv | boibh.
-        /// </summary>
-        jmokt = 1575,
-    }
 
     /// <summary>
     /// hqgyn is 3, the same as tqgar | tfmag. HasFlag(hqgyn) is true only when both bits are set.
@@ -431,10 +381,6 @@ namespace galnovex
     }
 
 
-    interface ubncv<T0>
-    {
-        void gfybm(System.Action<System.ArraySegment<T0>> p0);
-    }
 
 
     interface uidmf
@@ -444,19 +390,6 @@ namespace galnovex
         hhxug liwzf(Rebex.Security.Cryptography.Pkcs.PrivateKeyInfo p0);
     }
 
-    /// <summary>
-    /// uihca is 0, so HasFlag(uihca) is always true. sudjs (3) and dswro (5) each include cexvg's
-    /// bit 1. A test for sudjs or dswro therefore also matches cexvg, and the order of such tests
-    /// decides the result.
-    /// </summary>
-    [System.Flags]
-    enum uldfi : int
-    {
-        uihca = 0,
-        cexvg = 1,
-        sudjs = 3,
-        dswro = 5,
-    }
 
     /// <summary>
     /// The underlying type is byte, so pbydx at 255 is the largest value this enum can hold.
