@@ -1,13 +1,14 @@
 /*
- * Holds a fixed-capacity ring of bytes that one caller can fill with Write while another drains it
- * with Read. Both calls run under the same private lock. The ring's state is the index of the
- * oldest byte and the number of bytes stored. Writes fail outright when they do not fit, while
- * reads return whatever is available, up to the requested length.
+ * Holds a fixed-capacity ring of bytes that one caller can fill with khdso while another drains it
+ * with hxxzc (hqbsm takes a single byte, vqfuy empties it). All calls run under the same private
+ * lock. The ring's state is the index of the oldest byte and the number of bytes stored (ssksv;
+ * xkmub is the free space). Writes fail outright when they do not fit, while reads return
+ * whatever is available, up to the requested length.
  */
 using System;
 
 namespace galnovex {
-    internal class CircularBuffer
+    internal class pkhkc
     {
         private readonly byte[]
         buffer;
@@ -18,18 +19,18 @@ namespace galnovex {
 
         public int Capacity { get { return buffer.Length; }}
 
-        public int FreeSpace { get { return buffer.Length - count; }}
+        public int xkmub { get { return buffer.Length - count; }}
 
-        public int Count { get { return count; }}
+        public int ssksv { get { return count; }}
         private readonly object
 syncRoot=new object();
-        public CircularBuffer(int capacity) {
+        public pkhkc(int capacity) {
             buffer = new byte[capacity];
         }
 
-        public void Write(byte[] data, int offset, int length) {
+        public void khdso(byte[] data, int offset, int length) {
             lock (syncRoot) {
-                if (length > FreeSpace)
+                if (length > xkmub)
                     throw new InvalidOperationException ("Not enough space in the buffer.");
 
                 // The first free slot follows the last stored byte, wrapping past the end: with
@@ -54,7 +55,7 @@ syncRoot=new object();
             }
         }
 
-        public int Read(byte[] data, int offset, int length) {
+        public int hxxzc(byte[] data, int offset, int length) {
             int amount;
 
             lock (syncRoot) {
@@ -84,6 +85,25 @@ syncRoot=new object();
             }
 
             return amount;
+        }
+
+        public int hqbsm() {
+            lock (syncRoot) {
+                if (count == 0)
+                    throw new InvalidOperationException ("The buffer is empty.");
+
+                byte value = buffer[start];
+                start = (start + 1) % buffer.Length;
+                count--;
+                return value;
+            }
+        }
+
+        public void vqfuy() {
+            lock (syncRoot) {
+                start = 0;
+                count = 0;
+            }
         }
     }
 }
