@@ -9,14 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Rebex;
-using bqkmp.pegem;
-using galnovex.pnyjs;
-using galnovex.oabgg;
-using jehrb.bvvhs;
-using quvdb.qwiwq;
-using jehrb.jsxii;
-using bqkmp.mydif;
-using galnovex.avdbj;
 
 namespace galnovex
 {

@@ -5,12 +5,6 @@
  */
 using System;
 using Rebex;
-using bqkmp.pegem;
-using galnovex.pnyjs;
-using galnovex.oabgg;
-using jehrb.bvvhs;
-using quvdb.qwiwq;
-using jehrb.jsxii;
 
 namespace galnovex
 {

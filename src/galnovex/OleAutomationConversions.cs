@@ -2,7 +2,6 @@
  * Thin wrappers over the framework's OLE Automation conversions for currency and dates.
  */
 using Rebex;
-using jehrb.jsxii;
 
 namespace galnovex
 {
