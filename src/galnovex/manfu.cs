@@ -18,7 +18,7 @@ namespace galnovex
 		{
 			this = default(manfu);
 
-			if (encryptedRecord == null)
+			if (!encryptedRecord.aiiww)
 			{
 				throw new ArgumentNullException("encryptedRecord");
 			}

@@ -1011,6 +1011,12 @@ namespace galnovex
 		/// </summary>
 		public static readonly Action NoOperation = () => { };
 
+		/// <summary>
+		/// An action that does nothing, kept apart from NoOperation as the empty marker of an
+		/// awaiter's continuation slot.
+		/// </summary>
+		public static readonly Action vpljz = () => { };
+
 		#endregion
 
 		#region Specialized Helper Functions

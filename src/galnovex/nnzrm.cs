@@ -1,7 +1,7 @@
 /*
  * A stream that passes every call to an inner stream. Disposing it disposes the inner stream too
  * unless leaveOpen was given, so a writer over it can be closed without closing the caller's
- * stream.
+ * stream. wjjkj is the guard against use after disposal.
  */
 using System;
 using System.IO;
@@ -12,6 +12,7 @@ namespace galnovex
 	{
 		private readonly Stream stream;
 		private readonly bool leaveOpen;
+		private bool disposed;
 
 		public nnzrm(Stream stream, bool leaveOpen)
 		{
@@ -60,8 +61,18 @@ namespace galnovex
 			stream.Write(buffer, offset, count);
 		}
 
+		/// <summary>
+		/// Throws ObjectDisposedException once the stream has been disposed.
+		/// </summary>
+		protected void wjjkj()
+		{
+			if (disposed)
+				throw new ObjectDisposedException(GetType().FullName);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
+			disposed = true;
 			try
 			{
 				if (disposing && !leaveOpen)

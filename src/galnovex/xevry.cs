@@ -8,6 +8,24 @@ namespace galnovex
 	internal static class xevry
 	{
 		/// <summary>
+		/// The id of the calling managed thread.
+		/// </summary>
+		public static int nrtpd
+		{
+			get { return Environment.CurrentManagedThreadId; }
+		}
+
+		/// <summary>
+		/// Swaps the two values.
+		/// </summary>
+		public static void afzzr<T>(ref T first, ref T second)
+		{
+			T value = first;
+			first = second;
+			second = value;
+		}
+
+		/// <summary>
 		/// Checks that the array is not null and that offset and count lie within it.
 		/// </summary>
 		public static void qeesn(byte[] array, string arrayName, int offset, string offsetName, int count, string countName)
