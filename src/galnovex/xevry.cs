@@ -3,10 +3,20 @@ using System;
 namespace galnovex
 {
 	/// <summary>
-	/// Argument checks shared by the library.
+	/// Argument checks and small helpers shared by the library.
 	/// </summary>
 	internal static class xevry
 	{
+		/// <summary>
+		/// The path separators a path is split on when the caller names none: '/' and '\'.
+		/// </summary>
+		public static readonly char[] dcgzc = new char[] { '/', '\\' };
+
+		/// <summary>
+		/// The wildcard characters of a file mask.
+		/// </summary>
+		public static readonly char[] qlezo = new char[] { '*', '?' };
+
 		/// <summary>
 		/// The id of the calling managed thread.
 		/// </summary>
