@@ -102,6 +102,43 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Puts item at index, moving the items from index on one place up.
+		/// </summary>
+		public void uqnjn(int index, T item)
+		{
+			if ((uint)index > (uint)count)
+			{
+				throw new System.ArgumentOutOfRangeException("index");
+			}
+			EnsureRoom(1);
+			System.Array.Copy(items, start + index, items, start + index + 1, count - index);
+			items[start + index] = item;
+			count++;
+		}
+
+		/// <summary>
+		/// Removes the item at index, moving the later items one place down.
+		/// </summary>
+		public void zywoh(int index)
+		{
+			feemc(index, 1);
+		}
+
+		/// <summary>
+		/// Removes length items from index on, moving the later items down.
+		/// </summary>
+		public void feemc(int index, int length)
+		{
+			if (index < 0 || length < 0 || index > count - length)
+			{
+				throw new System.ArgumentOutOfRangeException("index");
+			}
+			System.Array.Copy(items, start + index + length, items, start + index, count - index - length);
+			count -= length;
+			System.Array.Clear(items, start + count, length);
+		}
+
+		/// <summary>
 		/// True when an added item equals item.
 		/// </summary>
 		public bool ywxic(T item)
