@@ -1,20 +1,6 @@
 namespace galnovex
 {
 
-    /// <summary>
-    /// Offers both a synchronous and a task-returning way to pass in a T0. It also offers a
-    /// cancellable way to take one out, and vuznh returns an array.
-    /// </summary>
-    interface lohad<T0> : System.IDisposable
-    {
-        void edzbt(T0 p0);
-
-        System.Threading.Tasks.Task bdaqe(T0 p0);
-
-        System.Threading.Tasks.Task<T0> kqphz(System.Threading.CancellationToken p0);
-
-        T0[] vuznh();
-    }
 
 
     /// <summary>
@@ -181,25 +167,6 @@ namespace galnovex
         vxkew = 2,
     }
 
-    /// <summary>
-    /// Every field sits at offset 0, so all three hold the same array reference seen with a
-    /// different element type. The runtime does not rescale Length for the view, so it always
-    /// reports the count of the array as it was created. For example, a 16-element byte array read
-    /// through lhnmb still reports Length 16, not 2. Indexing must be bounded by that reinterpreted
-    /// size.
-    /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit)]
-    struct pznsp
-    {
-        [System.Runtime.InteropServices.FieldOffset(0)]
-        public byte[] ajoac;
-
-        [System.Runtime.InteropServices.FieldOffset(0)]
-        public ulong[] lhnmb;
-
-        [System.Runtime.InteropServices.FieldOffset(0)]
-        public uint[] jhknl;
-    }
 
     interface qdlez : System.IDisposable
     {
@@ -242,15 +209,6 @@ namespace galnovex
         atftq isoha();
     }
 
-    /// <summary>
-    /// 1 is unnamed, so casting 1 gives a value that matches no member.
-    /// </summary>
-    enum rqdac : int
-    {
-        tcwly = 0,
-        jozeb = 2,
-        hwdgb = 3,
-    }
 
     enum rsbdu : byte
     {
@@ -276,24 +234,6 @@ namespace galnovex
         dwjbu = 5,
     }
 
-    /// <summary>
-    /// jmokt is 1 + 2 + 4 + 32 + 512 + 1024 = 1575, the union of every other flag. Adding a flag
-    /// here leaves jmokt unchanged unless it is updated too.
-    /// </summary>
-    [System.Flags]
-    enum squvx : int
-    {
-        dsljj = 1,
-        sgxxx = 2,
-        sfzcj = 4,
-        lzvzm = 32,
-        exlyv = 512,
-        boibh = 1024,
-        /// <summary>
-        /// Equals dsljj | sgxxx | sfzcj | lzvzm | exlyv | boibh.
-        /// </summary>
-        jmokt = 1575,
-    }
 
     /// <summary>
     /// hqgyn is 3, the same as tqgar | tfmag. HasFlag(hqgyn) is true only when both bits are set.
@@ -336,10 +276,6 @@ namespace galnovex
     }
 
 
-    interface ubncv<T0>
-    {
-        void gfybm(System.Action<System.ArraySegment<T0>> p0);
-    }
 
 
 
