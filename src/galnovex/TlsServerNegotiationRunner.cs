@@ -167,8 +167,8 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Stores the local certificate chain in the connection info next to the remote chain
-		/// already there, and returns a clone for the state.
+		/// Stores the server's own certificate chain in the connection info as the server's chain
+		/// (xiwba), next to the client's chain already there, and returns a clone for the state.
 		/// </summary>
 		public CertificateChain StoreCertificateChain(CertificateChain chain)
 		{

@@ -315,7 +315,10 @@ public Rebex.Security.Certificates.CertificateChain rkphk {
 get {
 try {
 // Both certificate chain properties return null until the handshake has stored the peer details.
-rhmoy<Rebex.Security.Certificates.CertificateChain> chain = dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<fbflw, rhmoy<Rebex.Security.Certificates.CertificateChain>>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<rdywt, rhmoy<Rebex.Security.Certificates.CertificateChain>>(state.hkphi, peer => peer.xiwba))));
+// The handshake states keep the client's chain in odbwn and the server's in xiwba, so the peer's
+// chain is the client's on a server.
+bool server = mlypv == Rebex.Net.TlsConnectionEnd.Server;
+rhmoy<Rebex.Security.Certificates.CertificateChain> chain = dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<fbflw, rhmoy<Rebex.Security.Certificates.CertificateChain>>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<rdywt, rhmoy<Rebex.Security.Certificates.CertificateChain>>(state.hkphi, peer => server ? peer.odbwn : peer.xiwba))));
 return chain.bmcfw(null);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
@@ -325,7 +328,8 @@ throw Rebex.Net.TlsException.hzbro(ex);
 public Rebex.Security.Certificates.CertificateChain fcczv {
 get {
 try {
-rhmoy<Rebex.Security.Certificates.CertificateChain> chain = dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<fbflw, rhmoy<Rebex.Security.Certificates.CertificateChain>>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<rdywt, rhmoy<Rebex.Security.Certificates.CertificateChain>>(state.hkphi, peer => peer.odbwn))));
+bool server = mlypv == Rebex.Net.TlsConnectionEnd.Server;
+rhmoy<Rebex.Security.Certificates.CertificateChain> chain = dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<fbflw, rhmoy<Rebex.Security.Certificates.CertificateChain>>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => dkjoo.fvhyb<Rebex.Security.Certificates.CertificateChain>(dkjoo.edrlu<rdywt, rhmoy<Rebex.Security.Certificates.CertificateChain>>(state.hkphi, peer => server ? peer.xiwba : peer.odbwn))));
 return chain.bmcfw(null);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);

@@ -1,6 +1,6 @@
 /*
- * The certificate chains of a connection: this side's own chain (odbwn) and the peer's chain
- * (xiwba), either of which may be absent. lueqv has neither.
+ * The certificate chains of a connection: the client's chain (odbwn) and the server's chain
+ * (xiwba), on either side, either of which may be absent. lueqv has neither.
  */
 using Rebex.Security.Certificates;
 
@@ -13,19 +13,19 @@ namespace galnovex
 		/// </summary>
 		public static readonly rdywt lueqv = new rdywt(rhmoy<CertificateChain>.tlfzp, rhmoy<CertificateChain>.tlfzp);
 
-		public rdywt(rhmoy<CertificateChain> localChain, rhmoy<CertificateChain> remoteChain)
+		public rdywt(rhmoy<CertificateChain> clientChain, rhmoy<CertificateChain> serverChain)
 		{
-			this.odbwn = localChain;
-			this.xiwba = remoteChain;
+			this.odbwn = clientChain;
+			this.xiwba = serverChain;
 		}
 
 		/// <summary>
-		/// This side's own certificate chain.
+		/// The client's certificate chain.
 		/// </summary>
 		public rhmoy<CertificateChain> odbwn { get; private set; }
 
 		/// <summary>
-		/// The peer's certificate chain.
+		/// The server's certificate chain.
 		/// </summary>
 		public rhmoy<CertificateChain> xiwba { get; private set; }
 	}
