@@ -141,5 +141,80 @@ namespace Security.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void AllowedClientCertificateMayBeLeftOut()
+		{
+			using (ECDsa serverKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain serverChain = TlsServerTests.LoadChain(serverKey);
+				bool asked = false;
+				bool readBack = true;
+
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = TlsServerTests.RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = serverChain;
+						s.Parameters.Version = TlsVersion.TLS13;
+						s.Parameters.CertificatePolicy = TlsCertificatePolicy.AllowClientCertificate;
+						s.ValidatingCertificate += (sender, e) => asked = true;
+					}, s => readBack = s.ClientCertificate != null);
+
+					using (SslStream client = TlsServerTests.Connect(listener, SslProtocols.Tls13))
+					{
+						Assert.Equal("without a certificate", TlsServerTests.Echo(client, "without a certificate"));
+						client.ShutdownAsync().Wait();
+					}
+					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+					Assert.False(asked);
+					Assert.False(readBack);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		[Fact]
+		public void RequiredClientCertificateLeftOutFailsWithAnAlert()
+		{
+			using (ECDsa serverKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain serverChain = TlsServerTests.LoadChain(serverKey);
+
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = TlsServerTests.RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = serverChain;
+						s.Parameters.Version = TlsVersion.TLS13;
+						s.Parameters.CertificatePolicy = TlsCertificatePolicy.RequireClientCertificate;
+					});
+
+					Exception failure = Record.Exception(() =>
+					{
+						using (SslStream client = TlsServerTests.Connect(listener, SslProtocols.Tls13))
+						{
+							TlsServerTests.Echo(client, "no certificate");
+						}
+					});
+					Assert.True(failure is AuthenticationException || failure is System.IO.IOException, failure == null ? "no failure" : failure.ToString());
+					Assert.Contains("alert certificate required", failure.ToString(), StringComparison.OrdinalIgnoreCase);
+
+					AggregateException serverFailure = Assert.Throws<AggregateException>(() => server.Wait(TimeSpan.FromSeconds(20)));
+					Assert.IsAssignableFrom<TlsException>(serverFailure.InnerException);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
 	}
 }
