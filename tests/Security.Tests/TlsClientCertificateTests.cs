@@ -75,11 +75,13 @@ namespace Security.Tests
 						ownBack = s.ServerCertificate.LeafCertificate.GetRawCertData();
 					});
 
+					try {
 					using (SslStream client = ConnectWithCertificate(listener, clientCertificate))
 					{
 						Assert.Equal("with a certificate", TlsServerTests.Echo(client, "with a certificate"));
 						client.ShutdownAsync().Wait();
 					}
+					} catch (Exception ex) { string sx = "none"; try { server.Wait(5000); } catch (Exception e2) { sx = e2.ToString(); } System.IO.File.AppendAllText("/tmp/cc-flake.txt", sx + "\n=== client:\n" + ex + "\n#####\n"); throw; }
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					Assert.Equal(clientCertificate.RawData, validated);
 					Assert.Equal(clientCertificate.RawData, readBack);
@@ -119,12 +121,13 @@ namespace Security.Tests
 					});
 
 					// In TLS 1.3 the client's certificate follows the server's Finished, so the
-					// client learns of the refusal from the alert when it next reads.
+					// client learns of the refusal from the alert when it next reads (it writes
+					// nothing: the server may have closed by then).
 					Exception failure = Record.Exception(() =>
 					{
 						using (SslStream client = ConnectWithCertificate(listener, clientCertificate))
 						{
-							TlsServerTests.Echo(client, "refused");
+							client.Read(new byte[16], 0, 16);
 						}
 					});
 					Assert.True(failure is AuthenticationException || failure is System.IO.IOException, failure == null ? "no failure" : failure.ToString());
@@ -201,7 +204,7 @@ namespace Security.Tests
 					{
 						using (SslStream client = TlsServerTests.Connect(listener, SslProtocols.Tls13))
 						{
-							TlsServerTests.Echo(client, "no certificate");
+							client.Read(new byte[16], 0, 16);
 						}
 					});
 					Assert.True(failure is AuthenticationException || failure is System.IO.IOException, failure == null ? "no failure" : failure.ToString());
