@@ -133,7 +133,7 @@ namespace galnovex
             get {
                 if (this.messages.Count == 0)
                     return false;
-                return this.messages.All(_ => _.buovj == mvaww.ngaii);
+                return this.messages.All(_ => _.buovj == mvaww.rqqst);
             }
         }
 

@@ -34,10 +34,7 @@ namespace galnovex
 				{
 					throw new ntqwj(InvalidEntryLengthMessage);
 				}
-				// The certificate is copied out of the record: the message is read again when a
-				// later record (CertificateVerify) has come in, and the record's pooled buffer may
-				// hold other data by then.
-				twqcv<byte> certificateData = (twqcv<byte>)reader.ftmwo((int)dataLength).ladlc();
+				twqcv<byte> certificateData = reader.ftmwo((int)dataLength);
 				// After the data, the extensions-length field is read only to check bounds.
 				position += 2;
 				ushort extensionsLength = reader.iefhy();
