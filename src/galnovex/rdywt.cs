@@ -1,6 +1,7 @@
 /*
- * The certificate chains of a connection: the client's chain (odbwn) and the server's chain
- * (xiwba), on either side, either of which may be absent. lueqv has neither.
+ * The certificate chains of a connection: on a server the client's chain (odbwn) and its own
+ * (xiwba); the client states put the server's chain first. Either may be absent; lueqv has
+ * neither.
  */
 using Rebex.Security.Certificates;
 
