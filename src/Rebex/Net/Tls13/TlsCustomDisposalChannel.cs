@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using galnovex;
 
 namespace Rebex.Net.Tls13
 {
@@ -7,12 +8,12 @@ namespace Rebex.Net.Tls13
 	/// Passes data through unchanged; only Dispose, DisposeAsync and ShutdownAsync look at the
 	/// switch, read at call time, not at construction.
 	/// </summary>
-	class TlsCustomDisposalChannel : TlsChannel, IDisposable, IInterfaceProvider
+	class TlsCustomDisposalChannel : kgcaa, IDisposable, txvot
 	{
-		private readonly TlsChannel _innerChannel;
-		private readonly YesNoFlagRef _suppressCleanupSwitch;
+		private readonly kgcaa _innerChannel;
+		private readonly yymrw _suppressCleanupSwitch;
 
-		public TlsCustomDisposalChannel(TlsChannel innerChannel, YesNoFlagRef suppressCleanupSwitch)
+		public TlsCustomDisposalChannel(kgcaa innerChannel, yymrw suppressCleanupSwitch)
 		{
 			if (innerChannel == null)
 			{
@@ -28,7 +29,7 @@ namespace Rebex.Net.Tls13
 			_suppressCleanupSwitch = suppressCleanupSwitch;
 		}
 
-		public TlsChannel InnerChannel
+		public kgcaa InnerChannel
 		{
 			get { return _innerChannel; }
 		}
@@ -36,7 +37,7 @@ namespace Rebex.Net.Tls13
 		public void Dispose()
 		{
 			// When set, the inner channel stays open because another owner is taking it over.
-			if (_suppressCleanupSwitch.IsSet)
+			if (_suppressCleanupSwitch.ybhbw)
 			{
 				return;
 			}
@@ -46,12 +47,12 @@ namespace Rebex.Net.Tls13
 
 		public Task DisposeAsync()
 		{
-			if (!_suppressCleanupSwitch.IsSet)
+			if (!_suppressCleanupSwitch.ybhbw)
 			{
 				return _innerChannel.DisposeAsync();
 			}
 
-			return TaskHelpers.Completed;
+			return gxrzd.kpzqg;
 		}
 
 		public Task<int> ReceiveAsync(ArraySegment<byte> data)
@@ -66,23 +67,23 @@ namespace Rebex.Net.Tls13
 
 		public Task ShutdownAsync()
 		{
-			if (!_suppressCleanupSwitch.IsSet)
+			if (!_suppressCleanupSwitch.ybhbw)
 			{
 				return _innerChannel.ShutdownAsync();
 			}
 
-			return TaskHelpers.CompletedShutdown;
+			return gxrzd.kpzqg;
 		}
 
 		/// <summary>
 		/// Asks the inner provider first, then falls back to a direct cast of the inner channel.
 		/// </summary>
-		public TInterface GetInterface<TInterface>() where TInterface : class
+		public TInterface dnlqx<TInterface>() where TInterface : class
 		{
-			IInterfaceProvider provider = _innerChannel as IInterfaceProvider;
+			txvot provider = _innerChannel as txvot;
 			if (provider != null)
 			{
-				TInterface result = provider.GetInterface<TInterface>();
+				TInterface result = provider.dnlqx<TInterface>();
 				if (result != null)
 				{
 					return result;
