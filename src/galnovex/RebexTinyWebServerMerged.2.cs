@@ -196,8 +196,6 @@ namespace galnovex
     /// </summary>
     delegate ltpww quagu(System.Net.EndPoint remoteEndPoint, System.Threading.CancellationToken ct);
 
-    delegate T1 rbuys<T0, T1>(T0 ta1);
-
     interface rcpya : zpfbe, System.Collections.Generic.IEnumerable<zpfbe>, System.Collections.IEnumerable
     {
         zpfbe kwcti {get;}
@@ -343,14 +341,6 @@ namespace galnovex
         bool aacna(zpfbe p0);
 
         kaidl akgoi();
-    }
-
-
-    enum xfrvx : int
-    {
-        vnwop = 0,
-        rfcyw = 1,
-        rqokm = 2,
     }
 
 

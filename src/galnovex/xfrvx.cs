@@ -1,9 +1,7 @@
 namespace galnovex
 {
 	/// <summary>
-	/// Scope of a stored key: vnwop unset, rfcyw the current user, rqokm the machine. The same
-	/// enum stands in RebexTinyWebServerMerged.2.cs, which is not joined yet; once it joins,
-	/// this file goes.
+	/// Scope of a stored key: vnwop unset, rfcyw the current user, rqokm the machine.
 	/// </summary>
 	internal enum xfrvx : int
 	{
