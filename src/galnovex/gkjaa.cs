@@ -597,6 +597,18 @@ dataMonitor.ztsvt = channel;
 activeChannel = secureChannel = channel;
 sessionState.ybkkv().jmvbh = channel.soyix;
 enxxq<Rebex.Net.TlsVersion> result = await channel.jpzxe(settings).ConfigureAwait(false);
+// A peer that offers no TLS 1.3 ends the handshake with vatat: the owning socket goes on with its
+// legacy core over the bytes read so far, once the sends already started are done. A socket made
+// here has no one to carry on, so the error stands.
+if (result.upylm && result.spvvk.xtdpo() && !ownsTlsSocket) {
+vatat fallback = (vatat)result.spvvk.ohvti.ybkkv();
+if (fallback.gsiov != null) {
+await fallback.gsiov.srkri.ConfigureAwait(false);
+}
+dataMonitor.ztsvt = null;
+activeChannel = secureChannel = rhmoy<eawvv>.tlfzp;
+return await tlsSocket.FallBackAsync(fallback, ogazm).ConfigureAwait(false);
+}
 if (result.htgty) {
 oasry.jvivi(logger, Rebex.LogLevel.Info, "TLS", "Connection secured using cipher: {0}.", dtujg);
 }

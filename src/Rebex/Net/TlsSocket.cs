@@ -2,7 +2,9 @@
  * Public base of the TLS sockets. It wraps an ISocket; until Negotiate it passes calls to that
  * socket, and Negotiate builds a secured core over it: the TLS 1.3 core (gkjaa) driving the
  * pipeline of the nvtqt factory when pauig allows TLS 1.3, the legacy core (mbbuk) otherwise.
- * From then on data, shutdown and close go through the core.
+ * When the peer offers no TLS 1.3, the TLS 1.3 core hands the connection to a legacy core that
+ * reads first what was read already (FallBackAsync). From then on data, shutdown and close go
+ * through the core.
  */
 using System;
 using System.Net;
@@ -234,12 +236,36 @@ namespace Rebex.Net
 			}
 			else
 			{
-				galnovex.mbbuk legacy = new galnovex.mbbuk(socket);
-				legacy.afmsx(plainChannel);
-				legacy.sdmku = this;
-				created = legacy;
+				created = CreateLegacyCore(plainChannel);
 			}
+			return Adopt(created, negotiated);
+		}
 
+		/// <summary>
+		/// The TLS 1.3 core found that the peer offers no TLS 1.3 (<paramref name="fallback"/>): the
+		/// legacy core takes over the connection with the same parameters, reading first the bytes
+		/// the TLS 1.3 core has read already.
+		/// </summary>
+		internal Task<galnovex.enxxq<TlsVersion>> FallBackAsync(galnovex.vatat fallback, TlsParameters negotiated)
+		{
+			galnovex.PrefetchedDataChannel replay = new galnovex.PrefetchedDataChannel(plainChannel, galnovex.eyczm.qvniw(fallback.ReplayReceivedData));
+			// The channel drops the first send, the hello a client's legacy core sends again; a
+			// server has sent nothing yet, so its first send (ServerHello) must go out.
+			if (fallback.EndPointRole == galnovex.ectur.dkeav)
+				replay.kpzay();
+			return Adopt(CreateLegacyCore(replay), negotiated).fzdfr();
+		}
+
+		private galnovex.mbbuk CreateLegacyCore(galnovex.kgcaa channel)
+		{
+			galnovex.mbbuk legacy = new galnovex.mbbuk(socket);
+			legacy.afmsx(channel);
+			legacy.sdmku = this;
+			return legacy;
+		}
+
+		private galnovex.equaz Adopt(galnovex.equaz created, TlsParameters negotiated)
+		{
 			created.ogazm = negotiated;
 			created.uzabu = jrfaa;
 			if (receiveTimeout.HasValue)
