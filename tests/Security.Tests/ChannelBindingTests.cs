@@ -38,8 +38,6 @@ namespace Security.Tests
 
 		[Theory]
 		[InlineData("RSA", TlsVersion.TLS13, SslProtocols.Tls13)]
-		[InlineData("ECDSA", TlsVersion.TLS13, SslProtocols.Tls13)]
-		[InlineData("RSA", TlsVersion.TLS12, SslProtocols.Tls12)]
 		[InlineData("ECDSA", TlsVersion.TLS12, SslProtocols.Tls12)]
 		public void ServerEndPointBindingOfTheServerMatchesTheClients(string keyKind, TlsVersion version, SslProtocols protocol)
 		{

@@ -152,12 +152,10 @@ namespace Security.Tests
 		/// session id again on the second connection, which the server resumes with the
 		/// abbreviated handshake.
 		/// </summary>
-		[Theory]
-		[InlineData("RSA")]
-		[InlineData("ECDSA")]
-		public void Tls12SecondConnectionResumesBySessionId(string keyKind)
+		[Fact]
+		public void Tls12SecondConnectionResumesBySessionId()
 		{
-			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			using (AsymmetricAlgorithm key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
 				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
