@@ -2,10 +2,11 @@
  * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
  * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull) and
  * the handshake of either role: ECDHE key exchange on a NIST curve, signed with the RSA or ECDSA
- * key of the server certificate; client certificates under the certificate policy and request
- * handler; extended master secret, renegotiation_info and the fallback SCSV. Then application
- * data both ways and close_notify. The server keeps its sessions in the session cache
- * (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
+ * key of the server certificate (the chains and the ALPN protocol as the owner's provider and
+ * its ClientHelloReceived handler choose); client certificates under the certificate policy
+ * and request handler; extended master secret, renegotiation_info and the fallback SCSV. Then
+ * application data both ways and close_notify. The server keeps its sessions in the session
+ * cache (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
  * does not offer sessions. Renegotiation is not supported: a new handshake is refused with
  * NotSupportedException (no_renegotiation towards the peer).
  */
@@ -36,6 +37,7 @@ namespace galnovex
 		private const int ExtSupportedGroups = 10;
 		private const int ExtPointFormats = 11;
 		private const int ExtSignatureAlgorithms = 13;
+		private const int ExtAlpn = 16;
 		private const int ExtExtendedMasterSecret = 23;
 		private const int ExtRenegotiationInfo = 0xff01;
 
@@ -700,9 +702,19 @@ namespace galnovex
 
 			Suite resumedSuite;
 			TlsSession resumed = FindResumableSession(clientHello.qifwj, protocol, offered, extendedMasterSecret, out resumedSuite);
+
+			// The requested name and the offered protocols go to the owner's provider (poxhi: the
+			// parameters' chains as the default, then yktrf, which raises ClientHelloReceived); its
+			// chains and protocol are the ones used, as in the TLS 1.3 core. A resumed session
+			// keeps its chain, but the protocol is chosen anew (RFC 7301, 3.1).
+			string[] protocols = ParseAlpn(extensions);
+			nelnu choice = new nelnu(ParseServerName(extensions), protocols, resumed == null);
+			new poxhi(parameters).yqzwt(choice);
+			string alpn = protocols.Length > 0 ? choice.sedhr : null;
+
 			if (resumed != null)
 			{
-				await ResumeServerSessionAsync(resumed, resumedSuite, protocol, clientHello.texae, secureRenegotiation, extensions.ContainsKey(ExtPointFormats)).ConfigureAwait(false);
+				await ResumeServerSessionAsync(resumed, resumedSuite, protocol, clientHello.texae, secureRenegotiation, extensions.ContainsKey(ExtPointFormats), alpn).ConfigureAwait(false);
 				return;
 			}
 
@@ -713,7 +725,7 @@ namespace galnovex
 
 			// The suite and certificate: the client's order of preference.
 			TlsCipherSuite allowed = parameters.aqszs();
-			CertificateChain[] chains = parameters.qkalw;
+			CertificateChain[] chains = choice.hgcdn.ladlc() ?? new CertificateChain[0];
 			Suite suite = null;
 			CertificateChain chain = null;
 			for (int i = 0; i < offered.qbpqu && suite == null; i++)
@@ -761,7 +773,7 @@ namespace galnovex
 
 			// ServerHello.
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats)));
+			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats), alpn));
 
 			// Certificate.
 			MemoryStream body = new MemoryStream();
@@ -975,9 +987,9 @@ namespace galnovex
 
 		/// <summary>
 		/// The ServerHello body: version, random, session id, suite, no compression, and the
-		/// renegotiation_info, extended_master_secret and ec_point_formats answers.
+		/// renegotiation_info, extended_master_secret, ec_point_formats and ALPN answers.
 		/// </summary>
-		private byte[] ServerHelloBody(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats)
+		private byte[] ServerHelloBody(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats, string alpn)
 		{
 			MemoryStream body = new MemoryStream();
 			body.WriteByte(3);
@@ -1005,6 +1017,15 @@ namespace galnovex
 				WriteUInt16(ext, 2);
 				ext.WriteByte(1);
 				ext.WriteByte(0);
+			}
+			if (alpn != null)
+			{
+				byte[] name = System.Text.Encoding.UTF8.GetBytes(alpn);
+				WriteUInt16(ext, ExtAlpn);
+				WriteUInt16(ext, name.Length + 3);
+				WriteUInt16(ext, name.Length + 1);
+				ext.WriteByte((byte)name.Length);
+				ext.Write(name, 0, name.Length);
 			}
 			if (ext.Length > 0)
 			{
@@ -1079,7 +1100,7 @@ namespace galnovex
 		/// then the server's ChangeCipherSpec and Finished, then the client's; the keys come from
 		/// the session's master secret and the new randoms, and the chains are the session's.
 		/// </summary>
-		private async Task ResumeServerSessionAsync(TlsSession resumed, Suite suite, TlsProtocol protocol, byte[] clientRandom, bool secureRenegotiation, bool pointFormats)
+		private async Task ResumeServerSessionAsync(TlsSession resumed, Suite suite, TlsProtocol protocol, byte[] clientRandom, bool secureRenegotiation, bool pointFormats, string alpn)
 		{
 			bool tls12 = protocol == TlsProtocol.TLS12;
 			byte[] serverRandom = RandomBytes(32);
@@ -1091,7 +1112,7 @@ namespace galnovex
 			owner?.wdlav(TlsDebugEventType.ResumingCachedSession, kbwtl.vpeuk, dczey.pxbpq);
 
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, resumed.IsExtendedMasterSecretUsed(), pointFormats));
+			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, resumed.IsExtendedMasterSecretUsed(), pointFormats, alpn));
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
 
@@ -1786,6 +1807,57 @@ namespace galnovex
 				i += length;
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// The first host_name in the client's server_name extension (RFC 6066, 3), or null.
+		/// </summary>
+		private static string ParseServerName(Dictionary<int, byte[]> extensions)
+		{
+			byte[] data;
+			if (!extensions.TryGetValue(ExtServerName, out data))
+				return null;
+			if (data.Length < 2 || ((data[0] << 8) | data[1]) != data.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid server_name extension.");
+			int i = 2;
+			while (i < data.Length)
+			{
+				if (i + 3 > data.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid server_name extension.");
+				int type = data[i];
+				int length = (data[i + 1] << 8) | data[i + 2];
+				i += 3;
+				if (length == 0 || i + length > data.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid server_name extension.");
+				if (type == 0)
+					return System.Text.Encoding.ASCII.GetString(data, i, length);
+				i += length;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The protocol names of the client's ALPN extension (RFC 7301, 3.1); none when absent.
+		/// </summary>
+		private static string[] ParseAlpn(Dictionary<int, byte[]> extensions)
+		{
+			byte[] data;
+			if (!extensions.TryGetValue(ExtAlpn, out data))
+				return new string[0];
+			if (data.Length <= 2 || ((data[0] << 8) | data[1]) != data.Length - 2)
+				throw new TlsException(mdqmh.gcsto, "Invalid application_layer_protocol_negotiation extension.");
+			List<string> names = new List<string>();
+			int i = 2;
+			while (i < data.Length)
+			{
+				int length = data[i];
+				i++;
+				if (length == 0 || i + length > data.Length)
+					throw new TlsException(mdqmh.gcsto, "Invalid application_layer_protocol_negotiation extension.");
+				names.Add(System.Text.Encoding.UTF8.GetString(data, i, length));
+				i += length;
+			}
+			return names.ToArray();
 		}
 
 		private void AppendHandshake(MemoryStream flight, byte type, byte[] body)

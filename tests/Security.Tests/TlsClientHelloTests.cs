@@ -18,6 +18,17 @@ namespace Security.Tests
 		[Fact]
 		public void ClientHelloHandlerSeesTheOfferAndPicksCertificateAndProtocol()
 		{
+			RunClientHelloHandler(TlsVersion.TLS13, SslProtocols.Tls13);
+		}
+
+		[Fact]
+		public void ClientHelloHandlerPicksCertificateAndProtocolOverTls12()
+		{
+			RunClientHelloHandler(TlsVersion.TLS12, SslProtocols.Tls12);
+		}
+
+		private static void RunClientHelloHandler(TlsVersion serverVersion, SslProtocols clientProtocols)
+		{
 			using (RSA defaultKey = RSA.Create(2048))
 			using (ECDsa chosenKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
@@ -33,7 +44,7 @@ namespace Security.Tests
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
 						s.Parameters.Certificate = defaultChain;
-						s.Parameters.Version = TlsVersion.TLS13;
+						s.Parameters.Version = serverVersion;
 						s.ClientHelloReceived += (sender, e) =>
 						{
 							seenName = e.ServerName;
@@ -51,7 +62,7 @@ namespace Security.Tests
 						client.AuthenticateAsClient(new SslClientAuthenticationOptions
 						{
 							TargetHost = "server.test",
-							EnabledSslProtocols = SslProtocols.Tls13,
+							EnabledSslProtocols = clientProtocols,
 							ApplicationProtocols = new List<SslApplicationProtocol>
 							{
 								new SslApplicationProtocol("proto-a"),
