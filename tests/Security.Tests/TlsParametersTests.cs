@@ -44,7 +44,7 @@ namespace Security.Tests
 			Assert.Equal(groups.Length, parameters.cbnqj().whnys.Count());
 
 			Assert.Equal(TlsSignatureScheme.Ecdsa_secp256r1_sha256, parameters.GetSignatureSchemes().First());
-			Assert.Equal(new[] { TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256, TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384 }, parameters.GetSymmetricCipherSuites());
+			Assert.Equal(new[] { TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256, TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384, TlsSymmetricCipherSuite.TLS_CHACHA20_POLY1305_SHA256 }, parameters.GetSymmetricCipherSuites());
 		}
 
 		[Fact]

@@ -1176,15 +1176,17 @@ namespace Rebex.Net
         }
 
         /// <summary>
-        /// The defaults are the two TLS 1.3 AES-GCM suites. Codes and public wrappers are derived
-        /// from the same array so all three stay aligned by index.
+        /// The defaults are the three TLS 1.3 suites (FIPS-only mode drops ChaCha20 where the list is
+        /// read). Codes and public wrappers are derived from the same array so all three stay
+        /// aligned by index.
         /// </summary>
         private static void InitDefaultCipherSuites()
         {
             TlsParameters.defaultCipherSuites = new StandardCipherSuite[]
             {
                 TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256.esgkf().ybkkv(),
-                TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384.esgkf().ybkkv()
+                TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384.esgkf().ybkkv(),
+                TlsSymmetricCipherSuite.TLS_CHACHA20_POLY1305_SHA256.esgkf().ybkkv()
             };
             TlsParameters.defaultCipherSuiteCodes = TlsParameters.defaultCipherSuites.Select(TlsParameters.suiteToCode).ToArray<ushort>();
             TlsParameters.defaultSymmetricCipherSuites = TlsParameters.defaultCipherSuites.Select(suite => new TlsSymmetricCipherSuite(suite.ToString())).ToArray<TlsSymmetricCipherSuite>();
