@@ -4,8 +4,10 @@
  * cipher suite, the key exchange group and the signature algorithms, and then either answers with
  * a HelloRetryRequest and waits here for the second ClientHello, or has TlsServerNegotiationRunner
  * build the server flight and moves on to xsopr. An offered ticket this server issued (found in
- * the ticket store, still valid, with a verified binder) resumes the session in psk_dhe_ke mode:
- * the early secret comes from its PSK and Certificate/CertificateVerify are left out.
+ * the ticket store, still valid, with a verified binder) resumes the session in psk_dhe_ke mode,
+ * or in psk_ke mode (no key share, RFC 8446 4.2.9) when only that mode is allowed by both sides or
+ * the client sent no share psk_dhe_ke could use without a retry request: the early secret comes
+ * from its PSK and Certificate/CertificateVerify are left out.
  */
 using System;
 using System.Collections.Generic;
@@ -148,15 +150,36 @@ namespace galnovex
 			if (cipherSuite.upylm)
 				return cipherSuite.spvvk;
 
-			enxxq<NamedGroupSelection> namedGroupSelection = SelectNamedGroup(message, options);
-			if (namedGroupSelection.upylm)
-				return namedGroupSelection.spvvk;
-
 			enxxq<twqcv<jhjqd>> commonAlgorithms = SelectSignatureAlgorithms(message, options);
 			if (commonAlgorithms.upylm)
 				return commonAlgorithms.spvvk;
 
 			twqcv<jhjqd> certificateSignatureAlgorithms = GetCertificateSignatureAlgorithms(message);
+
+			// The pre-shared key modes both the client and the server allow; psk_dhe_ke is
+			// preferred when both are.
+			bool pskDheKe = IsPskModeAllowed(message, options, PskKeyExchangeMode.psk_dhe_ke);
+			bool pskKe = IsPskModeAllowed(message, options, PskKeyExchangeMode.psk_ke);
+
+			// psk_ke needs no key share, so when the greeting has no share psk_dhe_ke could use
+			// without a retry request, a ticket is looked for in psk_ke mode before the key share
+			// is: an accepted one resumes without a share and without a retry request.
+			if (pskKe && bgxui.jjcvu && !(pskDheKe && HasCommonKeyShare(message, options)))
+			{
+				enxxq<rhmoy<ybese>> pskOnly = TrySelectPskSessionTicket(message, cipherSuite.oxhih, sniExtension.oxhih, options);
+				if (pskOnly.upylm)
+					return pskOnly.spvvk;
+
+				if (pskOnly.oxhih.hwmbj)
+					return Resume(message, cipherSuite.oxhih, NamedGroupSelection.None, pskOnly.oxhih, PskKeyExchangeMode.psk_ke, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
+
+				// No ticket fits; it is not looked for again in this greeting.
+				pskKe = false;
+			}
+
+			enxxq<NamedGroupSelection> namedGroupSelection = SelectNamedGroup(message, options);
+			if (namedGroupSelection.upylm)
+				return namedGroupSelection.spvvk;
 
 			NamedGroupSelection selection = namedGroupSelection.oxhih;
 			if (!selection.KeyShare.hwmbj)
@@ -169,21 +192,39 @@ namespace galnovex
 
 			// The ticket is looked up only once no retry request is due, so a ticket offered in a
 			// first greeting that is answered with a retry stays in the store for the second one.
-			enxxq<rhmoy<ybese>> psk = TrySelectPskSessionTicket(message, cipherSuite.oxhih, sniExtension.oxhih, options);
+			PskKeyExchangeMode mode = pskDheKe ? PskKeyExchangeMode.psk_dhe_ke : PskKeyExchangeMode.psk_ke;
+			enxxq<rhmoy<ybese>> psk = pskDheKe || pskKe
+				? TrySelectPskSessionTicket(message, cipherSuite.oxhih, sniExtension.oxhih, options)
+				: rhmoy<ybese>.tlfzp;
 			if (psk.upylm)
 				return psk.spvvk;
 
-			LogNegotiation(selection.Group, cipherSuite.oxhih, psk.oxhih);
+			// In psk_ke mode the client's share is not used.
+			if (psk.oxhih.hwmbj && mode == PskKeyExchangeMode.psk_ke)
+				selection = NamedGroupSelection.None;
 
-			string serverName = GetServerName(sniExtension.oxhih);
-			nelnu certificateChoice = SelectServerCertificates(message, serverName, psk.oxhih.jjcvu);
-			return Negotiate(message, cipherSuite.oxhih, selection, psk.oxhih, commonAlgorithms.oxhih, certificateSignatureAlgorithms, serverName, sniExtension.oxhih, certificateChoice);
+			return Resume(message, cipherSuite.oxhih, selection, psk.oxhih, mode, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
+		}
+
+		/// <summary>
+		/// Logs the negotiated parameters, lets the owner choose the certificates and negotiates;
+		/// psk is empty for a full handshake, and mode is the key exchange mode of an accepted
+		/// ticket.
+		/// </summary>
+		private enxxq<lygyn> Resume(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, rhmoy<ybese> psk, PskKeyExchangeMode mode, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, rhmoy<swtir> serverNames)
+		{
+			LogNegotiation(selection, cipherSuite, psk, mode);
+
+			string serverName = GetServerName(serverNames);
+			nelnu certificateChoice = SelectServerCertificates(message, serverName, psk.jjcvu);
+			return Negotiate(message, cipherSuite, selection, psk, signatureAlgorithms, certificateSignatureAlgorithms, serverName, serverNames, certificateChoice);
 		}
 
 		/// <summary>
 		/// Builds the server flight through the runner and moves to xsopr with it. A resumed
 		/// session (psk) authenticates by its ticket, so no CertificateRequest, Certificate or
-		/// CertificateVerify is sent.
+		/// CertificateVerify is sent. A selection without a key share (psk_ke) sends none and
+		/// derives the handshake secret from a zero input.
 		/// </summary>
 		private enxxq<lygyn> Negotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, rhmoy<ybese> psk, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, string serverName, rhmoy<swtir> serverNames, nelnu certificateChoice)
 		{
@@ -210,11 +251,12 @@ namespace galnovex
 
 			kzpir = m_runner.ComputeEarlySecret(bivqk, hash, ldqyv, psk);
 
-			enxxq<ymzwh> keyShare = m_runner.SendServerHello(this, message, cipherSuite, selection.Group, psk, messages);
+			NamedGroup? group = selection.KeyShare.hwmbj ? selection.Group : (NamedGroup?)null;
+			enxxq<rhmoy<ymzwh>> keyShare = m_runner.SendServerHello(this, message, cipherSuite, group, psk, messages);
 			if (keyShare.upylm)
 				return keyShare.spvvk;
 
-			vnjnr handshakeSecret = m_runner.ComputeHandshakeSecret(kzpir.ybkkv(), hash, keyShare.oxhih, selection.KeyShare.ybkkv(), selection.Group, cipherSuite);
+			vnjnr handshakeSecret = m_runner.ComputeHandshakeSecret(kzpir.ybkkv(), hash, keyShare.oxhih, selection.KeyShare, group, cipherSuite);
 			kzpir = handshakeSecret;
 
 			enxxq<List<qcgpq>> sent = m_runner.SendEncryptedExtensions(this, serverName, certificateChoice.sedhr, messages, handshakeSecret);
@@ -299,19 +341,48 @@ namespace galnovex
 			return new lygyn(this, (ekxze)helloRetryRequest);
 		}
 
-		private void LogNegotiation(NamedGroup group, StandardCipherSuite cipherSuite, rhmoy<ybese> psk)
+		private void LogNegotiation(NamedGroupSelection selection, StandardCipherSuite cipherSuite, rhmoy<ybese> psk, PskKeyExchangeMode mode)
 		{
 			uztiw.vpsme(LogLevel.Info, "TLS", "Negotiating {0}, {1}, {2}.",
 				ryxku.rrqei(wiwjy.vdfqy),
-				ryxku.pgnew(group),
+				ryxku.pgnew(selection.KeyShare.hwmbj ? selection.Group : (NamedGroup?)null),
 				ryxku.bghea(cipherSuite));
 
 			if (psk.hwmbj)
 			{
 				zqoqt ticket = psk.ybkkv().dzlsh;
 				uztiw.vpsme(LogLevel.Info, "TLS", "Resuming session using PSK ticket in {0} mode (created: {1:yyyy-MM-dd HH:mm:ss}, valid to: {2:yyyy-MM-dd HH:mm:ss}).",
-					"psk_dhe_ke", ticket.qjdbp, ticket.hvmic);
+					mode == PskKeyExchangeMode.psk_ke ? "psk_ke" : "psk_dhe_ke", ticket.qjdbp, ticket.hvmic);
 			}
+		}
+
+		/// <summary>
+		/// True when the client offers a pre-shared key with this key exchange mode and
+		/// TlsParameters allow the mode (RFC 8446, 4.2.9).
+		/// </summary>
+		private static bool IsPskModeAllowed(jklav message, efvwe options, PskKeyExchangeMode mode)
+		{
+			if (message.lhdue(gnrok.sbkss).jjcvu || !options.nqptt.Contains(mode))
+				return false;
+
+			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
+			return mode == PskKeyExchangeMode.psk_ke ? modes.perxh() : modes.chhnq();
+		}
+
+		/// <summary>
+		/// True when the client sent a share for a group it supports and the server allows, so
+		/// SelectNamedGroup chooses a share and no retry request is needed.
+		/// </summary>
+		private static bool HasCommonKeyShare(jklav message, efvwe options)
+		{
+			rhmoy<qiird> supportedGroupsExtension = message.lhdue(gnrok.qxqkn);
+			rhmoy<qiird> keyShareExtension = message.lhdue(gnrok.poyoi);
+			if (supportedGroupsExtension.jjcvu || keyShareExtension.jjcvu)
+				return false;
+
+			twqcv<NamedGroup> clientGroups = supportedGroupsExtension.ybkkv().ecnzz<tionk>().uduub;
+			return keyShareExtension.ybkkv().ecnzz<hotze>().uoyxw
+				.Any(share => options.niifj.tsqwi(share.wgfta) && clientGroups.tsqwi(share.wgfta));
 		}
 
 		/// <summary>
@@ -320,8 +391,8 @@ namespace galnovex
 		/// than its lifetime by the client's own count, and was issued for the server name this
 		/// greeting asks for. The accepted ticket is taken out of the store (single use) and its
 		/// binder must then verify (RFC 8446, 4.2.11), or the handshake fails with decrypt_error.
-		/// Only psk_dhe_ke is used, so both the client and TlsParameters must allow that mode;
-		/// otherwise, and when no ticket fits, a full handshake follows.
+		/// The caller has checked that the client and TlsParameters allow a common key exchange
+		/// mode; when no ticket fits, a full handshake follows.
 		/// </summary>
 		private enxxq<rhmoy<ybese>> TrySelectPskSessionTicket(jklav message, StandardCipherSuite cipherSuite, rhmoy<swtir> serverNames, efvwe options)
 		{
@@ -330,8 +401,6 @@ namespace galnovex
 				return rhmoy<ybese>.tlfzp;
 
 			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
-			if (!modes.chhnq() || !options.nqptt.Contains(PskKeyExchangeMode.psk_dhe_ke))
-				return rhmoy<ybese>.tlfzp;
 
 			mpakj offered = pskExtension.ybkkv().ecnzz<yzajj>().cnjnf;
 			HashingAlgorithmId hashAlgorithm = m_hashServiceProvider.ffgxl(cipherSuite);
@@ -660,6 +729,11 @@ namespace galnovex
 
 		private struct NamedGroupSelection
 		{
+			/// <summary>
+			/// No group and no share: a ticket accepted in psk_ke mode.
+			/// </summary>
+			public static readonly NamedGroupSelection None = new NamedGroupSelection(NamedGroup.None, rhmoy<shhxp>.tlfzp);
+
 			public NamedGroupSelection(NamedGroup group, rhmoy<shhxp> keyShare) : this()
 			{
 				Group = group;

@@ -1,7 +1,7 @@
 /*
  * The server flight of a TLS 1.3 handshake, used by the ClientHello state once the parameters are
- * chosen: ServerHello with the server key share (and the selected identity of an accepted
- * pre-shared key), the early and handshake secrets,
+ * chosen: ServerHello with the server key share (none in psk_ke mode) and the selected identity
+ * of an accepted pre-shared key, the early and handshake secrets,
  * EncryptedExtensions, an optional CertificateRequest, the application secrets and the connection
  * info. Certificate, CertificateVerify and Finished are built through gbidb. The state stores the
  * secrets the steps return in its own key schedule.
@@ -76,9 +76,10 @@ namespace galnovex
 		/// Sends the ServerHello message with the supported versions and key share extensions,
 		/// and the pre_shared_key extension naming the client's identity when a ticket was
 		/// accepted, and records it in the transcript; the generated key pair is returned for the
-		/// handshake secret.
+		/// handshake secret. Without a group (a ticket accepted in psk_ke mode) no key share is
+		/// generated or sent.
 		/// </summary>
-		public enxxq<ymzwh> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup group, rhmoy<ybese> psk, List<qcgpq> messages)
+		public enxxq<rhmoy<ymzwh>> SendServerHello(wvnxt state, jklav clientHello, StandardCipherSuite cipherSuite, NamedGroup? group, rhmoy<ybese> psk, List<qcgpq> messages)
 		{
 			twqcv<byte> serverRandom = randomBytesGenerator.aurlj(ServerRandomLength);
 
@@ -86,9 +87,13 @@ namespace galnovex
 			prpsh supportedVersions = new prpsh(new ajaat<wiwjy>(wiwjy.vdfqy), zutnx.xqjsn);
 			extensions.Add(supportedVersions.mgmcj, supportedVersions);
 
-			ymzwh keyShare = keyExchangeParametersService.gtbpd(group);
-			dnzun keyShareExtension = new dnzun(new shhxp(group, keyShare.lzanu), zutnx.xqjsn);
-			extensions.Add(keyShareExtension.mgmcj, keyShareExtension);
+			ymzwh keyShare = null;
+			if (group.HasValue)
+			{
+				keyShare = keyExchangeParametersService.gtbpd(group.Value);
+				dnzun keyShareExtension = new dnzun(new shhxp(group.Value, keyShare.lzanu), zutnx.xqjsn);
+				extensions.Add(keyShareExtension.mgmcj, keyShareExtension);
+			}
 
 			if (psk.hwmbj)
 			{
@@ -107,7 +112,7 @@ namespace galnovex
 			enxxq<ekxze> sent = state.lelwx(serverHello);
 			if (sent.upylm)
 			{
-				keyShare.Dispose();
+				keyShare?.Dispose();
 				return sent.spvvk;
 			}
 
@@ -115,27 +120,32 @@ namespace galnovex
 			enxxq<ekxze> appended = state.yelwm(serverHello);
 			if (appended.upylm)
 			{
-				keyShare.Dispose();
+				keyShare?.Dispose();
 				return appended.spvvk;
 			}
 
-			return keyShare;
+			return keyShare == null ? rhmoy<ymzwh>.tlfzp : new rhmoy<ymzwh>(keyShare);
 		}
 
 		/// <summary>
 		/// Computes the handshake secrets from the early secret and the key agreement; the server
-		/// key pair is released afterwards.
+		/// key pair is released afterwards. Without a server key pair (psk_ke) the key schedule
+		/// takes a zero input in place of the shared secret (RFC 8446, 7.1).
 		/// </summary>
-		public vnjnr ComputeHandshakeSecret(vnjnr earlySecret, prtjh hash, ymzwh serverKeyShare, shhxp clientKeyShare, NamedGroup group, StandardCipherSuite cipherSuite)
+		public vnjnr ComputeHandshakeSecret(vnjnr earlySecret, prtjh hash, rhmoy<ymzwh> serverKeyShare, rhmoy<shhxp> clientKeyShare, NamedGroup? group, StandardCipherSuite cipherSuite)
 		{
+			if (serverKeyShare.jjcvu)
+				return keyScheduleService.pwynp(earlySecret, hash, rhmoy<jkfqw>.tlfzp, null, cipherSuite);
+
+			ymzwh keyPair = serverKeyShare.ybkkv();
 			try
 			{
-				rhmoy<jkfqw> keyAgreement = new jkfqw(serverKeyShare.cifqu, serverKeyShare.ifith, clientKeyShare.frkig);
+				rhmoy<jkfqw> keyAgreement = new jkfqw(keyPair.cifqu, keyPair.ifith, clientKeyShare.ybkkv().frkig);
 				return keyScheduleService.pwynp(earlySecret, hash, keyAgreement, group, cipherSuite);
 			}
 			finally
 			{
-				serverKeyShare.Dispose();
+				keyPair.Dispose();
 			}
 		}
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -114,6 +116,81 @@ namespace Security.Tests
 				{
 					listener.Stop();
 				}
+			}
+		}
+
+		/// <summary>
+		/// SslStream never offers psk_ke, so openssl s_client is the client: it keeps the ticket
+		/// of the first connection in a file and offers it again with psk_ke allowed. The server
+		/// allows psk_ke only, so it resumes without a key share.
+		/// </summary>
+		[Fact]
+		public void Tls13ResumesInPskKeModeWithOpenSslClient()
+		{
+			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			{
+				CertificateChain chain = TlsServerTests.LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				string session = Path.GetTempFileName();
+				try
+				{
+					string first = RunOpenSsl(listener, chain, "-sess_out \"" + session + "\"", out string[] firstLog);
+					string second = RunOpenSsl(listener, chain, "-sess_in \"" + session + "\" -allow_no_dhe_kex", out string[] secondLog);
+					Assert.Contains("New, TLSv1.3", first);
+					Assert.Contains("Reused, TLSv1.3", second);
+					// No key share was exchanged on the resumed connection.
+					Assert.Contains("Server Temp Key", first);
+					Assert.DoesNotContain("Server Temp Key", second);
+					Assert.DoesNotContain(firstLog, line => line.Contains("Resuming session"));
+					Assert.Contains(secondLog, line => line.Contains("Resuming session using PSK ticket in psk_ke mode"));
+				}
+				finally
+				{
+					listener.Stop();
+					File.Delete(session);
+				}
+			}
+		}
+
+		private static string RunOpenSsl(TcpListener listener, CertificateChain chain, string sessionArguments, out string[] serverLog)
+		{
+			CapturingLogWriter log = new CapturingLogWriter();
+			Task server = TlsServerTests.RunEchoServer(listener, s =>
+			{
+				s.LogWriter = log;
+				s.Parameters.Certificate = chain;
+				s.Parameters.Version = TlsVersion.TLS13;
+				s.Parameters.SetPskKeyExchangeModes(TlsPskKeyExchangeMode.Psk_ke);
+			});
+			ProcessStartInfo start = new ProcessStartInfo("openssl",
+				"s_client -tls1_3 -connect 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + " -servername psk-ke.test " + sessionArguments)
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+			};
+			using (Process client = Process.Start(start))
+			{
+				Task<string> errors = client.StandardError.ReadToEndAsync();
+				// The echo comes back after the tickets, so the client has stored one when it is read.
+				client.StandardInput.WriteLine("resume me");
+				client.StandardInput.Flush();
+				System.Text.StringBuilder output = new System.Text.StringBuilder();
+				string line;
+				while ((line = client.StandardOutput.ReadLine()) != null)
+				{
+					output.AppendLine(line);
+					if (line == "resume me")
+						break;
+				}
+				client.StandardInput.Close();
+				output.Append(client.StandardOutput.ReadToEnd());
+				Assert.True(client.WaitForExit(20000));
+				Assert.True(server.Wait(TimeSpan.FromSeconds(20)), errors.Result);
+				serverLog = log.Lines;
+				return output.ToString();
 			}
 		}
 
