@@ -171,7 +171,7 @@ namespace galnovex
 					return pskOnly.spvvk;
 
 				if (pskOnly.oxhih.hwmbj)
-					return Resume(message, cipherSuite.oxhih, NamedGroupSelection.None, pskOnly.oxhih, PskKeyExchangeMode.psk_ke, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
+					return LogAndNegotiate(message, cipherSuite.oxhih, NamedGroupSelection.None, pskOnly.oxhih, PskKeyExchangeMode.psk_ke, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
 
 				// No ticket fits; it is not looked for again in this greeting.
 				pskKe = false;
@@ -203,7 +203,7 @@ namespace galnovex
 			if (psk.oxhih.hwmbj && mode == PskKeyExchangeMode.psk_ke)
 				selection = NamedGroupSelection.None;
 
-			return Resume(message, cipherSuite.oxhih, selection, psk.oxhih, mode, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
+			return LogAndNegotiate(message, cipherSuite.oxhih, selection, psk.oxhih, mode, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace galnovex
 		/// psk is empty for a full handshake, and mode is the key exchange mode of an accepted
 		/// ticket.
 		/// </summary>
-		private enxxq<lygyn> Resume(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, rhmoy<ybese> psk, PskKeyExchangeMode mode, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, rhmoy<swtir> serverNames)
+		private enxxq<lygyn> LogAndNegotiate(jklav message, StandardCipherSuite cipherSuite, NamedGroupSelection selection, rhmoy<ybese> psk, PskKeyExchangeMode mode, twqcv<jhjqd> signatureAlgorithms, twqcv<jhjqd> certificateSignatureAlgorithms, rhmoy<swtir> serverNames)
 		{
 			LogNegotiation(selection, cipherSuite, psk, mode);
 
