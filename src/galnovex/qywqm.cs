@@ -272,6 +272,13 @@ namespace galnovex
             {
                 await shsrf(enxxq, p1).ConfigureAwait(continueOnCapturedContext: false);
             }
+            // A receive that failed before any data was taken (the lower socket timed out or
+            // broke) has no result: its error is thrown instead.
+            if (!request.eoepq.HasValue && enxxq.upylm)
+            {
+                wahgh error = enxxq.spvvk;
+                throw error.ohvti.hwmbj ? Tls13Exception.WrapAsTls13Exception(error.ohvti.ybkkv()) : new Tls13Exception(error.tvmav, null, error.eoszc);
+            }
             return request.eoepq.Value;
         }
 
