@@ -6,8 +6,6 @@
  */
 using System;
 using Rebex.Net;
-using Rebex.Security.Certificates;
-using Rebex.Security.Cryptography;
 
 namespace galnovex
 {
@@ -92,30 +90,7 @@ namespace galnovex
 			keyParameters = new byte[i - start];
 			Array.Copy(data, start, keyParameters, 0, keyParameters.Length);
 
-			if (protocol >= TlsProtocol.TLS12)
-			{
-				if (end < i + 2)
-					throw Invalid();
-
-				algorithmCode = new byte[] { data[i], data[i + 1] };
-				// Reading the code checks that it names a known algorithm pair.
-				SignatureHashAlgorithm? hash;
-				KeyAlgorithm? key;
-				SignatureParameters parameters;
-				gqobv(data, ref i, out hash, out key, out parameters);
-			}
-
-			if (end < i + 2)
-				throw Invalid();
-
-			int count = (data[i] << 8) | data[i + 1];
-			i += 2;
-			// The signature must fill the rest of the message exactly.
-			if (end != i + count)
-				throw Invalid();
-
-			signature = new byte[count];
-			Array.Copy(data, i, signature, 0, count);
+			ReadSignature(data, i, end, protocol, "ServerKeyExchange", out algorithmCode, out signature);
 		}
 
 		private static TlsException Invalid()

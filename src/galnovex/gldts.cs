@@ -59,35 +59,12 @@ namespace galnovex
 		public gldts(byte[] data, int offset, int length) : base(nuqfi.wifmm)
 		{
 			int end = offset + length;
-			int i = offset + 4;
-			if (end < i + 2 + 32 + 1)
-				throw Invalid();
-
-			version = (ushort)((data[i] << 8) | data[i + 1]);
-			i += 2;
-			random = new byte[32];
-			Array.Copy(data, i, random, 0, 32);
-			i += 32;
-
-			// A session ID holds at most 32 bytes.
-			int count = data[i];
-			i++;
-			if (count > 32 || end < i + count + 2 + 1)
-				throw Invalid();
-
-			sessionId = new byte[count];
-			Array.Copy(data, i, sessionId, 0, count);
-			i += count;
+			int i = ReadHelloStart(data, offset + 4, end, 2 + 1, "ServerHello", out version, out random, out sessionId);
 			cipherSuite = (ushort)((data[i] << 8) | data[i + 1]);
 			compressionMethod = data[i + 2];
 			i += 3;
 
 			ReadExtensions(data, i, end, "ServerHello");
-		}
-
-		private static TlsException Invalid()
-		{
-			return new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "ServerHello"));
 		}
 	}
 }

@@ -202,6 +202,38 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Reads the signature that closes a message, from i to the end of the message: from TLS 1.2
+		/// on led by its two-byte algorithm code (kept as received; gqobv checks that it names a
+		/// known pair), then the signature with a two-byte length, which must fill the rest exactly.
+		/// </summary>
+		protected static void ReadSignature(byte[] data, int i, int end, TlsProtocol protocol, string messageName, out byte[] algorithmCode, out byte[] signature)
+		{
+			algorithmCode = null;
+			if (protocol >= TlsProtocol.TLS12)
+			{
+				if (end < i + 2)
+					throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+				algorithmCode = new byte[] { data[i], data[i + 1] };
+				SignatureHashAlgorithm? hash;
+				KeyAlgorithm? key;
+				SignatureParameters parameters;
+				gqobv(data, ref i, out hash, out key, out parameters);
+			}
+
+			if (end < i + 2)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+			int count = (data[i] << 8) | data[i + 1];
+			i += 2;
+			if (end != i + count)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+			signature = new byte[count];
+			System.Array.Copy(data, i, signature, 0, count);
+		}
+
+		/// <summary>
 		/// Encodes an algorithm combination to an array of bytes.
 		/// </summary>
 		/// <param name="hashAlgorithm">The Hashing algorithm.</param>
@@ -446,6 +478,32 @@ namespace galnovex
 		}
 
 		public byte[] hbbnp => qevqj;
+
+		/// <summary>
+		/// Reads the start both hello messages share, from i: the version, the 32-byte random and
+		/// the session ID (at most 32 bytes), which must leave at least after bytes before end.
+		/// Returns the position after the session ID.
+		/// </summary>
+		protected static int ReadHelloStart(byte[] data, int i, int end, int after, string messageName, out ushort version, out byte[] random, out byte[] sessionId)
+		{
+			if (end < i + 2 + 32 + 1)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+			version = (ushort)((data[i] << 8) | data[i + 1]);
+			i += 2;
+			random = new byte[32];
+			System.Array.Copy(data, i, random, 0, 32);
+			i += 32;
+
+			int count = data[i];
+			i++;
+			if (count > 32 || end < i + count + after)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", messageName));
+
+			sessionId = new byte[count];
+			System.Array.Copy(data, i, sessionId, 0, count);
+			return i + count;
+		}
 
 		/// <summary>
 		/// Reads the optional extensions block that closes a hello message, from i to the end of

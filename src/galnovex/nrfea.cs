@@ -5,8 +5,6 @@
  */
 using System;
 using Rebex.Net;
-using Rebex.Security.Certificates;
-using Rebex.Security.Cryptography;
 
 namespace galnovex
 {
@@ -51,37 +49,7 @@ namespace galnovex
 		/// </summary>
 		public nrfea(byte[] data, int offset, int length, TlsProtocol protocol) : base(nuqfi.kainb)
 		{
-			int end = offset + length;
-			int i = offset + 4;
-			if (protocol >= TlsProtocol.TLS12)
-			{
-				if (end < i + 2)
-					throw Invalid();
-
-				algorithmCode = new byte[] { data[i], data[i + 1] };
-				// Reading the code checks that it names a known algorithm pair.
-				SignatureHashAlgorithm? hash;
-				KeyAlgorithm? key;
-				SignatureParameters parameters;
-				gqobv(data, ref i, out hash, out key, out parameters);
-			}
-
-			if (end < i + 2)
-				throw Invalid();
-
-			int count = data[i] * 256 + data[i + 1];
-			i += 2;
-			// The signature must fill the rest of the message exactly.
-			if (end != i + count)
-				throw Invalid();
-
-			signature = new byte[count];
-			Array.Copy(data, i, signature, 0, count);
-		}
-
-		private static TlsException Invalid()
-		{
-			return new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "CertificateVerify"));
+			ReadSignature(data, offset + 4, offset + length, protocol, "CertificateVerify", out algorithmCode, out signature);
 		}
 	}
 }

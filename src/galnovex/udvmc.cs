@@ -85,28 +85,10 @@ namespace galnovex
 		public udvmc(byte[] data, int offset, int length) : base(nuqfi.cydwq)
 		{
 			int end = offset + length;
-			int i = offset + 4;
-			if (end < i + 2 + 32 + 1)
-				throw Invalid();
-
-			version = (ushort)((data[i] << 8) | data[i + 1]);
-			i += 2;
-			random = new byte[32];
-			Array.Copy(data, i, random, 0, 32);
-			i += 32;
-
-			// A session ID holds at most 32 bytes.
-			int count = data[i];
-			i++;
-			if (count > 32 || end < i + count + 2)
-				throw Invalid();
-
-			sessionId = new byte[count];
-			Array.Copy(data, i, sessionId, 0, count);
-			i += count;
+			int i = ReadHelloStart(data, offset + 4, end, 2, "ClientHello", out version, out random, out sessionId);
 
 			// The suite list holds two-byte codes, at least one.
-			count = (data[i] << 8) | data[i + 1];
+			int count = (data[i] << 8) | data[i + 1];
 			i += 2;
 			if (count == 0 || (count & 1) != 0 || end < i + count + 1)
 				throw Invalid();
