@@ -2,7 +2,6 @@
  * Represents the ServerHello handshake message: version, 32-byte random, session ID, the chosen
  * cipher suite and compression method, and the optional extensions block.
  */
-using System;
 using Rebex.Net;
 
 namespace galnovex
@@ -38,15 +37,7 @@ namespace galnovex
 		public override void irclw(byte[] buffer, int offset)
 		{
 			base.irclw(buffer, offset);
-			offset += 4;
-			buffer[offset] = (byte)(version >> 8);
-			buffer[offset + 1] = (byte)(version & 0xff);
-			offset += 2;
-			Array.Copy(random, 0, buffer, offset, 32);
-			offset += 32;
-			buffer[offset] = (byte)sessionId.Length;
-			Array.Copy(sessionId, 0, buffer, offset + 1, sessionId.Length);
-			offset += 1 + sessionId.Length;
+			offset = WriteHelloStart(buffer, offset + 4, version, random, sessionId);
 			buffer[offset] = (byte)(cipherSuite >> 8);
 			buffer[offset + 1] = (byte)(cipherSuite & 0xff);
 			buffer[offset + 2] = compressionMethod;

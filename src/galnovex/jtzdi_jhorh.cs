@@ -506,6 +506,22 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Writes the start both hello messages share at offset: the version, the 32-byte random and
+		/// the session ID with its one-byte length. Returns the position after the session ID.
+		/// </summary>
+		protected static int WriteHelloStart(byte[] buffer, int offset, ushort version, byte[] random, byte[] sessionId)
+		{
+			buffer[offset] = (byte)(version >> 8);
+			buffer[offset + 1] = (byte)(version & 0xff);
+			offset += 2;
+			System.Array.Copy(random, 0, buffer, offset, 32);
+			offset += 32;
+			buffer[offset] = (byte)sessionId.Length;
+			System.Array.Copy(sessionId, 0, buffer, offset + 1, sessionId.Length);
+			return offset + 1 + sessionId.Length;
+		}
+
+		/// <summary>
 		/// Reads the optional extensions block that closes a hello message, from i to the end of
 		/// the message: nothing left means no extensions, otherwise a two-byte length that must
 		/// cover the rest exactly. The block is kept in qevqj without that length.

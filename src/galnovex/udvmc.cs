@@ -54,15 +54,7 @@ namespace galnovex
 		public override void irclw(byte[] buffer, int offset)
 		{
 			base.irclw(buffer, offset);
-			offset += 4;
-			buffer[offset] = (byte)(version >> 8);
-			buffer[offset + 1] = (byte)(version & 0xff);
-			offset += 2;
-			Array.Copy(random, 0, buffer, offset, 32);
-			offset += 32;
-			buffer[offset] = (byte)sessionId.Length;
-			Array.Copy(sessionId, 0, buffer, offset + 1, sessionId.Length);
-			offset += 1 + sessionId.Length;
+			offset = WriteHelloStart(buffer, offset + 4, version, random, sessionId);
 			int count = cipherSuites.Length * 2;
 			buffer[offset] = (byte)(count >> 8);
 			buffer[offset + 1] = (byte)(count & 0xff);
