@@ -2,7 +2,6 @@
  * Represents the ServerHello handshake message: version, 32-byte random, session ID, the chosen
  * cipher suite and compression method, and the optional extensions block.
  */
-using System;
 using Rebex.Net;
 
 namespace galnovex
@@ -38,15 +37,7 @@ namespace galnovex
 		public override void irclw(byte[] buffer, int offset)
 		{
 			base.irclw(buffer, offset);
-			offset += 4;
-			buffer[offset] = (byte)(version >> 8);
-			buffer[offset + 1] = (byte)(version & 0xff);
-			offset += 2;
-			Array.Copy(random, 0, buffer, offset, 32);
-			offset += 32;
-			buffer[offset] = (byte)sessionId.Length;
-			Array.Copy(sessionId, 0, buffer, offset + 1, sessionId.Length);
-			offset += 1 + sessionId.Length;
+			offset = WriteHelloStart(buffer, offset + 4, version, random, sessionId);
 			buffer[offset] = (byte)(cipherSuite >> 8);
 			buffer[offset + 1] = (byte)(cipherSuite & 0xff);
 			buffer[offset + 2] = compressionMethod;
@@ -59,35 +50,12 @@ namespace galnovex
 		public gldts(byte[] data, int offset, int length) : base(nuqfi.wifmm)
 		{
 			int end = offset + length;
-			int i = offset + 4;
-			if (end < i + 2 + 32 + 1)
-				throw Invalid();
-
-			version = (ushort)((data[i] << 8) | data[i + 1]);
-			i += 2;
-			random = new byte[32];
-			Array.Copy(data, i, random, 0, 32);
-			i += 32;
-
-			// A session ID holds at most 32 bytes.
-			int count = data[i];
-			i++;
-			if (count > 32 || end < i + count + 2 + 1)
-				throw Invalid();
-
-			sessionId = new byte[count];
-			Array.Copy(data, i, sessionId, 0, count);
-			i += count;
+			int i = ReadHelloStart(data, offset + 4, end, 2 + 1, "ServerHello", out version, out random, out sessionId);
 			cipherSuite = (ushort)((data[i] << 8) | data[i + 1]);
 			compressionMethod = data[i + 2];
 			i += 3;
 
 			ReadExtensions(data, i, end, "ServerHello");
-		}
-
-		private static TlsException Invalid()
-		{
-			return new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "ServerHello"));
 		}
 	}
 }
