@@ -912,12 +912,7 @@ namespace galnovex
 					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange point.", ex);
 				}
 
-				byte[] masterSecret;
-				if (extendedMasterSecret)
-					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
-				else
-					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
-				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+				byte[] masterSecret = MasterSecret(prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
 
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
@@ -947,30 +942,13 @@ namespace galnovex
 						throw new TlsException(mdqmh.pslap, "The client's CertificateVerify signature is not valid.");
 				}
 
-				// ChangeCipherSpec from the client.
-				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
-				readProtection = CreateProtection(suite, protocol, keys, true, false);
-
-				// Client Finished.
+				// ChangeCipherSpec and Finished from the client.
 				byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
-				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-				if (finished[0] != 20)
-					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
-				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
-				byte[] verifyData = Slice(finished, 4, finished.Length - 4);
-				if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
-					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
-				tlsUnique = verifyData;
+				tlsUnique = await ReadFinishedAsync(expected, suite, protocol, keys, true).ConfigureAwait(false);
 
 				// Server ChangeCipherSpec and Finished.
 				byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
-				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
-				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
-				writeProtection = CreateProtection(suite, protocol, keys, false, true);
-				flight = new MemoryStream();
-				AppendHandshake(flight, 20, serverVerifyData);
-				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
-				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+				await SendFinishedAsync(serverVerifyData, suite, protocol, keys, false).ConfigureAwait(false);
 
 				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret, protocol, suite.Code);
 				shwau cache = parameters.pwwmw();
@@ -978,11 +956,7 @@ namespace galnovex
 					cache.heofh(sessionId, session);
 			}
 
-			secured = true;
-			state = ofsrs.jcemq;
-			transcript.SetLength(0);
-			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
-			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+			MarkSecured(protocol, suite, kbwtl.vpeuk);
 		}
 
 		/// <summary>
@@ -1120,34 +1094,17 @@ namespace galnovex
 
 			// Server ChangeCipherSpec and Finished first.
 			byte[] serverVerifyData = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
-			await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
-			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
-			writeProtection = CreateProtection(suite, protocol, keys, false, true);
-			flight = new MemoryStream();
-			AppendHandshake(flight, 20, serverVerifyData);
-			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
-			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+			await SendFinishedAsync(serverVerifyData, suite, protocol, keys, false).ConfigureAwait(false);
 			tlsUnique = serverVerifyData;
 
 			// Client ChangeCipherSpec and Finished.
 			byte[] expected = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
-			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
-			readProtection = CreateProtection(suite, protocol, keys, true, false);
-			byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (finished[0] != 20)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
-			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
-			if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
-				throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+			await ReadFinishedAsync(expected, suite, protocol, keys, true).ConfigureAwait(false);
 
 			localChain = resumed.GetLocalCertificates();
 			peerChain = resumed.GetPeerCertificates();
 			session = resumed;
-			secured = true;
-			state = ofsrs.jcemq;
-			transcript.SetLength(0);
-			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.vpeuk, dczey.quhbw);
-			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+			MarkSecured(protocol, suite, kbwtl.vpeuk);
 		}
 
 		private async Task ClientHandshakeAsync()
@@ -1344,12 +1301,7 @@ namespace galnovex
 					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid server key exchange point.", ex);
 				}
 
-				byte[] masterSecret;
-				if (extendedMasterSecret)
-					masterSecret = Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48);
-				else
-					masterSecret = Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
-				Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+				byte[] masterSecret = MasterSecret(prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
 				// CertificateVerify: the client's signature over the messages so far.
@@ -1372,35 +1324,18 @@ namespace galnovex
 					owner?.wdlav(TlsDebugEventType.CertificateVerify, kbwtl.vpeuk, dczey.pxbpq);
 
 				// Client ChangeCipherSpec and Finished.
-				await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
-				owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
-				writeProtection = CreateProtection(suite, protocol, keys, true, true);
 				byte[] clientVerifyData = Prf(prfHash, masterSecret, "client finished", TranscriptHash(prfHash), 12);
-				flight = new MemoryStream();
-				AppendHandshake(flight, 20, clientVerifyData);
-				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
-				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+				await SendFinishedAsync(clientVerifyData, suite, protocol, keys, true).ConfigureAwait(false);
 				tlsUnique = clientVerifyData;
 
 				// Server ChangeCipherSpec and Finished.
 				byte[] expected = Prf(prfHash, masterSecret, "server finished", TranscriptHash(prfHash), 12);
-				await ReadChangeCipherSpecAsync().ConfigureAwait(false);
-				readProtection = CreateProtection(suite, protocol, keys, false, false);
-				byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-				if (finished[0] != 20)
-					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
-				owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
-				if (!CryptographicOperations.FixedTimeEquals(Slice(finished, 4, finished.Length - 4), expected))
-					throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+				await ReadFinishedAsync(expected, suite, protocol, keys, false).ConfigureAwait(false);
 
 				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret, protocol, suite.Code);
 			}
 
-			secured = true;
-			state = ofsrs.jcemq;
-			transcript.SetLength(0);
-			owner?.wdlav(TlsDebugEventType.Secured, kbwtl.uhspd, dczey.quhbw);
-			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+			MarkSecured(protocol, suite, kbwtl.uhspd);
 		}
 
 		/// <summary>
@@ -1729,6 +1664,60 @@ namespace galnovex
 		/// <summary>
 		/// The record protection for the keys of one side (client or server), sealing or opening.
 		/// </summary>
+		/// <summary>
+		/// The master secret from the premaster secret (RFC 5246 8.1, or RFC 7627 over the session
+		/// hash when the extended master secret is used); the premaster secret is cleared.
+		/// </summary>
+		private byte[] MasterSecret(SignatureHashAlgorithm prfHash, byte[] preMasterSecret, bool extendedMasterSecret, byte[] clientRandom, byte[] serverRandom)
+		{
+			byte[] masterSecret = extendedMasterSecret
+				? Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48)
+				: Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
+			Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
+			return masterSecret;
+		}
+
+		/// <summary>
+		/// Sends ChangeCipherSpec, switches to this side's write keys and sends Finished.
+		/// </summary>
+		private async Task SendFinishedAsync(byte[] verifyData, Suite suite, TlsProtocol protocol, byte[][] keys, bool client)
+		{
+			await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+			writeProtection = CreateProtection(suite, protocol, keys, client, true);
+			MemoryStream flight = new MemoryStream();
+			AppendHandshake(flight, 20, verifyData);
+			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+		}
+
+		/// <summary>
+		/// Reads the peer's ChangeCipherSpec, switches to its keys and checks its Finished against
+		/// the expected verify data, which it returns.
+		/// </summary>
+		private async Task<byte[]> ReadFinishedAsync(byte[] expected, Suite suite, TlsProtocol protocol, byte[][] keys, bool fromClient)
+		{
+			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+			readProtection = CreateProtection(suite, protocol, keys, fromClient, false);
+			byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			if (finished[0] != 20)
+				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
+			byte[] verifyData = Slice(finished, 4, finished.Length - 4);
+			if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
+				throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+			return verifyData;
+		}
+
+		private void MarkSecured(TlsProtocol protocol, Suite suite, kbwtl direction)
+		{
+			secured = true;
+			state = ofsrs.jcemq;
+			transcript.SetLength(0);
+			owner?.wdlav(TlsDebugEventType.Secured, direction, dczey.quhbw);
+			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
+		}
+
 		private static efuzd CreateProtection(Suite suite, TlsProtocol protocol, byte[][] keys, bool client, bool encrypt)
 		{
 			int side = client ? 0 : 1;
