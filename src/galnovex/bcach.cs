@@ -22,6 +22,11 @@ namespace galnovex
 	{
 		private readonly byte[] body;
 
+		/// <summary>
+		/// The body as received or to be sent, laid out by the key exchange.
+		/// </summary>
+		public byte[] Body => body;
+
 		public override int gzqss => 4 + body.Length;
 
 		public override void irclw(byte[] buffer, int offset)
@@ -40,6 +45,14 @@ namespace galnovex
 
 			body = new byte[length - 4];
 			Array.Copy(data, offset + 4, body, 0, body.Length);
+		}
+
+		/// <summary>
+		/// Creates the message to send with the given body.
+		/// </summary>
+		public bcach(byte[] body) : base(nuqfi.grnxj)
+		{
+			this.body = body;
 		}
 	}
 }

@@ -33,6 +33,15 @@ namespace galnovex
 
 		private readonly byte[] signature;
 
+		/// <summary>
+		/// The key exchange parameters as received, which the signature covers.
+		/// </summary>
+		public byte[] KeyParameters => keyParameters;
+
+		public byte[] AlgorithmCode => algorithmCode;
+
+		public byte[] Signature => signature;
+
 		public override int gzqss => 4 + keyParameters.Length + (algorithmCode == null ? 0 : 2) + 2 + signature.Length;
 
 		public override void irclw(byte[] buffer, int offset)
@@ -91,6 +100,17 @@ namespace galnovex
 			Array.Copy(data, start, keyParameters, 0, keyParameters.Length);
 
 			ReadSignature(data, i, end, protocol, "ServerKeyExchange", out algorithmCode, out signature);
+		}
+
+		/// <summary>
+		/// Creates the message to send: the key exchange parameters, the algorithm code (null
+		/// before TLS 1.2) and the signature over the randoms and the parameters.
+		/// </summary>
+		public epgtf(byte[] keyParameters, byte[] algorithmCode, byte[] signature) : base(nuqfi.zkqlr)
+		{
+			this.keyParameters = keyParameters;
+			this.algorithmCode = algorithmCode;
+			this.signature = signature;
 		}
 
 		private static TlsException Invalid()

@@ -24,6 +24,17 @@ namespace galnovex
 		private ushort[] signatureAlgorithms;
 
 		private DistinguishedName[] authorities;
+
+		/// <summary>
+		/// Gets the certificate types.
+		/// </summary>
+		public byte[] CertificateTypes => certificateTypes;
+
+		/// <summary>
+		/// Gets the signature algorithms (hash code in the high byte), or null before TLS 1.2.
+		/// </summary>
+		public ushort[] SignatureAlgorithms => signatureAlgorithms;
+
 		public DistinguishedName[] urrgw
 		{
 			get

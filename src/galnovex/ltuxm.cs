@@ -11,6 +11,8 @@ namespace galnovex
 	{
 		private readonly byte[] verifyData;
 
+		public byte[] VerifyData => verifyData;
+
 		public override int gzqss => 4 + verifyData.Length;
 
 		public override void irclw(byte[] buffer, int offset)
@@ -29,6 +31,14 @@ namespace galnovex
 
 			verifyData = new byte[length - 4];
 			Array.Copy(data, offset + 4, verifyData, 0, verifyData.Length);
+		}
+
+		/// <summary>
+		/// Creates the message to send with the given verify data.
+		/// </summary>
+		public ltuxm(byte[] verifyData) : base(nuqfi.qwejh)
+		{
+			this.verifyData = verifyData;
 		}
 	}
 }

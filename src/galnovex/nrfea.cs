@@ -26,6 +26,10 @@ namespace galnovex
 
 		private readonly byte[] signature;
 
+		public byte[] AlgorithmCode => algorithmCode;
+
+		public byte[] Signature => signature;
+
 		public override int gzqss => 4 + (algorithmCode == null ? 0 : 2) + 2 + signature.Length;
 
 		public override void irclw(byte[] buffer, int offset)
@@ -50,6 +54,15 @@ namespace galnovex
 		public nrfea(byte[] data, int offset, int length, TlsProtocol protocol) : base(nuqfi.kainb)
 		{
 			ReadSignature(data, offset + 4, offset + length, protocol, "CertificateVerify", out algorithmCode, out signature);
+		}
+
+		/// <summary>
+		/// Creates the message to send: the algorithm code (null before TLS 1.2) and the signature.
+		/// </summary>
+		public nrfea(byte[] algorithmCode, byte[] signature) : base(nuqfi.kainb)
+		{
+			this.algorithmCode = algorithmCode;
+			this.signature = signature;
 		}
 	}
 }

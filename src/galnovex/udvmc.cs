@@ -40,6 +40,11 @@ namespace galnovex
 		public byte[] texae => random;
 
 		/// <summary>
+		/// Gets the client version.
+		/// </summary>
+		public ushort Version => version;
+
+		/// <summary>
 		/// Gets the session ID the client asks to resume; empty for a new session.
 		/// </summary>
 		public byte[] qifwj => sessionId;

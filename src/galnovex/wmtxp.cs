@@ -60,6 +60,13 @@ namespace galnovex
 			public bool Ecdsa;
 			public HashingAlgorithmId MacHash;
 			public int MacSize;
+			public TlsKeyExchangeAlgorithm KeyExchange = TlsKeyExchangeAlgorithm.ECDHE;
+
+			public Suite(TlsKeyExchangeAlgorithm keyExchange, ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, HashingAlgorithmId macHash, int macSize)
+				: this(code, flag, keySize, prfHash, false, macHash, macSize)
+			{
+				KeyExchange = keyExchange;
+			}
 
 			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa, HashingAlgorithmId macHash, int macSize)
 			{
@@ -95,6 +102,18 @@ namespace galnovex
 			new Suite(0xc024, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 48),
 			new Suite(0xc027, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 32),
 			new Suite(0xc028, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 48),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x009e, TlsCipherSuite.DHE_RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 0),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x009f, TlsCipherSuite.DHE_RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, HashingAlgorithmId.SHA384, 0),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x0033, TlsCipherSuite.DHE_RSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA1, 20),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x0039, TlsCipherSuite.DHE_RSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA1, 20),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x0067, TlsCipherSuite.DHE_RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 32),
+			new Suite(TlsKeyExchangeAlgorithm.DHE, 0x006b, TlsCipherSuite.DHE_RSA_WITH_AES_256_CBC_SHA256, 32, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 32),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x009c, TlsCipherSuite.RSA_WITH_AES_128_GCM_SHA256, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 0),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x009d, TlsCipherSuite.RSA_WITH_AES_256_GCM_SHA384, 32, SignatureHashAlgorithm.SHA384, HashingAlgorithmId.SHA384, 0),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x002f, TlsCipherSuite.RSA_WITH_AES_128_CBC_SHA, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA1, 20),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x0035, TlsCipherSuite.RSA_WITH_AES_256_CBC_SHA, 32, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA1, 20),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x003c, TlsCipherSuite.RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 32),
+			new Suite(TlsKeyExchangeAlgorithm.RSA, 0x003d, TlsCipherSuite.RSA_WITH_AES_256_CBC_SHA256, 32, SignatureHashAlgorithm.SHA256, HashingAlgorithmId.SHA256, 32),
 		};
 
 		private readonly mbbuk owner;
@@ -455,9 +474,9 @@ namespace galnovex
 			List<ushort> suites = new List<ushort>();
 			foreach (Suite suite in Suites)
 			{
-				if ((allowed & suite.Flag) == 0)
+				// The client runs ECDHE only; before TLS 1.2 it checks ECDSA signatures only.
+				if ((allowed & suite.Flag) == 0 || suite.KeyExchange != TlsKeyExchangeAlgorithm.ECDHE)
 					continue;
-				// Before TLS 1.2 only ECDSA can sign the key exchange here.
 				if (highest != TlsProtocol.TLS12 && (suite.Tls12Only || !suite.Ecdsa))
 					continue;
 				suites.Add(suite.Code);
@@ -652,17 +671,14 @@ namespace galnovex
 		{
 			TlsVersion versions = parameters.fnqkr();
 			if ((versions & (TlsVersion.TLS10 | TlsVersion.TLS11 | TlsVersion.TLS12)) == 0)
-				throw new TlsException(mdqmh.zsqqm, "None of TLS 1.0, 1.1 and 1.2 is enabled in TlsParameters.Version.");
+				throw new TlsException(mdqmh.zsqqm, TlsMessages.ProtocolVersionNotAllowed);
 
 			// ClientHello.
-			byte[] hello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (hello[0] != 1)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientHello expected.");
+			udvmc clientHello = await ReadMessageAsync<udvmc>(TlsProtocol.None, "ClientHello").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.uhspd, dczey.pxbpq);
 
-			udvmc clientHello = new udvmc(hello, 0, hello.Length);
 			// The version: the highest one both sides support.
-			int clientVersion = (hello[4] << 8) | hello[5];
+			int clientVersion = clientHello.Version;
 			TlsProtocol protocol;
 			if (clientVersion >= 0x0303 && (versions & TlsVersion.TLS12) != 0)
 				protocol = TlsProtocol.TLS12;
@@ -671,7 +687,7 @@ namespace galnovex
 			else if (clientVersion >= 0x0301 && (versions & TlsVersion.TLS10) != 0)
 				protocol = TlsProtocol.TLS10;
 			else
-				throw new TlsException(mdqmh.zsqqm, "No common protocol version.");
+				throw new TlsException(mdqmh.zsqqm, TlsMessages.ClientVersionNotEnabled);
 			bool tls12 = protocol == TlsProtocol.TLS12;
 
 			Dictionary<int, byte[]> extensions = ParseExtensions(clientHello.hbbnp);
@@ -695,7 +711,7 @@ namespace galnovex
 			{
 				byte[] ri = extensions[ExtRenegotiationInfo];
 				if (ri.Length != 1 || ri[0] != 0)
-					throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+					throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
 			}
 
 			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
@@ -718,10 +734,8 @@ namespace galnovex
 				return;
 			}
 
-			// The group: the first NIST curve the client lists that is allowed.
+			// The group for ECDHE suites: the first NIST curve the client lists that is allowed.
 			int group = ChooseGroup(extensions);
-			if (group == 0)
-				throw new TlsException(mdqmh.wjczb, "No common elliptic curve group.");
 
 			// The suite and certificate: the client's order of preference.
 			TlsCipherSuite allowed = parameters.aqszs();
@@ -734,7 +748,9 @@ namespace galnovex
 				{
 					if (candidate.Code != offered[i] || (allowed & candidate.Flag) == 0)
 						continue;
-					if (!tls12 && (candidate.Tls12Only || !candidate.Ecdsa))
+					if (!tls12 && candidate.Tls12Only)
+						continue;
+					if (candidate.KeyExchange == TlsKeyExchangeAlgorithm.ECDHE && group == 0)
 						continue;
 
 					CertificateChain match = FindChain(chains, candidate.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA);
@@ -749,19 +765,19 @@ namespace galnovex
 			if (suite == null)
 			{
 				if (chains.Length == 0)
-					throw new TlsException(mdqmh.wjczb, "Server certificate was not specified.");
-				if (!tls12 && FindChain(chains, KeyAlgorithm.ECDsa) == null)
-					throw new TlsException(mdqmh.wjczb, "No common cipher suite: before TLS 1.2 this core signs with ECDSA certificates only.");
-				throw new TlsException(mdqmh.wjczb, "No common cipher suite.");
+					throw new TlsException(mdqmh.wjczb, TlsMessages.ServerCertificateNotSpecified);
+				throw new TlsException(mdqmh.wjczb, TlsMessages.NoSupportedCipher);
 			}
 
 			Certificate leaf = chain.LeafCertificate;
 			if (!leaf.HasPrivateKey())
-				throw new TlsException(mdqmh.uempx, "Specified server certificate has no associated private key.");
+				throw new TlsException(mdqmh.uempx, TlsMessages.ServerCertificateWithoutPrivateKey);
 
-			byte[] signatureScheme = tls12 ? ChooseSignatureScheme(extensions, suite.Ecdsa) : new byte[] { 2, 3 };
-			if (signatureScheme == null)
-				throw new TlsException(mdqmh.wjczb, "No common signature algorithm.");
+			// The signature of the key exchange: from TLS 1.2 on a scheme both sides support; before,
+			// SHA-1 with ECDSA and MD5SHA1 with RSA (null here).
+			byte[] signatureScheme = tls12 ? ChooseSignatureScheme(extensions, suite.Ecdsa) : suite.Ecdsa ? new byte[] { 2, 3 } : null;
+			if (tls12 && signatureScheme == null)
+				throw new TlsException(mdqmh.wjczb, TlsMessages.AllSignatureAlgorithmsDisabled);
 
 			byte[] clientRandom = clientHello.texae;
 			byte[] serverRandom = RandomBytes(32);
@@ -771,113 +787,79 @@ namespace galnovex
 
 			cipher = CipherOf(suite, protocol, prfHash);
 
-			// ServerHello.
+			// ServerHello and Certificate.
 			MemoryStream flight = new MemoryStream();
 			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats), alpn));
-
-			// Certificate.
-			MemoryStream body = new MemoryStream();
-			// The chain as the chain mode asks: the leaf only, without a self-signed root (the
-			// default), or as supplied.
-			List<Certificate> sent = new List<Certificate>(chain);
-			if (parameters.fbrst == bjshz.bptku)
-			{
-				sent.RemoveRange(1, sent.Count - 1);
-			}
-			else if (parameters.fbrst == bjshz.bmiud && sent.Count > 1)
-			{
-				Certificate last = sent[sent.Count - 1];
-				if (last.GetSubject().Equals(last.GetIssuer()))
-					sent.RemoveAt(sent.Count - 1);
-			}
-			MemoryStream list = new MemoryStream();
-			foreach (Certificate cert in sent)
-			{
-				byte[] der = cert.GetRawCertData();
-				WriteUInt24(list, der.Length);
-				list.Write(der, 0, der.Length);
-			}
-			WriteUInt24(body, (int)list.Length);
-			body.Write(list.ToArray(), 0, (int)list.Length);
-			AppendHandshake(flight, 11, body.ToArray());
+			AppendMessage(flight, new sdthv(chain, parameters));
 			localChain = chain;
 
-			// ServerKeyExchange: named curve, the ephemeral point and the signature over both
-			// randoms and those parameters.
-			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
+			// ServerKeyExchange for the ephemeral key exchanges: the server's share, signed over
+			// both randoms and the parameters.
+			ECDiffieHellman ecdhe = null;
+			AsymmetricKeyAlgorithm dhe = null;
+			try
 			{
-				byte[] point = EncodePoint(ephemeral.ExportParameters(false));
-				MemoryStream keyParameters = new MemoryStream();
-				keyParameters.WriteByte(3);
-				WriteUInt16(keyParameters, group);
-				keyParameters.WriteByte((byte)point.Length);
-				keyParameters.Write(point, 0, point.Length);
-				byte[] signedParameters = keyParameters.ToArray();
-
-				byte[] signed = Concat(clientRandom, serverRandom, signedParameters);
-				byte[] signature = leaf.SignMessage(signed, SignatureParametersOf(signatureScheme));
-
-				body = new MemoryStream();
-				body.Write(signedParameters, 0, signedParameters.Length);
-				if (tls12)
-					body.Write(signatureScheme, 0, 2);
-				WriteUInt16(body, signature.Length);
-				body.Write(signature, 0, signature.Length);
-				AppendHandshake(flight, 12, body.ToArray());
-
-				// CertificateRequest when the certificate policy asks for a client certificate: RSA
-				// and ECDSA from TLS 1.2 on (ECDSA only before, see SignatureParametersOf), the
-				// signature schemes and the acceptable authorities.
-				TlsCertificatePolicy policy = parameters.CertificatePolicy;
-				bool requestCertificate = policy == TlsCertificatePolicy.AllowClientCertificate || policy == TlsCertificatePolicy.RequireClientCertificate;
-				if (requestCertificate)
+				byte[] keyParameters = null;
+				if (suite.KeyExchange == TlsKeyExchangeAlgorithm.ECDHE)
 				{
-					body = new MemoryStream();
-					if (tls12)
+					// Named curve, then the ephemeral point.
+					ecdhe = ECDiffieHellman.Create(CurveOf(group));
+					byte[] point = EncodePoint(ecdhe.ExportParameters(false));
+					MemoryStream ecParameters = new MemoryStream();
+					ecParameters.WriteByte(3);
+					WriteUInt16(ecParameters, group);
+					ecParameters.WriteByte((byte)point.Length);
+					ecParameters.Write(point, 0, point.Length);
+					keyParameters = ecParameters.ToArray();
+				}
+				else if (suite.KeyExchange == TlsKeyExchangeAlgorithm.DHE)
+				{
+					// p, g and the server's public value, each with a two-byte length.
+					dhe = new AsymmetricKeyAlgorithm();
+					DiffieHellmanParameters dhGroup = EphemeralGroup();
+					dhe.ImportKey(dhGroup);
+					MemoryStream dhParameters = new MemoryStream();
+					foreach (byte[] value in new byte[][] { dhGroup.P, dhGroup.G, aqjgp.kabbo(dhe.mkmwk(), dhGroup.P.Length) })
 					{
-						body.WriteByte(2);
-						body.WriteByte(1);
-						body.WriteByte(64);
-						WriteUInt16(body, OfferedSignatureSchemes.Length);
-						body.Write(OfferedSignatureSchemes, 0, OfferedSignatureSchemes.Length);
+						WriteUInt16(dhParameters, value.Length);
+						dhParameters.Write(value, 0, value.Length);
 					}
-					else
-					{
-						body.WriteByte(1);
-						body.WriteByte(64);
-					}
-					MemoryStream authorities = new MemoryStream();
-					foreach (DistinguishedName name in parameters.yhgwh())
-					{
-						byte[] der = name.ToArray();
-						WriteUInt16(authorities, der.Length);
-						authorities.Write(der, 0, der.Length);
-					}
-					WriteUInt16(body, (int)authorities.Length);
-					body.Write(authorities.ToArray(), 0, (int)authorities.Length);
-					AppendHandshake(flight, 13, body.ToArray());
+					keyParameters = dhParameters.ToArray();
+				}
+				if (keyParameters != null)
+				{
+					byte[] signed = Concat(clientRandom, serverRandom, keyParameters);
+					byte[] signature = signatureScheme == null ? leaf.SignMD5SHA1(signed) : leaf.SignMessage(signed, SignatureParametersOf(signatureScheme));
+					AppendMessage(flight, new epgtf(keyParameters, tls12 ? signatureScheme : null, signature));
 				}
 
-				// ServerHelloDone.
-				AppendHandshake(flight, 14, new byte[0]);
+				// CertificateRequest when the certificate policy asks for a client certificate.
+				TlsCertificatePolicy policy = parameters.CertificatePolicy;
+				gojte request = null;
+				if (policy == TlsCertificatePolicy.AllowClientCertificate || policy == TlsCertificatePolicy.RequireClientCertificate)
+				{
+					request = new gojte(parameters.yhgwh(), protocol);
+					AppendMessage(flight, request);
+				}
+
+				AppendMessage(flight, new ildhg());
 
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.vpeuk, dczey.pxbpq);
-				owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
-				if (requestCertificate)
+				if (keyParameters != null)
+					owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.vpeuk, dczey.pxbpq);
+				if (request != null)
 					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.vpeuk, dczey.pxbpq);
 				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.vpeuk, dczey.pxbpq);
 
 				// The client's Certificate, checked by the certificate verifier.
-				if (requestCertificate)
+				if (request != null)
 				{
-					byte[] clientCertificate = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-					if (clientCertificate[0] != 11)
-						throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Certificate expected.");
+					sdthv clientCertificate = await ReadMessageAsync<sdthv>(protocol, "Certificate").ConfigureAwait(false);
 					owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
-					CertificateChain clientChain = ParseCertificateChain(clientCertificate);
-					if (clientChain.Count == 0)
+					CertificateChain clientChain = ReadCertificateChain(clientCertificate);
+					if (clientChain == null)
 					{
 						if (policy == TlsCertificatePolicy.RequireClientCertificate)
 							throw new TlsException(mdqmh.wjczb, "The client sent no certificate, but one is required.");
@@ -885,32 +867,23 @@ namespace galnovex
 					else
 					{
 						KeyAlgorithm clientKey = clientChain.LeafCertificate.KeyAlgorithm;
-						if (clientKey != KeyAlgorithm.ECDsa && (clientKey != KeyAlgorithm.RSA || !tls12))
-							throw new TlsException(mdqmh.owjtq, "The client certificate key is not supported.");
+						if (clientKey != KeyAlgorithm.ECDsa && clientKey != KeyAlgorithm.RSA)
+							throw new TlsException(mdqmh.owjtq, TlsMessages.UnsupportedKey);
 						VerifyPeerChain(clientChain, "client", null);
 						peerChain = clientChain;
 					}
 				}
 
 				// ClientKeyExchange.
-				byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-				if (keyExchange[0] != 16)
-					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ClientKeyExchange expected.");
+				bcach keyExchange = await ReadMessageAsync<bcach>(protocol, "ClientKeyExchange").ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.uhspd, dczey.pxbpq);
-				if (keyExchange.Length < 5 || keyExchange[4] != keyExchange.Length - 5)
-					throw new TlsException(mdqmh.gcsto, "Invalid ClientKeyExchange message.");
-				byte[] clientPoint = new byte[keyExchange.Length - 5];
-				Array.Copy(keyExchange, 5, clientPoint, 0, clientPoint.Length);
-
 				byte[] preMasterSecret;
-				try
-				{
-					preMasterSecret = Agree(ephemeral, clientPoint);
-				}
-				catch (CryptographicException ex)
-				{
-					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange point.", ex);
-				}
+				if (ecdhe != null)
+					preMasterSecret = AgreeEcdhe(ecdhe, keyExchange.Body);
+				else if (dhe != null)
+					preMasterSecret = AgreeDhe(dhe, keyExchange.Body);
+				else
+					preMasterSecret = DecryptPreMasterSecret(leaf, keyExchange.Body, clientVersion);
 
 				byte[] masterSecret = MasterSecret(prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
 
@@ -920,26 +893,9 @@ namespace galnovex
 				if (peerChain != null)
 				{
 					byte[] signedMessages = transcript.ToArray();
-					byte[] verify = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-					if (verify[0] != 15)
-						throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; CertificateVerify expected.");
+					nrfea verify = await ReadMessageAsync<nrfea>(protocol, "CertificateVerify").ConfigureAwait(false);
 					owner?.wdlav(TlsDebugEventType.CertificateVerify, kbwtl.uhspd, dczey.pxbpq);
-					bool ecdsa = peerChain.LeafCertificate.KeyAlgorithm == KeyAlgorithm.ECDsa;
-					int j = 4;
-					byte[] verifyScheme = new byte[] { 2, 3 };
-					if (tls12)
-					{
-						if (verify.Length < 6)
-							throw new TlsException(mdqmh.gcsto, "Invalid CertificateVerify message.");
-						verifyScheme = Slice(verify, 4, 2);
-						j = 6;
-						if (!IsOffered(verifyScheme) || (verifyScheme[1] == 3) != ecdsa || (verifyScheme[0] == 8 && ecdsa))
-							throw new TlsException(mdqmh.jaeaq, "The client used a signature algorithm that was not offered.");
-					}
-					if (verify.Length < j + 2 || verify.Length != j + 2 + ((verify[j] << 8) | verify[j + 1]))
-						throw new TlsException(mdqmh.gcsto, "Invalid CertificateVerify message.");
-					if (!VerifySignature(peerChain.LeafCertificate, signedMessages, Slice(verify, j + 2, verify.Length - j - 2), verifyScheme))
-						throw new TlsException(mdqmh.pslap, "The client's CertificateVerify signature is not valid.");
+					VerifyClientSignature(request, verify, signedMessages);
 				}
 
 				// ChangeCipherSpec and Finished from the client.
@@ -955,8 +911,116 @@ namespace galnovex
 				if (cache != null)
 					cache.heofh(sessionId, session);
 			}
+			finally
+			{
+				ecdhe?.Dispose();
+				dhe?.Dispose();
+			}
 
 			MarkSecured(protocol, suite, kbwtl.vpeuk);
+		}
+
+		/// <summary>
+		/// The server's group for DHE: TlsParameters.EphemeralDiffieHellmanParameters, or where none
+		/// is set the 2048-bit group of RFC 7919.
+		/// </summary>
+		private DiffieHellmanParameters EphemeralGroup()
+		{
+			DiffieHellmanParameters group = parameters.EphemeralDiffieHellmanParameters;
+			if (group.P != null && group.G != null)
+				return new DiffieHellmanParameters { P = group.P, G = group.G };
+			return mddge.wqeyq(NamedGroup.ffdhe2048);
+		}
+
+		/// <summary>
+		/// The ECDHE pre-master secret from the client's point (a one-byte length, then the point).
+		/// </summary>
+		private static byte[] AgreeEcdhe(ECDiffieHellman ephemeral, byte[] body)
+		{
+			if (body.Length < 1 || body[0] != body.Length - 1)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws(TlsMessages.InvalidMessage, "ClientKeyExchange"));
+			try
+			{
+				return Agree(ephemeral, Slice(body, 1, body.Length - 1));
+			}
+			catch (CryptographicException ex)
+			{
+				throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange point.", ex);
+			}
+		}
+
+		/// <summary>
+		/// The DHE pre-master secret from the client's public value (a two-byte length, then the
+		/// value): the shared value with its leading zero bytes stripped (RFC 5246, 8.1.2).
+		/// </summary>
+		private static byte[] AgreeDhe(AsymmetricKeyAlgorithm ephemeral, byte[] body)
+		{
+			if (body.Length < 2 || ((body[0] << 8) | body[1]) != body.Length - 2)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws(TlsMessages.InvalidMessage, "ClientKeyExchange"));
+			try
+			{
+				return ephemeral.ggmpp(Slice(body, 2, body.Length - 2));
+			}
+			catch (CryptographicException ex)
+			{
+				throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid client key exchange value.", ex);
+			}
+		}
+
+		/// <summary>
+		/// The RSA pre-master secret, decrypted with the server certificate's key. A secret that
+		/// does not decrypt, is not 48 bytes long or does not start with the version the client
+		/// offered is replaced by a random one, so that the handshake fails at Finished like any
+		/// other wrong secret (RFC 5246, 7.4.7.1).
+		/// </summary>
+		private static byte[] DecryptPreMasterSecret(Certificate leaf, byte[] body, int clientVersion)
+		{
+			byte[] random = RandomBytes(48);
+			random[0] = (byte)(clientVersion >> 8);
+			random[1] = (byte)clientVersion;
+			if (body.Length < 2 || ((body[0] << 8) | body[1]) != body.Length - 2)
+				throw new TlsException(mdqmh.gcsto, vsbil.yaxws(TlsMessages.InvalidMessage, "ClientKeyExchange"));
+
+			byte[] secret;
+			try
+			{
+				secret = leaf.DecryptPkcs1(Slice(body, 2, body.Length - 2));
+			}
+			catch (CryptographicException)
+			{
+				return random;
+			}
+			if (secret.Length != 48 || secret[0] != random[0] || secret[1] != random[1])
+				return random;
+			return secret;
+		}
+
+		/// <summary>
+		/// Checks the client's CertificateVerify: from TLS 1.2 on with a scheme the request offered
+		/// that fits the key, before with SHA-1 for ECDSA and MD5SHA1 for RSA.
+		/// </summary>
+		private void VerifyClientSignature(gojte request, nrfea verify, byte[] signedMessages)
+		{
+			Certificate leaf = peerChain.LeafCertificate;
+			bool ecdsa = leaf.KeyAlgorithm == KeyAlgorithm.ECDsa;
+			bool valid;
+			byte[] scheme = verify.AlgorithmCode;
+			if (scheme != null)
+			{
+				if (Array.IndexOf(request.SignatureAlgorithms, (ushort)((scheme[0] << 8) | scheme[1])) < 0 || (scheme[1] == 3) != ecdsa || (scheme[0] == 8 && ecdsa))
+					throw new TlsException(mdqmh.jaeaq, TlsMessages.UnexpectedAlgorithm);
+				valid = VerifySignature(leaf, signedMessages, verify.Signature, scheme);
+			}
+			else if (ecdsa)
+			{
+				valid = VerifySignature(leaf, signedMessages, verify.Signature, new byte[] { 2, 3 });
+			}
+			else
+			{
+				valid = leaf.VerifyMD5SHA1(signedMessages, verify.Signature);
+			}
+			if (!valid)
+				throw new TlsException(mdqmh.pslap, "The client's CertificateVerify signature is not valid.");
 		}
 
 		/// <summary>
@@ -1635,8 +1699,8 @@ namespace galnovex
 		private static TlsCipher CipherOf(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash)
 		{
 			if (suite.Cbc)
-				return new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
-			return new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+				return new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, suite.KeyExchange, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			return new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, suite.KeyExchange, (TlsCipherSuiteId)suite.Code, prfHash, false);
 		}
 
 		/// <summary>
@@ -1686,7 +1750,7 @@ namespace galnovex
 			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
 			writeProtection = CreateProtection(suite, protocol, keys, client, true);
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 20, verifyData);
+			AppendMessage(flight, new ltuxm(verifyData));
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
 		}
@@ -1699,13 +1763,11 @@ namespace galnovex
 		{
 			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
 			readProtection = CreateProtection(suite, protocol, keys, fromClient, false);
-			byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (finished[0] != 20)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Finished expected.");
+			ltuxm finished = await ReadMessageAsync<ltuxm>(protocol, "Finished").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
-			byte[] verifyData = Slice(finished, 4, finished.Length - 4);
+			byte[] verifyData = finished.VerifyData;
 			if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
-				throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+				throw new TlsException(mdqmh.pslap, TlsMessages.InvalidFinishedVerifyData);
 			return verifyData;
 		}
 
@@ -1715,7 +1777,6 @@ namespace galnovex
 			state = ofsrs.jcemq;
 			transcript.SetLength(0);
 			owner?.wdlav(TlsDebugEventType.Secured, direction, dczey.quhbw);
-			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
 		}
 
 		private static efuzd CreateProtection(Suite suite, TlsProtocol protocol, byte[][] keys, bool client, bool encrypt)
@@ -1847,6 +1908,49 @@ namespace galnovex
 				i += length;
 			}
 			return names.ToArray();
+		}
+
+		/// <summary>
+		/// Writes a handshake message that sizes and writes itself into the flight and the
+		/// transcript.
+		/// </summary>
+		private void AppendMessage(MemoryStream flight, kavkf message)
+		{
+			byte[] bytes = new byte[message.gzqss];
+			message.irclw(bytes, 0);
+			flight.Write(bytes, 0, bytes.Length);
+			transcript.Write(bytes, 0, bytes.Length);
+		}
+
+		/// <summary>
+		/// Reads the next handshake message through the message factory (kavkf.hpqpq), which must
+		/// be of the expected kind.
+		/// </summary>
+		private async Task<T> ReadMessageAsync<T>(TlsProtocol protocol, string expected) where T : kavkf
+		{
+			byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
+			kavkf parsed = kavkf.hpqpq(message, 0, message.Length, protocol, cipher);
+			if (parsed == null)
+				throw new TlsException(mdqmh.rcarf, TlsMessages.UnknownHandshakeMessage);
+			T typed = parsed as T;
+			if (typed == null)
+				throw new TlsException(mdqmh.rcarf, vsbil.yaxws("Unexpected handshake message; {0} expected.", expected));
+			return typed;
+		}
+
+		/// <summary>
+		/// The chain of a received Certificate message, or null when it is empty.
+		/// </summary>
+		private static CertificateChain ReadCertificateChain(sdthv message)
+		{
+			try
+			{
+				return message.ycdrn();
+			}
+			catch (Exception ex)
+			{
+				throw new TlsException(fsdzm.hqmvl, mdqmh.wzdxw, "Invalid certificate.", ex);
+			}
 		}
 
 		private void AppendHandshake(MemoryStream flight, byte type, byte[] body)

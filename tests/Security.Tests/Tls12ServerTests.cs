@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Text;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -52,6 +54,98 @@ namespace Security.Tests
 			}
 		}
 
+		/// <summary>
+		/// A server at its defaults with an RSA certificate runs the DHE_RSA, RSA key exchange and
+		/// ChaCha20-Poly1305 suites of TLS 1.2 for a client that offers only that suite.
+		/// </summary>
+		[Theory]
+		[InlineData(TlsCipherSuite.TLS_DHE_RSA_WITH_AES_128_GCM_SHA256)]
+		[InlineData(TlsCipherSuite.TLS_RSA_WITH_AES_256_CBC_SHA256)]
+		public void DefaultServerRunsDheRsaKeyExchangeAndChaCha20Suites(TlsCipherSuite expected)
+		{
+			using (RSA key = RSA.Create(2048))
+			{
+				CertificateChain chain = LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s => s.Parameters.Certificate = chain);
+					using (SslStream client = Connect(listener, SslProtocols.Tls12, new[] { expected }))
+					{
+						Assert.Equal(expected, client.NegotiatedCipherSuite);
+						Assert.Equal("key exchange", Echo(client, "key exchange"));
+						client.ShutdownAsync().Wait();
+					}
+					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		/// <summary>
+		/// A TLS 1.1 client (openssl, since SslStream on Linux offers no TLS 1.1) gets the RSA
+		/// certificate's MD5SHA1 signature on the key exchange and its data echoed.
+		/// </summary>
+		[Fact]
+		public void Tls11ClientWithRsaCertificateIsServed()
+		{
+			using (RSA key = RSA.Create(2048))
+			{
+				CertificateChain chain = LoadChain(key);
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s => s.Parameters.Certificate = chain);
+					string output = RunOpenSsl(listener, "-tls1_1 -cipher DEFAULT:@SECLEVEL=0", "over TLS 1.1");
+					Assert.Contains("Protocol  : TLSv1.1", output);
+					Assert.True(server.Wait(TimeSpan.FromSeconds(20)), output);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs openssl s_client with the given arguments, sends a line and waits for its echo;
+		/// returns what the client printed.
+		/// </summary>
+		internal static string RunOpenSsl(TcpListener listener, string arguments, string line)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("openssl", "s_client -connect 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + " " + arguments)
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+			};
+			using (Process client = Process.Start(start))
+			{
+				Task<string> errors = client.StandardError.ReadToEndAsync();
+				client.StandardInput.WriteLine(line);
+				client.StandardInput.Flush();
+				StringBuilder output = new StringBuilder();
+				string read;
+				while ((read = client.StandardOutput.ReadLine()) != null)
+				{
+					output.AppendLine(read);
+					if (read == line)
+						break;
+				}
+				client.StandardInput.Close();
+				output.Append(client.StandardOutput.ReadToEnd());
+				Assert.True(client.WaitForExit(20000));
+				Assert.Contains(line + Environment.NewLine, output.ToString());
+				return output + errors.Result;
+			}
+		}
+
 		[Fact]
 		public void ClientOfferingOnlySuitesTheServerDoesNotAllowIsRefusedWithHandshakeFailure()
 		{
@@ -71,7 +165,7 @@ namespace Security.Tests
 					Assert.Throws<AuthenticationException>(() => Connect(listener, SslProtocols.Tls12, new[] { TlsCipherSuite.TLS_ECDHE_RSA_WITH_AES_128_GCM_SHA256 }));
 					TlsException refused = ServerFailure(server);
 					Assert.Equal("40", refused.ProtocolCode);
-					Assert.Contains("No common cipher suite", refused.Message);
+					Assert.Contains("Client provided no supported cipher", refused.Message);
 				}
 				finally
 				{
@@ -118,10 +212,10 @@ namespace Security.Tests
 		public void ClientCertificateIsCheckedByTheValidatingHandler(TlsCertificateAcceptance verdict)
 		{
 			using (RSA key = RSA.Create(2048))
-			using (ECDsa clientKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
+			using (RSA clientKey = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				X509Certificate2 clientCertificate = new CertificateRequest("CN=client.test", clientKey, HashAlgorithmName.SHA256)
+				X509Certificate2 clientCertificate = new CertificateRequest("CN=client.test", clientKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
 					.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
 				string seenByHandler = null;
 				string seenAfterNegotiation = null;

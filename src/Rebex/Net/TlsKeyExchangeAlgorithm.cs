@@ -13,5 +13,8 @@ namespace Rebex.Net
 
 		/// <summary>Ephemeral elliptic curve Diffie-Hellman.</summary>
 		ECDHE = 2,
+
+		/// <summary>RSA key transport: the client encrypts the pre-master secret with the server's key.</summary>
+		RSA = 3,
 	}
 }

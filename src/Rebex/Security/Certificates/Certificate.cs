@@ -439,6 +439,47 @@ namespace Rebex.Security.Certificates
 		}
 
 		/// <summary>
+		/// Decrypts data encrypted with the certificate's RSA public key (PKCS #1 v1.5 padding),
+		/// such as a TLS pre-master secret.
+		/// </summary>
+		internal byte[] DecryptPkcs1(byte[] data)
+		{
+			if (!HasPrivateKey())
+				throw new CryptographicException("The certificate has no associated private key.");
+
+			return this.privateKey.DecryptPkcs1(data);
+		}
+
+		/// <summary>
+		/// Signs a message with the associated RSA private key over its MD5SHA1 hash, as TLS 1.0 and
+		/// 1.1 sign.
+		/// </summary>
+		internal byte[] SignMD5SHA1(byte[] message)
+		{
+			if (!HasPrivateKey())
+				throw new CryptographicException("The certificate has no associated private key.");
+
+			using (MD5SHA1 hash = new MD5SHA1())
+				return this.privateKey.SignMD5SHA1Hash(hash.ComputeHash(message));
+		}
+
+		/// <summary>
+		/// Verifies an RSA signature over the MD5SHA1 hash of a message, as TLS 1.0 and 1.1 sign.
+		/// </summary>
+		internal bool VerifyMD5SHA1(byte[] message, byte[] signature)
+		{
+			EnsureLoaded();
+			PublicKeyInfo info = new PublicKeyInfo();
+			Asn1Decoder.Decode(info, this.publicKeyInfo);
+			using (AsymmetricKeyAlgorithm key = new AsymmetricKeyAlgorithm())
+			using (MD5SHA1 hash = new MD5SHA1())
+			{
+				key.ImportKey(info);
+				return key.VerifyMD5SHA1Hash(hash.ComputeHash(message), signature);
+			}
+		}
+
+		/// <summary>
 		/// Verifies the signature of a message with the certificate's public key.
 		/// </summary>
 		/// <param name="message">The signed message.</param>
