@@ -32,6 +32,16 @@ namespace galnovex
 
 		private readonly byte compressionMethod;
 
+		public ushort Version => version;
+
+		public byte[] Random => random;
+
+		public byte[] SessionId => sessionId;
+
+		public ushort CipherSuite => cipherSuite;
+
+		public byte CompressionMethod => compressionMethod;
+
 		public override int gzqss => 4 + 2 + 32 + 1 + sessionId.Length + 2 + 1 + ExtensionsSize;
 
 		public override void irclw(byte[] buffer, int offset)

@@ -474,10 +474,10 @@ namespace galnovex
 			List<ushort> suites = new List<ushort>();
 			foreach (Suite suite in Suites)
 			{
-				// The client runs ECDHE only; before TLS 1.2 it checks ECDSA signatures only.
+				// The client runs ECDHE only.
 				if ((allowed & suite.Flag) == 0 || suite.KeyExchange != TlsKeyExchangeAlgorithm.ECDHE)
 					continue;
-				if (highest != TlsProtocol.TLS12 && (suite.Tls12Only || !suite.Ecdsa))
+				if (highest != TlsProtocol.TLS12 && suite.Tls12Only)
 					continue;
 				suites.Add(suite.Code);
 			}
@@ -1179,48 +1179,30 @@ namespace galnovex
 			bool extendedMasterSecretOffered = parameters.fkxph();
 
 			udvmc clientHello = njwav(parameters, true, serverName, null, false, false, null);
-			byte[] hello = new byte[clientHello.gzqss];
-			clientHello.irclw(hello, 0);
-			transcript.Write(hello, 0, hello.Length);
-			await WriteHandshakeFlightAsync(hello).ConfigureAwait(false);
+			MemoryStream flight = new MemoryStream();
+			AppendMessage(flight, clientHello);
+			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.vpeuk, dczey.pxbpq);
 			twqcv<ushort> offered = clientHello.wonuf();
 			byte[] clientRandom = clientHello.texae;
-			int offeredVersion = (hello[4] << 8) | hello[5];
+			int offeredVersion = clientHello.Version;
 
 			// ServerHello.
-			byte[] serverHello = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (serverHello[0] != 2)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHello expected.");
+			gldts serverHello = await ReadMessageAsync<gldts>(TlsProtocol.None, "ServerHello").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.uhspd, dczey.pxbpq);
-			if (serverHello.Length < 4 + 2 + 32 + 1)
-				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
 
-			int version = (serverHello[4] << 8) | serverHello[5];
+			int version = serverHello.Version;
 			TlsVersion versions = parameters.fnqkr();
 			TlsProtocol protocol = (TlsProtocol)version;
 			if (version > offeredVersion
 				|| !((protocol == TlsProtocol.TLS12 && (versions & TlsVersion.TLS12) != 0) || (protocol == TlsProtocol.TLS11 && (versions & TlsVersion.TLS11) != 0) || (protocol == TlsProtocol.TLS10 && (versions & TlsVersion.TLS10) != 0)))
-				throw new TlsException(mdqmh.zsqqm, "The server chose a protocol version that was not offered.");
+				throw new TlsException(mdqmh.zsqqm, TlsMessages.ServerVersionNotEnabled);
 			bool tls12 = protocol == TlsProtocol.TLS12;
 
-			byte[] serverRandom = Slice(serverHello, 6, 32);
-			int i = 38;
-			int idLength = serverHello[i++];
-			if (idLength > 32 || serverHello.Length < i + idLength + 3)
-				throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
-			sessionId = Slice(serverHello, i, idLength);
-			i += idLength;
-			ushort code = (ushort)((serverHello[i] << 8) | serverHello[i + 1]);
-			byte compression = serverHello[i + 2];
-			i += 3;
-			Dictionary<int, byte[]> extensions = new Dictionary<int, byte[]>();
-			if (i < serverHello.Length)
-			{
-				if (serverHello.Length < i + 2 || ((serverHello[i] << 8) | serverHello[i + 1]) != serverHello.Length - i - 2)
-					throw new TlsException(mdqmh.gcsto, "Invalid ServerHello message.");
-				extensions = ParseExtensions(Slice(serverHello, i + 2, serverHello.Length - i - 2));
-			}
+			byte[] serverRandom = serverHello.Random;
+			sessionId = serverHello.SessionId;
+			ushort code = serverHello.CipherSuite;
+			Dictionary<int, byte[]> extensions = ParseExtensions(serverHello.hbbnp);
 
 			Suite suite = null;
 			for (int j = 0; j < offered.qbpqu; j++)
@@ -1234,14 +1216,12 @@ namespace galnovex
 					}
 				}
 			}
-			if (suite == null || compression != 0)
-				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite or compression that was not offered.");
-			if (!tls12 && (suite.Tls12Only || !suite.Ecdsa))
-				throw new TlsException(mdqmh.jaeaq, "The server chose a cipher suite that does not fit the protocol version.");
+			if (suite == null || serverHello.CompressionMethod != 0 || (!tls12 && suite.Tls12Only))
+				throw new TlsException(mdqmh.jaeaq, TlsMessages.UnexpectedCipherSuite);
 
 			byte[] renegotiationInfo;
 			if (extensions.TryGetValue(ExtRenegotiationInfo, out renegotiationInfo) && (renegotiationInfo.Length != 1 || renegotiationInfo[0] != 0))
-				throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+				throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
 			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret);
 			if (extendedMasterSecret && !extendedMasterSecretOffered)
 				throw new TlsException(mdqmh.jaeaq, "Unexpected extended_master_secret extension.");
@@ -1256,49 +1236,34 @@ namespace galnovex
 			cipher = CipherOf(suite, protocol, prfHash);
 
 			// Certificate, checked by the certificate verifier.
-			byte[] certificate = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (certificate[0] != 11)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; Certificate expected.");
+			sdthv certificate = await ReadMessageAsync<sdthv>(protocol, "Certificate").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
-			peerChain = ParseCertificateChain(certificate);
+			peerChain = ReadCertificateChain(certificate);
+			if (peerChain == null)
+				throw new TlsException(mdqmh.wzdxw, TlsMessages.ServerCertificateMissing);
 			Certificate leaf = peerChain.LeafCertificate;
-			if (leaf == null)
-				throw new TlsException(mdqmh.wzdxw, "The server sent no certificate.");
 			if (leaf.KeyAlgorithm != (suite.Ecdsa ? KeyAlgorithm.ECDsa : KeyAlgorithm.RSA))
-				throw new TlsException(mdqmh.owjtq, "The server certificate key does not fit the cipher suite.");
+				throw new TlsException(mdqmh.owjtq, TlsMessages.UnsuitableServerCertificate);
 
 			VerifyPeerChain(peerChain, "server", parameters.CommonName ?? hostName);
 
-			// ServerKeyExchange: the curve and point, signed by the certificate key.
-			byte[] keyExchange = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			if (keyExchange[0] != 12)
-				throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerKeyExchange expected.");
+			// ServerKeyExchange: the named curve and point, signed by the certificate key.
+			epgtf keyExchange = await ReadMessageAsync<epgtf>(protocol, "ServerKeyExchange").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.uhspd, dczey.pxbpq);
-			if (keyExchange.Length < 8 || keyExchange[4] != 3 || keyExchange.Length < 8 + keyExchange[7])
-				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
-			int group = (keyExchange[5] << 8) | keyExchange[6];
+			byte[] signedParameters = keyExchange.KeyParameters;
+			int group = (signedParameters[1] << 8) | signedParameters[2];
 			if ((group != 23 || (parameters.AllowedCurves & TlsEllipticCurve.NistP256) == 0)
 				&& (group != 24 || (parameters.AllowedCurves & TlsEllipticCurve.NistP384) == 0)
 				&& (group != 25 || (parameters.AllowedCurves & TlsEllipticCurve.NistP521) == 0))
-				throw new TlsException(mdqmh.jaeaq, "The server chose a curve that was not offered.");
-			byte[] serverPoint = Slice(keyExchange, 8, keyExchange[7]);
-			byte[] signedParameters = Slice(keyExchange, 4, 4 + serverPoint.Length);
-			i = 8 + serverPoint.Length;
-			byte[] scheme = new byte[] { 2, 3 };
-			if (tls12)
-			{
-				if (keyExchange.Length < i + 2)
-					throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
-				scheme = Slice(keyExchange, i, 2);
-				i += 2;
-				if (!IsOffered(scheme) || (scheme[1] == 3) != suite.Ecdsa || (scheme[0] == 8) && suite.Ecdsa)
-					throw new TlsException(mdqmh.jaeaq, "The server used a signature algorithm that was not offered.");
-			}
-			if (keyExchange.Length < i + 2 || keyExchange.Length != i + 2 + ((keyExchange[i] << 8) | keyExchange[i + 1]))
-				throw new TlsException(mdqmh.gcsto, "Invalid ServerKeyExchange message.");
-			byte[] signature = Slice(keyExchange, i + 2, keyExchange.Length - i - 2);
-			if (!VerifySignature(leaf, Concat(clientRandom, serverRandom, signedParameters), signature, scheme))
-				throw new TlsException(mdqmh.pslap, "The server key exchange signature is not valid.");
+				throw new TlsException(mdqmh.jaeaq, TlsMessages.ServerCurveNotSupported);
+			byte[] serverPoint = Slice(signedParameters, 4, signedParameters.Length - 4);
+			byte[] scheme = keyExchange.AlgorithmCode;
+			if (scheme != null && (!IsOffered(scheme) || (scheme[1] == 3) != suite.Ecdsa || (scheme[0] == 8) && suite.Ecdsa))
+				throw new TlsException(mdqmh.jaeaq, TlsMessages.UnexpectedAlgorithm);
+			byte[] signed = Concat(clientRandom, serverRandom, signedParameters);
+			bool valid = scheme == null && !suite.Ecdsa ? leaf.VerifyMD5SHA1(signed, keyExchange.Signature) : VerifySignature(leaf, signed, keyExchange.Signature, scheme ?? new byte[] { 2, 3 });
+			if (!valid)
+				throw new TlsException(mdqmh.pslap, TlsMessages.ServerKeyExchangeSignatureInvalid);
 
 			// CertificateRequest (answered through the certificate request handler) and
 			// ServerHelloDone.
@@ -1307,44 +1272,28 @@ namespace galnovex
 			byte[] clientScheme = null;
 			while (true)
 			{
-				byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-				if (message[0] == 13 && !certificateRequested)
+				kavkf message = await ReadMessageAsync<kavkf>(protocol, "ServerHelloDone").ConfigureAwait(false);
+				gojte request = message as gojte;
+				if (request != null && !certificateRequested)
 				{
 					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.uhspd, dczey.pxbpq);
 					certificateRequested = true;
-					clientChain = ChooseClientChain(message, tls12, out clientScheme);
+					clientChain = ChooseClientChain(request, tls12, out clientScheme);
 					continue;
 				}
-				if (message[0] != 14 || message.Length != 4)
+				if (!(message is ildhg))
 					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHelloDone expected.");
 				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.uhspd, dczey.pxbpq);
 				break;
 			}
 
-			MemoryStream flight = new MemoryStream();
+			flight = new MemoryStream();
 			if (certificateRequested)
 			{
-				MemoryStream list = new MemoryStream();
-				if (clientChain != null)
-				{
-					foreach (Certificate cert in clientChain)
-					{
-						byte[] der = cert.GetRawCertData();
-						WriteUInt24(list, der.Length);
-						list.Write(der, 0, der.Length);
-					}
-					localChain = clientChain;
-				}
-				else
-				{
+				if (clientChain == null)
 					Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
-				}
-				byte[] certificateBody = new byte[3 + list.Length];
-				certificateBody[0] = (byte)(list.Length >> 16);
-				certificateBody[1] = (byte)(list.Length >> 8);
-				certificateBody[2] = (byte)list.Length;
-				Array.Copy(list.ToArray(), 0, certificateBody, 3, (int)list.Length);
-				AppendHandshake(flight, 11, certificateBody);
+				AppendMessage(flight, new sdthv(clientChain, parameters));
+				localChain = clientChain;
 			}
 
 			using (ECDiffieHellman ephemeral = ECDiffieHellman.Create(CurveOf(group)))
@@ -1353,7 +1302,7 @@ namespace galnovex
 				byte[] body = new byte[1 + point.Length];
 				body[0] = (byte)point.Length;
 				Array.Copy(point, 0, body, 1, point.Length);
-				AppendHandshake(flight, 16, body);
+				AppendMessage(flight, new bcach(body));
 
 				byte[] preMasterSecret;
 				try
@@ -1371,13 +1320,10 @@ namespace galnovex
 				// CertificateVerify: the client's signature over the messages so far.
 				if (clientChain != null)
 				{
-					byte[] signed = clientChain.LeafCertificate.SignMessage(transcript.ToArray(), SignatureParametersOf(clientScheme));
-					MemoryStream verify = new MemoryStream();
-					if (tls12)
-						verify.Write(clientScheme, 0, 2);
-					WriteUInt16(verify, signed.Length);
-					verify.Write(signed, 0, signed.Length);
-					AppendHandshake(flight, 15, verify.ToArray());
+					Certificate clientLeaf = clientChain.LeafCertificate;
+					byte[] messages = transcript.ToArray();
+					byte[] signature = clientScheme == null ? clientLeaf.SignMD5SHA1(messages) : clientLeaf.SignMessage(messages, SignatureParametersOf(clientScheme));
+					AppendMessage(flight, new nrfea(tls12 ? clientScheme : null, signature));
 				}
 
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
@@ -1432,53 +1378,28 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Reads a CertificateRequest and asks the certificate request handler for a chain; the
-		/// chain is used when its leaf has a private key and a signature scheme fits it (ECDSA
-		/// only before TLS 1.2), otherwise no certificate is sent.
+		/// Answers a CertificateRequest through the certificate request handler; the chain is used
+		/// when its leaf has a private key, its key fits the requested certificate types and, from
+		/// TLS 1.2 on, a requested signature scheme fits it (scheme null before TLS 1.2 means
+		/// MD5SHA1 with RSA); otherwise no certificate is sent.
 		/// </summary>
-		private CertificateChain ChooseClientChain(byte[] message, bool tls12, out byte[] scheme)
+		private CertificateChain ChooseClientChain(gojte request, bool tls12, out byte[] scheme)
 		{
 			scheme = null;
-			int i = 4;
-			if (message.Length < i + 1 || message.Length < i + 1 + message[i])
-				throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
-			byte[] types = Slice(message, i + 1, message[i]);
-			i += 1 + types.Length;
-			byte[] schemes = null;
-			if (tls12)
-			{
-				if (message.Length < i + 2 || message.Length < i + 2 + ((message[i] << 8) | message[i + 1]))
-					throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
-				schemes = Slice(message, i, 2 + ((message[i] << 8) | message[i + 1]));
-				i += schemes.Length;
-			}
-			if (message.Length < i + 2 || message.Length != i + 2 + ((message[i] << 8) | message[i + 1]))
-				throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
-			List<DistinguishedName> issuers = new List<DistinguishedName>();
-			i += 2;
-			while (i < message.Length)
-			{
-				if (message.Length < i + 2 || message.Length < i + 2 + ((message[i] << 8) | message[i + 1]))
-					throw new TlsException(mdqmh.gcsto, "Invalid CertificateRequest message.");
-				int length = (message[i] << 8) | message[i + 1];
-				issuers.Add(new DistinguishedName(Slice(message, i + 2, length)));
-				i += 2 + length;
-			}
-
 			ICertificateRequestHandler handler = parameters.CertificateRequestHandler ?? CertificateRequestHandler.NoCertificate;
-			CertificateChain chain = handler.Request(owner as ISocket, issuers.ToArray());
+			CertificateChain chain = handler.Request(owner as ISocket, request.urrgw);
 			if (chain == null || chain.LeafCertificate == null)
 				return null;
 			Certificate leaf = chain.LeafCertificate;
 			if (!leaf.HasPrivateKey())
 			{
-				Log(LogLevel.Info, "The client certificate has no private key; none is sent.");
+				Log(LogLevel.Info, TlsMessages.ChainWithoutPrivateKey);
 				return null;
 			}
 
 			bool ecdsa = leaf.KeyAlgorithm == KeyAlgorithm.ECDsa;
 			byte type = (byte)(ecdsa ? 64 : 1);
-			if (Array.IndexOf(types, type) < 0 || (!ecdsa && (leaf.KeyAlgorithm != KeyAlgorithm.RSA || !tls12)))
+			if (Array.IndexOf(request.CertificateTypes, type) < 0 || (!ecdsa && leaf.KeyAlgorithm != KeyAlgorithm.RSA))
 			{
 				Log(LogLevel.Info, "The client certificate's key does not fit the request; none is sent.");
 				return null;
@@ -1486,8 +1407,17 @@ namespace galnovex
 
 			if (!tls12)
 			{
-				scheme = new byte[] { 2, 3 };
+				if (ecdsa)
+					scheme = new byte[] { 2, 3 };
 				return chain;
+			}
+			byte[] schemes = new byte[2 + request.SignatureAlgorithms.Length * 2];
+			schemes[0] = (byte)((schemes.Length - 2) >> 8);
+			schemes[1] = (byte)(schemes.Length - 2);
+			for (int i = 0; i < request.SignatureAlgorithms.Length; i++)
+			{
+				schemes[2 + 2 * i] = (byte)(request.SignatureAlgorithms[i] >> 8);
+				schemes[3 + 2 * i] = (byte)request.SignatureAlgorithms[i];
 			}
 			Dictionary<int, byte[]> list = new Dictionary<int, byte[]>();
 			list[ExtSignatureAlgorithms] = schemes;
@@ -1508,34 +1438,6 @@ namespace galnovex
 					return true;
 			}
 			return false;
-		}
-
-		private static CertificateChain ParseCertificateChain(byte[] message)
-		{
-			if (message.Length < 7 || ((message[4] << 16) | (message[5] << 8) | message[6]) != message.Length - 7)
-				throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
-
-			List<Certificate> certificates = new List<Certificate>();
-			int i = 7;
-			while (i < message.Length)
-			{
-				if (message.Length < i + 3)
-					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
-				int length = (message[i] << 16) | (message[i + 1] << 8) | message[i + 2];
-				i += 3;
-				if (length == 0 || message.Length < i + length)
-					throw new TlsException(mdqmh.gcsto, "Invalid Certificate message.");
-				try
-				{
-					certificates.Add(new Certificate(Slice(message, i, length)));
-				}
-				catch (Exception ex)
-				{
-					throw new TlsException(fsdzm.hqmvl, mdqmh.wzdxw, "Invalid certificate.", ex);
-				}
-				i += length;
-			}
-			return new CertificateChain(certificates.ToArray());
 		}
 
 		private int ChooseGroup(Dictionary<int, byte[]> extensions)
@@ -2352,12 +2254,6 @@ namespace galnovex
 			stream.WriteByte((byte)value);
 		}
 
-		private static void WriteUInt24(Stream stream, int value)
-		{
-			stream.WriteByte((byte)(value >> 16));
-			stream.WriteByte((byte)(value >> 8));
-			stream.WriteByte((byte)value);
-		}
 
 		#endregion
 	}
