@@ -39,10 +39,10 @@ private readonly yymrw receiveShutdown;
 private rhmoy<fbflw> sessionState;
 private readonly Rebex.Net.ISocketExt socketExt;
 private Rebex.ILogWriter logWriter;
-public gkjaa(hvvlu p0, lmfev p1) {
-innerSocket = p0.kezvi;
-socket = p0.dixdp;
-channelOptions = p0.uxfli;
+public gkjaa(TlsFallbackContext p0, lmfev p1) {
+innerSocket = p0.LowerLayerChannel;
+socket = p0.Socket;
+channelOptions = p0.EntryNodesFactory;
 // Send and receive timeouts start unlimited; the third value is the 60000 ms default that also
 // backs suitz.
 timeouts = new jwpex(System.TimeSpan.MaxValue, System.TimeSpan.MaxValue, System.TimeSpan.FromMilliseconds(60000));
@@ -50,8 +50,8 @@ dataMonitor = dnzlw.ftgxo(innerSocket);
 sessionState = rhmoy<fbflw>.tlfzp;
 // A TlsSocket supplied by the caller is used as is; only one created here is owned and closed by
 // Close or DisposeAsync.
-tlsSocket = p0.epepg ?? new Rebex.Net.TlsSocket();
-ownsTlsSocket = p0.epepg == null;
+tlsSocket = p0.OldTlsSocket ?? new Rebex.Net.TlsSocket();
+ownsTlsSocket = p0.OldTlsSocket == null;
 activeChannel = secureChannel = rhmoy<eawvv>.tlfzp;
 ogazm = tlsSocket.Parameters;
 socketExt = socket as Rebex.Net.ISocketExt;

@@ -232,7 +232,7 @@ namespace Rebex.Net
 			galnovex.equaz created;
 			if (pauig(negotiated))
 			{
-				created = new galnovex.gkjaa(new galnovex.hvvlu(plainChannel, socket, engineFactory, this), jrfaa);
+				created = new galnovex.gkjaa(new galnovex.TlsFallbackContext(plainChannel, socket, this, engineFactory), jrfaa);
 			}
 			else
 			{
