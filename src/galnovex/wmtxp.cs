@@ -48,7 +48,8 @@ namespace galnovex
 		/// <summary>
 		/// A cipher suite this core can run: wire code, public flag, AES key size, the TLS 1.2 PRF
 		/// hash, whether the server certificate signs with ECDSA (otherwise RSA), and for CBC
-		/// suites the record MAC hash and its size (MacSize 0 means AES-GCM, TLS 1.2 only).
+		/// suites the record MAC hash and its size (MacSize 0 means AES-GCM, TLS 1.2 only, or
+		/// ChaCha20-Poly1305 when ChaCha is set: RFC 7905, a 32-byte key, TLS 1.2 only).
 		/// </summary>
 		private sealed class Suite
 		{
@@ -60,6 +61,7 @@ namespace galnovex
 			public bool Ecdsa;
 			public HashingAlgorithmId MacHash;
 			public int MacSize;
+			public bool ChaCha;
 
 			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa, HashingAlgorithmId macHash, int macSize)
 			{
@@ -71,6 +73,15 @@ namespace galnovex
 				Ecdsa = ecdsa;
 				MacHash = macHash;
 				MacSize = macSize;
+			}
+
+			/// <summary>
+			/// A suite whose records are ChaCha20-Poly1305 when chaCha is set (then macSize is 0).
+			/// </summary>
+			public Suite(ushort code, TlsCipherSuite flag, int keySize, SignatureHashAlgorithm prfHash, bool ecdsa, HashingAlgorithmId macHash, int macSize, bool chaCha)
+				: this(code, flag, keySize, prfHash, ecdsa, macHash, macSize)
+			{
+				ChaCha = chaCha;
 			}
 
 			public bool Cbc => MacSize != 0;
@@ -95,6 +106,8 @@ namespace galnovex
 			new Suite(0xc024, TlsCipherSuite.ECDHE_ECDSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, true, HashingAlgorithmId.SHA384, 48),
 			new Suite(0xc027, TlsCipherSuite.ECDHE_RSA_WITH_AES_128_CBC_SHA256, 16, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 32),
 			new Suite(0xc028, TlsCipherSuite.ECDHE_RSA_WITH_AES_256_CBC_SHA384, 32, SignatureHashAlgorithm.SHA384, false, HashingAlgorithmId.SHA384, 48),
+			new Suite(0xcca8, TlsCipherSuite.ECDHE_RSA_WITH_CHACHA20_POLY1305_SHA256, 32, SignatureHashAlgorithm.SHA256, false, HashingAlgorithmId.SHA256, 0, true),
+			new Suite(0xcca9, TlsCipherSuite.ECDHE_ECDSA_WITH_CHACHA20_POLY1305_SHA256, 32, SignatureHashAlgorithm.SHA256, true, HashingAlgorithmId.SHA256, 0, true),
 		};
 
 		private readonly mbbuk owner;
@@ -1636,17 +1649,22 @@ namespace galnovex
 		{
 			if (suite.Cbc)
 				return new TlsCipher(TlsBulkCipherAlgorithm.AES, MacOf(suite.MacHash), TlsBulkCipherMode.CBC, 16, suite.KeySize, suite.KeySize, protocol == TlsProtocol.TLS10 ? 16 : 0, protocol == TlsProtocol.TLS10 ? 0 : 16, suite.MacSize, suite.MacSize, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
+			// ChaCha20-Poly1305 is described as the TLS 1.3 suite is (ryxku.utrxn): GCM, the AEAD
+			// mode the enum holds; a stream cipher with no block, a 12-byte fixed IV and no record IV.
+			if (suite.ChaCha)
+				return new TlsCipher(TlsBulkCipherAlgorithm.Chacha20Poly1305, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 0, suite.KeySize, suite.KeySize, 12, 0, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
 			return new TlsCipher(TlsBulkCipherAlgorithm.AES, TlsMacAlgorithm.None, TlsBulkCipherMode.GCM, 16, suite.KeySize, suite.KeySize, 4, 8, 16, 0, protocol, TlsKeyExchangeAlgorithm.ECDHE, (TlsCipherSuiteId)suite.Code, prfHash, false);
 		}
 
 		/// <summary>
 		/// Expands the master secret into the client and server MAC keys (CBC), write keys and IVs
-		/// (the 4-byte GCM salt, or the CBC IV of TLS 1.0), in that order.
+		/// (the 4-byte GCM salt, the 12-byte ChaCha20-Poly1305 IV, or the CBC IV of TLS 1.0), in
+		/// that order.
 		/// </summary>
 		private static byte[][] DeriveKeys(Suite suite, TlsProtocol protocol, SignatureHashAlgorithm prfHash, byte[] masterSecret, byte[] clientRandom, byte[] serverRandom)
 		{
 			int macSize = suite.MacSize;
-			int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : 4;
+			int ivSize = suite.Cbc ? (protocol == TlsProtocol.TLS10 ? 16 : 0) : suite.ChaCha ? 12 : 4;
 			byte[] keyBlock = Prf(prfHash, masterSecret, "key expansion", Concat(serverRandom, clientRandom), 2 * (macSize + suite.KeySize + ivSize));
 			byte[][] keys = new byte[][]
 			{
@@ -1661,9 +1679,6 @@ namespace galnovex
 			return keys;
 		}
 
-		/// <summary>
-		/// The record protection for the keys of one side (client or server), sealing or opening.
-		/// </summary>
 		/// <summary>
 		/// The master secret from the premaster secret (RFC 5246 8.1, or RFC 7627 over the session
 		/// hash when the extended master secret is used); the premaster secret is cleared.
@@ -1718,6 +1733,9 @@ namespace galnovex
 			Log(LogLevel.Info, vsbil.qxubk("Connection secured using cipher: {0}, {1}.", TlsCipher.adjlw(protocol), suite.Name));
 		}
 
+		/// <summary>
+		/// The record protection for the keys of one side (client or server), sealing or opening.
+		/// </summary>
 		private static efuzd CreateProtection(Suite suite, TlsProtocol protocol, byte[][] keys, bool client, bool encrypt)
 		{
 			int side = client ? 0 : 1;
@@ -1729,6 +1747,15 @@ namespace galnovex
 				if (encrypt)
 					return new kbidp(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, true), true, protocol);
 				return new qpull(CreateMac(suite.MacHash, macKey), CreateCbc(key, iv, false), true, protocol);
+			}
+			// ChaCha20-Poly1305 (RFC 7905): the nonce is the IV XORed with the record counter, and
+			// czgkq seals while qzyna opens. The transform clears its key when released, so it
+			// gets a copy.
+			if (suite.ChaCha)
+			{
+				if (encrypt)
+					return new czgkq(new zsdzb((byte[])key.Clone()), iv);
+				return new qzyna(new pmaak((byte[])key.Clone()), iv);
 			}
 			if (encrypt)
 				return new hsxuo(wlddy.yrndo(key, 16, 16), iv);
@@ -2120,7 +2147,7 @@ namespace galnovex
 				return result;
 			}
 
-			if (readProtection is qurok ? length < 24 : (length == 0 || length % 16 != 0))
+			if (readProtection is qurok ? length < 24 : readProtection is qzyna ? length < 16 : (length == 0 || length % 16 != 0))
 				throw new TlsException(mdqmh.xvbjm, "Invalid protected record length.");
 			int end = readProtection.wtekc(record, record.Length);
 			result.Data = Slice(record, 5, end - 5);
