@@ -1681,15 +1681,18 @@ namespace galnovex
 
 		/// <summary>
 		/// The master secret from the premaster secret (RFC 5246 8.1, or RFC 7627 over the session
-		/// hash when the extended master secret is used); the premaster secret is cleared.
+		/// hash when the extended master secret is used), derived by PrfMasterSecretDeriver for
+		/// the negotiated protocol (the record version by now); disposing the deriver clears the
+		/// premaster secret.
 		/// </summary>
 		private byte[] MasterSecret(SignatureHashAlgorithm prfHash, byte[] preMasterSecret, bool extendedMasterSecret, byte[] clientRandom, byte[] serverRandom)
 		{
-			byte[] masterSecret = extendedMasterSecret
-				? Prf(prfHash, preMasterSecret, "extended master secret", TranscriptHash(prfHash), 48)
-				: Prf(prfHash, preMasterSecret, "master secret", Concat(clientRandom, serverRandom), 48);
-			Array.Clear(preMasterSecret, 0, preMasterSecret.Length);
-			return masterSecret;
+			using (PrfMasterSecretDeriver deriver = new PrfMasterSecretDeriver(preMasterSecret))
+			{
+				if (extendedMasterSecret)
+					return deriver.DeriveMasterSecret((TlsProtocol)recordVersion, MasterSecretDeriver.ExtendedMasterSecretLabel, prfHash, TranscriptHash(prfHash));
+				return deriver.DeriveMasterSecret((TlsProtocol)recordVersion, MasterSecretDeriver.MasterSecretLabel, prfHash, Concat(clientRandom, serverRandom));
+			}
 		}
 
 		/// <summary>
