@@ -55,13 +55,15 @@ namespace Security.Tests
 		}
 
 		/// <summary>
-		/// A server at its defaults with an RSA certificate runs the DHE_RSA, RSA key exchange and
-		/// ChaCha20-Poly1305 suites of TLS 1.2 for a client that offers only that suite.
+		/// A server with an RSA certificate, at its default suites with the ChaCha20-Poly1305 ones
+		/// added, runs the DHE_RSA, RSA key exchange and ChaCha20-Poly1305 suites of TLS 1.2 for a
+		/// client that offers only that suite.
 		/// </summary>
 		[Theory]
 		[InlineData(TlsCipherSuite.TLS_DHE_RSA_WITH_AES_128_GCM_SHA256)]
 		[InlineData(TlsCipherSuite.TLS_RSA_WITH_AES_256_CBC_SHA256)]
-		public void DefaultServerRunsDheRsaKeyExchangeAndChaCha20Suites(TlsCipherSuite expected)
+		[InlineData(TlsCipherSuite.TLS_ECDHE_RSA_WITH_CHACHA20_POLY1305_SHA256)]
+		public void ServerRunsDheRsaKeyExchangeAndChaCha20Suites(TlsCipherSuite expected)
 		{
 			using (RSA key = RSA.Create(2048))
 			{
@@ -70,7 +72,11 @@ namespace Security.Tests
 				listener.Start();
 				try
 				{
-					Task server = RunEchoServer(listener, s => s.Parameters.Certificate = chain);
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.AllowedSuites |= Rebex.Net.TlsCipherSuite.ECDHE_RSA_WITH_CHACHA20_POLY1305_SHA256 | Rebex.Net.TlsCipherSuite.DHE_RSA_WITH_CHACHA20_POLY1305_SHA256;
+					});
 					using (SslStream client = Connect(listener, SslProtocols.Tls12, new[] { expected }))
 					{
 						Assert.Equal(expected, client.NegotiatedCipherSuite);
