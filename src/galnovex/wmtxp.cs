@@ -135,6 +135,11 @@ namespace galnovex
 		private TlsSession session;
 		private byte[] sessionId;
 		private byte[] tlsUnique;
+		// The client's and the server's Finished verify data of the last handshake, and whether the
+		// client signalled secure renegotiation (RFC 5746) in its first ClientHello.
+		private byte[] lastClientVerifyData;
+		private byte[] lastServerVerifyData;
+		private bool renegotiationSupported;
 		private CertificateChain localChain;
 		private CertificateChain peerChain;
 
@@ -685,18 +690,7 @@ namespace galnovex
 					throw new TlsException(fsdzm.hqmvl, (mdqmh)InappropriateFallback, "The client fell back to a lower protocol version than the server supports.", null);
 			}
 
-			bool secureRenegotiation = extensions.ContainsKey(ExtRenegotiationInfo);
-			for (int i = 0; i < offered.qbpqu; i++)
-			{
-				if (offered[i] == EmptyRenegotiationInfoScsv)
-					secureRenegotiation = true;
-			}
-			if (extensions.ContainsKey(ExtRenegotiationInfo))
-			{
-				byte[] ri = extensions[ExtRenegotiationInfo];
-				if (ri.Length != 1 || ri[0] != 0)
-					throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
-			}
+			bool secureRenegotiation = ReadRenegotiationInfo(extensions, offered);
 
 			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
 
@@ -976,9 +970,10 @@ namespace galnovex
 			MemoryStream ext = new MemoryStream();
 			if (secureRenegotiation)
 			{
+				byte[] info = RenegotiationInfo();
 				WriteUInt16(ext, ExtRenegotiationInfo);
-				WriteUInt16(ext, 1);
-				ext.WriteByte(0);
+				WriteUInt16(ext, info.Length);
+				ext.Write(info, 0, info.Length);
 			}
 			if (extendedMasterSecret)
 			{
@@ -1105,6 +1100,59 @@ namespace galnovex
 			peerChain = resumed.GetPeerCertificates();
 			session = resumed;
 			MarkSecured(protocol, suite, kbwtl.vpeuk);
+		}
+
+		/// <summary>
+		/// Whether the client supports secure renegotiation (RFC 5746, 3.6 and 3.7): in a first
+		/// ClientHello the SCSV or an empty renegotiation_info, noted for a later renegotiation; in
+		/// a renegotiation the renegotiation_info with the client's verify data of the last
+		/// handshake and no SCSV, or the handshake fails.
+		/// </summary>
+		private bool ReadRenegotiationInfo(Dictionary<int, byte[]> extensions, twqcv<ushort> offered)
+		{
+			bool scsv = false;
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == EmptyRenegotiationInfoScsv)
+					scsv = true;
+			}
+			byte[] info;
+			bool present = extensions.TryGetValue(ExtRenegotiationInfo, out info);
+
+			if (secured)
+			{
+				byte[] expected = Concat(new byte[] { (byte)lastClientVerifyData.Length }, lastClientVerifyData);
+				if (scsv || !present || !CryptographicOperations.FixedTimeEquals(info, expected))
+					throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
+				return true;
+			}
+
+			if (present && (info.Length != 1 || info[0] != 0))
+				throw new TlsException(mdqmh.wjczb, "Invalid renegotiation_info extension.");
+			renegotiationSupported = present || scsv;
+			return renegotiationSupported;
+		}
+
+		/// <summary>
+		/// The server's renegotiation_info body: empty on the first handshake, the client's and the
+		/// server's verify data of the last handshake on a renegotiation.
+		/// </summary>
+		private byte[] RenegotiationInfo()
+		{
+			if (!secured)
+				return new byte[] { 0 };
+			return Concat(new byte[] { (byte)(lastClientVerifyData.Length + lastServerVerifyData.Length) }, lastClientVerifyData, lastServerVerifyData);
+		}
+
+		/// <summary>
+		/// Keeps a side's Finished verify data for the renegotiation_info of the next handshake.
+		/// </summary>
+		private void KeepVerifyData(byte[] verifyData, bool client)
+		{
+			if (client)
+				lastClientVerifyData = verifyData;
+			else
+				lastServerVerifyData = verifyData;
 		}
 
 		private async Task ClientHandshakeAsync()
@@ -1684,11 +1732,13 @@ namespace galnovex
 		{
 			await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+			writeProtection?.ahrjn();
 			writeProtection = CreateProtection(suite, protocol, keys, client, true);
 			MemoryStream flight = new MemoryStream();
 			AppendHandshake(flight, 20, verifyData);
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+			KeepVerifyData(verifyData, client);
 		}
 
 		/// <summary>
@@ -1698,6 +1748,7 @@ namespace galnovex
 		private async Task<byte[]> ReadFinishedAsync(byte[] expected, Suite suite, TlsProtocol protocol, byte[][] keys, bool fromClient)
 		{
 			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+			readProtection?.ahrjn();
 			readProtection = CreateProtection(suite, protocol, keys, fromClient, false);
 			byte[] finished = await ReadHandshakeMessageAsync().ConfigureAwait(false);
 			if (finished[0] != 20)
@@ -1706,6 +1757,7 @@ namespace galnovex
 			byte[] verifyData = Slice(finished, 4, finished.Length - 4);
 			if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
 				throw new TlsException(mdqmh.pslap, "Finished message verification failed.");
+			KeepVerifyData(verifyData, fromClient);
 			return verifyData;
 		}
 
