@@ -7,8 +7,12 @@
  * and request handler; extended master secret, renegotiation_info and the fallback SCSV. Then
  * application data both ways and close_notify. The server keeps its sessions in the session
  * cache (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
- * does not offer sessions. Renegotiation is not supported: a new handshake is refused with
- * NotSupportedException (no_renegotiation towards the peer).
+ * does not offer sessions. A secured server connection renegotiates on request (RFC 5746): a
+ * HelloRequest under the current keys, then a new handshake over the protected records under
+ * renegotiation_info, the client's application data that comes before its ClientHello kept for
+ * the reader; a client that did not signal secure renegotiation is not asked. A renegotiation
+ * the peer starts (a ClientHello to the server, a HelloRequest to the client, which does not
+ * renegotiate) is refused with a no_renegotiation warning, and the connection goes on.
  */
 using System;
 using System.Collections.Generic;
@@ -289,12 +293,13 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Runs the handshake. Only the first handshake of the server role is supported.
+		/// Runs the handshake: the first one of either role, or on a secured server connection a
+		/// renegotiation that starts with a HelloRequest.
 		/// </summary>
 		public Task eenxv()
 		{
 			if (state != ofsrs.tvlby)
-				return Task.FromException(new NotSupportedException("Renegotiation is not supported by the TLS 1.2 core."));
+				return RenegotiateAsync();
 
 			if (parameters.Entity == TlsConnectionEnd.Server)
 				return RunHandshakeAsync(ServerHandshakeAsync);
@@ -1009,13 +1014,14 @@ namespace galnovex
 		/// and it can be resumed here: same protocol version, its suite offered by the client and
 		/// allowed, the extended master secret used as before (RFC 7627, 5.3: a session that used
 		/// it is never resumed without it), a client certificate if the policy requires one, and
-		/// a server certificate that is still configured. Null means a full handshake.
+		/// a server certificate that is still configured. Null means a full handshake, as always in
+		/// a renegotiation (a new key exchange, the client certificate asked for anew).
 		/// </summary>
 		private TlsSession FindResumableSession(byte[] id, TlsProtocol protocol, twqcv<ushort> offered, bool extendedMasterSecret, out Suite suite)
 		{
 			suite = null;
 			shwau cache = parameters.pwwmw();
-			if (id == null || id.Length == 0 || cache == null)
+			if (id == null || id.Length == 0 || cache == null || secured)
 				return null;
 
 			TlsSession session = cache.crrgf(id);
@@ -1100,6 +1106,79 @@ namespace galnovex
 			peerChain = resumed.GetPeerCertificates();
 			session = resumed;
 			MarkSecured(protocol, suite, kbwtl.vpeuk);
+		}
+
+		/// <summary>
+		/// Renegotiates a secured server connection: with receiving and sending held, a HelloRequest
+		/// and then a new handshake. A client that did not signal secure renegotiation is not asked
+		/// (the connection goes on); a failure of the new handshake ends the connection.
+		/// </summary>
+		private async Task RenegotiateAsync()
+		{
+			if (parameters.Entity != TlsConnectionEnd.Server)
+				throw new NotSupportedException("The TLS 1.2 client does not renegotiate.");
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				await sendLock.WaitAsync().ConfigureAwait(false);
+				try
+				{
+					if (state != ofsrs.jcemq || failed || closeNotifySent)
+						throw new TlsException("Cannot renegotiate: the TLS connection is not open.");
+					if (!renegotiationSupported)
+						throw new TlsException(TlsMessages.SecureRenegotiationFailure);
+					await RunHandshakeAsync(ServerRenegotiationAsync).ConfigureAwait(false);
+				}
+				finally
+				{
+					sendLock.Release();
+				}
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// The server's renegotiation: HelloRequest under the current keys, then the wait for the
+		/// client's ClientHello, application data before it kept for the reader and a
+		/// no_renegotiation warning taken as a refusal; then the handshake as on a new connection,
+		/// over the protected records.
+		/// </summary>
+		private async Task ServerRenegotiationAsync()
+		{
+			voeuf request = new voeuf();
+			byte[] message = new byte[request.gzqss];
+			request.irclw(message, 0);
+			await WriteHandshakeFlightAsync(message).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.HelloRequest, kbwtl.vpeuk, dczey.pxbpq);
+
+			while (handshakeInput.Length == 0)
+			{
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				switch (record.Type)
+				{
+					case ContentApplicationData:
+						AppendPlain(record.Data);
+						break;
+					case ContentHandshake:
+						handshakeInput.Write(record.Data, 0, record.Data.Length);
+						break;
+					case ContentAlert:
+						if (record.Data.Length == 2 && record.Data[0] == 1 && record.Data[1] == (byte)mdqmh.cyyoc)
+							throw new TlsException(mdqmh.wjczb, TlsMessages.RenegotiationRejected);
+						HandleAlert(record.Data);
+						break;
+					default:
+						throw new TlsException(mdqmh.rcarf, "Unexpected record during the handshake.");
+				}
+			}
+
+			// The client certificate is asked for anew.
+			peerChain = null;
+			await ServerHandshakeAsync().ConfigureAwait(false);
 		}
 
 		/// <summary>

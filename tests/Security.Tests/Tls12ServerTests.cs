@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Rebex.Net;
+using Rebex.Security.Authentication;
 using Rebex.Security.Certificates;
 using Xunit;
 using TlsCipherSuite = System.Net.Security.TlsCipherSuite;
@@ -159,6 +160,51 @@ namespace Security.Tests
 						Assert.Null(seenAfterNegotiation);
 					}
 					Assert.Equal(clientCertificate.Thumbprint, seenByHandler);
+				}
+				finally
+				{
+					listener.Stop();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Negotiate on a secured socket renegotiates (HelloRequest, then a new handshake under
+		/// renegotiation_info); the client's data sent before its new ClientHello is kept, and
+		/// data goes on both ways under the new keys.
+		/// </summary>
+		[Fact]
+		public void ServerRenegotiatesAndDataGoesOnBothWays()
+		{
+			using (RSA key = RSA.Create(2048))
+			{
+				CertificateChain chain = LoadChain(key);
+				byte[] before = null;
+				byte[] after = null;
+				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+				listener.Start();
+				try
+				{
+					Task server = RunEchoServer(listener, s =>
+					{
+						s.Parameters.Certificate = chain;
+						s.Parameters.Version = TlsVersion.TLS12;
+					}, s =>
+					{
+						byte[] buffer = new byte[6];
+						s.Send(buffer, 0, s.Receive(buffer, 0, buffer.Length));
+						before = s.GetChannelBinding(ChannelBindingType.TlsUnique).BindingData;
+						s.Negotiate();
+						after = s.GetChannelBinding(ChannelBindingType.TlsUnique).BindingData;
+					});
+					using (SslStream client = Connect(listener, SslProtocols.Tls12))
+					{
+						Assert.Equal("before", Echo(client, "before"));
+						Assert.Equal("after renegotiation", Echo(client, "after renegotiation"));
+						client.ShutdownAsync().Wait();
+					}
+					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
+					Assert.NotEqual(before, after);
 				}
 				finally
 				{
