@@ -7,8 +7,12 @@
  * and request handler; extended master secret, renegotiation_info and the fallback SCSV. Then
  * application data both ways and close_notify. The server keeps its sessions in the session
  * cache (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
- * does not offer sessions. Renegotiation is not supported: a new handshake is refused with
- * NotSupportedException (no_renegotiation towards the peer).
+ * does not offer sessions. A secured server connection renegotiates on request (RFC 5746): a
+ * HelloRequest under the current keys, then a new handshake over the protected records under
+ * renegotiation_info, the client's application data that comes before its ClientHello kept for
+ * the reader; a client that did not signal secure renegotiation is not asked. A renegotiation
+ * the peer starts (a ClientHello to the server, a HelloRequest to the client, which does not
+ * renegotiate) is refused with a no_renegotiation warning, and the connection goes on.
  */
 using System;
 using System.Collections.Generic;
@@ -172,6 +176,11 @@ namespace galnovex
 		private TlsSession session;
 		private byte[] sessionId;
 		private byte[] tlsUnique;
+		// The client's and the server's Finished verify data of the last handshake, and whether the
+		// client signalled secure renegotiation (RFC 5746) in its first ClientHello.
+		private byte[] lastClientVerifyData;
+		private byte[] lastServerVerifyData;
+		private bool renegotiationSupported;
 		private CertificateChain localChain;
 		private CertificateChain peerChain;
 
@@ -321,12 +330,13 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Runs the handshake. Only the first handshake of the server role is supported.
+		/// Runs the handshake: the first one of either role, or on a secured server connection a
+		/// renegotiation that starts with a HelloRequest.
 		/// </summary>
 		public Task eenxv()
 		{
 			if (state != ofsrs.tvlby)
-				return Task.FromException(new NotSupportedException("Renegotiation is not supported by the TLS 1.2 core."));
+				return RenegotiateAsync();
 
 			if (parameters.Entity == TlsConnectionEnd.Server)
 				return RunHandshakeAsync(ServerHandshakeAsync);
@@ -719,18 +729,7 @@ namespace galnovex
 					throw new TlsException(fsdzm.hqmvl, (mdqmh)InappropriateFallback, "The client fell back to a lower protocol version than the server supports.", null);
 			}
 
-			bool secureRenegotiation = extensions.ContainsKey(ExtRenegotiationInfo);
-			for (int i = 0; i < offered.qbpqu; i++)
-			{
-				if (offered[i] == EmptyRenegotiationInfoScsv)
-					secureRenegotiation = true;
-			}
-			if (extensions.ContainsKey(ExtRenegotiationInfo))
-			{
-				byte[] ri = extensions[ExtRenegotiationInfo];
-				if (ri.Length != 1 || ri[0] != 0)
-					throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
-			}
+			bool secureRenegotiation = ReadRenegotiationInfo(extensions, offered);
 
 			bool extendedMasterSecret = extensions.ContainsKey(ExtExtendedMasterSecret) && parameters.fkxph();
 
@@ -1058,9 +1057,10 @@ namespace galnovex
 			MemoryStream ext = new MemoryStream();
 			if (secureRenegotiation)
 			{
+				byte[] info = RenegotiationInfo();
 				WriteUInt16(ext, ExtRenegotiationInfo);
-				WriteUInt16(ext, 1);
-				ext.WriteByte(0);
+				WriteUInt16(ext, info.Length);
+				ext.Write(info, 0, info.Length);
 			}
 			if (extendedMasterSecret)
 			{
@@ -1096,13 +1096,14 @@ namespace galnovex
 		/// and it can be resumed here: same protocol version, its suite offered by the client and
 		/// allowed, the extended master secret used as before (RFC 7627, 5.3: a session that used
 		/// it is never resumed without it), a client certificate if the policy requires one, and
-		/// a server certificate that is still configured. Null means a full handshake.
+		/// a server certificate that is still configured. Null means a full handshake, as always in
+		/// a renegotiation (a new key exchange, the client certificate asked for anew).
 		/// </summary>
 		private TlsSession FindResumableSession(byte[] id, TlsProtocol protocol, twqcv<ushort> offered, bool extendedMasterSecret, out Suite suite)
 		{
 			suite = null;
 			shwau cache = parameters.pwwmw();
-			if (id == null || id.Length == 0 || cache == null)
+			if (id == null || id.Length == 0 || cache == null || secured)
 				return null;
 
 			TlsSession session = cache.crrgf(id);
@@ -1187,6 +1188,132 @@ namespace galnovex
 			peerChain = resumed.GetPeerCertificates();
 			session = resumed;
 			MarkSecured(protocol, suite, kbwtl.vpeuk);
+		}
+
+		/// <summary>
+		/// Renegotiates a secured server connection: with receiving and sending held, a HelloRequest
+		/// and then a new handshake. A client that did not signal secure renegotiation is not asked
+		/// (the connection goes on); a failure of the new handshake ends the connection.
+		/// </summary>
+		private async Task RenegotiateAsync()
+		{
+			if (parameters.Entity != TlsConnectionEnd.Server)
+				throw new NotSupportedException("The TLS 1.2 client does not renegotiate.");
+
+			await receiveLock.WaitAsync().ConfigureAwait(false);
+			try
+			{
+				await sendLock.WaitAsync().ConfigureAwait(false);
+				try
+				{
+					if (state != ofsrs.jcemq || failed || closeNotifySent)
+						throw new TlsException("Cannot renegotiate: the TLS connection is not open.");
+					if (!renegotiationSupported)
+						throw new TlsException(TlsMessages.SecureRenegotiationFailure);
+					await RunHandshakeAsync(ServerRenegotiationAsync).ConfigureAwait(false);
+				}
+				finally
+				{
+					sendLock.Release();
+				}
+			}
+			finally
+			{
+				receiveLock.Release();
+			}
+		}
+
+		/// <summary>
+		/// The server's renegotiation: HelloRequest under the current keys, then the wait for the
+		/// client's ClientHello, application data before it kept for the reader and a
+		/// no_renegotiation warning taken as a refusal; then the handshake as on a new connection,
+		/// over the protected records.
+		/// </summary>
+		private async Task ServerRenegotiationAsync()
+		{
+			voeuf request = new voeuf();
+			byte[] message = new byte[request.gzqss];
+			request.irclw(message, 0);
+			await WriteHandshakeFlightAsync(message).ConfigureAwait(false);
+			owner?.wdlav(TlsDebugEventType.HelloRequest, kbwtl.vpeuk, dczey.pxbpq);
+
+			while (handshakeInput.Length == 0)
+			{
+				Record record = await ReadRecordAsync().ConfigureAwait(false);
+				switch (record.Type)
+				{
+					case ContentApplicationData:
+						AppendPlain(record.Data);
+						break;
+					case ContentHandshake:
+						handshakeInput.Write(record.Data, 0, record.Data.Length);
+						break;
+					case ContentAlert:
+						if (record.Data.Length == 2 && record.Data[0] == 1 && record.Data[1] == (byte)mdqmh.cyyoc)
+							throw new TlsException(mdqmh.wjczb, TlsMessages.RenegotiationRejected);
+						HandleAlert(record.Data);
+						break;
+					default:
+						throw new TlsException(mdqmh.rcarf, "Unexpected record during the handshake.");
+				}
+			}
+
+			// The client certificate is asked for anew.
+			peerChain = null;
+			await ServerHandshakeAsync().ConfigureAwait(false);
+		}
+
+		/// <summary>
+		/// Whether the client supports secure renegotiation (RFC 5746, 3.6 and 3.7): in a first
+		/// ClientHello the SCSV or an empty renegotiation_info, noted for a later renegotiation; in
+		/// a renegotiation the renegotiation_info with the client's verify data of the last
+		/// handshake and no SCSV, or the handshake fails.
+		/// </summary>
+		private bool ReadRenegotiationInfo(Dictionary<int, byte[]> extensions, twqcv<ushort> offered)
+		{
+			bool scsv = false;
+			for (int i = 0; i < offered.qbpqu; i++)
+			{
+				if (offered[i] == EmptyRenegotiationInfoScsv)
+					scsv = true;
+			}
+			byte[] info;
+			bool present = extensions.TryGetValue(ExtRenegotiationInfo, out info);
+
+			if (secured)
+			{
+				byte[] expected = Concat(new byte[] { (byte)lastClientVerifyData.Length }, lastClientVerifyData);
+				if (scsv || !present || !CryptographicOperations.FixedTimeEquals(info, expected))
+					throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
+				return true;
+			}
+
+			if (present && (info.Length != 1 || info[0] != 0))
+				throw new TlsException(mdqmh.wjczb, TlsMessages.SecureRenegotiationFailure);
+			renegotiationSupported = present || scsv;
+			return renegotiationSupported;
+		}
+
+		/// <summary>
+		/// The server's renegotiation_info body: empty on the first handshake, the client's and the
+		/// server's verify data of the last handshake on a renegotiation.
+		/// </summary>
+		private byte[] RenegotiationInfo()
+		{
+			if (!secured)
+				return new byte[] { 0 };
+			return Concat(new byte[] { (byte)(lastClientVerifyData.Length + lastServerVerifyData.Length) }, lastClientVerifyData, lastServerVerifyData);
+		}
+
+		/// <summary>
+		/// Keeps a side's Finished verify data for the renegotiation_info of the next handshake.
+		/// </summary>
+		private void KeepVerifyData(byte[] verifyData, bool client)
+		{
+			if (client)
+				lastClientVerifyData = verifyData;
+			else
+				lastServerVerifyData = verifyData;
 		}
 
 		private async Task ClientHandshakeAsync()
@@ -1673,11 +1800,13 @@ namespace galnovex
 		{
 			await WriteRecordAsync(ContentChangeCipherSpec, new byte[] { 1 }, 0, 1).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ChangeCipherSpec, kbwtl.vpeuk, dczey.pxbpq);
+			writeProtection?.ahrjn();
 			writeProtection = CreateProtection(suite, protocol, keys, client, true);
 			MemoryStream flight = new MemoryStream();
 			AppendMessage(flight, new ltuxm(verifyData));
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
+			KeepVerifyData(verifyData, client);
 		}
 
 		/// <summary>
@@ -1687,12 +1816,14 @@ namespace galnovex
 		private async Task<byte[]> ReadFinishedAsync(byte[] expected, Suite suite, TlsProtocol protocol, byte[][] keys, bool fromClient)
 		{
 			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
+			readProtection?.ahrjn();
 			readProtection = CreateProtection(suite, protocol, keys, fromClient, false);
 			ltuxm finished = await ReadMessageAsync<ltuxm>(protocol, "Finished").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
 			byte[] verifyData = finished.VerifyData;
 			if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
 				throw new TlsException(mdqmh.pslap, TlsMessages.InvalidFinishedVerifyData);
+			KeepVerifyData(verifyData, fromClient);
 			return verifyData;
 		}
 
