@@ -55,6 +55,19 @@ namespace galnovex
 		}
 
 		/// <summary>
+		/// Creates the message to send, with the extensions block (without its length), or null
+		/// for none; no compression.
+		/// </summary>
+		public gldts(ushort version, byte[] random, byte[] sessionId, ushort cipherSuite, byte[] extensions) : base(nuqfi.wifmm)
+		{
+			this.version = version;
+			this.random = random;
+			this.sessionId = sessionId;
+			this.cipherSuite = cipherSuite;
+			qevqj = extensions;
+		}
+
+		/// <summary>
 		/// Parses a message of length bytes, header included, that starts at offset.
 		/// </summary>
 		public gldts(byte[] data, int offset, int length) : base(nuqfi.wifmm)

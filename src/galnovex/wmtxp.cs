@@ -1,13 +1,16 @@
 /*
  * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
- * plain channel (AES-GCM records through hsxuo/qurok, AES-CBC with HMAC through kbidp/qpull) and
- * the handshake of either role: ECDHE key exchange on a NIST curve, signed with the RSA or ECDSA
- * key of the server certificate (the chains and the ALPN protocol as the owner's provider and
- * its ClientHelloReceived handler choose); client certificates under the certificate policy
- * and request handler; extended master secret, renegotiation_info and the fallback SCSV. Then
- * application data both ways and close_notify. The server keeps its sessions in the session
- * cache (TlsParameters.pwwmw) and resumes one by its session id (abbreviated handshake); the client
- * does not offer sessions. A secured server connection renegotiates on request (RFC 5746): a
+ * plain channel (AES-GCM records through hsxuo/qurok, ChaCha20-Poly1305 through czgkq/qzyna,
+ * AES-CBC with HMAC through kbidp/qpull) and the handshake of either role, each received message
+ * read through kavkf.hpqpq and each sent one written by its message class. The server runs ECDHE
+ * on a NIST curve, DHE on the EphemeralDiffieHellmanParameters group (RFC 7919's 2048-bit group
+ * by default) and RSA key exchange, signing with the RSA or ECDSA key of the server certificate
+ * (MD5SHA1 for RSA before TLS 1.2); the client runs ECDHE. The chains and the ALPN protocol are
+ * what the owner's provider and its ClientHelloReceived handler choose; client certificates go
+ * under the certificate policy and request handler; extended master secret, renegotiation_info
+ * and the fallback SCSV. Then application data both ways and close_notify. The server keeps its
+ * sessions in the session cache (TlsParameters.pwwmw) and resumes one by its session id
+ * (abbreviated handshake); the client does not offer sessions. A secured server connection renegotiates on request (RFC 5746): a
  * HelloRequest under the current keys, then a new handshake over the protected records under
  * renegotiation_info, the client's application data that comes before its ClientHello kept for
  * the reader; a client that did not signal secure renegotiation is not asked. A renegotiation
@@ -806,7 +809,7 @@ namespace galnovex
 
 			// ServerHello and Certificate.
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats), alpn));
+			AppendMessage(flight, ServerHello(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats), alpn));
 			AppendMessage(flight, new sdthv(chain, parameters));
 			localChain = chain;
 
@@ -1041,19 +1044,11 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// The ServerHello body: version, random, session id, suite, no compression, and the
+		/// The ServerHello: version, random, session id, suite, no compression, and the
 		/// renegotiation_info, extended_master_secret, ec_point_formats and ALPN answers.
 		/// </summary>
-		private byte[] ServerHelloBody(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats, string alpn)
+		private gldts ServerHello(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats, string alpn)
 		{
-			MemoryStream body = new MemoryStream();
-			body.WriteByte(3);
-			body.WriteByte((byte)protocol);
-			body.Write(serverRandom, 0, 32);
-			body.WriteByte((byte)sessionId.Length);
-			body.Write(sessionId, 0, sessionId.Length);
-			WriteUInt16(body, suite.Code);
-			body.WriteByte(0);
 			MemoryStream ext = new MemoryStream();
 			if (secureRenegotiation)
 			{
@@ -1083,12 +1078,7 @@ namespace galnovex
 				ext.WriteByte((byte)name.Length);
 				ext.Write(name, 0, name.Length);
 			}
-			if (ext.Length > 0)
-			{
-				WriteUInt16(body, (int)ext.Length);
-				body.Write(ext.ToArray(), 0, (int)ext.Length);
-			}
-			return body.ToArray();
+			return new gldts((ushort)protocol, serverRandom, sessionId, suite.Code, ext.Length > 0 ? ext.ToArray() : null);
 		}
 
 		/// <summary>
@@ -1169,7 +1159,7 @@ namespace galnovex
 			owner?.wdlav(TlsDebugEventType.ResumingCachedSession, kbwtl.vpeuk, dczey.pxbpq);
 
 			MemoryStream flight = new MemoryStream();
-			AppendHandshake(flight, 2, ServerHelloBody(protocol, serverRandom, suite, secureRenegotiation, resumed.IsExtendedMasterSecretUsed(), pointFormats, alpn));
+			AppendMessage(flight, ServerHello(protocol, serverRandom, suite, secureRenegotiation, resumed.IsExtendedMasterSecretUsed(), pointFormats, alpn));
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
 
@@ -2019,18 +2009,6 @@ namespace galnovex
 			{
 				throw new TlsException(fsdzm.hqmvl, mdqmh.wzdxw, "Invalid certificate.", ex);
 			}
-		}
-
-		private void AppendHandshake(MemoryStream flight, byte type, byte[] body)
-		{
-			byte[] message = new byte[4 + body.Length];
-			message[0] = type;
-			message[1] = (byte)(body.Length >> 16);
-			message[2] = (byte)(body.Length >> 8);
-			message[3] = (byte)body.Length;
-			Array.Copy(body, 0, message, 4, body.Length);
-			flight.Write(message, 0, message.Length);
-			transcript.Write(message, 0, message.Length);
 		}
 
 		private async Task WriteHandshakeFlightAsync(byte[] flight)
