@@ -905,7 +905,7 @@ namespace galnovex
 				else
 					preMasterSecret = DecryptPreMasterSecret(leaf, keyExchange.Body, clientVersion);
 
-				byte[] masterSecret = MasterSecret(prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
+				byte[] masterSecret = MasterSecret(protocol, prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
 
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
@@ -937,7 +937,7 @@ namespace galnovex
 				dhe?.Dispose();
 			}
 
-			MarkSecured(protocol, suite, kbwtl.vpeuk);
+			MarkSecured(kbwtl.vpeuk);
 		}
 
 		/// <summary>
@@ -1177,7 +1177,7 @@ namespace galnovex
 			localChain = resumed.GetLocalCertificates();
 			peerChain = resumed.GetPeerCertificates();
 			session = resumed;
-			MarkSecured(protocol, suite, kbwtl.vpeuk);
+			MarkSecured(kbwtl.vpeuk);
 		}
 
 		/// <summary>
@@ -1449,7 +1449,7 @@ namespace galnovex
 					throw new TlsException(fsdzm.hqmvl, mdqmh.jaeaq, "Invalid server key exchange point.", ex);
 				}
 
-				byte[] masterSecret = MasterSecret(prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
+				byte[] masterSecret = MasterSecret(protocol, prfHash, preMasterSecret, extendedMasterSecret, clientRandom, serverRandom);
 				byte[][] keys = DeriveKeys(suite, protocol, prfHash, masterSecret, clientRandom, serverRandom);
 
 				// CertificateVerify: the client's signature over the messages so far.
@@ -1480,7 +1480,7 @@ namespace galnovex
 				session = new TlsSession(sessionId, masterSecret, localChain, peerChain, extendedMasterSecret, protocol, suite.Code);
 			}
 
-			MarkSecured(protocol, suite, kbwtl.uhspd);
+			MarkSecured(kbwtl.uhspd);
 		}
 
 		/// <summary>
@@ -1770,16 +1770,15 @@ namespace galnovex
 		/// <summary>
 		/// The master secret from the premaster secret (RFC 5246 8.1, or RFC 7627 over the session
 		/// hash when the extended master secret is used), derived by PrfMasterSecretDeriver for
-		/// the negotiated protocol (the record version by now); disposing the deriver clears the
-		/// premaster secret.
+		/// the negotiated protocol; disposing the deriver clears the premaster secret.
 		/// </summary>
-		private byte[] MasterSecret(SignatureHashAlgorithm prfHash, byte[] preMasterSecret, bool extendedMasterSecret, byte[] clientRandom, byte[] serverRandom)
+		private byte[] MasterSecret(TlsProtocol protocol, SignatureHashAlgorithm prfHash, byte[] preMasterSecret, bool extendedMasterSecret, byte[] clientRandom, byte[] serverRandom)
 		{
 			using (PrfMasterSecretDeriver deriver = new PrfMasterSecretDeriver(preMasterSecret))
 			{
 				if (extendedMasterSecret)
-					return deriver.DeriveMasterSecret((TlsProtocol)recordVersion, MasterSecretDeriver.ExtendedMasterSecretLabel, prfHash, TranscriptHash(prfHash));
-				return deriver.DeriveMasterSecret((TlsProtocol)recordVersion, MasterSecretDeriver.MasterSecretLabel, prfHash, Concat(clientRandom, serverRandom));
+					return deriver.DeriveMasterSecret(protocol, MasterSecretDeriver.ExtendedMasterSecretLabel, prfHash, TranscriptHash(prfHash));
+				return deriver.DeriveMasterSecret(protocol, MasterSecretDeriver.MasterSecretLabel, prfHash, Concat(clientRandom, serverRandom));
 			}
 		}
 
@@ -1817,7 +1816,7 @@ namespace galnovex
 			return verifyData;
 		}
 
-		private void MarkSecured(TlsProtocol protocol, Suite suite, kbwtl direction)
+		private void MarkSecured(kbwtl direction)
 		{
 			secured = true;
 			state = ofsrs.jcemq;
