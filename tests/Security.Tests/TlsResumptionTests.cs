@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Security;
@@ -163,35 +162,11 @@ namespace Security.Tests
 				s.Parameters.Version = TlsVersion.TLS13;
 				s.Parameters.SetPskKeyExchangeModes(TlsPskKeyExchangeMode.Psk_ke);
 			});
-			ProcessStartInfo start = new ProcessStartInfo("openssl",
-				"s_client -tls1_3 -connect 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + " -servername psk-ke.test " + sessionArguments)
-			{
-				RedirectStandardInput = true,
-				RedirectStandardOutput = true,
-				RedirectStandardError = true,
-				UseShellExecute = false,
-			};
-			using (Process client = Process.Start(start))
-			{
-				Task<string> errors = client.StandardError.ReadToEndAsync();
-				// The echo comes back after the tickets, so the client has stored one when it is read.
-				client.StandardInput.WriteLine("resume me");
-				client.StandardInput.Flush();
-				System.Text.StringBuilder output = new System.Text.StringBuilder();
-				string line;
-				while ((line = client.StandardOutput.ReadLine()) != null)
-				{
-					output.AppendLine(line);
-					if (line == "resume me")
-						break;
-				}
-				client.StandardInput.Close();
-				output.Append(client.StandardOutput.ReadToEnd());
-				Assert.True(client.WaitForExit(20000));
-				Assert.True(server.Wait(TimeSpan.FromSeconds(20)), errors.Result);
-				serverLog = log.Lines;
-				return output.ToString();
-			}
+			// The echo comes back after the tickets, so the client has stored one when it is read.
+			string output = Tls12ServerTests.RunOpenSsl(listener, "-tls1_3 -servername psk-ke.test " + sessionArguments, "resume me");
+			Assert.True(server.Wait(TimeSpan.FromSeconds(20)), output);
+			serverLog = log.Lines;
+			return output;
 		}
 
 		/// <summary>
