@@ -10,10 +10,11 @@
  * under the certificate policy and request handler; extended master secret, renegotiation_info
  * and the fallback SCSV. Then application data both ways and close_notify. The server keeps its
  * sessions in the session cache (TlsParameters.pwwmw) and resumes one by its session id
- * (abbreviated handshake); the client does not offer sessions. A secured server connection renegotiates on request (RFC 5746): a
- * HelloRequest under the current keys, then a new handshake over the protected records under
- * renegotiation_info, the client's application data that comes before its ClientHello kept for
- * the reader; a client that did not signal secure renegotiation is not asked. A renegotiation
+ * (abbreviated handshake); the client does not offer sessions. A secured server connection
+ * renegotiates on request (RFC 5746): a HelloRequest under the current keys, then a new handshake
+ * over the protected records under renegotiation_info, the client's application data that comes
+ * before its ClientHello kept for the reader; a client that did not signal secure renegotiation
+ * is not asked. A renegotiation
  * the peer starts (a ClientHello to the server, a HelloRequest to the client, which does not
  * renegotiate) is refused with a no_renegotiation warning, and the connection goes on.
  */
