@@ -145,10 +145,13 @@ namespace Rebex
 		}
 
 		/// <summary>
-		/// Returns the current channel state, read under the _requestLock.
+		/// Returns the current channel state, read under the _requestLock unless already disposed.
 		/// </summary>
 		public async Task<ChannelState> GetChannelStateAsync()
 		{
+			if (_channelState == ChannelState.Disposed)
+				return _channelState;
+
 			await _requestLock.WaitAsync().ConfigureAwait(false);
 			try
 			{
@@ -234,6 +237,9 @@ namespace Rebex
 		/// <returns>Task which completes when the channel is disposed.</returns>
 		async Task<Task> DisposeInternalAsync(System.Func<Task> disposeLogic)
 		{
+			if (_channelState == ChannelState.Disposed)
+				return _disposedTaskSource.Task;
+
 			await _requestLock.WaitAsync().ConfigureAwait(false);
 			try
 			{
@@ -322,10 +328,9 @@ namespace Rebex
 		/// <returns>Representation of new channel.</returns>
 		public Channel<T> CloneFor(ChannelState state)
 		{
-			// The new channel takes ChannelFriendlyNameFormat as its name base instead of the
-			// default name. It also gets a new id, its own lock and completion sources, and
-			// counters starting at zero.
-			return new Channel<T>(ChannelFriendlyNameFormat, state);
+			// The new channel takes the default name as its name base. It also gets a new id,
+			// its own lock and completion sources, and counters starting at zero.
+			return new Channel<T>(_channelName, state);
 		}
 	}
 }
