@@ -287,14 +287,18 @@ namespace Rebex.IO.FileSystem
 			// The lock is checked on the stored snapshot before copying it. The copy constructor
 			// always makes a writable copy, so without this check a read-only instance could still
 			// be changed.
-			MiscSettings current = CurrentSettings;
-			current.EnsureCanWrite();
-			var updated = new MiscSettings(current);
-			updated = update.Invoke(updated);
-			// The candidate is stored only if the stored snapshot is still the same reference as
-			// current. For example, if two threads both copy snapshot A and the first stores B,
-			// the second thread's predicate sees B, not A.
-			_settings.SetIf(updated, (existing, candidate) => ReferenceEquals(existing, current));
+			while (true)
+			{
+				MiscSettings current = CurrentSettings;
+				current.EnsureCanWrite();
+				var updated = new MiscSettings(current);
+				updated = update.Invoke(updated);
+				// The candidate is stored only if the stored snapshot is still the same reference as
+				// current. For example, if two threads both copy snapshot A and the first stores B,
+				// the second thread's predicate sees B, not A, and it copies B and tries again.
+				if (_settings.SetIf(updated, (existing, candidate) => ReferenceEquals(existing, current)))
+					return;
+			}
 		}
 
 		#endregion Internal methods
