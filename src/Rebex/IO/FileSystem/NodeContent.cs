@@ -344,9 +344,9 @@ namespace Rebex.IO.FileSystem
 		{
 			if (disposing && _contentStream != null)
 			{
-				// Delayed-write content always disposes its stream, even with the ownership flag
-				// false, for example after ToReadOnly cleared it.
-				if (_ownsStreamObject || _contentKind == NodeContentKind.DelayedWriteContent)
+				// The stream is disposed only when this instance owns it; ToReadOnly clears the
+				// flag after handing the stream over.
+				if (_ownsStreamObject)
 				{
 					_contentStream.Dispose();
 				}
