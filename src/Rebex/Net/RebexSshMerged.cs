@@ -15,7 +15,7 @@ namespace Rebex.Net
 {
     class SshChannelExitStatus
     {
-        int exitCode;
+        long exitCode;
         string signalName;
         bool coreDumped;
         string errorMessage;
@@ -37,7 +37,7 @@ namespace Rebex.Net
         /// </summary>
         internal void ndwki(uint code)
         {
-            exitCode = (int)code;
+            exitCode = code;
         }
 
         /// <summary>
@@ -327,20 +327,29 @@ namespace galnovex
             session.khjsr(Rebex.LogLevel.Debug, "Negotiating key.");
 
             Rebex.Security.Cryptography.AsymmetricKeyAlgorithm keyExchange = new Rebex.Security.Cryptography.AsymmetricKeyAlgorithm();
-            keyExchange.ppgnh(Rebex.Security.Cryptography.AsymmetricKeyAlgorithmId.ECDH, curveName, 0);
+            byte[] q_c, k_s_value, q_s, s_sig;
+            try
+            {
+                keyExchange.ppgnh(Rebex.Security.Cryptography.AsymmetricKeyAlgorithmId.ECDH, curveName, 0);
 
-            byte[] q_c = keyExchange.mkmwk();
-            ywhje initMessage = new ywhje(q_c);
+                q_c = keyExchange.mkmwk();
+                ywhje initMessage = new ywhje(q_c);
 
-            session.jeeoq(initMessage, true);
+                session.jeeoq(initMessage, true);
 
-            // we recieve server's response
-            byte[] message = session.lmjpt(owgqv.lqipp);
-            jbpxh reply = new jbpxh(message, 0, message.Length, Rebex.EncodingTools.ASCII);
+                // we recieve server's response
+                byte[] message = session.lmjpt(owgqv.lqipp);
+                jbpxh reply = new jbpxh(message, 0, message.Length, Rebex.EncodingTools.ASCII);
 
-            byte[] k_s_value = reply.jwlhb();
-            byte[] q_s = reply.gsfho();
-            byte[] s_sig = reply.rsfej();
+                k_s_value = reply.jwlhb();
+                q_s = reply.gsfho();
+                s_sig = reply.rsfej();
+            }
+            catch
+            {
+                keyExchange.Dispose();
+                throw;
+            }
 
             // When dxfut returns null, a CNG deriver is built that keeps the secret inside. wjsuk
             // then owns keyExchange and disposes it in jznnq, so the local reference is dropped.
