@@ -221,9 +221,13 @@ namespace Rebex.Security.Cryptography.Internal
 			if (_type != GeneralNameType.IPAddress)
 				return null;
 
-			// No length check happens here, so a decoded value that is not 4 or 16 bytes long
-			// makes the IPAddress constructor throw.
-			return new IPAddress(((Asn1OctetString)_choice).Value);
+			// A decoded value that is not 4 or 16 bytes long gives null, since the IPAddress
+			// constructor accepts only those lengths.
+			var bytes = ((Asn1OctetString)_choice).Value;
+			if (bytes.Length != 4 && bytes.Length != 16)
+				return null;
+
+			return new IPAddress(bytes);
 		}
 
 		/// <summary>
@@ -243,7 +247,7 @@ namespace Rebex.Security.Cryptography.Internal
 				case GeneralNameType.DirectoryName:
 					return ((Asn1DistinguishedName)_choice).Name.ToString();
 				case GeneralNameType.IPAddress:
-					return new IPAddress(((Asn1OctetString)_choice).Value).ToString();
+					return GetIPAddress()?.ToString();
 				default:
 					return null;
 			}
