@@ -225,7 +225,7 @@ namespace Rebex.Security.Cryptography.Native
 				// entries handed out earlier keep references to disposed providers.
 				foreach (BCryptAsymmetricAlgorithm value in s_cache.Values)
 				{
-					value.Provider.Dispose();
+					value?.Provider.Dispose();
 				}
 			}
 			// A new dictionary replaces the old one instead of clearing it. Lookups already in
