@@ -144,8 +144,8 @@ namespace Rebex.TinyWebServer
 
 			// if read failed, stream has just ended
 			int result = innerStream.Read(buffer, offset, count);
-			// A zero-byte result is taken as the end, so knownLength becomes the current position.
-			if (result <= 0)
+			// A zero-byte result for a non-zero count is taken as the end, so knownLength becomes the current position.
+			if (result <= 0 && count > 0)
 			{
 				knownLength = position;
 			}
