@@ -101,7 +101,7 @@ namespace galnovex
             // The salt must hold at least 8 bytes.
             if (salt.vczol < 8)
             {
-                throw new global::System.ArgumentOutOfRangeException(nameof(argon2Configuration), SaltLengthMessage);
+                throw new global::System.ArgumentOutOfRangeException(nameof(salt), SaltLengthMessage);
             }
 
             // Each lane has 4 segments, one per sync point, so segmentCount is lanes * 4. For
