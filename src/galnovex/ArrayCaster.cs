@@ -78,12 +78,12 @@ namespace galnovex {
             return new PooledUints() { Data = a, Pool = UintPool };
         }
         static PooledBytes CopyToBytes(ulong[] source, int offset, int count, bool copy) {
-            // Buffer.BlockCopy takes byte offsets, so offset is applied in bytes within source
-            // while count is in ulongs; count 2 copies 16 bytes.
+            // Buffer.BlockCopy takes byte offsets, so offset and count, both in ulongs, are scaled
+            // to bytes; count 2 copies 16 bytes.
             var bc = count << 3;
             var a = BytePool.drslp(bc);
             if (copy) {
-                System.Buffer.BlockCopy(source, offset, a, 0, bc);
+                System.Buffer.BlockCopy(source, offset << 3, a, 0, bc);
             }
             return new PooledBytes() { Data = a, Pool = BytePool };
         }
