@@ -99,6 +99,10 @@ namespace galnovex
 			{
 				operation(user_state);
 			}
+			else if (this.HasCapturedContext())
+			{
+				this.capturedContext.Post(_ => operation((T)_), user_state);
+			}
 			else
 			{
 				this.asyncOperation.PostOperationCompleted(_ => { operation(user_state); }, null);
@@ -134,6 +138,12 @@ namespace galnovex
 			}
 
 			if (this.RunsInline)
+			{
+				operation(user_state);
+				return;
+			}
+
+			if (SynchronizationContext.Current == this.asyncOperation.SynchronizationContext)
 			{
 				operation(user_state);
 				return;
