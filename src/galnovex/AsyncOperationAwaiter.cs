@@ -202,11 +202,10 @@ namespace galnovex
             if (continuation == completedAction)
                 return;
 
-            // The exchange moves the field to the completed marker only while no continuation is
-            // stored; a stored continuation stays and is run.
-            var previous = Interlocked.CompareExchange(ref continuation, completedAction, mmmph.vpljz);
-            // If a continuation was already registered, the exchange failed and that continuation
-            // is called.
+            // The exchange always moves the field to the completed marker; a previously stored
+            // continuation is run.
+            var previous = Interlocked.Exchange(ref continuation, completedAction);
+            // If a continuation was already registered, that continuation is called.
             if (previous != mmmph.vpljz)
                 previous();
         }
