@@ -22,7 +22,7 @@ namespace galnovex
 
         private tkzyw secondaryProvider;
 
-        private string debugFormat = "DefaultAvailableProvider: Primary provider- {{0}} : Secondary provider: {{1}}";
+        private string debugFormat = "DefaultAvailableProvider: Primary provider- {0} : Secondary provider: {1}";
 
         /// <summary>
         /// With no source given, both providers report zero bytes available.
