@@ -37,7 +37,9 @@ namespace galnovex {
             if (dividendLength == 1) {
                 var num = dividend[0];
                 var div = num / divisor;
-                quotient[0] = div;
+                if (quotient != null) {
+                    quotient[0] = div;
+                }
                 quotientLength = 1;
                 var rem = num - div * divisor;
                 dividend[0] = rem;
@@ -154,7 +156,7 @@ namespace galnovex {
                         borrow = 0;
                         for (int x = 0; x < divisorLength; x++) {
                             borrow += (ulong)divisor[x] + dividend[q + x];
-                            dividend[quotientLength + x] = (uint)borrow;
+                            dividend[q + x] = (uint)borrow;
                             borrow >>= 32;
                         }
                     }
