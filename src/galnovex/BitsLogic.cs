@@ -16,7 +16,7 @@ namespace galnovex {
             if (left.Length > right.Length) {
                 System.Array.Clear(left, right.Length, left.Length - right.Length);
             }
-            for (var i = 0; i < right.Length; i++) {
+            for (var i = 0; i < right.Length && i < left.Length; i++) {
                 left[i] &= right[i];
             }
         }
