@@ -42,7 +42,7 @@ namespace galnovex
 		{
 			// This check runs after the chained constructor has already stored the cast byte. A
 			// value such as 256 is rejected with the exception built by dbrab.jsxtt.
-			if (value > 255)
+			if (value < 0 || value > 255)
 			{
 				throw dbrab.jsxtt("value", value, "Value must be in range of 0-255.");
 			}
