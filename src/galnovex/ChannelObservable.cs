@@ -98,10 +98,13 @@ namespace galnovex
 					// No one takes ownership of this socket, so it is closed here and any failure
 					// is ignored.
 					socket.Shutdown(SocketShutdown.Both);
-					socket.Close();
 				}
 				catch
 				{
+				}
+				finally
+				{
+					socket.Close();
 				}
 				return;
 			}
