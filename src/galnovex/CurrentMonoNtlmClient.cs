@@ -49,7 +49,7 @@ namespace galnovex
 				SetPropertyValue(message, "Username", UserName);
 				SetPropertyValue(message, "Password", Password);
 				SetPropertyValue(message, "Domain", Domain);
-				invalidCredentials = true;
+				invalidCredentials = false;
 			}
 			else// Type-3 message
 			{
