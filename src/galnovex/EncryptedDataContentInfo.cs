@@ -87,7 +87,7 @@ namespace galnovex
 		#endregion
 
 		/// <summary>
-		/// encryptedContent must be present, as mzeyq is called on it directly; type and algorithm
+		/// encryptedContent may be absent, in which case the copy has none; type and algorithm
 		/// are shared with the copy.
 		/// </summary>
 		public EncryptedDataContentInfo Clone()
@@ -95,7 +95,7 @@ namespace galnovex
 			var copy = new EncryptedDataContentInfo();
 			copy.contentType = contentType;
 			copy.encryptionAlgorithm = encryptionAlgorithm;
-			copy.encryptedContent = encryptedContent.mzeyq();
+			copy.encryptedContent = encryptedContent == null ? null : encryptedContent.mzeyq();
 			return copy;
 		}
 
