@@ -330,7 +330,7 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// An explicit length of 0 or more turns padding on. Otherwise TlsParameters decide: the
+		/// An explicit length decides: 0 or more turns padding on, -1 off. Otherwise TlsParameters decide: the
 		/// DisableClientHelloPadding option turns it off, and a length of 0 or more turns it on.
 		/// </summary>
 		public bool cnhbp
@@ -339,9 +339,9 @@ namespace galnovex
 			{
 				int? num = paddingLength;
 				int num2 = -1;
-				if ((num.GetValueOrDefault() > num2) & (num != null))
+				if (num != null)
 				{
-					return true;
+					return num.Value > num2;
 				}
 				if (parameters.hwmbj)
 				{
