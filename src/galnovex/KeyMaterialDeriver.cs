@@ -69,6 +69,7 @@ MasterSecretDeriver {
             } finally {
                 // Runs even if GetBytes throws, so the PRF's expanders are always reset.
                 prf.Reset();
+                prf.Release();
             }
         }
 
@@ -272,6 +273,9 @@ DeriveBytes {
         }
 
         public void Release() {
+            expander?.Release();
+            md5Expander?.Release();
+            sha1Expander?.Release();
         }
     }
 
