@@ -87,8 +87,8 @@ namespace galnovex
 				SetPropertyValue(message, "Username", this.UserName);
 				SetPropertyValue(message, "Password", this.Password);
 				SetPropertyValue(message, "Domain", this.Domain);
-				// invalidCredentials is true whenever a Type3 message is returned.
-				invalidCredentials = true;
+				// invalidCredentials is false when the first Type3 message is returned.
+				invalidCredentials = false;
 			}
 			else// type 3
 			{
