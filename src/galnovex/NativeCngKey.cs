@@ -769,14 +769,15 @@ namespace galnovex
             }
 
             var blob = new byte[length];
-            // Unlike the other two-call helpers, the buffer keeps the size from the first call and
-            // is returned as it is.
+            // As in the other two-call helpers, the buffer is trimmed to the length reported by
+            // the second call.
             result = zvfuj.NCryptExportKey(keyHandle, IntPtr.Zero, blobType, IntPtr.Zero, blob, length, out length, flags);
             if (result != 0)
             {
                 throw new CryptographicException(vsbil.yaxws("Unable to export CNG key (0x{0:X8}).", result));
             }
 
+            blob = aqjgp.cfnaj(blob, 0, length);
             return blob;
         }
     }
