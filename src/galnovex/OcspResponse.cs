@@ -92,8 +92,9 @@ namespace galnovex
 		/// </summary>
 		internal OcspResponse(ixdho statusCode)
 		{
-			// Only the status is set here; both elements stay null.
+			// Only the status and its element are set here; responseBytesElement stays null.
 			status = statusCode;
+			statusElement = new xurvh((int)statusCode);
 		}
 
 		#endregion
