@@ -278,10 +278,10 @@ namespace galnovex
 						i--;
 						continue;
 					case "..":
-						// A ".." at index 0 or 1 falls through to zywoh at the end of the loop
-						// body, like "" and "."; at higher indexes it goes to feemc(i - 1, 2)
-						// together with the entry before it.
-						if (i > 1)
+						// A ".." with no segment before it (index 0, or index 1 after a root prefix)
+						// falls through to zywoh at the end of the loop body, like "" and "."; otherwise
+						// it goes to feemc(i - 1, 2) together with the entry before it.
+						if (i > (flag ? 1 : 0))
 						{
 							stringArray.feemc(i - 1, 2);
 							i -= 2;
