@@ -231,9 +231,9 @@ namespace galnovex {
       // "root:/a/b" gives "root:", "a", "b", "".
       absolutePath = hkuip(absolutePath);
       var parts = absolutePath.Split('/');
-      // Stopping at Length - 2 drops the trailing empty element and also the last real part, so
-      // "root:/a/b" yields only "root:" and "a".
-      for (var i = 0; i < parts.Length - 2; i++) {
+      // Stopping at Length - 1 drops only the trailing empty element, so "root:/a/b" yields
+      // "root:", "a" and "b".
+      for (var i = 0; i < parts.Length - 1; i++) {
         var part = parts[i];
         yield return part;
       }
@@ -976,9 +976,10 @@ namespace galnovex {
     /// <param name="path">The node path or relative path with extension.</param>
     /// <returns>The name without extension; <see cref="string.Empty"/> if there is no name.</returns>
     public static string yiwoa(this string path) {
-      // When no '/' is found the name is the marker value, which is not empty, so it is returned
-      // as is.
+      // When no '/' is found the path itself is taken as the name.
       string name = path.vfvsh();
+      if (name == nvwhy && path.IndexOf('/') == NotFoundIndex)
+        name = path;
       if (string.IsNullOrEmpty(name))
         return string.Empty;
 
