@@ -130,7 +130,7 @@ namespace galnovex
                             input.vczol - remainder,
                             remainder
                         );
-                    part.ozscp(eyczm.tvtvz(buffer));
+                    part.ozscp(eyczm.xopoj(buffer, bufferedCount));
 
                     // On the final call, the tail is processed as a whole 16-byte block from the
                     // buffer with the high bit set. The unused bytes stay zero because the buffer
