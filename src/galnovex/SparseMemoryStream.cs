@@ -100,7 +100,7 @@ namespace galnovex
 		/// </summary>
 		public long ReservedSpace
 		{
-			get { return chunks.Count * chunkSize; }
+			get { return (long)chunks.Count * chunkSize; }
 		}
 
 		/// <summary>
@@ -203,16 +203,22 @@ namespace galnovex
 				// chunk.
 				long remove = (ReservedSpace - value) / chunkSize;
 				RemoveChunks(remove);
+				var tail = GetChunk(value);
+				if (tail != null)
+				{
+					int start = GetOffset(value);
+					Array.Clear(tail, start, tail.Length - start);
+				}
 			}
 
 			length = value;
 
-			// Keeps the position inside the new length by moving it to the last byte, or to 0 when
-			// the stream becomes empty. With a new length of 1500, a position of 2000 becomes
-			// 1499.
-			if (Position > Length - 1)
+			// Keeps the position inside the new length by moving it to the end of the stream, or
+			// to 0 when the stream becomes empty. With a new length of 1500, a position of 2000
+			// becomes 1500.
+			if (Position > Length)
 			{
-				Position = Length == 0 ? 0 : Length - 1;
+				Position = Length;
 			}
 		}
 
