@@ -126,6 +126,13 @@ namespace galnovex
                 // Shutdown runs before release so the handler's shutdown work is done while the
                 // stream still exists.
                 await mmmph.ghioa(ShutdownAsync).ConfigureAwait(false);
+            }
+            catch (Exception)
+            {
+            }
+
+            try
+            {
                 await mmmph.ghioa(ReleaseGuardedAsync).ConfigureAwait(false);
             }
             catch (Exception)
