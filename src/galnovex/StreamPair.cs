@@ -180,8 +180,10 @@ namespace galnovex {
                             raisedWritten = true;
                             continue;
                         }
-                        else
+                        else {
+                            if (readClosed) throw new System.IO.IOException("The read end is closed.");
                             writerEvent.Reset();
+                        }
                     }
 
                     // writerEvent was reset while syncRoot was held, and Read sets it under the
@@ -275,6 +277,7 @@ namespace galnovex {
                             // -1 is the Stream convention for end of stream: the buffer is empty
                             // and the write end is closed.
                             if (writeClosed) return -1;
+                            if (readClosed) throw new ObjectDisposedException("Stream");
                             readerEvent.Reset();
                         }
                     }
@@ -312,8 +315,10 @@ namespace galnovex {
         /// </summary>
         private void CloseRead() {
             lock (syncRoot) {
-                // Only the flag is set; Read returns 0 and ReadByte throws at their next check.
+                // Both events are set so a blocked reader or writer wakes and sees the flag.
                 readClosed = true;
+                readerEvent.Set();
+                writerEvent.Set();
             }
         }
 
