@@ -38,7 +38,7 @@ namespace galnovex
 
                 this.uncPrefix = basePath.Substring(0, k);
                 basePath = basePath.Substring(k);
-                if (this.uncPrefix == string.Empty || this.uncPrefix == "?" || basePath == string.Empty)
+                if (this.uncPrefix.Substring(2) == string.Empty || this.uncPrefix.Substring(2) == "?" || basePath == string.Empty)
                     throw new ArgumentException("Invalid UNC path.", "basePath");
             }
             else
