@@ -101,6 +101,10 @@ wait = microSeconds > 0 ? System.TimeSpan.FromMilliseconds((microSeconds - elaps
 // The completion is checked again after the wait, because the poll may finish just as the wait
 // times out.
 if (!chceu.jskhf(pendingPoll, wait) && !pendingPoll.IsCompleted) {
+if (microSeconds < 0) {
+now = System.Environment.TickCount;
+continue;
+}
 return false;
 }
 } else {
@@ -446,7 +450,10 @@ public System.IAsyncResult BeginConnect(System.Net.EndPoint remoteEP, System.Asy
 SetServerNameFromEndPoint(remoteEP);
 return GetSocketExt().BeginConnect(remoteEP, callback, state);
 }
-public System.IAsyncResult BeginConnect(string serverName, int serverPort, System.AsyncCallback callback, object state) => GetSocketExt().BeginConnect(serverName, serverPort, callback, state);
+public System.IAsyncResult BeginConnect(string serverName, int serverPort, System.AsyncCallback callback, object state) {
+targetHost = new cqquw(serverName);
+return GetSocketExt().BeginConnect(serverName, serverPort, callback, state);
+}
 public void EndConnect(System.IAsyncResult asyncResult) {
 // Called for its exception only, so EndConnect fails with the same message as BeginConnect when
 // the socket has no extended interface.
