@@ -130,7 +130,6 @@ namespace galnovex
             {
                 signatureAlgorithms = new ushort[]
                 {
-                    (1 << 8) | 1,  // MD5_RSA
                     (2 << 8) | 1,  // SHA1_RSA
                     (4 << 8) | 1,  // SHA256_RSA
                     (5 << 8) | 1,  // SHA384_RSA
