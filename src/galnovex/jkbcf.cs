@@ -237,9 +237,17 @@ namespace galnovex
 		public IEnumerator<KeyValuePair<T0, T1>> GetEnumerator()
 		{
 			// Only current is enumerated, so entries still waiting in previous are not listed.
-			foreach (KeyValuePair<T0, Entry> pair in current)
+			List<KeyValuePair<T0, T1>> snapshot = new List<KeyValuePair<T0, T1>>();
+			lock (syncRoot)
 			{
-				yield return new KeyValuePair<T0, T1>(pair.Key, pair.Value.Value);
+				foreach (KeyValuePair<T0, Entry> pair in current)
+				{
+					snapshot.Add(new KeyValuePair<T0, T1>(pair.Key, pair.Value.Value));
+				}
+			}
+			foreach (KeyValuePair<T0, T1> item in snapshot)
+			{
+				yield return item;
 			}
 		}
 
