@@ -273,8 +273,10 @@ namespace galnovex {
             // The key-update step runs only after the state transition has succeeded, and its
             // state is stored only when both it and its inner result succeeded.
             var keyUpdate = weexc.ngzau<lygyn, rrxva.qdacc, rwnod<rrxva.qdacc, enxxq<lygyn>>>(checkedTransition.brkyv, handshake.iswsg, handshakeState.izigo);
-            if (keyUpdate.upylm || keyUpdate.oxhih.brkyv.upylm)
+            if (keyUpdate.upylm)
                 return (enxxq<ttstt>) keyUpdate.spvvk;
+            if (keyUpdate.oxhih.brkyv.upylm)
+                return (enxxq<ttstt>) keyUpdate.oxhih.brkyv.spvvk;
 
             handshakeState.izigo = keyUpdate.oxhih.rbfzi;
             // Pending tasks are awaited here, and their exceptions are passed to mvphh.cgqfx
@@ -289,10 +291,14 @@ namespace galnovex {
 
             var finished = weexc.ukron<lygyn, njvcl, evwxl, rwnod<njvcl, enxxq<yuvyt>>>(keyUpdate.oxhih.brkyv, handshake.fgxhg, njvcl.hxcng, context);
 
+            if (!finished.htgty)
+                return (enxxq<ttstt>) finished.spvvk;
             if (finished.htgty) {
-                // The handshake state changes only when all three success checks pass; otherwise
-                // it is returned as it was.
+                // The handshake state changes only when all three success checks pass; a failure
+                // of the finishing step is returned, and otherwise it is returned as it was.
                 if (finished.oxhih.sdvqi) {
+                    if (finished.oxhih.brkyv.upylm)
+                        return (enxxq<ttstt>) finished.oxhih.brkyv.spvvk;
                     if (finished.oxhih.brkyv.htgty) {
                         var reply = finished.oxhih.brkyv.oxhih;
                         // A null reply clears the reply flag, so the caller keeps reading instead
