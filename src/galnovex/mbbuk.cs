@@ -852,12 +852,14 @@ namespace galnovex
             closed = true;
             var w = tlsCore;
             tlsCore = null;
-            // In plain mode only the channel is disposed. If afmsx was never called, channel is
-            // null and this line throws.
+            // In plain mode the channel is disposed. If afmsx was never called, the inner socket
+            // is closed instead.
             if (w != null)
                 chceu.ionzo(w.ahigx());
-            else
+            else if (channel != null)
                 channel.Dispose();
+            else
+                innerSocket?.Close();
         }
 
         /// <summary>
@@ -890,8 +892,10 @@ namespace galnovex
             tlsCore = null;
             if (w != null)
                 await w.ahigx().ConfigureAwait(false);
-            else
+            else if (channel != null)
                 await channel.DisposeAsync().ConfigureAwait(false);
+            else
+                innerSocket?.Close();
         }
 
         internal kgcaa ibpsp => channel;
