@@ -1001,7 +1001,7 @@ namespace galnovex
 				{
 					break;
 				}
-				output.plpfo(0, count);
+				output = output.xbhle(count);
 				hasData = this.luzpm();
 			}
 			return copied;
