@@ -1,8 +1,8 @@
 /*
  * Opens a TCP listener on the address that an existing ProxySocket is bound to, accepts one
  * incoming connection, and wraps the accepted socket as the channel. rqyta must run before fcjis,
- * because fcjis takes the listener that rqyta stored. fcjis and mlcrg each take and clear that
- * listener under lrjux, so only one of them ever gets a given listener.
+ * because fcjis takes the listener that rqyta stored. fcjis and mlcrg each read and clear that
+ * listener under lrjux; fcjis clears it only after its Accept ends, so mlcrg can close it first.
  */
 using System;
 using System.IO;
@@ -88,10 +88,9 @@ namespace galnovex
 			System.Net.EndPoint result;
 			lock (lrjux)
 			{
-				// Because the field is cleared here, a concurrent mlcrg finds null and does not
-				// close this listener, and a second fcjis call throws.
+				// The field stays set while Accept blocks, so a concurrent mlcrg can close this
+				// listener and end the wait; once fcjis finishes, a second fcjis call throws.
 				listener = listenerSocket;
-				listenerSocket = null;
 			}
 			if (listener == null)
 			{
@@ -99,8 +98,22 @@ namespace galnovex
 			}
 			// Blocks until a peer connects. The listener is then closed, since no second
 			// connection is taken.
-			System.Net.Sockets.Socket accepted = listener.Accept();
-			listener.Close();
+			System.Net.Sockets.Socket accepted;
+			try
+			{
+				accepted = listener.Accept();
+			}
+			finally
+			{
+				lock (lrjux)
+				{
+					if (listenerSocket == listener)
+					{
+						listenerSocket = null;
+					}
+				}
+				listener.Close();
+			}
 			ilcdr channel = new ilcdr(accepted);
 			lrscc(channel);
 			result = accepted.RemoteEndPoint;
