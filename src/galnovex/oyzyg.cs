@@ -23,6 +23,8 @@ namespace galnovex
             AsymmetricKeyAlgorithm asymmetricKeyAlgorithm = new AsymmetricKeyAlgorithm();
             AsymmetricKeyAlgorithmId algorithmId = groupInfo.dmuxt;
             byte[] array;
+            try
+            {
             // Finite-field groups import fixed parameters and create only the private value; the
             // public value is then padded to the prime's length.
             if (mddge.zwbcs(namedGroup) && groupInfo.khxru)
@@ -47,6 +49,12 @@ namespace galnovex
                 }
                 asymmetricKeyAlgorithm.GenerateKey(algorithmId, (string)groupInfo.wjdxj);
                 array = asymmetricKeyAlgorithm.mkmwk();
+            }
+            }
+            catch
+            {
+                asymmetricKeyAlgorithm.Dispose();
+                throw;
             }
             // A public-only algorithm is stored as an absent private key, so disposal never
             // touches it.
