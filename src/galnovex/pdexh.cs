@@ -230,7 +230,7 @@ namespace galnovex
 				ulong result = writeCounter.jwxfp();
 				if (writeCounter.yhwiy.IsCompleted && !wasNotifiedBefore)
 				{
-					notification.bwsdw(qltvh.kuaom);
+					notification.bwsdw(qltvh.heitg);
 				}
 
 				return result;
