@@ -181,7 +181,7 @@ namespace galnovex
 			{
 				if (!cachedLength.HasValue)
 				{
-					cachedLength = gbbze();
+					cachedLength = (ushort)(4 + gbbze());
 				}
 				xtjod(stream);
 			}
