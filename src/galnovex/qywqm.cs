@@ -290,7 +290,7 @@ namespace galnovex
                 await shsrf(enxxq, p1).ConfigureAwait(continueOnCapturedContext: false);
             }
             // -1 reports a request that did not succeed; otherwise its result value is returned.
-            if (p0.htgty)
+            if (enxxq.htgty)
             {
                 return p0.oxhih.eoepq.Value;
             }
