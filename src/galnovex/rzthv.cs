@@ -108,6 +108,8 @@ namespace galnovex
 		public static byte[] pbfzp(DiffieHellmanParameters parameters, bool includePrivate, bool includePublic)
 		{
 			bool parametersOnly = !includePrivate && !includePublic;
+			// The private form always carries Y before X.
+			includePublic = includePublic || includePrivate;
 			// Y is checked only when it will be written, but P and G are always required because
 			// every form carries them.
 			if ((includePublic && (parameters.Y == null || parameters.Y.Length == 0)) || parameters.G == null || parameters.P == null)
