@@ -117,7 +117,7 @@ namespace galnovex
 
                 len = msg[pos] * 0x10000 + msg[pos + 1] * 0x100 + msg[pos + 2];
 
-                if (offset + length < pos + 3 + len)
+                if (offset + length < pos + 3 + len || end < pos + 3 + len)
                 {
                     throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "Certificate"));
                 }
