@@ -707,14 +707,8 @@ namespace galnovex
 
 		void owhmv.bbgut(gqxtn writer)
 		{
-			// With no attributes the element is left out entirely; otherwise it follows the key
+			// The attributes element is always written, even when empty; it follows the key
 			// with the same wrapping that decoding reads.
-			if (attributes.Count == 0)
-			{
-				writer.mbjqr(new owhmv[] { version, subject, publicKeyInfo });
-				return;
-			}
-
 			writer.mbjqr(new owhmv[] { version, subject, publicKeyInfo, new prawo(attributes, 0, impwc.dpgtd) });
 		}
 	}
