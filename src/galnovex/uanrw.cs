@@ -85,7 +85,7 @@ namespace galnovex
 
 		public Task<T0> mbcgg<T0>(int length, Func<twqcv<byte>, T0> parser)
 		{
-			return zrbko(length).ContinueWith(task => etgec(length, parser));
+			return zrbko(length).ContinueWith(task => { task.GetAwaiter().GetResult(); return etgec(length, parser); });
 		}
 
 		public T0 etgec<T0>(int length, Func<twqcv<byte>, T0> parser)
@@ -103,7 +103,7 @@ namespace galnovex
 
 		public Task<byte[]> svvio(int length)
 		{
-			return zrbko(length).ContinueWith(task => oxuzm(length));
+			return zrbko(length).ContinueWith(task => { task.GetAwaiter().GetResult(); return oxuzm(length); });
 		}
 
 		public byte[] oxuzm(int length)
@@ -165,16 +165,19 @@ namespace galnovex
 
 		private T0 ReadEnumAfter<T0>(Task task)
 		{
+			task.GetAwaiter().GetResult();
 			return movgz<T0>();
 		}
 
 		private ushort ReadUInt16After(Task task)
 		{
+			task.GetAwaiter().GetResult();
 			return jqcaz();
 		}
 
 		private byte ReadByteAfter(Task task)
 		{
+			task.GetAwaiter().GetResult();
 			return jznsq();
 		}
 	}
