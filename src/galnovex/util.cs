@@ -33,7 +33,7 @@ namespace galnovex {
 			// The last valid index is count - 1. For example, a count of 10 allows indices 0
 			// through 9. A count of 0 gives -1, which makes ecwiz reject every index.
 			xflve = count - 1;
-			if (xflve >= chunkedMemoryStream.Length)
+			if (startIndex + xflve >= chunkedMemoryStream.Length)
 				throw new ArgumentOutOfRangeException(nameof(count));
 
 			// xjvfo is refused, so a view always has type mhquu or czaco.
@@ -624,16 +624,18 @@ namespace galnovex {
 
 				// Retrieve the next entry from the enumerator.
 				string entry = null;
-				try {
-					entry = NextName();
-				} catch (SEXC ex) {
-					throw TranslateException(ex);
+				while (info == null) {
+					try {
+						entry = NextName();
+					} catch (SEXC ex) {
+						throw TranslateException(ex);
+					}
+					if (entry == null)
+						return null;
+					// Each name is looked up again on disk; an entry removed since listing yields
+					// null and is skipped.
+					info = buiap(entry);
 				}
-				if (entry == null)
-					return null;
-				// Each name is looked up again on disk; an entry removed since listing yields
-				// null, which callers read as the end of the enumeration.
-				info = buiap(entry);
 
 				return info;
 			}
@@ -663,9 +665,12 @@ namespace galnovex {
 					// We need to FLUSH since files are commonly opened in write mode.
 					// the CLR documentations notes that Close() implicitly issues
 					// a flush in its implementation, but we shouldn't rely on it.
-					stream.Flush(true);
-					stream.Close();
-					stream = null;
+					try {
+						stream.Flush(true);
+					} finally {
+						stream.Close();
+						stream = null;
+					}
 				}
 			}
 
