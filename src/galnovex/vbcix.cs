@@ -53,7 +53,7 @@ namespace galnovex
 		{
 			if (action == null) throw new ArgumentNullException("action");
 			// Like zuxop, this starts the work on the thread pool through Task.Factory.
-			return Task.Factory.StartNew(action, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
+			return Task.Factory.StartNew(action, cancellationToken, creationOptions, TaskScheduler.Default);
 		}
 		/// <summary>
 		/// Creates a continuation that executes when all of the tasks in the provided array have completed.
