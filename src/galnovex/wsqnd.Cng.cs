@@ -412,6 +412,8 @@ namespace galnovex
                 kfisz.lpnbs(operation(_keyHandle, input, input.Length, paddingInfo, null, 0, null, 0, out size, flags));
                 output = new byte[size];
                 kfisz.lpnbs(operation(_keyHandle, input, input.Length, paddingInfo, null, 0, output, size, out size, flags));
+                if (size < output.Length)
+                    Array.Resize(ref output, size);
             }
             return output;
         }
