@@ -1035,7 +1035,10 @@ namespace galnovex
 			DisposeSecrets();
 			DisposeMessages();
 			ClearStateStack();
-			xxody.lavdq.Dispose();
+			if (xxody.lavdq != null)
+			{
+				xxody.lavdq.Dispose();
+			}
 		}
 
 		/// <summary>
