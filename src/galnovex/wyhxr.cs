@@ -80,6 +80,7 @@ namespace galnovex
 			{
 				writer.hgher(parameters.Seed.Length);
 				writer.yuyrn((uint)qLength);
+				writer.cbysd(new byte[] { (byte)(parameters.Counter >> 24), (byte)(parameters.Counter >> 16), (byte)(parameters.Counter >> 8), (byte)parameters.Counter });
 				writer.cbysd(parameters.Seed);
 			}
 			writer.cbysd(parameters.Q);
@@ -87,7 +88,7 @@ namespace galnovex
 			writer.cbysd(parameters.G);
 			if (includePrivate)
 			{
-				writer.kwtad(keyLength);
+				writer.cbysd(parameters.Y);
 				writer.cbysd(parameters.X);
 			}
 			else
@@ -118,8 +119,8 @@ namespace galnovex
 			byte[] p = reader.lwyaf(length);
 			byte[] g = reader.lwyaf(length);
 			byte[] y = reader.lwyaf(length);
-			// X is always read as 20 bytes, even when Q is longer.
-			byte[] x = includePrivate ? reader.lwyaf(20) : null;
+			// X is read with the same length as Q.
+			byte[] x = includePrivate ? reader.lwyaf(qLength) : null;
 			result.Counter = counter;
 			result.Seed = seed;
 			result.P = p;
