@@ -144,9 +144,9 @@ namespace galnovex
 			CngKey otherKey = CngKey.Import(wrbws.crccm(otherPublicKey,
 			 xgmua.opgbu, this.elementSize, false), CngKeyBlobFormat.EccPublicBlob,
 			 this.key.Provider);
-			// The deriver shares dh, so its parameter settings are applied to this wrapper's
-			// algorithm object.
-			return new EcdhKeyMaterialDeriver(dh, otherKey);
+			// The deriver gets its own algorithm object over this key, so its parameter settings
+			// and its disposal leave this wrapper's algorithm object untouched.
+			return new EcdhKeyMaterialDeriver(new ECDiffieHellmanCng(this.key), otherKey);
 		}
 
 		// -----
