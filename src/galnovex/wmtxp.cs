@@ -1717,6 +1717,7 @@ namespace galnovex
 			finally
 			{
 				prf.Reset();
+				prf.Release();
 			}
 		}
 
