@@ -43,8 +43,8 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Y may be absent only when writing a private blob, because the private form writes X in
-		/// place of Y.
+		/// Y is checked only for a public blob; private blobs are written from
+		/// PrivateKeyInfo.sxqdl, which always computes Y from X.
 		/// </summary>
 		public static void birdg(ref DSAParameters parameters, bool includePrivate)
 		{

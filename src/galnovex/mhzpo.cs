@@ -56,8 +56,7 @@ namespace galnovex
 			int headerSize = Marshal.SizeOf<kfisz.jpsqg>();
 			int primeAndGeneratorLength = parameters.P.Length + parameters.G.Length;
 			int keyLength = parameters.P.Length;
-			// The header and P, G plus one key-length field. Y and the padded X both occupy the
-			// key length, and the extra 20 covers the leading part of X's slot.
+			// The header and P, G and Y; the private form adds 20 bytes for X.
 			int totalSize = headerSize + primeAndGeneratorLength + keyLength;
 			if (includePrivate)
 			{
@@ -84,8 +83,7 @@ namespace galnovex
 			writer.cbysd(parameters.G);
 			if (includePrivate)
 			{
-				// Pads X out to the key length before writing it.
-				writer.kwtad(keyLength);
+				writer.cbysd(parameters.Y);
 				writer.cbysd(parameters.X);
 			}
 			else
