@@ -16,7 +16,7 @@ namespace galnovex
 		/// Random and session id come from the legacy hello unless that field is empty, in which
 		/// case the TLS 1.3 values are used; slvhp and ypvax always come from the TLS 1.3 hello.
 		/// </summary>
-		public static jklav MergeWith(this jklav tls13ClientHello, udvmc tls12ClientHello)
+		public static jklav MergeWith(this jklav tls13ClientHello, ClientHelloMessage tls12ClientHello)
 		{
 			if (tls13ClientHello == null)
 			{
@@ -105,7 +105,7 @@ namespace galnovex
 			}
 			else
 			{
-				udvmc tls12ClientHello = wmtxp.njwav(parameters, true, null, null, false, false, null);
+				ClientHelloMessage tls12ClientHello = wmtxp.njwav(parameters, true, null, null, false, false, null);
 				result = tls13ClientHello.MergeWith(tls12ClientHello);
 			}
 			return result;
@@ -130,15 +130,15 @@ namespace galnovex
 			extensions.qeukc(value);
 		}
 
-		public static udvmc ParseClientHello(twqcv<byte> rawData)
+		public static ClientHelloMessage ParseClientHello(twqcv<byte> rawData)
 		{
-			// Empty input is rejected before any parsing. Otherwise the bytes go to udvmc together
+			// Empty input is rejected before any parsing. Otherwise the bytes go to ClientHelloMessage together
 			// with the segment's yuhze value and its count qbpqu.
 			if (rawData.uvgli)
 			{
 				throw new ArgumentException("rawData");
 			}
-			return new udvmc(rawData.bavyf(), rawData.yuhze, rawData.qbpqu);
+			return new ClientHelloMessage(rawData.bavyf(), rawData.yuhze, rawData.qbpqu);
 		}
 
 		[twiit]

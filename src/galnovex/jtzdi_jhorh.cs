@@ -9,7 +9,7 @@ namespace galnovex
 	/// <summary>
 	/// Represents TLS handshake message.
 	/// </summary>
-	internal abstract class kavkf : rrmzw
+	internal abstract class TlsHandshakeMessage : rrmzw
 	{
 		/// <summary>
 		/// Message type, the first byte of the header.
@@ -46,60 +46,60 @@ namespace galnovex
 		public nuqfi wwhob => messageType;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="kavkf"/> class.
+		/// Initializes a new instance of the <see cref="TlsHandshakeMessage"/> class.
 		/// </summary>
 		/// <param name="type">The message type of the message to create.</param>
-		public kavkf(nuqfi type) : base(atiti.ojmdz)
+		public TlsHandshakeMessage(nuqfi type) : base(atiti.ojmdz)
 		{
 			messageType = type;
 		}
 
 		/// <summary>
-		/// Returns an instance of <see cref="kavkf"/> derived class, created from given TLS handshake message.
+		/// Returns an instance of <see cref="TlsHandshakeMessage"/> derived class, created from given TLS handshake message.
 		/// </summary>
 		/// <param name="data">A byte array to get TLS handshake message from.</param>
 		/// <param name="offset">An array element to start the decoding at.</param>
 		/// <param name="length">A number of message bytes in the buffer.</param>
 		/// <param name="protocol">Current TLS protocol.</param>
 		/// <param name="cipher">Current TLS cipher suite.</param>
-		public static kavkf hpqpq(byte[] data, int offset, int length, TlsProtocol protocol, TlsCipher cipher)
+		public static TlsHandshakeMessage hpqpq(byte[] data, int offset, int length, TlsProtocol protocol, TlsCipher cipher)
 		{
 			// The first byte is the handshake message type. Types with no case here return null
 			// instead of throwing, so callers must check for null.
 			switch (data[offset])
 			{
 				case 0:
-					return new voeuf(data, offset, length);
+					return new HelloRequestMessage(data, offset, length);
 
 				case 1:
-					return new udvmc(data, offset, length);
+					return new ClientHelloMessage(data, offset, length);
 
 				case 2:
-					return new gldts(data, offset, length);
+					return new ServerHelloMessage(data, offset, length);
 
 				case 11:
-					return new sdthv(data, offset, length);
+					return new CertificateMessage(data, offset, length);
 
 				case 12:
 					// The key exchange and certificate messages depend on the negotiated protocol,
 					// and some on the cipher, so both are passed only where the constructor takes
 					// them.
-					return new epgtf(data, offset, length, protocol, cipher);
+					return new ServerKeyExchangeMessage(data, offset, length, protocol, cipher);
 
 				case 13:
-					return new gojte(data, offset, length, protocol);
+					return new CertificateRequestMessage(data, offset, length, protocol);
 
 				case 14:
-					return new ildhg(data, offset, length);
+					return new ServerHelloDoneMessage(data, offset, length);
 
 				case 15:
-					return new nrfea(data, offset, length, protocol);
+					return new CertificateVerifyMessage(data, offset, length, protocol);
 
 				case 16:
-					return new bcach(data, offset, length);
+					return new ClientKeyExchangeMessage(data, offset, length);
 
 				case 20:
-					return new ltuxm(data, offset, length);
+					return new FinishedMessage(data, offset, length);
 			}
 
 			// Unknown message, ignore.
@@ -465,7 +465,7 @@ namespace galnovex
 	/// <summary>
 	/// Represents TLS message with extension(s).
 	/// </summary>
-	internal abstract class vdewu : kavkf
+	internal abstract class TlsMessageWithExtensions : TlsHandshakeMessage
 	{
 		/// <summary>
 		/// This holds the raw extensions block: a sequence of 2-byte type, 2-byte length and value.
@@ -473,7 +473,7 @@ namespace galnovex
 		/// </summary>
 		protected byte[] qevqj;
 
-		public vdewu(nuqfi type) : base(type)
+		public TlsMessageWithExtensions(nuqfi type) : base(type)
 		{
 		}
 

@@ -11,7 +11,7 @@ namespace galnovex
 		/// Each block is a two-byte type, a two-byte length and the value; a hello without
 		/// extensions gives none.
 		/// </summary>
-		public static IEnumerable<qiird> hlbyl(udvmc clientHello)
+		public static IEnumerable<qiird> hlbyl(ClientHelloMessage clientHello)
 		{
 			byte[] block = clientHello.hbbnp;
 			List<qiird> extensions = new List<qiird>();

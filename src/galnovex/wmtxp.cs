@@ -2,7 +2,7 @@
  * The TLS 1.0-1.2 protocol core of the legacy socket (mbbuk). It runs the record layer over the
  * plain channel (AES-GCM records through hsxuo/qurok, ChaCha20-Poly1305 through czgkq/qzyna,
  * AES-CBC with HMAC through kbidp/qpull) and the handshake of either role, each received message
- * read through kavkf.hpqpq and each sent one written by its message class. The server runs ECDHE
+ * read through TlsHandshakeMessage.hpqpq and each sent one written by its message class. The server runs ECDHE
  * on a NIST curve, DHE on the EphemeralDiffieHellmanParameters group (RFC 7919's 2048-bit group
  * by default) and RSA key exchange, signing with the RSA or ECDSA key of the server certificate
  * (MD5SHA1 for RSA before TLS 1.2); the client runs ECDHE. The chains and the ALPN protocol are
@@ -477,7 +477,7 @@ namespace galnovex
 		/// renegotiation_info extension with renegotiationData. session gives the session ID to
 		/// ask for, fallback adds the fallback SCSV, withoutExtensions leaves the extensions out.
 		/// </summary>
-		public static udvmc njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool fallback, bool withoutExtensions, byte[] renegotiationData)
+		public static ClientHelloMessage njwav(TlsParameters parameters, bool initial, string serverName, TlsSession session, bool fallback, bool withoutExtensions, byte[] renegotiationData)
 		{
 			if (parameters == null)
 				throw new ArgumentNullException("parameters");
@@ -594,7 +594,7 @@ namespace galnovex
 			message[2] = (byte)(bytes.Length >> 8);
 			message[3] = (byte)bytes.Length;
 			Array.Copy(bytes, 0, message, 4, bytes.Length);
-			return new udvmc(message, 0, message.Length);
+			return new ClientHelloMessage(message, 0, message.Length);
 		}
 
 		/// <summary>
@@ -706,7 +706,7 @@ namespace galnovex
 				throw new TlsException(mdqmh.zsqqm, TlsMessages.ProtocolVersionNotAllowed);
 
 			// ClientHello.
-			udvmc clientHello = await ReadMessageAsync<udvmc>(TlsProtocol.None, "ClientHello").ConfigureAwait(false);
+			ClientHelloMessage clientHello = await ReadMessageAsync<ClientHelloMessage>(TlsProtocol.None, "ClientHello").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ClientHello, kbwtl.uhspd, dczey.pxbpq);
 
 			// The version: the highest one both sides support.
@@ -811,7 +811,7 @@ namespace galnovex
 			// ServerHello and Certificate.
 			MemoryStream flight = new MemoryStream();
 			AppendMessage(flight, ServerHello(protocol, serverRandom, suite, secureRenegotiation, extendedMasterSecret, extensions.ContainsKey(ExtPointFormats), alpn));
-			AppendMessage(flight, new sdthv(chain, parameters));
+			AppendMessage(flight, new CertificateMessage(chain, parameters));
 			localChain = chain;
 
 			// ServerKeyExchange for the ephemeral key exchanges: the server's share, signed over
@@ -851,19 +851,19 @@ namespace galnovex
 				{
 					byte[] signed = Concat(clientRandom, serverRandom, keyParameters);
 					byte[] signature = signatureScheme == null ? leaf.SignMD5SHA1(signed) : leaf.SignMessage(signed, SignatureParametersOf(signatureScheme));
-					AppendMessage(flight, new epgtf(keyParameters, tls12 ? signatureScheme : null, signature));
+					AppendMessage(flight, new ServerKeyExchangeMessage(keyParameters, tls12 ? signatureScheme : null, signature));
 				}
 
 				// CertificateRequest when the certificate policy asks for a client certificate.
 				TlsCertificatePolicy policy = parameters.CertificatePolicy;
-				gojte request = null;
+				CertificateRequestMessage request = null;
 				if (policy == TlsCertificatePolicy.AllowClientCertificate || policy == TlsCertificatePolicy.RequireClientCertificate)
 				{
-					request = new gojte(parameters.yhgwh(), protocol);
+					request = new CertificateRequestMessage(parameters.yhgwh(), protocol);
 					AppendMessage(flight, request);
 				}
 
-				AppendMessage(flight, new ildhg());
+				AppendMessage(flight, new ServerHelloDoneMessage());
 
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.vpeuk, dczey.pxbpq);
@@ -877,7 +877,7 @@ namespace galnovex
 				// The client's Certificate, checked by the certificate verifier.
 				if (request != null)
 				{
-					sdthv clientCertificate = await ReadMessageAsync<sdthv>(protocol, "Certificate").ConfigureAwait(false);
+					CertificateMessage clientCertificate = await ReadMessageAsync<CertificateMessage>(protocol, "Certificate").ConfigureAwait(false);
 					owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
 					CertificateChain clientChain = ReadCertificateChain(clientCertificate);
 					if (clientChain == null)
@@ -896,7 +896,7 @@ namespace galnovex
 				}
 
 				// ClientKeyExchange.
-				bcach keyExchange = await ReadMessageAsync<bcach>(protocol, "ClientKeyExchange").ConfigureAwait(false);
+				ClientKeyExchangeMessage keyExchange = await ReadMessageAsync<ClientKeyExchangeMessage>(protocol, "ClientKeyExchange").ConfigureAwait(false);
 				owner?.wdlav(TlsDebugEventType.ClientKeyExchange, kbwtl.uhspd, dczey.pxbpq);
 				byte[] preMasterSecret;
 				if (ecdhe != null)
@@ -914,7 +914,7 @@ namespace galnovex
 				if (peerChain != null)
 				{
 					byte[] signedMessages = transcript.ToArray();
-					nrfea verify = await ReadMessageAsync<nrfea>(protocol, "CertificateVerify").ConfigureAwait(false);
+					CertificateVerifyMessage verify = await ReadMessageAsync<CertificateVerifyMessage>(protocol, "CertificateVerify").ConfigureAwait(false);
 					owner?.wdlav(TlsDebugEventType.CertificateVerify, kbwtl.uhspd, dczey.pxbpq);
 					VerifyClientSignature(request, verify, signedMessages);
 				}
@@ -1020,7 +1020,7 @@ namespace galnovex
 		/// Checks the client's CertificateVerify: from TLS 1.2 on with a scheme the request offered
 		/// that fits the key, before with SHA-1 for ECDSA and MD5SHA1 for RSA.
 		/// </summary>
-		private void VerifyClientSignature(gojte request, nrfea verify, byte[] signedMessages)
+		private void VerifyClientSignature(CertificateRequestMessage request, CertificateVerifyMessage verify, byte[] signedMessages)
 		{
 			Certificate leaf = peerChain.LeafCertificate;
 			bool ecdsa = leaf.KeyAlgorithm == KeyAlgorithm.ECDsa;
@@ -1048,7 +1048,7 @@ namespace galnovex
 		/// The ServerHello: version, random, session id, suite, no compression, and the
 		/// renegotiation_info, extended_master_secret, ec_point_formats and ALPN answers.
 		/// </summary>
-		private gldts ServerHello(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats, string alpn)
+		private ServerHelloMessage ServerHello(TlsProtocol protocol, byte[] serverRandom, Suite suite, bool secureRenegotiation, bool extendedMasterSecret, bool pointFormats, string alpn)
 		{
 			MemoryStream ext = new MemoryStream();
 			if (secureRenegotiation)
@@ -1079,7 +1079,7 @@ namespace galnovex
 				ext.WriteByte((byte)name.Length);
 				ext.Write(name, 0, name.Length);
 			}
-			return new gldts((ushort)protocol, serverRandom, sessionId, suite.Code, ext.Length > 0 ? ext.ToArray() : null);
+			return new ServerHelloMessage((ushort)protocol, serverRandom, sessionId, suite.Code, ext.Length > 0 ? ext.ToArray() : null);
 		}
 
 		/// <summary>
@@ -1222,7 +1222,7 @@ namespace galnovex
 		/// </summary>
 		private async Task ServerRenegotiationAsync()
 		{
-			voeuf request = new voeuf();
+			HelloRequestMessage request = new HelloRequestMessage();
 			byte[] message = new byte[request.gzqss];
 			request.irclw(message, 0);
 			await WriteHandshakeFlightAsync(message).ConfigureAwait(false);
@@ -1314,7 +1314,7 @@ namespace galnovex
 			string serverName = string.IsNullOrEmpty(hostName) || System.Net.IPAddress.TryParse(hostName, out address) ? null : hostName;
 			bool extendedMasterSecretOffered = parameters.fkxph();
 
-			udvmc clientHello = njwav(parameters, true, serverName, null, false, false, null);
+			ClientHelloMessage clientHello = njwav(parameters, true, serverName, null, false, false, null);
 			MemoryStream flight = new MemoryStream();
 			AppendMessage(flight, clientHello);
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
@@ -1324,7 +1324,7 @@ namespace galnovex
 			int offeredVersion = clientHello.Version;
 
 			// ServerHello.
-			gldts serverHello = await ReadMessageAsync<gldts>(TlsProtocol.None, "ServerHello").ConfigureAwait(false);
+			ServerHelloMessage serverHello = await ReadMessageAsync<ServerHelloMessage>(TlsProtocol.None, "ServerHello").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerHello, kbwtl.uhspd, dczey.pxbpq);
 
 			int version = serverHello.Version;
@@ -1372,7 +1372,7 @@ namespace galnovex
 			cipher = CipherOf(suite, protocol, prfHash);
 
 			// Certificate, checked by the certificate verifier.
-			sdthv certificate = await ReadMessageAsync<sdthv>(protocol, "Certificate").ConfigureAwait(false);
+			CertificateMessage certificate = await ReadMessageAsync<CertificateMessage>(protocol, "Certificate").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Certificate, kbwtl.uhspd, dczey.pxbpq);
 			peerChain = ReadCertificateChain(certificate);
 			if (peerChain == null)
@@ -1384,7 +1384,7 @@ namespace galnovex
 			VerifyPeerChain(peerChain, "server", parameters.CommonName ?? hostName);
 
 			// ServerKeyExchange: the named curve and point, signed by the certificate key.
-			epgtf keyExchange = await ReadMessageAsync<epgtf>(protocol, "ServerKeyExchange").ConfigureAwait(false);
+			ServerKeyExchangeMessage keyExchange = await ReadMessageAsync<ServerKeyExchangeMessage>(protocol, "ServerKeyExchange").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.ServerKeyExchange, kbwtl.uhspd, dczey.pxbpq);
 			byte[] signedParameters = keyExchange.KeyParameters;
 			int group = (signedParameters[1] << 8) | signedParameters[2];
@@ -1408,8 +1408,8 @@ namespace galnovex
 			byte[] clientScheme = null;
 			while (true)
 			{
-				kavkf message = await ReadMessageAsync<kavkf>(protocol, "ServerHelloDone").ConfigureAwait(false);
-				gojte request = message as gojte;
+				TlsHandshakeMessage message = await ReadMessageAsync<TlsHandshakeMessage>(protocol, "ServerHelloDone").ConfigureAwait(false);
+				CertificateRequestMessage request = message as CertificateRequestMessage;
 				if (request != null && !certificateRequested)
 				{
 					owner?.wdlav(TlsDebugEventType.CertificateRequest, kbwtl.uhspd, dczey.pxbpq);
@@ -1417,7 +1417,7 @@ namespace galnovex
 					clientChain = ChooseClientChain(request, tls12, out clientScheme);
 					continue;
 				}
-				if (!(message is ildhg))
+				if (!(message is ServerHelloDoneMessage))
 					throw new TlsException(mdqmh.rcarf, "Unexpected handshake message; ServerHelloDone expected.");
 				owner?.wdlav(TlsDebugEventType.ServerHelloDone, kbwtl.uhspd, dczey.pxbpq);
 				break;
@@ -1428,7 +1428,7 @@ namespace galnovex
 			{
 				if (clientChain == null)
 					Log(LogLevel.Info, "The server asked for a client certificate; none is sent.");
-				AppendMessage(flight, new sdthv(clientChain, parameters));
+				AppendMessage(flight, new CertificateMessage(clientChain, parameters));
 				localChain = clientChain;
 			}
 
@@ -1438,7 +1438,7 @@ namespace galnovex
 				byte[] body = new byte[1 + point.Length];
 				body[0] = (byte)point.Length;
 				Array.Copy(point, 0, body, 1, point.Length);
-				AppendMessage(flight, new bcach(body));
+				AppendMessage(flight, new ClientKeyExchangeMessage(body));
 
 				byte[] preMasterSecret;
 				try
@@ -1459,7 +1459,7 @@ namespace galnovex
 					Certificate clientLeaf = clientChain.LeafCertificate;
 					byte[] messages = transcript.ToArray();
 					byte[] signature = clientScheme == null ? clientLeaf.SignMD5SHA1(messages) : clientLeaf.SignMessage(messages, SignatureParametersOf(clientScheme));
-					AppendMessage(flight, new nrfea(tls12 ? clientScheme : null, signature));
+					AppendMessage(flight, new CertificateVerifyMessage(tls12 ? clientScheme : null, signature));
 				}
 
 				await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
@@ -1519,7 +1519,7 @@ namespace galnovex
 		/// TLS 1.2 on, a requested signature scheme fits it (scheme null before TLS 1.2 means
 		/// MD5SHA1 with RSA); otherwise no certificate is sent.
 		/// </summary>
-		private CertificateChain ChooseClientChain(gojte request, bool tls12, out byte[] scheme)
+		private CertificateChain ChooseClientChain(CertificateRequestMessage request, bool tls12, out byte[] scheme)
 		{
 			scheme = null;
 			ICertificateRequestHandler handler = parameters.CertificateRequestHandler ?? CertificateRequestHandler.NoCertificate;
@@ -1794,7 +1794,7 @@ namespace galnovex
 			writeProtection?.ahrjn();
 			writeProtection = CreateProtection(suite, protocol, keys, client, true);
 			MemoryStream flight = new MemoryStream();
-			AppendMessage(flight, new ltuxm(verifyData));
+			AppendMessage(flight, new FinishedMessage(verifyData));
 			await WriteHandshakeFlightAsync(flight.ToArray()).ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.vpeuk, dczey.pxbpq);
 			KeepVerifyData(verifyData, client);
@@ -1809,7 +1809,7 @@ namespace galnovex
 			await ReadChangeCipherSpecAsync().ConfigureAwait(false);
 			readProtection?.ahrjn();
 			readProtection = CreateProtection(suite, protocol, keys, fromClient, false);
-			ltuxm finished = await ReadMessageAsync<ltuxm>(protocol, "Finished").ConfigureAwait(false);
+			FinishedMessage finished = await ReadMessageAsync<FinishedMessage>(protocol, "Finished").ConfigureAwait(false);
 			owner?.wdlav(TlsDebugEventType.Finished, kbwtl.uhspd, dczey.pxbpq);
 			byte[] verifyData = finished.VerifyData;
 			if (!CryptographicOperations.FixedTimeEquals(verifyData, expected))
@@ -1973,7 +1973,7 @@ namespace galnovex
 		/// Writes a handshake message that sizes and writes itself into the flight and the
 		/// transcript.
 		/// </summary>
-		private void AppendMessage(MemoryStream flight, kavkf message)
+		private void AppendMessage(MemoryStream flight, TlsHandshakeMessage message)
 		{
 			byte[] bytes = new byte[message.gzqss];
 			message.irclw(bytes, 0);
@@ -1982,13 +1982,13 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Reads the next handshake message through the message factory (kavkf.hpqpq), which must
+		/// Reads the next handshake message through the message factory (TlsHandshakeMessage.hpqpq), which must
 		/// be of the expected kind.
 		/// </summary>
-		private async Task<T> ReadMessageAsync<T>(TlsProtocol protocol, string expected) where T : kavkf
+		private async Task<T> ReadMessageAsync<T>(TlsProtocol protocol, string expected) where T : TlsHandshakeMessage
 		{
 			byte[] message = await ReadHandshakeMessageAsync().ConfigureAwait(false);
-			kavkf parsed = kavkf.hpqpq(message, 0, message.Length, protocol, cipher);
+			TlsHandshakeMessage parsed = TlsHandshakeMessage.hpqpq(message, 0, message.Length, protocol, cipher);
 			if (parsed == null)
 				throw new TlsException(mdqmh.rcarf, TlsMessages.UnknownHandshakeMessage);
 			T typed = parsed as T;
@@ -2000,7 +2000,7 @@ namespace galnovex
 		/// <summary>
 		/// The chain of a received Certificate message, or null when it is empty.
 		/// </summary>
-		private static CertificateChain ReadCertificateChain(sdthv message)
+		private static CertificateChain ReadCertificateChain(CertificateMessage message)
 		{
 			try
 			{

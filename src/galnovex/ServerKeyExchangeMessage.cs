@@ -22,7 +22,7 @@ namespace galnovex
 	// };
 	// } ServerKeyExchange;
 
-	internal class epgtf : kavkf
+	internal class ServerKeyExchangeMessage : TlsHandshakeMessage
 	{
 		private readonly byte[] keyParameters;
 
@@ -65,7 +65,7 @@ namespace galnovex
 		/// Parses a message of length bytes, header included, that starts at offset. The cipher's
 		/// key exchange tells how the parameters are laid out.
 		/// </summary>
-		public epgtf(byte[] data, int offset, int length, TlsProtocol protocol, TlsCipher cipher) : base(nuqfi.zkqlr)
+		public ServerKeyExchangeMessage(byte[] data, int offset, int length, TlsProtocol protocol, TlsCipher cipher) : base(nuqfi.zkqlr)
 		{
 			int end = offset + length;
 			int start = offset + 4;
@@ -106,7 +106,7 @@ namespace galnovex
 		/// Creates the message to send: the key exchange parameters, the algorithm code (null
 		/// before TLS 1.2) and the signature over the randoms and the parameters.
 		/// </summary>
-		public epgtf(byte[] keyParameters, byte[] algorithmCode, byte[] signature) : base(nuqfi.zkqlr)
+		public ServerKeyExchangeMessage(byte[] keyParameters, byte[] algorithmCode, byte[] signature) : base(nuqfi.zkqlr)
 		{
 			this.keyParameters = keyParameters;
 			this.algorithmCode = algorithmCode;

@@ -3,7 +3,7 @@ namespace galnovex
 	/// <summary>
 	/// Represents SSL/TLS Hello Request message.
 	/// </summary>
-	internal class voeuf : kavkf
+	internal class HelloRequestMessage : TlsHandshakeMessage
 	{
 		/// <summary>
 		/// Always 4 (no body).
@@ -11,7 +11,7 @@ namespace galnovex
 		public override int gzqss => 4;
 
 		/// <summary>
-		/// Converts the value of a <see cref="voeuf"/> instance to its equivalent buffer representation.
+		/// Converts the value of a <see cref="HelloRequestMessage"/> instance to its equivalent buffer representation.
 		/// </summary>
 		/// <param name="buffer">An array of bytes to return encoded Handshake header as.</param>
 		/// <param name="offset">An array element to start the encoding at.</param>
@@ -22,19 +22,19 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="voeuf"/> class.
+		/// Initializes a new instance of the <see cref="HelloRequestMessage"/> class.
 		/// </summary>
 		/// <param name="data">An array of bytes to decode TLS message from.</param>
 		/// <param name="offset">An array element to start the decoding at.</param>
 		/// <param name="length">A number of message bytes in the buffer.</param>
-		public voeuf(byte[] data, int offset, int length) : base(nuqfi.hunrz)
+		public HelloRequestMessage(byte[] data, int offset, int length) : base(nuqfi.hunrz)
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="voeuf"/> class.
+		/// Initializes a new instance of the <see cref="HelloRequestMessage"/> class.
 		/// </summary>
-		public voeuf() : base(nuqfi.hunrz)
+		public HelloRequestMessage() : base(nuqfi.hunrz)
 		{
 		}
 	}

@@ -22,7 +22,7 @@ namespace galnovex
     // ASN.1Cert certificate_list<1..2^24-1>;
     // } Certificate;
 
-    internal class sdthv : kavkf
+    internal class CertificateMessage : TlsHandshakeMessage
     {
         /// <summary>
         /// Each entry holds one certificate's bytes in chain order, and qbpqu is used as its byte
@@ -88,7 +88,7 @@ namespace galnovex
             return chain;
         }
 
-        public sdthv(byte[] msg, int offset, int length) : base(nuqfi.mhtia)
+        public CertificateMessage(byte[] msg, int offset, int length) : base(nuqfi.mhtia)
         {
             int pos = offset + 4;
             // The header and the list-length field must both fit inside the given length.
@@ -131,7 +131,7 @@ namespace galnovex
         }
 
 
-        public sdthv(CertificateChain chain, TlsParameters parameters) : base(nuqfi.mhtia)
+        public CertificateMessage(CertificateChain chain, TlsParameters parameters) : base(nuqfi.mhtia)
         {
             certificates = new List<twqcv<byte>>();
 

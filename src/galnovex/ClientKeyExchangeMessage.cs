@@ -18,7 +18,7 @@ namespace galnovex
 	// } exchange_keys;
 	// } ClientKeyExchange;
 
-	internal class bcach : kavkf
+	internal class ClientKeyExchangeMessage : TlsHandshakeMessage
 	{
 		private readonly byte[] body;
 
@@ -38,7 +38,7 @@ namespace galnovex
 		/// <summary>
 		/// Parses a message of length bytes, header included, that starts at offset.
 		/// </summary>
-		public bcach(byte[] data, int offset, int length) : base(nuqfi.grnxj)
+		public ClientKeyExchangeMessage(byte[] data, int offset, int length) : base(nuqfi.grnxj)
 		{
 			if (length < 4)
 				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "ClientKeyExchange"));
@@ -50,7 +50,7 @@ namespace galnovex
 		/// <summary>
 		/// Creates the message to send with the given body.
 		/// </summary>
-		public bcach(byte[] body) : base(nuqfi.grnxj)
+		public ClientKeyExchangeMessage(byte[] body) : base(nuqfi.grnxj)
 		{
 			this.body = body;
 		}

@@ -8,7 +8,7 @@ using Rebex.Net;
 
 namespace galnovex
 {
-	internal class ildhg : kavkf
+	internal class ServerHelloDoneMessage : TlsHandshakeMessage
 	{
 		public override int gzqss
 		{
@@ -23,12 +23,12 @@ namespace galnovex
 			base.irclw(p0, p1);
 		}
 
-		public ildhg(byte[] p0, int p1, int p2)
+		public ServerHelloDoneMessage(byte[] p0, int p1, int p2)
 			: base(nuqfi.lilxh)
 		{
 		}
 
-		public ildhg()
+		public ServerHelloDoneMessage()
 			: base(nuqfi.lilxh)
 		{
 		}

@@ -16,7 +16,7 @@ namespace galnovex
 	// }
 	// } CertificateVerify;
 
-	internal class nrfea : kavkf
+	internal class CertificateVerifyMessage : TlsHandshakeMessage
 	{
 		/// <summary>
 		/// The algorithm code as received (hash byte first), or null before TLS 1.2, when the
@@ -51,7 +51,7 @@ namespace galnovex
 		/// Parses a message of length bytes, header included, that starts at offset. An unknown
 		/// algorithm code throws, as gqobv does.
 		/// </summary>
-		public nrfea(byte[] data, int offset, int length, TlsProtocol protocol) : base(nuqfi.kainb)
+		public CertificateVerifyMessage(byte[] data, int offset, int length, TlsProtocol protocol) : base(nuqfi.kainb)
 		{
 			ReadSignature(data, offset + 4, offset + length, protocol, "CertificateVerify", out algorithmCode, out signature);
 		}
@@ -59,7 +59,7 @@ namespace galnovex
 		/// <summary>
 		/// Creates the message to send: the algorithm code (null before TLS 1.2) and the signature.
 		/// </summary>
-		public nrfea(byte[] algorithmCode, byte[] signature) : base(nuqfi.kainb)
+		public CertificateVerifyMessage(byte[] algorithmCode, byte[] signature) : base(nuqfi.kainb)
 		{
 			this.algorithmCode = algorithmCode;
 			this.signature = signature;

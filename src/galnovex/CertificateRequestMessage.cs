@@ -12,7 +12,7 @@ using Rebex.Security.Certificates;
 
 namespace galnovex
 {
-	internal class gojte : kavkf
+	internal class CertificateRequestMessage : TlsHandshakeMessage
 	{
 		private byte[] certificateTypes;
 
@@ -115,7 +115,7 @@ namespace galnovex
 			p0[p3 - 1] = (byte)(p1 & 0xff);
 		}
 
-        public gojte(DistinguishedName[] p0, TlsProtocol p1)
+        public CertificateRequestMessage(DistinguishedName[] p0, TlsProtocol p1)
 			: base(nuqfi.rpcaw)
 		{
 			authorities = p0;
@@ -144,7 +144,7 @@ namespace galnovex
 		/// against the end p1 + p2 and throws a DecodeError TlsException when a length runs past
 		/// it.
 		/// </summary>
-		public gojte(byte[] p0, int p1, int p2, TlsProtocol p3)
+		public CertificateRequestMessage(byte[] p0, int p1, int p2, TlsProtocol p3)
 			: base(nuqfi.rpcaw)
 		{
 			int i = p1 + 4;

@@ -7,7 +7,7 @@ using Rebex.Net;
 
 namespace galnovex
 {
-	internal class ltuxm : kavkf
+	internal class FinishedMessage : TlsHandshakeMessage
 	{
 		private readonly byte[] verifyData;
 
@@ -24,7 +24,7 @@ namespace galnovex
 		/// <summary>
 		/// Parses a message of length bytes, header included, that starts at offset.
 		/// </summary>
-		public ltuxm(byte[] data, int offset, int length) : base(nuqfi.qwejh)
+		public FinishedMessage(byte[] data, int offset, int length) : base(nuqfi.qwejh)
 		{
 			if (length < 4)
 				throw new TlsException(mdqmh.gcsto, vsbil.yaxws("Invalid {0} message.", "Finished"));
@@ -36,7 +36,7 @@ namespace galnovex
 		/// <summary>
 		/// Creates the message to send with the given verify data.
 		/// </summary>
-		public ltuxm(byte[] verifyData) : base(nuqfi.qwejh)
+		public FinishedMessage(byte[] verifyData) : base(nuqfi.qwejh)
 		{
 			this.verifyData = verifyData;
 		}

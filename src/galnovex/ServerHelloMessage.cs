@@ -20,7 +20,7 @@ namespace galnovex
 	// };
 	// } ServerHello;
 
-	internal class gldts : vdewu
+	internal class ServerHelloMessage : TlsMessageWithExtensions
 	{
 		private readonly ushort version;
 
@@ -58,7 +58,7 @@ namespace galnovex
 		/// Creates the message to send, with the extensions block (without its length), or null
 		/// for none; no compression.
 		/// </summary>
-		public gldts(ushort version, byte[] random, byte[] sessionId, ushort cipherSuite, byte[] extensions) : base(nuqfi.wifmm)
+		public ServerHelloMessage(ushort version, byte[] random, byte[] sessionId, ushort cipherSuite, byte[] extensions) : base(nuqfi.wifmm)
 		{
 			this.version = version;
 			this.random = random;
@@ -70,7 +70,7 @@ namespace galnovex
 		/// <summary>
 		/// Parses a message of length bytes, header included, that starts at offset.
 		/// </summary>
-		public gldts(byte[] data, int offset, int length) : base(nuqfi.wifmm)
+		public ServerHelloMessage(byte[] data, int offset, int length) : base(nuqfi.wifmm)
 		{
 			int end = offset + length;
 			int i = ReadHelloStart(data, offset + 4, end, 2 + 1, "ServerHello", out version, out random, out sessionId);

@@ -22,7 +22,7 @@ namespace galnovex
 	// };
 	// } ClientHello;
 
-	internal class udvmc : vdewu
+	internal class ClientHelloMessage : TlsMessageWithExtensions
 	{
 		private readonly ushort version;
 
@@ -79,7 +79,7 @@ namespace galnovex
 		/// <summary>
 		/// Parses a message of length bytes, header included, that starts at offset.
 		/// </summary>
-		public udvmc(byte[] data, int offset, int length) : base(nuqfi.cydwq)
+		public ClientHelloMessage(byte[] data, int offset, int length) : base(nuqfi.cydwq)
 		{
 			int end = offset + length;
 			int i = ReadHelloStart(data, offset + 4, end, 2, "ClientHello", out version, out random, out sessionId);
