@@ -105,7 +105,7 @@ namespace galnovex
 			}
 			else
 			{
-				ClientHelloMessage tls12ClientHello = wmtxp.njwav(parameters, true, null, null, false, false, null);
+				ClientHelloMessage tls12ClientHello = Tls12ProtocolCore.njwav(parameters, true, null, null, false, false, null);
 				result = tls13ClientHello.MergeWith(tls12ClientHello);
 			}
 			return result;

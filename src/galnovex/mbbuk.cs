@@ -510,7 +510,7 @@ namespace galnovex
         }
 
         private ISocket innerSocket;
-        private wmtxp tlsCore;
+        private Tls12ProtocolCore tlsCore;
         private bool closed;
         private TlsParameters parameters;
         private ILogWriter logWriter;
@@ -1066,7 +1066,7 @@ namespace galnovex
             // tlsCore is assigned before the handshake starts, so properties and logging callbacks
             // can see the core during negotiation. A second call then fails with "already secured"
             // even if the first handshake failed.
-            tlsCore = w = new wmtxp(this, rcu, parameters, hostName);
+            tlsCore = w = new Tls12ProtocolCore(this, rcu, parameters, hostName);
             // The core shares this timeouts object rather than a copy, so later changes to
             // Timeout, uaifb or amceg also reach the core.
             w.nqbpt = timeouts;

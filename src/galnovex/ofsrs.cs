@@ -1,5 +1,5 @@
 /*
- * The state of the TLS 1.2 socket core (wmtxp.qjsxx). The socket's Poll reports a core at rest
+ * The state of the TLS 1.2 socket core (Tls12ProtocolCore.qjsxx). The socket's Poll reports a core at rest
  * in pozxa as readable.
  */
 namespace galnovex

@@ -1,6 +1,6 @@
 /*
  * Public base of the TLS sockets. It wraps an ISocket; until Negotiate it passes calls to that
- * socket, and Negotiate builds a secured core over it: the TLS 1.3 core (gkjaa) driving the
+ * socket, and Negotiate builds a secured core over it: the TLS 1.3 core (Tls13Core) driving the
  * pipeline of the nvtqt factory when pauig allows TLS 1.3, the legacy core (mbbuk) otherwise.
  * When the peer offers no TLS 1.3, the TLS 1.3 core hands the connection to a legacy core that
  * reads first what was read already (FallBackAsync). From then on data, shutdown and close go
@@ -232,7 +232,7 @@ namespace Rebex.Net
 			galnovex.equaz created;
 			if (pauig(negotiated))
 			{
-				created = new galnovex.gkjaa(new galnovex.TlsFallbackContext(plainChannel, socket, this, engineFactory), jrfaa);
+				created = new galnovex.Tls13Core(new galnovex.TlsFallbackContext(plainChannel, socket, this, engineFactory), jrfaa);
 			}
 			else
 			{

@@ -32,7 +32,7 @@ using Rebex.Security.Cryptography;
 
 namespace galnovex
 {
-	internal class wmtxp : tkzyw
+	internal class Tls12ProtocolCore : tkzyw
 	{
 		private const int MaxFragment = 16384;
 
@@ -191,7 +191,7 @@ namespace galnovex
 		private jwpex timeouts = new jwpex(-1);
 		private ILogWriter logWriter;
 
-		public wmtxp(mbbuk owner, kgcaa channel, TlsParameters parameters, string hostName)
+		public Tls12ProtocolCore(mbbuk owner, kgcaa channel, TlsParameters parameters, string hostName)
 		{
 			if (channel == null)
 				throw new ArgumentNullException("channel");
@@ -310,7 +310,7 @@ namespace galnovex
 		/// </summary>
 		public Func<Task> mellx => () => ShutdownAsync(SocketShutdown.Send);
 
-		public string necah => "wmtxp";
+		public string necah => "Tls12ProtocolCore";
 
 		/// <summary>
 		/// Completes with the number of decrypted bytes ready, after opening the whole records

@@ -15,7 +15,7 @@ using static System.Math;
 using static System.Char;
 using static System.Array;
 using static System.Globalization.CultureInfo;
-internal class gkjaa : equaz, nrtyp, ouswc, System.IDisposable, kxhcr, kgcaa, aqdlw, pksan, dycni {
+internal class Tls13Core : equaz, nrtyp, ouswc, System.IDisposable, kxhcr, kgcaa, aqdlw, pksan, dycni {
 public const int suitz = 60000;
 private const int PollDataAvailable = -255;
 private const string NotSupportedByThisSocket = "This functionality is not supported by this socket type.";
@@ -39,7 +39,7 @@ private readonly yymrw receiveShutdown;
 private rhmoy<fbflw> sessionState;
 private readonly Rebex.Net.ISocketExt socketExt;
 private Rebex.ILogWriter logWriter;
-public gkjaa(TlsFallbackContext p0, lmfev p1) {
+public Tls13Core(TlsFallbackContext p0, lmfev p1) {
 innerSocket = p0.LowerLayerChannel;
 socket = p0.Socket;
 channelOptions = p0.EntryNodesFactory;
