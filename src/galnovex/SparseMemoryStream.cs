@@ -428,24 +428,24 @@ namespace galnovex
 		/// Returns a bounded readable and seekable section of a stream.
 		/// </summary>
 		/// <param name="begin">Beginning of the stream.</param>
-		/// <param name="end">End of the stream.</param>
+		/// <param name="count">Length of the section.</param>
 		/// <returns>A stream.</returns>
-		public lxphl GetSeekableSection(long begin, long end)
+		public lxphl GetSeekableSection(long begin, long count)
 		{
-			// The section spans begin to end of this stream and is created with lxphl.ozdjn.mhquu;
-			// GetReadableSection differs only by passing lxphl.ozdjn.czaco.
-			return new lxphl(this, begin, end, lxphl.ozdjn.mhquu);
+			// The section spans count bytes of this stream from begin and is created with
+			// lxphl.ozdjn.mhquu; GetReadableSection differs only by passing lxphl.ozdjn.czaco.
+			return new lxphl(this, begin, count, lxphl.ozdjn.mhquu);
 		}
 
 		/// <summary>
 		/// Returns a bounded readable stream of a stream.
 		/// </summary>
 		/// <param name="begin">Beginning of the region.</param>
-		/// <param name="end">End of the region.</param>
+		/// <param name="count">Length of the region.</param>
 		/// <returns>A stream.</returns>
-		public lxphl GetReadableSection(long begin, long end)
+		public lxphl GetReadableSection(long begin, long count)
 		{
-			return new lxphl(this, begin, end, lxphl.ozdjn.czaco
+			return new lxphl(this, begin, count, lxphl.ozdjn.czaco
 			);
 		}
 		

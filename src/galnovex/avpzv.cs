@@ -104,13 +104,13 @@ namespace galnovex
             uint lifetime = bkzde;
             if (tlsOriginalSessionData.dnixc.hwmbj)
             {
-                // The lifetime shrinks by the seconds read from the original ticket. With 600
+                // The lifetime shrinks by the original ticket's age in seconds. With an age of 600
                 // seconds the new lifetime is 3600 - 600 = 3000. At 3600 or more it becomes
                 // ExpiredLifetime (0), which also keeps the uint cast from seeing a negative
                 // value.
-                var timeToExpire = tlsOriginalSessionData.dnixc.ybkkv().phdxb;
-                double secondsToExpire = timeToExpire.TotalSeconds;
-                lifetime = secondsToExpire >= (double)bkzde ? ExpiredLifetime : (uint)((double)bkzde - secondsToExpire);
+                var ticketAge = tlsOriginalSessionData.dnixc.ybkkv().phdxb;
+                double ticketAgeSeconds = ticketAge.TotalSeconds;
+                lifetime = ticketAgeSeconds >= (double)bkzde ? ExpiredLifetime : (uint)((double)bkzde - ticketAgeSeconds);
             }
             dblte ticketInfo = new dblte(lifetime, ticketAgeAdd, nonce, ticketId.ToByteArray());
             zqoqt ticket = ivhyy(ticketInfo, keySchedule, tlsOriginalSessionData);

@@ -28,7 +28,7 @@ namespace galnovex
 		private readonly wiwjy version;
 		private readonly bool isHelloRetryRequest;
 		private readonly bool downgradeMarked;
-        private readonly bool hasMultiplePreSharedKeys;
+        private readonly bool hasPreSharedKey;
 
 		private vtijz extensions;
 
@@ -56,7 +56,7 @@ namespace galnovex
 			// since the fields are readonly.
 			this.downgradeMarked = nkcaa() || thqoz();
 			// Depends on how the extensions judge a pre_shared_key occurrence.
-			this.hasMultiplePreSharedKeys = this.extensions.abebo/*ValidOccurence*/(gnrok.sbkss/*pre_shared_key*/);
+			this.hasPreSharedKey = this.extensions.abebo/*ValidOccurence*/(gnrok.sbkss/*pre_shared_key*/);
         }
 
         /// <summary> Constructor. </summary>
@@ -107,7 +107,7 @@ namespace galnovex
         /// <summary>
         /// Fixed at construction; later changes to the extensions do not update it.
         /// </summary>
-        public bool krdtj/*HasMultiplePreSharedKeys*/ { get { oioqv(); return this.hasMultiplePreSharedKeys; } }
+        public bool krdtj/*HasPreSharedKey*/ { get { oioqv(); return this.hasPreSharedKey; } }
 
 
         // METHODS ////////////////////////////////////

@@ -102,9 +102,9 @@ namespace Rebex.Security.Internal
 			// first.
 			if (FeatureSet.BuildChainModernApis && chain.RootCertificate == null)
 			{
-				var machineScopeChain = CertificateChain.BuildFrom(certificate, certStore, CertificateChainEngine.CurrentUser);
-				if (machineScopeChain.Count > chain.Count)
-					chain = machineScopeChain;
+				var userScopeChain = CertificateChain.BuildFrom(certificate, certStore, CertificateChainEngine.CurrentUser);
+				if (userScopeChain.Count > chain.Count)
+					chain = userScopeChain;
 			}
 
 			// The hook receives the chain that is finally returned, not a discarded attempt.
