@@ -34,7 +34,7 @@ namespace galnovex
 		// 990 has 34.6s and 7078 has 239.5s
 		public static bool nywzf = false;
 
-		// Issue 7115: TLS 1.3 alert needed after client handshake with OpenSSL 
+		// TLS 1.3 alert needed after client handshake with OpenSSL
 		// Reply ofter error ( that has no valid alert )  with protocol_version alert
 		public static bool aylzo = true;
 
@@ -44,7 +44,7 @@ namespace galnovex
 		// If true use; else throws NullReferenceException
 		public static bool yxqbt = true;
 
-		// Issue 14405 8:17 PM "fix null -> empty iteration" [TLS13]
+		// TLS 1.3: a null collection is iterated as an empty one.
 		public static bool ichqm = true;
 	}
 }
