@@ -101,9 +101,9 @@ MasterSecretDeriver {
             // The label is sent as its ASCII bytes, matching how TlsPrf encodes it locally.
             parameters.uqmvk = EncodingTools.ASCII.GetBytes (label);
 
-            // Below 771 no hash is set, leaving the choice to the external deriver; the hash is
+            // Below TLS 1.2 no hash is set, leaving the choice to the external deriver; the hash is
             // passed by the name of the enum value.
-            if ((int)protocol >= 771)
+            if (protocol >= TlsProtocol.TLS12)
                 parameters.HashAlgorithm = zzuds.qwjfl (hashAlgorithm.ToString());
 
             return deriver.DeriveKeyMaterial (parameters);

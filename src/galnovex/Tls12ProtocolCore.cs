@@ -167,7 +167,7 @@ namespace galnovex
 
 		private efuzd readProtection;
 		private efuzd writeProtection;
-		private ushort recordVersion = 0x0301;
+		private ushort recordVersion = (ushort)TlsProtocol.TLS10;
 
 		// tvlby before the handshake, prfpy during it, jcemq while records can be read, pozxa once
 		// reading has ended (close_notify, end of stream, failure or close).
@@ -712,11 +712,11 @@ namespace galnovex
 			// The version: the highest one both sides support.
 			int clientVersion = clientHello.Version;
 			TlsProtocol protocol;
-			if (clientVersion >= 0x0303 && (versions & TlsVersion.TLS12) != 0)
+			if (clientVersion >= (int)TlsProtocol.TLS12 && (versions & TlsVersion.TLS12) != 0)
 				protocol = TlsProtocol.TLS12;
-			else if (clientVersion >= 0x0302 && (versions & TlsVersion.TLS11) != 0)
+			else if (clientVersion >= (int)TlsProtocol.TLS11 && (versions & TlsVersion.TLS11) != 0)
 				protocol = TlsProtocol.TLS11;
-			else if (clientVersion >= 0x0301 && (versions & TlsVersion.TLS10) != 0)
+			else if (clientVersion >= (int)TlsProtocol.TLS10 && (versions & TlsVersion.TLS10) != 0)
 				protocol = TlsProtocol.TLS10;
 			else
 				throw new TlsException(mdqmh.zsqqm, TlsMessages.ClientVersionNotEnabled);
