@@ -18,15 +18,15 @@ namespace galnovex
 					writer.qisrb(current);
 				}
 			}
-			// The compression-methods length is always written as 1, whatever message.slvhp holds.
+			// The compression-methods length is always written as 1, whatever message.CompressionMethods holds.
 			writer.knwvg(1);
-			nabgr.zdcua(writer, message.slvhp);
+			nabgr.zdcua(writer, message.CompressionMethods);
 			ltjvf(writer, message);
-			if (message.ypvax.hwmbj)
+			if (message.OriginalPreSharedKeyExtension.hwmbj)
 			{
-				// If ypvax has a value, the writer's eyniv is reduced by that value's apdso()
+				// If OriginalPreSharedKeyExtension has a value, the writer's eyniv is reduced by that value's apdso()
 				// after the extensions.
-				writer.eyniv -= message.ypvax.ybkkv().apdso();
+				writer.eyniv -= message.OriginalPreSharedKeyExtension.ybkkv().apdso();
 			}
 		}
 	}

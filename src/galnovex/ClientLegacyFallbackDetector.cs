@@ -50,7 +50,7 @@ namespace galnovex
 			}
 			if (message.onaag.zatrk == zutnx.qdqfo)
 			{
-				if (base.ClientHello.jjcvu)
+				if (base.ClientHello.NoValue)
 				{
 					this.ClientHello = message;
 				}

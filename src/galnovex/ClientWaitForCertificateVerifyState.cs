@@ -69,7 +69,7 @@ namespace galnovex
 			rhmoy<Rebex.Security.Certificates.CertificateChain> chainOption = certificateService.ltxcc(certificateMessage.easzp);
 			// A failed chain build is reported through a different error call from the scheme
 			// checks above.
-			if (chainOption.jjcvu)
+			if (chainOption.NoValue)
 			{
 				return wahgh.yyfpt("ClientWaitForCertificateVerifyState/parseCertificate  - Cannot build valid certificate chain.");
 			}

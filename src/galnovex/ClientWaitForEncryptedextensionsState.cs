@@ -69,7 +69,7 @@ namespace galnovex
 			}
 			// Early data is only allowed on a resumed PSK handshake, so the ServerHello must carry
 			// a pre-shared key.
-			if (!serverHello.krdtj)
+			if (!serverHello.HasPreSharedKey)
 			{
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/checkPskEarlyData - Server sends EarlyDataIndication extension, but ServerHello does not contain PresharedKeyExtension.");
 			}
@@ -90,7 +90,7 @@ namespace galnovex
 
 		private static bool UsesPresharedKey(npdwn serverHello)
 		{
-			return serverHello.krdtj;
+			return serverHello.HasPreSharedKey;
 		}
 
 		private readonly fbflw tlsConnectionInfo;

@@ -327,7 +327,7 @@ namespace galnovex
 			}
 
 			if (handshakeSecretsWithAppSecretsEncryptor.gmxzy != KeyScheduleType.HandshakeWithAppSecretsEncryptor
-				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.jjcvu
+				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.NoValue
 				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.ybkkv().gmxzy != KeyScheduleType.Application)
 			{
 				throw new ArgumentException(nameof(handshakeSecretsWithAppSecretsEncryptor));

@@ -131,7 +131,7 @@ namespace galnovex {
             if (endpointCustomStreamCallback == null)
                 return null;
 
-            if (!(socket is gsbnc) || ((gsbnc)socket).wfimt.jjcvu)
+            if (!(socket is gsbnc) || ((gsbnc)socket).wfimt.NoValue)
                 throw new InvalidOperationException("Unable to acquire transport stream.");
             gsbnc currentstreamsocket = (gsbnc)socket;
 

@@ -14,7 +14,7 @@ using System.Linq;
 namespace galnovex
 {
 	/// <summary>
-	/// State gxtoq records a dnbik message's uksrp into ldqyv and stays current; on a jklav message
+	/// State gxtoq records a dnbik message's HandshakeSettings into ldqyv and stays current; on a jklav message
 	/// it hands over to the single existing ezidm state in qdint, or to a new one.
 	/// </summary>
 	internal class vgngc : wvnxt
@@ -26,7 +26,7 @@ namespace galnovex
 		public vgngc(aegoi context, dhicd options, int value)
 		: base(context, options, ectur.dkeav, zfcqq.gxtoq, unchecked((long)value), rhmoy<prtjh>.tlfzp) { }
 		/// <summary>
-		/// Runs yelwm on the message, then stores its uksrp; the combining selector ignores both
+		/// Runs yelwm on the message, then stores its HandshakeSettings; the combining selector ignores both
 		/// intermediate values and returns this instance as the next state, so a dnbik message
 		/// leaves the handshake in this state.
 		/// </summary>
@@ -92,14 +92,14 @@ namespace galnovex
 		private bqcvb<sfmlc<ekxze, jsmof>, jsmof> ResolveNextState(sfmlc<ekxze, jsmof> pair) { return new bqcvb<sfmlc<ekxze, jsmof>, jsmof>(pair, pair.pyfio ?? tfcpe.wnibj(this, zfcqq.ezidm, ikfau)); }
 		/// <summary>
 		/// Captures owner and the original message for the chain steps; ProcessRequest ignores its
-		/// parsed argument and reads uksrp from the captured message.
+		/// parsed argument and reads HandshakeSettings from the captured message.
 		/// </summary>
 		private sealed class HandleClosure
 		{
 			public vgngc owner;
 			public dnbik message;
 			public HandleClosure() : base() { }
-			internal enxxq<njvcl> ProcessRequest(ekxze parsed) { return owner.StoreRequestInfo(message.uksrp); }
+			internal enxxq<njvcl> ProcessRequest(ekxze parsed) { return owner.StoreRequestInfo(message.HandshakeSettings); }
 			internal lygyn CreateResult(ekxze parsed, njvcl outcome) { return new lygyn((jsmof)owner); }
 		}
 	}
@@ -122,14 +122,14 @@ namespace galnovex
 			return weexc.ounbe<lygyn, jsmof, lygyn>(base.qnhjf(closure.message), new dpcen<lygyn, enxxq<jsmof>>(closure.SelectState), sqggk.Lambdas.combineResult ?? (sqggk.Lambdas.combineResult = new System.Func<lygyn, jsmof, lygyn>(sqggk.Lambdas.Instance.Combine)));
 		}
 		/// <summary>
-		/// Reads the earlier result from message.zfykg, not from the base call. Example: if uvdjc
+		/// Reads the earlier result from message.FromStateOrig, not from the base call. Example: if uvdjc
 		/// has nlrkw set and its mqczr entry has kind zutnx.mpvzw, the search is skipped and lmfcn
 		/// is chosen; otherwise, if no cuiso item has that kind, kdiyt is chosen. ghbye reads that
 		/// same kind as the CertificateRequest.
 		/// </summary>
 		private enxxq<jsmof> SelectNextState(yclbn message)
 		{
-			rhmoy<lygyn> previousResult = message.zfykg;
+			rhmoy<lygyn> previousResult = message.FromStateOrig;
 			lygyn result = previousResult.ybkkv();
 			ajaat<qcgpq> entries = result.uvdjc;
 			{
@@ -198,7 +198,7 @@ namespace galnovex
 		}
 		/// <summary>
 		/// A non-empty request context fails first with wahgh.hxvta; an empty certificate list
-		/// fails with wahgh.dxadu only when luakk of the vmduk entry is true; otherwise the message
+		/// fails with wahgh.dxadu only when IsMandatoryCertRequired of the vmduk entry is true; otherwise the message
 		/// passes unchanged.
 		/// </summary>
 		private enxxq<jlsbz> ValidateMessageFormat(jlsbz message)
@@ -207,7 +207,7 @@ namespace galnovex
 			if (message.easzp.uvgli)
 			{
 				// The vmduk entry is read as dnbik, the message type vgngc handles.
-				if (this.ndfjr<dnbik>(zutnx.vmduk).ybkkv().luakk()) return (enxxq<jlsbz>)wahgh.dxadu("ServerWaitForCertificateState/validateMessageFormat - Client certificate is required, but Certificate.CertificateList is empty.");
+				if (this.ndfjr<dnbik>(zutnx.vmduk).ybkkv().IsMandatoryCertRequired()) return (enxxq<jlsbz>)wahgh.dxadu("ServerWaitForCertificateState/validateMessageFormat - Client certificate is required, but Certificate.CertificateList is empty.");
 			}
 			return (enxxq<jlsbz>)message;
 		}
@@ -300,7 +300,7 @@ namespace galnovex
 			closure.message = message;
 			jlsbz certificateMessage = System.Linq.Enumerable.Last<jlsbz>(this.zqfwp<jlsbz>());
 			rhmoy<Rebex.Security.Certificates.CertificateChain> chainResult = certificateVerifier.ltxcc(certificateMessage.easzp);
-			if (chainResult.jjcvu) return (enxxq<Rebex.Security.Certificates.CertificateChain>)wahgh.yyfpt("ServerWaitForCertificateVerifyState/parseCertificate - Cannot build valid certificate chain.");
+			if (chainResult.NoValue) return (enxxq<Rebex.Security.Certificates.CertificateChain>)wahgh.yyfpt("ServerWaitForCertificateVerifyState/parseCertificate - Cannot build valid certificate chain.");
 			closure.chain = chainResult.ybkkv();
 			// The finally disposes closure.chain on every path, errors included; the chain passed
 			// on is the value isjyy returns in AttachChain, taken before that disposal.

@@ -82,8 +82,8 @@ namespace galnovex
 
         public static IEnumerable<T> ToEnumerable<T>(this rhmoy<T> value)
         {
-            // Yields at most one item, and only when jjcvu is false.
-            if (!value.jjcvu) yield return value.ybkkv();
+            // Yields at most one item, and only when NoValue is false.
+            if (!value.NoValue) yield return value.ybkkv();
         }
 
         #endregion

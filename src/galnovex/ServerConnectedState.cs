@@ -53,7 +53,7 @@ namespace galnovex
 		/// <summary>
 		/// Entering the state: the base handling runs first, then uzuos, and only then are the
 		/// tickets created. The result moves to the state the base handling chose and sends the
-		/// tickets first and the records of the entering transition (message.zfykg) after them.
+		/// tickets first and the records of the entering transition (message.FromStateOrig) after them.
 		/// </summary>
 		protected override enxxq<lygyn> qnhjf(yclbn message)
 		{
@@ -64,7 +64,7 @@ namespace galnovex
 			return weexc.ounbe<lygyn, qcgpq[], lygyn>(
 				entered,
 				x => CreateTicketRecords(),
-				(x, y) => new lygyn(x.qjdqw, (ajaat<qcgpq>)y.Concat(message.zfykg.ybkkv().uvdjc).ToArray()));
+				(x, y) => new lygyn(x.qjdqw, (ajaat<qcgpq>)y.Concat(message.FromStateOrig.ybkkv().uvdjc).ToArray()));
 		}
 
 		/// <summary>

@@ -50,7 +50,7 @@ namespace galnovex
 				return;
 			}
 			// Only the first qdqfo message since construction or the last reset is kept.
-			if (this.ClientHello.jjcvu)
+			if (this.ClientHello.NoValue)
 			{
 				this.ClientHello = message;
 			}

@@ -164,7 +164,7 @@ namespace galnovex
 			// psk_ke needs no key share, so when the greeting has no share psk_dhe_ke could use
 			// without a retry request, a ticket is looked for in psk_ke mode before the key share
 			// is: an accepted one resumes without a share and without a retry request.
-			if (pskKe && bgxui.jjcvu && !(pskDheKe && HasCommonKeyShare(message, options)))
+			if (pskKe && bgxui.NoValue && !(pskDheKe && HasCommonKeyShare(message, options)))
 			{
 				enxxq<rhmoy<ybese>> pskOnly = TrySelectPskSessionTicket(message, cipherSuite.oxhih, sniExtension.oxhih, options);
 				if (pskOnly.upylm)
@@ -216,7 +216,7 @@ namespace galnovex
 			LogNegotiation(selection, cipherSuite, psk, mode);
 
 			string serverName = GetServerName(serverNames);
-			nelnu certificateChoice = SelectServerCertificates(message, serverName, psk.jjcvu);
+			nelnu certificateChoice = SelectServerCertificates(message, serverName, psk.NoValue);
 			return Negotiate(message, cipherSuite, selection, psk, signatureAlgorithms, certificateSignatureAlgorithms, serverName, serverNames, certificateChoice);
 		}
 
@@ -265,9 +265,9 @@ namespace galnovex
 
 			// A resumed session keeps the certificate its ticket was issued under.
 			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = psk.hwmbj ? psk.ybkkv().dzlsh.pnihi.xiwba : rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
-			if (psk.jjcvu)
+			if (psk.NoValue)
 			{
-				if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.vgiot(), () => false))
+				if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.IsCertRequestRequired(), () => false))
 				{
 					sent = m_runner.SendCertificateRequest(this, messages, handshakeSecret);
 					if (sent.upylm)
@@ -316,7 +316,7 @@ namespace galnovex
 			// suite's hash; the transcript hash itself is set up once the ServerHello is built.
 			using (HashingAlgorithm hashingAlgorithm = m_hashServiceProvider.xoeij(m_hashServiceProvider.ffgxl(cipherSuite)))
 			{
-				message.hdqpo(hashingAlgorithm);
+				message.SetBinderHash(hashingAlgorithm);
 			}
 
 			// The retry request has the form of a ServerHello with legacy version 0x0303, the
@@ -328,7 +328,7 @@ namespace galnovex
 			grxqn keyShare = new grxqn((twqcv<byte>)new byte[] { 0, 2, (byte)((ushort)namedGroup >> 8), (byte)namedGroup }, zutnx.xqjsn);
 			extensions.Add(keyShare.mgmcj, keyShare);
 
-			npdwn helloRetryRequest = new npdwn(wiwjy.sdien, (twqcv<byte>)(byte[])azhqy.rfjhe.Clone(), message.nityq, (ushort)cipherSuite, 0, extensions);
+			npdwn helloRetryRequest = new npdwn(wiwjy.sdien, (twqcv<byte>)(byte[])azhqy.HrrRandom.Clone(), message.nityq, (ushort)cipherSuite, 0, extensions);
 
 			enxxq<ekxze> serialized = lelwx(helloRetryRequest);
 			if (serialized.upylm)
@@ -362,7 +362,7 @@ namespace galnovex
 		/// </summary>
 		private static bool IsPskModeAllowed(jklav message, efvwe options, PskKeyExchangeMode mode)
 		{
-			if (message.lhdue(gnrok.sbkss).jjcvu || !options.nqptt.Contains(mode))
+			if (message.lhdue(gnrok.sbkss).NoValue || !options.nqptt.Contains(mode))
 				return false;
 
 			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
@@ -377,7 +377,7 @@ namespace galnovex
 		{
 			rhmoy<qiird> supportedGroupsExtension = message.lhdue(gnrok.qxqkn);
 			rhmoy<qiird> keyShareExtension = message.lhdue(gnrok.poyoi);
-			if (supportedGroupsExtension.jjcvu || keyShareExtension.jjcvu)
+			if (supportedGroupsExtension.NoValue || keyShareExtension.NoValue)
 				return false;
 
 			twqcv<NamedGroup> clientGroups = supportedGroupsExtension.ybkkv().ecnzz<tionk>().uduub;
@@ -397,7 +397,7 @@ namespace galnovex
 		private enxxq<rhmoy<ybese>> TrySelectPskSessionTicket(jklav message, StandardCipherSuite cipherSuite, rhmoy<swtir> serverNames, efvwe options)
 		{
 			rhmoy<qiird> pskExtension = message.lhdue(gnrok.sbkss);
-			if (pskExtension.jjcvu)
+			if (pskExtension.NoValue)
 				return rhmoy<ybese>.tlfzp;
 
 			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
@@ -408,7 +408,7 @@ namespace galnovex
 			{
 				fkrpg identity = offered.ozjis[index];
 				rhmoy<zqoqt> found = m_ticketService.hoyuk(identity.Identity);
-				if (found.jjcvu)
+				if (found.NoValue)
 					continue;
 
 				zqoqt ticket = found.ybkkv();
@@ -416,7 +416,7 @@ namespace galnovex
 					continue;
 
 				// Another connection may have taken the same ticket meanwhile.
-				if (m_ticketService.cxzhv(identity.Identity).jjcvu || !ticket.dtcui())
+				if (m_ticketService.cxzhv(identity.Identity).NoValue || !ticket.dtcui())
 					continue;
 
 				hepbv binder = offered.mhcit[index];
@@ -446,7 +446,7 @@ namespace galnovex
 		private static bool IsServerCertificateMatching(zqoqt ticket, efvwe options)
 		{
 			rhmoy<Rebex.Security.Certificates.CertificateChain> issuedUnder = ticket.pnihi.xiwba;
-			if (issuedUnder.jjcvu || issuedUnder.ybkkv().LeafCertificate == null || options.warjr.jjcvu)
+			if (issuedUnder.NoValue || issuedUnder.ybkkv().LeafCertificate == null || options.warjr.NoValue)
 				return false;
 			string thumbprint = issuedUnder.ybkkv().LeafCertificate.Thumbprint;
 			return options.warjr.ybkkv().qkalw.Any(chain => chain != null && chain.LeafCertificate != null && chain.LeafCertificate.Thumbprint == thumbprint);
@@ -459,7 +459,7 @@ namespace galnovex
 		private static bool IsServerNameMatching(zqoqt ticket, rhmoy<swtir> serverNames)
 		{
 			ajaat<cqquw> ticketNames = ticket.vklrl.jsqax;
-			if (serverNames.jjcvu)
+			if (serverNames.NoValue)
 				return ticketNames.uowbn;
 
 			ajaat<cqquw> requested = serverNames.ybkkv().vxcpf;
@@ -482,7 +482,7 @@ namespace galnovex
 					break;
 				transcript.AddRange(recorded.llgxb.ladlc());
 			}
-			transcript.AddRange(message.tfcbk.ladlc());
+			transcript.AddRange(message.TruncatedContent.ladlc());
 
 			ajaat<sivge> candidates = m_ticketService.qjvou(ticket, twqcv<byte>.nmkwy, options.uohal());
 			sivge candidate = candidates.mqczr;
@@ -505,7 +505,7 @@ namespace galnovex
 		private static enxxq<rhmoy<swtir>> ParseSniExtension(jklav message)
 		{
 			rhmoy<qiird> extension = message.lhdue(gnrok.mvkvg);
-			if (extension.jjcvu)
+			if (extension.NoValue)
 				return rhmoy<swtir>.tlfzp;
 
 			swtir serverNameList = extension.ybkkv().ecnzz<swtir>();
@@ -524,7 +524,7 @@ namespace galnovex
 		private static enxxq<njvcl> CheckAlpnExtension(jklav message)
 		{
 			rhmoy<qiird> extension = message.lhdue(gnrok.ppsye);
-			if (extension.jjcvu)
+			if (extension.NoValue)
 				return njvcl.hxcng;
 
 			// An ALPN extension that is present but has no protocol names is rejected rather than
@@ -537,17 +537,17 @@ namespace galnovex
 
 		private static enxxq<njvcl> CheckPreSharedKeyExtension(jklav message)
 		{
-			if (message.lhdue(gnrok.sbkss).jjcvu)
+			if (message.lhdue(gnrok.sbkss).NoValue)
 				return njvcl.hxcng;
 
 			// The pre-shared-key extension must be the very last extension.
 			rhmoy<qiird> lastExtension = message.dtdvq;
-			if (lastExtension.jjcvu || lastExtension.ybkkv().mgmcj != gnrok.sbkss)
+			if (lastExtension.NoValue || lastExtension.ybkkv().mgmcj != gnrok.sbkss)
 				return wahgh.hxvta("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sPskMustBeLast);
 
 			// Offering a pre-shared key without the key exchange modes extension fails the
 			// handshake (RFC 8446, 4.2.9).
-			if (message.lhdue(gnrok.besde).jjcvu)
+			if (message.lhdue(gnrok.besde).NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sNonZeroNumberOfExtensionsMessagePskBinders);
 
 			return njvcl.hxcng;
@@ -556,16 +556,16 @@ namespace galnovex
 		private static enxxq<njvcl> CheckSupportedVersionExtension(jklav message)
 		{
 			rhmoy<qiird> extension = message.lhdue(gnrok.vnoen);
-			if (extension.jjcvu)
+			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sZeroNumberOfExtensionsMessageSupportedVersions);
 
 			prpsh supportedVersions = extension.ybkkv().ecnzz<prpsh>();
-			if (supportedVersions.fltww.uowbn)
+			if (supportedVersions.ProtocolVersions.uowbn)
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sInvalidVersionsSupportedVersions);
 
 			// The version extension passes only when it lists TLS 1.3; a list of older versions
 			// alone fails the handshake with protocol_version (RFC 8446, 4.2.1).
-			if (supportedVersions.fltww.Contains(wiwjy.vdfqy))
+			if (supportedVersions.ProtocolVersions.Contains(wiwjy.vdfqy))
 				return njvcl.hxcng;
 
 			return wahgh.vkxwy("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sExpectedTls13SupportedVersions, Rebex.Net.Tls13.AlertProtocol.AlertDescription.ProtocolVersion, null);
@@ -574,7 +574,7 @@ namespace galnovex
 		private static enxxq<njvcl> CheckLegacyCompression(jklav message)
 		{
 			// The legacy compression list must be exactly one byte, set to zero.
-			if (message.slvhp.qbpqu != 1 || message.slvhp[0] != 0)
+			if (message.CompressionMethods.qbpqu != 1 || message.CompressionMethods[0] != 0)
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkLegacyCompression - " + sClientHelloLegacyCompressionMethodMustBeOneZeroByte);
 
 			return njvcl.hxcng;
@@ -615,7 +615,7 @@ namespace galnovex
 
 		private static string GetServerName(rhmoy<swtir> serverNameList)
 		{
-			if (serverNameList.jjcvu)
+			if (serverNameList.NoValue)
 				return null;
 
 			// Only the first entry of the server name list is reported; the list was already
@@ -626,7 +626,7 @@ namespace galnovex
 		private static enxxq<twqcv<jhjqd>> SelectSignatureAlgorithms(jklav message, efvwe options)
 		{
 			rhmoy<qiird> extension = message.lhdue(gnrok.tbrvj);
-			if (extension.jjcvu)
+			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectSignatureAlgorithms - " + sZeroNumberOfExtensionsSignatureAlgorithms);
 
 			twqcv<jhjqd> clientAlgorithms = extension.ybkkv().ecnzz<najbd>().pgqmt;
@@ -645,7 +645,7 @@ namespace galnovex
 			// If the client sent no separate list for certificate signatures, its general
 			// signature algorithm list is used in its place.
 			rhmoy<qiird> extension = message.lhdue(gnrok.aaxza);
-			if (extension.jjcvu)
+			if (extension.NoValue)
 				extension = message.lhdue(gnrok.tbrvj);
 
 			return extension.ybkkv().ecnzz<najbd>().pgqmt;
@@ -681,10 +681,10 @@ namespace galnovex
 			rhmoy<qiird> supportedGroupsExtension = message.lhdue(gnrok.qxqkn);
 			rhmoy<qiird> keyShareExtension = message.lhdue(gnrok.poyoi);
 
-			if (keyShareExtension.jjcvu)
+			if (keyShareExtension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectNamedGroup - " + sZeroNumberOfExtensionsMessageKeyShare);
 
-			if (supportedGroupsExtension.jjcvu)
+			if (supportedGroupsExtension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectNamedGroup - " + sZeroNumberOfExtensionsMessageSupportedGroups);
 
 			ajaat<shhxp> clientShares = keyShareExtension.ybkkv().ecnzz<hotze>().uoyxw;

@@ -282,7 +282,7 @@ get {
 try {
 // Before a handshake has started there is no session state, and a fixed value is returned in place
 // of null.
-if (!sessionState.jjcvu) {
+if (!sessionState.NoValue) {
 rhmoy<Rebex.Net.TlsCipher> cipher = dkjoo.fvhyb<Rebex.Net.TlsCipher>(dkjoo.edrlu<fbflw, rhmoy<Rebex.Net.TlsCipher>>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => state.ynnit));
 return cipher.bmcfw(null);
 }
@@ -298,7 +298,7 @@ try {
 if (ogazm.Entity == Rebex.Net.TlsConnectionEnd.Server) {
 return null;
 }
-return sessionState.jjcvu ? null : dkjoo.edrlu<fbflw, byte[]>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => state.olkfy.ladlc()).bmcfw(null);
+return sessionState.NoValue ? null : dkjoo.edrlu<fbflw, byte[]>(dkjoo.xofjz<fbflw>(sessionState, state => state.ulmjq), state => state.olkfy.ladlc()).bmcfw(null);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
 }
@@ -551,7 +551,7 @@ public System.Threading.Tasks.Task<enxxq<Rebex.Net.TlsVersion>> fzdfr() => Negot
 /// </summary>
 public System.Threading.Tasks.Task wpflm() {
 // A ticket can only be sent over a secured channel.
-if (activeChannel.jjcvu) {
+if (activeChannel.NoValue) {
 throw new System.InvalidOperationException("Cannot send session ticket because the connection has not been secured. Call NegotiateAsync method first.");
 }
 try {

@@ -134,7 +134,7 @@ namespace galnovex
 		/// </summary>
 		public vnjnr ComputeHandshakeSecret(vnjnr earlySecret, prtjh hash, rhmoy<ymzwh> serverKeyShare, rhmoy<shhxp> clientKeyShare, NamedGroup? group, StandardCipherSuite cipherSuite)
 		{
-			if (serverKeyShare.jjcvu)
+			if (serverKeyShare.NoValue)
 				return keyScheduleService.pwynp(earlySecret, hash, rhmoy<jkfqw>.tlfzp, null, cipherSuite);
 
 			ymzwh keyPair = serverKeyShare.ybkkv();

@@ -66,7 +66,7 @@ namespace galnovex
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
             // The state handler checks the verify data against its own transcript.
-            return connectionState.oqpgr/*HandleFinished*/(this);
+            return connectionState.HandleFinished(this);
         }
     }
 }

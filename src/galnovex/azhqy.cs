@@ -63,7 +63,7 @@ namespace galnovex
 		/// Computed once at type load from the ASCII text, so it always equals the SHA-256 digest
 		/// of that fixed string.
 		/// </summary>
-		public static readonly byte[] rfjhe = HashingAlgorithm.ComputeHash(HashingAlgorithmId.SHA256, Encoding.ASCII.GetBytes("HelloRetryRequest"));
+		public static readonly byte[] HrrRandom = HashingAlgorithm.ComputeHash(HashingAlgorithmId.SHA256, Encoding.ASCII.GetBytes("HelloRetryRequest"));
 
 		/// <summary>
 		/// Full label strings are spelled out, so they must match LabelPrefix plus the matching

@@ -22,7 +22,7 @@ namespace galnovex
         {
             // The transcript the binders cover is the prefix followed by the greeting bytes; here
             // the prefix is always empty.
-            twqcv<byte> transcript = hhgja.zeujn<byte>(transcriptPrefix, clientHello.tfcbk);
+            twqcv<byte> transcript = hhgja.zeujn<byte>(transcriptPrefix, clientHello.TruncatedContent);
             ajaat<hepbv> binders;
             // A single ticket takes a direct path; otherwise one binder is made per ticket, in
             // ticket order.
@@ -31,7 +31,7 @@ namespace galnovex
             else
                 binders = ticketsWithEarlySecrets.zhcra.Select(ticket => binderCalculator.sqwji((qebve)ticket.vrkqd.zbcdl.jnddo, transcript, ticket.daisz)).ToArray();
             yzajj extension = new yzajj(new mpakj(identities, binders), (zutnx)1);
-            return clientHello.dwrqn(extension);
+            return clientHello.SetPreSharedKeyAsLast(extension);
         }
         /// <summary>
         /// Builds the key extension with binders from the tickets' own bytes rather than computed

@@ -54,7 +54,7 @@ namespace galnovex {
 
 			twqcv<byte> result = eyczm.ruzyn(qbjsu<byte>.lsrtl.drslp(length), 0, length);
 
-			using (ddacc writer = rfrkf.ayhmb.vndug(result)) {
+			using (ddacc writer = rfrkf.EmptyByteStream.vndug(result)) {
 				// The output length is written as 16 bits, and the label and context lengths as
 				// single bytes. Each of them must fit in that width, or the cast drops the high
 				// bits.

@@ -17,7 +17,7 @@ internal static class cwzrh {
 		// Cipher suite values are cast to the standard enum only to get readable names; unknown
 		// values still print through ryxku.
 		builder.oqgyi<ushort>("cipher_suites", message.vqkxd, value => ryxku.drvnb((Rebex.Net.Tls13.StandardCipherSuite)value));
-		builder.oqgyi<byte>("legacy_compression_methods", message.slvhp, value => ryxku.trbsf((xtmad)value));
+		builder.oqgyi<byte>("legacy_compression_methods", message.CompressionMethods, value => ryxku.trbsf((xtmad)value));
 		// Each extension is written by ykznw into the same builder, so indentation nests under
 		// "extensions".
 		builder.dgwhi<qiird>("extensions", message.zuafg, extension => cwzrh.ykznw(extension, builder));
@@ -34,7 +34,7 @@ internal static class cwzrh {
 		builder.jspzq(message.pjhaq());
 		builder.mhdiz("legacy_version", ryxku.vvwyy(message.oeund));
 		builder.rjtid("random", message.lujtc, uphue.ccasy.kjngs);
-		builder.rjtid("legacy_session_id_echo", message.owncc, uphue.ccasy.kjngs);
+		builder.rjtid("legacy_session_id_echo", message.SessionIDEcho, uphue.ccasy.kjngs);
 		// ServerHello carries one chosen suite and compression method, so these are single fields
 		// rather than lists.
 		builder.mhdiz("cipher_suite", ryxku.drvnb((Rebex.Net.Tls13.StandardCipherSuite)message.ccnrd));
@@ -334,7 +334,7 @@ internal static class cwzrh {
 	public static uphue kzgxf(this prpsh extension, uphue builder) {
 		builder.jspzq(ryxku.jcvkm(gnrok.vnoen));
 		if (extension.fdkwh) {
-			builder.oqgyi<wiwjy>("versions", extension.fltww, version => ryxku.vvwyy(version));
+			builder.oqgyi<wiwjy>("versions", extension.ProtocolVersions, version => ryxku.vvwyy(version));
 		} else {
 			// A missing list or selection is written as the null marker, so both fields always
 			// appear.

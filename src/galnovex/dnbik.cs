@@ -30,7 +30,7 @@ namespace galnovex
 
 		// PROPERTIES /////////////////////////////////
 
-		public efvwe uksrp/*HandshakeSettings*/ { get { oioqv(); return handshakeSettings; } }
+		public efvwe HandshakeSettings { get { oioqv(); return handshakeSettings; } }
 
         // METHODS ////////////////////////////////////
 
@@ -45,11 +45,11 @@ namespace galnovex
 
         // INTERNAL METHODS ///////////////////////////
 
-        public virtual bool vgiot/*IsCertRequestRequired*/()
+        public virtual bool IsCertRequestRequired()
         {
             oioqv();
             // Without parameters, both certificate checks return false.
-            rhmoy<TlsParameters> parameters = uksrp.warjr;
+            rhmoy<TlsParameters> parameters = HandshakeSettings.warjr;
             // Allowing or requiring a client certificate both mean a certificate request must be
             // sent.
             return parameters.mqypa<bool>(
@@ -57,11 +57,11 @@ namespace galnovex
                 () => false);
         }
 
-        public virtual bool luakk/*IsMandatoryCertRequired*/()
+        public virtual bool IsMandatoryCertRequired()
         {
             oioqv();
             // Only the require policy makes a client certificate mandatory.
-            rhmoy<TlsParameters> parameters = uksrp.warjr;
+            rhmoy<TlsParameters> parameters = HandshakeSettings.warjr;
             return parameters.mqypa<bool>(
                 p => p.CertificatePolicy == TlsCertificatePolicy.RequireClientCertificate,
                 () => false);
@@ -82,7 +82,7 @@ namespace galnovex
         /// </summary>
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
-            return connectionState.jkrpn/*HandleServerHandshakeStart*/(this);
+            return connectionState.HandleServerHandshakeStart(this);
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace galnovex
                 soc.cofte
                     .Select(p => p as ISocketExt)
                     .Select<ISocketExt, tkzyw>(SocketExtAvailableProvider.Create);
-            if (provider.jjcvu)
+            if (provider.NoValue)
             {
                 provider = soc.wfimt.Select<Socket, tkzyw>(NetSocketAvailableProvider.Create);
             }

@@ -46,7 +46,7 @@ namespace galnovex
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
             // Tells the state machine the peer has finished sending early data.
-            return connectionState.krwfv/*HandleEndOfEarlyData*/(this);
+            return connectionState.HandleEndOfEarlyData(this);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace galnovex
         // CONSTANTS //////////////////////////////////
 
         /// <summary> Size of the handshake header. </summary>
-        public const int fwdqu = 4;
+        public const int HandshakeHeaderSize = 4;
 
         // FIELDS /////////////////////////////////////
 
@@ -50,7 +50,7 @@ namespace galnovex
             {
                 // An invalid value is allowed and clears the prefix; any valid value must be
                 // exactly the four header bytes.
-                if (!value.uvgli && value.qbpqu != fwdqu) { throw new ArgumentException("value"); }
+                if (!value.uvgli && value.qbpqu != HandshakeHeaderSize) { throw new ArgumentException("value"); }
                 prefix = value;
             }
         }

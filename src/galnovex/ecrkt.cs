@@ -32,7 +32,7 @@ namespace galnovex
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
             // Shared instance through the static field, since the constructor is private.
-            return connectionState.qbkjf/*HandleSendNewSessionTicketPseudoMessage*/(this);
+            return connectionState.HandleSendNewSessionTicketPseudoMessage(this);
         }
 
         protected override int adymo/*GetContentLength*/()

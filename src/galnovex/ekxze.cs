@@ -33,7 +33,7 @@ namespace galnovex
         // PROPERTIES /////////////////////////////////
 
         /// <summary> Gets the handshake header; it is created from the message if it was not given. </summary>
-        public dqgwr onaag/*Header*/ { get { oioqv(); return header ?? (header = hqrmk()); } }
+        public dqgwr onaag/*Header*/ { get { oioqv(); return header ?? (header = CreateHeader()); } }
 
         /// <summary>
         /// Setting the raw data also refreshes the header's encoded prefix, so raw data and header
@@ -113,7 +113,7 @@ namespace galnovex
         /// <summary>
         /// Content length is cast to the header's length type, so it must fit in that type.
         /// </summary>
-        protected virtual dqgwr hqrmk/*CreateHeader*/()
+        protected virtual dqgwr CreateHeader()
         {
             oioqv();
             return new dqgwr(ceppq(), (hmjek)adymo());
@@ -135,7 +135,7 @@ namespace galnovex
         {
             // Empty or invalid raw data clears the prefix; otherwise the first four bytes become
             // the header prefix, so raw data must be at least that long.
-            onaag.gtwpv = rawData.uvgli ? twqcv<byte>.nmkwy : rawData.plpfo(0, dqgwr.fwdqu);
+            onaag.gtwpv = rawData.uvgli ? twqcv<byte>.nmkwy : rawData.plpfo(0, dqgwr.HandshakeHeaderSize);
         }
     }
 }

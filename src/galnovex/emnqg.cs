@@ -14,7 +14,7 @@ namespace galnovex
 		/// <summary>
 		/// The merged hello's version field is the value ToProtocolVersion gives for TLS 1.2.
 		/// Random and session id come from the legacy hello unless that field is empty, in which
-		/// case the TLS 1.3 values are used; slvhp and ypvax always come from the TLS 1.3 hello.
+		/// case the TLS 1.3 values are used; CompressionMethods and OriginalPreSharedKeyExtension always come from the TLS 1.3 hello.
 		/// </summary>
 		public static jklav MergeWith(this jklav tls13ClientHello, ClientHelloMessage tls12ClientHello)
 		{
@@ -52,7 +52,7 @@ namespace galnovex
 			{
 				extensions.qeukc(item2);
 			}
-			return new jklav(wiwjy.sdien, random, sessionId, value, tls13ClientHello.slvhp, extensions, tls13ClientHello.ypvax);
+			return new jklav(wiwjy.sdien, random, sessionId, value, tls13ClientHello.CompressionMethods, extensions, tls13ClientHello.OriginalPreSharedKeyExtension);
 		}
 
 		/// <summary>

@@ -190,13 +190,13 @@ namespace galnovex
 			oioqv();
 			// Returns false whenever a pre-shared key was negotiated, whatever the session state
 			// reports.
-			return !wzkxn && htqrl.vgiot();
+			return !wzkxn && htqrl.IsCertRequestRequired();
 		}
 
 		public virtual bool pxjnf()
 		{
 			oioqv();
-			return htqrl.luakk();
+			return htqrl.IsMandatoryCertRequired();
 		}
 
 		/// <summary>

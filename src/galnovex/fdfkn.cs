@@ -67,7 +67,7 @@ namespace galnovex
         /// <summary>
         /// Packs lifetime, age add, nonce and ticket for resumption; extensions are not included.
         /// </summary>
-        public dblte izykf/*ResumptionInfo*/()
+        public dblte ResumptionInfo()
             { oioqv(); return new dblte(this.hevdw/*TicketLifetime*/, this.ucump/*TicketAgeAdd*/, this.ycppf/*TicketNonce*/, this.atwhg/*Ticket*/); }
 
         // METHODS ////////////////////////////////////
@@ -100,7 +100,7 @@ namespace galnovex
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
 
         /// <summary> Recreates the extensions. </summary>
-        public void xrdsx() { oioqv(); extensions.xrdsx(); }
+        public void ResetExtensionsAndRecreate() { oioqv(); extensions.ResetExtensionsAndRecreate(); }
 
         public override string ToString()
         {
@@ -125,7 +125,7 @@ namespace galnovex
 
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
-            return connectionState.asjze/*HandleNewSessionTicket*/(this);
+            return connectionState.HandleNewSessionTicket(this);
         }
 
         protected override void pbyhi/*Dispose*/(bool disposing)

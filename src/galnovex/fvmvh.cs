@@ -95,12 +95,12 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// When serverChain.jjcvu is set, nothing is stored and the connection info keeps its
+		/// When serverChain.NoValue is set, nothing is stored and the connection info keeps its
 		/// earlier value.
 		/// </summary>
 		private enxxq<njvcl> StoreServerCertificates(rhmoy<CertificateChain> serverChain)
 		{
-			if (serverChain.jjcvu)
+			if (serverChain.NoValue)
 			{
 				return (enxxq<njvcl>)njvcl.hxcng;
 			}
@@ -185,7 +185,7 @@ namespace galnovex
 			vnjnr keySchedule = keyScheduleOption.ybkkv();
 			// With no early-data info there is nothing to record. The EarlyData schedule's xhkkx
 			// result is disposed here and the list is returned unchanged.
-			if (earlyDataInfo.jjcvu)
+			if (earlyDataInfo.NoValue)
 			{
 				keySchedule.xhkkx().Dispose();
 				return (enxxq<List<qcgpq>>)entries;

@@ -18,7 +18,7 @@ namespace galnovex
 
         public static enxxq<njvcl> opddg(xnlnt request) {
             // A request without the tbrvj extension is rejected.
-            if (request.lhdue(gnrok.tbrvj).jjcvu) {
+            if (request.lhdue(gnrok.tbrvj).NoValue) {
                 return wahgh.hxvta("AuthMessagesCommonLogic/checkSignatureAlgorithmsExtension - " + SignatureAlgorithmsRequired);
             }
 
@@ -63,7 +63,7 @@ namespace galnovex
             ectur connectionEnd = state.bivqk;
             // On the lqnch side an absent certificate request means no certificate is sent, so the
             // call succeeds with nothing selected.
-            if (connectionEnd == ectur.lqnch && crt_request.jjcvu)
+            if (connectionEnd == ectur.lqnch && crt_request.NoValue)
             {
                 return bwznh.txibv<CertificateChain>();
             }
@@ -95,7 +95,7 @@ namespace galnovex
                     logger.okazy(LogLevel.Debug, "TLS", "No suitable client certificate is available.");
                 }
             }
-            else if (cert.jjcvu)
+            else if (cert.NoValue)
             {
                 return wahgh.yxzma(NoCertificateSelected);
             }
@@ -193,7 +193,7 @@ namespace galnovex
             lmfev logger)
         {
             // No CertificateVerify is produced when no certificate was selected.
-            if (cert.jjcvu)
+            if (cert.NoValue)
             {
                 return res;
             }
@@ -237,7 +237,7 @@ namespace galnovex
         {
             // CertificateVerify is fed to the provider only under the same request condition that
             // fed the request and Certificate messages.
-            if (crt_request.jjcvu)
+            if (crt_request.NoValue)
             {
                 return njvcl.hxcng;
             }

@@ -138,10 +138,10 @@ namespace galnovex {
 			jklav hello = new jklav((wiwjy)771, random, sessionId, state.kcnbm, jklav.ifaxc, extensions, pskExtension);
 			jklav finalHello = hasParameters ? emnqg.qbasi(hello, tlsParameters) : hello;
 			if (options.cnhbp) {
-				finalHello.uxltk(options.oifrr);
+				finalHello.AddCookieExt(options.oifrr);
 			}
 			// The binder is filled in only when the finished hello reports it needs one.
-			enxxq<jklav> result = finalHello.lbtpt ? this.AddPreSharedKey(finalHello, options, pskExtension, tickets) : finalHello;
+			enxxq<jklav> result = finalHello.IsSynthetic ? this.AddPreSharedKey(finalHello, options, pskExtension, tickets) : finalHello;
 			// The first hello is disposed when the result failed or is a different object, so only
 			// the returned one stays live.
 			if (result.upylm || (object)result.oxhih != (object)hello) {
@@ -153,7 +153,7 @@ namespace galnovex {
 		private enxxq<jklav> AddPreSharedKey(jklav hello, efvwe options, rhmoy<yzajj> pskExtension, ajaat<zqoqt> tickets) {
 			// This value is set before the binders are computed, since they are derived from the
 			// hello.
-			hello.tfcbk = kiexd.rkwzg(hello);
+			hello.TruncatedContent = kiexd.rkwzg(hello);
 			mpakj pskData = pskExtension.ybkkv().cnjnf;
 			ajaat<fkrpg> identities = pskData.ozjis;
 			enxxq<zntpv> binding = bkgrd.hhsia(hello, options, tickets, identities, this.pskTicketService, this.pskBinderService);

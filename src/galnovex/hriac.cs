@@ -104,9 +104,9 @@ namespace galnovex
         /// </remarks>
         public virtual void nxatl()
         {
-            // Nothing is released when parameters are absent (jjcvu) or when xaqyg is set.
+            // Nothing is released when parameters are absent (NoValue) or when xaqyg is set.
             var current = this.tlsParameters;
-            if (current.jjcvu)
+            if (current.NoValue)
                 return;
             var parameters = current.ybkkv();
             if (parameters.xaqyg)

@@ -50,9 +50,9 @@ namespace galnovex
 		}
 		protected override enxxq<lygyn> nyvjv(npdwn serverHello)
 		{
-			// kfeif marks a HelloRetryRequest, which arrives as a ServerHello-shaped message and
+			// IsHelloRetryRequest marks a HelloRetryRequest, which arrives as a ServerHello-shaped message and
 			// takes the retry path.
-			if (serverHello.kfeif) {
+			if (serverHello.IsHelloRetryRequest) {
 				return bjtkt(serverHello);
 			}
 			var withVersion = weexc.ounbe(CheckServerHelloVersion(serverHello), version => CheckAlpnExtensionNotPresent(serverHello), (version, alpnChecked) => new { version });
@@ -108,7 +108,7 @@ namespace galnovex
 		{
 			rhmoy<sivge> presharedKey = keyShareResult.PresharedKey;
 			// The check applies only when a PSK was selected; a full handshake skips it.
-			if (presharedKey.jjcvu) {
+			if (presharedKey.NoValue) {
 				return njvcl.hxcng;
 			}
 			rhmoy<qiird> modesExtension = clientHello.lhdue(gnrok.besde);
@@ -120,7 +120,7 @@ namespace galnovex
 			if (modes.perxh() && !modes.chhnq() && keyShare.hwmbj) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerRespectsClientPskExchangeMode - ClientHello does not allow PskDHeKe in the PskKeyExchangeModesExtension, but ServerHello contains KeyServerShare extension.");
 			}
-			if (!modes.perxh() && modes.chhnq() && keyShare.jjcvu) {
+			if (!modes.perxh() && modes.chhnq() && keyShare.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerRespectsClientPskExchangeMode - ClientHello does not allow Psk(only)ke in the PskKeyExchangeModesExtension, but ServerHello does not contain KeyServerShare extension.");
 			}
 			return njvcl.hxcng;
@@ -149,11 +149,11 @@ namespace galnovex
 		{
 			// The downgrade sentinel in Random means a TLS 1.3 client ended up with an older
 			// version; it is rejected before any other check.
-			if (serverHello.yylou()) {
+			if (serverHello.DowngradePossible()) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - ServerHello message - found old TLS version flag in the Random value.");
 			}
 			rhmoy<qiird> versionsExtension = serverHello.lhdue(gnrok.vnoen);
-			if (versionsExtension.jjcvu) {
+			if (versionsExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - SupportedVersions extension - invalid number of extensions (expected 1).");
 			}
 			prpsh supportedVersions = versionsExtension.ybkkv().ecnzz<prpsh>();
@@ -169,7 +169,7 @@ namespace galnovex
 		private enxxq<jklav> HashClientHello(jklav clientHello, Rebex.Security.Cryptography.HashingAlgorithmId hashAlgorithmId)
 		{
 			using (Rebex.Security.Cryptography.HashingAlgorithm hashAlgorithm = hashServiceProvider.xoeij(hashAlgorithmId)) {
-				return clientHello.hdqpo(hashAlgorithm);
+				return clientHello.SetBinderHash(hashAlgorithm);
 			}
 		}
 		private static enxxq<Rebex.Net.Tls13.StandardCipherSuite> CheckServerHelloParameters(npdwn serverHello, jklav clientHello)
@@ -238,7 +238,7 @@ namespace galnovex
 		private static enxxq<grxqn> ParseHelloRetryKeyShare(npdwn helloRetryRequest)
 		{
 			rhmoy<qiird> keyShareExtension = helloRetryRequest.lhdue(gnrok.poyoi);
-			if (keyShareExtension.jjcvu) {
+			if (keyShareExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/parseHelloRetryKeyShare - KeyShare extension - invalid number of extensions (expected 1).");
 			}
 			return keyShareExtension.ybkkv().ecnzz<grxqn>();
@@ -272,7 +272,7 @@ namespace galnovex
 				// Without an earlier HelloRetryRequest, membership in the supported groups is
 				// enough. After a retry, the ServerHello group must equal the group the retry
 				// asked for.
-				if (bgxui.jjcvu) {
+				if (bgxui.NoValue) {
 					return njvcl.hxcng;
 				}
 				return weexc.qnmhg<grxqn, njvcl>(ParseHelloRetryKeyShare(bgxui.ybkkv()), retryKeyShare => {
@@ -343,8 +343,8 @@ namespace galnovex
 			rhmoy<qiird> presharedKeyExtension = serverHello.lhdue(gnrok.sbkss);
 			bool hasPresharedKey = presharedKeyExtension.hwmbj;
 			// A PresharedKey extension is rejected here when the ClientHello did not offer one
-			// (the ofukl flag is false); the server may only select a PSK the client proposed.
-			if (!clientHello.ofukl & hasPresharedKey) {
+			// (the LastExtIsPSKAndPurePSKMode flag is false); the server may only select a PSK the client proposed.
+			if (!clientHello.LastExtIsPSKAndPurePSKMode & hasPresharedKey) {
 				return wahgh.dduhd("ClientWaitForServerHelloState/parseServerKeyShare - PresharedKey extension is not allowed in ServerHello message.");
 			}
 			rhmoy<sivge> selectedPresharedKey = rhmoy<sivge>.tlfzp;
@@ -365,7 +365,7 @@ namespace galnovex
 			// parsed when the server sends one alongside a PSK (PSK with DHE). PSK-only resumption
 			// leaves KeyShare empty.
 			if (!hasPresharedKey || keyShareExtension.hwmbj) {
-				if (keyShareExtension.jjcvu) {
+				if (keyShareExtension.NoValue) {
 					return wahgh.hxvta("ClientWaitForServerHelloState/parseServerKeyShare - KeyShare extension - invalid number of extensions (expected 1).");
 				}
 				dnzun keyShare = keyShareExtension.ybkkv().ecnzz<dnzun>();
@@ -408,14 +408,14 @@ namespace galnovex
 		{
 			// The session ID echo must match the client's legacy session ID byte for byte, with
 			// the lengths compared first. Two empty IDs match.
-			if ((serverHello.owncc.qbpqu != clientHello.nityq.qbpqu) || !(aqjgp.xcdlo(serverHello.owncc.ladlc(), 0, clientHello.nityq.ladlc(), 0, clientHello.nityq.qbpqu))) {
+			if ((serverHello.SessionIDEcho.qbpqu != clientHello.nityq.qbpqu) || !(aqjgp.xcdlo(serverHello.SessionIDEcho.ladlc(), 0, clientHello.nityq.ladlc(), 0, clientHello.nityq.qbpqu))) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkLegacySession - ServerHello message - unexpected LegacySessionIdEcho value. ClientHello has different LegacySessionId value.");
 			}
 			return njvcl.hxcng;
 		}
 		private enxxq<njvcl> CheckPskHashCompatibility(rhmoy<sivge> presharedKey, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
 		{
-			if (presharedKey.jjcvu) {
+			if (presharedKey.NoValue) {
 				return njvcl.hxcng;
 			}
 			sivge ticketEntry = presharedKey.ybkkv();
@@ -443,7 +443,7 @@ namespace galnovex
 			if (!(System.Linq.Enumerable.Any<sivge>(compatibleTickets))) {
 				return new jklav(clientHello.mzcge, clientHello.bdqis, clientHello.nityq, new ushort[] {
 					(ushort)cipherSuite	
-				}, clientHello.slvhp, extensions);
+				}, clientHello.CompressionMethods, extensions);
 			}
 			ugleg.wgvzq(compatibleTickets);
 			// The PresharedKey extension is added last to the extension collection; TLS 1.3
@@ -452,11 +452,11 @@ namespace galnovex
 			extensions.Add(presharedKeyExtension.mgmcj, presharedKeyExtension);
 			jklav retryClientHello = new jklav(clientHello.mzcge, clientHello.bdqis, clientHello.nityq, new ushort[] {
 				(ushort)cipherSuite	
-			}, clientHello.slvhp, extensions, presharedKeyExtension);
+			}, clientHello.CompressionMethods, extensions, presharedKeyExtension);
 			// The message is encoded before binders are filled in, so the binder computation has
 			// the serialized bytes to hash over.
 			twqcv<byte> encoded = kiexd.rkwzg(retryClientHello);
-			retryClientHello.tfcbk = encoded;
+			retryClientHello.TruncatedContent = encoded;
 			// The binder transcript covers the first ClientHello followed by the
 			// HelloRetryRequest, in that order, as the retry handshake transcript requires.
 			twqcv<byte> transcript = hhgja.zeujn<byte>(clientHello.llgxb, helloRetryRequest.llgxb);

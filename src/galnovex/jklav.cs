@@ -101,7 +101,7 @@ namespace galnovex
 
         public twqcv<ushort> vqkxd/*CipherSuites*/ { get { oioqv(); return cipherSuites; } }
 
-        public twqcv<byte> slvhp/*CompressionMethods*/ { get { oioqv(); return compressionMethods; } }
+        public twqcv<byte> CompressionMethods { get { oioqv(); return compressionMethods; } }
 
         /// <summary> Gets the Extensions. </summary>
         public System.Collections.Generic.IEnumerable<qiird> zuafg/*Extensions*/ { get { oioqv(); return extensions.zuafg/*Extensions*/; } }
@@ -125,10 +125,10 @@ namespace galnovex
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
 
         /// <summary> Recreates the extensions. </summary>
-        public void xrdsx/*ResetExtensionsAndRecreate*/() { oioqv(); extensions.xrdsx/*ResetExtensionsAndRecreate*/(); }
+        public void ResetExtensionsAndRecreate() { oioqv(); extensions.ResetExtensionsAndRecreate(); }
 
         /// <summary> Returns true when the binder hash content was set. </summary>
-        public bool ghmnt/*HasMoreBinders*/ { get { return !this.binderHashContent.uvgli; } }
+        public bool HasMoreBinders { get { return !this.binderHashContent.uvgli; } }
 
         /// <summary> Full ClientHello wihtout truncation </summary>
         public override twqcv<byte> llgxb/*Content*/ {
@@ -142,21 +142,21 @@ namespace galnovex
         }
 
         /// <summary> Returns the ClientHello content without the binders of the last PreSharedKey extension. </summary>
-		public twqcv<byte> tfcbk/*TruncatedContent*/
+		public twqcv<byte> TruncatedContent
         {
             get
             {
 				oioqv();
 				// Truncation is refused once a binder hash has replaced the content.
-				if (ghmnt/*HasMoreBinders*/)
+				if (HasMoreBinders)
                     throw new InvalidOperationException(NoTruncatedVersion);
 
-                if (lbtpt/*IsSyntetic*/)
+                if (IsSynthetic)
                     return this.truncatedContent;
  
                 // Only a non-synthetic hello whose last extension is pre_shared_key can be
                 // truncated by length.
-                if (ofukl/*LastExtIsPSKAndPurePSKMode*/)
+                if (LastExtIsPSKAndPurePSKMode)
                 {
                     rhmoy<qiird> psk = this.extensions.dtdvq;
                     // Cuts the binders off the end. For example, 300 content bytes with 35 binder
@@ -174,27 +174,27 @@ namespace galnovex
             {
 				oioqv();
 				// Only synthetic hellos store an explicit truncated form.
-				if (!lbtpt/*IsSyntetic*/)
+				if (!IsSynthetic)
 					throw new InvalidOperationException(NotTruncatedMessage);
 				this.truncatedContent = value;
             }
         }
 
         /// <summary> Returns true if the client hello is synthetic. </summary>
-		public bool lbtpt/*IsSyntetic*/ { get { oioqv(); return this.originalPreSharedKey.hwmbj/*HasValue*/; } }
+		public bool IsSynthetic { get { oioqv(); return this.originalPreSharedKey.hwmbj/*HasValue*/; } }
 
         /// <summary> In case of IsSyntetic client hello it returns the original preshared key extension. </summary>
-        public rhmoy<yzajj> ypvax/*OriginalPreSharedKeyExtension*/ { get { oioqv(); return originalPreSharedKey; } }
+        public rhmoy<yzajj> OriginalPreSharedKeyExtension { get { oioqv(); return originalPreSharedKey; } }
 
         /// <summary> Returns true if the message is not synthetic and its last extension is PSK. </summary>
-        public bool ofukl/*LastExtIsPSKAndPurePSKMode*/ { get { oioqv(); return (!lbtpt/*IsSyntetic*/) && (this.extensions.dtdvq/*LastExtension*/.ybkkv/*Value*/().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
+        public bool LastExtIsPSKAndPurePSKMode { get { oioqv(); return (!IsSynthetic) && (this.extensions.dtdvq/*LastExtension*/.ybkkv/*Value*/().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
 
         /// <summary> Computes the binder hash of the raw message data and stores it as the message content. </summary>
-		public virtual jklav hdqpo/*SetBinderHash*/(HashingAlgorithm hashingAlgorithm)
+		public virtual jklav SetBinderHash(HashingAlgorithm hashingAlgorithm)
         {
             if (hashingAlgorithm == null) { throw new ArgumentNullException("hashingAlgorithm"); }
 
-            using (ddacc stream = rfrkf.ayhmb/*EmptyByteStream*/.zvdwn())
+            using (ddacc stream = rfrkf.EmptyByteStream.zvdwn())
             {
 				// The hash content is a marker byte, the hash length written through the length
 				// helper, then the hash itself.
@@ -214,10 +214,10 @@ namespace galnovex
 		}
 
         /// <summary> Adds the full pre-shared key extension to the synthetic client hello. </summary>
-		public virtual jklav dwrqn/*SetPreSharedKeyAsLast*/(yzajj fullPresharedKeyExtension)
+		public virtual jklav SetPreSharedKeyAsLast(yzajj fullPresharedKeyExtension)
         {
 			oioqv();
-			if (!lbtpt/*IsSyntetic*/)
+			if (!IsSynthetic)
 				throw new InvalidOperationException(NotTruncatedMessage);
 			// An empty extension is rejected before it is added to the list.
 			if (fullPresharedKeyExtension.ffype/*IsEmpty*/)
@@ -249,7 +249,7 @@ namespace galnovex
             // Without supported_versions, the legacy version field is used, with one legacy value
             // mapped to another.
             rhmoy<qiird> versionExt = this.lhdue/*FirstOccurrence*/(gnrok.vnoen/*supported_versions*/);
-            if (versionExt.jjcvu/*NoValue*/)
+            if (versionExt.NoValue)
             {
                 return (rhmoy<wiwjy>)(this.version == wiwjy.vdfqy ? wiwjy.sdien : this.version);
             }
@@ -261,9 +261,9 @@ namespace galnovex
             }
             // Takes the first listed version only when the list lacks that same legacy value;
             // otherwise gives no version.
-            if (!versions.fltww/*ProtocolVersions*/.Any(v => v == wiwjy.vdfqy))
+            if (!versions.ProtocolVersions.Any(v => v == wiwjy.vdfqy))
             {
-                return (rhmoy<wiwjy>)versions.fltww[0];
+                return (rhmoy<wiwjy>)versions.ProtocolVersions[0];
             }
             return rhmoy<wiwjy>.tlfzp;
         }
@@ -272,13 +272,13 @@ namespace galnovex
         /// Adds or resizes a cookie extension so the whole message, header included, reaches
         /// dataLength bytes.
         /// </summary>
-        public jklav uxltk/*AddCoockieExt*/(int dataLength)
+        public jklav AddCookieExt(int dataLength)
         {
             // No change when the target fits within the header alone, or when the message is
             // already at least that long.
-            if (dataLength <= dqgwr.fwdqu/*HandshakeHeaderSize*/)
+            if (dataLength <= dqgwr.HandshakeHeaderSize)
                 return this;
-            int sizeExcludeCookie = dqgwr.fwdqu/*HandshakeHeaderSize*/ + this.adymo/*GetContentLength*/();
+            int sizeExcludeCookie = dqgwr.HandshakeHeaderSize + this.adymo/*GetContentLength*/();
             if (sizeExcludeCookie >= dataLength)
                 return this;
             // For example, 512 target bytes with a 4-byte header and 400 content bytes give a
@@ -290,7 +290,7 @@ namespace galnovex
                 // An existing cookie is resized in place and the extension list rebuilt; this same
                 // instance is returned.
                 cookie.ybkkv().ecnzz<noivd>().zcysj((ushort)cookieBodySize);
-                this.xrdsx/*ResetExtensionsAndRecreate*/();
+                this.ResetExtensionsAndRecreate();
                 return this;
             }
             zyngk builder = zyngk.hmyer();
@@ -312,14 +312,14 @@ namespace galnovex
                 builder.qeukc/*Add*/(cookieExt);
             // Returns a new hello that keeps the old header and no original key, so the copy is
             // never synthetic.
-            return new jklav(this.onaag/*Header*/, this.mzcge/*LegacyVersion*/, this.bdqis/*Random*/, this.nityq/*SessionID*/, this.vqkxd/*CipherSuites*/, this.slvhp/*CompressionMethods*/, (vtijz)builder);
+            return new jklav(this.onaag/*Header*/, this.mzcge/*LegacyVersion*/, this.bdqis/*Random*/, this.nityq/*SessionID*/, this.vqkxd/*CipherSuites*/, this.CompressionMethods, (vtijz)builder);
         }
 
         // INTERNAL METHODS ///////////////////////////
 
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
-            return connectionState.zvqbq/*HandleClientHello*/(this);
+            return connectionState.HandleClientHello(this);
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace galnovex
         /// </summary>
         protected override int adymo/*GetContentLength*/()
         {
-            return 2 + 32 + 1 + this.nityq/*SessionID*/.qbpqu/*Length*/ + 2 + this.vqkxd/*CipherSuites*/.qbpqu/*Length*/ * 2 + 1 + this.slvhp/*CompressionMethods*/.qbpqu/*Length*/ + 2 + dlpze/*EncodedLength*/();
+            return 2 + 32 + 1 + this.nityq/*SessionID*/.qbpqu/*Length*/ + 2 + this.vqkxd/*CipherSuites*/.qbpqu/*Length*/ * 2 + 1 + this.CompressionMethods.qbpqu/*Length*/ + 2 + dlpze/*EncodedLength*/();
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

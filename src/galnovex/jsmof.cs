@@ -1,6 +1,6 @@
 /*
  * A handshake state as the state machine sees it. Each incoming handshake message hands itself to
- * the state through the method for its type (iisgm for rjwhg, jkrpn for dnbik, and so on), which
+ * the state through the method for its type (iisgm for rjwhg, HandleServerHandshakeStart for dnbik, and so on), which
  * answers with the state to move to and the messages to send, or with the failure. wvnxt
  * implements it.
  */
@@ -28,7 +28,7 @@ namespace galnovex
 
 		enxxq<lygyn> iisgm(rjwhg message);
 
-		enxxq<lygyn> jkrpn(dnbik message);
+		enxxq<lygyn> HandleServerHandshakeStart(dnbik message);
 
 		enxxq<lygyn> nexji(mzzbc message);
 
@@ -38,26 +38,26 @@ namespace galnovex
 
 		enxxq<lygyn> qiurh(wckqj message);
 
-		enxxq<lygyn> yarza(npdwn message);
+		enxxq<lygyn> HandleServerHello(npdwn message);
 
-		enxxq<lygyn> plhsj(nimti message);
+		enxxq<lygyn> HandleEncryptedExtensions(nimti message);
 
-		enxxq<lygyn> oqpgr(abpwo message);
+		enxxq<lygyn> HandleFinished(abpwo message);
 
-		enxxq<lygyn> asjze(fdfkn message);
+		enxxq<lygyn> HandleNewSessionTicket(fdfkn message);
 
-		enxxq<lygyn> zvqbq(jklav message);
+		enxxq<lygyn> HandleClientHello(jklav message);
 
-		enxxq<lygyn> krwfv(doegy message);
+		enxxq<lygyn> HandleEndOfEarlyData(doegy message);
 
 		enxxq<lygyn> ndxuz(ycjqe message);
 
 		enxxq<lygyn> bhvtp(fcthy message);
 
-		enxxq<lygyn> dpuoq(yclbn message);
+		enxxq<lygyn> HandleEntryNewStatePseudoMessage(yclbn message);
 
-		enxxq<lygyn> acpjr(xjkzh message);
+		enxxq<lygyn> HandleInitKeyUpdatePseudoMessage(xjkzh message);
 
-		enxxq<lygyn> qbkjf(ecrkt message);
+		enxxq<lygyn> HandleSendNewSessionTicketPseudoMessage(ecrkt message);
 	}
 }

@@ -22,7 +22,7 @@ namespace galnovex {
             }
             // The initial state is checked up front, so a bad start fails when the function is
             // built rather than on the first message.
-            enxxq<lygyn> validation = closure.initialState.dpuoq(yclbn.gfxmt);
+            enxxq<lygyn> validation = closure.initialState.HandleEntryNewStatePseudoMessage(yclbn.gfxmt);
             if (validation.upylm) {
                 throw new System.ArgumentException(validation.spvvk.tvmav, "initialState");
             }
@@ -34,7 +34,7 @@ namespace galnovex {
             if (state.vahxv != zfcqq.mridd && state.vahxv != zfcqq.rwrpu) {
                 // Which of the two error states is chosen depends on the state's role.
                 jsmof errorState = state.bivqk == ectur.lqnch ? stateMachines.vpnpt(state, zfcqq.mridd) : stateMachines.vpnpt(state, zfcqq.rwrpu);
-                errorState.dpuoq(new yclbn((rhmoy<lygyn>)new lygyn(errorState)));
+                errorState.HandleEntryNewStatePseudoMessage(new yclbn((rhmoy<lygyn>)new lygyn(errorState)));
                 return errorState;
             }
             return state;

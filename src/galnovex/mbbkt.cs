@@ -108,7 +108,7 @@ namespace galnovex {
             var protocolVersion = nanwb.gvymh(channelSettings.upeyt);
             var checkOutgoingMessages = vzywl.lhjlz(protocolVersion);
             var checkIncomingMessages = vzywl.dbvhw(protocolVersion);
-            if (channelSettings.fatic.jwzik.jjcvu)
+            if (channelSettings.fatic.jwzik.NoValue)
                 channelSettings.fatic.jwzik = new vqnyo();
             var handshakeCompletion = new xxgns(channel, channel.oyzzz, channelSettings.upeyt, channelSettings.fatic.jwzik.ybkkv(), true);
             var decodeMessage = jqfzz.ejxpp(messageDecoder, log);

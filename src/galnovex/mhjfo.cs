@@ -21,7 +21,7 @@ namespace galnovex
 				throw new ArgumentException("obj");
 			}
 			twqcv<byte> result;
-			using (ddacc packetStream = rfrkf.ayhmb.zvdwn())
+			using (ddacc packetStream = rfrkf.EmptyByteStream.zvdwn())
 			{
 				this.gokzk(packetStream, message.onaag);
 				T0 typedMessage = (T0)((object)message);

@@ -1298,7 +1298,7 @@ namespace galnovex
 		private static ckebz CreateCloseNotify()
 		{
 			tbtsy writer = new tbtsy();
-			ddacc buffer = rfrkf.ayhmb.zvdwn();
+			ddacc buffer = rfrkf.EmptyByteStream.zvdwn();
 			try
 			{
 				ztsuh alert = CreateCloseNotifyAlert();

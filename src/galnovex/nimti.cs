@@ -60,7 +60,7 @@ namespace galnovex
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
 
         /// <summary> Recreates the extensions. </summary>
-        public void xrdsx() { oioqv(); extensions.xrdsx(); }
+        public void ResetExtensionsAndRecreate() { oioqv(); extensions.ResetExtensionsAndRecreate(); }
 
         // METHODS ////////////////////////////////////
 
@@ -80,7 +80,7 @@ namespace galnovex
 
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
-            return connectionState.plhsj/*HandleEncryptedExtensions*/(this);
+            return connectionState.HandleEncryptedExtensions(this);
         }
 
         /// <summary>

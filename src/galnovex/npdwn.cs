@@ -51,7 +51,7 @@ namespace galnovex
 			this.extensions = extensions;
 			// HelloRetryRequest is detected only by comparing the random with the fixed retry
 			// value, not by message type.
-			this.isHelloRetryRequest = aqjgp.tekev(this.lujtc.ladlc(), azhqy.rfjhe/*HrrRandom*/);
+			this.isHelloRetryRequest = aqjgp.tekev(this.lujtc.ladlc(), azhqy.HrrRandom);
 			// Flags are computed once in the constructor from the random and extensions given,
 			// since the fields are readonly.
 			this.downgradeMarked = nkcaa() || thqoz();
@@ -71,7 +71,7 @@ namespace galnovex
         public twqcv<byte> lujtc/*Random*/ { get { oioqv(); return random; } }
 
         /// <summary> Gets the value of legacy_session_id_echo. </summary>
-        public twqcv<byte> owncc/*SessionIDEcho*/ { get { oioqv(); return sessionIdEcho; } }
+        public twqcv<byte> SessionIDEcho { get { oioqv(); return sessionIdEcho; } }
 
         public ushort ccnrd/*CipherSuite*/ { get { oioqv(); return cipherSuite; } }
 
@@ -99,21 +99,21 @@ namespace galnovex
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
 
         /// <summary> Recreates the extensions. </summary>
-        public void xrdsx() { oioqv(); extensions.xrdsx(); }
+        public void ResetExtensionsAndRecreate() { oioqv(); extensions.ResetExtensionsAndRecreate(); }
 
 		/// <summary>Gets whether the message is HelloRetryRequest.</summary>
-		public virtual bool kfeif/*IsHelloRetryRequest*/ { get { oioqv(); return this.isHelloRetryRequest; } }
+		public virtual bool IsHelloRetryRequest { get { oioqv(); return this.isHelloRetryRequest; } }
 
         /// <summary>
         /// Fixed at construction; later changes to the extensions do not update it.
         /// </summary>
-        public bool krdtj/*HasPreSharedKey*/ { get { oioqv(); return this.hasPreSharedKey; } }
+        public bool HasPreSharedKey { get { oioqv(); return this.hasPreSharedKey; } }
 
 
         // METHODS ////////////////////////////////////
 
         /// <summary> Returns true when the random ends with a downgrade marker. </summary>
-        public virtual bool yylou/*DowngradePossible*/() { oioqv(); return this.downgradeMarked; }
+        public virtual bool DowngradePossible() { oioqv(); return this.downgradeMarked; }
 
         /// <summary> Returns true when the random ends with the TLS 1.2 downgrade marker. </summary>
         public bool nkcaa() { oioqv(); return this.RandomEndsWith((twqcv<byte>)azhqy.vsqah/*DowngradeTls12Random*/); }
@@ -129,7 +129,7 @@ namespace galnovex
         {
             oioqv();
             // The check here is the extension occurrence test, not a presence lookup.
-            if (this.kfeif/*IsHelloRetryRequest*/ || this.yylou/*DowngradePossible*/() || abebo(gnrok.vnoen/*supported_versions*/))
+            if (this.IsHelloRetryRequest || this.DowngradePossible() || abebo(gnrok.vnoen/*supported_versions*/))
             {
                 return rhmoy<wiwjy>.tlfzp;
             }
@@ -139,7 +139,7 @@ namespace galnovex
         public override string pjhaq/*GetName*/()
         {
 			oioqv();
-			if (!this.kfeif/*IsHelloRetryRequest*/)
+			if (!this.IsHelloRetryRequest)
 				return dnarw;
 			return gdkpi;
 		}
@@ -154,7 +154,7 @@ namespace galnovex
         
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
-            return connectionState.yarza/*HandleServerHello*/(this);
+            return connectionState.HandleServerHello(this);
         }
 
         protected override int adymo/*GetContentLength*/()
@@ -162,7 +162,7 @@ namespace galnovex
             // 2 for the version, the random's length, one byte for the session id length, 2 for
             // the cipher suite, 1 for compression and 2 for the extension block length, then the
             // extensions.
-            return 2 + this.lujtc/*Random*/.qbpqu + 1 + this.owncc/*SessionIDEcho*/.qbpqu + 2 + 1 + 2 + dlpze/*EncodedLength*/();
+            return 2 + this.lujtc/*Random*/.qbpqu + 1 + this.SessionIDEcho.qbpqu + 2 + 1 + 2 + dlpze/*EncodedLength*/();
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

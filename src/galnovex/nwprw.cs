@@ -176,7 +176,7 @@ namespace galnovex
 		private enxxq<zqoqt> ProcessNewSessionTicket(fdfkn p0)
 		{
 			cdokd d = this.pskSessionTicketService;
-			dblte e = p0.izykf();
+			dblte e = p0.ResumptionInfo();
 			rhmoy<vnjnr> a = this.kzpir;
 			zqoqt b = d.ivhyy(e, a.ybkkv(), this.zykoh);
 			this.connectionInfo.oubef = b;
@@ -256,7 +256,7 @@ namespace galnovex
 		/// </summary>
 		private enxxq<njvcl> StoreClientCertificate(rhmoy<Rebex.Security.Certificates.CertificateChain> p0)
 		{
-			if (p0.jjcvu)
+			if (p0.NoValue)
 			{
 				return (enxxq<njvcl>)njvcl.hxcng;
 			}

@@ -52,8 +52,8 @@ namespace galnovex
             {
                 throw new ArgumentException("endPointRole");
             }
-            // The lqnch role also requires certificatePair.xiwba.jjcvu to be false.
-            if (endPointRole == ectur.lqnch && certificatePair.xiwba.jjcvu)
+            // The lqnch role also requires certificatePair.xiwba.NoValue to be false.
+            if (endPointRole == ectur.lqnch && certificatePair.xiwba.NoValue)
             {
                 throw new ArgumentException("certificatePair");
             }

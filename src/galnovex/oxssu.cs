@@ -70,7 +70,7 @@ namespace galnovex {
 		    int bufferSize = (contentData.qbpqu == 0 ? 4096 : contentData.qbpqu) + (recordCount << 8) + recordCount * 5;
 
         byte[] buffer = qbjsu<byte>.lsrtl.drslp(bufferSize);
-        using (ddacc writer = rfrkf.ayhmb.vndug((twqcv<byte>)buffer)) {
+        using (ddacc writer = rfrkf.EmptyByteStream.vndug((twqcv<byte>)buffer)) {
           enxxq<twqcv<byte>> remaining = weexc.jelqm(contentData);
           ulong initialCounter = writeRecordCounter.tanjb;
 

@@ -57,7 +57,7 @@ namespace galnovex
 				// still allowed and no error has been recorded.
 				if (!this.isIdle && value && this.njjtn)
 				{
-					if (this.wcwzi.jjcvu)
+					if (this.wcwzi.NoValue)
 					{
 						this.nrwxd.xwqpj();
 					}
@@ -77,7 +77,7 @@ namespace galnovex
 			// replace it.
 			if (error != null)
 			{
-				if (this.wcwzi.jjcvu)
+				if (this.wcwzi.NoValue)
 				{
 					this.wcwzi = (rhmoy<Exception>)error;
 				}

@@ -19,7 +19,7 @@ namespace galnovex
 		[twiit]
 		private static Func<teddo, wiwjy> versionReader = readVersion;
 
-		public ajaat<wiwjy> fltww => versions;
+		public ajaat<wiwjy> ProtocolVersions => versions;
 
 		public wiwjy nunva => versions.mqczr;
 
@@ -68,7 +68,7 @@ namespace galnovex
 				// With a single version only that one is compared with vdfqy.
 				return versions.mqczr == wiwjy.vdfqy;
 			}
-			using (ajaat<wiwjy>.pqdbx enumerator = fltww.bdawn())
+			using (ajaat<wiwjy>.pqdbx enumerator = ProtocolVersions.bdawn())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -83,7 +83,7 @@ namespace galnovex
 
 		public bool Equals(prpsh other)
 		{
-			if (((fltww.Equals(other.fltww) && nunva == other.nunva) ? true : false) && fdkwh == other.fdkwh)
+			if (((ProtocolVersions.Equals(other.ProtocolVersions) && nunva == other.nunva) ? true : false) && fdkwh == other.fdkwh)
 			{
 				return lttuv == other.lttuv;
 			}
@@ -105,7 +105,7 @@ namespace galnovex
 
 		public override int GetHashCode()
 		{
-			return (((fltww.GetHashCode() * 397) ^ (ushort)nunva) * 397 ^ fdkwh.GetHashCode()) * 397 ^ lttuv.GetHashCode();
+			return (((ProtocolVersions.GetHashCode() * 397) ^ (ushort)nunva) * 397 ^ fdkwh.GetHashCode()) * 397 ^ lttuv.GetHashCode();
 		}
 
 		protected override ushort gbbze()
@@ -119,7 +119,7 @@ namespace galnovex
 			{
 				// Each version takes 2 bytes plus 1 length byte; 3 versions give listLength 6 and
 				// extensionLength 7.
-				listLength = fltww.jusok * 2;
+				listLength = ProtocolVersions.jusok * 2;
 				extensionLength = (ushort)(listLength + 1);
 			}
 			return extensionLength;

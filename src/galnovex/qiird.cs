@@ -121,7 +121,7 @@ namespace galnovex
 			// that already hold raw data return themselves.
 			if (rawData.uvgli && sscfl)
 			{
-				using (ddacc stream = rfrkf.ayhmb.zvdwn())
+				using (ddacc stream = rfrkf.EmptyByteStream.zvdwn())
 				{
 					WriteBody(stream);
 					return ywapw(extensionType, stream.vgtka(), messageType);

@@ -23,7 +23,7 @@ namespace galnovex {
         }
         private static readonly rfrkf instance;
         static rfrkf() {
-            // ljuoc and ayhmb always return this one object, chosen once when the type first
+            // ljuoc and EmptyByteStream always return this one object, chosen once when the type first
             // loads.
             instance = htqxy.zihfp ? new rfrkf() : new xftwb();
         }
@@ -35,7 +35,7 @@ namespace galnovex {
                 return instance;
             }
         }
-        public static rfrkf ayhmb {
+        public static rfrkf EmptyByteStream {
             get {
                 return instance;
             }

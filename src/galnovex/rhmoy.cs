@@ -42,7 +42,7 @@ namespace galnovex
 		/// <summary>
 		/// True when no value is held.
 		/// </summary>
-		public bool jjcvu
+		public bool NoValue
 		{
 			get { return !hasValue; }
 		}

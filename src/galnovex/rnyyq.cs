@@ -133,9 +133,9 @@ namespace galnovex
 			extensions.ncjhb(extension);
 		}
 
-		public void xrdsx()
+		public void ResetExtensionsAndRecreate()
 		{
-			extensions.xrdsx();
+			extensions.ResetExtensionsAndRecreate();
 		}
 
 		public bool Equals(rnyyq other)

@@ -46,7 +46,7 @@ namespace galnovex
         {
             // Five bytes is the TLS record header: type, version and length; the buffer goes back
             // to the pool on dispose.
-            headerBuffer = rfrkf.ayhmb.vndug(new byte[5]);
+            headerBuffer = rfrkf.EmptyByteStream.vndug(new byte[5]);
             disposed = false;
         }
 
@@ -88,7 +88,7 @@ namespace galnovex
         protected virtual void jgbrc(bool disposing)
         {
             // Returns the header buffer to the pool; it must not be used after disposal.
-            rfrkf.ayhmb.faeib(headerBuffer);
+            rfrkf.EmptyByteStream.faeib(headerBuffer);
         }
 
         /// <summary>

@@ -8,8 +8,8 @@ namespace galnovex
 			// one byte, extensions.
 			packetStream.qisrb((ushort)message.oeund);
 			nabgr.zdcua(packetStream, message.lujtc);
-			packetStream.knwvg((byte)message.owncc.qbpqu);
-			nabgr.zdcua(packetStream, message.owncc);
+			packetStream.knwvg((byte)message.SessionIDEcho.qbpqu);
+			nabgr.zdcua(packetStream, message.SessionIDEcho);
 			packetStream.qisrb(message.ccnrd);
 			packetStream.knwvg(message.sbhfs);
 			this.ltjvf(packetStream, message);

@@ -35,7 +35,7 @@ namespace galnovex
         // PROPERTIES /////////////////////////////////
 
         /// <summary> Gets the minimum data to read full message. </summary>
-		public int xztmv/*RequiredBytesForFullMessage*/ { get { oioqv(); return this.requiredBytesForFullMessage; } }
+		public int RequiredBytesForFullMessage { get { oioqv(); return this.requiredBytesForFullMessage; } }
 
         // METHODS ////////////////////////////////////
 
@@ -51,7 +51,7 @@ namespace galnovex
         {
             // Reports the missing byte count as its length, so the header shows how much more data
             // is required.
-            return this.xztmv/*RequiredBytesForFullMessage*/;
+            return this.RequiredBytesForFullMessage;
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

@@ -186,7 +186,7 @@ namespace galnovex {
 		  tmiuf recordHeader;
 	    // The header is parsed and checked only when the caller did not pass one in. A header
 	    // passed in is used without the content type and length checks.
-	    if (header.jjcvu) {
+	    if (header.NoValue) {
 		    idujr contentType;
 		    wiwjy version;
 		    ushort length;

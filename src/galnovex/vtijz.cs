@@ -1,6 +1,6 @@
 /*
  * The extensions of a handshake message: zuafg lists them, lhdue and abebo look one up by type,
- * ncjhb adds one, guakl and dlpze report their encoded length, dtdvq gives the last one and xrdsx
+ * ncjhb adds one, guakl and dlpze report their encoded length, dtdvq gives the last one and ResetExtensionsAndRecreate
  * drops them all.
  */
 namespace galnovex
@@ -21,6 +21,6 @@ namespace galnovex
 
 		void ncjhb(qiird p0);
 
-		void xrdsx();
+		void ResetExtensionsAndRecreate();
 	}
 }

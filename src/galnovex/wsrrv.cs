@@ -50,7 +50,7 @@ namespace galnovex {
             chceu.bulpk<int, System.Threading.Tasks.Task>(channel.jlniv(new ckebz(data, idujr.raham, new rhmoy<object>(alert)), rhmoy<vnjnr>.tlfzp, rhmoy<vnjnr>.tlfzp, close), new System.Func<System.Threading.Tasks.Task<int>, System.Threading.Tasks.Task>(continuation.OnSendCompletedAsync));
         }
         private static twqcv<byte> SerializeAlert(ztsuh alert, tbtsy serializer) {
-            using (ddacc writer = rfrkf.ayhmb.zvdwn()) {
+            using (ddacc writer = rfrkf.EmptyByteStream.zvdwn()) {
                 serializer.wnsjb(alert, writer);
                 return writer.vgtka();
             }

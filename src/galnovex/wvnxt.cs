@@ -228,7 +228,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> jkrpn(dnbik message)
+		public enxxq<lygyn> HandleServerHandshakeStart(dnbik message)
 		{
 			if (message == null)
 			{
@@ -308,7 +308,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> yarza(npdwn message)
+		public enxxq<lygyn> HandleServerHello(npdwn message)
 		{
 			if (message == null)
 			{
@@ -324,7 +324,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> plhsj(nimti message)
+		public enxxq<lygyn> HandleEncryptedExtensions(nimti message)
 		{
 			if (message == null)
 			{
@@ -340,7 +340,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> oqpgr(abpwo message)
+		public enxxq<lygyn> HandleFinished(abpwo message)
 		{
 			if (message == null)
 			{
@@ -356,7 +356,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> asjze(fdfkn message)
+		public enxxq<lygyn> HandleNewSessionTicket(fdfkn message)
 		{
 			if (message == null)
 			{
@@ -372,7 +372,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> zvqbq(jklav message)
+		public enxxq<lygyn> HandleClientHello(jklav message)
 		{
 			if (message == null)
 			{
@@ -388,7 +388,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> krwfv(doegy message)
+		public enxxq<lygyn> HandleEndOfEarlyData(doegy message)
 		{
 			if (message == null)
 			{
@@ -436,7 +436,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> dpuoq(yclbn message)
+		public enxxq<lygyn> HandleEntryNewStatePseudoMessage(yclbn message)
 		{
 			if (message == null)
 			{
@@ -452,7 +452,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> acpjr(xjkzh message)
+		public enxxq<lygyn> HandleInitKeyUpdatePseudoMessage(xjkzh message)
 		{
 			if (message == null)
 			{
@@ -468,7 +468,7 @@ namespace galnovex
 			}
 		}
 
-		public enxxq<lygyn> qbkjf(ecrkt message)
+		public enxxq<lygyn> HandleSendNewSessionTicketPseudoMessage(ecrkt message)
 		{
 			if (message == null)
 			{
@@ -772,7 +772,7 @@ namespace galnovex
 						// kyuus holds the first and axypr the second.
 						jklav hello = (jklav)handshakeMessage;
 						xxody.axypr = hello;
-						if (xxody.kyuus.jjcvu)
+						if (xxody.kyuus.NoValue)
 						{
 							xxody.kyuus = hello;
 						}
@@ -781,7 +781,7 @@ namespace galnovex
 					case zutnx.xqjsn:
 					{
 						npdwn serverMessage = (npdwn)handshakeMessage;
-						if (serverMessage.kfeif)
+						if (serverMessage.IsHelloRetryRequest)
 						{
 							xxody.ogzmb = serverMessage;
 						}
@@ -939,14 +939,14 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Uses the state carried in message.zfykg when there is one; otherwise the handshake stays
+		/// Uses the state carried in message.FromStateOrig when there is one; otherwise the handshake stays
 		/// in this state.
 		/// </summary>
 		private enxxq<lygyn> GetNextState(yclbn message)
 		{
-			if (message.zfykg.hwmbj)
+			if (message.FromStateOrig.hwmbj)
 			{
-				return message.zfykg.ybkkv();
+				return message.FromStateOrig.ybkkv();
 			}
 			return new lygyn(this);
 		}

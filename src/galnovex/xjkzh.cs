@@ -30,7 +30,7 @@ namespace galnovex
         {
             // Hands the key update start to the state machine; nothing is read from or written to
             // the wire.
-            return connectionState.acpjr/*HandleInitKeyUpdatePseudoMessage*/(this);
+            return connectionState.HandleInitKeyUpdatePseudoMessage(this);
         }
 
         protected override int adymo/*GetContentLength*/()

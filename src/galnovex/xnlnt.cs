@@ -89,10 +89,10 @@ namespace galnovex
 			this.extensions.ncjhb(extension);
 		}
 
-		public void xrdsx()
+		public void ResetExtensionsAndRecreate()
 		{
 			this.oioqv();
-			this.extensions.xrdsx();
+			this.extensions.ResetExtensionsAndRecreate();
 		}
 
 		public bool nhqkl()

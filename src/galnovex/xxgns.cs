@@ -386,11 +386,11 @@ namespace galnovex
         private void ScheduleKeyUpdate(enxxq<lygyn> message)
         {
             // Nothing is armed for a single result value, for either of the two states that finish
-            // the handshake task, or when the message reports jcalu.jjcvu.
+            // the handshake task, or when the message reports jcalu.NoValue.
             if (message.upylm
                 || message.oxhih.gvwpk == zfcqq.rwrpu
                 || message.oxhih.gvwpk == zfcqq.mridd
-                || message.oxhih.jcalu.jjcvu)
+                || message.oxhih.jcalu.NoValue)
             {
                 return;
             }

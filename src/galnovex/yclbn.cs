@@ -21,7 +21,7 @@ namespace galnovex
         /// <summary> Constructor. </summary>
         public yclbn(rhmoy<lygyn> fromStateOrig)
         {
-			zfykg/*FromStateOrig*/ = fromStateOrig;
+			FromStateOrig = fromStateOrig;
 		}
 
         /// <summary> Constructor. </summary>
@@ -32,7 +32,7 @@ namespace galnovex
 		// PROPERTIES /////////////////////////////////
 
 		/// <summary> Gets the value of FromStateOrig. </summary>
-		public rhmoy<lygyn> zfykg/*FromStateOrig*/
+		public rhmoy<lygyn> FromStateOrig
 		{
 			get { return fromStateOrig; }
 			private set { fromStateOrig = value; }
@@ -72,7 +72,7 @@ namespace galnovex
         protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
         {
             // Lets the state machine run its entry actions after a change of state.
-            return connectionState.dpuoq/*HandleEntryNewStatePseudoMessage*/(this);
+            return connectionState.HandleEntryNewStatePseudoMessage(this);
         }
 
     }

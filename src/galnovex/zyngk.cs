@@ -58,7 +58,7 @@ namespace galnovex
 			{
 			}
 
-			public void xrdsx()
+			public void ResetExtensionsAndRecreate()
 			{
 			}
 
@@ -161,7 +161,7 @@ namespace galnovex
 			mychm(num, extension);
 		}
 
-		public void xrdsx()
+		public void ResetExtensionsAndRecreate()
 		{
 			ResetLength();
 		}

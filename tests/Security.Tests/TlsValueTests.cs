@@ -85,7 +85,7 @@ namespace Security.Tests
 		{
 			NamedGroup[] groups = { NamedGroup.x25519, NamedGroup.secp256r1, NamedGroup.secp384r1 };
 			byte[] wire;
-			using (galnovex.ddacc writer = galnovex.rfrkf.ayhmb.zvdwn())
+			using (galnovex.ddacc writer = galnovex.rfrkf.EmptyByteStream.zvdwn())
 			{
 				new galnovex.tionk(groups, galnovex.zutnx.qdqfo).qqgkj(writer);
 				wire = writer.vgtka().bavyf();

@@ -399,7 +399,7 @@ namespace Rebex.Net
                     throw new ArgumentException(galnovex.vsbil.yaxws("The 'schemes' array contains a null item at index {0}.", i), "schemes");
                 }
                 galnovex.rhmoy<StandardCipherSuite> rhmoy = tlsSymmetricCipherSuite.esgkf();
-                if (rhmoy.jjcvu)
+                if (rhmoy.NoValue)
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Unsupported cipher suite '{0}'.", tlsSymmetricCipherSuite), "schemes");
                 }

@@ -24,7 +24,7 @@ namespace Rebex.Net
         /// </summary>
         internal TlsPskKeyExchangeMode(string name, rhmoy<PskKeyExchangeMode> mode)
         {
-            if (mode.jjcvu)
+            if (mode.NoValue)
             {
                 throw new ArgumentException("name");
             }

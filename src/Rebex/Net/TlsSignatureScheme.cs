@@ -27,7 +27,7 @@ namespace Rebex.Net
         /// </summary>
         internal TlsSignatureScheme(string name, rhmoy<TlsSignatureScheme12> encodedValue12, rhmoy<TlsSignatureScheme13> encodedValue13)
         {
-            if (encodedValue12.jjcvu && encodedValue13.jjcvu)
+            if (encodedValue12.NoValue && encodedValue13.NoValue)
             {
                 throw new ArgumentException("name");
             }
@@ -285,7 +285,7 @@ namespace Rebex.Net
         {
             rhmoy<TlsSignatureScheme12> encodedValue12 = EncodedValue12;
             // A scheme with no TLS 1.2 code never enters the switch.
-            if (encodedValue12.jjcvu)
+            if (encodedValue12.NoValue)
             {
                 return false;
             }
@@ -329,7 +329,7 @@ namespace Rebex.Net
         /// </summary>
         private bool GetAvailabilityInTLS13()
         {
-            if (EncodedValue13.jjcvu)
+            if (EncodedValue13.NoValue)
             {
                 return false;
             }

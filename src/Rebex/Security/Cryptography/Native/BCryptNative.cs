@@ -297,7 +297,7 @@ namespace Rebex.Security.Cryptography.Native
 		private static BCryptAsymmetricAlgorithm GetEcdsa(string complexName, bool skipAvailabilityCheck)
 		{
 			rhmoy<orcbc> lookup = GetEcdsaName(complexName);
-			if (lookup.jjcvu)
+			if (lookup.NoValue)
 			{
 				return null;
 			}
@@ -378,7 +378,7 @@ namespace Rebex.Security.Cryptography.Native
 		private static BCryptAsymmetricAlgorithm GetEcdh(string complexName, bool skipAvailabilityCheck)
 		{
 			rhmoy<orcbc> lookup = GetEcdhName(complexName);
-			if (lookup.jjcvu)
+			if (lookup.NoValue)
 			{
 				return null;
 			}
