@@ -210,7 +210,7 @@ namespace galnovex
 
                 // The digest fills bytes 0..63 of the 72-byte seed. Bytes 64..67 take the block
                 // index and bytes 68..71 take the lane number.
-                tlqjl.hvnnd(ref hash, initialHash.plpfo(0, PrehashDigestLength));
+                tlqjl.hvnnd(ref hash, initialHash.Slice(0, PrehashDigestLength));
 
                 twqcv<byte> value = BlockIndexZero;
                 value = value.xkhth;

@@ -34,11 +34,11 @@ namespace galnovex
 
 		public static AsyncDispatcher Create()
 		{
-			// The lookup is keyed by the current managed thread id. When its hwmbj flag is set the
+			// The lookup is keyed by the current managed thread id. When its HasValue flag is set the
 			// found context is used, otherwise an AsyncOperation captures this thread's
 			// SynchronizationContext.
 			var context = apygb.zpmnc<int, ejqbg>(ejqbg.bavpr, es.CurrentThread.ManagedThreadId);
-			return context.hwmbj ? new AsyncDispatcher(context.ybkkv()) : new AsyncDispatcher();
+			return context.HasValue ? new AsyncDispatcher(context.Value()) : new AsyncDispatcher();
 		}
 
 		public static AsyncDispatcher CreateDetached()

@@ -25,7 +25,7 @@ namespace galnovex
     internal class CertificateMessage : TlsHandshakeMessage
     {
         /// <summary>
-        /// Each entry holds one certificate's bytes in chain order, and qbpqu is used as its byte
+        /// Each entry holds one certificate's bytes in chain order, and Length is used as its byte
         /// count.
         /// </summary>
         private List<twqcv<byte>> certificates;
@@ -60,14 +60,14 @@ namespace galnovex
             for (int i = 0; i < certificates.Count; i++)
             {
                 twqcv<byte> cert = certificates[i];
-                buff[offset] = (byte)(cert.qbpqu >> 16 & 0xFF);
-                buff[offset + 1] = (byte)(cert.qbpqu >> 8 & 0xFF);
-                buff[offset + 2] = (byte)(cert.qbpqu & 0xFF);
+                buff[offset] = (byte)(cert.Length >> 16 & 0xFF);
+                buff[offset + 1] = (byte)(cert.Length >> 8 & 0xFF);
+                buff[offset + 2] = (byte)(cert.Length & 0xFF);
                 offset += 3;
                 // Copies the entry's bytes right after its prefix, so buff must hold gzqss bytes
                 // from the starting offset.
                 cert.ozscp(new twqcv<byte>(buff, offset));
-                offset += cert.qbpqu;
+                offset += cert.Length;
             }
         }
 
@@ -152,7 +152,7 @@ namespace galnovex
             certListLength = 0;
             for (int i = 0; i < certificates.Count; i++)
             {
-                certListLength += 3 + certificates[i].qbpqu;
+                certListLength += 3 + certificates[i].Length;
             }
         }
     }

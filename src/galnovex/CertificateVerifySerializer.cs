@@ -6,7 +6,7 @@ namespace galnovex
 		{
 			// Writes the mirror image of jhott.
 			writer.qisrb((ushort)message.mmflm);
-			writer.qisrb((ushort)message.xsxtp.qbpqu);
+			writer.qisrb((ushort)message.xsxtp.Length);
 			nabgr.zdcua(writer, message.xsxtp);
 		}
 	}

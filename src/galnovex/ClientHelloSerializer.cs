@@ -6,10 +6,10 @@ namespace galnovex
 		{
 			writer.qisrb((ushort)message.mzcge);
 			nabgr.zdcua(writer, message.bdqis);
-			writer.knwvg((byte)message.nityq.qbpqu);
+			writer.knwvg((byte)message.nityq.Length);
 			nabgr.zdcua(writer, message.nityq);
 			// The length field is in bytes, so it is twice the suite count.
-			writer.qisrb((ushort)(message.vqkxd.qbpqu * 2));
+			writer.qisrb((ushort)(message.vqkxd.Length * 2));
 			using (twqcv<ushort>.czoeb enumerator = message.vqkxd.innkr())
 			{
 				while (enumerator.MoveNext())
@@ -22,11 +22,11 @@ namespace galnovex
 			writer.knwvg(1);
 			nabgr.zdcua(writer, message.CompressionMethods);
 			ltjvf(writer, message);
-			if (message.OriginalPreSharedKeyExtension.hwmbj)
+			if (message.OriginalPreSharedKeyExtension.HasValue)
 			{
 				// If OriginalPreSharedKeyExtension has a value, the writer's eyniv is reduced by that value's apdso()
 				// after the extensions.
-				writer.eyniv -= message.OriginalPreSharedKeyExtension.ybkkv().apdso();
+				writer.eyniv -= message.OriginalPreSharedKeyExtension.Value().apdso();
 			}
 		}
 	}

@@ -25,10 +25,10 @@ namespace galnovex
 			get
 			{
 				rhmoy<wiwjy> result;
-				if (base.ServerHello.hwmbj)
+				if (base.ServerHello.HasValue)
 				{
 					// The version is read from the stored ServerHello.
-					result = base.ServerHello.ybkkv().mibrb();
+					result = base.ServerHello.Value().mibrb();
 				}
 				else
 				{
@@ -56,7 +56,7 @@ namespace galnovex
 				}
 				return;
 			}
-			if (message.onaag.zatrk != zutnx.xqjsn || base.ServerHello.hwmbj)
+			if (message.onaag.zatrk != zutnx.xqjsn || base.ServerHello.HasValue)
 			{
 				return;
 			}
@@ -71,9 +71,9 @@ namespace galnovex
 			// vatat's record bytes next to the raw ClientHello bytes.
 			twqcv<byte> recordData = hhgja.zeujn<byte>(lastRecord.vuoir, lastRecord.tslzd);
 			byte[] recordBytes = recordData.bavyf();
-			ekxze serverHello = base.ServerHello.ybkkv();
-			twqcv<byte> clientHelloData = base.ClientHello.ybkkv().odkjo;
-			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
+			ekxze serverHello = base.ServerHello.Value();
+			twqcv<byte> clientHelloData = base.ClientHello.Value().odkjo;
+			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.Value(), clientHelloData, recordBytes), true);
 			// The ServerHello is disposed only after its version and data were taken, and
 			// Complete's Reset then drops it.
 			serverHello.Dispose();

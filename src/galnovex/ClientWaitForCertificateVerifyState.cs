@@ -45,15 +45,15 @@ namespace galnovex
 		private enxxq<Rebex.Security.Certificates.CertificateChain> ParseCertificate(wckqj message)
 		{
 			rhmoy<rjwhg> contextOption = this.ndfjr<rjwhg>(zutnx.xmrct);
-			rjwhg context = contextOption.ybkkv();
+			rjwhg context = contextOption.Value();
 			rhmoy<jklav> clientHelloOption = kcaph;
-			jklav clientHello = clientHelloOption.ybkkv();
+			jklav clientHello = clientHelloOption.Value();
 			rhmoy<jlsbz> certificateMessageOption = this.ndfjr<jlsbz>(zutnx.mitwd);
-			jlsbz certificateMessage = certificateMessageOption.ybkkv();
+			jlsbz certificateMessage = certificateMessageOption.Value();
 			efvwe settings = context.zsvki;
 			jhjqd signatureScheme = message.mmflm;
 			rhmoy<qiird> extensionOption = clientHello.lhdue(gnrok.tbrvj);
-			twqcv<jhjqd> allowedSchemes = extensionOption.ybkkv().ecnzz<najbd>().pgqmt;
+			twqcv<jhjqd> allowedSchemes = extensionOption.Value().ecnzz<najbd>().pgqmt;
 			// The scheme must appear in the signature_algorithms extension the client sent; a
 			// scheme the client never offered is rejected before any chain is built.
 			if (!allowedSchemes.uxamo((jhjqd e) => e == signatureScheme))
@@ -75,7 +75,7 @@ namespace galnovex
 			}
 			// The chain is disposed when this block ends, so every value that outlives it is taken
 			// through isjyy() rather than the chain itself.
-			using (Rebex.Security.Certificates.CertificateChain chain = chainOption.ybkkv())
+			using (Rebex.Security.Certificates.CertificateChain chain = chainOption.Value())
 			{
 				// The scheme has to match the leaf certificate's public key type; this is checked
 				// before the costlier chain verification and signature check.
@@ -91,7 +91,7 @@ namespace galnovex
 						weexc.ounbe(
 							weexc.ynenz(
 								VerifyCertificate(certificateService, chain, settings.fteya),
-								(njvcl verified) => new gispn<njvcl, adims>(verified, rzqfj.ybkkv().hypej)),
+								(njvcl verified) => new gispn<njvcl, adims>(verified, rzqfj.Value().hypej)),
 							(gispn<njvcl, adims> r) => ValidateSignature(chain, message, (twqcv<byte>)r.rwvqz),
 							(gispn<njvcl, adims> r, njvcl validated) => new yjeqp<gispn<njvcl, adims>, njvcl>(r, validated)),
 						(yjeqp<gispn<njvcl, adims>, njvcl> r) => new eqhns<yjeqp<gispn<njvcl, adims>, njvcl>, Rebex.Security.Certificates.CertificateChain>(r, chain.isjyy())),

@@ -30,8 +30,8 @@ namespace galnovex
 								weexc.ynenz(
 									weexc.ynenz(
 										yelwm(message),
-										(ekxze r) => new jaglk<ekxze, jklav>(r, kcaph.ybkkv())),
-									(jaglk<ekxze, jklav> r) => new sodtd<jaglk<ekxze, jklav>, npdwn>(r, uwtpb.ybkkv())),
+										(ekxze r) => new jaglk<ekxze, jklav>(r, kcaph.Value())),
+									(jaglk<ekxze, jklav> r) => new sodtd<jaglk<ekxze, jklav>, npdwn>(r, uwtpb.Value())),
 								(sodtd<jaglk<ekxze, jklav>, npdwn> r) => wgbcz(r.oxuou.gopuo, message),
 								(sodtd<jaglk<ekxze, jklav>, npdwn> r, njvcl checkedHello) => new adzjm<sodtd<jaglk<ekxze, jklav>, npdwn>, njvcl>(r, checkedHello)),
 							(adzjm<sodtd<jaglk<ekxze, jklav>, npdwn>, njvcl> r) => CheckPskEarlyData(message, r.zxnnk.qzygw),
@@ -52,8 +52,8 @@ namespace galnovex
 			}
 			// The selected protocol must be one the client listed in its own ALPN extension; it is
 			// only stored in the connection info after that check passes.
-			string selectedProtocol = message.lhdue(gnrok.ppsye).ybkkv().ecnzz<uixvz>().jgvbm;
-			if (!clientHello.lhdue(gnrok.ppsye).ybkkv().ecnzz<uixvz>().wfigg.Contains(selectedProtocol))
+			string selectedProtocol = message.lhdue(gnrok.ppsye).Value().ecnzz<uixvz>().jgvbm;
+			if (!clientHello.lhdue(gnrok.ppsye).Value().ecnzz<uixvz>().wfigg.Contains(selectedProtocol))
 			{
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/getSelectedApplicationProtocol - Server selected application protocol not advertised by the client in the ALPN extension.");
 			}
@@ -74,7 +74,7 @@ namespace galnovex
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/checkPskEarlyData - Server sends EarlyDataIndication extension, but ServerHello does not contain PresharedKeyExtension.");
 			}
 			// Early data is only allowed with the first identity the client offered, index 0.
-			if (serverHello.lhdue(gnrok.sbkss).ybkkv().ecnzz<yzajj>().ydbmj != 0)
+			if (serverHello.lhdue(gnrok.sbkss).Value().ecnzz<yzajj>().ydbmj != 0)
 			{
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/checkPskEarlyData - ServerHello PresharedKeyExtension.SelectedIdentity is not 0, but server sends early_data extension.");
 			}

@@ -20,7 +20,7 @@ namespace galnovex
 			extension = containingExtension;
 			// The descriptor comes from the extension when one is present. Otherwise it is left
 			// empty.
-			descriptor = containingExtension.hwmbj ? (rhmoy<dqgwr>)containingExtension.ybkkv().onaag : rhmoy<dqgwr>.tlfzp;
+			descriptor = containingExtension.HasValue ? (rhmoy<dqgwr>)containingExtension.Value().onaag : rhmoy<dqgwr>.tlfzp;
 			serializedData = serializedExtData;
 		}
 

@@ -74,7 +74,7 @@ namespace galnovex
 			twqcv<byte> pskKey = psk.skmfi;
 			// Without a PSK the extract input is a zeroed key of hash length, e.g. 32 zero bytes
 			// for SHA-256, as the key schedule requires.
-			dxlvx inputKey = pskKey.qbpqu == 0 ? new dxlvx(hashService.iqnru.ttkjq()) : psk;
+			dxlvx inputKey = pskKey.Length == 0 ? new dxlvx(hashService.iqnru.ttkjq()) : psk;
 
 			var earlySecret = new ptioq(vxlma.kxaqp((twqcv<byte>)salt, inputKey, (int)hashSize, hashService.iqnru), hashSize);
 			var clientEarlyTrafficSecret = new yrcib(cbdtl.DeriveSecret((epfek)earlySecret, azhqy.ClientEarlyTrafficLabel, hashService.hypej, hashService.iqnru), hashSize);
@@ -328,12 +328,12 @@ namespace galnovex
 
 			if (handshakeSecretsWithAppSecretsEncryptor.gmxzy != KeyScheduleType.HandshakeWithAppSecretsEncryptor
 				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.NoValue
-				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.ybkkv().gmxzy != KeyScheduleType.Application)
+				|| handshakeSecretsWithAppSecretsEncryptor.cbwrl.Value().gmxzy != KeyScheduleType.Application)
 			{
 				throw new ArgumentException(nameof(handshakeSecretsWithAppSecretsEncryptor));
 			}
 
-			return handshakeSecretsWithAppSecretsEncryptor.cbwrl.ybkkv();
+			return handshakeSecretsWithAppSecretsEncryptor.cbwrl.Value();
 		}
 
 		#endregion
@@ -563,8 +563,8 @@ namespace galnovex
 			// Salt = Derive-Secret(previous stage secret, "derived", empty hash), as the key
 			// schedule chains the stages.
 			qebve salt = DeriveSalt(lastKeyScheduleResult.zbcdl.epaub, hashService);
-			qebve handshakeSecretMaterial = keyShare.hwmbj
-				? ExtractWithKeyShare(hashService, keyShare.ybkkv(), group.Value, salt)
+			qebve handshakeSecretMaterial = keyShare.HasValue
+				? ExtractWithKeyShare(hashService, keyShare.Value(), group.Value, salt)
 				: ExtractWithoutKeyShare(hashService, salt);
 			var handshakeSecret = new ptioq(handshakeSecretMaterial, hashService.crgkf);
 

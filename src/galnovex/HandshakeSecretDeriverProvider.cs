@@ -15,11 +15,11 @@ namespace galnovex
 	{
 		public cgpyr ntcga(NamedGroup group, rhmoy<AsymmetricKeyAlgorithm> privateKey)
 		{
-			if (!privateKey.hwmbj)
+			if (!privateKey.HasValue)
 			{
 				throw new lwldr("The key share has no private key.");
 			}
-			return new sxsgt(privateKey.ybkkv(), group);
+			return new sxsgt(privateKey.Value(), group);
 		}
 
 		public bool ypcwn(NamedGroup group)

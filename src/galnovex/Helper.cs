@@ -137,7 +137,7 @@ namespace galnovex {
 
             // The stream owns the socket, so disposing this NetworkStream also closes that socket.
             // Reads and writes inherit the ISocket timeout.
-            NetworkStream transportStream = new NetworkStream(currentstreamsocket.wfimt.ybkkv(), true);
+            NetworkStream transportStream = new NetworkStream(currentstreamsocket.wfimt.Value(), true);
             transportStream.ReadTimeout = socket.Timeout;
             transportStream.WriteTimeout = socket.Timeout;
 

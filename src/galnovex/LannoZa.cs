@@ -130,7 +130,7 @@ namespace galnovex
 		private enxxq<jsmof> SelectNextState(yclbn message)
 		{
 			rhmoy<lygyn> previousResult = message.FromStateOrig;
-			lygyn result = previousResult.ybkkv();
+			lygyn result = previousResult.Value();
 			ajaat<qcgpq> entries = result.uvdjc;
 			{
 				if (!entries.nlrkw || entries.mqczr.urznc.onaag.zatrk != zutnx.mpvzw)
@@ -207,7 +207,7 @@ namespace galnovex
 			if (message.easzp.uvgli)
 			{
 				// The vmduk entry is read as dnbik, the message type vgngc handles.
-				if (this.ndfjr<dnbik>(zutnx.vmduk).ybkkv().IsMandatoryCertRequired()) return (enxxq<jlsbz>)wahgh.dxadu("ServerWaitForCertificateState/validateMessageFormat - Client certificate is required, but Certificate.CertificateList is empty.");
+				if (this.ndfjr<dnbik>(zutnx.vmduk).Value().IsMandatoryCertRequired()) return (enxxq<jlsbz>)wahgh.dxadu("ServerWaitForCertificateState/validateMessageFormat - Client certificate is required, but Certificate.CertificateList is empty.");
 			}
 			return (enxxq<jlsbz>)message;
 		}
@@ -301,7 +301,7 @@ namespace galnovex
 			jlsbz certificateMessage = System.Linq.Enumerable.Last<jlsbz>(this.zqfwp<jlsbz>());
 			rhmoy<Rebex.Security.Certificates.CertificateChain> chainResult = certificateVerifier.ltxcc(certificateMessage.easzp);
 			if (chainResult.NoValue) return (enxxq<Rebex.Security.Certificates.CertificateChain>)wahgh.yyfpt("ServerWaitForCertificateVerifyState/parseCertificate - Cannot build valid certificate chain.");
-			closure.chain = chainResult.ybkkv();
+			closure.chain = chainResult.Value();
 			// The finally disposes closure.chain on every path, errors included; the chain passed
 			// on is the value isjyy returns in AttachChain, taken before that disposal.
 			try
@@ -345,7 +345,7 @@ namespace galnovex
 			// The level check skips ryxku.immcz and formatting when Debug logging is off.
 			if (oasry.bzpua(uztiw, Rebex.LogLevel.Debug))
 				oasry.jvivi(uztiw, Rebex.LogLevel.Debug, "TLS", "Verifying client identity (CertificateVerify message with {0} signature).", ryxku.immcz(message.mmflm));
-			if (!certificateVerifier.xofwf(chain.LeafCertificate, message.xsxtp, message.mmflm, (twqcv<byte>)rzqfj.ybkkv().hypej, ectur.dkeav))
+			if (!certificateVerifier.xofwf(chain.LeafCertificate, message.xsxtp, message.mmflm, (twqcv<byte>)rzqfj.Value().hypej, ectur.dkeav))
 				return (enxxq<njvcl>)wahgh.ylkrr("ServerWaitForCertificateVerifyState/validateSignature - Bad Client CertificateVerify.Signature.");
 			return (enxxq<njvcl>)njvcl.hxcng;
 		}
@@ -359,7 +359,7 @@ namespace galnovex
 		{
 			AlgorithmClosure closure = new AlgorithmClosure();
 			closure.message = message;
-			if (this.ndfjr<xnlnt>(zutnx.mpvzw).ybkkv().lhdue(gnrok.tbrvj).ybkkv().ecnzz<najbd>().pgqmt.mqibk(new System.Func<jhjqd, bool>(closure.IsDifferentAlgorithm)))
+			if (this.ndfjr<xnlnt>(zutnx.mpvzw).Value().lhdue(gnrok.tbrvj).Value().ecnzz<najbd>().pgqmt.mqibk(new System.Func<jhjqd, bool>(closure.IsDifferentAlgorithm)))
 				return (enxxq<wckqj>)wahgh.hxvta("ServerWaitForCertificateVerifyState/validateMessage - Client certificate signature uses signature algorithm which is not allowed by the CertificateRequest-SignatureAlgorithms extension.");
 			return (enxxq<wckqj>)closure.message;
 		}

@@ -83,7 +83,7 @@ namespace galnovex
         public static IEnumerable<T> ToEnumerable<T>(this rhmoy<T> value)
         {
             // Yields at most one item, and only when NoValue is false.
-            if (!value.NoValue) yield return value.ybkkv();
+            if (!value.NoValue) yield return value.Value();
         }
 
         #endregion

@@ -105,7 +105,7 @@ namespace galnovex
                 if ((input.vczol + bufferedCount >= 16) && (bufferedCount > 0))
                 {
                     needed = 16 - bufferedCount;
-                    part = input.plpfo(0, needed);
+                    part = input.Slice(0, needed);
                     part.ozscp(eyczm.zzpnt(buffer, bufferedCount, needed));
                     input = input.xbhle(needed);
                     ProcessBlocks(eyczm.zzpnt(buffer, 0, 16), true);
@@ -117,7 +117,7 @@ namespace galnovex
                 if (input.vczol >= 16)
                 {
                     ProcessBlocks(
-                        input.plpfo(
+                        input.Slice(
                             0, 
                             (input.vczol - remainder)
                         ), true);
@@ -126,7 +126,7 @@ namespace galnovex
                 if (remainder > 0)
                 {
                     part =
-                        input.plpfo(
+                        input.Slice(
                             input.vczol - remainder,
                             remainder
                         );
@@ -258,7 +258,7 @@ namespace galnovex
         private void ProcessBlocks(twqcv<byte> blocks, bool addHighBit)
         {
             mfsah view =
-                wjvhg.vkziz(blocks.yqnzg, blocks.yuhze, blocks.qbpqu, true);
+                wjvhg.vkziz(blocks.yqnzg, blocks.yuhze, blocks.Length, true);
             try
             {
                 ulong[] words = view.bbdms;

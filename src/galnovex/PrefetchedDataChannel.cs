@@ -61,8 +61,8 @@ namespace galnovex
 			}
 			else
 			{
-				int num = Math.Min(this.pendingData.qbpqu, data.Count);
-				this.pendingData.plpfo(0, num).ozscp(data);
+				int num = Math.Min(this.pendingData.Length, data.Count);
+				this.pendingData.Slice(0, num).ozscp(data);
 				// xbhle drops the num bytes just copied, so pendingData always starts at the next
 				// byte to hand out.
 				this.pendingData = this.pendingData.xbhle(num);

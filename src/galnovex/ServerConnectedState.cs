@@ -64,7 +64,7 @@ namespace galnovex
 			return weexc.ounbe<lygyn, qcgpq[], lygyn>(
 				entered,
 				x => CreateTicketRecords(),
-				(x, y) => new lygyn(x.qjdqw, (ajaat<qcgpq>)y.Concat(message.FromStateOrig.ybkkv().uvdjc).ToArray()));
+				(x, y) => new lygyn(x.qjdqw, (ajaat<qcgpq>)y.Concat(message.FromStateOrig.Value().uvdjc).ToArray()));
 		}
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace galnovex
 		/// </summary>
 		protected override enxxq<lygyn> lyzft(ecrkt message)
 		{
-			return new lygyn(this, (ajaat<qcgpq>)CreateTicketRecord(kzpir.ybkkv()));
+			return new lygyn(this, (ajaat<qcgpq>)CreateTicketRecord(kzpir.Value()));
 		}
 
 		private enxxq<mzzbc> CreateKeyUpdateRequest()
@@ -121,7 +121,7 @@ namespace galnovex
 		/// </summary>
 		private enxxq<vnjnr> UpdateKeysAfterRequest()
 		{
-			vnjnr secret = efvqa(KeyScheduleType.Application).ybkkv();
+			vnjnr secret = efvqa(KeyScheduleType.Application).Value();
 			kzpir = keyScheduleService.jfcnk(secret);
 			return secret;
 		}
@@ -136,7 +136,7 @@ namespace galnovex
 			{
 				return new qcgpq[0];
 			}
-			vnjnr secret = kzpir.ybkkv();
+			vnjnr secret = kzpir.Value();
 			qcgpq[] records = new qcgpq[ticketCount];
 			for (int i = 0; i < ticketCount; i++)
 			{
@@ -181,13 +181,13 @@ namespace galnovex
 		private lygyn CreateKeyUpdateResult(rhmoy<qcgpq> response)
 		{
 			ajaat<qcgpq> records;
-			if (!response.hwmbj)
+			if (!response.HasValue)
 			{
 				records = zeayk.dbkll<qcgpq>();
 			}
 			else
 			{
-				records = (ajaat<qcgpq>)response.ybkkv();
+				records = (ajaat<qcgpq>)response.Value();
 			}
 			return new lygyn(this, records);
 		}
@@ -198,7 +198,7 @@ namespace galnovex
 		/// </summary>
 		private rhmoy<qcgpq> UpdatePeerKeys()
 		{
-			vnjnr secret = efvqa(KeyScheduleType.Application).ybkkv();
+			vnjnr secret = efvqa(KeyScheduleType.Application).Value();
 			kzpir = keyScheduleService.uahro(secret);
 			secret.Dispose();
 			return rhmoy<qcgpq>.tlfzp;
@@ -211,7 +211,7 @@ namespace galnovex
 		/// </summary>
 		private enxxq<qcgpq> SendKeyUpdateResponse()
 		{
-			vnjnr secret = efvqa(KeyScheduleType.Application).ybkkv();
+			vnjnr secret = efvqa(KeyScheduleType.Application).Value();
 			kzpir = dkjoo.edrlu<vnjnr, vnjnr>(kzpir, new rbuys<vnjnr, vnjnr>(keyScheduleService.uumhb));
 			mzzbc keyUpdate = new mzzbc(fvsgx.katsj);
 			return weexc.ounbe<ekxze, ekxze, qcgpq>(
@@ -227,7 +227,7 @@ namespace galnovex
 		private hxnvj GetCachingType()
 		{
 			rhmoy<TlsParameters> parameters = ldqyv.warjr;
-			if (parameters.hwmbj && (parameters.ybkkv().Options & TlsOptions.DoNotCacheSessions) != TlsOptions.None)
+			if (parameters.HasValue && (parameters.Value().Options & TlsOptions.DoNotCacheSessions) != TlsOptions.None)
 			{
 				return hxnvj.pfewu;
 			}
@@ -240,9 +240,9 @@ namespace galnovex
 		private int GetTicketCount()
 		{
 			rhmoy<TlsParameters> parameters = ldqyv.warjr;
-			if (parameters.hwmbj)
+			if (parameters.HasValue)
 			{
-				return parameters.ybkkv().kphqp;
+				return parameters.Value().kphqp;
 			}
 			return DefaultTicketCount;
 		}

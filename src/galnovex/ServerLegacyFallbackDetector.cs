@@ -25,11 +25,11 @@ namespace galnovex
 			get
 			{
 				rhmoy<wiwjy> result;
-				if (this.ClientHello.hwmbj)
+				if (this.ClientHello.HasValue)
 				{
 					// The version is derived from the ClientHello alone through zclux.rsvrv, so
 					// the server detector never tracks a ServerHello.
-					result = dkjoo.edrlu<wiwjy, wiwjy>(this.ClientHello.ybkkv().mibrb(), new rbuys<wiwjy, wiwjy>(version => zclux.rsvrv(version)));
+					result = dkjoo.edrlu<wiwjy, wiwjy>(this.ClientHello.Value().mibrb(), new rbuys<wiwjy, wiwjy>(version => zclux.rsvrv(version)));
 				}
 				else
 				{
@@ -59,12 +59,12 @@ namespace galnovex
 		protected override wahgh CreateResult(lyncd changeCipherSpec)
 		{
 			nfyxl lastRecord = changeCipherSpec.wolre.Last<nfyxl>();
-			twqcv<byte> clientHelloData = this.ClientHello.ybkkv().odkjo;
+			twqcv<byte> clientHelloData = this.ClientHello.Value().odkjo;
 			twqcv<byte> recordData = hhgja.zeujn<byte>(lastRecord.vuoir, lastRecord.tslzd);
 			byte[] recordBytes = recordData.bavyf();
-			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.ybkkv(), clientHelloData, recordBytes), true);
+			wahgh result = new wahgh(rhmoy<ztsuh>.tlfzp, new vatat(base.EndPointRole, this.NegotiatedVersion.Value(), clientHelloData, recordBytes), true);
 			// Disposal comes last because the lines above still read this ClientHello.
-			this.ClientHello.ybkkv().Dispose();
+			this.ClientHello.Value().Dispose();
 			return result;
 		}
 	}

@@ -567,7 +567,7 @@ namespace galnovex
 			return buffer.Length >= (offset + count);
 		}
 
-		int idlow<byte>.qbpqu
+		int idlow<byte>.Length
 		{
 			// Length is cast to int for this interface.
 			get { return (int)Length; }

@@ -101,7 +101,7 @@ namespace galnovex
 			if (entered.upylm)
 				return entered;
 
-			return ProcessClientHello(kcaph.ybkkv());
+			return ProcessClientHello(kcaph.Value());
 		}
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace galnovex
 				if (pskOnly.upylm)
 					return pskOnly.spvvk;
 
-				if (pskOnly.oxhih.hwmbj)
+				if (pskOnly.oxhih.HasValue)
 					return LogAndNegotiate(message, cipherSuite.oxhih, NamedGroupSelection.None, pskOnly.oxhih, PskKeyExchangeMode.psk_ke, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
 
 				// No ticket fits; it is not looked for again in this greeting.
@@ -182,12 +182,12 @@ namespace galnovex
 				return namedGroupSelection.spvvk;
 
 			NamedGroupSelection selection = namedGroupSelection.oxhih;
-			if (!selection.KeyShare.hwmbj)
+			if (!selection.KeyShare.HasValue)
 				return SendHelloRetryRequest(message, cipherSuite.oxhih, selection.Group);
 
 			// After a retry request the second greeting must carry a share for the group that
 			// request named.
-			if (bgxui.hwmbj && GetHelloRetryGroup(bgxui.ybkkv()) != selection.Group)
+			if (bgxui.HasValue && GetHelloRetryGroup(bgxui.Value()) != selection.Group)
 				return wahgh.hxvta("ServerReceivedClientHelloState/selectNamedGroup - " + sUpdatedSecondClientHelloMustSelectGroupHelloRetry);
 
 			// The ticket is looked up only once no retry request is due, so a ticket offered in a
@@ -200,7 +200,7 @@ namespace galnovex
 				return psk.spvvk;
 
 			// In psk_ke mode the client's share is not used.
-			if (psk.oxhih.hwmbj && mode == PskKeyExchangeMode.psk_ke)
+			if (psk.oxhih.HasValue && mode == PskKeyExchangeMode.psk_ke)
 				selection = NamedGroupSelection.None;
 
 			return LogAndNegotiate(message, cipherSuite.oxhih, selection, psk.oxhih, mode, commonAlgorithms.oxhih, certificateSignatureAlgorithms, sniExtension.oxhih);
@@ -246,17 +246,17 @@ namespace galnovex
 
 			// The resumed ticket goes into this handshake's summary, so the tickets issued next
 			// live no longer than it does.
-			if (psk.hwmbj)
-				eptlo = psk.ybkkv().dzlsh;
+			if (psk.HasValue)
+				eptlo = psk.Value().dzlsh;
 
 			kzpir = m_runner.ComputeEarlySecret(bivqk, hash, ldqyv, psk);
 
-			NamedGroup? group = selection.KeyShare.hwmbj ? selection.Group : (NamedGroup?)null;
+			NamedGroup? group = selection.KeyShare.HasValue ? selection.Group : (NamedGroup?)null;
 			enxxq<rhmoy<ymzwh>> keyShare = m_runner.SendServerHello(this, message, cipherSuite, group, psk, messages);
 			if (keyShare.upylm)
 				return keyShare.spvvk;
 
-			vnjnr handshakeSecret = m_runner.ComputeHandshakeSecret(kzpir.ybkkv(), hash, keyShare.oxhih, selection.KeyShare, group, cipherSuite);
+			vnjnr handshakeSecret = m_runner.ComputeHandshakeSecret(kzpir.Value(), hash, keyShare.oxhih, selection.KeyShare, group, cipherSuite);
 			kzpir = handshakeSecret;
 
 			enxxq<List<qcgpq>> sent = m_runner.SendEncryptedExtensions(this, serverName, certificateChoice.sedhr, messages, handshakeSecret);
@@ -264,7 +264,7 @@ namespace galnovex
 				return sent.spvvk;
 
 			// A resumed session keeps the certificate its ticket was issued under.
-			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = psk.hwmbj ? psk.ybkkv().dzlsh.pnihi.xiwba : rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
+			rhmoy<Rebex.Security.Certificates.CertificateChain> localChain = psk.HasValue ? psk.Value().dzlsh.pnihi.xiwba : rhmoy<Rebex.Security.Certificates.CertificateChain>.tlfzp;
 			if (psk.NoValue)
 			{
 				if (ndfjr<dnbik>(zutnx.vmduk).mqypa<bool>(start => start.IsCertRequestRequired(), () => false))
@@ -287,8 +287,8 @@ namespace galnovex
 			if (sent.upylm)
 				return sent.spvvk;
 
-			if (localChain.hwmbj)
-				qdnua = m_runner.StoreCertificateChain(localChain.ybkkv());
+			if (localChain.HasValue)
+				qdnua = m_runner.StoreCertificateChain(localChain.Value());
 
 			// The application secrets cover the transcript up to the server Finished. The server
 			// then writes under them while it still reads the client's flight under the handshake
@@ -307,7 +307,7 @@ namespace galnovex
 		{
 			// Only one retry request is allowed per handshake: a second greeting that still lacks
 			// a share for the requested group is an illegal parameter.
-			if (bgxui.hwmbj)
+			if (bgxui.HasValue)
 				return wahgh.hxvta("ServerReceivedClientHelloState/createHelloRetryRequest - " + sUpdatedSecondClientHelloMustSelectGroupHelloRetry);
 
 			uztiw.okazy(LogLevel.Info, "TLS", "Sending Hello Retry Request.");
@@ -345,12 +345,12 @@ namespace galnovex
 		{
 			uztiw.vpsme(LogLevel.Info, "TLS", "Negotiating {0}, {1}, {2}.",
 				ryxku.rrqei(wiwjy.vdfqy),
-				ryxku.pgnew(selection.KeyShare.hwmbj ? selection.Group : (NamedGroup?)null),
+				ryxku.pgnew(selection.KeyShare.HasValue ? selection.Group : (NamedGroup?)null),
 				ryxku.bghea(cipherSuite));
 
-			if (psk.hwmbj)
+			if (psk.HasValue)
 			{
-				zqoqt ticket = psk.ybkkv().dzlsh;
+				zqoqt ticket = psk.Value().dzlsh;
 				uztiw.vpsme(LogLevel.Info, "TLS", "Resuming session using PSK ticket in {0} mode (created: {1:yyyy-MM-dd HH:mm:ss}, valid to: {2:yyyy-MM-dd HH:mm:ss}).",
 					mode == PskKeyExchangeMode.psk_ke ? "psk_ke" : "psk_dhe_ke", ticket.qjdbp, ticket.hvmic);
 			}
@@ -365,7 +365,7 @@ namespace galnovex
 			if (message.lhdue(gnrok.sbkss).NoValue || !options.nqptt.Contains(mode))
 				return false;
 
-			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
+			bqfoe modes = message.lhdue(gnrok.besde).Value().ecnzz<bqfoe>();
 			return mode == PskKeyExchangeMode.psk_ke ? modes.perxh() : modes.chhnq();
 		}
 
@@ -380,8 +380,8 @@ namespace galnovex
 			if (supportedGroupsExtension.NoValue || keyShareExtension.NoValue)
 				return false;
 
-			twqcv<NamedGroup> clientGroups = supportedGroupsExtension.ybkkv().ecnzz<tionk>().uduub;
-			return keyShareExtension.ybkkv().ecnzz<hotze>().uoyxw
+			twqcv<NamedGroup> clientGroups = supportedGroupsExtension.Value().ecnzz<tionk>().uduub;
+			return keyShareExtension.Value().ecnzz<hotze>().uoyxw
 				.Any(share => options.niifj.tsqwi(share.wgfta) && clientGroups.tsqwi(share.wgfta));
 		}
 
@@ -400,9 +400,9 @@ namespace galnovex
 			if (pskExtension.NoValue)
 				return rhmoy<ybese>.tlfzp;
 
-			bqfoe modes = message.lhdue(gnrok.besde).ybkkv().ecnzz<bqfoe>();
+			bqfoe modes = message.lhdue(gnrok.besde).Value().ecnzz<bqfoe>();
 
-			mpakj offered = pskExtension.ybkkv().ecnzz<yzajj>().cnjnf;
+			mpakj offered = pskExtension.Value().ecnzz<yzajj>().cnjnf;
 			HashingAlgorithmId hashAlgorithm = m_hashServiceProvider.ffgxl(cipherSuite);
 			for (int index = 0; index < offered.ozjis.jusok; index++)
 			{
@@ -411,7 +411,7 @@ namespace galnovex
 				if (found.NoValue)
 					continue;
 
-				zqoqt ticket = found.ybkkv();
+				zqoqt ticket = found.Value();
 				if (ticket.vklrl.ypcji != hashAlgorithm || !ticket.aiamo || !IsTicketAgeValid(ticket, identity) || !IsServerNameMatching(ticket, serverNames) || !IsServerCertificateMatching(ticket, options))
 					continue;
 
@@ -446,10 +446,10 @@ namespace galnovex
 		private static bool IsServerCertificateMatching(zqoqt ticket, efvwe options)
 		{
 			rhmoy<Rebex.Security.Certificates.CertificateChain> issuedUnder = ticket.pnihi.xiwba;
-			if (issuedUnder.NoValue || issuedUnder.ybkkv().LeafCertificate == null || options.warjr.NoValue)
+			if (issuedUnder.NoValue || issuedUnder.Value().LeafCertificate == null || options.warjr.NoValue)
 				return false;
-			string thumbprint = issuedUnder.ybkkv().LeafCertificate.Thumbprint;
-			return options.warjr.ybkkv().qkalw.Any(chain => chain != null && chain.LeafCertificate != null && chain.LeafCertificate.Thumbprint == thumbprint);
+			string thumbprint = issuedUnder.Value().LeafCertificate.Thumbprint;
+			return options.warjr.Value().qkalw.Any(chain => chain != null && chain.LeafCertificate != null && chain.LeafCertificate.Thumbprint == thumbprint);
 		}
 
 		/// <summary>
@@ -462,7 +462,7 @@ namespace galnovex
 			if (serverNames.NoValue)
 				return ticketNames.uowbn;
 
-			ajaat<cqquw> requested = serverNames.ybkkv().vxcpf;
+			ajaat<cqquw> requested = serverNames.Value().vxcpf;
 			return ((IEnumerable<cqquw>)ticketNames).Any(name => ((IEnumerable<cqquw>)requested).Contains(name));
 		}
 
@@ -499,7 +499,7 @@ namespace galnovex
 
 		private static NamedGroup GetHelloRetryGroup(npdwn helloRetryRequest)
 		{
-			return helloRetryRequest.lhdue(gnrok.poyoi).ybkkv().ecnzz<grxqn>().cmxdc;
+			return helloRetryRequest.lhdue(gnrok.poyoi).Value().ecnzz<grxqn>().cmxdc;
 		}
 
 		private static enxxq<rhmoy<swtir>> ParseSniExtension(jklav message)
@@ -508,7 +508,7 @@ namespace galnovex
 			if (extension.NoValue)
 				return rhmoy<swtir>.tlfzp;
 
-			swtir serverNameList = extension.ybkkv().ecnzz<swtir>();
+			swtir serverNameList = extension.Value().ecnzz<swtir>();
 
 			// A server name extension must carry at least one name, and each name type may appear
 			// only once.
@@ -529,7 +529,7 @@ namespace galnovex
 
 			// An ALPN extension that is present but has no protocol names is rejected rather than
 			// ignored.
-			if (extension.ybkkv().ecnzz<uixvz>().wfigg.uowbn)
+			if (extension.Value().ecnzz<uixvz>().wfigg.uowbn)
 				return wahgh.hxvta("ServerReceivedClientHelloState/parseAlpnExtension - " + sEmptyAlpnExtensionDataNotAllowed);
 
 			return njvcl.hxcng;
@@ -542,7 +542,7 @@ namespace galnovex
 
 			// The pre-shared-key extension must be the very last extension.
 			rhmoy<qiird> lastExtension = message.dtdvq;
-			if (lastExtension.NoValue || lastExtension.ybkkv().mgmcj != gnrok.sbkss)
+			if (lastExtension.NoValue || lastExtension.Value().mgmcj != gnrok.sbkss)
 				return wahgh.hxvta("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sPskMustBeLast);
 
 			// Offering a pre-shared key without the key exchange modes extension fails the
@@ -559,7 +559,7 @@ namespace galnovex
 			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sZeroNumberOfExtensionsMessageSupportedVersions);
 
-			prpsh supportedVersions = extension.ybkkv().ecnzz<prpsh>();
+			prpsh supportedVersions = extension.Value().ecnzz<prpsh>();
 			if (supportedVersions.ProtocolVersions.uowbn)
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sInvalidVersionsSupportedVersions);
 
@@ -574,7 +574,7 @@ namespace galnovex
 		private static enxxq<njvcl> CheckLegacyCompression(jklav message)
 		{
 			// The legacy compression list must be exactly one byte, set to zero.
-			if (message.CompressionMethods.qbpqu != 1 || message.CompressionMethods[0] != 0)
+			if (message.CompressionMethods.Length != 1 || message.CompressionMethods[0] != 0)
 				return wahgh.hxvta("ServerReceivedClientHelloState/checkLegacyCompression - " + sClientHelloLegacyCompressionMethodMustBeOneZeroByte);
 
 			return njvcl.hxcng;
@@ -620,7 +620,7 @@ namespace galnovex
 
 			// Only the first entry of the server name list is reported; the list was already
 			// checked to be non-empty and unique.
-			return serverNameList.ybkkv().vxcpf.First().qxmwm;
+			return serverNameList.Value().vxcpf.First().qxmwm;
 		}
 
 		private static enxxq<twqcv<jhjqd>> SelectSignatureAlgorithms(jklav message, efvwe options)
@@ -629,7 +629,7 @@ namespace galnovex
 			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectSignatureAlgorithms - " + sZeroNumberOfExtensionsSignatureAlgorithms);
 
-			twqcv<jhjqd> clientAlgorithms = extension.ybkkv().ecnzz<najbd>().pgqmt;
+			twqcv<jhjqd> clientAlgorithms = extension.Value().ecnzz<najbd>().pgqmt;
 			// Only algorithms both the server allows and the client offers are kept, in the
 			// server's order.
 			jhjqd[] commonAlgorithms = options.jbslm.Intersect(clientAlgorithms).ToArray();
@@ -648,16 +648,16 @@ namespace galnovex
 			if (extension.NoValue)
 				extension = message.lhdue(gnrok.tbrvj);
 
-			return extension.ybkkv().ecnzz<najbd>().pgqmt;
+			return extension.Value().ecnzz<najbd>().pgqmt;
 		}
 
 		private enxxq<StandardCipherSuite> SelectCipherSuite(jklav message, efvwe options)
 		{
 			// After a retry request the second greeting must still offer the suite named in that
 			// request, and that suite is reused as-is instead of being negotiated again.
-			if (bgxui.hwmbj)
+			if (bgxui.HasValue)
 			{
-				ushort helloRetryCipherSuite = bgxui.ybkkv().ccnrd;
+				ushort helloRetryCipherSuite = bgxui.Value().ccnrd;
 				if (!message.vqkxd.tsqwi(helloRetryCipherSuite))
 					return wahgh.yxzma("ServerReceivedClientHelloState/selectCipherSuite - " + sUpdatedSecondClientHelloMustSelectCipherSuiteHelloRetry);
 
@@ -687,10 +687,10 @@ namespace galnovex
 			if (supportedGroupsExtension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectNamedGroup - " + sZeroNumberOfExtensionsMessageSupportedGroups);
 
-			ajaat<shhxp> clientShares = keyShareExtension.ybkkv().ecnzz<hotze>().uoyxw;
+			ajaat<shhxp> clientShares = keyShareExtension.Value().ecnzz<hotze>().uoyxw;
 
 			// The client's groups in its preference order, kept only if the server allows them.
-			NamedGroup[] commonGroups = supportedGroupsExtension.ybkkv().ecnzz<tionk>().uduub
+			NamedGroup[] commonGroups = supportedGroupsExtension.Value().ecnzz<tionk>().uduub
 				.Where(group => options.niifj.tsqwi(group))
 				.ToArray();
 

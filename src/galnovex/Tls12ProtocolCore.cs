@@ -727,7 +727,7 @@ namespace galnovex
 
 			// A client retrying with a lower version than this server supports was downgraded.
 			TlsProtocol highest = (versions & TlsVersion.TLS12) != 0 ? TlsProtocol.TLS12 : (versions & TlsVersion.TLS11) != 0 ? TlsProtocol.TLS11 : TlsProtocol.TLS10;
-			for (int i = 0; i < offered.qbpqu; i++)
+			for (int i = 0; i < offered.Length; i++)
 			{
 				if (offered[i] == FallbackScsv && protocol < highest)
 					throw new TlsException(fsdzm.hqmvl, (mdqmh)InappropriateFallback, "The client fell back to a lower protocol version than the server supports.", null);
@@ -763,7 +763,7 @@ namespace galnovex
 			CertificateChain[] chains = choice.hgcdn.ladlc() ?? new CertificateChain[0];
 			Suite suite = null;
 			CertificateChain chain = null;
-			for (int i = 0; i < offered.qbpqu && suite == null; i++)
+			for (int i = 0; i < offered.Length && suite == null; i++)
 			{
 				foreach (Suite candidate in Suites)
 				{
@@ -1127,7 +1127,7 @@ namespace galnovex
 				return null;
 
 			TlsCipherSuite allowed = parameters.aqszs();
-			for (int i = 0; i < offered.qbpqu; i++)
+			for (int i = 0; i < offered.Length; i++)
 			{
 				if (offered[i] != session.GetCipherSuite())
 					continue;
@@ -1263,7 +1263,7 @@ namespace galnovex
 		private bool ReadRenegotiationInfo(Dictionary<int, byte[]> extensions, twqcv<ushort> offered)
 		{
 			bool scsv = false;
-			for (int i = 0; i < offered.qbpqu; i++)
+			for (int i = 0; i < offered.Length; i++)
 			{
 				if (offered[i] == EmptyRenegotiationInfoScsv)
 					scsv = true;
@@ -1341,7 +1341,7 @@ namespace galnovex
 			Dictionary<int, byte[]> extensions = ParseExtensions(serverHello.hbbnp);
 
 			Suite suite = null;
-			for (int j = 0; j < offered.qbpqu; j++)
+			for (int j = 0; j < offered.Length; j++)
 			{
 				if (offered[j] == code)
 				{

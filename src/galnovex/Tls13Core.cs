@@ -66,7 +66,7 @@ receiveShutdown = new yymrw();
 public bool Poll(int microSeconds, Rebex.Net.SocketSelectMode mode) {
 try {
 // After end of stream, Poll always reports readable, so the caller goes on to Receive and gets 0.
-return activeChannel.hwmbj ? PollSecured(microSeconds, activeChannel.ybkkv()) : endOfStream.ybhbw || socket.Poll(microSeconds, mode);
+return activeChannel.HasValue ? PollSecured(microSeconds, activeChannel.Value()) : endOfStream.ybhbw || socket.Poll(microSeconds, mode);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
 } catch (System.ObjectDisposedException) {
@@ -184,8 +184,8 @@ throw new System.InvalidOperationException("Socket has not been secured yet.");
 // socket calls stop using it.
 rhmoy<eawvv> channel = activeChannel;
 ResetChannel();
-if (channel.hwmbj) {
-channel.ybkkv().Dispose();
+if (channel.HasValue) {
+channel.Value().Dispose();
 }
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
@@ -205,8 +205,8 @@ try {
 ResetChannel();
 // Disposing the secure channel closes the underlying connection, so the raw socket is closed
 // directly only when no secured session was ever started.
-if (secureChannel.hwmbj) {
-secureChannel.ybkkv().Dispose();
+if (secureChannel.HasValue) {
+secureChannel.Value().Dispose();
 } else {
 socket.Close();
 }
@@ -244,8 +244,8 @@ timeouts.avtee(value);
 jdndz.cjwvp info = jdndz.bgjsr(socket);
 // When a framework Socket is reachable, only its receive timeout changes. Otherwise, the single
 // Rebex timeout is set instead.
-if (info.qlzcc.hwmbj) {
-info.qlzcc.ybkkv().ReceiveTimeout = timeouts.xensu;
+if (info.qlzcc.HasValue) {
+info.qlzcc.Value().ReceiveTimeout = timeouts.xensu;
 } else {
 socket.Timeout = timeouts.xensu;
 }
@@ -256,8 +256,8 @@ get => timeouts.wxhyq;
 set {
 timeouts.dfsvx(value);
 jdndz.cjwvp info = jdndz.bgjsr(socket);
-if (info.qlzcc.hwmbj) {
-info.qlzcc.ybkkv().SendTimeout = timeouts.cdgcb;
+if (info.qlzcc.HasValue) {
+info.qlzcc.Value().SendTimeout = timeouts.cdgcb;
 } else {
 socket.Timeout = timeouts.cdgcb;
 }
@@ -336,7 +336,7 @@ throw Rebex.Net.TlsException.hzbro(ex);
 }
 }
 }
-public bool wprks => activeChannel.hwmbj;
+public bool wprks => activeChannel.HasValue;
 public Rebex.Net.TlsConnectionEnd mlypv => ogazm.Entity;
 public Rebex.Net.TlsCompressionMethod tnobs => Rebex.Net.TlsCompressionMethod.None;
 public Rebex.Net.TlsParameters ogazm {
@@ -383,9 +383,9 @@ Rebex.Net.TlsParameters.raviv groups = parameters.cbnqj();
 twqcv<Rebex.Net.TlsNamedGroup> namedGroups = groups.mbzbd;
 // TLS 1.3 key exchange here needs at least one named group. The message tells apart groups that
 // exist but were all disabled from none being available at all.
-if (namedGroups.qbpqu == 0) {
+if (namedGroups.Length == 0) {
 namedGroups = groups.lizic;
-if (namedGroups.qbpqu > 0) {
+if (namedGroups.Length > 0) {
 throw new Rebex.Net.TlsException(fsdzm.Ixesu, mdqmh.Devyp, "All usable elliptic curves have been disabled.");
 }
 throw new Rebex.Net.TlsException(fsdzm.Ixesu, mdqmh.Devyp, "TLS 1.3 requires elliptic curve cryptography, which needs a plugin on this platform. See https://www.rebex.net/kb/elliptic-curve-plugins/ for more information.");
@@ -401,7 +401,7 @@ ajaat<zqoqt> sessionCandidate;
 // candidate is passed.
 if (parameters.Session != null && parameters.Session.HasPskSessionTicket) {
 storedSession = parameters.Session.GetPskSessionTicket();
-sessionCandidate = storedSession.ybkkv();
+sessionCandidate = storedSession.Value();
 } else {
 sessionCandidate = zeayk.dbkll<zqoqt>();
 }
@@ -475,7 +475,7 @@ twqcv<byte> segment = eyczm.ruzyn(buffer, offset, size);
 try {
 // Before the handshake, data goes over the raw inner socket with the Timeout value as the limit.
 // After it, the secure channel applies its own timeouts.
-System.Threading.Tasks.Task task = activeChannel.hwmbj ? activeChannel.ybkkv().SendAsync(segment) : dndzk.wepvd<int>(innerSocket.SendAsync(segment), System.TimeSpan.FromMilliseconds(Timeout));
+System.Threading.Tasks.Task task = activeChannel.HasValue ? activeChannel.Value().SendAsync(segment) : dndzk.wepvd<int>(innerSocket.SendAsync(segment), System.TimeSpan.FromMilliseconds(Timeout));
 return lyvlc.qpfqf(callback, state, task);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
@@ -494,7 +494,7 @@ throw Rebex.Net.TlsException.hzbro(ex);
 public System.IAsyncResult BeginReceive(byte[] buffer, int offset, int size, System.Net.Sockets.SocketFlags socketFlags, System.AsyncCallback callback, object state) {
 twqcv<byte> segment = eyczm.ruzyn(buffer, offset, size);
 try {
-System.Threading.Tasks.Task task = activeChannel.hwmbj ? activeChannel.ybkkv().ReceiveAsync(segment) : dndzk.wepvd<int>(innerSocket.ReceiveAsync(segment), System.TimeSpan.FromMilliseconds(Timeout));
+System.Threading.Tasks.Task task = activeChannel.HasValue ? activeChannel.Value().ReceiveAsync(segment) : dndzk.wepvd<int>(innerSocket.ReceiveAsync(segment), System.TimeSpan.FromMilliseconds(Timeout));
 return lyvlc.qpfqf(callback, state, task);
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
@@ -530,8 +530,8 @@ await NegotiateCoreAsync().ConfigureAwait(false);
 public async System.Threading.Tasks.Task DisposeAsync() {
 try {
 ResetChannel();
-if (secureChannel.hwmbj) {
-await secureChannel.ybkkv().DisposeAsync().ConfigureAwait(false);
+if (secureChannel.HasValue) {
+await secureChannel.Value().DisposeAsync().ConfigureAwait(false);
 } else {
 socket.Close();
 }
@@ -555,7 +555,7 @@ if (activeChannel.NoValue) {
 throw new System.InvalidOperationException("Cannot send session ticket because the connection has not been secured. Call NegotiateAsync method first.");
 }
 try {
-return activeChannel.ybkkv().uahjq();
+return activeChannel.Value().uahjq();
 } catch (Rebex.Net.Tls13.Tls13Exception ex) {
 throw Rebex.Net.TlsException.hzbro(ex);
 } catch (System.ObjectDisposedException) {
@@ -602,13 +602,13 @@ wyomx channel = new wyomx(innerSocket, channelOptions, logger, config);
 // awaited, so Poll, Available and Close already act on it mid-handshake.
 dataMonitor.ztsvt = channel;
 activeChannel = secureChannel = channel;
-sessionState.ybkkv().jmvbh = channel.soyix;
+sessionState.Value().jmvbh = channel.soyix;
 enxxq<Rebex.Net.TlsVersion> result = await channel.jpzxe(settings).ConfigureAwait(false);
 // A peer that offers no TLS 1.3 ends the handshake with vatat: the owning socket goes on with its
 // legacy core over the bytes read so far, once the sends already started are done. A socket made
 // here has no one to carry on, so the error stands.
 if (result.upylm && result.spvvk.xtdpo() && !ownsTlsSocket) {
-vatat fallback = (vatat)result.spvvk.ohvti.ybkkv();
+vatat fallback = (vatat)result.spvvk.ohvti.Value();
 if (fallback.gsiov != null) {
 await fallback.gsiov.srkri.ConfigureAwait(false);
 }
@@ -645,7 +645,7 @@ await pendingPoll.ConfigureAwait(false);
 }
 pendingPoll = null;
 }
-int received = activeChannel.hwmbj ? await activeChannel.ybkkv().ReceiveAsync(segment).ConfigureAwait(false) : await chceu.vxofn(socket.Receive(buffer, offset, count, System.Net.Sockets.SocketFlags.None)).ConfigureAwait(false);
+int received = activeChannel.HasValue ? await activeChannel.Value().ReceiveAsync(segment).ConfigureAwait(false) : await chceu.vxofn(socket.Receive(buffer, offset, count, System.Net.Sockets.SocketFlags.None)).ConfigureAwait(false);
 // Zero bytes marks end of stream for all later Poll and Receive calls.
 if (received == 0) {
 endOfStream.xwqpj();
@@ -659,8 +659,8 @@ throw new System.OperationCanceledException();
 }
 private System.Threading.Tasks.Task<int> SendCoreAsync(byte[] buffer, int offset, int count) {
 twqcv<byte> segment = eyczm.ruzyn(buffer, offset, count);
-if (activeChannel.hwmbj) {
-return activeChannel.ybkkv().SendAsync(segment);
+if (activeChannel.HasValue) {
+return activeChannel.Value().SendAsync(segment);
 } else {
 return dndzk.wepvd<int>(innerSocket.SendAsync(segment), System.TimeSpan.FromMilliseconds(Timeout));
 }
@@ -670,8 +670,8 @@ try {
 // A receive shutdown only blocks further reads locally, and nothing is sent to the peer.
 if (how == System.Net.Sockets.SocketShutdown.Receive) {
 receiveShutdown.xwqpj();
-} else if (activeChannel.hwmbj) {
-await activeChannel.ybkkv().ShutdownAsync().ConfigureAwait(false);
+} else if (activeChannel.HasValue) {
+await activeChannel.Value().ShutdownAsync().ConfigureAwait(false);
 } else {
 mmmph.cihgd(() => socket.Shutdown(how));
 }

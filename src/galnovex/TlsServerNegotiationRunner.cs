@@ -68,7 +68,7 @@ namespace galnovex
 		/// </summary>
 		public vnjnr ComputeEarlySecret(ectur role, prtjh hash, efvwe settings, rhmoy<ybese> psk)
 		{
-			dxlvx key = psk.hwmbj ? (dxlvx)psk.ybkkv().dzlsh.cpeca : new dxlvx(hzbcf.ttkjq(hash.iqnru));
+			dxlvx key = psk.HasValue ? (dxlvx)psk.Value().dzlsh.cpeca : new dxlvx(hzbcf.ttkjq(hash.iqnru));
 			return keyScheduleService.qpxdm(role, key, hash, settings.uohal());
 		}
 
@@ -95,10 +95,10 @@ namespace galnovex
 				extensions.Add(keyShareExtension.mgmcj, keyShareExtension);
 			}
 
-			if (psk.hwmbj)
+			if (psk.HasValue)
 			{
 				// The extension data is the two-byte length (2) and the selected identity index.
-				int index = psk.ybkkv().qcych;
+				int index = psk.Value().qcych;
 				yzajj selectedIdentity = new yzajj((twqcv<byte>)new byte[] { 0, 2, (byte)(index >> 8), (byte)index }, zutnx.xqjsn);
 				extensions.Add(selectedIdentity.mgmcj, selectedIdentity);
 			}
@@ -137,10 +137,10 @@ namespace galnovex
 			if (serverKeyShare.NoValue)
 				return keyScheduleService.pwynp(earlySecret, hash, rhmoy<jkfqw>.tlfzp, null, cipherSuite);
 
-			ymzwh keyPair = serverKeyShare.ybkkv();
+			ymzwh keyPair = serverKeyShare.Value();
 			try
 			{
-				rhmoy<jkfqw> keyAgreement = new jkfqw(keyPair.cifqu, keyPair.ifith, clientKeyShare.ybkkv().frkig);
+				rhmoy<jkfqw> keyAgreement = new jkfqw(keyPair.cifqu, keyPair.ifith, clientKeyShare.Value().frkig);
 				return keyScheduleService.pwynp(earlySecret, hash, keyAgreement, group, cipherSuite);
 			}
 			finally

@@ -78,9 +78,9 @@ namespace galnovex
 		public override rhmoy<zqoqt> cxzhv(twqcv<byte> p0)
 		{
 			rhmoy<zqoqt> result = base.cxzhv(p0);
-			if (result.hwmbj)
+			if (result.HasValue)
 			{
-				items.oqrle(result.ybkkv());
+				items.oqrle(result.Value());
 			}
 			return result;
 		}
@@ -141,7 +141,7 @@ namespace galnovex
 				{
 					token.ThrowIfCancellationRequested();
 					rhmoy<zqoqt> dequeued = queue.zqrxt();
-					zqoqt oldest = dequeued.ybkkv();
+					zqoqt oldest = dequeued.Value();
 					sessions.TryRemove(new Guid(oldest.dadri.hohpr.yqnzg), out zqoqt _);
 				}
 			}

@@ -55,7 +55,7 @@ namespace galnovex
         protected override int adymo/*GetContentLength*/()
         {
             // The body is the verify data alone, so its length sets the header length.
-            return this.uwlxq/*VerifyData*/.qbpqu/*Length*/;
+            return this.uwlxq/*VerifyData*/.Length;
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

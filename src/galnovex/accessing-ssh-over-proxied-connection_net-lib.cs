@@ -539,7 +539,7 @@ namespace galnovex
 			twqcv<char> chars = new twqcv<char>(data.ToCharArray());
 			for (int i = 0; i < data.Length; i += 8)
 			{
-				DecodeBlock(chars.plpfo(i, 8), ref output);
+				DecodeBlock(chars.Slice(i, 8), ref output);
 			}
 
 			return output.azwms();

@@ -102,13 +102,13 @@ namespace galnovex
             byte[] nonce = BitConverter.GetBytes(Interlocked.Increment(ref ticketCounter));
             Guid ticketId = System.Guid.NewGuid();
             uint lifetime = bkzde;
-            if (tlsOriginalSessionData.dnixc.hwmbj)
+            if (tlsOriginalSessionData.dnixc.HasValue)
             {
                 // The lifetime shrinks by the original ticket's age in seconds. With an age of 600
                 // seconds the new lifetime is 3600 - 600 = 3000. At 3600 or more it becomes
                 // ExpiredLifetime (0), which also keeps the uint cast from seeing a negative
                 // value.
-                var ticketAge = tlsOriginalSessionData.dnixc.ybkkv().phdxb;
+                var ticketAge = tlsOriginalSessionData.dnixc.Value().phdxb;
                 double ticketAgeSeconds = ticketAge.TotalSeconds;
                 lifetime = ticketAgeSeconds >= (double)bkzde ? ExpiredLifetime : (uint)((double)bkzde - ticketAgeSeconds);
             }

@@ -44,9 +44,9 @@ namespace galnovex {
 
 		private static twqcv<byte> CreateLabel(HkdfLabel label, pekls context, int lengthInBytes) {
 			twqcv<byte> bytes = context.Value;
-			int contextLength = bytes.qbpqu;
+			int contextLength = bytes.Length;
 			bytes = label.Value;
-			int labelLength = bytes.qbpqu;
+			int labelLength = bytes.Length;
 
 			// The 4 extra bytes are a 2-byte output length, a 1-byte label length and a 1-byte
 			// context length. Example: a 10-byte label and a 32-byte context give 46 bytes.

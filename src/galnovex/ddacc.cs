@@ -82,7 +82,7 @@ namespace galnovex {
             // The whole source counts as data. A caller wanting an empty buffer over existing
             // storage must reset the length, as the parameterless constructor does after chaining
             // here.
-            this.length = source.qbpqu;
+            this.length = source.Length;
             this.view = source;
         }
         /// <summary>
@@ -111,7 +111,7 @@ namespace galnovex {
             // The copy always covers offsets 0 to eyniv, whatever aqqzp is, and the
             // new array does not follow later writes to the buffer.
             var buf = new byte[length];
-            view.plpfo(0, length).ozscp(buf);
+            view.Slice(0, length).ozscp(buf);
             return buf;
         }
 
@@ -155,7 +155,7 @@ namespace galnovex {
                 // Growing past woskz calls EnsureFreeSpace(value - position), which asks
                 // EnsureCapacity for position + (value - position), that is value. Growing within
                 // the storage only moves the length mark.
-                if (value > view.qbpqu) EnsureFreeSpace(value - position);
+                if (value > view.Length) EnsureFreeSpace(value - position);
                 length = value;
                 // Shrinking pulls the pointer back with it: aqqzp 30 with eyniv set to
                 // 20 leaves aqqzp at 20.
@@ -181,7 +181,7 @@ namespace galnovex {
         /// Gets size of the internal buffer.
         /// </summary>
         public int woskz {
-            get { return view.qbpqu; }
+            get { return view.Length; }
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace galnovex {
             if (next > length) throw new yybdb("Not enough data available.");
             // The bytes are copied into the caller's array, so the result stays intact when the
             // buffer's storage is later overwritten or reallocated.
-            view.plpfo(position, count).ozscp(ArrayViews.ruzyn(target, index, count));
+            view.Slice(position, count).ozscp(ArrayViews.ruzyn(target, index, count));
             position = next;
         }
 
@@ -298,7 +298,7 @@ namespace galnovex {
             var next = position + count;
             if (next > length) throw new yybdb("Not enough data available.");
 
-            var mid = view.plpfo(position, count);
+            var mid = view.Slice(position, count);
             position = next;
             return mid;
         }
@@ -340,7 +340,7 @@ namespace galnovex {
         public void EnsureCapacity(int capacity) {
             var len = capacity;
             // Storage that is already at least this large is kept, so the buffer never shrinks.
-            if (view.qbpqu >= len) return;
+            if (view.Length >= len) return;
             // The size is rounded up to a multiple of 4096: a request for 5000 allocates 8192, and
             // a request for 4096 on smaller storage allocates exactly 4096. The old storage is
             // copied whole into the new array, so data and offsets survive.
@@ -467,7 +467,7 @@ namespace galnovex {
             // Room is reserved at the write pointer before copying, so the range from position to
             // position + count exists in the storage.
             EnsureFreeSpace(count);
-            ArrayViews.ruzyn(source, index, count).ozscp(view.plpfo(position, count));
+            ArrayViews.ruzyn(source, index, count).ozscp(view.Slice(position, count));
             position += count;
             UpdateLength();
         }
@@ -795,7 +795,7 @@ namespace galnovex {
         public ByteView vgtka() {
             // The view ends at aqqzp, the write pointer. It therefore covers what was
             // written when writing started at offset 0, and ignores data beyond aqqzp.
-            return view.plpfo(0, position);
+            return view.Slice(0, position);
         }
 
         /// <summary>
@@ -819,7 +819,7 @@ namespace galnovex {
             position = 0;
             // The whole replacement counts as data, ready to be read from offset 0, and no
             // capacity rounding is applied.
-            length = replacement.qbpqu;
+            length = replacement.Length;
             view = replacement;
             return old;
         }

@@ -15,11 +15,11 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<TR> edrlu<T, TR>(this rhmoy<T> source, rbuys<T, TR> map)
 		{
-			if (!source.hwmbj)
+			if (!source.HasValue)
 			{
 				return rhmoy<TR>.tlfzp;
 			}
-			return new rhmoy<TR>(map(source.ybkkv()));
+			return new rhmoy<TR>(map(source.Value()));
 		}
 
 		/// <summary>
@@ -27,7 +27,7 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<T> xofjz<T>(this rhmoy<T> source, rbuys<T, bool> test)
 		{
-			if (!source.hwmbj || !test(source.ybkkv()))
+			if (!source.HasValue || !test(source.Value()))
 			{
 				return rhmoy<T>.tlfzp;
 			}
@@ -39,11 +39,11 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<T> fvhyb<T>(this rhmoy<rhmoy<T>> source)
 		{
-			if (!source.hwmbj)
+			if (!source.HasValue)
 			{
 				return rhmoy<T>.tlfzp;
 			}
-			return source.ybkkv();
+			return source.Value();
 		}
 
 		/// <summary>
@@ -51,11 +51,11 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<TR> hbyfv<T, TR>(this rhmoy<T> source, rbuys<T, rhmoy<TR>> map)
 		{
-			if (!source.hwmbj)
+			if (!source.HasValue)
 			{
 				return rhmoy<TR>.tlfzp;
 			}
-			return map(source.ybkkv());
+			return map(source.Value());
 		}
 
 		/// <summary>
@@ -64,17 +64,17 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<TR> iczsg<T, T2, TR>(this rhmoy<T> source, rbuys<T, rhmoy<T2>> select, Func<T, T2, TR> result)
 		{
-			if (!source.hwmbj)
+			if (!source.HasValue)
 			{
 				return rhmoy<TR>.tlfzp;
 			}
-			T value = source.ybkkv();
+			T value = source.Value();
 			rhmoy<T2> second = select(value);
-			if (!second.hwmbj)
+			if (!second.HasValue)
 			{
 				return rhmoy<TR>.tlfzp;
 			}
-			return new rhmoy<TR>(result(value, second.ybkkv()));
+			return new rhmoy<TR>(result(value, second.Value()));
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace galnovex
 		/// </summary>
 		public static rhmoy<T> xnqxj<T>(this rhmoy<T> source, rhmoy<T> fallback)
 		{
-			return source.hwmbj ? source : fallback;
+			return source.HasValue ? source : fallback;
 		}
 	}
 }

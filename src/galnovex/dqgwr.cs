@@ -50,7 +50,7 @@ namespace galnovex
             {
                 // An invalid value is allowed and clears the prefix; any valid value must be
                 // exactly the four header bytes.
-                if (!value.uvgli && value.qbpqu != HandshakeHeaderSize) { throw new ArgumentException("value"); }
+                if (!value.uvgli && value.Length != HandshakeHeaderSize) { throw new ArgumentException("value"); }
                 prefix = value;
             }
         }

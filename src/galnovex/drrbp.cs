@@ -12,7 +12,7 @@ namespace galnovex
 		/// </summary>
 		public drrbp(twqcv<byte> data, hfpud size)
 		{
-			this.data = data.plpfo(0, (int)size);
+			this.data = data.Slice(0, (int)size);
 		}
 
 		public static explicit operator twqcv<byte>(drrbp value)

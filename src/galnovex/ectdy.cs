@@ -89,9 +89,9 @@ namespace galnovex
             // When no client certificate message is found, the default value is used and nothing
             // is recorded.
             rdywt res = selResult.bmcfw(rdywt.lueqv);
-            if (res.odbwn.hwmbj)
+            if (res.odbwn.HasValue)
             {
-                Rebex.Security.Certificates.CertificateChain chain = res.odbwn.ybkkv();
+                Rebex.Security.Certificates.CertificateChain chain = res.odbwn.Value();
                 this.zwaod = chain.isjyy();
                 // Any value already held in hkphi is carried over next to the new chain, so this
                 // only replaces the certificate part.
@@ -106,7 +106,7 @@ namespace galnovex
             // steps read it, so they see the advanced value.
             rhmoy<vnjnr> vectorProvider = this.kzpir;
 
-            vnjnr vector = vectorProvider.ybkkv();
+            vnjnr vector = vectorProvider.Value();
             vnjnr ch = this.keyScheduler.jtzyk(vector);
 
             this.kzpir = ch;
@@ -116,11 +116,11 @@ namespace galnovex
             abpwo finished)
         {
             twqcv<byte> hash = finished.uwlxq;
-            prtjh provider = this.rzqfj.ybkkv();
+            prtjh provider = this.rzqfj.Value();
             adims hashFunc = provider.hypej;
 
             rhmoy<vnjnr> hsv = this.hlizf(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Handshake);
-            vnjnr hsvValue = hsv.ybkkv();
+            vnjnr hsvValue = hsv.Value();
             // Verification uses the handshake-stage secrets and the provider's hash function; a
             // mismatch ends the handshake with the error built below.
             if (!this.finishedVerifier.lbbel((qebve)hsvValue.zbcdl.fxoam, hashFunc, hash, provider.iqnru))
@@ -138,7 +138,7 @@ namespace galnovex
 
             rhmoy<vnjnr> cl = this.kzpir;
 
-            return cl.ybkkv();
+            return cl.Value();
         }
     }
 }

@@ -343,9 +343,9 @@ namespace galnovex
 				{
 					return num.Value > num2;
 				}
-				if (parameters.hwmbj)
+				if (parameters.HasValue)
 				{
-					TlsParameters value = parameters.ybkkv();
+					TlsParameters value = parameters.Value();
 					if ((value.Options & TlsOptions.DisableClientHelloPadding) != 0)
 					{
 						return false;
@@ -364,11 +364,11 @@ namespace galnovex
 				{
 					return paddingLength.Value;
 				}
-				if (!parameters.hwmbj)
+				if (!parameters.HasValue)
 				{
 					return -1;
 				}
-				return parameters.ybkkv().xkhrd;
+				return parameters.Value().xkhrd;
 			}
 			set
 			{

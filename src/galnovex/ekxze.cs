@@ -135,7 +135,7 @@ namespace galnovex
         {
             // Empty or invalid raw data clears the prefix; otherwise the first four bytes become
             // the header prefix, so raw data must be at least that long.
-            onaag.gtwpv = rawData.uvgli ? twqcv<byte>.nmkwy : rawData.plpfo(0, dqgwr.HandshakeHeaderSize);
+            onaag.gtwpv = rawData.uvgli ? twqcv<byte>.nmkwy : rawData.Slice(0, dqgwr.HandshakeHeaderSize);
         }
     }
 }

@@ -285,7 +285,7 @@ namespace galnovex
                     // part. With no '@', it drops the final character, which is taken as the
                     // terminator counted in the size.
                     int atIndex = System.Array.IndexOf<char>(buffer.yqnzg, '@');
-                    twqcv<char> name = atIndex > -1 ? buffer.plpfo(0, atIndex) : buffer.plpfo(0, buffer.vczol - 1);
+                    twqcv<char> name = atIndex > -1 ? buffer.Slice(0, atIndex) : buffer.Slice(0, buffer.vczol - 1);
                     return new string(name.yqnzg, name.yuhze, name.vczol);
                 }
                 finally

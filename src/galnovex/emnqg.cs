@@ -67,7 +67,7 @@ namespace galnovex
 				return;
 			}
 			rhmoy<qiird> existing = clientHello.lhdue(gnrok.qxqkn);
-			tionk current = existing.ybkkv().ecnzz<tionk>();
+			tionk current = existing.Value().ecnzz<tionk>();
 			// SingleOrDefault throws InvalidOperationException if the legacy list holds more than
 			// one extension of this type.
 			qiird legacy = legacyExtensions.SingleOrDefault(extension => extension.mgmcj == gnrok.qxqkn);
@@ -133,12 +133,12 @@ namespace galnovex
 		public static ClientHelloMessage ParseClientHello(twqcv<byte> rawData)
 		{
 			// Empty input is rejected before any parsing. Otherwise the bytes go to ClientHelloMessage together
-			// with the segment's yuhze value and its count qbpqu.
+			// with the segment's yuhze value and its count Length.
 			if (rawData.uvgli)
 			{
 				throw new ArgumentException("rawData");
 			}
-			return new ClientHelloMessage(rawData.bavyf(), rawData.yuhze, rawData.qbpqu);
+			return new ClientHelloMessage(rawData.bavyf(), rawData.yuhze, rawData.Length);
 		}
 
 		[twiit]

@@ -26,7 +26,7 @@ namespace galnovex
         public etncd(twqcv<byte> value, jamgf sizeInBytes)
         {
             // A length mismatch throws, so a valid IV always has exactly vsyeq bytes.
-            if (value.qbpqu != sizeInBytes.vqwwp)
+            if (value.Length != sizeInBytes.vqwwp)
             {
                 throw new ArgumentException("key");
             }

@@ -67,7 +67,7 @@ namespace galnovex {
 			// header and body stay contiguous.
 			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(fafpp.MaxRecordLength), 0, fafpp.MaxRecordLength);
 			int received = 0;
-			twqcv<byte> pending = record.plpfo(0, remaining);
+			twqcv<byte> pending = record.Slice(0, remaining);
 			glqbr channel = state.StreamChannel;
 			while (remaining > 0) {
 				int read = await channel.lczje(pending);
@@ -103,12 +103,12 @@ namespace galnovex {
 					}
 					remaining = length;
 					// The body is read directly after the header in the same buffer.
-					pending = record.plpfo(received, remaining);
+					pending = record.Slice(received, remaining);
 				}
 			}
 			// Resets the pending-data count kept on the context once a full record is read.
 			context.uypsd = 0;
-			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.plpfo(0, received));
+			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.Slice(0, received));
 			return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, result);
 		}
 		/// <summary>
@@ -119,7 +119,7 @@ namespace galnovex {
 			bool readingHeader = true;
 			twqcv<byte> record = eyczm.ruzyn<byte>(qbjsu<byte>.lsrtl.drslp(fafpp.MaxRecordLength), 0, fafpp.MaxRecordLength);
 			int received = 0;
-			twqcv<byte> pending = record.plpfo(0, remaining);
+			twqcv<byte> pending = record.Slice(0, remaining);
 			while (remaining > 0) {
 				int read = await state.ReceiveChannel.ReceiveAsync(pending).ConfigureAwait(false);
 				received += read;
@@ -143,11 +143,11 @@ namespace galnovex {
 						break;
 					}
 					remaining = length;
-					pending = record.plpfo(received, remaining);
+					pending = record.Slice(received, remaining);
 				}
 			}
 			context.uypsd = 0;
-			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.plpfo(0, received));
+			enxxq<twqcv<byte>> result = weexc.jelqm<twqcv<byte>>(record.Slice(0, received));
 			return sycfb.rkstu<enxxq<twqcv<byte>>, fafpp.tmfwb>(state, result);
 		}
 		/// <summary>

@@ -94,7 +94,7 @@ namespace galnovex
 			get
 			{
 				oioqv();
-				return foily.hwmbj;
+				return foily.HasValue;
 			}
 		}
 

@@ -115,7 +115,7 @@ namespace galnovex
             // 4 for the lifetime and 4 for the age add, then a one-byte nonce length and the
             // nonce. Then a two-byte ticket length and the ticket, and two bytes for the extension
             // block length with the extensions.
-            return 4+4 + 1 + this.ycppf.qbpqu + 2 + this.atwhg.qbpqu + 2 + dlpze();
+            return 4+4 + 1 + this.ycppf.Length + 2 + this.atwhg.Length + 2 + dlpze();
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

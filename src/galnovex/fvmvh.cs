@@ -65,9 +65,9 @@ namespace galnovex
 			// This captures the Handshake key schedule as it stands before
 			// UpdateHandshakeKeySchedule replaces kzpir. Later steps receive this captured value,
 			// not the updated one.
-			var withHandshakeKeys = weexc.ynenz(withExtension, previous => new fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>(previous, efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Handshake).ybkkv()));
+			var withHandshakeKeys = weexc.ynenz(withExtension, previous => new fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>(previous, efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Handshake).Value()));
 			var handshakeKeysUpdated = weexc.ounbe(withHandshakeKeys, _ => UpdateHandshakeKeySchedule(), (state, result) => new ezvzm<fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>, njvcl>(state, result));
-			var withTranscript = weexc.ynenz(handshakeKeysUpdated, previous => new mspxs<ezvzm<fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>, njvcl>, prtjh>(previous, rzqfj.ybkkv()));
+			var withTranscript = weexc.ynenz(handshakeKeysUpdated, previous => new mspxs<ezvzm<fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>, njvcl>, prtjh>(previous, rzqfj.Value()));
 			// Both the entry list from line 52 and the captured schedule are passed in. The two
 			// jhjqd arguments are the same value.
 			var withServerCertificates = weexc.ounbe(withTranscript, previous => gbidb.iiqja(previous.kvifj.xjxgs.vpcfz.kohpe, twqcv<CertificateChain>.nmkwy, previous.kvifj.xjxgs.hcegh, previous.kvifj.xjxgs.vpcfz.yllbc.knfcs.tzjlz.idiak.wkvig.lfcpz.shtme.xrleg, previous.kvifj.xjxgs.vpcfz.yllbc.knfcs.tzjlz.idiak.wkvig.zinye, certificateService, previous.cukxo, this, (twqcv<jhjqd>)onntf.bvwul, (twqcv<jhjqd>)onntf.bvwul, uztiw), (state, result) => new cnnlq<mspxs<ezvzm<fzpuc<cgain<ecres<kmndm<ppaoz<imrci<lropd<kwwey<hgikp<bool, njvcl>, njvcl>, List<qcgpq>>, ekxze>, rhmoy<arsve>>, List<qcgpq>>, njvcl>, rhmoy<xnlnt>>, vnjnr>, njvcl>, prtjh>, rhmoy<CertificateChain>>(state, result));
@@ -104,7 +104,7 @@ namespace galnovex
 			{
 				return (enxxq<njvcl>)njvcl.hxcng;
 			}
-			CertificateChain value = serverChain.ybkkv();
+			CertificateChain value = serverChain.Value();
 			zwaod = (rhmoy<CertificateChain>)value.isjyy();
 			// The new rdywt takes a copy of the server chain. It keeps the second part of any
 			// existing hkphi, so client certificates stored earlier are not lost.
@@ -122,9 +122,9 @@ namespace galnovex
 
 		private enxxq<njvcl> StoreClientCertificates()
 		{
-			// When qdnua.hwmbj is already set, the client chain is not taken again, so it is
+			// When qdnua.HasValue is already set, the client chain is not taken again, so it is
 			// stored at most once per state.
-			if (qdnua.hwmbj)
+			if (qdnua.HasValue)
 			{
 				return (enxxq<njvcl>)njvcl.hxcng;
 			}
@@ -142,7 +142,7 @@ namespace galnovex
 			// The schedule is built from the HandshakeLimited schedule, which is the same one
 			// CheckServerFinished uses to verify the server Finished.
 			rhmoy<vnjnr> keyScheduleOption = efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.HandshakeLimited);
-			vnjnr value = keyScheduleOption.ybkkv();
+			vnjnr value = keyScheduleOption.Value();
 			vnjnr keySchedule = tlsCalculationService.jyqge(value);
 			kzpir = (rhmoy<vnjnr>)keySchedule;
 			return (enxxq<njvcl>)njvcl.hxcng;
@@ -156,10 +156,10 @@ namespace galnovex
 		{
 			twqcv<byte> verifyData = finishedMessage.uwlxq;
 			rhmoy<prtjh> transcriptOption = rzqfj;
-			prtjh transcript = transcriptOption.ybkkv();
+			prtjh transcript = transcriptOption.Value();
 			adims hashContext = transcript.hypej;
 			rhmoy<vnjnr> keyScheduleOption = hlizf(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.HandshakeLimited);
-			vnjnr keySchedule = keyScheduleOption.ybkkv();
+			vnjnr keySchedule = keyScheduleOption.Value();
 			// The check uses the HandshakeLimited schedule's avqzc together with the transcript's
 			// hash context and algorithm.
 			if (!clientVerifyFinishedDataService.kgovg((qebve)keySchedule.zbcdl.avqzc, hashContext, verifyData, transcript.iqnru))
@@ -182,7 +182,7 @@ namespace galnovex
 		private enxxq<List<qcgpq>> AddEarlyDataEntry(List<qcgpq> entries, rhmoy<arsve> earlyDataInfo, bool stateFlag)
 		{
 			rhmoy<vnjnr> keyScheduleOption = efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.EarlyData);
-			vnjnr keySchedule = keyScheduleOption.ybkkv();
+			vnjnr keySchedule = keyScheduleOption.Value();
 			// With no early-data info there is nothing to record. The EarlyData schedule's xhkkx
 			// result is disposed here and the list is returned unchanged.
 			if (earlyDataInfo.NoValue)
@@ -201,10 +201,10 @@ namespace galnovex
 		private enxxq<rhmoy<arsve>> GetEarlyDataInfo()
 		{
 			rhmoy<nimti> extensionOption = ndfjr<nimti>(zutnx.voxnn);
-			rhmoy<qiird> entryOption = extensionOption.ybkkv().lhdue(gnrok.ilytr);
+			rhmoy<qiird> entryOption = extensionOption.Value().lhdue(gnrok.ilytr);
 			// If the extension has no ilytr entry, an empty option is returned, and
 			// AddEarlyDataEntry then adds nothing.
-			return (enxxq<rhmoy<arsve>>)(entryOption.hwmbj ? (rhmoy<arsve>)entryOption.ybkkv().ecnzz<arsve>() : bwznh.txibv<arsve>());
+			return (enxxq<rhmoy<arsve>>)(entryOption.HasValue ? (rhmoy<arsve>)entryOption.Value().ecnzz<arsve>() : bwznh.txibv<arsve>());
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace galnovex
         public static enxxq<njvcl> beitb(xnlnt request) {
             // Any nonzero context length fails; one used for the opposite check below must be
             // nonempty instead.
-            if (request.eublr.qbpqu > 0)
+            if (request.eublr.Length > 0)
             {
                 return wahgh.hxvta("AuthMessagesCommonLogic/CheckIsEmptyCertificateRequestContext - " + twbjr);
             }
@@ -38,7 +38,7 @@ namespace galnovex
 
         public static enxxq<njvcl> sjfum(xnlnt request)
         {
-            if (request.eublr.qbpqu == 0)
+            if (request.eublr.Length == 0)
             {
                 return wahgh.hxvta("AuthMessagesCommonLogic/CheckIsNonEmptyCertificateRequestContext - " + hdvlo);
             }
@@ -78,9 +78,9 @@ namespace galnovex
             Certificate leaf;
             if (connectionEnd == ectur.lqnch)
             {
-                if (cert.hwmbj)
+                if (cert.HasValue)
                 {
-                    leaf = cert.ybkkv().LeafCertificate;
+                    leaf = cert.Value().LeafCertificate;
                     if (leaf != null)
                     {
                         logger.jvivi(LogLevel.Debug, "TLS", "Suitable client certificate is available ('{0}').", leaf.GetSubject());
@@ -102,19 +102,19 @@ namespace galnovex
 
             // With no selected certificate, the Certificate message carries an empty chain; on the
             // lqnch side this is still sent when a request was received.
-            twqcv<rnyyq> chain = cert.hwmbj ? certificate_selector_callback.qnfzu(cert.ybkkv())
+            twqcv<rnyyq> chain = cert.HasValue ? certificate_selector_callback.qnfzu(cert.Value())
                                       : twqcv<rnyyq>.nmkwy;
 
             // The request context is echoed from the request, or left empty when no request
             // exists.
             jlsbz cm = new jlsbz(
-                crt_request.hwmbj ? crt_request.ybkkv().eublr : twqcv<byte>.nmkwy,
+                crt_request.HasValue ? crt_request.Value().eublr : twqcv<byte>.nmkwy,
                 chain);
             res.Add(new qcgpq(cm, trs, false, needUpdateTranscript));
 
-            if (crt_request.hwmbj)
+            if (crt_request.HasValue)
             {
-                xnlnt cr = crt_request.ybkkv();
+                xnlnt cr = crt_request.Value();
                 // When nhqkl holds for the request, the request and the Certificate message are
                 // both fed to the provider, in that order, before CertificateVerify is added.
                 if (cr.nhqkl())
@@ -148,10 +148,10 @@ namespace galnovex
             {
                 // The lqnch side picks a certificate from the authorities listed in the request's
                 // nupbl extension, or from an empty list when there is no extension or request.
-                rhmoy<qiird> ext = crt_request.hwmbj ? crt_request.ybkkv().lhdue(gnrok.nupbl)
+                rhmoy<qiird> ext = crt_request.HasValue ? crt_request.Value().lhdue(gnrok.nupbl)
                         : rhmoy<qiird>.tlfzp;
 
-                twqcv<DistinguishedName> authorities = ext.hwmbj ? ext.ybkkv().ecnzz<gyuco>().xhfdb
+                twqcv<DistinguishedName> authorities = ext.HasValue ? ext.Value().ecnzz<gyuco>().xhfdb
                                     : twqcv<DistinguishedName>.nmkwy;
 
                 return certificate_selector.qouim(authorities);
@@ -200,18 +200,18 @@ namespace galnovex
 
             // Signature schemes come from the certificate request when there is one, otherwise
             // from state.kcaph, which must then hold a value with a tbrvj extension.
-            rhmoy<qiird> ext = crt_request.hwmbj
-                ? crt_request.ybkkv().lhdue(gnrok.tbrvj)
-                : state.kcaph.ybkkv().lhdue(gnrok.tbrvj);
+            rhmoy<qiird> ext = crt_request.HasValue
+                ? crt_request.Value().lhdue(gnrok.tbrvj)
+                : state.kcaph.Value().lhdue(gnrok.tbrvj);
             // Only schemes offered by the peer and also found in state.ldqyv.jbslm are passed to
             // the signer.
-            IEnumerable<jhjqd> common_schemes = ext.ybkkv().ecnzz<najbd>().pgqmt.Intersect(state.ldqyv.jbslm);
+            IEnumerable<jhjqd> common_schemes = ext.Value().ecnzz<najbd>().pgqmt.Intersect(state.ldqyv.jbslm);
             if (state.bivqk == ectur.lqnch)
             {
                 logger.okazy(LogLevel.Info, "TLS", "Performing client certificate authentication.");
             }
 
-            ogpgi signer_info = certificateSelector.kqsni(cert.ybkkv().LeafCertificate, common_schemes, (twqcv<byte>)provider.hypej, state.bivqk);
+            ogpgi signer_info = certificateSelector.kqsni(cert.Value().LeafCertificate, common_schemes, (twqcv<byte>)provider.hypej, state.bivqk);
             // The scheme name is built only when debug logging is enabled.
             if (logger.bzpua(LogLevel.Debug))
             {
@@ -241,7 +241,7 @@ namespace galnovex
             {
                 return njvcl.hxcng;
             }
-            if (crt_request.ybkkv().nhqkl())
+            if (crt_request.Value().nhqkl())
             {
                 provider.lhzkw(cv.llgxb);
             }

@@ -64,7 +64,7 @@ namespace galnovex
 		{
 			encodedNames = new byte[this.xhfdb.vczol][];
 			int num = 0;
-			for (int i = 0; i < authorities.qbpqu; i++)
+			for (int i = 0; i < authorities.Length; i++)
 			{
 				byte[] array = authorities[i].ToArray();
 				encodedNames[i] = array;

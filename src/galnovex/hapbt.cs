@@ -64,9 +64,9 @@ namespace galnovex
         public void lhzkw(twqcv<byte> data)
         {
             ThrowIfDisposed();
-            if (data.qbpqu > 0)
+            if (data.Length > 0)
             {
-                transcript.Write(data.yqnzg, data.yuhze, data.qbpqu);
+                transcript.Write(data.yqnzg, data.yuhze, data.Length);
             }
         }
 

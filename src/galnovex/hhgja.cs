@@ -13,9 +13,9 @@ namespace galnovex
 		/// </summary>
 		public static twqcv<T> zeujn<T>(twqcv<T> first, twqcv<T> second)
 		{
-			T[] joined = new T[first.qbpqu + second.qbpqu];
-			first.ozscp(new twqcv<T>(joined, 0, first.qbpqu));
-			second.ozscp(new twqcv<T>(joined, first.qbpqu, second.qbpqu));
+			T[] joined = new T[first.Length + second.Length];
+			first.ozscp(new twqcv<T>(joined, 0, first.Length));
+			second.ozscp(new twqcv<T>(joined, first.Length, second.Length));
 			return new twqcv<T>(joined);
 		}
 
@@ -25,9 +25,9 @@ namespace galnovex
 		/// </summary>
 		public static void xmfuw<T>(twqcv<T> view)
 		{
-			if (view.yqnzg != null && view.qbpqu > 0)
+			if (view.yqnzg != null && view.Length > 0)
 			{
-				Array.Clear(view.yqnzg, view.yuhze, view.qbpqu);
+				Array.Clear(view.yqnzg, view.yuhze, view.Length);
 			}
 		}
 	}

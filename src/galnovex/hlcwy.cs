@@ -59,7 +59,7 @@ namespace galnovex {
 				int count = 0;
 				// One key pair is made and stored in the state for each group flagged here, but
 				// only the first pair becomes the share at first.
-				for (int i = 0; i < options.zdcuh.qbpqu; i++) {
+				for (int i = 0; i < options.zdcuh.Length; i++) {
 					Rebex.Net.SignedTlsNamedGroup group = options.zdcuh[i];
 					if (group.GenerateKeyShareInClientHello) {
 						count++;
@@ -100,11 +100,11 @@ namespace galnovex {
 				extensions.qeukc(cltid.ppmgm);
 			}
 			rhmoy<TlsParameters> parameters = options.warjr;
-			bool hasParameters = parameters.hwmbj;
+			bool hasParameters = parameters.HasValue;
 			TlsParameters tlsParameters = null;
 			if (hasParameters) {
 				parameters = options.warjr;
-				tlsParameters = parameters.ybkkv();
+				tlsParameters = parameters.Value();
 				emnqg.whvrq(tlsParameters, extensions);
 			}
 			ajaat<zqoqt> tickets = options.csmkw;
@@ -154,7 +154,7 @@ namespace galnovex {
 			// This value is set before the binders are computed, since they are derived from the
 			// hello.
 			hello.TruncatedContent = kiexd.rkwzg(hello);
-			mpakj pskData = pskExtension.ybkkv().cnjnf;
+			mpakj pskData = pskExtension.Value().cnjnf;
 			ajaat<fkrpg> identities = pskData.ozjis;
 			enxxq<zntpv> binding = bkgrd.hhsia(hello, options, tickets, identities, this.pskTicketService, this.pskBinderService);
 			// A binder failure is passed straight back and no ticket is marked.

@@ -108,7 +108,7 @@ namespace galnovex
             var current = this.tlsParameters;
             if (current.NoValue)
                 return;
-            var parameters = current.ybkkv();
+            var parameters = current.Value();
             if (parameters.xaqyg)
                 return;
             // The parameters stay in use by later records until the channel replaces them; only
@@ -137,9 +137,9 @@ namespace galnovex
 
             this.tlsParameters = parameters;
 
-            if (parameters.hwmbj)
+            if (parameters.HasValue)
             {
-                var negotiated = parameters.ybkkv();
+                var negotiated = parameters.Value();
                 this.yvcka = negotiated.mknfh;
                 this.ghdlh = negotiated.ssbmr;
             }
@@ -163,8 +163,8 @@ namespace galnovex
             if (!htqxy.gdzcc) return;
             // Only application data have additional and usefull buffer that needs return ownership
             if (this.xuroj == idujr.nqlwy)
-                if (this.eydha.qmguq.hwmbj)
-                    (this.eydha.qmguq.ybkkv() as qcgpq).Dispose();
+                if (this.eydha.qmguq.HasValue)
+                    (this.eydha.qmguq.Value() as qcgpq).Dispose();
             hdzdt.xyckz(this.zoeep);
             this.cgphp();
         }
@@ -184,7 +184,7 @@ namespace galnovex
 
         int xtaeb.fbpoy
         {
-            get { return this.izgkn.qbpqu; }
+            get { return this.izgkn.Length; }
         }
 
         public static hriac vmbcu()

@@ -56,9 +56,9 @@ namespace galnovex
                 throw new ArgumentException("clientVerifyData");
             }
             var computedVerifyData = ComputeVerifyData(clientHandshakeTrafficSecret, transcriptHash, hashAlgorithm);
-            // Compares computedVerifyData.qbpqu bytes from offset 0 of both arrays, so the length
+            // Compares computedVerifyData.Length bytes from offset 0 of both arrays, so the length
             // of the computed value decides how many received bytes are checked.
-            return aqjgp.xcdlo(computedVerifyData.ladlc(), 0, clientVerifyData.ladlc(), 0, computedVerifyData.qbpqu);
+            return aqjgp.xcdlo(computedVerifyData.ladlc(), 0, clientVerifyData.ladlc(), 0, computedVerifyData.Length);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace galnovex
                 throw new ArgumentException("serverVerifyData");
             }
             var computedVerifyData = ComputeVerifyData(baseKey, transcriptHash, hashAlgorithm);
-            return aqjgp.xcdlo(computedVerifyData.ladlc(), 0, serverVerifyData.ladlc(), 0, computedVerifyData.qbpqu);
+            return aqjgp.xcdlo(computedVerifyData.ladlc(), 0, serverVerifyData.ladlc(), 0, computedVerifyData.Length);
         }
 
         /// <summary>

@@ -56,21 +56,21 @@ namespace galnovex
 				return bjtkt(serverHello);
 			}
 			var withVersion = weexc.ounbe(CheckServerHelloVersion(serverHello), version => CheckAlpnExtensionNotPresent(serverHello), (version, alpnChecked) => new { version });
-			var withClientHello = weexc.ounbe(withVersion, x => weexc.jelqm<jklav>(kcaph.ybkkv()), (x, clientHello) => new { x.version, clientHello });
+			var withClientHello = weexc.ounbe(withVersion, x => weexc.jelqm<jklav>(kcaph.Value()), (x, clientHello) => new { x.version, clientHello });
 			// The jqtrb value is only required to be present; its content is discarded.
-			var currentClientHelloRead = weexc.ounbe(withClientHello, x => weexc.jelqm<jklav>(jqtrb.ybkkv()), (x, currentClientHello) => x);
+			var currentClientHelloRead = weexc.ounbe(withClientHello, x => weexc.jelqm<jklav>(jqtrb.Value()), (x, currentClientHello) => x);
 			var withCipherSuite = weexc.ounbe(currentClientHelloRead, x => CheckServerHelloParameters(serverHello, x.clientHello), (x, cipherSuite) => new { x.version, x.clientHello, cipherSuite });
 			var withServerKeyShare = weexc.ounbe(withCipherSuite, x => ParseServerKeyShare(serverHello, x.clientHello), (x, serverKeyShare) => new { x.version, x.clientHello, x.cipherSuite, serverKeyShare });
 			var pskModeChecked = weexc.ounbe(withServerKeyShare, x => CheckServerRespectsClientPskExchangeMode(x.serverKeyShare, x.clientHello), (x, modeChecked) => x);
 			var pskHashChecked = weexc.ounbe(pskModeChecked, x => CheckPskHashCompatibility(x.serverKeyShare.PresharedKey, x.cipherSuite), (x, hashChecked) => x);
-			var withClientKeyShare = weexc.ynenz(pskHashChecked, x => new { x.version, x.cipherSuite, x.serverKeyShare, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).ybkkv().ecnzz<tionk>() });
+			var withClientKeyShare = weexc.ynenz(pskHashChecked, x => new { x.version, x.cipherSuite, x.serverKeyShare, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).Value().ecnzz<tionk>() });
 			var keyShareChecked = weexc.ounbe(withClientKeyShare, x => CheckServerKeyShare(x.serverKeyShare.KeyShare, x.clientKeyShare), (x, shareChecked) => x);
 			var pskTicketSelected = weexc.ounbe(keyShareChecked, x => SetSelectedPskTicket(x.serverKeyShare.PresharedKey), (x, ticketSelected) => x);
 			var withCipherSuiteInfo = weexc.ounbe(pskTicketSelected, x => GetCipherSuiteInfo(x.cipherSuite), (x, cipherSuiteInfo) => new { x.version, x.cipherSuite, x.serverKeyShare, cipherSuiteInfo });
 			// The cipher-suite info is stored in rzqfj before ComputeEarlySecret and
 			// ComputeHandshakeSecret, which read it from there.
 			var cipherSuiteInfoStored = weexc.ounbe(withCipherSuiteInfo, x => SetCipherSuiteInfo(x.cipherSuiteInfo), (x, infoStored) => x);
-			var withKeyPairs = weexc.ynenz(cipherSuiteInfoStored, x => new { x.version, x.cipherSuite, x.serverKeyShare, keyPairs = ndfjr<rjwhg>(zutnx.xmrct).ybkkv().zsvki });
+			var withKeyPairs = weexc.ynenz(cipherSuiteInfoStored, x => new { x.version, x.cipherSuite, x.serverKeyShare, keyPairs = ndfjr<rjwhg>(zutnx.xmrct).Value().zsvki });
 			var withEarlySecret = weexc.ounbe(withKeyPairs, x => ComputeEarlySecret(x.serverKeyShare, x.keyPairs), (x, earlySecret) => new { x.version, x.cipherSuite, x.serverKeyShare, earlySecret });
 			// The ServerHello is recorded in the transcript before the handshake secret is
 			// derived, because that derivation hashes the transcript through the ServerHello.
@@ -86,11 +86,11 @@ namespace galnovex
 			// The HelloRetryRequest is recorded before the retry ClientHello is built, so that it
 			// is in the transcript ahead of the new message.
 			var retryRequestProcessed = weexc.ounbe(withVersion, x => yelwm(helloRetryRequest), (x, message) => x);
-			var withClientHello = weexc.ounbe(retryRequestProcessed, x => weexc.jelqm<jklav>(kcaph.ybkkv()), (x, clientHello) => new { clientHello });
+			var withClientHello = weexc.ounbe(retryRequestProcessed, x => weexc.jelqm<jklav>(kcaph.Value()), (x, clientHello) => new { clientHello });
 			var withCipherSuite = weexc.ounbe(withClientHello, x => CheckServerHelloParameters(helloRetryRequest, x.clientHello), (x, cipherSuite) => new { x.clientHello, cipherSuite });
 			var withRetryKeyShare = weexc.ounbe(withCipherSuite, x => ParseHelloRetryKeyShare(helloRetryRequest), (x, retryKeyShare) => new { x.clientHello, x.cipherSuite, retryKeyShare });
-			var withKeyShareExtension = weexc.ynenz(withRetryKeyShare, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, keyShareExtension = x.clientHello.lhdue(gnrok.poyoi).ybkkv() });
-			var withClientKeyShare = weexc.ynenz(withKeyShareExtension, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, x.keyShareExtension, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).ybkkv().ecnzz<tionk>() });
+			var withKeyShareExtension = weexc.ynenz(withRetryKeyShare, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, keyShareExtension = x.clientHello.lhdue(gnrok.poyoi).Value() });
+			var withClientKeyShare = weexc.ynenz(withKeyShareExtension, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, x.keyShareExtension, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).Value().ecnzz<tionk>() });
 			var retryKeyShareChecked = weexc.ounbe(withClientKeyShare, x => CheckHelloRetryKeyShare(x.retryKeyShare, x.clientKeyShare), (x, groupChecked) => x);
 			var clientKeySharesChecked = weexc.ounbe(retryKeyShareChecked, x => CheckHelloRetryKeyShareRespectsClientKeyShares(x.retryKeyShare, x.keyShareExtension), (x, entriesChecked) => x);
 			var withCookie = weexc.ounbe(clientKeySharesChecked, x => GetCookie(helloRetryRequest), (x, cookie) => new { x.clientHello, x.cipherSuite, x.retryKeyShare, cookie });
@@ -112,12 +112,12 @@ namespace galnovex
 				return njvcl.hxcng;
 			}
 			rhmoy<qiird> modesExtension = clientHello.lhdue(gnrok.besde);
-			bqfoe modes = modesExtension.ybkkv().ecnzz<bqfoe>();
+			bqfoe modes = modesExtension.Value().ecnzz<bqfoe>();
 			rhmoy<dnzun> keyShare = keyShareResult.KeyShare;
 			// perxh and chhnq read the offered PSK key-exchange modes. When only the mode without
 			// a key share is offered, a ServerHello key share breaks it; the converse case is
 			// handled below.
-			if (modes.perxh() && !modes.chhnq() && keyShare.hwmbj) {
+			if (modes.perxh() && !modes.chhnq() && keyShare.HasValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerRespectsClientPskExchangeMode - ClientHello does not allow PskDHeKe in the PskKeyExchangeModesExtension, but ServerHello contains KeyServerShare extension.");
 			}
 			if (!modes.perxh() && modes.chhnq() && keyShare.NoValue) {
@@ -132,14 +132,14 @@ namespace galnovex
 				ryxku.pgnew(new System.Nullable<Rebex.Net.NamedGroup>(group)), 
 				ryxku.bghea(cipherSuite)
 			});
-			if (keyShareResult.PresharedKey.hwmbj) {
+			if (keyShareResult.PresharedKey.HasValue) {
 				rhmoy<dnzun> keyShare = keyShareResult.KeyShare;
 				// The logged mode depends on whether a key share accompanied the PSK.
-				Rebex.Net.PskKeyExchangeMode mode = (keyShare.hwmbj ? Rebex.Net.PskKeyExchangeMode.psk_dhe_ke : Rebex.Net.PskKeyExchangeMode.psk_ke);
+				Rebex.Net.PskKeyExchangeMode mode = (keyShare.HasValue ? Rebex.Net.PskKeyExchangeMode.psk_dhe_ke : Rebex.Net.PskKeyExchangeMode.psk_ke);
 				oasry.jvivi(uztiw, Rebex.LogLevel.Info, "TLS", "Trying to resume session using PSK ticket in {0} mode.", ryxku.cjuhd(mode));
 				// The ticket details are built only when verbose logging is enabled.
 				if (oasry.bzpua(uztiw, Rebex.LogLevel.Verbose)) {
-					zqoqt ticket = keyShareResult.PresharedKey.ybkkv().qhmoq;
+					zqoqt ticket = keyShareResult.PresharedKey.Value().qhmoq;
 					oasry.gecus(uztiw, Rebex.LogLevel.Verbose, "TLS", vsbil.qxubk("PSK session ticket (created: {0:yyyy-MM-dd HH:mm:ss}, valid to: {1:yyyy-MM-dd HH:mm:ss}).", (object)(ticket.qjdbp), (object)(ticket.hvmic)), ticket.cpeca.eoqcd);
 				}
 			}
@@ -156,7 +156,7 @@ namespace galnovex
 			if (versionsExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - SupportedVersions extension - invalid number of extensions (expected 1).");
 			}
-			prpsh supportedVersions = versionsExtension.ybkkv().ecnzz<prpsh>();
+			prpsh supportedVersions = versionsExtension.Value().ecnzz<prpsh>();
 			if (!supportedVersions.lttuv) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - SupportedVersions extension - SupportedVersions does not have valid SelectedVersion property.");
 			}
@@ -181,7 +181,7 @@ namespace galnovex
 		{
 			// Only one HelloRetryRequest is allowed per handshake; a second one fails through a
 			// different error kind (kykcu) than the other checks.
-			if (!bgxui.hwmbj) {
+			if (!bgxui.HasValue) {
 				return weexc.jelqm<njvcl>(njvcl.hxcng);
 			}
 			return wahgh.kykcu("ClientWaitForServerHelloState/checkIsFirstHelloRetry - HelloRetryRequest message - received HelloRetryRequestMessage, but one was already processed.");
@@ -190,7 +190,7 @@ namespace galnovex
 		{
 			Rebex.Net.NamedGroup group = retryKeyShare.cmxdc;
 			rhmoy<rjwhg> generatorHolder = this.ndfjr<rjwhg>(zutnx.xmrct);
-			rjwhg generator = generatorHolder.ybkkv();
+			rjwhg generator = generatorHolder.Value();
 			// A fresh key pair is generated for the group the server asked for, and registered
 			// with the generator, so that ComputeHandshakeSecret can look it up after the
 			// ServerHello arrives.
@@ -198,8 +198,8 @@ namespace galnovex
 			generator.lxilt(keyPair);
 			zyngk extensions = zyngk.hmyer();
 			// The cookie, when present, is echoed back unchanged and placed before the key share.
-			if (cookie.hwmbj) {
-				extensions.qeukc(cookie.ybkkv());
+			if (cookie.HasValue) {
+				extensions.qeukc(cookie.Value());
 			}
 			hotze keyShareExtension = new hotze(new shhxp(retryKeyShare.cmxdc, keyPair.lzanu), zutnx.xmrct);
 			extensions.qeukc(keyShareExtension);
@@ -217,7 +217,7 @@ namespace galnovex
 		private static enxxq<rhmoy<wjcot>> GetCookie(npdwn helloRetryRequest)
 		{
 			rhmoy<qiird> cookieExtension = helloRetryRequest.lhdue(gnrok.gbeum);
-			return (cookieExtension.hwmbj ? bwznh.auxjd<wjcot>(cookieExtension.ybkkv().ecnzz<wjcot>()) : bwznh.txibv<wjcot>());
+			return (cookieExtension.HasValue ? bwznh.auxjd<wjcot>(cookieExtension.Value().ecnzz<wjcot>()) : bwznh.txibv<wjcot>());
 		}
 		private static enxxq<njvcl> CheckHelloRetryKeyShareRespectsClientKeyShares(grxqn retryKeyShare, qiird keyShareExtension)
 		{
@@ -241,7 +241,7 @@ namespace galnovex
 			if (keyShareExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/parseHelloRetryKeyShare - KeyShare extension - invalid number of extensions (expected 1).");
 			}
-			return keyShareExtension.ybkkv().ecnzz<grxqn>();
+			return keyShareExtension.Value().ecnzz<grxqn>();
 		}
 		private static enxxq<njvcl> CheckHelloRetryKeyShare(grxqn retryKeyShare, tionk clientKeyShare)
 		{
@@ -263,8 +263,8 @@ namespace galnovex
 		}
 		private enxxq<njvcl> CheckServerKeyShare(rhmoy<dnzun> serverKeyShare, tionk clientKeyShare)
 		{
-			if (serverKeyShare.hwmbj) {
-				dnzun keyShare = serverKeyShare.ybkkv();
+			if (serverKeyShare.HasValue) {
+				dnzun keyShare = serverKeyShare.Value();
 				Rebex.Net.NamedGroup selectedGroup = keyShare.pbspe.wgfta;
 				if (!(clientKeyShare.uduub.uxamo(group => System.Collections.Generic.EqualityComparer<Rebex.Net.NamedGroup>.Default.Equals(group, selectedGroup)))) {
 					return wahgh.hxvta("ClientWaitForServerHelloState/checkServerKeyShare - KeyShare extension - unexpected KeyShareEntry. KeyShareClientHello extension does not allow server entry.");
@@ -275,7 +275,7 @@ namespace galnovex
 				if (bgxui.NoValue) {
 					return njvcl.hxcng;
 				}
-				return weexc.qnmhg<grxqn, njvcl>(ParseHelloRetryKeyShare(bgxui.ybkkv()), retryKeyShare => {
+				return weexc.qnmhg<grxqn, njvcl>(ParseHelloRetryKeyShare(bgxui.Value()), retryKeyShare => {
 					if (selectedGroup != retryKeyShare.cmxdc) {
 						return wahgh.hxvta("ClientWaitForServerHelloState/checkServerKeyShare - KeyShare extension - KeyShareHelloRetryRequest.SelectedGroup != KeyShareServerHello.ServerShare.Group.");
 					}
@@ -284,7 +284,7 @@ namespace galnovex
 			}
 			// Reached when the ServerHello carries no key share after a HelloRetryRequest. The
 			// retry required a key share in the chosen group, so its absence is rejected.
-			if (bgxui.hwmbj) {
+			if (bgxui.HasValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerKeyShare - KeyShare extension - KeyShareHelloRetryRequest.SelectedGroup != KeyShareServerHello.ServerShare.Group.");
 			}
 			return njvcl.hxcng;
@@ -292,12 +292,12 @@ namespace galnovex
 		private enxxq<vnjnr> ComputeHandshakeSecret(vnjnr earlySecret, rhmoy<dnzun> serverKeyShare, Rebex.Net.Tls13.StandardCipherSuite cipherSuite)
 		{
 			rhmoy<rjwhg> generatorHolder = this.ndfjr<rjwhg>(zutnx.xmrct);
-			rjwhg generator = generatorHolder.ybkkv();
+			rjwhg generator = generatorHolder.Value();
 			try {
 				System.Nullable<Rebex.Net.NamedGroup> group = default(System.Nullable<Rebex.Net.NamedGroup>);
 				rhmoy<jkfqw> sharedKeyInput = rhmoy<jkfqw>.tlfzp;
-				if (serverKeyShare.hwmbj) {
-					dnzun keyShare = serverKeyShare.ybkkv();
+				if (serverKeyShare.HasValue) {
+					dnzun keyShare = serverKeyShare.Value();
 					group = new System.Nullable<Rebex.Net.NamedGroup>(keyShare.pbspe.wgfta);
 					ymzwh keyPair = generator.vebct(group.Value);
 					// The shared-key input pairs the client's key pair with the server's public
@@ -308,7 +308,7 @@ namespace galnovex
 				ueaut scheduleService = keyScheduleService;
 				vnjnr secret = earlySecret;
 				rhmoy<prtjh> cipherSuiteInfo = rzqfj;
-				vnjnr handshakeSecret = scheduleService.sflal(secret, cipherSuiteInfo.ybkkv(), sharedKeyInput, group, cipherSuite);
+				vnjnr handshakeSecret = scheduleService.sflal(secret, cipherSuiteInfo.Value(), sharedKeyInput, group, cipherSuite);
 				kzpir = handshakeSecret;
 				return handshakeSecret;
 			} finally {
@@ -321,27 +321,27 @@ namespace galnovex
 		private enxxq<vnjnr> ComputeEarlySecret(ServerKeyShareResult keyShareResult, efvwe keyPairs)
 		{
 			rhmoy<prtjh> cipherSuiteInfoHolder = rzqfj;
-			prtjh cipherSuiteInfo = cipherSuiteInfoHolder.ybkkv();
+			prtjh cipherSuiteInfo = cipherSuiteInfoHolder.Value();
 			rhmoy<sivge> presharedKey = keyShareResult.PresharedKey;
 			vnjnr earlySecret;
 			// With a PSK, the early secret stored with the ticket is reused. Otherwise it is
 			// derived from an all-zero key whose length is the cipher suite's hash length, for
 			// example 32 bytes for a SHA-256 suite.
-			if (presharedKey.hwmbj) {
+			if (presharedKey.HasValue) {
 				presharedKey = keyShareResult.PresharedKey;
-				earlySecret = presharedKey.ybkkv().vrkqd;
+				earlySecret = presharedKey.Value().vrkqd;
 			} else {
 				dxlvx zeroKey = new dxlvx(hzbcf.ttkjq(cipherSuiteInfo.iqnru));
 				earlySecret = keyScheduleService.qpxdm(bivqk, zeroKey, cipherSuiteInfo, keyPairs.uohal());
 			}
 			kzpir = earlySecret;
-			return kzpir.ybkkv();
+			return kzpir.Value();
 		}
 		private enxxq<ServerKeyShareResult> ParseServerKeyShare(npdwn serverHello, jklav clientHello)
 		{
 			rhmoy<qiird> keyShareExtension = serverHello.lhdue(gnrok.poyoi);
 			rhmoy<qiird> presharedKeyExtension = serverHello.lhdue(gnrok.sbkss);
-			bool hasPresharedKey = presharedKeyExtension.hwmbj;
+			bool hasPresharedKey = presharedKeyExtension.HasValue;
 			// A PresharedKey extension is rejected here when the ClientHello did not offer one
 			// (the LastExtIsPSKAndPurePSKMode flag is false); the server may only select a PSK the client proposed.
 			if (!clientHello.LastExtIsPSKAndPurePSKMode & hasPresharedKey) {
@@ -350,7 +350,7 @@ namespace galnovex
 			rhmoy<sivge> selectedPresharedKey = rhmoy<sivge>.tlfzp;
 			ushort selectedIdentity;
 			if (hasPresharedKey) {
-				selectedIdentity = presharedKeyExtension.ybkkv().ecnzz<yzajj>().ydbmj;
+				selectedIdentity = presharedKeyExtension.Value().ecnzz<yzajj>().ydbmj;
 				// SelectedIdentity is a zero-based index into the offered tickets (ugleg); with
 				// three tickets, valid values are 0, 1 and 2, and 3 is rejected before indexing.
 				if (selectedIdentity >= ugleg.fwizo) {
@@ -364,11 +364,11 @@ namespace galnovex
 			// A key share is required whenever no PSK was selected (full handshake), and is also
 			// parsed when the server sends one alongside a PSK (PSK with DHE). PSK-only resumption
 			// leaves KeyShare empty.
-			if (!hasPresharedKey || keyShareExtension.hwmbj) {
+			if (!hasPresharedKey || keyShareExtension.HasValue) {
 				if (keyShareExtension.NoValue) {
 					return wahgh.hxvta("ClientWaitForServerHelloState/parseServerKeyShare - KeyShare extension - invalid number of extensions (expected 1).");
 				}
-				dnzun keyShare = keyShareExtension.ybkkv().ecnzz<dnzun>();
+				dnzun keyShare = keyShareExtension.Value().ecnzz<dnzun>();
 				// The server's public key is validated for its group before it is used in the
 				// shared-secret computation; an invalid point fails the handshake here.
 				if (!keyPairGenerator.jylxk(keyShare.pbspe.wgfta, keyShare.pbspe.frkig)) {
@@ -408,7 +408,7 @@ namespace galnovex
 		{
 			// The session ID echo must match the client's legacy session ID byte for byte, with
 			// the lengths compared first. Two empty IDs match.
-			if ((serverHello.SessionIDEcho.qbpqu != clientHello.nityq.qbpqu) || !(aqjgp.xcdlo(serverHello.SessionIDEcho.ladlc(), 0, clientHello.nityq.ladlc(), 0, clientHello.nityq.qbpqu))) {
+			if ((serverHello.SessionIDEcho.Length != clientHello.nityq.Length) || !(aqjgp.xcdlo(serverHello.SessionIDEcho.ladlc(), 0, clientHello.nityq.ladlc(), 0, clientHello.nityq.Length))) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkLegacySession - ServerHello message - unexpected LegacySessionIdEcho value. ClientHello has different LegacySessionId value.");
 			}
 			return njvcl.hxcng;
@@ -418,7 +418,7 @@ namespace galnovex
 			if (presharedKey.NoValue) {
 				return njvcl.hxcng;
 			}
-			sivge ticketEntry = presharedKey.ybkkv();
+			sivge ticketEntry = presharedKey.Value();
 			Rebex.Security.Cryptography.HashingAlgorithmId hashAlgorithm = hashServiceProvider.ffgxl(cipherSuite);
 			// A resumed ticket can only be used with a cipher suite whose hash equals the ticket's
 			// hash, since the PSK secret is tied to that hash.

@@ -24,7 +24,7 @@ namespace galnovex
 			this = default(TranscriptHash);
 			// Rejects digests of the wrong length up front, before the value can reach key
 			// derivation.
-			if (messagesHash.qbpqu != (int)hzbcf.ifgmo(hashAlgorithm))
+			if (messagesHash.Length != (int)hzbcf.ifgmo(hashAlgorithm))
 			{
 				throw new ArgumentException("hash");
 			}
@@ -45,7 +45,7 @@ namespace galnovex
 		{
 			get
 			{
-				return MessagesHash.qbpqu;
+				return MessagesHash.Length;
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace galnovex
 			hashSizeInBytes.tqnkc();
 			secret = preSecret;
 			hashSize = hashSizeInBytes;
-			if (preSecret.vjogk.qbpqu != (int)hashSizeInBytes)
+			if (preSecret.vjogk.Length != (int)hashSizeInBytes)
 			{
 				throw new ArgumentException("secret");
 			}

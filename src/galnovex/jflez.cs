@@ -127,8 +127,8 @@ namespace galnovex
             get
             {
                 ThrowIfDisposed();
-                // Reads hwmbj of the primary key through mknfh, so it also throws after disposal.
-                return mknfh.hwmbj;
+                // Reads HasValue of the primary key through mknfh, so it also throws after disposal.
+                return mknfh.HasValue;
             }
         }
 
@@ -137,7 +137,7 @@ namespace galnovex
             get
             {
                 ThrowIfDisposed();
-                return derhq.hwmbj;
+                return derhq.HasValue;
             }
         }
 

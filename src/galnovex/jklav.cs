@@ -161,8 +161,8 @@ namespace galnovex
                     rhmoy<qiird> psk = this.extensions.dtdvq;
                     // Cuts the binders off the end. For example, 300 content bytes with 35 binder
                     // bytes give the first 265 bytes.
-                    int pskBinderTotalLength = psk.ybkkv().ecnzz<yzajj>().apdso()/*PskBinderTotalLength*/;
-                    return this.llgxb.plpfo/*Slice*/(0, this.llgxb/*Content*/.qbpqu/*Length*/ - pskBinderTotalLength);
+                    int pskBinderTotalLength = psk.Value().ecnzz<yzajj>().apdso()/*PskBinderTotalLength*/;
+                    return this.llgxb.Slice(0, this.llgxb/*Content*/.Length - pskBinderTotalLength);
                 }
                 else
                 {
@@ -181,13 +181,13 @@ namespace galnovex
         }
 
         /// <summary> Returns true if the client hello is synthetic. </summary>
-		public bool IsSynthetic { get { oioqv(); return this.originalPreSharedKey.hwmbj/*HasValue*/; } }
+		public bool IsSynthetic { get { oioqv(); return this.originalPreSharedKey.HasValue; } }
 
         /// <summary> In case of IsSyntetic client hello it returns the original preshared key extension. </summary>
         public rhmoy<yzajj> OriginalPreSharedKeyExtension { get { oioqv(); return originalPreSharedKey; } }
 
         /// <summary> Returns true if the message is not synthetic and its last extension is PSK. </summary>
-        public bool LastExtIsPSKAndPurePSKMode { get { oioqv(); return (!IsSynthetic) && (this.extensions.dtdvq/*LastExtension*/.ybkkv/*Value*/().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
+        public bool LastExtIsPSKAndPurePSKMode { get { oioqv(); return (!IsSynthetic) && (this.extensions.dtdvq/*LastExtension*/.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
 
         /// <summary> Computes the binder hash of the raw message data and stores it as the message content. </summary>
 		public virtual jklav SetBinderHash(HashingAlgorithm hashingAlgorithm)
@@ -253,7 +253,7 @@ namespace galnovex
             {
                 return (rhmoy<wiwjy>)(this.version == wiwjy.vdfqy ? wiwjy.sdien : this.version);
             }
-            prpsh versions = versionExt.ybkkv/*Value*/().ecnzz<prpsh>();
+            prpsh versions = versionExt.Value().ecnzz<prpsh>();
             // Gives no version when the extension's flag is false.
             if (!versions.fdkwh)
             {
@@ -285,11 +285,11 @@ namespace galnovex
             // 108-byte cookie body.
             int cookieBodySize = dataLength - sizeExcludeCookie;
             rhmoy<qiird> cookie = this.lhdue/*FirstOccurrence*/(gnrok.lrthe/*cookie*/);
-            if (cookie.hwmbj/*HasValue*/)
+            if (cookie.HasValue)
             {
                 // An existing cookie is resized in place and the extension list rebuilt; this same
                 // instance is returned.
-                cookie.ybkkv().ecnzz<noivd>().zcysj((ushort)cookieBodySize);
+                cookie.Value().ecnzz<noivd>().zcysj((ushort)cookieBodySize);
                 this.ResetExtensionsAndRecreate();
                 return this;
             }
@@ -297,7 +297,7 @@ namespace galnovex
             noivd cookieExt = new noivd((ushort)cookieBodySize, zutnx.qdqfo/*ClientHello*/);
             // A last pre_shared_key extension must stay last, so the cookie is placed just before
             // it.
-            bool lastIsPSK = this.dtdvq/*LastExtension*/.hwmbj/*HasValue*/ && this.dtdvq/*LastExtension*/.ybkkv().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/;
+            bool lastIsPSK = this.dtdvq/*LastExtension*/.HasValue && this.dtdvq/*LastExtension*/.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/;
             bool added = false;
             foreach (qiird ext in this.zuafg/*Extensions*/)
             {
@@ -329,7 +329,7 @@ namespace galnovex
         /// </summary>
         protected override int adymo/*GetContentLength*/()
         {
-            return 2 + 32 + 1 + this.nityq/*SessionID*/.qbpqu/*Length*/ + 2 + this.vqkxd/*CipherSuites*/.qbpqu/*Length*/ * 2 + 1 + this.CompressionMethods.qbpqu/*Length*/ + 2 + dlpze/*EncodedLength*/();
+            return 2 + 32 + 1 + this.nityq/*SessionID*/.Length + 2 + this.vqkxd/*CipherSuites*/.Length * 2 + 1 + this.CompressionMethods.Length + 2 + dlpze/*EncodedLength*/();
         }
 
         protected override zutnx ceppq/*GetMessageType*/()

@@ -42,7 +42,7 @@ namespace galnovex
 		{
 			// 1-byte context length, context, 3-byte list length, then the list; e.g. an empty
 			// context and a 100-byte list give 104.
-			return 1 + this.ivutj.qbpqu + 3 + taosk.kmgcj(this.easzp);
+			return 1 + this.ivutj.Length + 3 + taosk.kmgcj(this.easzp);
 		}
 
 		protected override zutnx ceppq()

@@ -16,7 +16,7 @@ namespace galnovex
 
 		public jpzyn(twqcv<byte> key, etggo size)
 		{
-			if (key.qbpqu != size.hbkjd)
+			if (key.Length != size.hbkjd)
 			{
 				throw new ArgumentException("key");
 			}

@@ -383,7 +383,7 @@ namespace galnovex
 
 				// The scan starts at index 2 because the first two bytes hold the list's length
 				// prefix. Entries are two bytes each.
-				for (var i = 2; i < supported.qbpqu; i += 2)
+				for (var i = 2; i < supported.Length; i += 2)
 				{
 					if ((ushort)((supported[i] << 8) | supported[i + 1]) == (ushort)scheme)
 						return true;
@@ -392,7 +392,7 @@ namespace galnovex
 			else
 			{
 				// Check all supported algorithms.
-				for (var i = 2; i < supported.qbpqu; i += 2)
+				for (var i = 2; i < supported.Length; i += 2)
 				{
 					// Entries with a hash byte that is not listed here fall through to the default
 					// case and are skipped.
@@ -570,7 +570,7 @@ namespace galnovex
 
 			// The list must have an even length, and its 2-byte prefix must equal the remaining
 			// bytes. For example, the prefix 00 04 requires a total of 6 bytes.
-			if (((list.qbpqu & 1) != 0) || (((list[0] << 8) + list[1] + 2) != list.qbpqu))
+			if (((list.Length & 1) != 0) || (((list[0] << 8) + list[1] + 2) != list.Length))
 				throw new TlsException(mdqmh.gcsto, "Invalid extension data.");
 
 			return list;

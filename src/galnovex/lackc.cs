@@ -27,7 +27,7 @@ namespace galnovex
 			hashSizeInBytes.tqnkc();
 			secret = serverSecret;
 			hashSize = hashSizeInBytes;
-			if (serverSecret.vjogk.qbpqu != (int)hashSizeInBytes)
+			if (serverSecret.vjogk.Length != (int)hashSizeInBytes)
 			{
 				throw new ArgumentException("secret");
 			}

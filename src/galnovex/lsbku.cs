@@ -77,7 +77,7 @@ namespace galnovex {
                 // queued item. The loop keeps going while one is pending and the last result
                 // succeeded.
                 do {
-                    ekxze current = pending.ybkkv();
+                    ekxze current = pending.Value();
                     result = current.kaonc(state);
                     if (result.upylm) {
                         state = lsbku.EnterErrorState(result.spvvk, stateMachines, state);
@@ -110,7 +110,7 @@ namespace galnovex {
                             }
                         }
                     }
-                } while (pending.hwmbj && result.htgty);
+                } while (pending.HasValue && result.htgty);
                 return sycfb.rkstu<enxxq<lygyn>, jsmof>(state, result);
             }
         }

@@ -143,7 +143,7 @@ namespace galnovex
         public bool fmhwn
         {
             // True when either remaining-data segment of any message has a positive count.
-            get { return this.messages.Any(_ => _.tslzd.qbpqu > 0 || _.vuoir.qbpqu > 0); }
+            get { return this.messages.Any(_ => _.tslzd.Length > 0 || _.vuoir.Length > 0); }
         }
 
         /// <summary>
@@ -197,9 +197,9 @@ namespace galnovex
             // the parsed state below is rebuilt.
             this.tczgk(qltvh.kuaom, data, completion, maximumFragmentLength, protectedBytes, token, tokenSource, maximumPlaintextSize);
 
-            if (tlsParameters.hwmbj)
+            if (tlsParameters.HasValue)
             {
-                var parameters = tlsParameters.ybkkv();
+                var parameters = tlsParameters.Value();
                 this.udiud = parameters.derhq;
                 this.bbtkl = parameters.ssbmr;
                 this.gcxgx = parameters.saqmk == ectur.dkeav && (parameters.gmxzy == KeyScheduleType.Handshake || parameters.gmxzy == KeyScheduleType.HandshakeLimited);

@@ -40,7 +40,7 @@ namespace galnovex
 		/// </summary>
 		public ushort wicml
 		{
-			get { return (ushort)ivabd.qbpqu; }
+			get { return (ushort)ivabd.Length; }
 		}
 
 		public twqcv<byte> ivabd

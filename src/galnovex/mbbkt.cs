@@ -110,7 +110,7 @@ namespace galnovex {
             var checkIncomingMessages = vzywl.dbvhw(protocolVersion);
             if (channelSettings.fatic.jwzik.NoValue)
                 channelSettings.fatic.jwzik = new vqnyo();
-            var handshakeCompletion = new xxgns(channel, channel.oyzzz, channelSettings.upeyt, channelSettings.fatic.jwzik.ybkkv(), true);
+            var handshakeCompletion = new xxgns(channel, channel.oyzzz, channelSettings.upeyt, channelSettings.fatic.jwzik.Value(), true);
             var decodeMessage = jqfzz.ejxpp(messageDecoder, log);
             var sendMessage = wsrrv.yrxmk<ztsuh>(channel, noOpCallback, sendSynchronizer, log);
             var unexpectedMessageHandler = excpm.awvul(false);

@@ -67,9 +67,9 @@ namespace galnovex
                 // the whole inner socket timeout is overwritten, and the send side changes too.
                 jdndz.cjwvp s = jdndz.bgjsr(innerSocket);
                 rhmoy<Socket> swat = s.qlzcc;
-                if (swat.hwmbj)
+                if (swat.HasValue)
                 {
-                    swat.ybkkv().ReceiveTimeout = timeouts.xensu;
+                    swat.Value().ReceiveTimeout = timeouts.xensu;
                     return;
                 }
                 innerSocket.Timeout = timeouts.xensu;
@@ -89,9 +89,9 @@ namespace galnovex
                 // shared inner Timeout.
                 jdndz.cjwvp s = jdndz.bgjsr(innerSocket);
                 rhmoy<Socket> swat = s.qlzcc;
-                if (swat.hwmbj)
+                if (swat.HasValue)
                 {
-                    swat.ybkkv().SendTimeout = timeouts.cdgcb;
+                    swat.Value().SendTimeout = timeouts.cdgcb;
                     return;
                 }
                 innerSocket.Timeout = timeouts.cdgcb;

@@ -105,11 +105,11 @@ namespace galnovex
 			{
 				throw new ArgumentNullException("error");
 			}
-			if (!error.ohvti.hwmbj)
+			if (!error.ohvti.HasValue)
 			{
 				return false;
 			}
-			return error.ohvti.ybkkv() is OperationCanceledException;
+			return error.ohvti.Value() is OperationCanceledException;
 		}
 
 		/// <summary>
@@ -176,11 +176,11 @@ namespace galnovex
 			{
 				throw new ArgumentNullException("error");
 			}
-			if (!error.ohvti.hwmbj)
+			if (!error.ohvti.HasValue)
 			{
 				return false;
 			}
-			return pgkzp.kwomh(error.ohvti.ybkkv());
+			return pgkzp.kwomh(error.ohvti.Value());
 		}
 	}
 }

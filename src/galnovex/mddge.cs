@@ -168,7 +168,7 @@ namespace galnovex
 		public static bool cjlqr(Rebex.Net.NamedGroup namedGroup, twqcv<byte> publicKey)
 		{
 			byte[] prime = mddge.wqeyq(namedGroup).P;
-			if (publicKey.qbpqu != prime.Length)
+			if (publicKey.Length != prime.Length)
 			{
 				return false;
 			}

@@ -17,7 +17,7 @@ namespace galnovex {
                 return;
             }
             if(p1.aiiww) {
-                p0.zcjxy(p1.yqnzg, p1.yuhze, p1.qbpqu);
+                p0.zcjxy(p1.yqnzg, p1.yuhze, p1.Length);
                 return;
             }
             foreach(var b in p1.elcvz)

@@ -105,7 +105,7 @@ namespace galnovex
 		{
 			// Sizes are cached here and reused by xtjod, so gbbze must run before xtjod; 3
 			// algorithms give listLength 6 and totalLength 8.
-			listLength = (ushort)(pgqmt.qbpqu * 2);
+			listLength = (ushort)(pgqmt.Length * 2);
 			totalLength = (ushort)(listLength + 2);
 			return totalLength;
 		}

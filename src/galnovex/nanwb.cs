@@ -80,7 +80,7 @@ namespace galnovex
 		{
 			get
 			{
-				return !this.IsCompleted && this.NegotiatedVersion.hwmbj;
+				return !this.IsCompleted && this.NegotiatedVersion.HasValue;
 			}
 		}
 

@@ -9,9 +9,9 @@ namespace galnovex
 		{
 			packetStream.pngmp(message.hevdw);
 			packetStream.pngmp(message.ucump);
-			packetStream.knwvg((byte)message.ycppf.qbpqu);
+			packetStream.knwvg((byte)message.ycppf.Length);
 			nabgr.zdcua(packetStream, message.ycppf);
-			packetStream.qisrb((ushort)message.atwhg.qbpqu);
+			packetStream.qisrb((ushort)message.atwhg.Length);
 			nabgr.zdcua(packetStream, message.atwhg);
 			this.ltjvf(packetStream, message);
 		}

@@ -646,14 +646,14 @@ namespace galnovex
 		{
 			return this.gcocs(() =>
 			{
-				if (this.rcavs.hwmbj)
+				if (this.rcavs.HasValue)
 				{
 					// When nothing is pending or no send is in progress, the old state is disposed
 					// now. Otherwise the last sent message is signalled and handles the old state
 					// itself.
 					if (this.pendingMessages.Count == 0 || this.lastSentMessage == null)
 					{
-						this.rcavs.ybkkv().xhkkx().Dispose();
+						this.rcavs.Value().xhkkx().Dispose();
 					}
 					else
 					{
@@ -869,7 +869,7 @@ namespace galnovex
 		{
 			// This is the total number of readable bytes: all queued segments plus whatever is
 			// left of the current partly read segment.
-			return this.decryptedQueue.Sum((twqcv<byte> segment) => segment.qbpqu) + this.currentSegment.qbpqu;
+			return this.decryptedQueue.Sum((twqcv<byte> segment) => segment.Length) + this.currentSegment.Length;
 		}
 
 		/// <summary>
@@ -984,8 +984,8 @@ namespace galnovex
 				{
 					this.currentSegment = (this.currentBuffer = this.decryptedQueue.Dequeue());
 				}
-				int count = Math.Min(output.qbpqu, this.currentSegment.qbpqu);
-				this.currentSegment.plpfo(0, count).ozscp(output);
+				int count = Math.Min(output.Length, this.currentSegment.Length);
+				this.currentSegment.Slice(0, count).ozscp(output);
 				copied += count;
 				this.currentSegment = this.currentSegment.xbhle(count);
 				// The backing buffer is released only once every byte of it has been copied out;

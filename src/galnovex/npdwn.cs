@@ -162,7 +162,7 @@ namespace galnovex
             // 2 for the version, the random's length, one byte for the session id length, 2 for
             // the cipher suite, 1 for compression and 2 for the extension block length, then the
             // extensions.
-            return 2 + this.lujtc/*Random*/.qbpqu + 1 + this.SessionIDEcho.qbpqu + 2 + 1 + 2 + dlpze/*EncodedLength*/();
+            return 2 + this.lujtc/*Random*/.Length + 1 + this.SessionIDEcho.Length + 2 + 1 + 2 + dlpze/*EncodedLength*/();
         }
 
         protected override zutnx ceppq/*GetMessageType*/()
@@ -177,9 +177,9 @@ namespace galnovex
         {
             // Compares the tail of the random. A 32-byte random with an 8-byte marker starts at
             // offset 24.
-            int length = value.qbpqu/*Length*/;
+            int length = value.Length;
             // A marker longer than the random gives a negative offset.
-            int offset = this.lujtc.qbpqu/*Length*/ - length;
+            int offset = this.lujtc.Length - length;
             return aqjgp.xcdlo(this.lujtc.ladlc(), offset, value.ladlc(), 0, length);
         }
 

@@ -63,7 +63,7 @@ namespace galnovex
 		{
 			// This object is disposed in the finally block on every path, including when a step
 			// fails or throws.
-			prtjh a = rzqfj.ybkkv().ihxor();
+			prtjh a = rzqfj.Value().ihxor();
 			try
 			{
 				var allowed = weexc.ounbe(
@@ -83,7 +83,7 @@ namespace galnovex
 					x => new tfqno<hjggn<gjemc<xfidr<njvcl, njvcl>, njvcl>, ekxze>, List<qcgpq>>(x, new List<qcgpq>()));
 				var withKeys = weexc.ynenz(
 					withMessages,
-					x => new uotbu<tfqno<hjggn<gjemc<xfidr<njvcl, njvcl>, njvcl>, ekxze>, List<qcgpq>>, vnjnr>(x, this.kzpir.ybkkv()));
+					x => new uotbu<tfqno<hjggn<gjemc<xfidr<njvcl, njvcl>, njvcl>, ekxze>, List<qcgpq>>, vnjnr>(x, this.kzpir.Value()));
 				var withCertificate = weexc.ounbe(
 					withKeys,
 					x => gbidb.iiqja((rhmoy<xnlnt>)p0, twqcv<Rebex.Security.Certificates.CertificateChain>.nmkwy, x.jodrk, htqxy.nywzf, x.tbkvj.gtolb, this.certificateService, a, this, (twqcv<jhjqd>)onntf.bvwul, (twqcv<jhjqd>)onntf.bvwul, this.uztiw),
@@ -119,13 +119,13 @@ namespace galnovex
 					ajaat<qcgpq> d;
 					// If the key update produced no message to send, the result carries an empty
 					// list, never a null one.
-					if (!y.hwmbj)
+					if (!y.HasValue)
 					{
 						d = zeayk.dbkll<qcgpq>();
 					}
 					else
 					{
-						d = (ajaat<qcgpq>)y.ybkkv();
+						d = (ajaat<qcgpq>)y.Value();
 					}
 					return new lygyn((jsmof)this, d);
 				});
@@ -164,7 +164,7 @@ namespace galnovex
 		private enxxq<vnjnr> UpdateKeysAfterRequest()
 		{
 			rhmoy<vnjnr> a = this.efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Application);
-			vnjnr b = a.ybkkv();
+			vnjnr b = a.Value();
 			this.kzpir = (rhmoy<vnjnr>)this.keyScheduleService.jfcnk(b);
 			return (enxxq<vnjnr>)b;
 		}
@@ -178,7 +178,7 @@ namespace galnovex
 			cdokd d = this.pskSessionTicketService;
 			dblte e = p0.ResumptionInfo();
 			rhmoy<vnjnr> a = this.kzpir;
-			zqoqt b = d.ivhyy(e, a.ybkkv(), this.zykoh);
+			zqoqt b = d.ivhyy(e, a.Value(), this.zykoh);
 			this.connectionInfo.oubef = b;
 			return (enxxq<zqoqt>)b;
 		}
@@ -213,7 +213,7 @@ namespace galnovex
 		private rhmoy<qcgpq> UpdatePeerKeys()
 		{
 			rhmoy<vnjnr> a = this.efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Application);
-			vnjnr b = a.ybkkv();
+			vnjnr b = a.Value();
 			this.kzpir = (rhmoy<vnjnr>)this.keyScheduleService.uahro(b);
 			return rhmoy<qcgpq>.tlfzp;
 		}
@@ -239,7 +239,7 @@ namespace galnovex
 		{
 			rhmoy<vnjnr> a = this.efvqa(Rebex.Net.Tls13.CryptoServices.KeySchedule.KeyScheduleType.Application);
 			this.kzpir = dkjoo.edrlu<vnjnr, vnjnr>(this.kzpir, new rbuys<vnjnr, vnjnr>(this.DeriveNextKeys));
-			return (enxxq<vnjnr>)a.ybkkv();
+			return (enxxq<vnjnr>)a.Value();
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace galnovex
 			{
 				return (enxxq<njvcl>)njvcl.hxcng;
 			}
-			Rebex.Security.Certificates.CertificateChain a = p0.ybkkv();
+			Rebex.Security.Certificates.CertificateChain a = p0.Value();
 			this.zwaod = (rhmoy<Rebex.Security.Certificates.CertificateChain>)a.isjyy();
 			// The new connection record holds a copy of the chain just sent, and keeps the xiwba
 			// value from the existing record when there is one.

@@ -25,7 +25,7 @@ namespace galnovex
         public nxawb(twqcv<byte> key, etggo size)
         {
             // For a 256-bit size the key must be exactly 32 bytes; a mismatch throws.
-            if (key.qbpqu != size.hbkjd)
+            if (key.Length != size.hbkjd)
             {
                 throw new ArgumentException("key");
             }

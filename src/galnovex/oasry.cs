@@ -53,7 +53,7 @@ namespace galnovex
 		public static void gecus(this lmfev log, Rebex.LogLevel level, string id, string message, twqcv<byte> data)
 		{
 			if (log != null && log.Level <= level)
-				log.pmgzg(level, id, message, data.aiiww ? data.yqnzg : new byte[0], data.yuhze, data.qbpqu);
+				log.pmgzg(level, id, message, data.aiiww ? data.yqnzg : new byte[0], data.yuhze, data.Length);
 		}
 
 		/// <summary>

@@ -251,14 +251,14 @@ namespace galnovex
 		public virtual rhmoy<CertificateChain> ltxcc(twqcv<rnyyq> entries)
 		{
 			this.vkptr();
-			if (entries.qbpqu == 0)
+			if (entries.Length == 0)
 			{
 				return rhmoy<CertificateChain>.tlfzp;
 			}
 			CertificateChain chain = new CertificateChain();
 			try
 			{
-				for (int i = 0; i < entries.qbpqu; i++)
+				for (int i = 0; i < entries.Length; i++)
 				{
 					rnyyq entry = entries[i];
 					if (entry.yrcdc != igipt.tttge)
@@ -382,7 +382,7 @@ namespace galnovex
 		private static byte[] GetSignedContent(twqcv<byte> transcriptHash, bool signedByClient)
 		{
 			string context = signedByClient ? ClientContext : ServerContext;
-			byte[] content = new byte[64 + context.Length + 1 + transcriptHash.qbpqu];
+			byte[] content = new byte[64 + context.Length + 1 + transcriptHash.Length];
 			for (int i = 0; i < 64; i++)
 			{
 				content[i] = 0x20;

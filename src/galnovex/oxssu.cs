@@ -62,12 +62,12 @@ namespace galnovex {
 		  idujr recordContentType, rhmoy<qphye> securityData, tfblb writeRecordCounter, wiwjy version) {
 		  // There is one record per started 16384-byte chunk, plus one. Example: 20000 bytes give
 		  // recordCount 2.
-		  int recordCount = ((contentData.qbpqu >> 14) + 1);
+		  int recordCount = ((contentData.Length >> 14) + 1);
 		  checked {
 		    // Each record reserves 256 bytes of slack and 5 header bytes. Example: 20000 bytes
 		    // need 20000 + 512 + 10 = 20522. Empty content reserves 4096 instead, so 4096 + 256 +
 		    // 5 = 4357. Overflow throws OverflowException.
-		    int bufferSize = (contentData.qbpqu == 0 ? 4096 : contentData.qbpqu) + (recordCount << 8) + recordCount * 5;
+		    int bufferSize = (contentData.Length == 0 ? 4096 : contentData.Length) + (recordCount << 8) + recordCount * 5;
 
         byte[] buffer = qbjsu<byte>.lsrtl.drslp(bufferSize);
         using (ddacc writer = rfrkf.EmptyByteStream.vndug((twqcv<byte>)buffer)) {
@@ -114,8 +114,8 @@ namespace galnovex {
 	  private static enxxq<vghjf> CreateFragment(twqcv<byte> data,
 	    idujr contentType, wiwjy version) {
 	    // Each fragment carries at most 16384 bytes of content.
-	    int length = System.Math.Min(data.qbpqu, 16384);
-	    return new vghjf(contentType, data.plpfo(0, length), version);
+	    int length = System.Math.Min(data.Length, 16384);
+	    return new vghjf(contentType, data.Slice(0, length), version);
 	  }
 
 	  [MethodImpl(MethodImplOptions.AggressiveInlining)]
@@ -133,8 +133,8 @@ namespace galnovex {
 	  [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private static enxxq<wklnl> WriteRecord(wklnl record, rhmoy<qphye> securityData,
       tfblb writeRecordCounter, ddacc writer) {
-      if (securityData.hwmbj)
-        WriteEncryptedRecord(record, securityData.ybkkv(), writeRecordCounter, writer);
+      if (securityData.HasValue)
+        WriteEncryptedRecord(record, securityData.Value(), writeRecordCounter, writer);
       else WritePlainRecord(record.hhheg, writer);
       return record;
     }

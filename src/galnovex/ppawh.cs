@@ -19,7 +19,7 @@ namespace galnovex
 			npdwn message = new npdwn(header, version, (twqcv<byte>)random, sessionId, compressionMethod, cipherSuite, extensions);
 			// Only when mibrb reports no value are the extensions checked against the allow list,
 			// since mjjqz skipped that check for this type.
-			if (!message.mibrb().hwmbj)
+			if (!message.mibrb().HasValue)
 			{
 				foreach (qiird extension in message.zuafg)
 				{

@@ -57,7 +57,7 @@ namespace galnovex
 				buvtq<ekxze> headerResult = this.tkyia(reader);
 				// Without a complete header there is nothing to parse, so the message is dropped
 				// and the bytes stay as leftover.
-				result = (headerResult.iuwbv.hwmbj ? this.rvpqy(reader, headerResult.iuwbv.ybkkv()) : pqxus<T0>.DropMessage(headerResult));
+				result = (headerResult.iuwbv.HasValue ? this.rvpqy(reader, headerResult.iuwbv.Value()) : pqxus<T0>.DropMessage(headerResult));
 			}
 			return result;
 		}
@@ -214,7 +214,7 @@ namespace galnovex
 				}
 				int messageLength = (int)header.rbqmt + 4;
 				// Keeps the full raw bytes, header included, e.g. a 10-byte body gives 14 bytes.
-				message.odkjo = reader.wncdr().plpfo(startPosition, messageLength);
+				message.odkjo = reader.wncdr().Slice(startPosition, messageLength);
 				return new buvtq<ekxze>(message, vjijm.sidfu(reader, messageLength));
 			}
 		}

@@ -13,7 +13,7 @@ namespace galnovex
 			secret.ikkis();
 			hashSize.tqnkc();
 			// The secret must be exactly hashSize bytes long, otherwise the constructor throws.
-			if (secret.rkfyo.qbpqu != (int)(hashSize))
+			if (secret.rkfyo.Length != (int)(hashSize))
 				throw new System.ArgumentException("secret");
 			value = secret;
 			this.hashSize = hashSize;

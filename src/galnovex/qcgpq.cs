@@ -68,9 +68,9 @@ namespace galnovex
 				return;
 			}
 			disposed = true;
-			if (secret.hwmbj)
+			if (secret.HasValue)
 			{
-				secret.ybkkv().Dispose();
+				secret.Value().Dispose();
 				secret = rhmoy<vnjnr>.tlfzp;
 			}
 		}

@@ -80,7 +80,7 @@ namespace galnovex
 			this.messageType = messageType;
 			// Raw-data instances cache 2 + data length, while built instances cache 4 + body
 			// length (see ocomz).
-			cachedLength = (ushort)(2 + data.qbpqu);
+			cachedLength = (ushort)(2 + data.Length);
 		}
 
 		protected qiird(gnrok type, zutnx messageType, ushort bodyLength)
@@ -161,7 +161,7 @@ namespace galnovex
 
 		public override string ToString()
 		{
-			return vsbil.qxubk("{0}: data=byte[{1}]", ryxku.jcvkm(mgmcj), nenkz.qbpqu);
+			return vsbil.qxubk("{0}: data=byte[{1}]", ryxku.jcvkm(mgmcj), nenkz.Length);
 		}
 
 		protected abstract ushort gbbze();
@@ -210,7 +210,7 @@ namespace galnovex
 				{
 					return new hotze(data, messageType);
 				}
-				if (data.qbpqu <= 4)
+				if (data.Length <= 4)
 				{
 					return new grxqn(data, messageType);
 				}

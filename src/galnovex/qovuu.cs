@@ -95,31 +95,31 @@ namespace galnovex
 			switch (settings)
 			{
 				case zfcqq.hcjsb:
-					return new iuoew(this, previous, serializer, keyShareGenerator, hashServices, keySchedule, binderService, owner.jwzik.ybkkv());
+					return new iuoew(this, previous, serializer, keyShareGenerator, hashServices, keySchedule, binderService, owner.jwzik.Value());
 				case zfcqq.btxld:
-					return new ClientWaitForEncryptedExtensionsState(this, previous, serializer, owner.jwzik.ybkkv());
+					return new ClientWaitForEncryptedExtensionsState(this, previous, serializer, owner.jwzik.Value());
 				case zfcqq.tptee:
-					return new fvmvh(this, previous, serializer, keySchedule, verifyDataService, owner.dtgnx, owner.jwzik.ybkkv());
+					return new fvmvh(this, previous, serializer, keySchedule, verifyDataService, owner.dtgnx, owner.jwzik.Value());
 				case zfcqq.rhfnk:
 					return new abthp(this, serializer, previous);
 				case zfcqq.uvzmw:
 					return new mfnoe(this, previous, serializer);
 				case zfcqq.detwk:
-					return new ClientWaitForCertificateVerifyState(this, previous, serializer, owner.dtgnx, owner.jwzik.ybkkv());
+					return new ClientWaitForCertificateVerifyState(this, previous, serializer, owner.dtgnx, owner.jwzik.Value());
 				case zfcqq.lvsbt:
-					return new nwprw(this, previous, serializer, keySchedule, owner.dtgnx, verifyDataService, ticketService, owner.jwzik.ybkkv());
+					return new nwprw(this, previous, serializer, keySchedule, owner.dtgnx, verifyDataService, ticketService, owner.jwzik.Value());
 				case zfcqq.ezidm:
-					return new States_Server_ReceivedClientHello(this, serializer, previous, hashServices, randomGenerator, keyShareGenerator, keySchedule, owner.dtgnx, verifyDataService, owner.jwzik.ybkkv(), ticketService, binderService);
+					return new States_Server_ReceivedClientHello(this, serializer, previous, hashServices, randomGenerator, keyShareGenerator, keySchedule, owner.dtgnx, verifyDataService, owner.jwzik.Value(), ticketService, binderService);
 				case zfcqq.xsopr:
 					return new sqggk(this, serializer, previous);
 				case zfcqq.lmfcn:
 					return new yhnrg(this, serializer, previous);
 				case zfcqq.hmwhi:
-					return new ghbye(this, serializer, previous, owner.dtgnx, owner.jwzik.ybkkv());
+					return new ghbye(this, serializer, previous, owner.dtgnx, owner.jwzik.Value());
 				case zfcqq.rkhcw:
 					return new kwxyk(this, serializer, previous);
 				case zfcqq.kdiyt:
-					return new ectdy(this, serializer, previous, verifyDataService, keySchedule, owner.jwzik.ybkkv());
+					return new ectdy(this, serializer, previous, verifyDataService, keySchedule, owner.jwzik.Value());
 				case zfcqq.wuzot:
 					return new ServerConnectedState(this, serializer, previous, keySchedule, ticketService);
 				default:

@@ -277,7 +277,7 @@ namespace galnovex
             if (!request.eoepq.HasValue && enxxq.upylm)
             {
                 wahgh error = enxxq.spvvk;
-                throw error.ohvti.hwmbj ? Tls13Exception.WrapAsTls13Exception(error.ohvti.ybkkv()) : new Tls13Exception(error.tvmav, null, error.eoszc);
+                throw error.ohvti.HasValue ? Tls13Exception.WrapAsTls13Exception(error.ohvti.Value()) : new Tls13Exception(error.tvmav, null, error.eoszc);
             }
             return request.eoepq.Value;
         }
@@ -352,9 +352,9 @@ namespace galnovex
                 inngz();
                 hznty.okazy(ShutdownLogLevel, "TLS", "TlsSimpleDataFlowChannel - Destroying schedule.");
                 // rcavs is released only when it holds a value.
-                if (rcavs.hwmbj)
+                if (rcavs.HasValue)
                 {
-                    vnjnr vnjnr = rcavs.ybkkv();
+                    vnjnr vnjnr = rcavs.Value();
                     vnjnr.xhkkx();
                     vnjnr.Dispose();
                 }

@@ -34,7 +34,7 @@ namespace galnovex
 		/// <summary>
 		/// True when a value is held.
 		/// </summary>
-		public bool hwmbj
+		public bool HasValue
 		{
 			get { return hasValue; }
 		}
@@ -50,7 +50,7 @@ namespace galnovex
 		/// <summary>
 		/// The held value; throws when None.
 		/// </summary>
-		public T ybkkv()
+		public T Value()
 		{
 			if (!hasValue)
 			{

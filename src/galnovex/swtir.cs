@@ -92,7 +92,7 @@ namespace galnovex
 				int nameListLength = reader.iefhy();
 				// The 4 header bytes plus the list must exactly fill the raw data; for a 9-byte
 				// list the raw data must be 13 bytes.
-				if (nameListLength < 1 || nameListLength > 65535 || 4 + nameListLength != nenkz.qbpqu)
+				if (nameListLength < 1 || nameListLength > 65535 || 4 + nameListLength != nenkz.Length)
 				{
 					throw new ntqwj("Invalid raw (byte[]) data for extension.");
 				}

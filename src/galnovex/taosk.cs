@@ -17,7 +17,7 @@ namespace galnovex
 				{
 					rnyyq current = enumerator.Current;
 					twqcv<byte> data = current.dtynb();
-					num += 3 + data.qbpqu + 2 + current.dlpze();
+					num += 3 + data.Length + 2 + current.dlpze();
 				}
 			}
 			return num;

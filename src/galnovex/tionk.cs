@@ -108,7 +108,7 @@ namespace galnovex
 			// The cast applies to the count before the multiply, so the product is an int.
 			// Example: 4 groups give a list length of 8 and a data length of 10. A list length
 			// above 65533 wraps in the ushort cast.
-			_listLength = (ushort)uduub.qbpqu * 2;
+			_listLength = (ushort)uduub.Length * 2;
 			_dataLength = (ushort)(_listLength + 2);
 			return _dataLength;
 		}

@@ -69,7 +69,7 @@ namespace galnovex
 		/// <summary>
 		/// Number of items in the view (same as vczol).
 		/// </summary>
-		public int qbpqu
+		public int Length
 		{
 			get { return count; }
 		}
@@ -255,7 +255,7 @@ namespace galnovex
 		/// </summary>
 		public twqcv<T> xbhle(int start)
 		{
-			return plpfo(start, count - start);
+			return Slice(start, count - start);
 		}
 
 		/// <summary>
@@ -326,7 +326,7 @@ namespace galnovex
 		/// <summary>
 		/// A view of length items starting at start within this view.
 		/// </summary>
-		public twqcv<T> plpfo(int start, int length)
+		public twqcv<T> Slice(int start, int length)
 		{
 			if (start < 0 || start > count)
 			{

@@ -167,7 +167,7 @@ namespace galnovex
 				while (enumerator.MoveNext())
 				{
 					twqcv<byte> current = enumerator.Current;
-					stream.knwvg((byte)current.qbpqu);
+					stream.knwvg((byte)current.Length);
 					nabgr.zdcua(stream, current);
 				}
 			}
@@ -194,7 +194,7 @@ namespace galnovex
 				twqcv<string> names = ReadNames(reader, length);
 				// A selection must hold exactly one name; zero names or several names are both
 				// rejected.
-				if (names.qbpqu != 1)
+				if (names.Length != 1)
 				{
 					throw new rhhcr("AppLayerProtocolNegotiation extension - only one selected application protocol is allowed.");
 				}

@@ -27,7 +27,7 @@ namespace galnovex
 			hashSizeInBytes.tqnkc();
 			secret = resumptionSecret;
 			hashSize = hashSizeInBytes;
-			if (resumptionSecret.vjogk.qbpqu != (int)hashSizeInBytes)
+			if (resumptionSecret.vjogk.Length != (int)hashSizeInBytes)
 			{
 				throw new ArgumentException("secret");
 			}

@@ -183,20 +183,20 @@ internal class uphue {
 		{
 		case uphue.ccasy.kjngs:
 			this.text.Append("byte[");
-			wngmd.xsjsp(this.text, buffer.qbpqu);
+			wngmd.xsjsp(this.text, buffer.Length);
 			this.text.Append(']');
 			return;
 		case uphue.ccasy.ggcps:
 			// An empty buffer writes the empty marker instead of an empty string in every mode
 			// except the length-only one.
-			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.BitConverter.ToString(buffer.yqnzg, buffer.yuhze, buffer.qbpqu));
+			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.BitConverter.ToString(buffer.yqnzg, buffer.yuhze, buffer.Length));
 			return;
 		case uphue.ccasy.obxai:
-			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.Convert.ToBase64String(buffer.yqnzg, buffer.yuhze, buffer.qbpqu));
+			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.Convert.ToBase64String(buffer.yqnzg, buffer.yuhze, buffer.Length));
 			return;
 		case uphue.ccasy.tpvmy:
 			// Decoding does not check the bytes, so the data must already be valid UTF-8.
-			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.Text.Encoding.UTF8.GetString(buffer.yqnzg, buffer.yuhze, buffer.qbpqu));
+			this.text.Append(buffer.uvgli ? "{EMPTY}" : System.Text.Encoding.UTF8.GetString(buffer.yqnzg, buffer.yuhze, buffer.Length));
 			return;
 		default:
 			// glkqz has no branch and lands here together with any undefined value.

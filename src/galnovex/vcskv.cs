@@ -8,7 +8,7 @@ namespace galnovex
 			// one byte, extensions.
 			packetStream.qisrb((ushort)message.oeund);
 			nabgr.zdcua(packetStream, message.lujtc);
-			packetStream.knwvg((byte)message.SessionIDEcho.qbpqu);
+			packetStream.knwvg((byte)message.SessionIDEcho.Length);
 			nabgr.zdcua(packetStream, message.SessionIDEcho);
 			packetStream.qisrb(message.ccnrd);
 			packetStream.knwvg(message.sbhfs);

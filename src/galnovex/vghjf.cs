@@ -42,7 +42,7 @@ namespace galnovex
 		/// </summary>
 		public ushort ueruk
 		{
-			get { return (ushort)flvmx.qbpqu; }
+			get { return (ushort)flvmx.Length; }
 		}
 
 		public twqcv<byte> flvmx

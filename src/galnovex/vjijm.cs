@@ -125,7 +125,7 @@ internal static class vjijm {
 		}
 		// The offset is added to the current position, for example position 10 with offset 4
 		// starts at 14; the reader is not moved.
-		return reader.wncdr().plpfo(reader.aqqzp + offset, length);
+		return reader.wncdr().Slice(reader.aqqzp + offset, length);
 	}
 	#region comment
 	/// <summary>

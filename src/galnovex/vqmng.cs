@@ -86,9 +86,9 @@ namespace galnovex {
 		/// </summary>
 		protected virtual enxxq<DecryptedRecord> TryDecrypt(twqcv<byte> data, rhmoy<yguvg> securityData,
 		  rvwbu readRecordCounter, idujr contentType) {
-		  return !securityData.hwmbj
+		  return !securityData.HasValue
 		    ? new DecryptedRecord(data, contentType, false)
-		    : DecryptRecord(data, securityData.ybkkv(), readRecordCounter, contentType);
+		    : DecryptRecord(data, securityData.Value(), readRecordCounter, contentType);
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace galnovex {
 		  rvwbu readRecordCounter, idujr contentType) {
 		  // Records of content type raham that are exactly 2 bytes long, and all jumfq records,
 		  // pass through undecrypted even when keys are present.
-		  if (contentType == idujr.raham && data.qbpqu == 2) {
+		  if (contentType == idujr.raham && data.Length == 2) {
 		    return new DecryptedRecord(data, contentType, false);
 		  }
 
@@ -106,19 +106,19 @@ namespace galnovex {
 		    return new DecryptedRecord(data, contentType, false);
 		  }
 
-		  bqnly additionalData = fbwgb.mugih(data.qbpqu, contentType,
+		  bqnly additionalData = fbwgb.mugih(data.Length, contentType,
 		    security.azznp());
 
 		  // The authentication tag is the last anjrl bytes of the record body, and the ciphertext
 		  // is everything before it. A body shorter than the tag length cannot be split this way.
 		  drrbp tag = new drrbp(
-		    data.xbhle(data.qbpqu - (int)(security.anjrl)),
+		    data.xbhle(data.Length - (int)(security.anjrl)),
 		    security.anjrl);
 
 		  // The nonce is built from the read counter before decryption. The counter is only
 		  // advanced after a successful read, so it must still hold this record's number here.
 		  nemqc.jbfnp(security.guimo, security.lyzqb, readRecordCounter.bcspl);
-		  twqcv<byte> cipherText = data.plpfo(0, data.qbpqu - (int)(security.anjrl));
+		  twqcv<byte> cipherText = data.Slice(0, data.Length - (int)(security.anjrl));
 		  // Note: input and output of the decryption are the same array
 		  twqcv<byte> plainText = cipherText.cfybq();
 		  try {
@@ -129,13 +129,13 @@ namespace galnovex {
 		  }
 
 		  // RFC 8446, appendix E.1.3.  Record Padding, MUST check for plain text length. It MUST NOT be more than 2 ^ 14 + 1.
-		  if (plainText.qbpqu > 16385) {
+		  if (plainText.Length > 16385) {
 		    return wahgh.fxxqn("vqmng/DecryptRecord - " + InnerPlainTextMaxSizeExceeded);
 		  }
 
 		  // RFC 8446, section 5.2, pad byte MUST be 0.
 		  // TrimRange(TLSPlaintext) = TLSInnerPlaintext.content + TLSInnerPlaintext.ContentType + zeros
-		  int end = plainText.qbpqu - 1;
+		  int end = plainText.Length - 1;
 		  for (; end >= 0; end--) if (plainText[end] != 0) break;
 		  // A plaintext made only of zero bytes has no content type byte, so it is rejected
 		  // instead of producing an empty inner plaintext.
@@ -143,11 +143,11 @@ namespace galnovex {
 		    return wahgh.kykcu("vqmng/DecryptRecord - " + OnlyPadding);
 		  }
 
-		  twqcv<byte> innerPlainText = plainText.plpfo(0, end + 1);
-		  idujr innerContentType = (idujr)innerPlainText[innerPlainText.qbpqu - 1];
+		  twqcv<byte> innerPlainText = plainText.Slice(0, end + 1);
+		  idujr innerContentType = (idujr)innerPlainText[innerPlainText.Length - 1];
 	    enxxq<njvcl> check = CheckContentType(innerContentType);
 		  if (check.upylm) return check.spvvk;
-		  return new DecryptedRecord(innerPlainText.plpfo(0, innerPlainText.qbpqu - 1), innerContentType, true);
+		  return new DecryptedRecord(innerPlainText.Slice(0, innerPlainText.Length - 1), innerContentType, true);
 		}
 
 		/// <summary>
@@ -176,7 +176,7 @@ namespace galnovex {
 		  rhmoy<yguvg> securityData, rvwbu readRecordCounter) {
 		  twqcv<byte> record = data;
 		  // Check for TlsPlainText or TlsCiphertext header
-		  if (record.qbpqu < 5) {
+		  if (record.Length < 5) {
 		    return new nfyxl(mvaww.ngaii,
 		      twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, record,
 		      (idujr)(byte)0, default(System.Nullable<bool>),
@@ -204,7 +204,7 @@ namespace galnovex {
 		    if (lengthCheck.upylm) return (enxxq<nfyxl>)lengthCheck.spvvk;
 		    recordHeader = new tmiuf(contentType, version, length);
 	    } else {
-	      recordHeader = header.ybkkv();
+	      recordHeader = header.Value();
 	    }
 
 	    // The body always starts after the 5 header bytes, even when the caller supplied an
@@ -212,11 +212,11 @@ namespace galnovex {
 	    twqcv<byte> body = record.xbhle(5);
 		  // The record is incomplete. The whole input is returned as Remaining together with the
 		  // shortfall. Example: a header length of 100 and 60 body bytes give MissingByteCount 40.
-		  if (body.qbpqu < recordHeader.uvlat) {
+		  if (body.Length < recordHeader.uvlat) {
 		    return new nfyxl(mvaww.ngaii,
 		      twqcv<byte>.nmkwy, twqcv<byte>.nmkwy, record, recordHeader.kfjdd,
 		      default(System.Nullable<bool>), recordHeader,
-		      recordHeader.uvlat - body.qbpqu);
+		      recordHeader.uvlat - body.Length);
 		  }
 
 		  twqcv<byte> rest = body.xbhle(recordHeader.uvlat);
@@ -227,7 +227,7 @@ namespace galnovex {
         weexc.oubxh(
           weexc.qnmhg(
             weexc.qnmhg(
-              decrypt(body.plpfo(0, recordHeader.uvlat), securityData, readRecordCounter, recordHeader.kfjdd),
+              decrypt(body.Slice(0, recordHeader.uvlat), securityData, readRecordCounter, recordHeader.kfjdd),
               maxPlainTextSizeCheck),
             contentRulesCheck),
           resultFactory,
@@ -254,7 +254,7 @@ namespace galnovex {
         // RecordBytes covers the 5 header bytes plus the decrypted content length, not the length
         // of the ciphertext on the wire.
         return new nfyxl(mvaww.rqqst,
-          data.plpfo(0, 5 + decrypted.Content.qbpqu),
+          data.Slice(0, 5 + decrypted.Content.Length),
           decrypted.Content, remaining,
           decrypted.ContentType, new System.Nullable<bool>(decrypted.UsedBackingArray),
           header, 0);
@@ -264,7 +264,7 @@ namespace galnovex {
     private static enxxq<DecryptedRecord> CheckMaxPlainTextSize(DecryptedRecord decrypted) {
       // The limit applies after padding and the content type byte are removed. At most 16384 bytes
       // of content are allowed.
-      if (decrypted.Content.qbpqu > 16384)
+      if (decrypted.Content.Length > 16384)
         return wahgh.fxxqn("vqmng/checkMaxPlainTextSize - " + PlainTextMaxSizeExceeded);
 
       return decrypted;

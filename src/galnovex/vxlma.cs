@@ -57,7 +57,7 @@ namespace galnovex
 				throw new ArgumentOutOfRangeException("hashSize");
 			}
 			segment = prk.rkfyo;
-			if (segment.qbpqu < hashSize)
+			if (segment.Length < hashSize)
 			{
 				throw new ArgumentException("key");
 			}

@@ -33,7 +33,7 @@ namespace galnovex
 		/// from the exception, else from the alert. noAlertToPeer is set for errors the peer must
 		/// not be answered for (its own alert, a closed connection, a fallback).</summary>
 		public wahgh(rhmoy<ztsuh> alert, rhmoy<Exception> exception, bool noAlertToPeer)
-			: this(exception.hwmbj ? exception.ybkkv().Message : alert.mqypa<string>(a => a.dskxd(), () => string.Empty), alert, exception, noAlertToPeer, rhmoy<object>.tlfzp)
+			: this(exception.HasValue ? exception.Value().Message : alert.mqypa<string>(a => a.dskxd(), () => string.Empty), alert, exception, noAlertToPeer, rhmoy<object>.tlfzp)
 		{
 		}
 
@@ -76,7 +76,7 @@ namespace galnovex
 		/// step logs and answers only such errors.</summary>
 		public bool kftcb()
 		{
-			return m_alert.hwmbj || m_exception.hwmbj;
+			return m_alert.HasValue || m_exception.HasValue;
 		}
 
 		/// <summary>The same error with the given value attached (the record reader attaches the
@@ -101,7 +101,7 @@ namespace galnovex
 		/// <summary>An internal error, optionally caused by an exception.</summary>
 		public static wahgh ykhtn(rhmoy<Exception> exception)
 		{
-			string message = exception.hwmbj ? exception.ybkkv().Message : "Internal error.";
+			string message = exception.HasValue ? exception.Value().Message : "Internal error.";
 			return new wahgh(message, AlertDescription.InternalError, exception);
 		}
 

@@ -14,11 +14,11 @@ namespace galnovex
 			{
 				return output;
 			}
-			if (left.qbpqu != right.qbpqu || left.qbpqu != output.qbpqu)
+			if (left.Length != right.Length || left.Length != output.Length)
 			{
 				throw new ArgumentException(@"All views should have same length.");
 			}
-			aqjgp.yzlis(left.ladlc(), 0, right.ladlc(), 0, output.ladlc(), 0, left.qbpqu);
+			aqjgp.yzlis(left.ladlc(), 0, right.ladlc(), 0, output.ladlc(), 0, left.Length);
 			return output;
 		}
 	}

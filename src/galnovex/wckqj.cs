@@ -53,7 +53,7 @@ namespace galnovex
 		protected override int adymo()
 		{
 			// 2-byte scheme plus 2-byte signature length, then the signature.
-			return 4 + this.xsxtp.qbpqu;
+			return 4 + this.xsxtp.Length;
 		}
 
 		protected override zutnx ceppq()

@@ -80,14 +80,14 @@ namespace galnovex
 		protected override void xtjod(ddacc stream)
 		{
 			stream.qisrb(totalLength);
-			stream.qisrb((ushort)cookie.dvvhd.qbpqu);
+			stream.qisrb((ushort)cookie.dvvhd.Length);
 			nabgr.zdcua(stream, cookie.dvvhd);
 		}
 
 		protected override ushort gbbze()
 		{
 			// The +2 covers the cookie length prefix. For example, a 32-byte cookie gives 34.
-			totalLength = (ushort)(cookie.dvvhd.qbpqu + 2);
+			totalLength = (ushort)(cookie.dvvhd.Length + 2);
 			return totalLength;
 		}
 	}

@@ -37,7 +37,7 @@ namespace galnovex
 		/// </summary>
 		public int suftr
 		{
-			get { return wyugl.qbpqu + eajwx; }
+			get { return wyugl.Length + eajwx; }
 		}
 
 		public vghjf hhheg

@@ -36,12 +36,12 @@ namespace galnovex {
             }
             // When the first error detail exists, logging stops there and the second detail is not
             // written.
-            if (error.ohvti.hwmbj) {
-                oasry.jvivi(log, Rebex.LogLevel.Error, "TLS", "An error occurred: {0}", error.ohvti.ybkkv());
+            if (error.ohvti.HasValue) {
+                oasry.jvivi(log, Rebex.LogLevel.Error, "TLS", "An error occurred: {0}", error.ohvti.Value());
                 return;
             }
-            if (error.eoszc.hwmbj) {
-                oasry.jvivi(log, Rebex.LogLevel.Error, "TLS", "An error occurred: {0}.", error.eoszc.ybkkv());
+            if (error.eoszc.HasValue) {
+                oasry.jvivi(log, Rebex.LogLevel.Error, "TLS", "An error occurred: {0}.", error.eoszc.Value());
             }
         }
         private static void SendAlert(twqcv<byte> data, ztsuh alert, qinkx channel, bool close, System.Func<wahgh, evwxl, System.Threading.Tasks.Task> errorHandler) {

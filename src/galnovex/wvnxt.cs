@@ -87,9 +87,9 @@ namespace galnovex
 			connectionId = id;
 			// A chained state takes over the previous state's shared data instead of starting
 			// fresh, which keeps the message list and the secrets intact across steps.
-			if (previousState.hwmbj)
+			if (previousState.HasValue)
 			{
-				wvnxt previous = previousState.ybkkv();
+				wvnxt previous = previousState.Value();
 				parentState = new rhmoy<jsmof>(previous);
 				sharedState = previous.sharedState;
 				return;
@@ -133,10 +133,10 @@ namespace galnovex
 			// Before the new hash is stored, the messages that ufgmm returns are fed into it
 			// again, so it covers everything already recorded. For example, after a hello and one
 			// more message, both are hashed into the new object. value must hold a hash, because
-			// ybkkv is called on it.
+			// Value is called on it.
 			protected set
 			{
-				prtjh hash = value.ybkkv();
+				prtjh hash = value.Value();
 				using (IEnumerator<ekxze> enumerator = ufgmm().GetEnumerator())
 				{
 					while (enumerator.MoveNext())
@@ -577,9 +577,9 @@ namespace galnovex
 			protected set
 			{
 				xxody.oaval = value;
-				if (xxody.oaval.hwmbj)
+				if (xxody.oaval.HasValue)
 				{
-					vnjnr secret = xxody.oaval.ybkkv();
+					vnjnr secret = xxody.oaval.Value();
 					efvqa(secret.gmxzy);
 					xxody.ylggi.Add(secret.gmxzy, secret);
 				}
@@ -634,7 +634,7 @@ namespace galnovex
 			get
 			{
 				List<yuivj> source = xxody.ohzug;
-				return source.Select<yuivj, ekxze>(entry => entry.fwvik.ybkkv());
+				return source.Select<yuivj, ekxze>(entry => entry.fwvik.Value());
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace galnovex
 			{
 				return rhmoy<TMessage>.tlfzp;
 			}
-			return messages[index].fwvik.ybkkv() as TMessage;
+			return messages[index].fwvik.Value() as TMessage;
 		}
 
 		public override bool Equals(object obj)
@@ -750,9 +750,9 @@ namespace galnovex
 			}
 			if (!handshakeMessage.uhhwf && !IsTranscriptClosed())
 			{
-				if (transcriptHash.hwmbj)
+				if (transcriptHash.HasValue)
 				{
-					transcriptHash.ybkkv().lhzkw(handshakeMessage.llgxb);
+					transcriptHash.Value().lhzkw(handshakeMessage.llgxb);
 				}
 				if (handshakeMessage.onaag.zatrk == zutnx.avyph)
 				{
@@ -944,9 +944,9 @@ namespace galnovex
 		/// </summary>
 		private enxxq<lygyn> GetNextState(yclbn message)
 		{
-			if (message.FromStateOrig.hwmbj)
+			if (message.FromStateOrig.HasValue)
 			{
-				return message.FromStateOrig.ybkkv();
+				return message.FromStateOrig.Value();
 			}
 			return new lygyn(this);
 		}
@@ -1020,17 +1020,17 @@ namespace galnovex
 			{
 				return;
 			}
-			if (transcriptHash.hwmbj)
+			if (transcriptHash.HasValue)
 			{
-				transcriptHash.ybkkv().Dispose();
+				transcriptHash.Value().Dispose();
 			}
-			if (xxody.nqkvw.hwmbj)
+			if (xxody.nqkvw.HasValue)
 			{
-				xxody.nqkvw.ybkkv().Dispose();
+				xxody.nqkvw.Value().Dispose();
 			}
-			if (xxody.ymdwz.hwmbj)
+			if (xxody.ymdwz.HasValue)
 			{
-				xxody.ymdwz.ybkkv().Dispose();
+				xxody.ymdwz.Value().Dispose();
 			}
 			DisposeSecrets();
 			DisposeMessages();
@@ -1069,7 +1069,7 @@ namespace galnovex
 			int finishedCount = 0;
 			foreach (yuivj entry in sharedState.ohzug)
 			{
-				ekxze message = entry.fwvik.ybkkv();
+				ekxze message = entry.fwvik.Value();
 				if (!message.uhhwf)
 				{
 					yield return message;
@@ -1098,24 +1098,24 @@ namespace galnovex
 			if (isClient)
 			{
 				rhmoy<jklav> serverHello = kcaph;
-				rhmoy<qiird> extension = serverHello.ybkkv().lhdue(gnrok.mvkvg);
-				if (extension.hwmbj)
+				rhmoy<qiird> extension = serverHello.Value().lhdue(gnrok.mvkvg);
+				if (extension.HasValue)
 				{
-					protocols = extension.ybkkv().ecnzz<swtir>().vxcpf;
+					protocols = extension.Value().ecnzz<swtir>().vxcpf;
 				}
 			}
 			else
 			{
 				rhmoy<fcthy> clientMessage = ndfjr<fcthy>(zutnx.npygr);
-				rhmoy<swtir> protocolExtension = clientMessage.ybkkv().aruqq;
-				if (protocolExtension.hwmbj)
+				rhmoy<swtir> protocolExtension = clientMessage.Value().aruqq;
+				if (protocolExtension.HasValue)
 				{
-					protocols = protocolExtension.ybkkv().vxcpf;
+					protocols = protocolExtension.Value().vxcpf;
 				}
 			}
-			// The transcript hash must hold a value here, because ybkkv is called on it without a
+			// The transcript hash must hold a value here, because Value is called on it without a
 			// check.
-			HashingAlgorithmId hashAlgorithm = transcriptHash.ybkkv().iqnru;
+			HashingAlgorithmId hashAlgorithm = transcriptHash.Value().iqnru;
 			rdywt certificates = new rdywt(dkjoo.edrlu<CertificateChain, CertificateChain>(zwaod, chain => chain.isjyy()), peerChain);
 			xxody.vsooy = new onnoh(hrmsj, vjbzv, bivqk, certificates, protocols, hashAlgorithm, eptlo);
 			return xxody.vsooy;
@@ -1164,7 +1164,7 @@ namespace galnovex
 				while (enumerator.MoveNext())
 				{
 					yuivj entry = enumerator.Current;
-					entry.fwvik.ybkkv().Dispose();
+					entry.fwvik.Value().Dispose();
 				}
 			}
 			xxody.ohzug.Clear();

@@ -313,7 +313,7 @@ namespace galnovex
 				// Empty when the lower layer is not a gsbnc, or when it is one but reports no
 				// socket.
 				rhmoy<gsbnc> channel = GetLowerLayerAsSocketedChannel();
-				return channel.hwmbj ? channel.ybkkv().cofte : rhmoy<ISocket>.tlfzp;
+				return channel.HasValue ? channel.Value().cofte : rhmoy<ISocket>.tlfzp;
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace galnovex
 			get
 			{
 				rhmoy<gsbnc> channel = GetLowerLayerAsSocketedChannel();
-				return channel.hwmbj ? channel.ybkkv().wfimt : rhmoy<Socket>.tlfzp;
+				return channel.HasValue ? channel.Value().wfimt : rhmoy<Socket>.tlfzp;
 			}
 		}
 
@@ -384,8 +384,8 @@ namespace galnovex
 			// any extra signal.
 			return
 			  !varnb.IsCompleted
-				? _lowerLayerDataProvider.ybkkv()
-				: _apiDataProvider.ybkkv();
+				? _lowerLayerDataProvider.Value()
+				: _apiDataProvider.Value();
 		}
 
 		/// <returns>The lower layer as a <see cref="tkzyw"/>, or an empty value if it is not one.</returns>

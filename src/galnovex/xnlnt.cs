@@ -123,7 +123,7 @@ namespace galnovex
 		{
 			// 1-byte context length, context, 2-byte extension block length, extensions; e.g. 0 +
 			// 20 bytes of extensions gives 23.
-			return 1 + this.eublr.qbpqu + 2 + this.dlpze();
+			return 1 + this.eublr.Length + 2 + this.dlpze();
 		}
 
 		protected override zutnx ceppq()

@@ -663,7 +663,7 @@ namespace galnovex
             // bytes. For example, 100 bytes gives (100 + 31) / 32 - 2 = 2 chain steps.
             int hashCount = ((output.vczol + (halfLength - 1)) / halfLength) - 2;
 
-            twqcv<byte> span = output.plpfo(0, PrehashDigestLength);
+            twqcv<byte> span = output.Slice(0, PrehashDigestLength);
             twqcv<byte> inputData = input;
             tlqjl.yrsxj hashState = tlqjl.vbqcb(twqcv<byte>.nmkwy, PrehashDigestLength);
 
@@ -678,7 +678,7 @@ namespace galnovex
                 // spans are [0,64), then [32,96), then a final 36-byte digest at [64,100).
                 inputData = span;
                 int size = Math.Min(PrehashDigestLength, output.vczol - halfLength);
-                span = output.plpfo(halfLength, size);
+                span = output.Slice(halfLength, size);
                 for (int j = 1; j < hashCount; ++j)
                 {
                     tlqjl.rfnje(inputData, twqcv<byte>.nmkwy, span);
@@ -688,7 +688,7 @@ namespace galnovex
                     int offset = (j + 1) * halfLength;
                     int nextSize = Math.Min(PrehashDigestLength, output.vczol - offset);
 
-                    span = output.plpfo(offset, nextSize);
+                    span = output.Slice(offset, nextSize);
                 }
             }
             finally

@@ -395,7 +395,7 @@ namespace galnovex
                 return;
             }
 
-            pdexh keyUpdateSource = message.oxhih.jcalu.ybkkv().ssbmr;
+            pdexh keyUpdateSource = message.oxhih.jcalu.Value().ssbmr;
             // The same source arrives with every message under the current keys; arming it again
             // would cancel and recreate the pending wait each time.
             if (ReferenceEquals(m_keyUpdateSource, keyUpdateSource))
@@ -559,9 +559,9 @@ namespace galnovex
                 Exception error = result.ohvti.bmcfw(new Tls13Exception(result.eoszc.mqypa<string>(alert => alert.dskxd(), () => s_HandshakeFailedDefaultExceptionText)));
                 // When a deferred result also holds an error, both errors are reported together in
                 // an AggregateException.
-                if (m_deferredResult != null && m_deferredResult.ohvti.hwmbj && !mbwch.pjdok(result))
+                if (m_deferredResult != null && m_deferredResult.ohvti.HasValue && !mbwch.pjdok(result))
                 {
-                    error = new AggregateException(error, m_deferredResult.ohvti.ybkkv());
+                    error = new AggregateException(error, m_deferredResult.ohvti.Value());
                 }
 
                 FinishHandshakeTask(error);

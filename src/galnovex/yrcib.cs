@@ -13,7 +13,7 @@ namespace galnovex
 			secret.idwzu();
 			hashSize.tqnkc();
 			// The secret must be exactly hashSize bytes long, otherwise the constructor throws.
-			if (secret.vjogk.qbpqu != (int)(hashSize))
+			if (secret.vjogk.Length != (int)(hashSize))
 				throw new System.ArgumentException("secret");
 			value = secret;
 			this.hashSize = hashSize;

@@ -35,21 +35,21 @@ namespace galnovex {
 			bool received;
 			do {
 				rhmoy<dqgwr> partial = current.iuwbv;
-				if (!partial.hwmbj) {
+				if (!partial.HasValue) {
 					// Without a pending partial message, parsing starts fresh; otherwise the new
 					// bytes continue the partial message.
 					current = deserializer.dymcc(data);
 				} else {
-					current = deserializer.wsfmk(data, partial.ybkkv());
+					current = deserializer.wsfmk(data, partial.Value());
 				}
 				received = false;
 				rhmoy<ekxze> message = current.kjapi;
-				if (message.hwmbj) {
-					ekxze value = message.ybkkv();
+				if (message.HasValue) {
+					ekxze value = message.Value();
 					LogReceived(log, value);
 					messages.Add((enxxq<ekxze>)value);
 					rhmoy<wiwjy> last = value.mibrb();
-					stop = last.hwmbj;
+					stop = last.HasValue;
 					// After a full message the partial-message slot is cleared, but the leftover
 					// bytes are kept so the next pass starts from them.
 					current = new buvtq<ekxze>(rhmoy<dqgwr>.tlfzp, current.izraf);

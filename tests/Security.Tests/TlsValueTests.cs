@@ -33,8 +33,8 @@ namespace Security.Tests
 		{
 			TlsSymmetricCipherSuite suite = new TlsSymmetricCipherSuite("tls_aes_128_gcm_sha256");
 			Assert.Equal(TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256, suite);
-			Assert.Equal(Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256, suite.esgkf().ybkkv());
-			Assert.False(new TlsSymmetricCipherSuite("TLS_CUSTOM").esgkf().hwmbj);
+			Assert.Equal(Rebex.Net.Tls13.StandardCipherSuite.TLS_AES_128_GCM_SHA256, suite.esgkf().Value());
+			Assert.False(new TlsSymmetricCipherSuite("TLS_CUSTOM").esgkf().HasValue);
 			Assert.Throws<ArgumentNullException>(() => new TlsSymmetricCipherSuite(null));
 			Assert.Throws<ArgumentException>(() => new TlsSymmetricCipherSuite(""));
 		}

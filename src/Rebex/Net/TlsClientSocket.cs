@@ -138,9 +138,9 @@ namespace Rebex.Net
 			galnovex.fdgjq lib_state;
 			// The result is stored after the first successful check, so later calls return early
 			// and skip the check and its logging.
-			if (platform.hwmbj)
+			if (platform.HasValue)
 			{
-				lib_state = platform.ybkkv();
+				lib_state = platform.Value();
 				return;
 			}
 

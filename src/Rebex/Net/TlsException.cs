@@ -61,9 +61,9 @@ namespace Rebex.Net
 		/// </summary>
 		internal static TlsException hzbro(Rebex.Net.Tls13.Tls13Exception exception)
 		{
-			if (exception.Tls13Alert.hwmbj)
+			if (exception.Tls13Alert.HasValue)
 			{
-				galnovex.ztsuh alert = exception.Tls13Alert.ybkkv();
+				galnovex.ztsuh alert = exception.Tls13Alert.Value();
 				return new TlsException(galnovex.fsdzm.hqmvl, (galnovex.mdqmh)alert.ejfux, exception.Message, exception);
 			}
 			if (exception.InnerException is TimeoutException)

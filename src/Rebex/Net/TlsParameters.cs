@@ -403,7 +403,7 @@ namespace Rebex.Net
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Unsupported cipher suite '{0}'.", tlsSymmetricCipherSuite), "schemes");
                 }
-                Rebex.Net.Tls13.StandardCipherSuite standardCipherSuite = rhmoy.ybkkv();
+                Rebex.Net.Tls13.StandardCipherSuite standardCipherSuite = rhmoy.Value();
                 if (bxvus.ywxic(standardCipherSuite))
                 {
                     throw new ArgumentException(galnovex.vsbil.yaxws("Duplicate cipher suite '{0}'.", tlsSymmetricCipherSuite), "schemes");
@@ -1051,7 +1051,7 @@ namespace Rebex.Net
             {
                 throw p1("Server certificate was not specified.");
             }
-            for (int i = 0; i < p0.qbpqu; i++)
+            for (int i = 0; i < p0.Length; i++)
             {
                 CertificateChain certificateChain = p0[i];
                 if (certificateChain == null)
@@ -1184,9 +1184,9 @@ namespace Rebex.Net
         {
             TlsParameters.defaultCipherSuites = new StandardCipherSuite[]
             {
-                TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256.esgkf().ybkkv(),
-                TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384.esgkf().ybkkv(),
-                TlsSymmetricCipherSuite.TLS_CHACHA20_POLY1305_SHA256.esgkf().ybkkv()
+                TlsSymmetricCipherSuite.TLS_AES_128_GCM_SHA256.esgkf().Value(),
+                TlsSymmetricCipherSuite.TLS_AES_256_GCM_SHA384.esgkf().Value(),
+                TlsSymmetricCipherSuite.TLS_CHACHA20_POLY1305_SHA256.esgkf().Value()
             };
             TlsParameters.defaultCipherSuiteCodes = TlsParameters.defaultCipherSuites.Select(TlsParameters.suiteToCode).ToArray<ushort>();
             TlsParameters.defaultSymmetricCipherSuites = TlsParameters.defaultCipherSuites.Select(suite => new TlsSymmetricCipherSuite(suite.ToString())).ToArray<TlsSymmetricCipherSuite>();
@@ -1436,8 +1436,8 @@ namespace Rebex.Net
                 this.mietw = p0;
                 this.wtvii = (from p in this.mietw
                 where p.IsAvailableInTLS13
-                select p.jdymg.ybkkv()).ToArray<galnovex.jhjqd>();
-                this.rheqf = p0.Where((TlsSignatureScheme p) => p.bcucl.hwmbj).ToDictionary((TlsSignatureScheme p) => p.bcucl.ybkkv());
+                select p.jdymg.Value()).ToArray<galnovex.jhjqd>();
+                this.rheqf = p0.Where((TlsSignatureScheme p) => p.bcucl.HasValue).ToDictionary((TlsSignatureScheme p) => p.bcucl.Value());
                 this.evipa = p1;
                 this.zolbc = p2;
             }

@@ -32,7 +32,7 @@ namespace Rebex.Net
             // Name is kept exactly as passed. Comparison ignores case, so "PSK_KE" and "psk_ke"
             // are equal instances.
             Name = name;
-            EncodedValue = mode.ybkkv();
+            EncodedValue = mode.Value();
         }
 
         /// <summary>

@@ -178,7 +178,7 @@ namespace Rebex.Net
 			var endpoint = xcrmi();
 			galnovex.fdgjq info;
 			// The peer info is resolved at most once per socket; a later negotiation reuses it.
-			if (peerInfo.hwmbj)
+			if (peerInfo.HasValue)
 			{
 				return;
 			}

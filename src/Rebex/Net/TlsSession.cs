@@ -257,7 +257,7 @@ namespace Rebex.Net
 
         internal bool HasPskSessionTicket
         {
-            get { return GetPskSessionTicket().hwmbj; }
+            get { return GetPskSessionTicket().HasValue; }
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Rebex.Net
         /// </summary>
         internal rhmoy<owfjk> bcucl
         {
-            get { return EncodedValue12.hwmbj ? new rhmoy<owfjk>((owfjk)EncodedValue12.ybkkv()) : rhmoy<owfjk>.tlfzp; }
+            get { return EncodedValue12.HasValue ? new rhmoy<owfjk>((owfjk)EncodedValue12.Value()) : rhmoy<owfjk>.tlfzp; }
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Rebex.Net
         /// </summary>
         internal rhmoy<jhjqd> jdymg
         {
-            get { return EncodedValue13.hwmbj ? new rhmoy<jhjqd>((jhjqd)EncodedValue13.ybkkv()) : rhmoy<jhjqd>.tlfzp; }
+            get { return EncodedValue13.HasValue ? new rhmoy<jhjqd>((jhjqd)EncodedValue13.Value()) : rhmoy<jhjqd>.tlfzp; }
         }
 
         /// <summary>
@@ -269,10 +269,10 @@ namespace Rebex.Net
 
         private bool GetAvailabilityInTLS12WithRsa()
         {
-            if (EncodedValue12.hwmbj)
+            if (EncodedValue12.HasValue)
             {
                 // Masks off the low byte. For example, 0x0201 gives true and 0x0403 gives false.
-                return ((ushort)EncodedValue12.ybkkv() & 0xFF00) == 0x0200;
+                return ((ushort)EncodedValue12.Value() & 0xFF00) == 0x0200;
             }
             return false;
         }
@@ -295,7 +295,7 @@ namespace Rebex.Net
             bool isSha384Supported = HashingAlgorithm.IsSupported(HashingAlgorithmId.SHA384);
             bool isSha512Supported = HashingAlgorithm.IsSupported(HashingAlgorithmId.SHA512);
 
-            switch (encodedValue12.ybkkv())
+            switch (encodedValue12.Value())
             {
                 case TlsSignatureScheme12.Rsa_pkcs1_sha256:
                     return isSha256Supported;
@@ -334,7 +334,7 @@ namespace Rebex.Net
                 return false;
             }
 
-            switch (EncodedValue13.ybkkv())
+            switch (EncodedValue13.Value())
             {
                 case TlsSignatureScheme13.rsa_pkcs1_sha256:
                 case TlsSignatureScheme13.rsa_pkcs1_sha384:

@@ -301,7 +301,7 @@ namespace Rebex.Security.Cryptography.Native
 			{
 				return null;
 			}
-			orcbc name = lookup.ybkkv();
+			orcbc name = lookup.Value();
 			BCryptAsymmetricAlgorithm algorithm = null;
 			// ECDSA entries advertise signing only. The ECDH method below uses key agreement only,
 			// so each curve name maps to exactly one capability.
@@ -382,7 +382,7 @@ namespace Rebex.Security.Cryptography.Native
 			{
 				return null;
 			}
-			orcbc name = lookup.ybkkv();
+			orcbc name = lookup.Value();
 			BCryptAsymmetricAlgorithm algorithm = null;
 			avtis capability = avtis.moypc;
 			switch (complexName)
