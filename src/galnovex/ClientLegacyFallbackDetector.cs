@@ -28,7 +28,7 @@ namespace galnovex
 				if (base.ServerHello.HasValue)
 				{
 					// The version is read from the stored ServerHello.
-					result = base.ServerHello.Value().mibrb();
+					result = base.ServerHello.Value().GetRequestedProtocolVersion();
 				}
 				else
 				{

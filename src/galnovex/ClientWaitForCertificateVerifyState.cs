@@ -52,7 +52,7 @@ namespace galnovex
 			jlsbz certificateMessage = certificateMessageOption.Value();
 			efvwe settings = context.zsvki;
 			jhjqd signatureScheme = message.mmflm;
-			rhmoy<qiird> extensionOption = clientHello.lhdue(gnrok.tbrvj);
+			rhmoy<qiird> extensionOption = clientHello.FirstOccurrence(gnrok.tbrvj);
 			twqcv<jhjqd> allowedSchemes = extensionOption.Value().ecnzz<najbd>().pgqmt;
 			// The scheme must appear in the signature_algorithms extension the client sent; a
 			// scheme the client never offered is rejected before any chain is built.

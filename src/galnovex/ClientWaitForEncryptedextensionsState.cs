@@ -46,14 +46,14 @@ namespace galnovex
 		{
 			// When the server sends no ALPN extension the handshake goes on and no protocol is
 			// recorded.
-			if (!message.abebo(gnrok.ppsye))
+			if (!message.ValidOccurrence(gnrok.ppsye))
 			{
 				return njvcl.hxcng;
 			}
 			// The selected protocol must be one the client listed in its own ALPN extension; it is
 			// only stored in the connection info after that check passes.
-			string selectedProtocol = message.lhdue(gnrok.ppsye).Value().ecnzz<uixvz>().jgvbm;
-			if (!clientHello.lhdue(gnrok.ppsye).Value().ecnzz<uixvz>().wfigg.Contains(selectedProtocol))
+			string selectedProtocol = message.FirstOccurrence(gnrok.ppsye).Value().ecnzz<uixvz>().jgvbm;
+			if (!clientHello.FirstOccurrence(gnrok.ppsye).Value().ecnzz<uixvz>().wfigg.Contains(selectedProtocol))
 			{
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/getSelectedApplicationProtocol - Server selected application protocol not advertised by the client in the ALPN extension.");
 			}
@@ -63,7 +63,7 @@ namespace galnovex
 
 		private static enxxq<njvcl> CheckPskEarlyData(nimti message, npdwn serverHello)
 		{
-			if (!message.abebo(gnrok.ilytr))
+			if (!message.ValidOccurrence(gnrok.ilytr))
 			{
 				return njvcl.hxcng;
 			}
@@ -74,7 +74,7 @@ namespace galnovex
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/checkPskEarlyData - Server sends EarlyDataIndication extension, but ServerHello does not contain PresharedKeyExtension.");
 			}
 			// Early data is only allowed with the first identity the client offered, index 0.
-			if (serverHello.lhdue(gnrok.sbkss).Value().ecnzz<yzajj>().ydbmj != 0)
+			if (serverHello.FirstOccurrence(gnrok.sbkss).Value().ecnzz<yzajj>().ydbmj != 0)
 			{
 				return wahgh.hxvta("ClientWaitForEncryptedExtensionsState/checkPskEarlyData - ServerHello PresharedKeyExtension.SelectedIdentity is not 0, but server sends early_data extension.");
 			}

@@ -359,7 +359,7 @@ namespace galnovex
 		{
 			AlgorithmClosure closure = new AlgorithmClosure();
 			closure.message = message;
-			if (this.ndfjr<xnlnt>(zutnx.mpvzw).Value().lhdue(gnrok.tbrvj).Value().ecnzz<najbd>().pgqmt.mqibk(new System.Func<jhjqd, bool>(closure.IsDifferentAlgorithm)))
+			if (this.ndfjr<xnlnt>(zutnx.mpvzw).Value().FirstOccurrence(gnrok.tbrvj).Value().ecnzz<najbd>().pgqmt.mqibk(new System.Func<jhjqd, bool>(closure.IsDifferentAlgorithm)))
 				return (enxxq<wckqj>)wahgh.hxvta("ServerWaitForCertificateVerifyState/validateMessage - Client certificate signature uses signature algorithm which is not allowed by the CertificateRequest-SignatureAlgorithms extension.");
 			return (enxxq<wckqj>)closure.message;
 		}

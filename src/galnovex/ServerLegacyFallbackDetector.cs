@@ -29,7 +29,7 @@ namespace galnovex
 				{
 					// The version is derived from the ClientHello alone through zclux.rsvrv, so
 					// the server detector never tracks a ServerHello.
-					result = dkjoo.edrlu<wiwjy, wiwjy>(this.ClientHello.Value().mibrb(), new rbuys<wiwjy, wiwjy>(version => zclux.rsvrv(version)));
+					result = dkjoo.edrlu<wiwjy, wiwjy>(this.ClientHello.Value().GetRequestedProtocolVersion(), new rbuys<wiwjy, wiwjy>(version => zclux.rsvrv(version)));
 				}
 				else
 				{

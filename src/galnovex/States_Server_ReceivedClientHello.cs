@@ -362,10 +362,10 @@ namespace galnovex
 		/// </summary>
 		private static bool IsPskModeAllowed(jklav message, efvwe options, PskKeyExchangeMode mode)
 		{
-			if (message.lhdue(gnrok.sbkss).NoValue || !options.nqptt.Contains(mode))
+			if (message.FirstOccurrence(gnrok.sbkss).NoValue || !options.nqptt.Contains(mode))
 				return false;
 
-			bqfoe modes = message.lhdue(gnrok.besde).Value().ecnzz<bqfoe>();
+			bqfoe modes = message.FirstOccurrence(gnrok.besde).Value().ecnzz<bqfoe>();
 			return mode == PskKeyExchangeMode.psk_ke ? modes.perxh() : modes.chhnq();
 		}
 
@@ -375,8 +375,8 @@ namespace galnovex
 		/// </summary>
 		private static bool HasCommonKeyShare(jklav message, efvwe options)
 		{
-			rhmoy<qiird> supportedGroupsExtension = message.lhdue(gnrok.qxqkn);
-			rhmoy<qiird> keyShareExtension = message.lhdue(gnrok.poyoi);
+			rhmoy<qiird> supportedGroupsExtension = message.FirstOccurrence(gnrok.qxqkn);
+			rhmoy<qiird> keyShareExtension = message.FirstOccurrence(gnrok.poyoi);
 			if (supportedGroupsExtension.NoValue || keyShareExtension.NoValue)
 				return false;
 
@@ -396,11 +396,11 @@ namespace galnovex
 		/// </summary>
 		private enxxq<rhmoy<ybese>> TrySelectPskSessionTicket(jklav message, StandardCipherSuite cipherSuite, rhmoy<swtir> serverNames, efvwe options)
 		{
-			rhmoy<qiird> pskExtension = message.lhdue(gnrok.sbkss);
+			rhmoy<qiird> pskExtension = message.FirstOccurrence(gnrok.sbkss);
 			if (pskExtension.NoValue)
 				return rhmoy<ybese>.tlfzp;
 
-			bqfoe modes = message.lhdue(gnrok.besde).Value().ecnzz<bqfoe>();
+			bqfoe modes = message.FirstOccurrence(gnrok.besde).Value().ecnzz<bqfoe>();
 
 			mpakj offered = pskExtension.Value().ecnzz<yzajj>().cnjnf;
 			HashingAlgorithmId hashAlgorithm = m_hashServiceProvider.ffgxl(cipherSuite);
@@ -476,7 +476,7 @@ namespace galnovex
 			List<byte> transcript = new List<byte>();
 			foreach (ekxze recorded in ohvkj)
 			{
-				if (recorded.uhhwf)
+				if (recorded.IsPseudoMessage)
 					continue;
 				if ((object)recorded == (object)message)
 					break;
@@ -499,12 +499,12 @@ namespace galnovex
 
 		private static NamedGroup GetHelloRetryGroup(npdwn helloRetryRequest)
 		{
-			return helloRetryRequest.lhdue(gnrok.poyoi).Value().ecnzz<grxqn>().cmxdc;
+			return helloRetryRequest.FirstOccurrence(gnrok.poyoi).Value().ecnzz<grxqn>().cmxdc;
 		}
 
 		private static enxxq<rhmoy<swtir>> ParseSniExtension(jklav message)
 		{
-			rhmoy<qiird> extension = message.lhdue(gnrok.mvkvg);
+			rhmoy<qiird> extension = message.FirstOccurrence(gnrok.mvkvg);
 			if (extension.NoValue)
 				return rhmoy<swtir>.tlfzp;
 
@@ -523,7 +523,7 @@ namespace galnovex
 
 		private static enxxq<njvcl> CheckAlpnExtension(jklav message)
 		{
-			rhmoy<qiird> extension = message.lhdue(gnrok.ppsye);
+			rhmoy<qiird> extension = message.FirstOccurrence(gnrok.ppsye);
 			if (extension.NoValue)
 				return njvcl.hxcng;
 
@@ -537,17 +537,17 @@ namespace galnovex
 
 		private static enxxq<njvcl> CheckPreSharedKeyExtension(jklav message)
 		{
-			if (message.lhdue(gnrok.sbkss).NoValue)
+			if (message.FirstOccurrence(gnrok.sbkss).NoValue)
 				return njvcl.hxcng;
 
 			// The pre-shared-key extension must be the very last extension.
-			rhmoy<qiird> lastExtension = message.dtdvq;
+			rhmoy<qiird> lastExtension = message.LastExtension;
 			if (lastExtension.NoValue || lastExtension.Value().mgmcj != gnrok.sbkss)
 				return wahgh.hxvta("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sPskMustBeLast);
 
 			// Offering a pre-shared key without the key exchange modes extension fails the
 			// handshake (RFC 8446, 4.2.9).
-			if (message.lhdue(gnrok.besde).NoValue)
+			if (message.FirstOccurrence(gnrok.besde).NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/trySelectPskSessionTicket - " + sNonZeroNumberOfExtensionsMessagePskBinders);
 
 			return njvcl.hxcng;
@@ -555,7 +555,7 @@ namespace galnovex
 
 		private static enxxq<njvcl> CheckSupportedVersionExtension(jklav message)
 		{
-			rhmoy<qiird> extension = message.lhdue(gnrok.vnoen);
+			rhmoy<qiird> extension = message.FirstOccurrence(gnrok.vnoen);
 			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/checkSupportedVersionExtension - " + sZeroNumberOfExtensionsMessageSupportedVersions);
 
@@ -596,7 +596,7 @@ namespace galnovex
 		/// </summary>
 		private nelnu SelectServerCertificates(jklav message, string serverName, bool fullHandshake)
 		{
-			ajaat<string> protocols = message.lhdue(gnrok.ppsye).mqypa<ajaat<string>>(extension => extension.ecnzz<uixvz>().wfigg, () => zeayk.dbkll<string>());
+			ajaat<string> protocols = message.FirstOccurrence(gnrok.ppsye).mqypa<ajaat<string>>(extension => extension.ecnzz<uixvz>().wfigg, () => zeayk.dbkll<string>());
 			nelnu choice = new nelnu(serverName, protocols, fullHandshake);
 			fzgyy provider = ikfau.oxxhz;
 			if (provider != null)
@@ -625,7 +625,7 @@ namespace galnovex
 
 		private static enxxq<twqcv<jhjqd>> SelectSignatureAlgorithms(jklav message, efvwe options)
 		{
-			rhmoy<qiird> extension = message.lhdue(gnrok.tbrvj);
+			rhmoy<qiird> extension = message.FirstOccurrence(gnrok.tbrvj);
 			if (extension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectSignatureAlgorithms - " + sZeroNumberOfExtensionsSignatureAlgorithms);
 
@@ -644,9 +644,9 @@ namespace galnovex
 		{
 			// If the client sent no separate list for certificate signatures, its general
 			// signature algorithm list is used in its place.
-			rhmoy<qiird> extension = message.lhdue(gnrok.aaxza);
+			rhmoy<qiird> extension = message.FirstOccurrence(gnrok.aaxza);
 			if (extension.NoValue)
-				extension = message.lhdue(gnrok.tbrvj);
+				extension = message.FirstOccurrence(gnrok.tbrvj);
 
 			return extension.Value().ecnzz<najbd>().pgqmt;
 		}
@@ -678,8 +678,8 @@ namespace galnovex
 
 		private enxxq<NamedGroupSelection> SelectNamedGroup(jklav message, efvwe options)
 		{
-			rhmoy<qiird> supportedGroupsExtension = message.lhdue(gnrok.qxqkn);
-			rhmoy<qiird> keyShareExtension = message.lhdue(gnrok.poyoi);
+			rhmoy<qiird> supportedGroupsExtension = message.FirstOccurrence(gnrok.qxqkn);
+			rhmoy<qiird> keyShareExtension = message.FirstOccurrence(gnrok.poyoi);
 
 			if (keyShareExtension.NoValue)
 				return wahgh.dduhd("ServerReceivedClientHelloState/selectNamedGroup - " + sZeroNumberOfExtensionsMessageKeyShare);

@@ -58,12 +58,12 @@ namespace galnovex
             return this.uwlxq/*VerifyData*/.Length;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.avyph/*Finished*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // The state handler checks the verify data against its own transcript.
             return connectionState.HandleFinished(this);

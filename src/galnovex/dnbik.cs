@@ -41,7 +41,7 @@ namespace galnovex
 		}
 
         /// <summary> Returns true. </summary>
-        public override bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return true; } }
+        public override bool IsPseudoMessage { get { oioqv(); return true; } }
 
         // INTERNAL METHODS ///////////////////////////
 
@@ -72,7 +72,7 @@ namespace galnovex
             return 0;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.vmduk/*PseudoMessage*/;
 		}
@@ -80,7 +80,7 @@ namespace galnovex
         /// <summary>
         /// Starts the server side of the handshake in the state machine.
         /// </summary>
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             return connectionState.HandleServerHandshakeStart(this);
         }

@@ -38,12 +38,12 @@ namespace galnovex
             return 0;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.ojphf/*EndOfEarlyData*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // Tells the state machine the peer has finished sending early data.
             return connectionState.HandleEndOfEarlyData(this);

@@ -16,7 +16,7 @@ namespace galnovex
         // PROPERTIES /////////////////////////////////
 
         /// <summary> Returns true. </summary>
-        public override bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return true; } }
+        public override bool IsPseudoMessage { get { oioqv(); return true; } }
 
         // METHODS ////////////////////////////////////
 
@@ -29,7 +29,7 @@ namespace galnovex
 
         // INTERNAL METHODS ///////////////////////////
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // Shared instance through the static field, since the constructor is private.
             return connectionState.HandleSendNewSessionTicketPseudoMessage(this);
@@ -40,7 +40,7 @@ namespace galnovex
             return 0;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.kwtbi/*PseudoMessage*/;
 		}

@@ -60,7 +60,7 @@ namespace galnovex
         public virtual twqcv<byte> llgxb/*Content*/ { get { oioqv(); return odkjo; } }
 
         /// <summary> Returns false. </summary>
-        public virtual bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return false; } }
+        public virtual bool IsPseudoMessage { get { oioqv(); return false; } }
 
         // METHODS ////////////////////////////////////
 
@@ -85,13 +85,13 @@ namespace galnovex
             oioqv();
             if (connectionState == null) { throw new ArgumentNullException("connectionState"); }
 
-            return oniaf/*BuildToStateSimulateMove*/(connectionState);
+            return BuildToStateSimulateMove(connectionState);
         }
 
         /// <summary>
         /// No version by default; only the hello messages override this.
         /// </summary>
-        public virtual rhmoy<wiwjy> mibrb/*GetRequestedProtocolVersion*/()
+        public virtual rhmoy<wiwjy> GetRequestedProtocolVersion()
         {
             return rhmoy<wiwjy>.tlfzp;
         }
@@ -106,9 +106,9 @@ namespace galnovex
 
         protected abstract int adymo/*GetContentLength*/();
 
-        protected abstract zutnx ceppq/*GetMessageType*/();
+        protected abstract zutnx GetMessageType();
 
-        protected abstract enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState);
+        protected abstract enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState);
 
         /// <summary>
         /// Content length is cast to the header's length type, so it must fit in that type.
@@ -116,7 +116,7 @@ namespace galnovex
         protected virtual dqgwr CreateHeader()
         {
             oioqv();
-            return new dqgwr(ceppq(), (hmjek)adymo());
+            return new dqgwr(GetMessageType(), (hmjek)adymo());
         }
 
         protected virtual void pbyhi/*Dispose*/(bool disposing)

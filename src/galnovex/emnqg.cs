@@ -66,7 +66,7 @@ namespace galnovex
 			{
 				return;
 			}
-			rhmoy<qiird> existing = clientHello.lhdue(gnrok.qxqkn);
+			rhmoy<qiird> existing = clientHello.FirstOccurrence(gnrok.qxqkn);
 			tionk current = existing.Value().ecnzz<tionk>();
 			// SingleOrDefault throws InvalidOperationException if the legacy list holds more than
 			// one extension of this type.

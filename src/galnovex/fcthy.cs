@@ -122,7 +122,7 @@ namespace galnovex
 			return pyqwg;
 		}
 
-		public override bool uhhwf
+		public override bool IsPseudoMessage
 		{
 			get
 			{
@@ -231,12 +231,12 @@ namespace galnovex
 			return 0;
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.npygr;
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.bhvtp(this);
 		}

@@ -82,19 +82,19 @@ namespace galnovex
         public IEnumerable<qiird> zuafg/*Extensions*/ { get { oioqv(); return extensions.zuafg/*Extensions*/; } }
 
         /// <summary> Gets the last Extension. </summary>
-        public rhmoy<qiird> dtdvq/*LastExtension*/ { get { oioqv(); return extensions.dtdvq/*LastExtension*/; } }
+        public rhmoy<qiird> LastExtension { get { oioqv(); return extensions.LastExtension; } }
 
         /// <summary> Gets the length of encoded Extensions. </summary>
         public int guakl/*EncodedLength*/ { get { oioqv(); return extensions.guakl/*EncodedLength*/; } }
 
         /// <summary> Gets the first occurence of Extension with the specified ExtensionType. </summary>
-        public rhmoy<qiird> lhdue/*FirstOccurrence*/(gnrok extensionType) { oioqv(); return extensions.lhdue/*FirstOccurrence*/(extensionType); }
+        public rhmoy<qiird> FirstOccurrence(gnrok extensionType) { oioqv(); return extensions.FirstOccurrence(extensionType); }
 
         /// <summary> Returns encoded length of Extensions. </summary>
         public int dlpze/*EncodedLength*/ () { oioqv(); return extensions.dlpze/*EncodedLength*/ (); }
 
         /// <summary> Checks the occurrence of the specified extension type. </summary>
-        public bool abebo/*ValidOccurence*/(gnrok extensionType) { oioqv(); return extensions.abebo/*ValidOccurence*/(extensionType); }
+        public bool ValidOccurrence(gnrok extensionType) { oioqv(); return extensions.ValidOccurrence(extensionType); }
 
         /// <summary> Adds the specified Extension at the end of sequence. </summary>
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
@@ -118,12 +118,12 @@ namespace galnovex
             return 4+4 + 1 + this.ycppf.Length + 2 + this.atwhg.Length + 2 + dlpze();
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.wizja/*NewSessionTicket*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             return connectionState.HandleNewSessionTicket(this);
         }

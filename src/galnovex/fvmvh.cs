@@ -201,7 +201,7 @@ namespace galnovex
 		private enxxq<rhmoy<arsve>> GetEarlyDataInfo()
 		{
 			rhmoy<nimti> extensionOption = ndfjr<nimti>(zutnx.voxnn);
-			rhmoy<qiird> entryOption = extensionOption.Value().lhdue(gnrok.ilytr);
+			rhmoy<qiird> entryOption = extensionOption.Value().FirstOccurrence(gnrok.ilytr);
 			// If the extension has no ilytr entry, an empty option is returned, and
 			// AddEarlyDataEntry then adds nothing.
 			return (enxxq<rhmoy<arsve>>)(entryOption.HasValue ? (rhmoy<arsve>)entryOption.Value().ecnzz<arsve>() : bwznh.txibv<arsve>());

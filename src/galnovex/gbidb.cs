@@ -18,7 +18,7 @@ namespace galnovex
 
         public static enxxq<njvcl> opddg(xnlnt request) {
             // A request without the tbrvj extension is rejected.
-            if (request.lhdue(gnrok.tbrvj).NoValue) {
+            if (request.FirstOccurrence(gnrok.tbrvj).NoValue) {
                 return wahgh.hxvta("AuthMessagesCommonLogic/checkSignatureAlgorithmsExtension - " + SignatureAlgorithmsRequired);
             }
 
@@ -148,7 +148,7 @@ namespace galnovex
             {
                 // The lqnch side picks a certificate from the authorities listed in the request's
                 // nupbl extension, or from an empty list when there is no extension or request.
-                rhmoy<qiird> ext = crt_request.HasValue ? crt_request.Value().lhdue(gnrok.nupbl)
+                rhmoy<qiird> ext = crt_request.HasValue ? crt_request.Value().FirstOccurrence(gnrok.nupbl)
                         : rhmoy<qiird>.tlfzp;
 
                 twqcv<DistinguishedName> authorities = ext.HasValue ? ext.Value().ecnzz<gyuco>().xhfdb
@@ -201,8 +201,8 @@ namespace galnovex
             // Signature schemes come from the certificate request when there is one, otherwise
             // from state.kcaph, which must then hold a value with a tbrvj extension.
             rhmoy<qiird> ext = crt_request.HasValue
-                ? crt_request.Value().lhdue(gnrok.tbrvj)
-                : state.kcaph.Value().lhdue(gnrok.tbrvj);
+                ? crt_request.Value().FirstOccurrence(gnrok.tbrvj)
+                : state.kcaph.Value().FirstOccurrence(gnrok.tbrvj);
             // Only schemes offered by the peer and also found in state.ldqyv.jbslm are passed to
             // the signer.
             IEnumerable<jhjqd> common_schemes = ext.Value().ecnzz<najbd>().pgqmt.Intersect(state.ldqyv.jbslm);

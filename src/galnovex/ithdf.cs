@@ -55,9 +55,9 @@ namespace galnovex
 			{
 				throw new ArgumentNullException("messsage");
 			}
-			// Messages flagged by uhhwf, such as the internal signal messages, are never sent on
+			// Messages flagged by IsPseudoMessage, such as the internal signal messages, are never sent on
 			// the wire and are rejected here.
-			if (message.uhhwf)
+			if (message.IsPseudoMessage)
 			{
 				throw new ArgumentException("message");
 			}

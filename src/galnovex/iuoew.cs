@@ -63,7 +63,7 @@ namespace galnovex
 			var withServerKeyShare = weexc.ounbe(withCipherSuite, x => ParseServerKeyShare(serverHello, x.clientHello), (x, serverKeyShare) => new { x.version, x.clientHello, x.cipherSuite, serverKeyShare });
 			var pskModeChecked = weexc.ounbe(withServerKeyShare, x => CheckServerRespectsClientPskExchangeMode(x.serverKeyShare, x.clientHello), (x, modeChecked) => x);
 			var pskHashChecked = weexc.ounbe(pskModeChecked, x => CheckPskHashCompatibility(x.serverKeyShare.PresharedKey, x.cipherSuite), (x, hashChecked) => x);
-			var withClientKeyShare = weexc.ynenz(pskHashChecked, x => new { x.version, x.cipherSuite, x.serverKeyShare, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).Value().ecnzz<tionk>() });
+			var withClientKeyShare = weexc.ynenz(pskHashChecked, x => new { x.version, x.cipherSuite, x.serverKeyShare, clientKeyShare = x.clientHello.FirstOccurrence(gnrok.qxqkn).Value().ecnzz<tionk>() });
 			var keyShareChecked = weexc.ounbe(withClientKeyShare, x => CheckServerKeyShare(x.serverKeyShare.KeyShare, x.clientKeyShare), (x, shareChecked) => x);
 			var pskTicketSelected = weexc.ounbe(keyShareChecked, x => SetSelectedPskTicket(x.serverKeyShare.PresharedKey), (x, ticketSelected) => x);
 			var withCipherSuiteInfo = weexc.ounbe(pskTicketSelected, x => GetCipherSuiteInfo(x.cipherSuite), (x, cipherSuiteInfo) => new { x.version, x.cipherSuite, x.serverKeyShare, cipherSuiteInfo });
@@ -89,8 +89,8 @@ namespace galnovex
 			var withClientHello = weexc.ounbe(retryRequestProcessed, x => weexc.jelqm<jklav>(kcaph.Value()), (x, clientHello) => new { clientHello });
 			var withCipherSuite = weexc.ounbe(withClientHello, x => CheckServerHelloParameters(helloRetryRequest, x.clientHello), (x, cipherSuite) => new { x.clientHello, cipherSuite });
 			var withRetryKeyShare = weexc.ounbe(withCipherSuite, x => ParseHelloRetryKeyShare(helloRetryRequest), (x, retryKeyShare) => new { x.clientHello, x.cipherSuite, retryKeyShare });
-			var withKeyShareExtension = weexc.ynenz(withRetryKeyShare, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, keyShareExtension = x.clientHello.lhdue(gnrok.poyoi).Value() });
-			var withClientKeyShare = weexc.ynenz(withKeyShareExtension, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, x.keyShareExtension, clientKeyShare = x.clientHello.lhdue(gnrok.qxqkn).Value().ecnzz<tionk>() });
+			var withKeyShareExtension = weexc.ynenz(withRetryKeyShare, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, keyShareExtension = x.clientHello.FirstOccurrence(gnrok.poyoi).Value() });
+			var withClientKeyShare = weexc.ynenz(withKeyShareExtension, x => new { x.clientHello, x.cipherSuite, x.retryKeyShare, x.keyShareExtension, clientKeyShare = x.clientHello.FirstOccurrence(gnrok.qxqkn).Value().ecnzz<tionk>() });
 			var retryKeyShareChecked = weexc.ounbe(withClientKeyShare, x => CheckHelloRetryKeyShare(x.retryKeyShare, x.clientKeyShare), (x, groupChecked) => x);
 			var clientKeySharesChecked = weexc.ounbe(retryKeyShareChecked, x => CheckHelloRetryKeyShareRespectsClientKeyShares(x.retryKeyShare, x.keyShareExtension), (x, entriesChecked) => x);
 			var withCookie = weexc.ounbe(clientKeySharesChecked, x => GetCookie(helloRetryRequest), (x, cookie) => new { x.clientHello, x.cipherSuite, x.retryKeyShare, cookie });
@@ -111,7 +111,7 @@ namespace galnovex
 			if (presharedKey.NoValue) {
 				return njvcl.hxcng;
 			}
-			rhmoy<qiird> modesExtension = clientHello.lhdue(gnrok.besde);
+			rhmoy<qiird> modesExtension = clientHello.FirstOccurrence(gnrok.besde);
 			bqfoe modes = modesExtension.Value().ecnzz<bqfoe>();
 			rhmoy<dnzun> keyShare = keyShareResult.KeyShare;
 			// perxh and chhnq read the offered PSK key-exchange modes. When only the mode without
@@ -152,7 +152,7 @@ namespace galnovex
 			if (serverHello.DowngradePossible()) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - ServerHello message - found old TLS version flag in the Random value.");
 			}
-			rhmoy<qiird> versionsExtension = serverHello.lhdue(gnrok.vnoen);
+			rhmoy<qiird> versionsExtension = serverHello.FirstOccurrence(gnrok.vnoen);
 			if (versionsExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkServerHelloVersion - SupportedVersions extension - invalid number of extensions (expected 1).");
 			}
@@ -216,7 +216,7 @@ namespace galnovex
 		}
 		private static enxxq<rhmoy<wjcot>> GetCookie(npdwn helloRetryRequest)
 		{
-			rhmoy<qiird> cookieExtension = helloRetryRequest.lhdue(gnrok.gbeum);
+			rhmoy<qiird> cookieExtension = helloRetryRequest.FirstOccurrence(gnrok.gbeum);
 			return (cookieExtension.HasValue ? bwznh.auxjd<wjcot>(cookieExtension.Value().ecnzz<wjcot>()) : bwznh.txibv<wjcot>());
 		}
 		private static enxxq<njvcl> CheckHelloRetryKeyShareRespectsClientKeyShares(grxqn retryKeyShare, qiird keyShareExtension)
@@ -237,7 +237,7 @@ namespace galnovex
 		}
 		private static enxxq<grxqn> ParseHelloRetryKeyShare(npdwn helloRetryRequest)
 		{
-			rhmoy<qiird> keyShareExtension = helloRetryRequest.lhdue(gnrok.poyoi);
+			rhmoy<qiird> keyShareExtension = helloRetryRequest.FirstOccurrence(gnrok.poyoi);
 			if (keyShareExtension.NoValue) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/parseHelloRetryKeyShare - KeyShare extension - invalid number of extensions (expected 1).");
 			}
@@ -339,8 +339,8 @@ namespace galnovex
 		}
 		private enxxq<ServerKeyShareResult> ParseServerKeyShare(npdwn serverHello, jklav clientHello)
 		{
-			rhmoy<qiird> keyShareExtension = serverHello.lhdue(gnrok.poyoi);
-			rhmoy<qiird> presharedKeyExtension = serverHello.lhdue(gnrok.sbkss);
+			rhmoy<qiird> keyShareExtension = serverHello.FirstOccurrence(gnrok.poyoi);
+			rhmoy<qiird> presharedKeyExtension = serverHello.FirstOccurrence(gnrok.sbkss);
 			bool hasPresharedKey = presharedKeyExtension.HasValue;
 			// A PresharedKey extension is rejected here when the ClientHello did not offer one
 			// (the LastExtIsPSKAndPurePSKMode flag is false); the server may only select a PSK the client proposed.
@@ -399,7 +399,7 @@ namespace galnovex
 		{
 			// ALPN belongs in EncryptedExtensions, so it is rejected if it appears in the
 			// ServerHello.
-			if (serverHello.abebo(gnrok.ppsye)) {
+			if (serverHello.ValidOccurrence(gnrok.ppsye)) {
 				return wahgh.hxvta("ClientWaitForServerHelloState/checkAlpnExtensionNotPresent - AppLayerProtocolNegotiation extension is not allowed in ServerHello message.");
 			}
 			return njvcl.hxcng;

@@ -107,19 +107,19 @@ namespace galnovex
         public System.Collections.Generic.IEnumerable<qiird> zuafg/*Extensions*/ { get { oioqv(); return extensions.zuafg/*Extensions*/; } }
 
         /// <summary> Gets the last Extension. </summary>
-        public rhmoy<qiird> dtdvq/*LastExtension*/ { get { oioqv(); return extensions.dtdvq/*LastExtension*/; } }
+        public rhmoy<qiird> LastExtension { get { oioqv(); return extensions.LastExtension; } }
 
         /// <summary> Gets the length of encoded Extensions. </summary>
         public int guakl/*EncodedLength*/ { get { oioqv(); return extensions.guakl/*EncodedLength*/; } }
 
         /// <summary> Gets the first occurence of Extension with the specified ExtensionType. </summary>
-        public rhmoy<qiird> lhdue/*FirstOccurrence*/(gnrok extensionType) { oioqv(); return extensions.lhdue/*FirstOccurrence*/(extensionType); }
+        public rhmoy<qiird> FirstOccurrence(gnrok extensionType) { oioqv(); return extensions.FirstOccurrence(extensionType); }
 
         /// <summary> Returns encoded length of Extensions. </summary>
         public int dlpze/*EncodedLength*/() { oioqv(); return extensions.dlpze/*EncodedLength*/(); }
 
         /// <summary> Checks the occurrence of the specified extension type. </summary>
-        public bool abebo/*ValidOccurence*/(gnrok extensionType) { oioqv(); return extensions.abebo/*ValidOccurence*/(extensionType); }
+        public bool ValidOccurrence(gnrok extensionType) { oioqv(); return extensions.ValidOccurrence(extensionType); }
 
         /// <summary> Adds the specified Extension at the end of sequence. </summary>
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
@@ -158,7 +158,7 @@ namespace galnovex
                 // truncated by length.
                 if (LastExtIsPSKAndPurePSKMode)
                 {
-                    rhmoy<qiird> psk = this.extensions.dtdvq;
+                    rhmoy<qiird> psk = this.extensions.LastExtension;
                     // Cuts the binders off the end. For example, 300 content bytes with 35 binder
                     // bytes give the first 265 bytes.
                     int pskBinderTotalLength = psk.Value().ecnzz<yzajj>().apdso()/*PskBinderTotalLength*/;
@@ -187,7 +187,7 @@ namespace galnovex
         public rhmoy<yzajj> OriginalPreSharedKeyExtension { get { oioqv(); return originalPreSharedKey; } }
 
         /// <summary> Returns true if the message is not synthetic and its last extension is PSK. </summary>
-        public bool LastExtIsPSKAndPurePSKMode { get { oioqv(); return (!IsSynthetic) && (this.extensions.dtdvq/*LastExtension*/.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
+        public bool LastExtIsPSKAndPurePSKMode { get { oioqv(); return (!IsSynthetic) && (this.extensions.LastExtension.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/) ; } }
 
         /// <summary> Computes the binder hash of the raw message data and stores it as the message content. </summary>
 		public virtual jklav SetBinderHash(HashingAlgorithm hashingAlgorithm)
@@ -244,11 +244,11 @@ namespace galnovex
 			return cwzrh/*Builder*/.xzmek/*CreateToString*/(this, new uphue()).ToString();
 		}
 
-        public override rhmoy<wiwjy> mibrb/*GetRequestedProtocolVersion*/()
+        public override rhmoy<wiwjy> GetRequestedProtocolVersion()
         {
             // Without supported_versions, the legacy version field is used, with one legacy value
             // mapped to another.
-            rhmoy<qiird> versionExt = this.lhdue/*FirstOccurrence*/(gnrok.vnoen/*supported_versions*/);
+            rhmoy<qiird> versionExt = this.FirstOccurrence(gnrok.vnoen/*supported_versions*/);
             if (versionExt.NoValue)
             {
                 return (rhmoy<wiwjy>)(this.version == wiwjy.vdfqy ? wiwjy.sdien : this.version);
@@ -284,7 +284,7 @@ namespace galnovex
             // For example, 512 target bytes with a 4-byte header and 400 content bytes give a
             // 108-byte cookie body.
             int cookieBodySize = dataLength - sizeExcludeCookie;
-            rhmoy<qiird> cookie = this.lhdue/*FirstOccurrence*/(gnrok.lrthe/*cookie*/);
+            rhmoy<qiird> cookie = this.FirstOccurrence(gnrok.lrthe/*cookie*/);
             if (cookie.HasValue)
             {
                 // An existing cookie is resized in place and the extension list rebuilt; this same
@@ -297,7 +297,7 @@ namespace galnovex
             noivd cookieExt = new noivd((ushort)cookieBodySize, zutnx.qdqfo/*ClientHello*/);
             // A last pre_shared_key extension must stay last, so the cookie is placed just before
             // it.
-            bool lastIsPSK = this.dtdvq/*LastExtension*/.HasValue && this.dtdvq/*LastExtension*/.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/;
+            bool lastIsPSK = this.LastExtension.HasValue && this.LastExtension.Value().mgmcj/*ExtensionType*/ == gnrok.sbkss/*pre_shared_key*/;
             bool added = false;
             foreach (qiird ext in this.zuafg/*Extensions*/)
             {
@@ -317,7 +317,7 @@ namespace galnovex
 
         // INTERNAL METHODS ///////////////////////////
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             return connectionState.HandleClientHello(this);
         }
@@ -332,7 +332,7 @@ namespace galnovex
             return 2 + 32 + 1 + this.nityq/*SessionID*/.Length + 2 + this.vqkxd/*CipherSuites*/.Length * 2 + 1 + this.CompressionMethods.Length + 2 + dlpze/*EncodedLength*/();
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.qdqfo/*ClientHello*/;
 		}

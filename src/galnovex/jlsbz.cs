@@ -45,7 +45,7 @@ namespace galnovex
 			return 1 + this.ivutj.Length + 3 + taosk.kmgcj(this.easzp);
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.mitwd;
 		}
@@ -56,7 +56,7 @@ namespace galnovex
 			return "Certificate";
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.lyric(this);
 		}

@@ -100,7 +100,7 @@ namespace galnovex {
                             ajaat<qcgpq> items = flow.uvdjc;
                             // If the state stays the same, the first queued item is processed next
                             // when it holds a message. Otherwise the loop ends.
-                            if (items.nlrkw && items.mqczr.urznc.uhhwf) {
+                            if (items.nlrkw && items.mqczr.urznc.IsPseudoMessage) {
                                 pending = (rhmoy<ekxze>)items.mqczr.urznc;
                                 state = target;
                             }

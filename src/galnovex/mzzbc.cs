@@ -56,12 +56,12 @@ namespace galnovex
             return 1;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.eymap/*KeyUpdate*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // Hands the received key update to the state machine.
             return connectionState.nexji/*HandleKeyUpdate*/(this);

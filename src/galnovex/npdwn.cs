@@ -56,7 +56,7 @@ namespace galnovex
 			// since the fields are readonly.
 			this.downgradeMarked = nkcaa() || thqoz();
 			// Depends on how the extensions judge a pre_shared_key occurrence.
-			this.hasPreSharedKey = this.extensions.abebo/*ValidOccurence*/(gnrok.sbkss/*pre_shared_key*/);
+			this.hasPreSharedKey = this.extensions.ValidOccurrence(gnrok.sbkss/*pre_shared_key*/);
         }
 
         /// <summary> Constructor. </summary>
@@ -81,19 +81,19 @@ namespace galnovex
         public System.Collections.Generic.IEnumerable<qiird> zuafg/*Extensions*/ { get { oioqv(); return extensions.zuafg/*Extensions*/; } }
 
         /// <summary> Gets the last Extension. </summary>
-        public rhmoy<qiird> dtdvq/*LastExtension*/ { get { oioqv(); return extensions.dtdvq/*LastExtension*/; } }
+        public rhmoy<qiird> LastExtension { get { oioqv(); return extensions.LastExtension; } }
 
         /// <summary> Gets the length of encoded Extensions. </summary>
         public int guakl/*EncodedLength*/ { get { oioqv(); return extensions.guakl/*EncodedLength*/; } }
 
         /// <summary> Gets the first occurence of Extension with the specified ExtensionType. </summary>
-        public rhmoy<qiird> lhdue/*FirstOccurrence*/(gnrok extensionType) { oioqv(); return extensions.lhdue/*FirstOccurrence*/(extensionType); }
+        public rhmoy<qiird> FirstOccurrence(gnrok extensionType) { oioqv(); return extensions.FirstOccurrence(extensionType); }
 
         /// <summary> Returns encoded length of Extensions. </summary>
         public int dlpze/*EncodedLength*/() { oioqv(); return extensions.dlpze/*EncodedLength*/(); }
 
         /// <summary> Checks the occurrence of the specified extension type. </summary>
-        public bool abebo/*ValidOccurence*/(gnrok extensionType) { oioqv(); return extensions.abebo/*ValidOccurence*/(extensionType); }
+        public bool ValidOccurrence(gnrok extensionType) { oioqv(); return extensions.ValidOccurrence(extensionType); }
 
         /// <summary> Adds the specified Extension at the end of sequence. </summary>
         public void ncjhb/*Add*/(qiird extension) { oioqv(); extensions.ncjhb/*Add*/(extension); }
@@ -125,11 +125,11 @@ namespace galnovex
         /// Gives no version for a retry, a downgrade mark or a supported_versions extension;
         /// otherwise the version field.
         /// </summary>
-        public override rhmoy<wiwjy> mibrb/*GetRequestedProtocolVersion*/()
+        public override rhmoy<wiwjy> GetRequestedProtocolVersion()
         {
             oioqv();
             // The check here is the extension occurrence test, not a presence lookup.
-            if (this.IsHelloRetryRequest || this.DowngradePossible() || abebo(gnrok.vnoen/*supported_versions*/))
+            if (this.IsHelloRetryRequest || this.DowngradePossible() || ValidOccurrence(gnrok.vnoen/*supported_versions*/))
             {
                 return rhmoy<wiwjy>.tlfzp;
             }
@@ -152,7 +152,7 @@ namespace galnovex
 
         // INTERNAL METHODS ///////////////////////////
         
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             return connectionState.HandleServerHello(this);
         }
@@ -165,7 +165,7 @@ namespace galnovex
             return 2 + this.lujtc/*Random*/.Length + 1 + this.SessionIDEcho.Length + 2 + 1 + 2 + dlpze/*EncodedLength*/();
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.xqjsn/*ServerHello*/;
 		}

@@ -17,9 +17,9 @@ namespace galnovex
 			byte compressionMethod = reader.pdokr();
 			vtijz extensions = this.mjjqz(reader, header);
 			npdwn message = new npdwn(header, version, (twqcv<byte>)random, sessionId, compressionMethod, cipherSuite, extensions);
-			// Only when mibrb reports no value are the extensions checked against the allow list,
+			// Only when GetRequestedProtocolVersion reports no value are the extensions checked against the allow list,
 			// since mjjqz skipped that check for this type.
-			if (!message.mibrb().HasValue)
+			if (!message.GetRequestedProtocolVersion().HasValue)
 			{
 				foreach (qiird extension in message.zuafg)
 				{

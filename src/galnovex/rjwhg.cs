@@ -45,7 +45,7 @@ namespace galnovex
 			}
 		}
 
-		public override bool uhhwf
+		public override bool IsPseudoMessage
 		{
 			get
 			{
@@ -93,7 +93,7 @@ namespace galnovex
 			return "ClientStartHandshake";
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.iisgm(this);
 		}
@@ -103,7 +103,7 @@ namespace galnovex
 			return 0;
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.xmrct;
 		}

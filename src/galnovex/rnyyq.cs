@@ -58,11 +58,11 @@ namespace galnovex
 			}
 		}
 
-		public rhmoy<qiird> dtdvq
+		public rhmoy<qiird> LastExtension
 		{
 			get
 			{
-				return extensions.dtdvq;
+				return extensions.LastExtension;
 			}
 		}
 
@@ -113,9 +113,9 @@ namespace galnovex
 			this.extensions = extensions;
 		}
 
-		public rhmoy<qiird> lhdue(gnrok type)
+		public rhmoy<qiird> FirstOccurrence(gnrok type)
 		{
-			return wfiyl.lhdue(type);
+			return wfiyl.FirstOccurrence(type);
 		}
 
 		public int dlpze()
@@ -123,9 +123,9 @@ namespace galnovex
 			return wfiyl.dlpze();
 		}
 
-		public bool abebo(gnrok type)
+		public bool ValidOccurrence(gnrok type)
 		{
-			return wfiyl.abebo(type);
+			return wfiyl.ValidOccurrence(type);
 		}
 
 		public void ncjhb(qiird extension)

@@ -108,7 +108,7 @@ namespace galnovex {
                     items = flow.uvdjc;
                     qcgpq item = items[index];
                     // Items with an empty message are skipped and send nothing.
-                    if (!item.urznc.uhhwf) {
+                    if (!item.urznc.IsPseudoMessage) {
                         rhmoy<vnjnr> itemKey = item.brqny;
                         item.bqybn();
                         ekxze message = item.urznc;

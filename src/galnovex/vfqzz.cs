@@ -54,12 +54,12 @@ namespace galnovex
             return this.RequiredBytesForFullMessage;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.ietef/*PseudoMessage*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // An empty message never reaches the state machine; dispatching it always throws.
             throw new InvalidOperationException();

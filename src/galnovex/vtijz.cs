@@ -1,6 +1,6 @@
 /*
- * The extensions of a handshake message: zuafg lists them, lhdue and abebo look one up by type,
- * ncjhb adds one, guakl and dlpze report their encoded length, dtdvq gives the last one and ResetExtensionsAndRecreate
+ * The extensions of a handshake message: zuafg lists them, FirstOccurrence and ValidOccurrence look one up by type,
+ * ncjhb adds one, guakl and dlpze report their encoded length, LastExtension gives the last one and ResetExtensionsAndRecreate
  * drops them all.
  */
 namespace galnovex
@@ -9,15 +9,15 @@ namespace galnovex
 	{
 		System.Collections.Generic.IEnumerable<qiird> zuafg { get; }
 
-		rhmoy<qiird> dtdvq { get; }
+		rhmoy<qiird> LastExtension { get; }
 
 		int guakl { get; }
 
-		rhmoy<qiird> lhdue(gnrok p0);
+		rhmoy<qiird> FirstOccurrence(gnrok p0);
 
 		int dlpze();
 
-		bool abebo(gnrok p0);
+		bool ValidOccurrence(gnrok p0);
 
 		void ncjhb(qiird p0);
 

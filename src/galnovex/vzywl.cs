@@ -41,7 +41,7 @@ namespace galnovex
 			}
 			return (flight, current, context) =>
 			{
-				// Messages flagged uhhwf are skipped. The first other message that makes the
+				// Messages flagged IsPseudoMessage are skipped. The first other message that makes the
 				// detector ready ends the scan, so later messages in the same flight are never fed
 				// to it.
 				using (ajaat<qcgpq>.pqdbx enumerator = flight.oxhih.uvdjc.bdawn())
@@ -49,7 +49,7 @@ namespace galnovex
 					while (enumerator.MoveNext())
 					{
 						ekxze message = enumerator.Current.urznc;
-						if (!message.uhhwf && vzywl.ShouldComplete(message, state))
+						if (!message.IsPseudoMessage && vzywl.ShouldComplete(message, state))
 						{
 							return vzywl.CompleteFallback<lygyn>(state, context);
 						}

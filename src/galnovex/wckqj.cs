@@ -56,12 +56,12 @@ namespace galnovex
 			return 4 + this.xsxtp.Length;
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.nafnd;
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.qiurh(this);
 		}

@@ -738,7 +738,7 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Records one handshake message. Messages without uhhwf go into the transcript hash and,
+		/// Records one handshake message. Messages without IsPseudoMessage go into the transcript hash and,
 		/// if of type avyph, raise the shared count, but only while fewer than two have been
 		/// counted. The message that brings the count to 2 is still hashed; later ones are not.
 		/// </summary>
@@ -748,7 +748,7 @@ namespace galnovex
 			{
 				throw new ArgumentNullException("handshakeMessage");
 			}
-			if (!handshakeMessage.uhhwf && !IsTranscriptClosed())
+			if (!handshakeMessage.IsPseudoMessage && !IsTranscriptClosed())
 			{
 				if (transcriptHash.HasValue)
 				{
@@ -964,7 +964,7 @@ namespace galnovex
 				while (enumerator.MoveNext())
 				{
 					qiird extension = enumerator.Current;
-					if (!supported.abebo(extension.mgmcj))
+					if (!supported.ValidOccurrence(extension.mgmcj))
 					{
 						missing = extension;
 					}
@@ -1059,7 +1059,7 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Lazily yields the recorded messages without uhhwf, up to and including the second
+		/// Lazily yields the recorded messages without IsPseudoMessage, up to and including the second
 		/// message of type avyph. For example, for hello, x, avyph, avyph, extra, the extra message
 		/// is never reached. The count is written back to mehbp only when the list ends before a
 		/// second avyph is found.
@@ -1070,7 +1070,7 @@ namespace galnovex
 			foreach (yuivj entry in sharedState.ohzug)
 			{
 				ekxze message = entry.fwvik.Value();
-				if (!message.uhhwf)
+				if (!message.IsPseudoMessage)
 				{
 					yield return message;
 				}
@@ -1098,7 +1098,7 @@ namespace galnovex
 			if (isClient)
 			{
 				rhmoy<jklav> serverHello = kcaph;
-				rhmoy<qiird> extension = serverHello.Value().lhdue(gnrok.mvkvg);
+				rhmoy<qiird> extension = serverHello.Value().FirstOccurrence(gnrok.mvkvg);
 				if (extension.HasValue)
 				{
 					protocols = extension.Value().ecnzz<swtir>().vxcpf;

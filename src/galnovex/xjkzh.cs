@@ -13,7 +13,7 @@ namespace galnovex
         // PROPERTIES /////////////////////////////////
 
         /// <summary> Returns true. </summary>
-        public override bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return true; } }
+        public override bool IsPseudoMessage { get { oioqv(); return true; } }
 
         // METHODS ////////////////////////////////////
 
@@ -26,7 +26,7 @@ namespace galnovex
 
         // INTERNAL METHODS ///////////////////////////
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // Hands the key update start to the state machine; nothing is read from or written to
             // the wire.
@@ -38,7 +38,7 @@ namespace galnovex
             return 0;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
             return zutnx.zeiaf/*PseudoMessage*/;
         }

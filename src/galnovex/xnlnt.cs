@@ -47,12 +47,12 @@ namespace galnovex
 			}
 		}
 
-		public rhmoy<qiird> dtdvq
+		public rhmoy<qiird> LastExtension
 		{
 			get
 			{
 				this.oioqv();
-				return this.extensions.dtdvq;
+				return this.extensions.LastExtension;
 			}
 		}
 
@@ -65,10 +65,10 @@ namespace galnovex
 			}
 		}
 
-		public rhmoy<qiird> lhdue(gnrok extensionType)
+		public rhmoy<qiird> FirstOccurrence(gnrok extensionType)
 		{
 			this.oioqv();
-			return this.extensions.lhdue(extensionType);
+			return this.extensions.FirstOccurrence(extensionType);
 		}
 
 		public int dlpze()
@@ -77,10 +77,10 @@ namespace galnovex
 			return this.extensions.dlpze();
 		}
 
-		public bool abebo(gnrok extensionType)
+		public bool ValidOccurrence(gnrok extensionType)
 		{
 			this.oioqv();
-			return this.extensions.abebo(extensionType);
+			return this.extensions.ValidOccurrence(extensionType);
 		}
 
 		public void ncjhb(qiird extension)
@@ -114,7 +114,7 @@ namespace galnovex
 			return cwzrh.jilaj(this, new uphue()).ToString();
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.rrals(this);
 		}
@@ -126,7 +126,7 @@ namespace galnovex
 			return 1 + this.eublr.Length + 2 + this.dlpze();
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.mpvzw;
 		}

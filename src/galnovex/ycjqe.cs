@@ -1,11 +1,11 @@
 namespace galnovex
 {
 	/// <summary>
-	/// An internal signal with no wire body; uhhwf being true keeps it out of ithdf.
+	/// An internal signal with no wire body; IsPseudoMessage being true keeps it out of ithdf.
 	/// </summary>
 	internal class ycjqe : ekxze
 	{
-		public override bool uhhwf
+		public override bool IsPseudoMessage
 		{
 			get
 			{
@@ -20,7 +20,7 @@ namespace galnovex
 			return "ClientDisconnected";
 		}
 
-		protected override enxxq<lygyn> oniaf(jsmof visitor)
+		protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof visitor)
 		{
 			return visitor.ndxuz(this);
 		}
@@ -30,7 +30,7 @@ namespace galnovex
 			return 0;
 		}
 
-		protected override zutnx ceppq()
+		protected override zutnx GetMessageType()
 		{
 			return zutnx.qolic;
 		}

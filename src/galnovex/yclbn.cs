@@ -39,7 +39,7 @@ namespace galnovex
 		}
 
         /// <summary> Returns true. </summary>
-        public override bool uhhwf/*IsPseudoMessage*/ { get { oioqv(); return true; } }
+        public override bool IsPseudoMessage { get { oioqv(); return true; } }
 
         // METHODS ////////////////////////////////////
 
@@ -64,12 +64,12 @@ namespace galnovex
             return 0;
         }
 
-        protected override zutnx ceppq/*GetMessageType*/()
+        protected override zutnx GetMessageType()
         {
 			return zutnx.cjkom/*PseudoMessage*/;
 		}
 
-        protected override enxxq<lygyn> oniaf/*BuildToStateSimulateMove*/(jsmof connectionState)
+        protected override enxxq<lygyn> BuildToStateSimulateMove(jsmof connectionState)
         {
             // Lets the state machine run its entry actions after a change of state.
             return connectionState.HandleEntryNewStatePseudoMessage(this);

@@ -48,7 +48,7 @@ namespace galnovex {
 					ekxze value = message.Value();
 					LogReceived(log, value);
 					messages.Add((enxxq<ekxze>)value);
-					rhmoy<wiwjy> last = value.mibrb();
+					rhmoy<wiwjy> last = value.GetRequestedProtocolVersion();
 					stop = last.HasValue;
 					// After a full message the partial-message slot is cleared, but the leftover
 					// bytes are kept so the next pass starts from them.

@@ -23,7 +23,7 @@ namespace galnovex
 				}
 			}
 
-			public rhmoy<qiird> dtdvq
+			public rhmoy<qiird> LastExtension
 			{
 				get
 				{
@@ -39,7 +39,7 @@ namespace galnovex
 				}
 			}
 
-			public rhmoy<qiird> lhdue(gnrok type)
+			public rhmoy<qiird> FirstOccurrence(gnrok type)
 			{
 				return rhmoy<qiird>.tlfzp;
 			}
@@ -49,7 +49,7 @@ namespace galnovex
 				return 0;
 			}
 
-			public bool abebo(gnrok type)
+			public bool ValidOccurrence(gnrok type)
 			{
 				return false;
 			}
@@ -93,7 +93,7 @@ namespace galnovex
 			}
 		}
 
-		public rhmoy<qiird> dtdvq
+		public rhmoy<qiird> LastExtension
 		{
 			get
 			{
@@ -121,7 +121,7 @@ namespace galnovex
 			}
 		}
 
-		public rhmoy<qiird> lhdue(gnrok type)
+		public rhmoy<qiird> FirstOccurrence(gnrok type)
 		{
 			qiird value;
 			if (!TryGetValue(type, out value))
@@ -144,7 +144,7 @@ namespace galnovex
 			return this.cachedLength.Value;
 		}
 
-		public bool abebo(gnrok type)
+		public bool ValidOccurrence(gnrok type)
 		{
 			return ContainsKey(type);
 		}
