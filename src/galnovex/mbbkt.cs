@@ -293,19 +293,17 @@ namespace galnovex {
 
             if (!finished.htgty)
                 return (enxxq<ttstt>) finished.spvvk;
-            if (finished.htgty) {
-                // The handshake state changes only when all three success checks pass; a failure
-                // of the finishing step is returned, and otherwise it is returned as it was.
-                if (finished.oxhih.sdvqi) {
-                    if (finished.oxhih.brkyv.upylm)
-                        return (enxxq<ttstt>) finished.oxhih.brkyv.spvvk;
-                    if (finished.oxhih.brkyv.htgty) {
-                        var reply = finished.oxhih.brkyv.oxhih;
-                        // A null reply clears the reply flag, so the caller keeps reading instead
-                        // of sending.
-                        handshakeState.vzhdh = reply != null;
-                        handshakeState.dyuco = reply;
-                    }
+            // The handshake state changes only when all three success checks pass; a failure
+            // of the finishing step is returned, and otherwise it is returned as it was.
+            if (finished.oxhih.sdvqi) {
+                if (finished.oxhih.brkyv.upylm)
+                    return (enxxq<ttstt>) finished.oxhih.brkyv.spvvk;
+                if (finished.oxhih.brkyv.htgty) {
+                    var reply = finished.oxhih.brkyv.oxhih;
+                    // A null reply clears the reply flag, so the caller keeps reading instead
+                    // of sending.
+                    handshakeState.vzhdh = reply != null;
+                    handshakeState.dyuco = reply;
                 }
             }
 
