@@ -44,9 +44,7 @@ namespace Security.Tests
 			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					ChannelBinding serverBinding = null;
 					bool serverHas = false;
@@ -84,11 +82,7 @@ namespace Security.Tests
 					// The certificates are signed with SHA-256, so RFC 5929 hashes them with SHA-256.
 					byte[] certificateHash = SHA256.HashData(chain.LeafCertificate.GetRawCertData());
 					Assert.Equal(certificateHash, serverBinding.BindingData.AsSpan(21).ToArray());
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 

@@ -30,9 +30,7 @@ namespace Security.Tests
 			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -47,11 +45,7 @@ namespace Security.Tests
 						client.ShutdownAsync().Wait();
 					}
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -69,9 +63,7 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -85,11 +77,7 @@ namespace Security.Tests
 						client.ShutdownAsync().Wait();
 					}
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -103,19 +91,13 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s => s.Parameters.Certificate = chain);
 					string output = RunOpenSsl(listener, "-tls1_1 -cipher DEFAULT:@SECLEVEL=0", "over TLS 1.1");
 					Assert.Contains("Protocol  : TLSv1.1", output);
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)), output);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -159,9 +141,7 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -173,11 +153,7 @@ namespace Security.Tests
 					TlsException refused = ServerFailure(server);
 					Assert.Equal("40", refused.ProtocolCode);
 					Assert.Contains("Client provided no supported cipher", refused.Message);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -187,9 +163,7 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -201,11 +175,7 @@ namespace Security.Tests
 					TlsException refused = ServerFailure(server);
 					Assert.Equal("40", refused.ProtocolCode);
 					Assert.Contains("no certificate", refused.Message);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -226,9 +196,7 @@ namespace Security.Tests
 					.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30));
 				string seenByHandler = null;
 				string seenAfterNegotiation = null;
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -260,11 +228,7 @@ namespace Security.Tests
 						Assert.Null(seenAfterNegotiation);
 					}
 					Assert.Equal(clientCertificate.Thumbprint, seenByHandler);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -281,9 +245,7 @@ namespace Security.Tests
 				CertificateChain chain = LoadChain(key);
 				byte[] before = null;
 				byte[] after = null;
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -305,11 +267,7 @@ namespace Security.Tests
 					}
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					Assert.NotEqual(before, after);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 

@@ -55,9 +55,7 @@ namespace Security.Tests
 				byte[] readBack = null;
 				byte[] ownBack = null;
 
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
@@ -86,11 +84,7 @@ namespace Security.Tests
 					Assert.Equal(clientCertificate.RawData, validated);
 					Assert.Equal(clientCertificate.RawData, readBack);
 					Assert.Equal(serverChain.LeafCertificate.GetRawCertData(), ownBack);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -104,9 +98,7 @@ namespace Security.Tests
 				CertificateChain serverChain = TlsServerTests.LoadChain(serverKey);
 				bool asked = false;
 
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
@@ -137,11 +129,7 @@ namespace Security.Tests
 					TlsException refusal = Assert.IsAssignableFrom<TlsException>(serverFailure.InnerException);
 					Assert.Contains("client.test", refusal.Message);
 					Assert.True(asked);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -154,9 +142,7 @@ namespace Security.Tests
 				bool asked = false;
 				bool readBack = true;
 
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
@@ -174,11 +160,7 @@ namespace Security.Tests
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					Assert.False(asked);
 					Assert.False(readBack);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -189,9 +171,7 @@ namespace Security.Tests
 			{
 				CertificateChain serverChain = TlsServerTests.LoadChain(serverKey);
 
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
@@ -212,11 +192,7 @@ namespace Security.Tests
 
 					AggregateException serverFailure = Assert.Throws<AggregateException>(() => server.Wait(TimeSpan.FromSeconds(20)));
 					Assert.IsAssignableFrom<TlsException>(serverFailure.InnerException);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 	}

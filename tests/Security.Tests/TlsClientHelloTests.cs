@@ -37,9 +37,7 @@ namespace Security.Tests
 				string seenName = null;
 				string[] seenProtocols = null;
 
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task server = TlsServerTests.RunEchoServer(listener, s =>
 					{
@@ -83,11 +81,7 @@ namespace Security.Tests
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					Assert.Equal("server.test", seenName);
 					Assert.Equal(new[] { "proto-a", "proto-b" }, seenProtocols);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 	}

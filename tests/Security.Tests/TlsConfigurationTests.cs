@@ -56,9 +56,7 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task<Exception> server = RunRefusingServer(listener, s =>
 					{
@@ -73,11 +71,7 @@ namespace Security.Tests
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					TlsException failure = Assert.IsAssignableFrom<TlsException>(server.Result);
 					Assert.Contains("handshake_failure", failure.Message);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -87,9 +81,7 @@ namespace Security.Tests
 			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					Task<Exception> server = RunRefusingServer(listener, s =>
 					{
@@ -119,11 +111,7 @@ namespace Security.Tests
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
 					TlsException failure = Assert.IsAssignableFrom<TlsException>(server.Result);
 					Assert.Contains("handshake_failure", failure.Message);
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 	}

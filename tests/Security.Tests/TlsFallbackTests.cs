@@ -24,9 +24,7 @@ namespace Security.Tests
 			using (RSA key = RSA.Create(2048))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -40,11 +38,7 @@ namespace Security.Tests
 						client.ShutdownAsync().Wait();
 					}
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 	}

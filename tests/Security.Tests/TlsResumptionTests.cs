@@ -96,9 +96,7 @@ namespace Security.Tests
 			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					TlsNamedGroup group = helloRetry ? TlsNamedGroup.Secp384r1 : null;
 					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
@@ -110,11 +108,7 @@ namespace Security.Tests
 					Assert.DoesNotContain(second, line => line.Contains("CertificateVerify"));
 					if (helloRetry)
 						Assert.Contains(second, line => line.Contains("Hello Retry Request"));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -182,20 +176,14 @@ namespace Security.Tests
 			using (ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
 					RunOnce(listener, chain, version, protocols, host, null, TlsOptions.DoNotCacheSessions);
 					string[] second = RunOnce(listener, chain, version, protocols, host, null, TlsOptions.DoNotCacheSessions);
 					Assert.DoesNotContain(second, line => line.Contains("Resuming session"));
 					Assert.Contains(second, line => line.Contains("CertificateVerify") || line.Contains("Certificate was sent"));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
@@ -210,9 +198,7 @@ namespace Security.Tests
 			using (AsymmetricAlgorithm key = ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = TlsServerTests.LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				TlsServerTests.OnLoopback(listener =>
 				{
 					string host = "resume-" + Guid.NewGuid().ToString("N") + ".test";
 					string[] first = RunOnce(listener, chain, TlsVersion.TLS12, SslProtocols.Tls12, host);
@@ -222,11 +208,7 @@ namespace Security.Tests
 					// The abbreviated handshake sends no Certificate and no ServerKeyExchange.
 					Assert.Contains(first, line => line.Contains("Certificate was sent"));
 					Assert.DoesNotContain(second, line => line.Contains("Certificate was sent") || line.Contains("ServerKeyExchange"));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 	}

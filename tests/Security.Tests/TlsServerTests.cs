@@ -47,6 +47,23 @@ namespace Security.Tests
 		}
 
 		/// <summary>
+		/// Runs a test with a listener on a free loopback port, stopped afterwards.
+		/// </summary>
+		internal static void OnLoopback(Action<TcpListener> test)
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			try
+			{
+				test(listener);
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
+		/// <summary>
 		/// Accepts one connection, negotiates behind the product check, then echoes what it
 		/// receives until the client closes, and shuts down.
 		/// </summary>
@@ -117,9 +134,7 @@ namespace Security.Tests
 			using (AsymmetricAlgorithm key = keyKind == "RSA" ? RSA.Create(2048) : ECDsa.Create(ECCurve.NamedCurves.nistP256))
 			{
 				CertificateChain chain = LoadChain(key);
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				try
+				OnLoopback(listener =>
 				{
 					Task server = RunEchoServer(listener, s =>
 					{
@@ -136,11 +151,7 @@ namespace Security.Tests
 						client.ShutdownAsync().Wait();
 					}
 					Assert.True(server.Wait(TimeSpan.FromSeconds(20)));
-				}
-				finally
-				{
-					listener.Stop();
-				}
+				});
 			}
 		}
 
