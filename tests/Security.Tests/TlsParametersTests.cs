@@ -120,6 +120,15 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void NullVerifierRestoresTheDefault()
+		{
+			TlsParameters parameters = new TlsParameters();
+			parameters.CertificateVerifier = CertificateVerifier.AcceptAll;
+			parameters.CertificateVerifier = null;
+			Assert.Same(CertificateVerifier.Default, parameters.CertificateVerifier);
+		}
+
+		[Fact]
 		public void ParametersInUseRefuseChangesButTheirClonesDoNot()
 		{
 			TlsParameters used = new TlsParameters().zxyiq();

@@ -639,13 +639,13 @@ namespace Rebex.Net
             {
                 return this.certificateVerifier;
             }
-            // null means accept every certificate: AcceptAll is stored, not null.
+            // null restores the default verifier: Default is stored, not null.
             set
             {
                 this.EnsureWritable();
                 if (value == null)
                 {
-                    value = Rebex.Net.CertificateVerifier.AcceptAll;
+                    value = Rebex.Net.CertificateVerifier.Default;
                 }
                 this.certificateVerifier = value;
             }
