@@ -17,6 +17,8 @@ namespace Security.Tests
 			Assert.True(TlsSignatureScheme.Ecdsa_secp256r1_sha256.IsAvailableInTLS13);
 			Assert.False(TlsSignatureScheme.Rsa_pss_rsae_sha256.IsAvailableInTLS12);
 			Assert.False(TlsSignatureScheme.Dsa_sha1.IsAvailableInTLS13);
+			Assert.True(TlsSignatureScheme.Rsa_pkcs1_sha256.IsAvailableInTLS12WithRsa);
+			Assert.False(TlsSignatureScheme.Ecdsa_sha1.IsAvailableInTLS12WithRsa);
 			Assert.Throws<ArgumentException>(() => new TlsSignatureScheme("rsa_md2"));
 		}
 

@@ -271,8 +271,9 @@ namespace Rebex.Net
         {
             if (EncodedValue12.HasValue)
             {
-                // Masks off the low byte. For example, 0x0201 gives true and 0x0403 gives false.
-                return ((ushort)EncodedValue12.Value() & 0xFF00) == 0x0200;
+                // Keeps the low byte, the signature algorithm. For example, 0x0401 gives true and
+                // 0x0203 gives false.
+                return ((ushort)EncodedValue12.Value() & 0x00FF) == 0x0001;
             }
             return false;
         }
