@@ -102,14 +102,14 @@ namespace galnovex
 		{
 			// Each index is 65536 plus the number given to the wrapper, and bbgut writes the same
 			// number. For example, 65539 creates onlySomeReasons and wraps it with 3.
-			// distributionPoint and onlySomeReasons go through vcwtl, the four akygd flags go
-			// through qywwm, and any other index returns null.
+			// distributionPoint goes through the explicit vcwtl, onlySomeReasons and the four akygd
+			// flags through the implicit qywwm, and any other index returns null.
 			switch(index)
 			{
 			case 65536: distributionPoint = new smdrs(); return new vcwtl(distributionPoint, 0);
 			case 65537: onlyUserCertificates = new akygd(); return new qywwm(onlyUserCertificates, 1);
 			case 65538: onlyCaCertificates = new akygd(); return new qywwm(onlyCaCertificates, 2);
-			case 65539: onlySomeReasons = new ojkzr(); return new vcwtl(onlySomeReasons, 3);
+			case 65539: onlySomeReasons = new ojkzr(); return new qywwm(onlySomeReasons, 3);
 			case 65540: indirectCrl = new akygd(); return new qywwm(indirectCrl, 4);
 			case 65541: onlyAttributeCertificates = new akygd(); return new qywwm(onlyAttributeCertificates, 5);
 			default: return null;
@@ -125,23 +125,23 @@ namespace galnovex
 		}
 
 		/// <summary>
-		/// Writes the present elements in the order of their numbers, 0 to 5, passing each number
-		/// to wbdmy.
+		/// Writes the present elements in the order of their numbers, 0 to 5: distributionPoint
+		/// under the explicit tag of wbdmy, the others under the implicit tag of zjzxi.
 		/// </summary>
 		void owhmv.bbgut(gqxtn writer)
 		{
 			if (distributionPoint != null)
 				writer.wbdmy(0, distributionPoint);
 			if (onlyUserCertificates != null)
-				writer.wbdmy(1, onlyUserCertificates);
+				writer.zjzxi(1, onlyUserCertificates);
 			if (onlyCaCertificates != null)
-				writer.wbdmy(2, onlyCaCertificates);
+				writer.zjzxi(2, onlyCaCertificates);
 			if (onlySomeReasons != null)
-				writer.wbdmy(3, onlySomeReasons);
+				writer.zjzxi(3, onlySomeReasons);
 			if (indirectCrl != null)
-				writer.wbdmy(4, indirectCrl);
+				writer.zjzxi(4, indirectCrl);
 			if (onlyAttributeCertificates != null)
-				writer.wbdmy(5, onlyAttributeCertificates);
+				writer.zjzxi(5, onlyAttributeCertificates);
 		}
 	}
 }

@@ -141,6 +141,18 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void IssuingDistributionPointWithImplicitTagsIsRead()
+		{
+			// onlyContainsUserCerts [1] TRUE, onlySomeReasons [3] keyCompromise and cACompromise.
+			byte[] encoded = { 0x30, 0x07, 0x81, 0x01, 0xFF, 0x83, 0x02, 0x05, 0x60 };
+			galnovex.IssuingDistributionPointNode point = new galnovex.IssuingDistributionPointNode();
+			galnovex.kpdfr.euagg(point, encoded);
+
+			Assert.True(point.OnlyContainsUserCertificates);
+			Assert.Equal((galnovex.dyazz)0x60, point.OnlySomeReasons);
+		}
+
+		[Fact]
 		public void CrlDistributionPointUrlIsReadBack()
 		{
 			using (ECDsa caKey = ECDsa.Create(ECCurve.NamedCurves.nistP256))
