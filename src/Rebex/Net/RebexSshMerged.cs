@@ -252,9 +252,11 @@ namespace galnovex
 
                 int minDh = session.Parameters.MinimumDiffieHellmanKeySize;
                 // KeySize reports the bit length of the imported group, which is logged beside the
-                // session's minimum.
+                // session's minimum; a smaller group is refused.
                 int keySize = keyExchange.KeySize;
                 session.pgojw(Rebex.LogLevel.Debug, "Using {0}-bit Diffie-Hellman prime (minimum allowed size is {1} bits).", keySize, minDh);
+                if (keySize < minDh)
+                    throw new Rebex.Net.SshException(msxzs.zsbcw, SshErrorMessages.WeakDiffieHellmanPrime);
 
                 // we generate a public value and send it
                 f = wgmrd.iwsga(keyExchange.mkmwk());
