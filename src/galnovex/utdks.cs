@@ -99,14 +99,11 @@ namespace galnovex {
 			return result;
 		}
 
-		/// <summary>
-		/// Being async void, a failure in the consumer cannot be observed by the caller, and the
-		/// caller cannot wait for ynbca to run.
-		/// </summary>
-		public async void ConsumeWithAsync(rhwip<T> consumer) {
+		public async Task<int> ConsumeWithAsync(rhwip<T> consumer) {
 			var box = this.GetData();
 			var result = await consumer(box).ConfigureAwait(false);
 			this.ynbca(result);
+			return result;
 		}
 
 		public int FillWith(goaez<T> producer) {
