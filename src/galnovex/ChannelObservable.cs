@@ -82,7 +82,7 @@ namespace galnovex
 			// A compare-exchange with null on both sides reads the field atomically without
 			// changing it.
 			IObserver<Socket> current = Interlocked.CompareExchange(ref observer, null, null);
-			if (current != null)
+			if (current != null && error != null)
 			{
 				current.OnError(error);
 			}
