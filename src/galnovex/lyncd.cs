@@ -168,12 +168,12 @@ namespace galnovex
         /// <param name="count">The limit of the number of messages returned by the record.</param>
         public int swpen(int count)
         {
-            // A positive own limit replaces the given count entirely, even when it is larger; for
-            // example a limit of 5 with count 2 returns 5, and a limit of 0 with count 2 returns
-            // 2.
+            // A positive own limit caps the given count; for example a limit of 5 with count 2
+            // returns 2, a limit of 1 with count 2 returns 1, and a limit of 0 with count 2
+            // returns 2.
             var limit = this.uypsd;
             if (limit != null && limit > 0)
-                return this.uypsd.Value;
+                return System.Math.Min(this.uypsd.Value, count);
             return count;
         }
 
